@@ -1,0 +1,16 @@
+using Polly;
+using Selnomex.Tara.QPulseSystemConnector.QPulseDocWS;
+using System;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+
+namespace Selnomex.Tara.QPulseSystemConnector
+{
+    public class QPulseDocumentClient : DocumentClient, IQPulseDocument
+    {
+        public QPulseDocumentClient(string endpointBaseAddress, ISyncPolicy policy, HttpBindingBase binding = null)
+            : base(binding, new EndpointAddress($"{endpointBaseAddress.TrimEnd('/')}/Document.svc"))
+        {
+        }
+    }
+}

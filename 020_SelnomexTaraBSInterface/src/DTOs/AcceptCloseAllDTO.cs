@@ -1,0 +1,16 @@
+using System;
+
+namespace Selnomex.Tara.BSInterface.DTOs
+{
+    /// <summary>
+    /// Per-outcome counts from a bulk accept-and-close, with the paragraphs it touched.
+    /// </summary>
+    [Serializable]
+    public class AcceptCloseAllDTO
+    {
+        public int AcceptedClosedCount { get; set; }
+        public int ConflictingCount { get; set; }
+        public int ErrorCount { get; set; }
+        public string[] AffectedParagraphIds { get; set; }
+    }
+}

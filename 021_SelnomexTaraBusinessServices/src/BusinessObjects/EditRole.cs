@@ -1,0 +1,73 @@
+using Selnomex.Tara.Common;
+using Selnomex.Tara.BSInterface;
+using Selnomex.Tara.BSInterface.Configs;
+using Selnomex.Tara.BSInterface.DTOs;
+using Selnomex.Tara.BusinessServices;
+using Selnomex.Tara.BusinessServices.Imaging;
+using Selnomex.Tara.BusinessServices.Parsing;
+using Selnomex.Tara.BusinessServices.Rdb;
+using Selnomex.Tara.BusinessServices.FileFormats;
+using Selnomex.Tara.BusinessServices.Utils;
+using Selnomex.Tara.BusinessServices.Validation;
+using Selnomex.Tara.BusinessServices.Configs;
+using Selnomex.Tara.BusinessServices.Distribution;
+using Selnomex.Tara.BusinessServices.Integration;
+using Selnomex.Tara.BusinessServices.ServiceProxy.VersionManager;
+using Selnomex.Tara.BusinessServices.Exporting;
+using Selnomex.Tara.BusinessServices.Exporting.Csv;
+using Selnomex.Tara.BusinessServices.Job;
+using Selnomex.Tara.BusinessServices.ExcelAddin;
+using Selnomex.Tara.TaraLogging;
+
+namespace Selnomex.Tara.BusinessServices.BusinessObjects
+{
+    /// <summary>
+    /// Grants a subject a role on an edit, with flags for contributing and checking out.
+    /// </summary>
+    public class EditRole : BusinessObject
+    {
+        public EditRole() : base()
+        {
+           
+
+            _dtoType = typeof(EditRoleDTO);
+            _recordType = EditRoleDTO.RECORD_TYPE;
+        }
+
+        public int EditId
+        {
+            set { setProperty(EditRoleDTO.EDIT_ID, value); }
+            get { return getIntProperty(EditRoleDTO.EDIT_ID); }
+        }
+
+        public int SubjectId
+        {
+            set { setProperty(EditRoleDTO.SUBJECT_ID, value); }
+            get { return getIntProperty(EditRoleDTO.SUBJECT_ID); }
+        }
+
+        /// <summary>
+        /// Role name stored as free text; no value is checked here.
+        /// </summary>
+        public string ReviewZoneRole
+        {
+            set { setProperty(EditRoleDTO.REVIEW_ZONE_ROLE, value); }
+            get { return getProperty(EditRoleDTO.REVIEW_ZONE_ROLE); }
+        }
+
+        public bool IsContributor
+        {
+            set { setProperty(EditRoleDTO.IS_CONTRIBUTOR, value); }
+            get { return getBoolProperty(EditRoleDTO.IS_CONTRIBUTOR); }
+        }
+
+        /// <summary>
+        /// Stored flag only; setting it does not lock anything by itself.
+        /// </summary>
+        public bool CheckOut
+        {
+            set { setProperty(EditRoleDTO.CHECK_OUT, value); }
+            get { return getBoolProperty(EditRoleDTO.CHECK_OUT); }
+        }
+    }
+}

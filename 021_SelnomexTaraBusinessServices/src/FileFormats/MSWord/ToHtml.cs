@@ -1,0 +1,84 @@
+using System.Xml.Linq;
+using System.Xml;
+using System.Text.RegularExpressions;
+using Selnomex.Aspose.Words;
+using Selnomex.Aspose.Words.Lists;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml;
+using Selnomex.Grace.Data.Objects;
+
+using Selnomex.Tara.Shared;
+using Selnomex.Tara.CellLib;
+using Selnomex.Tara.BaseLib;
+using Selnomex.Tara.BSInterface;
+
+using Selnomex.Tara.BusinessServices.Util;
+using Selnomex.Tara.BusinessServices.BusinessObjects;
+using Selnomex.Tara.BusinessServices.FileStorage;
+using Selnomex.Tara.BusinessServices.FileFormats.Spreadsheet;
+
+using Selnomex.ServerJsRunner;
+using HtmlAgilityPack;
+
+namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
+{
+    public partial class ToHtml
+    {
+        private BSManager _bsMgr;
+        private FileStore _fileStore;
+        private MSWordAdapter _msWordAdapter;
+        private string _wordToHtmlTemplate;
+        private string _docxToHtmlTemplate;
+
+        public ToHtml(MSWordAdapter msWordAdapter, BSManager bsMgr, string wordToHtmlTemplate, string docxToHtmlTemplate)
+        {
+            _msWordAdapter = msWordAdapter;
+            _bsMgr = bsMgr;
+            // The manager and file store are taken from bsMgr once, so bsMgr must not be null.
+            _businessObjectMgr = bsMgr.BusinessObjectManager;
+            _fileStore = _bsMgr.FileStore;
+            _wordToHtmlTemplate = wordToHtmlTemplate;
+            _docxToHtmlTemplate = docxToHtmlTemplate;
+        }
+
+        private const string RETURN_TYPE_STRING = "1";
+        private const string RETURN_TYPE_BOOL = "2";
+
+        private BusinessObjectManager _businessObjectMgr;
+        XNamespace ns = "kcentrix:tara";
+        /// <summary>
+        /// These data- attributes mark in the produced HTML which content may be edited or deleted.
+        /// </summary>
+        const string dataCanEditAttribute = "data-canedit";
+        const string dataCanDeleteAttribute = "data-candelete";
+        const string dataPRNonDeletableAttribute = "data-prNonDeletable";
+        const string dataHasDuplicateDataSourceAttribute = "data-hasDuplicateDataSource";
+        const string dataTypeAttribute = "data-type";
+        /// <summary>
+        /// Matches the msoBrowserCheck function header that Word writes into its HTML output; that
+        /// script breaks comment tooltips, so it is located here for removal.
+        /// </summary>
+        private Regex CommentTooltipBugFunctionRegex = HtmlUtils.GenerateRegex(@"\s*function\s+msoBrowserCheck()\s*", true, true, true);
+        /// <summary>
+        /// Matches the "return ie4;" statement inside that same browser-check script.
+        /// </summary>
+        private Regex CommentTooltipBugReturnRegex = HtmlUtils.GenerateRegex(@"\s*return\s+ie4\s*;", true, true, true);
+
+        private string ReturnXMLAsString(XmlReader reader)
+        {
+            // A null reader yields an empty string rather than null.
+            string readerText = "";
+            if (reader != null)
+            {
+                while (!reader.EOF)
+                {
+                    readerText += reader.ReadOuterXml();
+                    // ReadOuterXml returns an empty string without moving when the reader is not
+                    // on an element, so Read is needed to keep the loop advancing.
+                    reader.Read();
+                }
+            }
+            return readerText;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Selnomex.Tara.BusinessServices.Mention
+{
+    public interface IMentionPlaceholderSubstitutor
+    {
+        string SubstitutePlaceholders(string text);
+    }
+}

@@ -1,0 +1,18 @@
+using System.Web;
+using BSInterface = Selnomex.Tara.BSInterface.BSInterface;
+
+
+namespace Selnomex.Tara.TaraWeb.Code.ReviewFlow
+{
+    public class MultiphaseReviewFlowUi : StandardReviewFlowUi
+    {
+        public MultiphaseReviewFlowUi(BSInterface bsManager, AppManager appManager) : base(bsManager, appManager)
+        {
+        }
+
+        /// <summary>
+        /// The only difference from the standard flow; all other behaviour is inherited.
+        /// </summary>
+        public override bool IsMultiphase => true;
+    }
+}

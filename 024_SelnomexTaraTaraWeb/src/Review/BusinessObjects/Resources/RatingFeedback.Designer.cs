@@ -1,0 +1,58 @@
+namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects.Resources {
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class RatingFeedback {
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        private static global::System.Globalization.CultureInfo resourceCulture;
+
+        internal RatingFeedback() {
+        }
+
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if ((resourceMan == null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Selnomex.Tara.TaraWeb.Review.BusinessObjects.Resources.RatingFeedback", typeof(RatingFeedback).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+
+        internal static string err_DuplicateEntry {
+            get {
+                return ResourceManager.GetString("err_DuplicateEntry", resourceCulture);
+            }
+        }
+
+        internal static string err_NoEditToClosedFeedback {
+            get {
+                return ResourceManager.GetString("err_NoEditToClosedFeedback", resourceCulture);
+            }
+        }
+
+        internal static string err_NoLongerExists {
+            get {
+                return ResourceManager.GetString("err_NoLongerExists", resourceCulture);
+            }
+        }
+
+        internal static string err_RatingSelectionIsMissing {
+            get {
+                return ResourceManager.GetString("err_RatingSelectionIsMissing", resourceCulture);
+            }
+        }
+    }
+}

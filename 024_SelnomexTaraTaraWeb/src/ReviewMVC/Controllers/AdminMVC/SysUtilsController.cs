@@ -1,0 +1,30 @@
+using System;
+using System.Net;
+using Selnomex.Tara.BSInterface;
+using Selnomex.Tara.Common;
+using System.Web.Mvc;
+using Selnomex.Tara.TaraWeb.ReviewMVC.Common;
+using Selnomex.Tara.TaraWeb.ReviewMVC.Resources;
+
+namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.AdminMVC
+{
+    public class SysUtilsController :BaseController
+    {
+        // GET: SysUtils
+        public ActionResult Index()
+        {
+            if (!AppManager.BSInterface.Authorization.IsSysAdmin(LoginContext))
+            {
+                return new HttpStatusCodeResult(HttpStatusCode.Forbidden);
+            }
+            return View("Default");
+        }
+
+        [HttpGet]
+        public ActionResult ExceptionTest()
+        {
+            throw new Exception(SysUtilsMVC.ExMsg1);
+        }
+
+    }
+}

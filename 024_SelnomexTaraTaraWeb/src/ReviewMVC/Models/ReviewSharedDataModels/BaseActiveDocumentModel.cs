@@ -1,0 +1,7 @@
+namespace Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewSharedDataModels
+{
+    public class BaseActiveDocumentModel
+    {
+        public DocumentModel Document { get; set; }
+    }
+}
