@@ -1,6 +1,5 @@
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BSInterface.App_GlobalResources;
-using Selnomex.Tara.BSInterface.Util;
 
 namespace Selnomex.Tara.BSInterface {
   // Distlists

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Selnomex.Tara.BSInterface.DTOs;
 using System.Security.Cryptography.X509Certificates;
 using Newtonsoft.Json.Linq;
-using Selnomex.Tara.BSInterface.Util;
 using Selnomex.Tara.BSInterface.App_GlobalResources;
 
 namespace Selnomex.Tara.BSInterface {
