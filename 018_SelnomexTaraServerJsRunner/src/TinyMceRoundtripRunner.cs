@@ -27,8 +27,8 @@ namespace Selnomex.Tara.ServerJsRunner
         public TinyMceRoundtripRunner(string configDirectory, ISelfHostInstance selfHostedWebInstance)
         {
             SelfHostedWebInstance = selfHostedWebInstance;
-            PhysicalRootPath = Path.Combine(configDirectory, @"JavaScript\Copied\");
-            RoundtripJsPath = Path.Combine(configDirectory, @"JavaScript\RoundTrip\Server.js");
+            PhysicalRootPath = Path.Combine(configDirectory, "JavaScript", "Copied") + Path.DirectorySeparatorChar;
+            RoundtripJsPath = Path.Combine(configDirectory, "JavaScript", "RoundTrip", "Server.js");
             StartScriptInvoker();
         }
 
