@@ -19,7 +19,22 @@ namespace Selnomex.Tara.Common
             NotAuthorisedToComplete,
             DataIsOutdated,
             ActionIsConflicts,
-            NotAParticipant
+            NotAParticipant,
+            SUCCESS,
+            SKIP_VALIDATION,
+            INVALID_INPUT,
+            EDIT_ID_MISSING,
+            WRONG_ZONE_STATUS,
+            NONPARTICIPANTS,
+            ACCESS_DENIED,
+            ACCESS_CONFLICT,
+            INVALID_REVIEW,
+            REVIEW_TERMINATED,
+            EDIT_OUTSIDE_BORDER,
+            ACTION_FORBIDDEN,
+            PublishErrorNotContributorWhoClaimedZone,
+            PublishErrorZoneIsNotClaimed,
+            PublishErrorParticipantIsNotInTheReview
         }
     }
 }

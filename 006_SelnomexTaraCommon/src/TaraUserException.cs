@@ -20,6 +20,11 @@ namespace Selnomex.Tara.Common
             _additionalInfo = info.GetString("_additionalInfo");
         }
 
+        public TaraUserException(TaraUserExceptionCode errorCode, string userMessage)
+            : this(errorCode, userMessage, null)
+        {
+        }
+
         public TaraUserException(TaraUserExceptionCode errorCode, string userMessage, string additionalInfo)
             : base(FormMessage(errorCode, userMessage, additionalInfo))
         {
