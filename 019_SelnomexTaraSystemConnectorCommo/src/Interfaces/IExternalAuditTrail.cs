@@ -1,7 +1,6 @@
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Common.Interfaces;
-using Selnomex.Tara.BSInterface.SystemConnector;
+using static Selnomex.Tara.BSInterface.SystemConnector;
 using Selnomex.Tara.BSInterface.DTOs;
 
 namespace Selnomex.Tara.SystemConnectorCommon.Interfaces

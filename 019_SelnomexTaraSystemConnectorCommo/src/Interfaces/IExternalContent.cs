@@ -1,6 +1,6 @@
 using System;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.SystemConnector;
+using static Selnomex.Tara.BSInterface.SystemConnector;
 using Selnomex.Tara.BSInterface.DTOs;
 
 namespace Selnomex.Tara.SystemConnectorCommon.Interfaces
