@@ -30,6 +30,14 @@ namespace Selnomex.Tara.BSInterface
     /// </summary>
     public class ConfigSetting : ICloneable
     {
+        /// <summary>
+        /// The object type a setting is looked up on, by level.
+        /// </summary>
+        public static class Level
+        {
+            public const Configs.ObjectType ReviewSetting = Configs.ObjectType.REVIEW;
+        }
+
         public string Name;
         /// <summary>
         /// Nullable so a setting can leave its control type unset.

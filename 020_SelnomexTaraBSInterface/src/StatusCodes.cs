@@ -31,7 +31,31 @@ namespace Selnomex.Tara.BSInterface
             PublishedReadOnly,
             DownloadedForEditing,
             NotStarted,
-            Completed
+            Completed,
+            // Edit-in-Word states read from a zone's status code and its newest edit version.
+            EDIT,
+            VIEW_CURRENT,
+            VIEW_HISTORICAL,
+            GENERATING,
+            GENERATE_FAILED,
+            DOWNLOADED_FOR_EDITING,
+            PUBLISHED_READ_ONLY,
+            // Review zone states.
+            New,
+            OK,
+            Available,
+            Pending,
+            Awaiting,
+            Locked,
+            LockedByMonitor,
+            InLock,
+            ReadOnly,
+            SharedForEditing,
+            PendingForward,
+            PendingForwardBack,
+            Released,
+            Returned,
+            CancelDigestMismatchReset
         }
         //ReviewStatus
 	    public const string STATUS_TYPE_REVIEW = "R";

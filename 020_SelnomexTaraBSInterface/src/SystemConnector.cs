@@ -162,7 +162,10 @@ namespace Selnomex.Tara.BSInterface
         {
             NONE,
             CHECKOUTMAINDOCUMENT,
-            CHECKINREVIEWEDDOCUMENT
+            CHECKINREVIEWEDDOCUMENT,
+            None,
+            Document,
+            ReferenceDocument
         }
 
         public const string SYSCON_DOCUMENT = "document";

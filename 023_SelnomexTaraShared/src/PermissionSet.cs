@@ -14,7 +14,7 @@ namespace Selnomex.Tara.Shared
         {
             this.Dto = dto;
             // Flag matching is exact and case-sensitive, so "author" would not grant AUTHOR.
-            this.Flags = new HashSet<string>(Utils.SplitString(dto.PermissionFlags, ';'));
+            this.Flags = new HashSet<string>(Utils.SplitString(dto.PermissionFlags, new[] { ';' }));
             this.HasAuthorPermission = this.ContainsFlag("AUTHOR");
             this.HasContributePermission = this.ContainsFlag("CONTRIBUTE");
             this.HasDefineEditZonePermission = this.ContainsFlag("DEFINEEDITZONE");

@@ -1,6 +1,6 @@
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.StatusCodes;
+using static Selnomex.Tara.BSInterface.StatusCodes;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared.XmlDiff;
 using System;
@@ -215,13 +215,13 @@ namespace Selnomex.Tara.Shared
         /// </summary>
         public static string FormatParagraphIdForDisplay(string paragraphId, bool returnPrefix)
         {
-            var strArray = paragraphId.SplitString('.');
+            var strArray = Utils.SplitString(paragraphId, new[] { '.' });
             var sb = new StringBuilder();
             int i = 0;
             foreach (var s in strArray)
             {
                 i++;
-                if (s.IsNumeric())
+                if (Utils.IsNumeric(s))
                 {
                     if (i == strArray.Length)
                     {
@@ -355,7 +355,7 @@ namespace Selnomex.Tara.Shared
         /// </summary>
         public static string ExtractPart(string whole, char[] separator, string prefix, bool removePrefix)
         {
-            var springCell = whole.SplitString(separator);
+            var springCell = Utils.SplitString(whole, separator);
             if (prefix == "font-size:")
             {
                 ArrayList al = new ArrayList();
@@ -447,7 +447,7 @@ namespace Selnomex.Tara.Shared
         /// </summary>
         public static string GetInitials(string fullname)
         {
-            string[] sName = fullname.SplitString(null);
+            string[] sName = Utils.SplitString(fullname, null);
             var initials = new StringBuilder();
             foreach (string name in sName)
             {
@@ -889,7 +889,7 @@ namespace Selnomex.Tara.Shared
         /// If strings are equal, returns <c>true</c>, otherwise <c>false</c>.
         /// </returns>
         public static bool EqualsForInvariantCulture(
-            string strA,
+            this string strA,
             string strB,
             bool invariantCulture = true,
             bool ignoreCase = true,

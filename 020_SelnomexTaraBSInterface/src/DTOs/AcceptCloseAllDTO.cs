@@ -6,7 +6,7 @@ namespace Selnomex.Tara.BSInterface.DTOs
     /// Per-outcome counts from a bulk accept-and-close, with the paragraphs it touched.
     /// </summary>
     [Serializable]
-    public class AcceptCloseAllDTO
+    public class AcceptCloseAllDTO : BusinessObjectDTO
     {
         public int AcceptedClosedCount { get; set; }
         public int ConflictingCount { get; set; }

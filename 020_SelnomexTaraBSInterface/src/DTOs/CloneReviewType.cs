@@ -6,6 +6,8 @@ namespace Selnomex.Tara.BSInterface.DTOs
     public enum CloneReviewType
     {
         FinalCopy,
-        OriginalCopy        
+        OriginalCopy,
+        Normal,
+        Cloned
     }
 }

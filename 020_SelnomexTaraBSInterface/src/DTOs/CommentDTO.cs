@@ -10,6 +10,45 @@ namespace Selnomex.Tara.BSInterface.DTOs
     [Serializable]
     public class CommentDTO
     {
+        /// <summary>
+        /// CommentType codes, the same as the COMMENT_TYPE_ codes in Comments.
+        /// </summary>
+        public static class Types
+        {
+            public const string Proposed = Comments.COMMENT_TYPE_PROPOSED_CHANGE;
+        }
+
+        /// <summary>
+        /// Record type and stored property names; each name is the DTO field it fills.
+        /// </summary>
+        public const string RECORD_TYPE            = "Comment";
+        public const string DOCUMENT_ID            = "DocumentId";
+        public const string REVIEW_ID              = "ReviewId";
+        public const string PARAGRAPH_ID           = "ParagraphId";
+        public const string LOCATION               = "Location";
+        public const string PARENT_COMMENT_ID      = "ParentCommentId";
+        public const string COMMENT_NUMBER         = "CommentNumber";
+        public const string THREAD_COMMENT_ID      = "ThreadCommentId";
+        public const string SUBJECT_ID             = "SubjectId";
+        public const string RECONCILE_SUBJECT_ID   = "ReconcileSubjectId";
+        public const string COMMENT_DATA           = "CommentData";
+        public const string ATTACH_DOCUMENT_ID     = "AttachDocumentId";
+        public const string ATTACH_FILE_NAME       = "AttachFileName";
+        public const string STATUS                 = "Status";
+        public const string CREATE_DATE            = "CreateDate";
+        public const string UPDATE_DATE            = "UpdateDate";
+        public const string COMMENT_TYPE           = "CommentType";
+        public const string COMMENT_TEXT           = "CommentText";
+        public const string PARAGRAPH_TEXT         = "ParagraphText";
+        public const string ORIGINAL_TEXT          = "OriginalText";
+        public const string RECONCILE_TEXT         = "ReconcileText";
+        public const string CATEGORY_TEXT          = "CategoryText";
+        public const string REVIEWER_CATEGORY_TEXT = "ReviewerCategoryText";
+        public const string COMMENT_SEQUENCE       = "CommentSequence";
+        public const string PUBLISH_TO_MASTER      = "PublishToMaster";
+        public const string SUBREVIEW_COMMENT_ID   = "SubReviewCommentId";
+        public const string MERGED_COMMENT_ID      = "MergedCommentId";
+
         public int ObjectId;
         public int DocumentId;
         public int ReviewId;
@@ -81,6 +120,16 @@ namespace Selnomex.Tara.BSInterface.DTOs
     [Serializable]
     public class CommentHistoryDTO
     {
+        /// <summary>
+        /// Record type and stored property names; each name is the DTO field it fills.
+        /// </summary>
+        public const string RECORD_TYPE    = "CommentHistory";
+        public const string COMMENT_ID     = "CommentId";
+        public const string SUBJECT_ID     = "SubjectId";
+        public const string UPDATE_DATE    = "UpdateDate";
+        public const string COMMENT_ACTION = "CommentAction";
+        public const string STATUS         = "Status";
+
         public int ObjectId; 
         public int CommentId;  
         public int SubjectId;

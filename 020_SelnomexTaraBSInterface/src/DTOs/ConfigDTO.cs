@@ -10,6 +10,29 @@ namespace Selnomex.Tara.BSInterface.DTOs
     [Serializable]
     public class ConfigDTO
     {
+        /// <summary>
+        /// Record type and stored property names; each name is the DTO field it fills.
+        /// </summary>
+        public const string RECORD_TYPE     = "Config";
+        public const string REF_OBJECT_TYPE = "RefObjectType";
+        public const string REF_OBJECT_ID   = "RefObjectId";
+        public const string ENTRY_NAME      = "EntryName";
+        public const string STRING_PARAM1   = "StringParam1";
+        public const string STRING_PARAM2   = "StringParam2";
+        public const string INT_PARAM1      = "IntParam1";
+        public const string INT_PARAM2      = "IntParam2";
+        public const string DATE_PARAM1     = "DateParam1";
+        public const string DATE_PARAM2     = "DateParam2";
+        public const string TEXT_PARAM1     = "TextParam1";
+        public const string ALLOW_OVERRIDE  = "AllowOverride";
+
+        /// <summary>
+        /// Owner types to look entries up on. Server-wide entries sit on the root workgroup (id 1).
+        /// </summary>
+        public const Configs.ObjectType REVIEW_OBJECT_TYPE    = Configs.ObjectType.REVIEW;
+        public const Configs.ObjectType WORKGROUP_OBJECT_TYPE = Configs.ObjectType.WORKGROUP;
+        public const Configs.ObjectType OBJ_SERVER            = Configs.ObjectType.WORKGROUP;
+
         public int ObjectId;
         public string RefObjectType;
         public int RefObjectId;   

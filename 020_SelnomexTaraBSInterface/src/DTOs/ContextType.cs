@@ -10,6 +10,15 @@ namespace Selnomex.Tara.BSInterface.DTOs
         ProposedChanges,
         Comment,
         CommentReply,
-        Reconcile
+        Reconcile,
+        Standard,
+        Resolved,
+        Delete,
+        Paragraph,
+        ParagraphComment,
+        ParagraphCommentReply,
+        OpenChange,
+        Reply,
+        ReplyHeadComment
     }
 }

@@ -4,6 +4,15 @@ namespace Selnomex.Tara.BSInterface.DTOs
     [Serializable]
     public class DistEntryDTO
     {
+        /// <summary>
+        /// Record type and stored property names; each name is the DTO field it fills.
+        /// </summary>
+        public const string RECORD_TYPE       = "DistEntry";
+        public const string DIST_LIST_ID      = "DistListId";
+        public const string SUBJECT_ID        = "SubjectId";
+        public const string ROLE              = "Role";
+        public const string MANAGER_DELEGATOR = "ManagerDelegator";
+
         public int ObjectId;
         public int DistListId;
         public int SubjectId;
@@ -22,6 +31,14 @@ namespace Selnomex.Tara.BSInterface.DTOs
     [Serializable]
     public class DistListDTO
     {
+        /// <summary>
+        /// Record type and stored property names; each name is the DTO field it fills.
+        /// </summary>
+        public const string RECORD_TYPE        = "DistList";
+        public const string OWNER_WORKGROUP_ID = "OwnerWorkgroupId";
+        public const string OWNER_SUBJECT_ID   = "OwnerSubjectId";
+        public const string TITLE              = "Title";
+
         public int ObjectId;
         public int OwnerWorkgroupId;
         public int OwnerSubjectId;

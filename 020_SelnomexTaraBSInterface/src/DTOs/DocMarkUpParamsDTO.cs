@@ -88,5 +88,19 @@ namespace Selnomex.Tara.BSInterface.DTOs
         public bool IsClone { get; set; }
         public string CustomTag { get; set; }
         public string FileType { get; set; }
+
+        /// <summary>
+        /// Whether redactions are burnt into a PDF download. This is the burnAllRedaction
+        /// attribute of CustomSelection; without a selection or the attribute, redactions are
+        /// burnt.
+        /// </summary>
+        public bool GetIsBurnRedaction()
+        {
+            if (CustomSelection == null || !CustomSelection.HasAttribute("burnAllRedaction"))
+            {
+                return true;
+            }
+            return XmlConvert.ToBoolean(CustomSelection.GetAttribute("burnAllRedaction"));
+        }
     }
 }

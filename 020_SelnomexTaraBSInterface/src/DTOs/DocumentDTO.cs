@@ -8,6 +8,38 @@ namespace Selnomex.Tara.BSInterface.DTOs
     [Serializable]
     public class DocumentDTO
     {
+        /// <summary>
+        /// Record type and stored property names; each name is the DTO field it fills.
+        /// </summary>
+        public const string RECORD_TYPE          = "Document";
+        public const string REVIEW_ID            = "ReviewId";
+        public const string WORKGROUP_ID         = "WorkgroupId";
+        public const string FOLDER_ID            = "FolderId";
+        public const string FILE_NAME            = "FileName";
+        public const string FORMAT_NAME          = "FormatName";
+        public const string CONTENT_TYPE         = "ContentType";
+        public const string TOC_LEVEL            = "TocLevel";
+        public const string DOC_SEQUENCE         = "DocSequence";
+        public const string TITLE                = "Title";
+        public const string CREATE_DATE          = "CreateDate";
+        public const string CONVERT_STATUS       = "ConvertStatus";
+        public const string EXT_REF              = "ExtRef";
+        public const string EXT_SOURCE           = "ExtSource";
+        public const string SERVER_VERSION       = "ServerVersion";
+        public const string MODIFICATION_COUNT   = "ModificationCount";
+        public const string DOCUMENT_TYPE        = "DocumentType";
+        public const string ALWAYS_CREATE_REVIEW = "AlwaysCreateReview";
+        public const string TAGS                 = "Tags";
+        public const string DELETED              = "Deleted";
+        public const string PUBLISH_STATUS       = "PublishStatus";
+        public const string ADVANCED_SETTING     = "AdvancedSetting";
+        public const string PCC_GUID             = "PccGuid";
+
+        /// <summary>
+        /// ConvertStatus once preparation has finished.
+        /// </summary>
+        public const string CONVERT_STATUS_COMPLETE = "C";
+
         public int ObjectId; 
         public int ReviewId; 
         public int WorkgroupId;

@@ -18,6 +18,16 @@ namespace Selnomex.Tara.BSInterface.DTOs
     [Serializable]
     public class EditRoleDTO
     {
+        /// <summary>
+        /// Record type and stored property names; each name is the DTO field it fills.
+        /// </summary>
+        public const string RECORD_TYPE      = "EditRole";
+        public const string EDIT_ID          = "EditId";
+        public const string SUBJECT_ID       = "SubjectId";
+        public const string REVIEW_ZONE_ROLE = "ReviewZoneRole";
+        public const string IS_CONTRIBUTOR   = "IsContributor";
+        public const string CHECK_OUT        = "CheckOut";
+
         public int ObjectId;
         public int EditId;
         public int SubjectId;

@@ -7,6 +7,12 @@ namespace Selnomex.Tara.BSInterface.DTOs
     {
         None,
         Rating,
-        Bullet
+        Bullet,
+        /// <summary>
+        /// Groups of feedback types, named after the adapter classes they stand for.
+        /// </summary>
+        SurveyFeedback,
+        PollingFeedback,
+        General
     }
 }

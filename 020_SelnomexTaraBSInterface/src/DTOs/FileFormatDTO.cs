@@ -14,6 +14,21 @@ namespace Selnomex.Tara.BSInterface.DTOs
     public class FileFormatDTO
     {        
         /// <summary>
+        /// FormatName values of the formats that callers pick out by name.
+        /// </summary>
+        public static class Names
+        {
+            public const string MSWord     = "MSWord";
+            public const string MSWordDocm = "MSWordDocm";
+            public const string MSWordDocx = "MSWordDocx";
+            public const string MSWordDot  = "MSWordDot";
+            public const string MSWordDotm = "MSWordDotm";
+            public const string MSWordDotx = "MSWordDotx";
+            public const string MSWordRtf  = "MSWordRtf";
+            public const string PDF        = "PDF";
+        }
+
+        /// <summary>
         /// The Default fields name what to use when saving. The plural arrays list alternatives
         /// that are also recognised when reading.
         /// </summary>

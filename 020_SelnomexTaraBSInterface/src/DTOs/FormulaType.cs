@@ -10,6 +10,12 @@ namespace Selnomex.Tara.BSInterface.DTOs
         NONE,
         STANDALONE,
         MASTER,
-        REFERENCE
+        REFERENCE,
+        /// <summary>
+        /// Value and Array are the type names the document map gives a cell's formulas; Value is
+        /// taken when none is given.
+        /// </summary>
+        Value,
+        Array
     }
 }

@@ -8,6 +8,13 @@ namespace Selnomex.Tara.BSInterface.DTOs
     [Serializable]
     public class GenerateDocumentFragmentAuditDTO
     {
+        /// <summary>
+        /// Stored property names; each name is the DTO field it fills.
+        /// </summary>
+        public const string GEN_DOC_AUDIT_ID        = "GenDocAuditId";
+        public const string FRAGMENT_DOCUMENT_ID    = "FragmentDocumentId";
+        public const string FRAGMENT_DOCUMENT_TITLE = "FragmentDocumentTitle";
+
         public int ObjectId;
         public int GenDocAuditId;
         public int FragmentDocumentId;
@@ -17,6 +24,16 @@ namespace Selnomex.Tara.BSInterface.DTOs
     [Serializable]
     public class GenerateDocumentAuditDTO
     {
+        /// <summary>
+        /// Stored property names; each name is the DTO field it fills.
+        /// </summary>
+        public const string SUBJECT_ID              = "SubjectId";
+        public const string WORKGROUP_ID            = "WorkgroupId";
+        public const string GENERATE_DATE           = "GenerateDate";
+        public const string GEN_DOC_TITLE           = "GenDocTitle";
+        public const string TEMPLATE_DOCUMENT_ID    = "TemplateDocumentId";
+        public const string TEMPLATE_DOCUMENT_TITLE = "TemplateDocumentTitle";
+
         public int ObjectId;
         public int SubjectId;
         public int WorkgroupId;

@@ -18,7 +18,13 @@ namespace Selnomex.Tara.BSInterface.DTOs
             /// <summary>
             /// The fallback for links that fit none of the types above.
             /// </summary>
-            Others
+            Others,
+            InternalHyperlink,
+            CommentHyperlink,
+            FootnoteHyperlink,
+            EndnoteHyperlink,
+            BookmarkHyperlink,
+            ExternalHyperlink
         }
 
         public string UniqueId;

@@ -9,6 +9,18 @@ namespace Selnomex.Tara.BSInterface.DTOs
     [Serializable]
     public class ListParticipantParamsDTO
     {
+        /// <summary>
+        /// Values for SortBy. Any other value leaves the list unordered.
+        /// </summary>
+        public enum SortByColumn
+        {
+            None = 0,
+            ParticipantStatus = Participants.SORT_BY_PARTICIPANT_STATUS,
+            ReviewStatus = Participants.SORT_BY_REVIEW_STATUS,
+            EndDate = Participants.SORT_BY_END_DATE,
+            Title = Participants.SORT_BY_REVIEW_TITLE
+        }
+
         public int SubjectId;
         public int WorkgroupId;    //for master only
         public string[] Status;

@@ -27,5 +27,16 @@ namespace Selnomex.Tara.BSInterface.DTOs
         public int SubjectId;
         public DateTime CreateDate;
         public DateTime UpdateDate;
+
+        /// <summary>
+        /// Flags read from the document map's paragraph node. IsNewParagraph marks a paragraph
+        /// added during the review, which the original document does not hold.
+        /// </summary>
+        public bool ContainsObjects;
+        public bool ContainsFEObjects;
+        public bool ContainsPictObjects;
+        public bool containsDrawingObjects;
+        public bool IsPlainTextControl;
+        public bool IsNewParagraph;
     }
 }

@@ -8,6 +8,14 @@ namespace Selnomex.Tara.BSInterface.DTOs
     [Serializable]
     public class ReviewDTO
     {
+        /// <summary>
+        /// Status type and review status codes, the same as in StatusCodes.
+        /// </summary>
+        public const string OBJECT_TYPE    = StatusCodes.STATUS_TYPE_REVIEW;
+        public const string STATUS_NEW     = StatusCodes.STATUS_REVIEW_NOT_STARTED;
+        public const string STATUS_ONHOLD  = StatusCodes.STATUS_REVIEW_ON_HOLD;
+        public const string STATUS_STARTED = StatusCodes.STATUS_REVIEW_STARTING;
+
         public int ObjectId;
         public int OwnerId;             //Owner of the Review
         public SubjectDTO OwnerSubjectDTO;

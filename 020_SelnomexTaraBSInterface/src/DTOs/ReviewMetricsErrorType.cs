@@ -8,6 +8,8 @@ namespace Selnomex.Tara.BSInterface.DTOs
         Valid,
         BadInput,
         OutOfRange,
-        TooLong
+        TooLong,
+        Mandatory,
+        NotInRange
     }
 }

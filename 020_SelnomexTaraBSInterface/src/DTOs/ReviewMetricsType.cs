@@ -12,6 +12,11 @@ namespace Selnomex.Tara.BSInterface.DTOs
         None = 0,
         String,
         Integer,
-        Selection
+        Selection,
+        Unknown,
+        Text,
+        OpenText,
+        Selections,
+        PreDefined
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Selnomex.Tara.BSInterface.DTOs;
 
 namespace Selnomex.Tara.Shared.FileFormats.MSExcel
 {

@@ -108,6 +108,33 @@ namespace Selnomex.Tara.Shared.FileFormats.MSWord
         /// Deletable content type. This is combination of Office Math and the field codes other than INCLUDETEXT
         /// </summary>
         DeletableContentType = OfficeMath | FieldCodeSimple | FieldCodeBeginEnd | FieldCodeSimplePage | FieldCodeComplexPage,
+
+        /// <summary>
+        /// Footnote reference mark - Word 2007 and above
+        /// </summary>
+        FootnoteReference2007AndAbove = 1 << 19, // 524288
+        /// <summary>
+        /// Footnote reference mark - below Word 2007
+        /// </summary>
+        FootnoteReference2007AndBelow = 1 << 20, // 1048576
+        /// <summary>
+        /// Endnote reference mark - below Word 2007
+        /// </summary>
+        EndnoteReference2007AndBelow = 1 << 21, // 2097152
+        /// <summary>
+        /// Endnote reference mark - Word 2007 and above
+        /// </summary>
+        EndnoteReference2007AndAbove = 1 << 22, // 4194304
+        /// <summary>
+        /// Hyperlink
+        /// </summary>
+        Hyperlink = 1 << 23, // 8388608
+
+        /// <summary>
+        /// Word controls that are tracked and shown to the reviewer: legacy form fields and content
+        /// controls (the combo box is editable, so it is not one of them).
+        /// </summary>
+        ContentTypesToShow = LegacyControl | ContentControl,
     }
 
     /// <summary>
