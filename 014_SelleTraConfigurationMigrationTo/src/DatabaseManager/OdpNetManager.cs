@@ -33,9 +33,29 @@ namespace SelleTraConfigurationMigrationTool.DatabaseManager
         }
 
 
+        /// <summary>
+        /// Reads T_SchemaInfo as SqlServerManager does; returns null on any failure, including a
+        /// missing table or an empty result.
+        /// </summary>
         public string GetSelleTraServerVersion()
         {
-            return null;
+            string version = null;
+            using (OracleConnection connection = new OracleConnection(ConnectionString))
+            {
+                try
+                {
+                    connection.Open();
+                    using (OracleCommand command = new OracleCommand(Constant.VERSION_SELECT_SQL, connection))
+                    {
+                        version = command.ExecuteScalar().ToString();
+                    }
+                }
+                catch (Exception)
+                {
+
+                }
+            }
+            return version;
         }
     }
 }
