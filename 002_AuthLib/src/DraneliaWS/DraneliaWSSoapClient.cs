@@ -1,26 +1,26 @@
-namespace AuthLib.DraneliaWS {
+namespace AuthLib.TaraWS {
     using System;
 
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    public class DraneliaWSSoapClient :  System.ServiceModel.ClientBase<DraneliaWSSoap>, DraneliaWSSoap {
+    public class TaraWSSoapClient :  System.ServiceModel.ClientBase<TaraWSSoap>, TaraWSSoap {
         
-        public DraneliaWSSoapClient() {
+        public TaraWSSoapClient() {
         }
         
-        public DraneliaWSSoapClient(string endpointConfigurationName) : 
+        public TaraWSSoapClient(string endpointConfigurationName) : 
                 base(endpointConfigurationName) {
         }
         
-        public DraneliaWSSoapClient(string endpointConfigurationName, string remoteAddress) : 
+        public TaraWSSoapClient(string endpointConfigurationName, string remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress) {
         }
         
-        public DraneliaWSSoapClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
+        public TaraWSSoapClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress) {
         }
         
-        public DraneliaWSSoapClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
+        public TaraWSSoapClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(binding, remoteAddress) {
         }
         
@@ -409,7 +409,7 @@ namespace AuthLib.DraneliaWS {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        ListCommentsByThreadForParagraphResponse DraneliaWSSoap.ListCommentsByThreadForParagraph(ListCommentsByThreadForParagraphRequest request) {
+        ListCommentsByThreadForParagraphResponse TaraWSSoap.ListCommentsByThreadForParagraph(ListCommentsByThreadForParagraphRequest request) {
             return base.Channel.ListCommentsByThreadForParagraph(request);
         }
         
@@ -417,12 +417,12 @@ namespace AuthLib.DraneliaWS {
             ListCommentsByThreadForParagraphRequest inValue = new ListCommentsByThreadForParagraphRequest();
             inValue.loginContextId = loginContextId;
             inValue.listCommentParamsDto = listCommentParamsDto;
-            ListCommentsByThreadForParagraphResponse retVal = ((DraneliaWSSoap)(this)).ListCommentsByThreadForParagraph(inValue);
+            ListCommentsByThreadForParagraphResponse retVal = ((TaraWSSoap)(this)).ListCommentsByThreadForParagraph(inValue);
             return retVal.ListCommentsByThreadForParagraphResult;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.Threading.Tasks.Task<ListCommentsByThreadForParagraphResponse> DraneliaWSSoap.ListCommentsByThreadForParagraphAsync(ListCommentsByThreadForParagraphRequest request) {
+        System.Threading.Tasks.Task<ListCommentsByThreadForParagraphResponse> TaraWSSoap.ListCommentsByThreadForParagraphAsync(ListCommentsByThreadForParagraphRequest request) {
             return base.Channel.ListCommentsByThreadForParagraphAsync(request);
         }
         
@@ -430,11 +430,11 @@ namespace AuthLib.DraneliaWS {
             ListCommentsByThreadForParagraphRequest inValue = new ListCommentsByThreadForParagraphRequest();
             inValue.loginContextId = loginContextId;
             inValue.listCommentParamsDto = listCommentParamsDto;
-            return ((DraneliaWSSoap)(this)).ListCommentsByThreadForParagraphAsync(inValue);
+            return ((TaraWSSoap)(this)).ListCommentsByThreadForParagraphAsync(inValue);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        ListCommentsByThreadForDocumentResponse DraneliaWSSoap.ListCommentsByThreadForDocument(ListCommentsByThreadForDocumentRequest request) {
+        ListCommentsByThreadForDocumentResponse TaraWSSoap.ListCommentsByThreadForDocument(ListCommentsByThreadForDocumentRequest request) {
             return base.Channel.ListCommentsByThreadForDocument(request);
         }
         
@@ -442,12 +442,12 @@ namespace AuthLib.DraneliaWS {
             ListCommentsByThreadForDocumentRequest inValue = new ListCommentsByThreadForDocumentRequest();
             inValue.loginContextId = loginContextId;
             inValue.listCommentParamsDto = listCommentParamsDto;
-            ListCommentsByThreadForDocumentResponse retVal = ((DraneliaWSSoap)(this)).ListCommentsByThreadForDocument(inValue);
+            ListCommentsByThreadForDocumentResponse retVal = ((TaraWSSoap)(this)).ListCommentsByThreadForDocument(inValue);
             return retVal.ListCommentsByThreadForDocumentResult;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.Threading.Tasks.Task<ListCommentsByThreadForDocumentResponse> DraneliaWSSoap.ListCommentsByThreadForDocumentAsync(ListCommentsByThreadForDocumentRequest request) {
+        System.Threading.Tasks.Task<ListCommentsByThreadForDocumentResponse> TaraWSSoap.ListCommentsByThreadForDocumentAsync(ListCommentsByThreadForDocumentRequest request) {
             return base.Channel.ListCommentsByThreadForDocumentAsync(request);
         }
         
@@ -455,7 +455,7 @@ namespace AuthLib.DraneliaWS {
             ListCommentsByThreadForDocumentRequest inValue = new ListCommentsByThreadForDocumentRequest();
             inValue.loginContextId = loginContextId;
             inValue.listCommentParamsDto = listCommentParamsDto;
-            return ((DraneliaWSSoap)(this)).ListCommentsByThreadForDocumentAsync(inValue);
+            return ((TaraWSSoap)(this)).ListCommentsByThreadForDocumentAsync(inValue);
         }
         
         public ParagraphCommentDetailsDTO[] GetParagraphCommentDetails(string loginContextId, ListCommentParamsDTO listCommentParamsDto, string originalText) {
@@ -1155,7 +1155,7 @@ namespace AuthLib.DraneliaWS {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        MakeOfflineDataPacketResponse DraneliaWSSoap.MakeOfflineDataPacket(MakeOfflineDataPacketRequest request) {
+        MakeOfflineDataPacketResponse TaraWSSoap.MakeOfflineDataPacket(MakeOfflineDataPacketRequest request) {
             return base.Channel.MakeOfflineDataPacket(request);
         }
         
@@ -1163,12 +1163,12 @@ namespace AuthLib.DraneliaWS {
             MakeOfflineDataPacketRequest inValue = new MakeOfflineDataPacketRequest();
             inValue.loginContextId = loginContextId;
             inValue.reviewId = reviewId;
-            MakeOfflineDataPacketResponse retVal = ((DraneliaWSSoap)(this)).MakeOfflineDataPacket(inValue);
+            MakeOfflineDataPacketResponse retVal = ((TaraWSSoap)(this)).MakeOfflineDataPacket(inValue);
             return retVal.MakeOfflineDataPacketResult;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.Threading.Tasks.Task<MakeOfflineDataPacketResponse> DraneliaWSSoap.MakeOfflineDataPacketAsync(MakeOfflineDataPacketRequest request) {
+        System.Threading.Tasks.Task<MakeOfflineDataPacketResponse> TaraWSSoap.MakeOfflineDataPacketAsync(MakeOfflineDataPacketRequest request) {
             return base.Channel.MakeOfflineDataPacketAsync(request);
         }
         
@@ -1176,30 +1176,30 @@ namespace AuthLib.DraneliaWS {
             MakeOfflineDataPacketRequest inValue = new MakeOfflineDataPacketRequest();
             inValue.loginContextId = loginContextId;
             inValue.reviewId = reviewId;
-            return ((DraneliaWSSoap)(this)).MakeOfflineDataPacketAsync(inValue);
+            return ((TaraWSSoap)(this)).MakeOfflineDataPacketAsync(inValue);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        GetOfflineClientWebResponse DraneliaWSSoap.GetOfflineClientWeb(GetOfflineClientWebRequest request) {
+        GetOfflineClientWebResponse TaraWSSoap.GetOfflineClientWeb(GetOfflineClientWebRequest request) {
             return base.Channel.GetOfflineClientWeb(request);
         }
         
         public byte[] GetOfflineClientWeb(string loginContextId) {
             GetOfflineClientWebRequest inValue = new GetOfflineClientWebRequest();
             inValue.loginContextId = loginContextId;
-            GetOfflineClientWebResponse retVal = ((DraneliaWSSoap)(this)).GetOfflineClientWeb(inValue);
+            GetOfflineClientWebResponse retVal = ((TaraWSSoap)(this)).GetOfflineClientWeb(inValue);
             return retVal.GetOfflineClientWebResult;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.Threading.Tasks.Task<GetOfflineClientWebResponse> DraneliaWSSoap.GetOfflineClientWebAsync(GetOfflineClientWebRequest request) {
+        System.Threading.Tasks.Task<GetOfflineClientWebResponse> TaraWSSoap.GetOfflineClientWebAsync(GetOfflineClientWebRequest request) {
             return base.Channel.GetOfflineClientWebAsync(request);
         }
         
         public System.Threading.Tasks.Task<GetOfflineClientWebResponse> GetOfflineClientWebAsync(string loginContextId) {
             GetOfflineClientWebRequest inValue = new GetOfflineClientWebRequest();
             inValue.loginContextId = loginContextId;
-            return ((DraneliaWSSoap)(this)).GetOfflineClientWebAsync(inValue);
+            return ((TaraWSSoap)(this)).GetOfflineClientWebAsync(inValue);
         }
         
         public SystemConnectorDTO GetSystemConnectorDTO(string accessKey, string sysconname) {
@@ -2139,7 +2139,7 @@ namespace AuthLib.DraneliaWS {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        GetDocumentContentsResponse DraneliaWSSoap.GetDocumentContents(GetDocumentContentsRequest request) {
+        GetDocumentContentsResponse TaraWSSoap.GetDocumentContents(GetDocumentContentsRequest request) {
             return base.Channel.GetDocumentContents(request);
         }
         
@@ -2147,12 +2147,12 @@ namespace AuthLib.DraneliaWS {
             GetDocumentContentsRequest inValue = new GetDocumentContentsRequest();
             inValue.loginContextId = loginContextId;
             inValue.docMarkUpParamsDTO = docMarkUpParamsDTO;
-            GetDocumentContentsResponse retVal = ((DraneliaWSSoap)(this)).GetDocumentContents(inValue);
+            GetDocumentContentsResponse retVal = ((TaraWSSoap)(this)).GetDocumentContents(inValue);
             return retVal.GetDocumentContentsResult;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.Threading.Tasks.Task<GetDocumentContentsResponse> DraneliaWSSoap.GetDocumentContentsAsync(GetDocumentContentsRequest request) {
+        System.Threading.Tasks.Task<GetDocumentContentsResponse> TaraWSSoap.GetDocumentContentsAsync(GetDocumentContentsRequest request) {
             return base.Channel.GetDocumentContentsAsync(request);
         }
         
@@ -2160,7 +2160,7 @@ namespace AuthLib.DraneliaWS {
             GetDocumentContentsRequest inValue = new GetDocumentContentsRequest();
             inValue.loginContextId = loginContextId;
             inValue.docMarkUpParamsDTO = docMarkUpParamsDTO;
-            return ((DraneliaWSSoap)(this)).GetDocumentContentsAsync(inValue);
+            return ((TaraWSSoap)(this)).GetDocumentContentsAsync(inValue);
         }
         
         public bool isPdfDocumentWithMap(string loginContextId, string formatName, int documentId, int modificationCount) {
@@ -2188,7 +2188,7 @@ namespace AuthLib.DraneliaWS {
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        GetShortReconReportAsWordResponse DraneliaWSSoap.GetShortReconReportAsWord(GetShortReconReportAsWordRequest request) {
+        GetShortReconReportAsWordResponse TaraWSSoap.GetShortReconReportAsWord(GetShortReconReportAsWordRequest request) {
             return base.Channel.GetShortReconReportAsWord(request);
         }
         
@@ -2199,12 +2199,12 @@ namespace AuthLib.DraneliaWS {
             inValue.reviewId = reviewId;
             inValue.supportRichText = supportRichText;
             inValue.paramDto = paramDto;
-            GetShortReconReportAsWordResponse retVal = ((DraneliaWSSoap)(this)).GetShortReconReportAsWord(inValue);
+            GetShortReconReportAsWordResponse retVal = ((TaraWSSoap)(this)).GetShortReconReportAsWord(inValue);
             return retVal.GetShortReconReportAsWordResult;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.Threading.Tasks.Task<GetShortReconReportAsWordResponse> DraneliaWSSoap.GetShortReconReportAsWordAsync(GetShortReconReportAsWordRequest request) {
+        System.Threading.Tasks.Task<GetShortReconReportAsWordResponse> TaraWSSoap.GetShortReconReportAsWordAsync(GetShortReconReportAsWordRequest request) {
             return base.Channel.GetShortReconReportAsWordAsync(request);
         }
         
@@ -2215,11 +2215,11 @@ namespace AuthLib.DraneliaWS {
             inValue.reviewId = reviewId;
             inValue.supportRichText = supportRichText;
             inValue.paramDto = paramDto;
-            return ((DraneliaWSSoap)(this)).GetShortReconReportAsWordAsync(inValue);
+            return ((TaraWSSoap)(this)).GetShortReconReportAsWordAsync(inValue);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        GetReconReportAsWordResponse DraneliaWSSoap.GetReconReportAsWord(GetReconReportAsWordRequest request) {
+        GetReconReportAsWordResponse TaraWSSoap.GetReconReportAsWord(GetReconReportAsWordRequest request) {
             return base.Channel.GetReconReportAsWord(request);
         }
         
@@ -2230,12 +2230,12 @@ namespace AuthLib.DraneliaWS {
             inValue.reviewId = reviewId;
             inValue.supportRichText = supportRichText;
             inValue.paramDto = paramDto;
-            GetReconReportAsWordResponse retVal = ((DraneliaWSSoap)(this)).GetReconReportAsWord(inValue);
+            GetReconReportAsWordResponse retVal = ((TaraWSSoap)(this)).GetReconReportAsWord(inValue);
             return retVal.GetReconReportAsWordResult;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.Threading.Tasks.Task<GetReconReportAsWordResponse> DraneliaWSSoap.GetReconReportAsWordAsync(GetReconReportAsWordRequest request) {
+        System.Threading.Tasks.Task<GetReconReportAsWordResponse> TaraWSSoap.GetReconReportAsWordAsync(GetReconReportAsWordRequest request) {
             return base.Channel.GetReconReportAsWordAsync(request);
         }
         
@@ -2246,11 +2246,11 @@ namespace AuthLib.DraneliaWS {
             inValue.reviewId = reviewId;
             inValue.supportRichText = supportRichText;
             inValue.paramDto = paramDto;
-            return ((DraneliaWSSoap)(this)).GetReconReportAsWordAsync(inValue);
+            return ((TaraWSSoap)(this)).GetReconReportAsWordAsync(inValue);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        GetReconReportAsWordDocumentContentsResponse DraneliaWSSoap.GetReconReportAsWordDocumentContents(GetReconReportAsWordDocumentContentsRequest request) {
+        GetReconReportAsWordDocumentContentsResponse TaraWSSoap.GetReconReportAsWordDocumentContents(GetReconReportAsWordDocumentContentsRequest request) {
             return base.Channel.GetReconReportAsWordDocumentContents(request);
         }
         
@@ -2261,12 +2261,12 @@ namespace AuthLib.DraneliaWS {
             inValue.supportRichText = supportRichText;
             inValue.summaryEl = summaryEl;
             inValue.reportParamEL = reportParamEL;
-            GetReconReportAsWordDocumentContentsResponse retVal = ((DraneliaWSSoap)(this)).GetReconReportAsWordDocumentContents(inValue);
+            GetReconReportAsWordDocumentContentsResponse retVal = ((TaraWSSoap)(this)).GetReconReportAsWordDocumentContents(inValue);
             return retVal.GetReconReportAsWordDocumentContentsResult;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.Threading.Tasks.Task<GetReconReportAsWordDocumentContentsResponse> DraneliaWSSoap.GetReconReportAsWordDocumentContentsAsync(GetReconReportAsWordDocumentContentsRequest request) {
+        System.Threading.Tasks.Task<GetReconReportAsWordDocumentContentsResponse> TaraWSSoap.GetReconReportAsWordDocumentContentsAsync(GetReconReportAsWordDocumentContentsRequest request) {
             return base.Channel.GetReconReportAsWordDocumentContentsAsync(request);
         }
         
@@ -2277,11 +2277,11 @@ namespace AuthLib.DraneliaWS {
             inValue.supportRichText = supportRichText;
             inValue.summaryEl = summaryEl;
             inValue.reportParamEL = reportParamEL;
-            return ((DraneliaWSSoap)(this)).GetReconReportAsWordDocumentContentsAsync(inValue);
+            return ((TaraWSSoap)(this)).GetReconReportAsWordDocumentContentsAsync(inValue);
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        GetReconReportAsWordDocumentContents21 DraneliaWSSoap.GetReconReportAsWordDocumentContents1(GetReconReportAsWordDocumentContents2 request) {
+        GetReconReportAsWordDocumentContents21 TaraWSSoap.GetReconReportAsWordDocumentContents1(GetReconReportAsWordDocumentContents2 request) {
             return base.Channel.GetReconReportAsWordDocumentContents1(request);
         }
         
@@ -2293,12 +2293,12 @@ namespace AuthLib.DraneliaWS {
             inValue.isShortReport = isShortReport;
             inValue.summaryEl = summaryEl;
             inValue.reportParamEL = reportParamEL;
-            GetReconReportAsWordDocumentContents21 retVal = ((DraneliaWSSoap)(this)).GetReconReportAsWordDocumentContents1(inValue);
+            GetReconReportAsWordDocumentContents21 retVal = ((TaraWSSoap)(this)).GetReconReportAsWordDocumentContents1(inValue);
             return retVal.GetReconReportAsWordDocumentContents2Result;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-        System.Threading.Tasks.Task<GetReconReportAsWordDocumentContents21> DraneliaWSSoap.GetReconReportAsWordDocumentContents1Async(GetReconReportAsWordDocumentContents2 request) {
+        System.Threading.Tasks.Task<GetReconReportAsWordDocumentContents21> TaraWSSoap.GetReconReportAsWordDocumentContents1Async(GetReconReportAsWordDocumentContents2 request) {
             return base.Channel.GetReconReportAsWordDocumentContents1Async(request);
         }
         
@@ -2310,7 +2310,7 @@ namespace AuthLib.DraneliaWS {
             inValue.isShortReport = isShortReport;
             inValue.summaryEl = summaryEl;
             inValue.reportParamEL = reportParamEL;
-            return ((DraneliaWSSoap)(this)).GetReconReportAsWordDocumentContents1Async(inValue);
+            return ((TaraWSSoap)(this)).GetReconReportAsWordDocumentContents1Async(inValue);
         }
         
         public ReviewDocumentDTO[] ListReviewDocuments(string loginContextId, int reviewId, bool includeReferenceOnly, bool includeNonPrepared) {

@@ -264,4 +264,147 @@ namespace AuthLib.TaraWS
             this.reportParamEL = reportParamEL;
         }
     }
+
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="GetOfflineClientWeb", WrapperNamespace="http://selnomex.com/tara/taraws", IsWrapped=true)]
+    public class GetOfflineClientWebRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://selnomex.com/tara/taraws", Order=0)]
+        public string loginContextId;
+
+        public GetOfflineClientWebRequest() {
+        }
+
+        public GetOfflineClientWebRequest(string loginContextId) {
+            this.loginContextId = loginContextId;
+        }
+    }
+
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="GetOfflineClientWebResponse", WrapperNamespace="http://selnomex.com/tara/taraws", IsWrapped=true)]
+    public class GetOfflineClientWebResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://selnomex.com/tara/taraws", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
+        public byte[] GetOfflineClientWebResult;
+
+        public GetOfflineClientWebResponse() {
+        }
+
+        public GetOfflineClientWebResponse(byte[] GetOfflineClientWebResult) {
+            this.GetOfflineClientWebResult = GetOfflineClientWebResult;
+        }
+    }
+
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="MakeOfflineDataPacketResponse", WrapperNamespace="http://selnomex.com/tara/taraws", IsWrapped=true)]
+    public class MakeOfflineDataPacketResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://selnomex.com/tara/taraws", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
+        public byte[] MakeOfflineDataPacketResult;
+
+        public MakeOfflineDataPacketResponse() {
+        }
+
+        public MakeOfflineDataPacketResponse(byte[] MakeOfflineDataPacketResult) {
+            this.MakeOfflineDataPacketResult = MakeOfflineDataPacketResult;
+        }
+    }
+
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="GetDocumentContentsResponse", WrapperNamespace="http://selnomex.com/tara/taraws", IsWrapped=true)]
+    public class GetDocumentContentsResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://selnomex.com/tara/taraws", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
+        public byte[] GetDocumentContentsResult;
+
+        public GetDocumentContentsResponse() {
+        }
+
+        public GetDocumentContentsResponse(byte[] GetDocumentContentsResult) {
+            this.GetDocumentContentsResult = GetDocumentContentsResult;
+        }
+    }
+
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="GetShortReconReportAsWordResponse", WrapperNamespace="http://selnomex.com/tara/taraws", IsWrapped=true)]
+    public class GetShortReconReportAsWordResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://selnomex.com/tara/taraws", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
+        public byte[] GetShortReconReportAsWordResult;
+
+        public GetShortReconReportAsWordResponse() {
+        }
+
+        public GetShortReconReportAsWordResponse(byte[] GetShortReconReportAsWordResult) {
+            this.GetShortReconReportAsWordResult = GetShortReconReportAsWordResult;
+        }
+    }
+
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="GetReconReportAsWordResponse", WrapperNamespace="http://selnomex.com/tara/taraws", IsWrapped=true)]
+    public class GetReconReportAsWordResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://selnomex.com/tara/taraws", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
+        public byte[] GetReconReportAsWordResult;
+
+        public GetReconReportAsWordResponse() {
+        }
+
+        public GetReconReportAsWordResponse(byte[] GetReconReportAsWordResult) {
+            this.GetReconReportAsWordResult = GetReconReportAsWordResult;
+        }
+    }
+
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="GetReconReportAsWordDocumentContentsResponse", WrapperNamespace="http://selnomex.com/tara/taraws", IsWrapped=true)]
+    public class GetReconReportAsWordDocumentContentsResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://selnomex.com/tara/taraws", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
+        public byte[] GetReconReportAsWordDocumentContentsResult;
+
+        public GetReconReportAsWordDocumentContentsResponse() {
+        }
+
+        public GetReconReportAsWordDocumentContentsResponse(byte[] GetReconReportAsWordDocumentContentsResult) {
+            this.GetReconReportAsWordDocumentContentsResult = GetReconReportAsWordDocumentContentsResult;
+        }
+    }
+
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="GetReconReportAsWordDocumentContents2Response", WrapperNamespace="http://selnomex.com/tara/taraws", IsWrapped=true)]
+    public class GetReconReportAsWordDocumentContents21 {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://selnomex.com/tara/taraws", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]
+        public byte[] GetReconReportAsWordDocumentContents2Result;
+
+        public GetReconReportAsWordDocumentContents21() {
+        }
+
+        public GetReconReportAsWordDocumentContents21(byte[] GetReconReportAsWordDocumentContents2Result) {
+            this.GetReconReportAsWordDocumentContents2Result = GetReconReportAsWordDocumentContents2Result;
+        }
+    }
 }

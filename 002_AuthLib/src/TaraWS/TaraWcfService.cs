@@ -7,7 +7,7 @@ namespace AuthLib.TaraWS {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://docreview.example/tara/taraws")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://selnomex.com/tara/taraws")]
     public class WorkgroupMemberDTO : object, System.ComponentModel.INotifyPropertyChanged {
         
         private int objectIdField;
@@ -102,7 +102,7 @@ namespace AuthLib.TaraWS {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://docreview.example/tara/taraws")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://selnomex.com/tara/taraws")]
     public class CommentStatsDTO : object, System.ComponentModel.INotifyPropertyChanged {
         
         private int reviewIdField;
@@ -210,7 +210,7 @@ namespace AuthLib.TaraWS {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://docreview.example/tara/taraws")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://selnomex.com/tara/taraws")]
     public class CommentStatsParamsDTO : object, System.ComponentModel.INotifyPropertyChanged {
         
         private ListCommentParamsDTO listCommentParamsDTOField;
@@ -318,7 +318,7 @@ namespace AuthLib.TaraWS {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://docreview.example/tara/taraws")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://selnomex.com/tara/taraws")]
     public class ParagraphCommentDetailsDTO : object, System.ComponentModel.INotifyPropertyChanged {
         
         private string paragraphIdField;
@@ -428,7 +428,7 @@ namespace AuthLib.TaraWS {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://docreview.example/tara/taraws")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://selnomex.com/tara/taraws")]
     public class CommentDTO : object, System.ComponentModel.INotifyPropertyChanged {
         
         private int objectIdField;
@@ -1017,7 +1017,7 @@ namespace AuthLib.TaraWS {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://docreview.example/tara/taraws")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://selnomex.com/tara/taraws")]
     public class CommentHistoryDTO : object, System.ComponentModel.INotifyPropertyChanged {
         
         private int objectIdField;
@@ -1112,7 +1112,7 @@ namespace AuthLib.TaraWS {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://docreview.example/tara/taraws")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://selnomex.com/tara/taraws")]
     public class CommentLikeDTO : object, System.ComponentModel.INotifyPropertyChanged {
         
         private int objectIdField;

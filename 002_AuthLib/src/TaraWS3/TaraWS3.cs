@@ -6,7 +6,7 @@ namespace AuthLib.TaraWS3 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://vendor.example/tara/taraws3")]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://selnomex.com/tara/taraws3")]
     public partial class ImpersonateRequestBody {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
@@ -31,7 +31,7 @@ namespace AuthLib.TaraWS3 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
-    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://vendor.example/tara/taraws3")]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://selnomex.com/tara/taraws3")]
     public partial class EnableTrustedClientRequestBody {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
@@ -46,6 +46,202 @@ namespace AuthLib.TaraWS3 {
         public EnableTrustedClientRequestBody(string accessKey, string loginContextId) {
             this.accessKey = accessKey;
             this.loginContextId = loginContextId;
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class ImpersonateRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="Impersonate", Namespace="http://selnomex.com/tara/taraws3", Order=0)]
+        public AuthLib.TaraWS3.ImpersonateRequestBody Body;
+        
+        public ImpersonateRequest() {
+        }
+        
+        public ImpersonateRequest(AuthLib.TaraWS3.ImpersonateRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class ImpersonateResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="ImpersonateResponse", Namespace="http://selnomex.com/tara/taraws3", Order=0)]
+        public AuthLib.TaraWS3.ImpersonateResponseBody Body;
+        
+        public ImpersonateResponse() {
+        }
+        
+        public ImpersonateResponse(AuthLib.TaraWS3.ImpersonateResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://selnomex.com/tara/taraws3")]
+    public partial class ImpersonateResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string ImpersonateResult;
+        
+        public ImpersonateResponseBody() {
+        }
+        
+        public ImpersonateResponseBody(string ImpersonateResult) {
+            this.ImpersonateResult = ImpersonateResult;
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class Impersonate1Request {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="Impersonate1", Namespace="http://selnomex.com/tara/taraws3", Order=0)]
+        public AuthLib.TaraWS3.Impersonate1RequestBody Body;
+        
+        public Impersonate1Request() {
+        }
+        
+        public Impersonate1Request(AuthLib.TaraWS3.Impersonate1RequestBody Body) {
+            this.Body = Body;
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://selnomex.com/tara/taraws3")]
+    public partial class Impersonate1RequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string accessKey;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string extSource;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
+        public string userName;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=3)]
+        public string externalSessionTicket;
+        
+        public Impersonate1RequestBody() {
+        }
+        
+        public Impersonate1RequestBody(string accessKey, string extSource, string userName, string externalSessionTicket) {
+            this.accessKey = accessKey;
+            this.extSource = extSource;
+            this.userName = userName;
+            this.externalSessionTicket = externalSessionTicket;
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class Impersonate1Response {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="Impersonate1Response", Namespace="http://selnomex.com/tara/taraws3", Order=0)]
+        public AuthLib.TaraWS3.Impersonate1ResponseBody Body;
+        
+        public Impersonate1Response() {
+        }
+        
+        public Impersonate1Response(AuthLib.TaraWS3.Impersonate1ResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://selnomex.com/tara/taraws3")]
+    public partial class Impersonate1ResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string Impersonate1Result;
+        
+        public Impersonate1ResponseBody() {
+        }
+        
+        public Impersonate1ResponseBody(string Impersonate1Result) {
+            this.Impersonate1Result = Impersonate1Result;
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class EnableTrustedClientRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="EnableTrustedClient", Namespace="http://selnomex.com/tara/taraws3", Order=0)]
+        public AuthLib.TaraWS3.EnableTrustedClientRequestBody Body;
+        
+        public EnableTrustedClientRequest() {
+        }
+        
+        public EnableTrustedClientRequest(AuthLib.TaraWS3.EnableTrustedClientRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="EnableTrustedClientResponse", WrapperNamespace="http://selnomex.com/tara/taraws3", IsWrapped=true)]
+    public partial class EnableTrustedClientResponse {
+        
+        public EnableTrustedClientResponse() {
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    public partial class ImpersonateCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        public ImpersonateCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public string Result {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((string)(this.results[0]));
+            }
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    public partial class Impersonate1CompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        public Impersonate1CompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public string Result {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((string)(this.results[0]));
+            }
         }
     }
 

@@ -1,0 +1,1 @@
+<%@ Application Inherits="SCIM.WebApiApplication" Language="C#" %>
