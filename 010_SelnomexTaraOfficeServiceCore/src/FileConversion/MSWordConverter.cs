@@ -67,7 +67,7 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
                 {
                     // Passed as the repair flag on every open; defaults to false when the
                     // attribute is absent.
-                    _alwaysRepair = chldE.GetAttribute("alwaysRepair").ParseOptionalBool(false);
+                    _alwaysRepair = ParseOptionalBool(chldE.GetAttribute("alwaysRepair"), false);
                 }
             }
         }
@@ -152,8 +152,8 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
             XmlElement conversionOptions
         )
         {
-            var saveAsHtml = conversionOptions != null && conversionOptions.GetAttribute("saveAsHtml").ParseOptionalBool(false);
-            var saveAsDocx = conversionOptions != null && conversionOptions.GetAttribute("saveAsDocx").ParseOptionalBool(false);
+            var saveAsHtml = conversionOptions != null && ParseOptionalBool(conversionOptions.GetAttribute("saveAsHtml"), false);
+            var saveAsDocx = conversionOptions != null && ParseOptionalBool(conversionOptions.GetAttribute("saveAsDocx"), false);
             var inputFile = ResolveInWorkingDir(workingDir, inputFiles[0].FileName);
             var doc = OpenDoc(inputFile, _objFalse);
             if (saveAsHtml)
@@ -175,15 +175,15 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
             XmlElement conversionOptions
         )
         {
-            var removeHidden = conversionOptions != null && conversionOptions.GetAttribute("removeHidden").ParseOptionalBool(false);
-            var saveAsHtml = conversionOptions != null && conversionOptions.GetAttribute("saveAsHtml").ParseOptionalBool(false);
-            var saveAsDocx = conversionOptions != null && conversionOptions.GetAttribute("saveAsDocx").ParseOptionalBool(false);
-            var saveAsRtf = conversionOptions != null && conversionOptions.GetAttribute("saveAsRtf").ParseOptionalBool(false);
-            var saveAsDot = conversionOptions != null && conversionOptions.GetAttribute("saveAsDot").ParseOptionalBool(false);
-            var saveAsDotm = conversionOptions != null && conversionOptions.GetAttribute("saveAsDotm").ParseOptionalBool(false);
-            var saveAsDotx = conversionOptions != null && conversionOptions.GetAttribute("saveAsDotx").ParseOptionalBool(false);
-            var saveAsDocm = conversionOptions != null && conversionOptions.GetAttribute("saveAsDocm").ParseOptionalBool(false);
-            var saveAsXml = conversionOptions != null && conversionOptions.GetAttribute("saveAsXml").ParseOptionalBool(false);
+            var removeHidden = conversionOptions != null && ParseOptionalBool(conversionOptions.GetAttribute("removeHidden"), false);
+            var saveAsHtml = conversionOptions != null && ParseOptionalBool(conversionOptions.GetAttribute("saveAsHtml"), false);
+            var saveAsDocx = conversionOptions != null && ParseOptionalBool(conversionOptions.GetAttribute("saveAsDocx"), false);
+            var saveAsRtf = conversionOptions != null && ParseOptionalBool(conversionOptions.GetAttribute("saveAsRtf"), false);
+            var saveAsDot = conversionOptions != null && ParseOptionalBool(conversionOptions.GetAttribute("saveAsDot"), false);
+            var saveAsDotm = conversionOptions != null && ParseOptionalBool(conversionOptions.GetAttribute("saveAsDotm"), false);
+            var saveAsDotx = conversionOptions != null && ParseOptionalBool(conversionOptions.GetAttribute("saveAsDotx"), false);
+            var saveAsDocm = conversionOptions != null && ParseOptionalBool(conversionOptions.GetAttribute("saveAsDocm"), false);
+            var saveAsXml = conversionOptions != null && ParseOptionalBool(conversionOptions.GetAttribute("saveAsXml"), false);
 
             var inputFile = ResolveInWorkingDir(workingDir, inputFiles[0].FileName);
             var doc = OpenDoc(inputFile, _objFalse);
@@ -233,8 +233,8 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
             XmlElement conversionOptions
         )
         {
-            var removeHidden = conversionOptions != null && conversionOptions.GetAttribute("removeHidden").ParseOptionalBool(false);
-            var saveAsHtml = conversionOptions != null && conversionOptions.GetAttribute("saveAsHtml").ParseOptionalBool(false);
+            var removeHidden = conversionOptions != null && ParseOptionalBool(conversionOptions.GetAttribute("removeHidden"), false);
+            var saveAsHtml = conversionOptions != null && ParseOptionalBool(conversionOptions.GetAttribute("saveAsHtml"), false);
 
             var inputFile = ResolveInWorkingDir(workingDir, inputFiles[0].FileName);
             var doc = OpenDoc(inputFile, _objFalse);
@@ -278,7 +278,7 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
             XmlElement conversionOptions
         )
         {
-            var saveAsHtml = conversionOptions != null && conversionOptions.GetAttribute("saveAsHtml").ParseOptionalBool(false);
+            var saveAsHtml = conversionOptions != null && ParseOptionalBool(conversionOptions.GetAttribute("saveAsHtml"), false);
             var inputFile = ResolveInWorkingDir(workingDir, inputFiles[0].FileName);
             var doc = OpenDoc(inputFile, _objFalse);
             return SaveAsDocument(doc, workingDir, inputFiles, ".pdf", WdSaveFormat.wdFormatPDF, saveAsHtml);
@@ -336,8 +336,8 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
             }
 
             var restrictTrackedChangesOnly =
-                conversionOptions.GetAttribute("restrictTrackedChangesOnly").ParseOptionalBool(false);
-            var restrictWordFormatting = conversionOptions.GetAttribute("restrictWordFormatting").ParseOptionalBool(false);
+                ParseOptionalBool(conversionOptions.GetAttribute("restrictTrackedChangesOnly"), false);
+            var restrictWordFormatting = ParseOptionalBool(conversionOptions.GetAttribute("restrictWordFormatting"), false);
 
             var doc = OpenDoc(inputFile, _objFalse);
             try

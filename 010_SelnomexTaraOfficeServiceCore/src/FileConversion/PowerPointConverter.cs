@@ -212,7 +212,7 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 
 				Log.Debug("      text: " + shape.TextFrame.TextRange.Text);
 
-				var lines = Utils.SplitString(shape.TextFrame.TextRange.Text, '\r', '\n');
+				var lines = Utils.SplitString(shape.TextFrame.TextRange.Text, new[] { '\r', '\n' });
 				ProcessLines(mapDoc, slideEl, slideId, lines);
 			}
 		}
