@@ -237,7 +237,7 @@ namespace Selnomex.Tara.Common
 			return retVal;
 		}
 	
-		public static String[] SplitString(String s, char[] separator)
+		public static String[] SplitString(String s, params char[] separator)
 		{
 			if (s == null) return new string[0];
           
