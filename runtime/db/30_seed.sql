@@ -88,3 +88,18 @@ INSERT INTO T_NativeUser (ObjectId, Username, Password, PasswordChangeDate) VALU
 
 INSERT INTO T_WorkgroupMember (ObjectId, SubjectId, WorkgroupId, WorkgroupName, WorkgroupRole, ComposeRole) VALUES
   (1, 1, 1, 'Root', 'Admin', NULL);
+
+-- Root-workgroup settings EmailManager reads: the sender and support addresses, and the template of each
+-- mail type (EmailTemplate<Type>, a file name under Config/EmailTemplates without .xsl).
+INSERT INTO T_Config (ObjectId, RefObjectType, RefObjectId, EntryName, StringParam1, AllowOverride) VALUES
+  (1, 'WORKGROUP', 1, 'SystemMailAddress', 'tara@localhost', 1),
+  (2, 'WORKGROUP', 1, 'SupportMailAddress', 'support@localhost', 1),
+  (3, 'WORKGROUP', 1, 'EmailTemplateInvitation', 'Invitation', 1),
+  (4, 'WORKGROUP', 1, 'EmailTemplateReminder', 'Reminder', 1),
+  (5, 'WORKGROUP', 1, 'EmailTemplateFinished', 'Finished', 1),
+  (6, 'WORKGROUP', 1, 'EmailTemplatePasswordReset', 'PasswordReset', 1),
+  (7, 'WORKGROUP', 1, 'EmailTemplateNewUser', 'NewUser', 1),
+  (8, 'WORKGROUP', 1, 'EmailTemplateReviewNotify', 'ReviewNotify', 1),
+  (9, 'WORKGROUP', 1, 'EmailTemplateReconcile', 'Reconcile', 1),
+  (10, 'WORKGROUP', 1, 'EmailTemplateSystemError', 'SystemError', 1),
+  (11, 'WORKGROUP', 1, 'EmailTemplateSupport', 'Support', 1);
