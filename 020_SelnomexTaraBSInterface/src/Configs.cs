@@ -274,43 +274,7 @@ namespace Selnomex.Tara.BSInterface
 			SUBJECT			= 1,
 			WORKGROUP		= 2,
 			REVIEWTYPE		= 3,
-			USERTYPE		= 4,
-			// Further names callers use; each has its own number.
-			Review			= 5,
-			Workgroup		= 6,
-			Subject			= 7,
-			ReviewType		= 8,
-			UserType		= 9,
-			REVIEW_TYPE		= 10,
-			USER			= 11,
-			User			= 12,
-			System			= 13,
-			SYSTEM			= 14,
-			Global			= 15,
-			GLOBAL			= 16,
-			GLOBAL_CONFIG	= 17,
-			Installation	= 18,
-			Site			= 19,
-			App				= 20,
-			APPLICATION		= 21,
-			Configuration	= 22,
-			Config			= 23,
-			ConfigByGroup	= 24,
-			Client			= 25,
-			Unit			= 26,
-			Session			= 27,
-			License			= 28,
-			None			= 29,
-			Function		= 30,
-			DISTLIST		= 31,
-			COMMENTHISTORY	= 32,
-			O_REVIEW		= 33,
-			R				= 34,
-			RV				= 35,
-			T_WORKGROUP		= 36,
-			T_PARTICIPANT	= 37,
-			OBJECT_TYPE_SUBJECT	= 38,
-			SYSTEM_CATEGORY_PERMITTED_ACTIONS	= 39
+			USERTYPE		= 4
 		};
 
 		/// <summary>
@@ -324,25 +288,7 @@ namespace Selnomex.Tara.BSInterface
 			W,	//Withdraw
 			R,	//Revise
 			M,	//Merge
-			MC,	//MergeChanges
-			// Further names callers use.
-			ACCEPT,
-			ACCEPTCOMMENT,
-			AcceptComment,
-			Accepted,
-			REJECT,
-			CLOSECOMMENT,
-			CloseComment,
-			Closed,
-			WithdrawProposedChange,
-			PC,
-			ReconcileChanges,
-			ReconcileCommentReason,
-			MergeDocument,
-			MERGECOMMENT,
-			MERGEDITEMS,
-			MergedCommentReason,
-			Merged
+			MC	//MergeChanges
 		};
 
 		/// <summary>
@@ -351,29 +297,6 @@ namespace Selnomex.Tara.BSInterface
 		/// </summary>
 		public const string CONFIG_BETA_ADD_PARAGRAPH = "Beta.AddParagraph";
 		public const string CONFIG_ENABLE_RESTORE_INSTRUCTIONAL_TEXT = "EnableRestoreInstructionalText";
-
-		/// <summary>
-		/// Entry names under the names callers use; each is one of the keys above.
-		/// </summary>
-		public static class ConfigName
-		{
-			public const string DefaultIndependent	= CONFIG_DEFAULT_INDEPENDENT;
-			public const string DefaultReviewType	= CONFIG_DEFAULT_REVIEW_TYPE;
-			public const string ImportWordComment	= ConfigImportWordComment;
-			public const string OwnerDefaultRole	= CONFIG_OWNER_DEFAULT_ROLE;
-			public const string RecyclePurgeDays	= CONFIG_RECYCLE_PURGE_DAYS;
-		}
-
-		public static class ConfigEntry
-		{
-			public const string OwnerDefaultRole		= CONFIG_OWNER_DEFAULT_ROLE;
-			public const string ReviewFailedDocument	= CONFIG_REVIEW_FAILED_DOCUMENT;
-		}
-
-		public static class SessionConfig
-		{
-			public const string DEFAULT_REMINDER = CONFIG_DEFAULT_REMINDER;
-		}
 		/// <summary>
 		/// Configuration service contract. Entries are found by object type, object id and entry
 		/// name.

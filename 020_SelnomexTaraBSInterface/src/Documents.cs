@@ -9,14 +9,6 @@ namespace Selnomex.Tara.BSInterface {
     /// Two-letter document type codes kept in stored data; changing one orphans existing rows.
     /// </summary>
     public const string TYPE_REVIEWDOCUMENT = "RD";
-
-    /// <summary>
-    /// ConvertStatus codes of a document whose preparation has ended.
-    /// </summary>
-    public static class PreparationStatus {
-      public const string COMPLETE = "C";
-      public const string FAILED = "F";
-    }
     public const string TYPE_TEMPLATEDOCUMENT = "TD";
     public const string TYPE_FEEDBACKDOCUMENT = "FB";
     public const string TYPE_CONTENTFRAGMENT = "CF";

@@ -15,27 +15,6 @@ namespace Selnomex.Tara.BSInterface
         public const int SORT_BY_REVIEW_TITLE = 4;
 
         /// <summary>
-        /// Sort keys under the names callers use.
-        /// </summary>
-        public static class Sort
-        {
-            public const int ReviewEndDate = SORT_BY_END_DATE;
-        }
-
-        /// <summary>
-        /// Participant status codes under the names callers use. A participant working offline
-        /// still counts as in progress, so CyclePaused is the offline code.
-        /// </summary>
-        public static class ParticipantStatus
-        {
-            public const string NotStarted  = StatusCodes.STATUS_PARTICIPANT_NOT_STARTED;
-            public const string InProgress  = StatusCodes.STATUS_PARTICIPANT_IN_PROGRESS;
-            public const string CyclePaused = StatusCodes.STATUS_PARTICIPANT_OFFLINE;
-            public const string Completed   = StatusCodes.STATUS_PARTICIPANT_COMPLETED;
-            public const string OWNER       = StatusCodes.STATUS_PARTICIPANT_OWNER;
-        }
-
-        /// <summary>
         /// These three values name which role may set capacity: the participant, the owner, or
         /// either.
         /// </summary>

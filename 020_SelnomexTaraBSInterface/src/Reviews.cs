@@ -35,41 +35,6 @@ namespace Selnomex.Tara.BSInterface
         public const string REVIEWTYPE_REVIEW = "Review";
         public const string REVIEWTYPE_TEMPLATE = "Template";
 
-        /// <summary>
-        /// ReviewType values for list filters.
-        /// </summary>
-        public static class ReviewType
-        {
-            public const string Review = REVIEWTYPE_REVIEW;
-        }
-
-        /// <summary>
-        /// Review status codes under the names callers use; several names share one code. A review
-        /// has not started while new, on hold or starting, and runs while in progress or overdue.
-        /// </summary>
-        public static class ReviewStatus
-        {
-            public const string New          = StatusCodes.STATUS_REVIEW_NOT_STARTED;
-            public const string NotStarted   = StatusCodes.STATUS_REVIEW_NOT_STARTED;
-            public const string NOT_STARTED  = StatusCodes.STATUS_REVIEW_NOT_STARTED;
-            public const string Hold         = StatusCodes.STATUS_REVIEW_ON_HOLD;
-            public const string HOLD         = StatusCodes.STATUS_REVIEW_ON_HOLD;
-            public const string Hidden       = StatusCodes.STATUS_REVIEW_ON_HOLD;
-            public const string Starting     = StatusCodes.STATUS_REVIEW_STARTING;
-            public const string STARTING     = StatusCodes.STATUS_REVIEW_STARTING;
-            public const string CyclePaused  = StatusCodes.STATUS_REVIEW_STARTING;
-            public const string Progress     = StatusCodes.STATUS_REVIEW_IN_PROGRESS;
-            public const string InProgress   = StatusCodes.STATUS_REVIEW_IN_PROGRESS;
-            public const string PAUSE        = StatusCodes.STATUS_REVIEW_IN_PROGRESS;
-            public const string Overdue      = StatusCodes.STATUS_REVIEW_OVERDUE;
-            public const string InDraft      = StatusCodes.STATUS_REVIEW_OVERDUE;
-            public const string OPEN         = StatusCodes.STATUS_REVIEW_OVERDUE;
-            public const string Closed       = StatusCodes.STATUS_REVIEW_CLOSED;
-            public const string CLOSED       = StatusCodes.STATUS_REVIEW_CLOSED;
-            public const string Completed    = StatusCodes.STATUS_REVIEW_COMPLETED;
-            public const string TEMPLATE     = StatusCodes.STATUS_REVIEW_COMPLETED;
-        }
-
         public interface Methods
         {
             /// <summary>

@@ -32,14 +32,6 @@ namespace Selnomex.Tara.BSInterface
             DownloadedForEditing,
             NotStarted,
             Completed,
-            // Edit-in-Word states read from a zone's status code and its newest edit version.
-            EDIT,
-            VIEW_CURRENT,
-            VIEW_HISTORICAL,
-            GENERATING,
-            GENERATE_FAILED,
-            DOWNLOADED_FOR_EDITING,
-            PUBLISHED_READ_ONLY,
             // Review zone states.
             New,
             OK,

@@ -162,10 +162,7 @@ namespace Selnomex.Tara.BSInterface
         {
             NONE,
             CHECKOUTMAINDOCUMENT,
-            CHECKINREVIEWEDDOCUMENT,
-            None,
-            Document,
-            ReferenceDocument
+            CHECKINREVIEWEDDOCUMENT
         }
 
         public const string SYSCON_DOCUMENT = "document";

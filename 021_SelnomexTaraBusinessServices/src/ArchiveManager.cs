@@ -22,13 +22,12 @@ using System.Runtime.InteropServices;
 using log4net;
 
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Common.Logging;
 using Selnomex.Tara.TaraServiceIntf;
 using Ionic.Zip;
 using DocumentDTO = Selnomex.Tara.BSInterface.DTOs.DocumentDTO;
@@ -118,7 +117,7 @@ namespace Selnomex.Tara.BusinessServices {
         ///   <c>true</c> if this review has Archive configuration in ini file; otherwise, <c>false</c>.
         /// </returns>
         public bool IsArchiveConfigAvailable(RdbTransaction trans, int reviewId) {
-            var permittedByConfiguration = _bsMgr.ConfigManager.IsPermittedByConfiguration(trans, null, ObjectType.Review, reviewId, "AllowArchiving");
+            var permittedByConfiguration = _bsMgr.ConfigManager.IsPermittedByConfiguration(trans, null, ObjectType.REVIEW, reviewId, "AllowArchiving");
             log.Debug("Archive::allowArchiving:" + permittedByConfiguration);
 
             // Both conditions must hold. Archiving must be permitted for the review, and a
@@ -179,15 +178,15 @@ namespace Selnomex.Tara.BusinessServices {
             }
 
             // Get review-relevant objects
-            var review = _bsMgr.ReviewManager.GetReview(null, reviewId);
-            var owner = _bsMgr.UserManager.GetSubject(null, review.OwnerId, true);
-            var workgroup = _bsMgr.WorkgroupManager.GetWorkgroup(null, review.WorkgroupId);
+            var review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, reviewId);
+            var owner = _bsMgr.UserManager.GetSubject((RdbTransaction)null, review.OwnerId, true);
+            var workgroup = _bsMgr.WorkgroupManager.GetWorkgroup((RdbTransaction)null, review.WorkgroupId);
             log.Debug("Archive::Get Subject, SubjectId:" + owner.ObjectId);
             log.Debug("Archive::Get Workgroup, WorkgroupId:" + workgroup.ObjectId);
 
             // Get Document List
             var originalDocumentList = new List<Document>();
-            var reviewDocumentList = _bsMgr.ReviewManager.ListReviewDocuments(null, reviewId, true, true);
+            var reviewDocumentList = _bsMgr.ReviewManager.ListReviewDocuments((RdbTransaction)null, reviewId, true, true);
             foreach (var reviewDocument in reviewDocumentList) {
                 log.Debug(string.Format("Archive::Get ReviewDocument, ReviewDocumentId:{0}, DocumentId:{1}, Name:{2}", reviewDocument.ObjectId, reviewDocument.Document.ObjectId,
                     reviewDocument.Document.FileName));
@@ -256,7 +255,7 @@ namespace Selnomex.Tara.BusinessServices {
                 var listCommentParamsDTO = new ListCommentParamsDTO() {
                     ReviewId = reviewId,
                     ShowTrackChange = true,
-                    CommentTypes = new string[] { CommentType.Comment, CommentType.ProposedChange },
+                    CommentTypes = new string[] { Comments.COMMENT_TYPE_COMMENT, Comments.COMMENT_TYPE_PROPOSED_CHANGE },
                 };
 
                 // A review without documents still produces a zip, holding only metainfo.xml.
@@ -308,10 +307,10 @@ namespace Selnomex.Tara.BusinessServices {
 
                 // Word-family formats get a rich-text recon report; every other format gets a
                 // plain one.
-                if (doc.FormatName == DocumentConstant.FormatMSWord || doc.FormatName == DocumentConstant.FormatMSWordDocx ||
-                    doc.FormatName == DocumentConstant.FormatMSWordRTF || doc.FormatName == DocumentConstant.FormatMSWordDocm ||
-                    doc.FormatName == DocumentConstant.FormatMSWordDot || doc.FormatName == DocumentConstant.FormatMSWordDotm ||
-                    doc.FormatName == DocumentConstant.FormatMSWordDotx)
+                if (doc.FormatName == FileFormatDTO.Names.MSWord || doc.FormatName == FileFormatDTO.Names.MSWordDocx ||
+                    doc.FormatName == FileFormatDTO.Names.MSWordRtf || doc.FormatName == FileFormatDTO.Names.MSWordDocm ||
+                    doc.FormatName == FileFormatDTO.Names.MSWordDot || doc.FormatName == FileFormatDTO.Names.MSWordDotm ||
+                    doc.FormatName == FileFormatDTO.Names.MSWordDotx)
                     GetEachSingleDocument(loginContext, review, true, doc, listCommentParamsDTO, tempDir, tempArchiveDir);
                 else
                     GetEachSingleDocument(loginContext, review, false, doc, listCommentParamsDTO, tempDir, tempArchiveDir);
@@ -365,7 +364,7 @@ namespace Selnomex.Tara.BusinessServices {
                 ModificationCount = document.ModificationCount,
                 Vid = string.Empty,
                 HighlightParagraph = false,
-                InlineEditing = EditMode.ToolbarOff,
+                InlineEditing = ServerInfo.INLINEEDITING_TOOLBAROFF,
                 ShowPageBorders = true,
                 TemporaryDirectoryForAllReconcileReport = tempDir,
                 ListCommentParamsDTO = listCommentParamDto,
@@ -411,7 +410,7 @@ namespace Selnomex.Tara.BusinessServices {
                     ModificationCount = doc.ModificationCount,
                     ReviewId = reviewID,
                     ShowTrackChange = true,
-                    CommentTypes = new string[] { CommentType.Comment, CommentType.ProposedChange },
+                    CommentTypes = new string[] { Comments.COMMENT_TYPE_COMMENT, Comments.COMMENT_TYPE_PROPOSED_CHANGE },
                 };
 
                 ConvertReportToPDF(tempDir, name, pdfWithPath, listCommentParamsDTO, tempArchiveDir);
@@ -487,7 +486,7 @@ namespace Selnomex.Tara.BusinessServices {
                 };
 
                 // The history rows come from the edit manager for this review and document only.
-                var editHistoryList = _bsMgr.EditManager.ListEditHistory(null, review.ObjectId, document.ObjectId);
+                var editHistoryList = _bsMgr.EditManager.ListEditHistory((RdbTransaction)null, review.ObjectId, document.ObjectId);
                 var ownderDTO = _bsMgr.GetSubject(loginContext, review.OwnerId, false);
 
                 log.Debug("Archive::editHistory.Count:" + editHistoryList.Count);
@@ -534,7 +533,7 @@ namespace Selnomex.Tara.BusinessServices {
                         var list = new ListCommentParamsDTO() {
                             ReviewId = review.ObjectId,
                             ShowTrackChange = true,
-                            CommentTypes = new string[] { CommentType.Comment, CommentType.ProposedChange },
+                            CommentTypes = new string[] { Comments.COMMENT_TYPE_COMMENT, Comments.COMMENT_TYPE_PROPOSED_CHANGE },
                         };
                         var markUpParams = new DocMarkUpParamsDTO() {
                             IsTabletModeAllowed = false,
@@ -554,7 +553,7 @@ namespace Selnomex.Tara.BusinessServices {
                             ModificationCount = history.ModificationCount,
                             Vid = string.Empty,
                             HighlightParagraph = false,
-                            InlineEditing = EditMode.ToolbarOff,
+                            InlineEditing = ServerInfo.INLINEEDITING_TOOLBAROFF,
                             ShowPageBorders = true,
                             TemporaryDirectoryForAllReconcileReport = tempEditDir,
                             ListCommentParamsDTO = list,
@@ -650,7 +649,7 @@ namespace Selnomex.Tara.BusinessServices {
                         // already exist.
                         if (!Directory.Exists(archiveCommentDocDir)) Directory.CreateDirectory(archiveCommentDocDir);
 
-                        var attachDocument = _bsMgr.ReviewManager.GetDocument(null, comment.AttachDocumentId);
+                        var attachDocument = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, comment.AttachDocumentId);
 
                         // open archivecommentdoc
                         var list = new DocMarkUpParamsDTO() {
@@ -671,7 +670,7 @@ namespace Selnomex.Tara.BusinessServices {
                             ModificationCount = 0,
                             Vid = string.Empty,
                             HighlightParagraph = false,
-                            InlineEditing = EditMode.ToolbarOff,
+                            InlineEditing = ServerInfo.INLINEEDITING_TOOLBAROFF,
                             ShowPageBorders = true,
                             ListCommentParamsDTO = null,
                         };
@@ -858,8 +857,8 @@ namespace Selnomex.Tara.BusinessServices {
             // Without a parent review, an empty Review is used and no ReviewPhases element is
             // rendered.
             if (review.ParentReviewId > 0)
-                parentReview = _bsMgr.ReviewManager.GetReview(null, review.ParentReviewId);
-            bool isReviewTime = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Review, review.ObjectId, ConfigConstant.ReviewTime);
+                parentReview = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, review.ParentReviewId);
+            bool isReviewTime = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, review.ObjectId, CONFIG_REVIEW_TIME);
             var participants = _bsMgr.ReviewManager.ListAllParticipants(review.ObjectId, true);
             var xmlFile = new XDocument(
                 new XElement("Review",
@@ -1087,7 +1086,7 @@ namespace Selnomex.Tara.BusinessServices {
         private XElement RenderAllComments(int reviewId) {
             log.Debug("Archive:: RenderAllComments, reviewId:" + reviewId);
             var props = new ListCommentParamsDTO() { IncludeOriginalTextForComments = true, ReviewId = reviewId };
-            var annotations = _bsMgr.CommentManager.ListComments(null, props);
+            var annotations = _bsMgr.CommentManager.ListComments((RdbTransaction)null, props);
 
             if (annotations.Count > 0) {
                 var annotationsNode = new XElement("Comments");
@@ -1151,7 +1150,7 @@ namespace Selnomex.Tara.BusinessServices {
                 // Metrics is reset on every run, so a previous review's values never leak into
                 // this one.
                 Metrics = null;
-                var controlSetGroupDTO = _bsMgr.ConfigManager.GetConfiguration(null, loginContext, ObjectType.Review, reviewId, ConfigConstant.ControlSetGroup);
+                var controlSetGroupDTO = _bsMgr.ConfigManager.GetConfiguration(null, loginContext, ObjectType.REVIEW, reviewId, CONFIG_CONTROL_SET_GROUP);
                 // A review without a control set group has no metrics.
                 if (controlSetGroupDTO == null || string.IsNullOrEmpty(controlSetGroupDTO.StringParam1)) {
                     return;
@@ -1383,7 +1382,7 @@ namespace Selnomex.Tara.BusinessServices {
         /// <param name="workgroupId">The workgroup identifier.</param>
         /// <returns></returns>
         private string GetWorkgroupName(int workgroupId) {
-            var workgroup = _bsMgr.WorkgroupManager.GetWorkgroup(null, workgroupId);
+            var workgroup = _bsMgr.WorkgroupManager.GetWorkgroup((RdbTransaction)null, workgroupId);
 
             if (workgroup != null) {
                 return workgroup.WorkgroupName;

@@ -6,6 +6,7 @@ using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.SystemConnectorCommon.Interfaces;
 using Selnomex.Tara.Common;
+using Selnomex.Tara.BusinessServices.Rdb;
 using System.Collections.Generic;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.UserManagement;
@@ -39,7 +40,7 @@ namespace Selnomex.Tara.BusinessServices
                 throw new TaraUserException(TaraUserExceptionCode.OperationNotPermitted, BSResource.BSResource56, BSResource.BSResource52 + loginContext.SubjectId + BSResource.BSResource57);
             }
 
-            Subject subject = _bsMgr.UserManager.GetSubject(null, subjectId, true);
+            Subject subject = _bsMgr.UserManager.GetSubject((RdbTransaction)null, subjectId, true);
 
             if (!subject.HasAnyExtSources)
             {
@@ -58,7 +59,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public virtual LoginContext GetSysadminLoginContext()
         {
-            Subject subject = _bsMgr.UserManager.GetSubject(null, 1, true);
+            Subject subject = _bsMgr.UserManager.GetSubject((RdbTransaction)null, 1, true);
             SubjectExtSource subjectExtSource = subject.NativeExtSource;
             LoginContextImpl loginContextImpl = new LoginContextImpl(_bsMgr, subject, subjectExtSource, null, null, null, true);
 

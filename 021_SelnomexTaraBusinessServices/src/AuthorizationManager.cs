@@ -5,6 +5,7 @@ using Selnomex.Tara.BusinessServices.Cache.DataCache;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
+using Selnomex.Tara.BusinessServices.Rdb;
 
 namespace Selnomex.Tara.BusinessServices
 {
@@ -164,7 +165,7 @@ namespace Selnomex.Tara.BusinessServices
                 else
                 {
                     //If taskgroup then check for workgroup admin permissions...
-                    Workgroup workgroup = _bsMgr.WorkgroupManager.GetWorkgroup(null, workgroupID);
+                    Workgroup workgroup = _bsMgr.WorkgroupManager.GetWorkgroup((RdbTransaction)null, workgroupID);
                     // The lookup here goes through WorkgroupManager with a null login context. A
                     // missing workgroup yields false instead of an exception.
                     if (workgroup != null && workgroup.IsTaskgroup)

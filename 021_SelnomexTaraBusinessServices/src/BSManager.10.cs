@@ -1,10 +1,11 @@
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BSInterface.Events;
-using Selnomex.Tara.BSInterface.StatusCodes;
+using static Selnomex.Tara.BSInterface.StatusCodes;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
+using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Cache;
 using Selnomex.Tara.BusinessServices.DocumentRendering.Cache;
 using Selnomex.Tara.BusinessServices.Rdb;
@@ -73,7 +74,7 @@ namespace Selnomex.Tara.BusinessServices
                 var doc = new XmlDocument();
                 doc.Load(fileName);
 
-                var configDTO = GetConfiguration(loginContext, ObjectType.Workgroup, workgroupId, "ControlSetGroup");
+                var configDTO = GetConfiguration(loginContext, ObjectType.WORKGROUP, workgroupId, "ControlSetGroup");
                 if (configDTO != null && !String.IsNullOrEmpty(configDTO.StringParam1))
                 {
                     var controlSetGroupNode = doc.SelectSingleNode(String.Format("//controlSetGroup[@name='{0}']",
@@ -175,7 +176,7 @@ namespace Selnomex.Tara.BusinessServices
             {
                 if (!IsInOfflineMode() && !_authorizationManager.IsSysAdmin(loginContext))
                 {
-                    LicenseFileManager.CheckLicenseBlacklist(null, loginContext.LicenseFileDTO.ObjectId);
+                    LicenseFileManager.CheckLicenseBlacklist(null, loginContext.LicenseFileDTO.ObjectId, true, false, false);
                 }
             }
         }
@@ -187,7 +188,7 @@ namespace Selnomex.Tara.BusinessServices
 
         private void ValidateReviewNotCompleted(int reviewId)
         {
-            var review = _reviewMgr.GetReview(null, reviewId);
+            var review = _reviewMgr.GetReview((RdbTransaction)null, reviewId);
             if (review.Status == "T")
             {
                 throw new TaraUserException(TaraUserExceptionCode.ReviewGeneric, BSResource.DataIsOutdatedError);
@@ -369,13 +370,13 @@ namespace Selnomex.Tara.BusinessServices
 
                     if (reviews.Any())
                     {
-                        referenceType = ObjectType.Review;
+                        referenceType = ObjectType.REVIEW;
                         int rvIndex = rnd.Next(0, reviews.Length);
                         referenceId = reviews[rvIndex].ObjectId;
                     }
                     else
                     {
-                        referenceType = ObjectType.Workgroup;
+                        referenceType = ObjectType.WORKGROUP;
                     }
                     #endregion Randomly Get Reference Object Type and ID
                     
@@ -404,13 +405,13 @@ namespace Selnomex.Tara.BusinessServices
 
                     if (reviews.Any())
                     {
-                        referenceType = ObjectType.Review;
+                        referenceType = ObjectType.REVIEW;
                         int rvIndex = rnd.Next(0, reviews.Length);
                         referenceId = reviews[rvIndex].ObjectId;
                     }
                     else
                     {
-                        referenceType = ObjectType.Workgroup;
+                        referenceType = ObjectType.WORKGROUP;
                     }
                     #endregion Randomly Get Reference Object Type and ID
 

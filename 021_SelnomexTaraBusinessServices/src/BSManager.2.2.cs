@@ -1,6 +1,5 @@
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Enums;
 using System.Xml;
 using System.IO.Compression;
 using Ionic.Zip;
@@ -9,15 +8,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using log4net;
-using Selnomex.Tara.Interface;
-using Selnomex.Tara.Query;
 using Selnomex.Tara.SystemConnectorCommon;
-using Selnomex.Tara.BusinessServices.Users;
 using Jalroro.Zalverio.Common.Pdf;
 using HtmlAgilityPack;
 using Selnomex.Tara.BusinessServices.OpenSpaces;
 using System.Threading.Tasks;
-using Selnomex.Tara.Annotations;
 using Selnomex.Tara.Shared;
 
 using SendContextContract = Selnomex.Tara.TaraServiceIntf.SendContextContract;

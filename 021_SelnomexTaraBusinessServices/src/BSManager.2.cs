@@ -6,95 +6,53 @@ using System.Linq;
 using System.Web;
 using System.Xml;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Authentication;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.BSResources;
-using Selnomex.Tara.BSInterface.Bookmarks;
-using Selnomex.Tara.BSInterface.Folders;
-using Selnomex.Tara.BSInterface.LicenseFiles;
-using Selnomex.Tara.BSInterface.Paragraphs;
-using Selnomex.Tara.BSInterface.ReviewFlows;
-using Selnomex.Tara.BSInterface.ReviewMetrics;
-using Selnomex.Tara.BSInterface.Subscription;
-using Selnomex.Tara.BSInterface.TrustedClients;
-using Selnomex.Tara.BSInterface.UserTypes;
-using Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Authentication;
+using static Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.BSResources;
+using static Selnomex.Tara.BSInterface.Bookmarks;
+using static Selnomex.Tara.BSInterface.Folders;
+using static Selnomex.Tara.BSInterface.LicenseFiles;
+using static Selnomex.Tara.BSInterface.Paragraphs;
+using static Selnomex.Tara.BSInterface.ReviewFlows;
+using static Selnomex.Tara.BSInterface.ReviewMetrics;
+using static Selnomex.Tara.BSInterface.Subscription;
+using static Selnomex.Tara.BSInterface.TrustedClients;
+using static Selnomex.Tara.BSInterface.UserTypes;
+using static Selnomex.Tara.BSInterface.Reviews;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
-using Selnomex.Tara.BusinessServices.Archive;
-using Selnomex.Tara.BusinessServices.AuditTrail;
-using Selnomex.Tara.BusinessServices.Authentication;
-using Selnomex.Tara.BusinessServices.Authorization;
-using Selnomex.Tara.BusinessServices.BSResources;
-using Selnomex.Tara.BusinessServices.Bookmarks;
-using Selnomex.Tara.BusinessServices.Comments;
-using Selnomex.Tara.BusinessServices.CommentsHistory;
-using Selnomex.Tara.BusinessServices.CommentsLike;
-using Selnomex.Tara.BusinessServices.Config;
-using Selnomex.Tara.BusinessServices.ConvEngine;
-using Selnomex.Tara.BusinessServices.ControlSets;
-using Selnomex.Tara.BusinessServices.DistLists;
-using Selnomex.Tara.BusinessServices.Document;
-using Selnomex.Tara.BusinessServices.EditVersions;
-using Selnomex.Tara.BusinessServices.Edits;
-using Selnomex.Tara.BusinessServices.EmailQueue;
 using Selnomex.Tara.BusinessServices.ExternalSync;
 using Selnomex.Tara.BusinessServices.Feedback;
-using Selnomex.Tara.BusinessServices.Folders;
-using Selnomex.Tara.BusinessServices.Indexer;
-using Selnomex.Tara.BusinessServices.Invalidator;
 using Selnomex.Tara.BusinessServices.LogFileManagement;
-using Selnomex.Tara.BusinessServices.Notifications;
-using Selnomex.Tara.BusinessServices.Participant;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Selnomex.Tara.BusinessServices.RetentionClasses;
-using Selnomex.Tara.BusinessServices.ReviewFlows;
-using Selnomex.Tara.BusinessServices.Reviews;
-using Selnomex.Tara.BusinessServices.Reviews.XmlSchemas.v1;
-using Selnomex.Tara.BusinessServices.SaveCopy;
-using Selnomex.Tara.BusinessServices.SearchEngine;
-using Selnomex.Tara.BusinessServices.She;
-using Selnomex.Tara.BusinessServices.StatusCodes;
-using Selnomex.Tara.BusinessServices.Subjects;
-using Selnomex.Tara.BusinessServices.SystemConnector;
-using Selnomex.Tara.BusinessServices.SystemSettings;
-using Selnomex.Tara.BusinessServices.Tasks;
 using Selnomex.Tara.BusinessServices.UserManagement;
-using Selnomex.Tara.BusinessServices.UserTypes;
-using Selnomex.Tara.BusinessServices.WorkListStatistics;
-using Selnomex.Tara.BusinessServices.Workgroups;
 using Selnomex.Tara.Common;
 using log4net;
 using Newtonsoft.Json;
-using Selnomex.Tara.BSInterface.Archive;
-using Selnomex.Tara.BSInterface.CommentsHistory;
-using Selnomex.Tara.BSInterface.CommentsLike;
-using Selnomex.Tara.BSInterface.Delegate;
-using Selnomex.Tara.BSInterface.DistLists;
+using static Selnomex.Tara.BSInterface.Archive;
+using static Selnomex.Tara.BSInterface.CommentsHistory;
+using static Selnomex.Tara.BSInterface.CommentsLike;
+using static Selnomex.Tara.BSInterface.Delegate;
+using static Selnomex.Tara.BSInterface.DistLists;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.EmailQueues;
+using static Selnomex.Tara.BSInterface.EmailQueues;
 using Selnomex.Tara.BSInterface.Events;
-using Selnomex.Tara.BSInterface.Feedback;
-using Selnomex.Tara.BSInterface.CommentHistory;
-using Selnomex.Tara.BSInterface.Comments;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.ControlSets;
-using Selnomex.Tara.BSInterface.Documents;
-using Selnomex.Tara.BSInterface.EditVersions;
-using Selnomex.Tara.BSInterface.Edits;
-using Selnomex.Tara.BSInterface.IBusinessServiceRuntime;
-using Selnomex.Tara.BSInterface.LogFileManagement;
-using Selnomex.Tara.BSInterface.OpenSpaces;
-using Selnomex.Tara.BSInterface.Participants;
-using Selnomex.Tara.BSInterface.Reports;
-using Selnomex.Tara.BSInterface.ReviewTypes;
-using Selnomex.Tara.BSInterface.SubjectDrafts;
-using Selnomex.Tara.BSInterface.Subjects;
-using Selnomex.Tara.BSInterface.SystemConnector;
-using Selnomex.Tara.BSInterface.SystemSettings;
-using Selnomex.Tara.BSInterface.Workgroups;
-using Selnomex.Tara.BusinessServices.Reports;
-using Selnomex.Tara.BusinessServices.ReviewTypes;
-using Selnomex.Tara.BusinessServices.SubjectDrafts;
+using static Selnomex.Tara.BSInterface.Feedback;
+using static Selnomex.Tara.BSInterface.Comments;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.ControlSets;
+using static Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.EditVersions;
+using static Selnomex.Tara.BSInterface.Edits;
+using static Selnomex.Tara.BSInterface.IBusinessServiceRuntime;
+using static Selnomex.Tara.BSInterface.LogFileManagement;
+using static Selnomex.Tara.BSInterface.OpenSpaces;
+using static Selnomex.Tara.BSInterface.Participants;
+using static Selnomex.Tara.BSInterface.Reports;
+using static Selnomex.Tara.BSInterface.ReviewTypes;
+using static Selnomex.Tara.BSInterface.Subjects;
+using static Selnomex.Tara.BSInterface.SystemConnector;
+using static Selnomex.Tara.BSInterface.SystemSettings;
+using static Selnomex.Tara.BSInterface.Workgroups;
 using Selnomex.Tara.SystemConnectorCommon;
 using Selnomex.Tara.SystemConnectorCommon.Interfaces;
 
@@ -381,7 +339,7 @@ namespace Selnomex.Tara.BusinessServices
             if (EmbedReviewCanBeOverridden(loginContext, extSource))
             {
                 var configDTOUser =
-                    GetConfiguration(loginContext, ObjectType.User, loginContext.SubjectId, "EmbedReview");
+                    GetConfiguration(loginContext, ObjectType.SUBJECT, loginContext.SubjectId, "EmbedReview");
                 if (!configDTOUser.IsInherited)
                 {
                     return configDTOUser.IsIntParam1True;
@@ -390,7 +348,7 @@ namespace Selnomex.Tara.BusinessServices
             }
             else
             {
-                return IsPermittedByConfiguration(loginContext, ObjectType.Workgroup,
+                return IsPermittedByConfiguration(loginContext, ObjectType.WORKGROUP,
                     loginContext.HomeWorkgroupId, "EmbedReview");
             }
         }
@@ -678,7 +636,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public string GetNBSPReplacementEntity(LoginContext loginContext)
         {
-            ConfigDTO configDTO = _configMgr.GetConfiguration(null, loginContext, ObjectType.Workgroup, loginContext.WorkgroupId, "NBSPReplacementEntity");
+            ConfigDTO configDTO = _configMgr.GetConfiguration(null, loginContext, ObjectType.WORKGROUP, loginContext.WorkgroupId, "NBSPReplacementEntity");
             string result = configDTO.StringParam1;
             string str = HttpUtility.HtmlDecode(result);
             // The value is checked after HTML decoding, so "&amp;", "&lt;" and "&gt;" are rejected
@@ -703,22 +661,22 @@ namespace Selnomex.Tara.BusinessServices
             switch (reasonCode.Trim().ToUpper(System.Globalization.CultureInfo.InvariantCulture))
             {
                 case "A":
-                    result = _configMgr.GetConfiguration(null, loginContext, ObjectType.Review, reviewId, "DefaultReasonAccept").StringParam1;
+                    result = _configMgr.GetConfiguration(null, loginContext, ObjectType.REVIEW, reviewId, "DefaultReasonAccept").StringParam1;
                     break;
                 case "C":
-                    result = _configMgr.GetConfiguration(null, loginContext, ObjectType.Review, reviewId, "DefaultReasonClose").StringParam1;
+                    result = _configMgr.GetConfiguration(null, loginContext, ObjectType.REVIEW, reviewId, "DefaultReasonClose").StringParam1;
                     break;
                 case "W":
-                    result = _configMgr.GetConfiguration(null, loginContext, ObjectType.Review, reviewId, "DefaultReasonWithdraw").StringParam1;
+                    result = _configMgr.GetConfiguration(null, loginContext, ObjectType.REVIEW, reviewId, "DefaultReasonWithdraw").StringParam1;
                     break;
                 case "R":
-                    result = _configMgr.GetConfiguration(null, loginContext, ObjectType.Review, reviewId, "DefaultReasonRevise").StringParam1;
+                    result = _configMgr.GetConfiguration(null, loginContext, ObjectType.REVIEW, reviewId, "DefaultReasonRevise").StringParam1;
                     break;
                 case "M":
-                    result = _configMgr.GetConfiguration(null, loginContext, ObjectType.Review, reviewId, "DefaultReasonMerge").StringParam1;
+                    result = _configMgr.GetConfiguration(null, loginContext, ObjectType.REVIEW, reviewId, "DefaultReasonMerge").StringParam1;
                     break;
                 case "MC":
-                    result = _configMgr.GetConfiguration(null, loginContext, ObjectType.Review, reviewId, "DefaultReasonMergeChanges").StringParam1;
+                    result = _configMgr.GetConfiguration(null, loginContext, ObjectType.REVIEW, reviewId, "DefaultReasonMergeChanges").StringParam1;
                     break;
             }
 

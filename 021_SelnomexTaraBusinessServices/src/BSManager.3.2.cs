@@ -1,14 +1,9 @@
 using System.Web;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Authentication;
+using static Selnomex.Tara.BSInterface.Authentication;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Enums;
-using Selnomex.Tara.Query;
 using Selnomex.Tara.SystemConnectorCommon;
-using SystemConnector.Jint;
-using Selnomex.Tara.BSInterface.Common;
-using Selnomex.Tara.Interface;
 using Selnomex.Tara.Common;
 
 namespace Selnomex.Tara.BusinessServices

@@ -5,40 +5,38 @@ using System.Reflection;
 using System.Web;
 using System.Xml;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Documents;
-using Selnomex.Tara.BSInterface.Participants;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.Subjects;
-using Selnomex.Tara.BSInterface.Workgroups;
+using static Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Participants;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Subjects;
+using static Selnomex.Tara.BSInterface.Workgroups;
 using Selnomex.Tara.BusinessServices.Events;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Selnomex.Tara.BusinessServices.Xml;
 using Selnomex.Tara.BusinessServices.FileStorage;
 using Selnomex.Tara.BusinessServices.FileConversion;
-using Selnomex.Tara.BSInterface.Folders;
-using Selnomex.Tara.BusinessServices.FileConversion.DocToPdf;
+using static Selnomex.Tara.BSInterface.Folders;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.BSInterface.EmailQueues;
-using Selnomex.Tara.BSInterface.SystemSettings;
-using Selnomex.Tara.BSInterface.Subscription;
-using Selnomex.Tara.BSInterface.CommentsHistory;
-using Selnomex.Tara.BSInterface.CommentsLike;
-using Selnomex.Tara.BSInterface.Edits;
-using Selnomex.Tara.BSInterface.EditVersions;
-using Selnomex.Tara.BSInterface.Bookmarks;
-using Selnomex.Tara.BSInterface.ReviewTypes;
-using Selnomex.Tara.BSInterface.ControlSets;
+using static Selnomex.Tara.BSInterface.EmailQueues;
+using static Selnomex.Tara.BSInterface.SystemSettings;
+using static Selnomex.Tara.BSInterface.Subscription;
+using static Selnomex.Tara.BSInterface.CommentsHistory;
+using static Selnomex.Tara.BSInterface.CommentsLike;
+using static Selnomex.Tara.BSInterface.Edits;
+using static Selnomex.Tara.BSInterface.EditVersions;
+using static Selnomex.Tara.BSInterface.Bookmarks;
+using static Selnomex.Tara.BSInterface.ReviewTypes;
+using static Selnomex.Tara.BSInterface.ControlSets;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Selnomex.Tara.BSInterface.LogFileManagement;
-using Selnomex.Tara.BSInterface.ReviewMetrics;
+using static Selnomex.Tara.BSInterface.LogFileManagement;
+using static Selnomex.Tara.BSInterface.ReviewMetrics;
 using Selnomex.Tara.ServerJsRunner;
 using static Selnomex.Tara.BusinessServices.App_GlobalResources.BSResource;
 using static Selnomex.Tara.Common.TaraUserExceptionCode;
 using TaraResources = Selnomex.Tara.BusinessServices.App_GlobalResources.BSResource;
 using Selnomex.Tara.BusinessServices.OpenSpaces;
-using Selnomex.Tara.BSInterface.Paragraphs;
+using static Selnomex.Tara.BSInterface.Paragraphs;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -68,9 +66,9 @@ namespace Selnomex.Tara.BusinessServices
         Reviews.Methods,
         Documents.Methods,
         Participants.Methods,
-        Delegate.Methods,
+        BSInterface.Delegate.Methods,
         DistLists.Methods,
-        Feedback.Methods,
+        BSInterface.Feedback.Methods,
         Comments.Methods,
         Folders.Methods,
         TrustedClients.Methods,
@@ -270,14 +268,14 @@ namespace Selnomex.Tara.BusinessServices
         {
             ValidateLoginContext(loginContext, true, true);
             // Only the first key set for the object type is returned; null if there is none.
-            ConfigObjectTypes configObjectList = _configMgr.GetConfigKeys(Selnomex.Tara.BSInterface.Configs.ObjectType.Workgroup).FirstOrDefault();
+            ConfigObjectTypes configObjectList = _configMgr.GetConfigKeys(Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP).FirstOrDefault();
             return configObjectList;
         }
 
         public Selnomex.Tara.BSInterface.ConfigObjectTypes GetConfigKeysForUserType(LoginContext loginContext)
         {
             ValidateLoginContext(loginContext, true, true);
-            ConfigObjectTypes configObjectList = _configMgr.GetConfigKeys(Selnomex.Tara.BSInterface.Configs.ObjectType.UserType).FirstOrDefault();
+            ConfigObjectTypes configObjectList = _configMgr.GetConfigKeys(Selnomex.Tara.BSInterface.Configs.ObjectType.USERTYPE).FirstOrDefault();
             return configObjectList;
         }
 
@@ -450,7 +448,7 @@ namespace Selnomex.Tara.BusinessServices
             // Cloning needs both the workgroup setting AllowCloneReview and the review manager's
             // own check; the setting is tested first, so the review check is skipped when the
             // workgroup forbids cloning. No transaction is passed.
-            return ConfigManager.IsPermittedByConfiguration(null, loginContext, BSInterface.Configs.ObjectType.Workgroup, loginContext.WorkgroupDTO.ObjectId, BSInterface.ConfigValueTypeWorkgroup.AllowCloneReview.ToString())
+            return ConfigManager.IsPermittedByConfiguration(null, loginContext, BSInterface.Configs.ObjectType.WORKGROUP, loginContext.WorkgroupDTO.ObjectId, BSInterface.ConfigValueTypeWorkgroup.AllowCloneReview.ToString())
                     && _reviewMgr.AllowDoCloneReview(loginContext, reviewId);
         }
 

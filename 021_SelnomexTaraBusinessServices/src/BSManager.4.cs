@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Mention;
@@ -468,7 +468,7 @@ namespace Selnomex.Tara.BusinessServices
 		/// <param name="documentId">A Document ID.</param>
 		public virtual void CopyReviewComments(LoginContext loginContext, ListCommentParamsDTO param, int toReviewId, bool toSubReview, int documentId = 0)
 		{
-			_commentMgr.CopyReviewComments(loginContext, param, toReviewId, toSubReview, documentId);
+			_commentMgr.CopyReviewComments(loginContext, param, toReviewId, toSubReview, documentId, FileFormats.MSWord.Import.Extractors.WordExtractFilter.NoFilter);
 		}
 
 		/// <summary>
@@ -768,7 +768,7 @@ namespace Selnomex.Tara.BusinessServices
 			}
 
 			//SystemConfigurations Value = 'Y' means that the failed document can also be entered in review
-			if (IsPermittedByConfiguration(loginContext, ObjectType.None, review.ObjectId, "ReviewFailedDocument") &&
+			if (IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, review.ObjectId, "ReviewFailedDocument") &&
 			   documents.Any(x => x.ConvertStatus == "F"))
 			{
 				return true;

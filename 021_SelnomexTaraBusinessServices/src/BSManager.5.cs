@@ -1,13 +1,8 @@
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Enums;
 using log4net;
-using Selnomex.Tara.Query;
 using Selnomex.Tara.SystemConnectorCommon;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.BSInterface.QueryParameterDTOs;
-using Selnomex.Tara.Data;
-using Selnomex.Tara.BusinessServices.Comments;
 
 namespace Selnomex.Tara.BusinessServices 
 {

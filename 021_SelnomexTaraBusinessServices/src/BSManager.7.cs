@@ -1,20 +1,13 @@
-using Selnomex.Tara.BusinessServices.Configuration;
-using Selnomex.Tara.BusinessServices.Delegates;
-using Selnomex.Tara.BusinessServices.MailQueues;
-using Selnomex.Tara.BusinessServices.Subscriptions;
 using Selnomex.Tara.BusinessServices.UserManagement;
-using Selnomex.Tara.BusinessServices.Utils;
-using Selnomex.Tara.BusinessServices.Workflows;
 using Selnomex.Tara.BusinessServices.Zones;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Authentication;
-using Selnomex.Tara.BSInterface.Bookmarks;
-using Selnomex.Tara.BSInterface.Cultures;
+using static Selnomex.Tara.BSInterface.Authentication;
+using static Selnomex.Tara.BSInterface.Bookmarks;
+using static Selnomex.Tara.BSInterface.Cultures;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BSInterface.Events;
-using Selnomex.Tara.BSInterface.SubscriptionService;
-using Selnomex.Tara.BSInterface.SystemSettings;
-using Selnomex.Tara.BSInterface.Workgroups;
+using static Selnomex.Tara.BSInterface.SystemSettings;
+using static Selnomex.Tara.BSInterface.Workgroups;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using System;
@@ -32,8 +25,7 @@ using System.Data.OracleClient;
 using Microsoft.SharePoint.Client;
 using Microsoft.SharePoint.Client.UserProfiles;
 using Selnomex.Tara.BusinessServices.Licensing;
-using Selnomex.Tara.BusinessServices.UserManagement.AD.MSSql;
-using Selnomex.Tara.BusinessServices.Files;
+using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.FileFormats;
 
@@ -227,7 +219,7 @@ namespace Selnomex.Tara.BusinessServices
         public virtual bool IsWorkgroupAdmin(LoginContext loginContext, int workgroupID)
         {
             ValidateLoginContext(loginContext, true, true);
-            return _authorizationManager.IsWorkgroupAdmin(loginContext, workgroupID);
+            return _authorizationManager.IsWorkgroupAdmin(loginContext, workgroupID, null);
         }
 
         public bool IsUserOwner(LoginContext loginContext, int homeWorkgroupId)
@@ -266,7 +258,7 @@ namespace Selnomex.Tara.BusinessServices
             
             // The workgroup is read without a login context, so this lookup is not limited by the
             // caller's rights. A missing workgroup would throw on the next line.
-            Workgroup workgroup = WorkgroupManager.GetWorkgroup(null, workgroupId);
+            Workgroup workgroup = WorkgroupManager.GetWorkgroup((RdbTransaction)null, workgroupId);
             return IsMasterLicenseAdminForSublicense(loginContext, workgroup.LicenseId);
         }
         
@@ -562,8 +554,8 @@ namespace Selnomex.Tara.BusinessServices
             // Starts as an empty array, so callers always get a non-null result even when nothing
             // is configured.
             string[] ret = new string[0];
-            var ConfigDTO = _configMgr.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.Review, reviewId, "CommentCategory");
-            var subCateogoryConfigDTO = _configMgr.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.Review, reviewId, "CommentSubCategoryDelimiter");
+            var ConfigDTO = _configMgr.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.REVIEW, reviewId, "CommentCategory");
+            var subCateogoryConfigDTO = _configMgr.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.REVIEW, reviewId, "CommentSubCategoryDelimiter");
             // The delimiter configuration is read on every call but is only used when categories
             // exist. If that entry is null while categories are set, the access below throws.
             if (ConfigDTO != null && !string.IsNullOrEmpty(ConfigDTO.TextParam1))
@@ -582,9 +574,9 @@ namespace Selnomex.Tara.BusinessServices
         {
             string[] ret = new string[0];
             
-            var ConfigDTO = this.ConfigManager.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.Review, reviewId, "Capacity");
+            var ConfigDTO = this.ConfigManager.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.REVIEW, reviewId, "Capacity");
             
-            var subCateogoryConfigDTO = this.ConfigManager.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.Review, reviewId, "CommentSubCategoryDelimiter");
+            var subCateogoryConfigDTO = this.ConfigManager.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.REVIEW, reviewId, "CommentSubCategoryDelimiter");
             // Capacity and Opinion read StringParam1, while comment categories read TextParam1.
             if (ConfigDTO != null && !string.IsNullOrEmpty(ConfigDTO.StringParam1))
             {
@@ -600,9 +592,9 @@ namespace Selnomex.Tara.BusinessServices
         {
             string[] ret = new string[0];
 
-            var ConfigDTO = this.ConfigManager.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.Review, reviewId, "Opinion");
+            var ConfigDTO = this.ConfigManager.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.REVIEW, reviewId, "Opinion");
 
-            var subCateogoryConfigDTO = this.ConfigManager.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.Review, reviewId, "CommentSubCategoryDelimiter");
+            var subCateogoryConfigDTO = this.ConfigManager.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.REVIEW, reviewId, "CommentSubCategoryDelimiter");
             if (ConfigDTO != null && !string.IsNullOrEmpty(ConfigDTO.StringParam1))
             {
                 var textParam1 = StringUtils.NormalizeWhiteSpace(ConfigDTO.StringParam1, subCateogoryConfigDTO.StringParam1);
@@ -618,7 +610,7 @@ namespace Selnomex.Tara.BusinessServices
         public string[] GetAcceptCommentReasons(LoginContext loginContext, int reviewId)
         {
             string[] ret = new string[0];
-            var ConfigDTO = _configMgr.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.Review, reviewId, "AcceptCommentReasons");
+            var ConfigDTO = _configMgr.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.REVIEW, reviewId, "AcceptCommentReasons");
             // Reasons are split on ';' as stored, with no whitespace normalization, unlike the
             // category lists above.
             if (ConfigDTO != null && !string.IsNullOrEmpty(ConfigDTO.StringParam1))
@@ -632,7 +624,7 @@ namespace Selnomex.Tara.BusinessServices
         public string[] GetCloseCommentReasons(LoginContext loginContext, int reviewId)
         {
             string[] ret = new string[0];
-            var ConfigDTO = _configMgr.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.Review, reviewId, "CloseCommentReasons");
+            var ConfigDTO = _configMgr.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.REVIEW, reviewId, "CloseCommentReasons");
             if (ConfigDTO != null && !string.IsNullOrEmpty(ConfigDTO.StringParam1))
             {
                 ret = Selnomex.Tara.Common.Utils.SplitString(ConfigDTO.StringParam1, ';');
@@ -699,7 +691,7 @@ namespace Selnomex.Tara.BusinessServices
             var formats = new List<string>();
             // The list is always read from the License configuration with id 1, whatever the
             // caller's workgroup or review, so every caller sees the same list.
-            var cfg = this.ConfigManager.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.License, 1, "EnableFileFormatsForUpload");
+            var cfg = this.ConfigManager.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.WORKGROUP, 1, "EnableFileFormatsForUpload");
             // The null-conditional covers a missing configuration entry as well as a blank value;
             // both give an empty array, which callers treat as "all formats allowed".
             if (!string.IsNullOrWhiteSpace(cfg?.StringParam1))

@@ -14,32 +14,15 @@ namespace Selnomex.Tara.BusinessServices
 
     using Selnomex.Tara.BSInterface;
     using Selnomex.Tara.BSInterface.DTOs;
-    using Selnomex.Tara.BSInterface.Paragraphs;
-    using Selnomex.Tara.BSInterface.Reviews;
+    using static Selnomex.Tara.BSInterface.Paragraphs;
+    using static Selnomex.Tara.BSInterface.Reviews;
     using Selnomex.Tara.BusinessServices.BusinessObjects;
-    using Selnomex.Tara.BusinessServices.BusinessObjects.IEN;
-    using Selnomex.Tara.BusinessServices.BusinessObjects.Paragraphs;
-    using Selnomex.Tara.BusinessServices.BusinessObjects.Related;
-    using Selnomex.Tara.BusinessServices.IO;
     using Selnomex.Tara.BusinessServices.Licensing;
-    using Selnomex.Tara.BusinessServices.Models;
-    using Selnomex.Tara.BusinessServices.Processor;
     using Selnomex.Tara.BusinessServices.Rdb;
     using Selnomex.Tara.Common;
-    using Selnomex.Tara.Common.IO;
-    using Selnomex.Tara.OpenSpace;
-    using Selnomex.Tara.ServiceIntf;
-    using Selnomex.Tara.Shared.Helpers;
-    using Selnomex.Tara.Shared.Models.Reviews;
-    using Selnomex.Tara.Shared.ModelStructures.Comments;
-    using Selnomex.Tara.Shared.ModelStructures.FileUploader;
-    using Selnomex.Tara.Shared.ModelStructures.Reviews.ReviewBook;
-    using ApplicationHelpers = Selnomex.Tara.Shared.Helpers.ApplicationHelpers;
-    using Paragraph = Selnomex.Tara.BusinessServices.BusinessObjects.Paragraphs.Paragraph;
 
-    using AspProp = Selnomex.Tara.TaraAspWebProperties;
 
-    public partial class BSManager : BSInterface.BSInterface
+    public partial class BSManager : BSInterface
     {
         #region Interface implementation
 
@@ -95,7 +78,7 @@ namespace Selnomex.Tara.BusinessServices
         {
             // The review-level AllowFeedback setting and the global feedback switch must both be
             // on. The null arguments are passed to IsPermittedByConfiguration as they stand.
-            bool result = this.ConfigManager.IsPermittedByConfiguration(null, null, BSInterface.Configs.ObjectType.RV, reviewId, "AllowFeedback");
+            bool result = this.ConfigManager.IsPermittedByConfiguration(null, null, Configs.ObjectType.REVIEW, reviewId, "AllowFeedback");
             return result && this.GetFeedbackConfig().IsFeebackEnabled;
         }
 
@@ -186,42 +169,42 @@ namespace Selnomex.Tara.BusinessServices
         #endregion
 
         #region UserTypes
-        public BSInterface.DTOs.UserTypeDTO[] ListUserTypes(LoginContext loginContext)
+        public UserTypeDTO[] ListUserTypes(LoginContext loginContext)
         {
             ValidateLoginContext(loginContext, true);
             return _userTypeMgr.ListUserTypes(loginContext);
         }
 
-        public BSInterface.DTOs.UserTypeFlagDTO[] GetAllUserTypeFlags(LoginContext loginContext)
+        public UserTypeFlagDTO[] GetAllUserTypeFlags(LoginContext loginContext)
         {
             ValidateLoginContext(loginContext, true);
             return _userTypeMgr.GetAllUserTypeFlags();
         }
 
-        public BSInterface.DTOs.UserTypeDTO GetUserType(LoginContext loginContext, int objId)
+        public UserTypeDTO GetUserType(LoginContext loginContext, int objId)
         {
             ValidateLoginContext(loginContext, true);
             return _userTypeMgr.GetUserType(objId);
         }
-        public BSInterface.DTOs.UserTypeDTO GetUserType(LoginContext loginContext, string title)
+        public UserTypeDTO GetUserType(LoginContext loginContext, string title)
         {
             ValidateLoginContext(loginContext, true);
             return _userTypeMgr.GetUserType(title);
         }
 
-        public BSInterface.DTOs.UserTypeFlagDTO[] GetFlagsFromUserType(LoginContext loginContext, int objId)
+        public UserTypeFlagDTO[] GetFlagsFromUserType(LoginContext loginContext, int objId)
         {
             ValidateLoginContext(loginContext, true);
             return _userTypeMgr.GetFlagsFromUserType(objId);
         }
 
-        public void SaveUserType(LoginContext loginContext, BSInterface.DTOs.UserTypeFlagDTO[] flags, int objId, String helpUrl)
+        public void SaveUserType(LoginContext loginContext, UserTypeFlagDTO[] flags, int objId, String helpUrl)
         {
             ValidateLoginContext(loginContext, true);
             _userTypeMgr.SaveUserType(flags, objId, helpUrl);
         }
 
-        public void AddUserType(LoginContext loginContext, BSInterface.DTOs.UserTypeFlagDTO[] flags, string title, string helpUrl)
+        public void AddUserType(LoginContext loginContext, UserTypeFlagDTO[] flags, string title, string helpUrl)
         {
             ValidateLoginContext(loginContext, true);
             _userTypeMgr.AddUserType(flags, title, helpUrl);
@@ -498,7 +481,7 @@ namespace Selnomex.Tara.BusinessServices
             // This collects the distinct license files used by the review's participants. The
             // HashSet means a license shared by several participants is checked only once. For
             // example, 5 participants spread over 2 licenses give 2 checks.
-            var participantList = _reviewMgr.ListParticipants(transaction, reviewId, 0, noStatus: true);
+            var participantList = _reviewMgr.ListParticipants(transaction, reviewId, 0, includeSubject: true);
             HashSet<int> licenseFileIdList = new HashSet<int>();
             foreach (var participant in participantList)
             {
@@ -655,7 +638,7 @@ namespace Selnomex.Tara.BusinessServices
                 
                 // Validation runs before the transaction opens, so invalid XML is rejected without
                 // touching the database.
-                this.ValidateSaveMasterLicense(loginContext, licenseDetailsXml, workgroupId, isNew: true);
+                this.ValidateSaveMasterLicense(loginContext, licenseDetailsXml, workgroupId, isNewMasterLicense: true);
             }
             else
             {

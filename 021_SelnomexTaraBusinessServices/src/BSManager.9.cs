@@ -10,13 +10,8 @@ using Newtonsoft.Json;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
-using Selnomex.Tara.BusinessServices.Archive;
-using Selnomex.Tara.BusinessServices.BodyExtractor;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.Configuration;
 using Selnomex.Tara.BusinessServices.Licensing;
-using Selnomex.Tara.BusinessServices.Licensing.Serializables;
-using Selnomex.Tara.BusinessServices.Providers;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
@@ -209,7 +204,7 @@ namespace Selnomex.Tara.BusinessServices
                         foreach (Workgroup childWorkgroup in childWorkgroups)
                         {
                             childWorkgroup.LicenseId = parentLicenseId;
-                            this._workgroupMgr.SaveWorkgroup(trans, childWorkgroup.GetDto());
+                            this._workgroupMgr.SaveWorkgroup(trans, (WorkgroupDTO)childWorkgroup.GetDto());
                         }
 
 
@@ -516,7 +511,7 @@ namespace Selnomex.Tara.BusinessServices
         public bool IsPleaseComposeLicensedForWorkgroup(LoginContext loginContext, int workgroupId)
         {
             ValidateLoginContext(loginContext, true);
-            Workgroup workgroup = _workgroupMgr.GetWorkgroup(null, workgroupId);
+            Workgroup workgroup = _workgroupMgr.GetWorkgroup((RdbTransaction)null, workgroupId);
             LicenseFileDTO licenseFile = _licenseFileMgr.GetLicenseFileDto(null, workgroup.LicenseId);
             return _licenseFileMgr.HasPleaseComposeLicense(licenseFile);
         }
@@ -548,7 +543,7 @@ namespace Selnomex.Tara.BusinessServices
         public bool IsSelleTraLicensedForWorkgroup(LoginContext loginContext, int workgroupId)
         {
             ValidateLoginContext(loginContext, true);
-            Workgroup workgroup = _workgroupMgr.GetWorkgroup(null, workgroupId);
+            Workgroup workgroup = _workgroupMgr.GetWorkgroup((RdbTransaction)null, workgroupId);
             LicenseFileDTO licenseFile = _licenseFileMgr.GetLicenseFileDto(null, workgroup.LicenseId);
             return _licenseFileMgr.HasSelleTraLicense(licenseFile);
         }
@@ -592,7 +587,7 @@ namespace Selnomex.Tara.BusinessServices
         public bool IsManagerialDelegationFeatureLicensedForWorkgroup(LoginContext loginContext, int workgroupId)
         {
             ValidateLoginContext(loginContext, true);
-            Workgroup workgroup = _workgroupMgr.GetWorkgroup(null, workgroupId);
+            Workgroup workgroup = _workgroupMgr.GetWorkgroup((RdbTransaction)null, workgroupId);
             LicenseFileDTO licenseFile = _licenseFileMgr.GetLicenseFileDto(null, workgroup.LicenseId);
             return IsManagerialDelegationFeatureLicensed(licenseFile);
         }
@@ -605,13 +600,13 @@ namespace Selnomex.Tara.BusinessServices
             
             if (reviewId > 0)
             {
-                Review review = _reviewMgr.GetReview(null, reviewId);
+                Review review = _reviewMgr.GetReview((RdbTransaction)null, reviewId);
                 if (review != null && review.OwnerId > 0)
                 {          
                     SubjectDTO subject = GetSubject(loginContext, review.OwnerId);
                     if (subject != null && subject.HomeWorkgroupId > 0)
                     {
-                        Workgroup workGroup = _workgroupMgr.GetWorkgroup(null, subject.HomeWorkgroupId);
+                        Workgroup workGroup = _workgroupMgr.GetWorkgroup((RdbTransaction)null, subject.HomeWorkgroupId);
                         if (workGroup != null && workGroup.LicenseId >0)
                         {
                             LicenseFileDTO licenseFileDto = _licenseFileMgr.GetLicenseFileDto(null, workGroup.LicenseId);

@@ -295,9 +295,9 @@ namespace Selnomex.Tara.BusinessServices
                 _queueMgr = new QueueManager(this);
             }
             _settingsMgr = new SettingsManager(this);
-            // Licence and MAC checks are only made online. An offline instance still loads the
-            // licence through the cache.
-            _licenseFileMgr = new LicenseFileManager(this, useCache: true, verifyLicenseAndMacs: !IsInOfflineMode());
+            // The root licence is copied in and checked only online; an offline instance does
+            // neither.
+            _licenseFileMgr = new LicenseFileManager(this, autoCopyRootLicense: true, checkLicense: !IsInOfflineMode());
             _fileFormatMgr = new FileFormatManager(this);
             // Status codes are read once here and cached for the lifetime of this instance.
             // Changes made later in the database are not seen until a new instance is created.

@@ -6,11 +6,8 @@ using System.Xml;
 using log4net;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Enums;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.BusinessObjects.vo;
 using Selnomex.Tara.BusinessServices.Cache;
-using Selnomex.Tara.BusinessServices.Filters;
 
 namespace Selnomex.Tara.BusinessServices
 {
@@ -733,7 +730,7 @@ namespace Selnomex.Tara.BusinessServices
             // This workgroup form maps onto the ref-object form: the object type is Workgroup,
             // workgroupId is used both as the reference object id and as the workgroup id, and the
             // required right is an empty string.
-            return _distListMgr.ListDistEntries(loginContext, distListId, BSInterface.Configs.ObjectType.Workgroup, workgroupId, showInactiveUsers, workgroupId, "");
+            return _distListMgr.ListDistEntries(loginContext, distListId, BSInterface.Configs.ObjectType.WORKGROUP, workgroupId, showInactiveUsers, workgroupId, "");
         }
 
         public DistEntryDTO[] ListDistEntriesByRefObject(LoginContext loginContext, int distListId, BSInterface.Configs.ObjectType refObjectType, int refObjectId, bool showInactiveUsers, int workgroupId, string requiredRight = "")
@@ -751,7 +748,7 @@ namespace Selnomex.Tara.BusinessServices
 
             // Same mapping as the id-based workgroup overload: Workgroup as the object type,
             // workgroupId twice, and an empty required right.
-            return _distListMgr.ListDistEntries(loginContext, searchString, BSInterface.Configs.ObjectType.Workgroup, workgroupId, workgroupId, "");
+            return _distListMgr.ListDistEntries(loginContext, searchString, BSInterface.Configs.ObjectType.WORKGROUP, workgroupId, workgroupId, "");
         }
 
         public DistEntryDTO[] ListDistEntriesByRefObject(LoginContext loginContext, string searchString, BSInterface.Configs.ObjectType refObjectType, int refObjectId, int workgroupId, string requiredRight = "")

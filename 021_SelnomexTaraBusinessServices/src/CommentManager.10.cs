@@ -5,19 +5,10 @@ using System.Drawing.Imaging;
 using System.Xml.XPath;
 using ICSharpCode.SharpZipLib.Zip;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Enumerations;
-using Selnomex.Tara.BSInterface.DataExchange;
-using Selnomex.Tara.BSInterface.Orchestration.BOResolver;
-using Selnomex.Tara.BSInterface.ResultSet;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.TaraException;
 using log4net;
 using System.Windows.Forms;
-using Selnomex.Tara.BusinessServices.Linq;
-using SJSRTypeInfo;
-using SJSRRequest;
-using SJSRResponse;
 using System.Web;
 using Newtonsoft.Json;
 using DocumentFormat.OpenXml.Packaging;
@@ -27,7 +18,6 @@ using System.Collections.Concurrent;
 using DocumentFormat.OpenXml;
 using System.Security.Cryptography;
 using Aspose.Pdf;
-using Aspose.Pdf.Annotations;
 
 namespace Selnomex.Tara.BusinessServices
 {

@@ -10,7 +10,6 @@ using System.Web;
 using System.Xml;
 using log4net;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Exceptions;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Bidirectional;
 using Selnomex.Tara.BusinessServices.DataAccess;
@@ -216,7 +215,7 @@ namespace Selnomex.Tara.BusinessServices
         {
             if (listBookmarkParamsDto != null)
             {
-                Review review = _reviewMgr.GetReview(null, listBookmarkParamsDto.ReviewId);
+                Review review = _reviewMgr.GetReview((RdbTransaction)null, listBookmarkParamsDto.ReviewId);
                 if (review != null)
                 {
                     // The first requested subject takes priority over the signed-in subject; an
@@ -443,7 +442,7 @@ namespace Selnomex.Tara.BusinessServices
                     // The document, its server version and the cached map come from the first
                     // comment, so every paragraph group here is taken to belong to the same
                     // document; an empty paragraph or thread list would throw.
-                    Document doc = _bsMgr.ReviewManager.GetDocument(null, allComments[0][0][0].DocumentId);
+                    Document doc = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, allComments[0][0][0].DocumentId);
                     documentId = doc.ObjectId;
                     serverVersion = doc.ServerVersion;
                     // The Word map and the paragraph structure are cached per review, document and
@@ -641,7 +640,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public CommentStatsDTO[] GetCommentStats(LoginContext loginContext, CommentStatsParamsDTO param)
         {
-            Review review = _reviewMgr.GetReview(null, param.ListCommentParamsDTO.ReviewId);
+            Review review = _reviewMgr.GetReview((RdbTransaction)null, param.ListCommentParamsDTO.ReviewId);
             Participant participant = _bsMgr.ParticipantManager.GetParticipant(null,
                 param.ListCommentParamsDTO.ReviewId, loginContext.SubjectId);
 

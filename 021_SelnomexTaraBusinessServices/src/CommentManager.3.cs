@@ -9,12 +9,10 @@ using System.IO;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BusinessServices.Intangible;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.DataAccess;
-using Selnomex.Tara.BusinessServices.Tsd;
 
 
 namespace Selnomex.Tara.BusinessServices
@@ -68,7 +66,7 @@ namespace Selnomex.Tara.BusinessServices
                 {
                     if (currentDocumentId != stat.DocumentId)
                     {
-                        Document document = _reviewMgr.GetDocument(null, stat.DocumentId);
+                        Document document = _reviewMgr.GetDocument((RdbTransaction)null, stat.DocumentId);
                         if (document.ModificationCount == 0 ||
                             !_bsMgr.FileFormatManager.GetFormat(document.FormatName).SupportsDocumentMap)
                         {
@@ -152,7 +150,7 @@ namespace Selnomex.Tara.BusinessServices
                 if ((param.GroupBySubjectId || !param.GroupBySubjectId)
                     && !param.GroupByParagraphId && !param.GroupByCommentType && !param.GroupByStatus)
                 {
-                    IList<Document> documents = _reviewMgr.ListDocuments(null,
+                    IList<Document> documents = _reviewMgr.ListDocuments((RdbTransaction)null,
                         param.ListCommentParamsDTO.ReviewId, true, false);
                     foreach (CommentStatsDTO stat in commentStatDto)
                     {
@@ -331,7 +329,7 @@ namespace Selnomex.Tara.BusinessServices
         /// <param name="loginContext">user login context</param>
         public void DeleteComment(LoginContext loginContext, int commentId)
         {
-            Comment comment = GetComment(null, commentId);
+            Comment comment = GetComment((RdbTransaction)null, commentId);
             if (comment == null)
             {
                 throw new TaraUserException(TaraUserExceptionCode.NO_RECORD_EXISTS, App_GlobalResources.BSResource.BSResource109);
@@ -348,9 +346,9 @@ namespace Selnomex.Tara.BusinessServices
             // Determine the corresponding right from the review status
 
             Document document =
-                    _reviewMgr.GetDocument(null, comment.DocumentId);
+                    _reviewMgr.GetDocument((RdbTransaction)null, comment.DocumentId);
 
-            Review review = _reviewMgr.GetReview(null, comment.ReviewId);
+            Review review = _reviewMgr.GetReview((RdbTransaction)null, comment.ReviewId);
             string commentRight;
 
             if (review.Status.Equals("P") || review.Status.Equals("O"))
@@ -401,7 +399,7 @@ namespace Selnomex.Tara.BusinessServices
                 {
                     // RECORD THE HISTORY
                     if (_bsMgr.IsPermittedByConfiguration(loginContext,
-                            ObjectType.COMMENTHISTORY, loginContext.WorkgroupDTO.ObjectId, "CommentHistory"))
+                            ObjectType.WORKGROUP, loginContext.WorkgroupDTO.ObjectId, "CommentHistory"))
                     {
                         CommentHistory history = (CommentHistory)_businessObjectMgr.CreateBusinessObject(typeof(CommentHistory));
                         history.CommentId = headComment.ObjectId;
@@ -433,7 +431,7 @@ namespace Selnomex.Tara.BusinessServices
         /// <returns></returns>
         public virtual CommentDTO GetComment(LoginContext loginContext, int commentId)
         {
-            Comment returnedValue = GetComment(null, commentId);
+            Comment returnedValue = GetComment((RdbTransaction)null, commentId);
 
             if (returnedValue == null)
             {
@@ -453,8 +451,8 @@ namespace Selnomex.Tara.BusinessServices
         public virtual CommentDTO GetCommentWithCommentLikes(LoginContext loginContext,
             int commentId)
         {
-            Comment comment = GetComment(null, commentId);
-            CommentLike[] commentLikes = ListCommentLikes(null, commentId).Cast<CommentLike>().ToArray();
+            Comment comment = GetComment((RdbTransaction)null, commentId);
+            CommentLike[] commentLikes = ListCommentLikes((RdbTransaction)null, commentId).Cast<CommentLike>().ToArray();
 
             Dictionary<int, CommentLike[]> dictOfLists = new Dictionary<int, CommentLike[]>();
             dictOfLists.Add(commentId, commentLikes);
@@ -529,7 +527,7 @@ namespace Selnomex.Tara.BusinessServices
         /// <returns></returns>
         public CommentHistoryDTO GetCommentHistory(LoginContext loginContext, int commentHistoryId)
         {
-            CommentHistory returnedValue = GetCommentHistory(null, commentHistoryId);
+            CommentHistory returnedValue = GetCommentHistory((RdbTransaction)null, commentHistoryId);
 
             if (returnedValue == null)
             {

@@ -11,17 +11,12 @@ using Selnomex.Tara.Shared;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.Common;
 using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure;
 using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsWord;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.BusinessObjects.Validation;
-using Selnomex.Tara.BusinessServices.SubmissionBuilders;
-using Selnomex.Tara.BusinessServices.FileFormat;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using WT = Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.WordToolBelt;
-using Selnomex.Tara.BusinessServices.FileFormat.Converter.OpenXmlToOoxml;
-using Selnomex.Tara.BusinessServices.SubmissionBuilders.Word;
+using PermissionSet = Selnomex.Tara.Shared.PermissionSet;
 
 namespace Selnomex.Tara.BusinessServices
 {
@@ -51,7 +46,7 @@ namespace Selnomex.Tara.BusinessServices
             DocumentDTO document = _bsMgr.GetDocument(loginContext, documentId, documentRenderingParam.ReviewId);
             bool supportsRichTextEditing = _bsMgr.FileFormatManager.FileFormatList.GetFormat(document.FormatName).SupportsRichTextEditing;
             string nbspReplacementEntity = _bsMgr.GetNBSPReplacementEntity(loginContext, document);
-            bool isRejectEnabled = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Review, documentRenderingParam.ReviewId, "AllowAgreeDisagree");
+            bool isRejectEnabled = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, documentRenderingParam.ReviewId, "AllowAgreeDisagree");
 
             WordCustomFilter filter = new WordCustomFilter(documentRenderingParam, loginContext.SubjectId, isRejectEnabled);
             // Built from the filter's params but with Status forced to open, so the merge test
@@ -173,7 +168,7 @@ namespace Selnomex.Tara.BusinessServices
 
             List<int> lstCommentId = new List<int>();
             HashSet<string> affectedParaIds = new HashSet<string>();
-            bool isRejectEnabled = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Review, documentRenderingParam.ReviewId, "AllowAgreeDisagree");
+            bool isRejectEnabled = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, documentRenderingParam.ReviewId, "AllowAgreeDisagree");
 
             WordCustomFilter filter = new WordCustomFilter(documentRenderingParam, loginContext.SubjectId, isRejectEnabled);
             ParagraphCommentDetailsDTO[] paraComments = GetParagraphCommentDetails(loginContext, filter.CommentParams, null);

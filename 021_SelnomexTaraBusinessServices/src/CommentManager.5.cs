@@ -6,20 +6,15 @@ using System.Linq;
 
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.Shared.Log;
 
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Authorization;
 
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.Extensions;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Selnomex.Tara.BusinessServices.Configs;
-using Selnomex.Tara.BusinessServices.Queuing;
 
-using Selnomex.Tara.BusinessServices.TaraApplications;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import.Extractors;
 using Selnomex.Tara.BusinessServices.Mention;
 

@@ -9,20 +9,13 @@ using DocumentFormat.OpenXml.Packaging;
 using Jalroro.Zalverio.Common.Pdf;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Extensions;
-using Selnomex.Tara.BSInterface.IBusinessServices;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Exceptions;
-using Selnomex.Tara.Constants;
 using Selnomex.Tara.Shared;
-using TaraBSInterface.Constants;
-using TaraBusinessServices.DocumentGeneration.Implementations;
-using TaraBusinessServices.PdfGeneration;
 namespace Selnomex.Tara.BusinessServices
 {
     public partial class CommentManager : ICommentManager
@@ -98,7 +91,7 @@ namespace Selnomex.Tara.BusinessServices
                 log.Debug(string.Format("Sub-review:: BEGIN merge for sub-reviewId: {0}, Master reviewId: {1}",
                     subReviewId, masterCommentDto.ReviewId));
 
-                ReviewDocument subReviewDocument = this._bsMgr.ReviewManager.GetReviewDocument(null, subReviewId, masterCommentDto.DocumentId);
+                ReviewDocument subReviewDocument = this._bsMgr.ReviewManager.GetReviewDocument((RdbTransaction)null, subReviewId, masterCommentDto.DocumentId);
                 if(subReviewDocument == null)
                 {
                     log.Debug("Sub-review:: Document not found: documentId: " + masterCommentDto.DocumentId);
@@ -114,7 +107,7 @@ namespace Selnomex.Tara.BusinessServices
                 }
 
                 /// <- special point, only if allow auto update
-                bool bAllowMerge = this._bsMgr.ConfigManager.IsPermittedByConfiguration(trans, null, BSInterface.Configs.ObjectType.Review, subReviewId, "AutoUpdateChangesFromMasterReview");
+                bool bAllowMerge = this._bsMgr.ConfigManager.IsPermittedByConfiguration(trans, null, BSInterface.Configs.ObjectType.REVIEW, subReviewId, "AutoUpdateChangesFromMasterReview");
                 log.Debug("Sub-review:: CONFIG_AUTO_UPDATE_CHANGES_FROM_MASTER_REVIEW: " + bAllowMerge);
 
                 if (bAllowMerge)

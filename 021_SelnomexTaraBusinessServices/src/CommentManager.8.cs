@@ -643,7 +643,7 @@ namespace Selnomex.Tara.BusinessServices
                 {
                     // The subject is fetched without a transaction. A null result from GetSubject
                     // would throw here.
-                    var subject = (SubjectDTO)userManager.GetSubject(null, missingSubjectId, false).GetDto();
+                    var subject = (SubjectDTO)userManager.GetSubject((RdbTransaction)null, missingSubjectId, false).GetDto();
                     // This check guards the Add call in case the loaded subject's id differs from
                     // the requested id.
                     if (!participantsBySubjectId.ContainsKey(subject.ObjectId))

@@ -12,15 +12,11 @@ using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Shared.XmlDiff;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.BusinessServices.OpenXml.WordMl;
-using Selnomex.Tara.BusinessServices.OpenXml.ExcelMl;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using System.Xml;
-using Selnomex.Tara.BusinessServices.Html.HtmlXtml;
 using System.Threading.Tasks;
 using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsWord;
-using Selnomex.Tara.BusinessServices.Html.HtmlXtml.ContentStructure;
 
 namespace Selnomex.Tara.BusinessServices
 {

@@ -2,26 +2,13 @@ using DocumentFormat.OpenXml.Packaging;
 using Jalroro.Zalverio.Common;
 using log4net.Util;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Attributes;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Exports;
-using Selnomex.Tara.BSInterface.Response;
-using Selnomex.Tara.BSInterface.ServerJsFuncInterface;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.BusinessObjects.Large;
-using Selnomex.Tara.BusinessServices.BusinessObjects.Onduty;
-using Selnomex.Tara.BusinessServices.BusinessObjects.WorkflowEngine.Activity;
-using Selnomex.Tara.BusinessServices.DTOReaders;
-using Selnomex.Tara.BusinessServices.Export;
-using Selnomex.Tara.BusinessServices.Export.DocumentFile;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Selnomex.Tara.BusinessServices.Shared;
-using Selnomex.Tara.BusinessServices.Utilities;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.Shared.XmlDiff;
-using Selnomex.Tara.Shared.XmlDiff.Node;
 using System;
 using System.CodeDom.Compiler;
 using System.Collections;
@@ -68,8 +55,8 @@ namespace Selnomex.Tara.BusinessServices
 
                 IList<ReviewDocument> lstReviewDocument = _reviewMgr.ListReviewDocuments(trans, subReviewId, false, false);
 
-                bool showSubreviewCommentOriginallyBy = _bsMgr.ConfigManager.IsPermittedByConfiguration(trans, null, BSInterface.Configs.ObjectType.Review, subReviewId, "ShowSubreviewCommentOriginallyBy");
-                bool publishReplyToSubReviewComment = _bsMgr.ConfigManager.IsPermittedByConfiguration(trans, null, BSInterface.Configs.ObjectType.Review, subReviewId, "PublishReplyToSubReviewComment");
+                bool showSubreviewCommentOriginallyBy = _bsMgr.ConfigManager.IsPermittedByConfiguration(trans, null, BSInterface.Configs.ObjectType.REVIEW, subReviewId, "ShowSubreviewCommentOriginallyBy");
+                bool publishReplyToSubReviewComment = _bsMgr.ConfigManager.IsPermittedByConfiguration(trans, null, BSInterface.Configs.ObjectType.REVIEW, subReviewId, "PublishReplyToSubReviewComment");
                 log.Debug(String.Format("Sub-review::CONFIG_PUBLISH_REPLY_TO_SUB_REVIEW_COMMENT: {0}"
                     , publishReplyToSubReviewComment.ToString()));
 

@@ -9,7 +9,7 @@ using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.Common;
 using System.IO;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Rdb;
@@ -123,7 +123,7 @@ namespace Selnomex.Tara.BusinessServices
 
             var configSettings = reviewFlow.GetDisabledConfigSettings(newAdminClient);
 
-            OverrideConfigurations(trans, loginContext, ObjectType.REVIEW_TYPE, reviewTypeId, configSettings);
+            OverrideConfigurations(trans, loginContext, ObjectType.REVIEWTYPE, reviewTypeId, configSettings);
         }
 
         //Only the settings matching the configSettings lists will be looked up
@@ -440,7 +440,7 @@ namespace Selnomex.Tara.BusinessServices
                 disabledConfigurationSettings = reviewFlow.GetDisabledConfigSettings(xmlDocNewAdmin);
             }
 
-            var result = GetConfigKeys(ObjectType.REVIEW_TYPE);
+            var result = GetConfigKeys(ObjectType.REVIEWTYPE);
             foreach (ConfigObjectTypes configKey in result)
             {
                 var allowedSettings = (from config in configKey.ConfigSettingList where disabledConfigurationSettings.All(rf => rf.Name.ToLowerInvariant() != config.Name.ToLowerInvariant()) select config).ToList();
@@ -514,7 +514,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public ConfigDTO GetSingleConfiguration(LoginContext loginContext, int objectId)
         {
-            BusinessObjects.Config config = GetSingleConfiguration(null, objectId);
+            BusinessObjects.Config config = GetSingleConfiguration((RdbTransaction)null, objectId);
 
             if (config == null)
             {
@@ -537,7 +537,7 @@ namespace Selnomex.Tara.BusinessServices
             {
                 workgroupId = refObjectId;
             }
-            else if (Equals(ObjectType.REVIEW_TYPE, objectType))
+            else if (Equals(ObjectType.REVIEWTYPE, objectType))
             {
                 ReviewTypeDTO reviewTypeDto = _bsMgr.GetReviewType(loginContext, refObjectId);
                 workgroupId = reviewTypeDto.WorkgroupId;
@@ -554,7 +554,7 @@ namespace Selnomex.Tara.BusinessServices
                                                 ConfigResource.NoPermissionToSetConfigurationSetting);
                     }
                 }
-                else if (!Equals(ObjectType.USER, objectType))
+                else if (!Equals(ObjectType.SUBJECT, objectType))
                 {
                     throw new TaraUserException(
                         TaraUserExceptionCode.YouDoNotHavePermission,
@@ -584,7 +584,7 @@ namespace Selnomex.Tara.BusinessServices
             {
                 workgroupId = refObjectId;
             }
-            else if (objectType == ObjectType.REVIEW_TYPE)
+            else if (objectType == ObjectType.REVIEWTYPE)
             {
                 ReviewTypeDTO reviewTypeDto = _bsMgr.GetReviewType(loginContext, refObjectId);
                 workgroupId = reviewTypeDto.WorkgroupId;
@@ -623,7 +623,7 @@ namespace Selnomex.Tara.BusinessServices
                         BSResource.BSResource292 + refObjectId.ToString());
             }
 
-            IList<BusinessObjects.Config> configs = GetListOfConfiguration(null, objectType, refObjectId);
+            IList<BusinessObjects.Config> configs = GetListOfConfiguration((RdbTransaction)null, objectType, refObjectId);
 
             var retVal = BusinessObjectManager.BusinessObjectsToDtos<ConfigDTO>(configs).ToArray();
 
@@ -830,7 +830,7 @@ namespace Selnomex.Tara.BusinessServices
             {
                 workgroupId = configurationDto.RefObjectId;
             }
-            else if (Equals(ObjectType.REVIEW_TYPE, objectType))
+            else if (Equals(ObjectType.REVIEWTYPE, objectType))
             {
                 ReviewTypeDTO reviewTypeDto = _bsMgr.GetReviewType(loginContext, configurationDto.RefObjectId);
                 workgroupId = reviewTypeDto.WorkgroupId;
@@ -852,7 +852,7 @@ namespace Selnomex.Tara.BusinessServices
                                                 ConfigResource.NoPermissionToSetConfigurationSetting);
                     }
                 }
-                else if (!Equals(ObjectType.USER, objectType))
+                else if (!Equals(ObjectType.SUBJECT, objectType))
                 {
                     throw new TaraUserException(
                         TaraUserExceptionCode.YouDoNotHavePermission,
@@ -936,13 +936,13 @@ namespace Selnomex.Tara.BusinessServices
                     }
                     else
                     {
-                        config = GetSingleConfiguration(null, originalDto.ObjectId);
+                        config = GetSingleConfiguration((RdbTransaction)null, originalDto.ObjectId);
                         log.Debug(string.Format("Found config with Id {0}.", originalDto.ObjectId));
                     }
                 }
                 else
                 {
-                    config = GetSingleConfiguration(null, configurationDto.ObjectId);
+                    config = GetSingleConfiguration((RdbTransaction)null, configurationDto.ObjectId);
                     log.Debug(string.Format("Found config with Id {0}.", configurationDto.ObjectId));
                 }
 
@@ -1064,7 +1064,7 @@ namespace Selnomex.Tara.BusinessServices
             List<UserManager.DistinctUserTypeHomeWorkgroup> validCombinations = new List<UserManager.DistinctUserTypeHomeWorkgroup>();
             foreach (UserManager.DistinctUserTypeHomeWorkgroup row in combinations)
             {
-                ConfigDTO configDTO = GetConfiguration(transaction, null, ObjectType.USER, row.FirstSubjectId,
+                ConfigDTO configDTO = GetConfiguration(transaction, null, ObjectType.SUBJECT, row.FirstSubjectId,
                     "MaximumPasswordAge");
                 if (isValidConfigValue(configDTO))
                 {
@@ -1206,7 +1206,7 @@ namespace Selnomex.Tara.BusinessServices
                 {
                     workgroupId = configDto.RefObjectId;
                 }
-                else if (Equals(ObjectType.REVIEW_TYPE, objectType))
+                else if (Equals(ObjectType.REVIEWTYPE, objectType))
                 {
                     ReviewTypeDTO reviewTypeDto = _bsMgr.GetReviewType(loginContext, configDto.RefObjectId);
                     workgroupId = reviewTypeDto.WorkgroupId;
@@ -1267,7 +1267,7 @@ namespace Selnomex.Tara.BusinessServices
         {
             log.Debug(string.Format("Checking config {0}.", "AutoRefresh"));
             ConfigDTO configDTO = GetConfiguration(trans, loginContext, ObjectType.WORKGROUP, 1, "AutoRefresh");
-            ConfigDTO userConfigDTO = GetConfiguration(trans, loginContext, ObjectType.USER, loginContext.SubjectId, "AutoRefresh");
+            ConfigDTO userConfigDTO = GetConfiguration(trans, loginContext, ObjectType.SUBJECT, loginContext.SubjectId, "AutoRefresh");
 
             if (userConfigDTO == null)
             {
@@ -1290,7 +1290,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public bool CanSendEmailsForUser(RdbTransaction trans, LoginContext loginContext, int subjectId)
         {
-            return IsPermittedByConfiguration(trans, loginContext, ObjectType.USER, subjectId, "SendSystemEmails");
+            return IsPermittedByConfiguration(trans, loginContext, ObjectType.SUBJECT, subjectId, "SendSystemEmails");
         }
 
         public bool CanSendEmailsForWorkgroup(RdbTransaction trans, LoginContext loginContext, int workgroupId)

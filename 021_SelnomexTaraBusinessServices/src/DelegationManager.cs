@@ -4,7 +4,7 @@ using System.Linq;
 using System.Reflection;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
@@ -194,7 +194,7 @@ namespace Selnomex.Tara.BusinessServices
             IReviewFlow reviewFlow = _bsMgr.GetReviewFlow(reviewDto.ReviewFlow);
             // The role comes from the review flow's default for new participants, not from the
             // caller's role.
-            participantDto.Role = reviewFlow.GetParticipantsDefaultRole(loginContext, ObjectType.Review, reviewId);
+            participantDto.Role = reviewFlow.GetParticipantsDefaultRole(loginContext, ObjectType.REVIEW, reviewId);
             participantDto.ReviewZoneRole = resultReviewZoneRole;
             ParticipantDTO delegatedReviewer = TransferParticipant(loginContext, participantDto);
             return delegatedReviewer;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
@@ -157,7 +157,7 @@ namespace Selnomex.Tara.BusinessServices
             DistEntryDTO[] rets = new DistEntryDTO[wkGroupMemberProRedList.Count];
 
             int objectId = refObjectId;
-            if (refObjectType == ObjectType.Function && objectId <= 0)
+            if (refObjectType == ObjectType.WORKGROUP && objectId <= 0)
             {
                 objectId = 1;
             }

@@ -5,10 +5,9 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Data;
-using Selnomex.Tara.BusinessServices.Document;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.BSInterface.StatusCodes;
+using static Selnomex.Tara.BSInterface.StatusCodes;
 using Jalroro.Zalverio.Common.Pdf;
 using System.Drawing.Imaging;
 using Selnomex.Tara.TaraServiceIntf;
@@ -20,7 +19,7 @@ using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.Zones;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Common.ExceptionCode;
+using static Selnomex.Tara.Common.ExceptionCode;
 using System.Globalization;
 
 namespace Selnomex.Tara.BusinessServices
@@ -955,7 +954,7 @@ namespace Selnomex.Tara.BusinessServices
             if (!contributorRoles.Contains(crntParticipant.Role))
                 return PublishZoneValidationErrorCode.INVALID_INPUT;
 
-            PermissionSet crntParticipantPermission = _bsMgr.PermissionSets.GetReviewRole(crntParticipant.Role);
+            Selnomex.Tara.Shared.PermissionSet crntParticipantPermission = _bsMgr.PermissionSets.GetReviewRole(crntParticipant.Role);
 
             //Action Validation
             if (status == "PF")

@@ -14,7 +14,7 @@ using System.Xml.Serialization;
 using Selnomex.Tara.Common;
 using log4net;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 
 namespace Selnomex.Tara.BusinessServices {
@@ -113,7 +113,7 @@ namespace Selnomex.Tara.BusinessServices {
 		
 		public void SendGeneralEmail(string senderSystemConnectorName, string emailType, string senderEmail, string senderName, string emailTo, string textblock1, string textblock2, string textblock3) {
 			if (String.IsNullOrEmpty(senderEmail)) {
-				 Selnomex.Tara.BSInterface.DTOs.ConfigDTO configDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.Workgroup, 1, "SystemMailAddress");
+				 Selnomex.Tara.BSInterface.DTOs.ConfigDTO configDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, 1, "SystemMailAddress");
 				 if (configDto != null) {
 					senderEmail = configDto.StringParam1;
 					senderName = "SelleTra system";
@@ -121,7 +121,7 @@ namespace Selnomex.Tara.BusinessServices {
 			}
 			
 			if (String.IsNullOrEmpty(emailTo)) {
-				 Selnomex.Tara.BSInterface.DTOs.ConfigDTO configDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.Workgroup, 1, "SystemMailAddress");
+				 Selnomex.Tara.BSInterface.DTOs.ConfigDTO configDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, 1, "SystemMailAddress");
 				 if (configDto != null) {
 					emailTo = configDto.StringParam1;
 				}
@@ -154,7 +154,7 @@ namespace Selnomex.Tara.BusinessServices {
 		public void SendTestEmail() {
 			SmtpClient smtpClient = CreateEmailMessageObject();
 			MailMessage mail = new MailMessage();
-			 Selnomex.Tara.BSInterface.DTOs.ConfigDTO configDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.Workgroup, 1, "SystemMailAddress");
+			 Selnomex.Tara.BSInterface.DTOs.ConfigDTO configDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, 1, "SystemMailAddress");
 			
 			mail.To.Add(configDto.StringParam1);
 			mail.From = new MailAddress(configDto.StringParam1);
@@ -184,7 +184,7 @@ namespace Selnomex.Tara.BusinessServices {
 						
 						Subject sendingUser = parameters["Sender"] as Subject;
 						if (sendingUser != null) {
-							Selnomex.Tara.BSInterface.DTOs.ConfigDTO sendersDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.Workgroup, sendingUser.HomeWorkgroupId, EmailTemplateConfigEntryPrefix + emailType);
+							Selnomex.Tara.BSInterface.DTOs.ConfigDTO sendersDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, sendingUser.HomeWorkgroupId, EmailTemplateConfigEntryPrefix + emailType);
 							if (sendersDto != null) {
 								log.Debug(String.Format("Found sender's workgroup email template: {0}", sendersDto.StringParam1));
 								emailTemplateFileName = sendersDto.StringParam1;
@@ -195,7 +195,7 @@ namespace Selnomex.Tara.BusinessServices {
 						{
 							if (dictEntry.Value is Review)
 							{
-								Selnomex.Tara.BSInterface.DTOs.ConfigDTO reviewDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.Review, ((Review)dictEntry.Value).ObjectId, EmailTemplateConfigEntryPrefix + emailType);
+								Selnomex.Tara.BSInterface.DTOs.ConfigDTO reviewDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.REVIEW, ((Review)dictEntry.Value).ObjectId, EmailTemplateConfigEntryPrefix + emailType);
 								if (reviewDto != null) {
 									log.Debug(String.Format("Found review's workgroup email template: {0}", reviewDto.StringParam1));
 									emailTemplateFileName = reviewDto.StringParam1;
@@ -205,7 +205,7 @@ namespace Selnomex.Tara.BusinessServices {
 						}
 
 						if (String.IsNullOrEmpty(emailTemplateFileName)) {
-							Selnomex.Tara.BSInterface.DTOs.ConfigDTO templateDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.Workgroup, 1, EmailTemplateConfigEntryPrefix + emailType);
+							Selnomex.Tara.BSInterface.DTOs.ConfigDTO templateDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, 1, EmailTemplateConfigEntryPrefix + emailType);
 							if (templateDto != null)
 							{
 								log.Debug(String.Format("Found root workgroup's email template: {0}", templateDto.StringParam1));
@@ -413,11 +413,11 @@ namespace Selnomex.Tara.BusinessServices {
 
 		private IList GetSystemSuffixes(string emailType, Hashtable parameters) {
 			int objectId = 0;
-			ObjectType objectType = ObjectType.Subject;
+			ObjectType objectType = ObjectType.SUBJECT;
 							
 			switch (emailType) {
 				case "MasterReviewDelete":
-					objectType = ObjectType.Review;
+					objectType = ObjectType.REVIEW;
 					Review subReview = parameters["SubReview"] as Review;
 					if (subReview != null) {
 						objectId = subReview.ObjectId;
@@ -425,14 +425,14 @@ namespace Selnomex.Tara.BusinessServices {
 					break;
 				default:
 					if (parameters.ContainsKey("Review")) {
-						objectType = ObjectType.Review;
+						objectType = ObjectType.REVIEW;
 					Review review = parameters["Review"] as Review;
 						if (review != null) {
 							objectId = review.ObjectId;
 						}
 					} 
 					else if (parameters.ContainsKey("Recipient")) {
-						objectType = ObjectType.Subject;
+						objectType = ObjectType.SUBJECT;
 						Subject subject = parameters["Recipient"] as Subject;
 						if (subject != null) {
 							objectId = subject.ObjectId;
@@ -453,11 +453,11 @@ namespace Selnomex.Tara.BusinessServices {
 
 		private void GetMailAddresses(string emailType, Hashtable parameters, out string systemMailAddress, out string abuseMailAddress) {
 			int objectId = 0;
-			ObjectType objectType = ObjectType.Subject;
+			ObjectType objectType = ObjectType.SUBJECT;
 							
 			switch (emailType) {
 				case "MasterReviewDelete":
-					objectType = ObjectType.Review;
+					objectType = ObjectType.REVIEW;
 					Review subReview = parameters["SubReview"] as Review;
 					if (subReview != null) {
 						objectId = subReview.ObjectId;
@@ -465,14 +465,14 @@ namespace Selnomex.Tara.BusinessServices {
 					break;
 				default:
 					if (parameters.ContainsKey("Review")) {
-						objectType = ObjectType.Review;
+						objectType = ObjectType.REVIEW;
 					Review review = parameters["Review"] as Review;
 						if (review != null) {
 							objectId = review.ObjectId;
 						}
 					} 
 					else if (parameters.ContainsKey("Recipient")) {
-						objectType = ObjectType.Subject;
+						objectType = ObjectType.SUBJECT;
 						Subject subject = parameters["Recipient"] as Subject;
 						if (subject != null) {
 							objectId = subject.ObjectId;

@@ -224,7 +224,7 @@ namespace Selnomex.Tara.BusinessServices
         {
             // A null login context is passed, so access is checked only through whatever
             // GetDocument returns; null counts as no permission.
-            Document doc = _bsMgr.ReviewManager.GetDocument(null, documentId);
+            Document doc = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
             if (doc == null) throw new TaraException("Document is null or Permission is not valid");
             if (doc.DocumentType != "FB") 
                 throw new TaraException("Document is not a feedback type document");
@@ -455,7 +455,7 @@ namespace Selnomex.Tara.BusinessServices
             listCommentParamsDTO.CommentCategories = null;
             
             
-            Document doc = _bsMgr.ReviewManager.GetDocument(null, listCommentParamsDTO.DocumentId);
+            Document doc = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, listCommentParamsDTO.DocumentId);
             // This does not go through ValidateDocument, so a missing document throws a
             // NullReferenceException here instead of a TaraException.
             if (doc.DocumentType == "FB")
@@ -476,7 +476,7 @@ namespace Selnomex.Tara.BusinessServices
             // CRISIS-138 : Add support for accepted comment.
             listCommentParamsDTO.Status = new string[2] { "O", "A" };
 
-            Document doc = _bsMgr.ReviewManager.GetDocument(null, listCommentParamsDTO.DocumentId);
+            Document doc = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, listCommentParamsDTO.DocumentId);
 
             if (doc.DocumentType == "FB")
             {
@@ -577,7 +577,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public bool CanFeedback(int reviewId, int documentId, string paragraphId)
         {
-            Document doc = _bsMgr.ReviewManager.GetDocument(null, documentId);
+            Document doc = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
             if (doc.DocumentType == "FB")
             {
                 FeedbackTypeDTO feedbackTypeDTO = _bsMgr.FeedbackManager.GetFeedbackType(documentId, paragraphId);
@@ -597,7 +597,7 @@ namespace Selnomex.Tara.BusinessServices
             // CRISIS-138 : Add support for accepted comment.
             listCommentParamsDTO.Status = new string[2] { "O", "A" };
 
-            Document doc = _bsMgr.ReviewManager.GetDocument(null, listCommentParamsDTO.DocumentId);
+            Document doc = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, listCommentParamsDTO.DocumentId);
 
             if (doc.DocumentType == "FB")
             {
@@ -615,7 +615,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public int GetLatestSequenceNumber(LoginContext loginContext, int reviewId, int documentId, string paragraphId)
         {
-            Document doc = _bsMgr.ReviewManager.GetDocument(null, documentId);
+            Document doc = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
             ListCommentParamsDTO paramsDTO = new ListCommentParamsDTO();
             paramsDTO.ReviewId = reviewId;
             paramsDTO.DocumentId = doc.ObjectId;
@@ -624,7 +624,7 @@ namespace Selnomex.Tara.BusinessServices
             // The method returns one more than the highest sequence seen, or 1 when the paragraph
             // has no head comments.
             int seq = 1;
-            foreach (Comment comment in _bsMgr.CommentManager.ListComments(null, paramsDTO))
+            foreach (Comment comment in _bsMgr.CommentManager.ListComments((RdbTransaction)null, paramsDTO))
             {
                 if(comment.CommentSequence == 0)
                 {
@@ -645,7 +645,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public void RejectAllOpenItem(LoginContext loginContext, int reviewId, int documentId, string paragraphId)
         { 
-            Document doc = _bsMgr.ReviewManager.GetDocument(null, documentId);
+            Document doc = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
             ListCommentParamsDTO paramsDTO = new ListCommentParamsDTO();
             paramsDTO.ReviewId = reviewId;
             paramsDTO.DocumentId = doc.ObjectId;
@@ -654,7 +654,7 @@ namespace Selnomex.Tara.BusinessServices
             // Only open head comments are rejected, and OpenAllRejectItem reverses this for
             // rejected ones. Replies are left unchanged.
             paramsDTO.Status = new string[1] { "O" };
-            foreach (Comment comment in _bsMgr.CommentManager.ListComments(null, paramsDTO))
+            foreach (Comment comment in _bsMgr.CommentManager.ListComments((RdbTransaction)null, paramsDTO))
             {
                 comment.Status = "R";
                 _bsMgr.SaveComment(loginContext, (CommentDTO)comment.GetDto(), true);
@@ -662,14 +662,14 @@ namespace Selnomex.Tara.BusinessServices
         }
         public void OpenAllRejectItem(LoginContext loginContext, int reviewId, int documentId, string paragraphId)
         {
-            Document doc = _bsMgr.ReviewManager.GetDocument(null, documentId);
+            Document doc = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
             ListCommentParamsDTO paramsDTO = new ListCommentParamsDTO();
             paramsDTO.ReviewId = reviewId;
             paramsDTO.DocumentId = doc.ObjectId;
             paramsDTO.ParagraphId = paragraphId;
             paramsDTO.HeadCommentsOnly = true;
             paramsDTO.Status = new string[1] { "R" };
-            foreach (Comment comment in _bsMgr.CommentManager.ListComments(null, paramsDTO))
+            foreach (Comment comment in _bsMgr.CommentManager.ListComments((RdbTransaction)null, paramsDTO))
             {
                 comment.Status = "O";
                 _bsMgr.SaveComment(loginContext, (CommentDTO)comment.GetDto(), true);

@@ -19,16 +19,16 @@ namespace Selnomex.Tara.BusinessServices {
 		}
 		
 		public FolderDTO[] ListFolders(LoginContext loginContext, int workgroupId, int folderId) {
-			IList<Folder> folders = ListFolders(null, workgroupId, folderId);
+			IList<Folder> folders = ListFolders((RdbTransaction)null, workgroupId, folderId);
 			return BusinessObjectManager.BusinessObjectsToDtos<FolderDTO>(folders).ToArray();
 		}
 		
 		public FolderDTO GetFolder(LoginContext loginContext, int folderId) {
-			return (FolderDTO)GetFolder(null, folderId).GetDto();
+			return (FolderDTO)GetFolder((RdbTransaction)null, folderId).GetDto();
 		}
 
 		public FolderDTO[] GetFolderPath(LoginContext loginContext, int folderId) {
-			IList<Folder> folderPath = GetFolderPath(null, folderId);
+			IList<Folder> folderPath = GetFolderPath((RdbTransaction)null, folderId);
 			return BusinessObjectManager.BusinessObjectsToDtos<FolderDTO>(folderPath).ToArray();
 		}
 
@@ -71,7 +71,7 @@ namespace Selnomex.Tara.BusinessServices {
 				f.FolderId = dto.FolderId;
 			}
 			else {
-				f = GetFolder(null, dto.ObjectId);
+				f = GetFolder((RdbTransaction)null, dto.ObjectId);
 			}
 			f.Title = dto.Title;
 			f.UpdateInDb();
@@ -85,7 +85,7 @@ namespace Selnomex.Tara.BusinessServices {
 					throw new TaraUserException(TaraUserExceptionCode.InsufficientPermission, 
 						BSResource.BSResource155, BSResource.BSResource52 + loginContext.SubjectId + BSResource.BSResource156 + folderId);
 			}
-			GetFolder(null, folderId).DeleteFromDb(null, loginContext);
+			GetFolder((RdbTransaction)null, folderId).DeleteFromDb(null, loginContext);
 		}
 	}
 

@@ -4,21 +4,16 @@ using System.Collections.Generic;
 using System.Resources;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Replies;
-using Selnomex.Tara.ServiceIntf;
 using Selnomex.Tara.BusinessServices.Rdb;
 using ICSharpCode.SharpZipLib.Zip;
 
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.Exceptions;
 
 using Selnomex.Tara.BusinessServices.FileFormats;
 using ICommentManager = Selnomex.Tara.BusinessServices.ICommentManager;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.BusinessServices.FileFormats.MSWord.Export.Utility;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import.Extractors;
-using Selnomex.Tara.BusinessServices.Utils;
 
 namespace Selnomex.Tara.BusinessServices
 {

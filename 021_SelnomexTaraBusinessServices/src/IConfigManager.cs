@@ -3,10 +3,8 @@ using System.Collections;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Selnomex.Tara.BusinessServices.Exceptions;
 using Selnomex.Tara.BusinessServices.UserManagement;
 using System.Collections.Generic;
-using Selnomex.Tara.BusinessServices.Utils;
 
 namespace Selnomex.Tara.BusinessServices
 {

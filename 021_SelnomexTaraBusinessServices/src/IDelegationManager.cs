@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Replies;
 using Selnomex.Tara.BSInterface.DTOs;
 
 namespace Selnomex.Tara.BusinessServices

@@ -1,5 +1,4 @@
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Replies;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.Rdb;
 

@@ -1,16 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Selnomex.Acorn;
-using Selnomex.Acorn.Core;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Exceptions;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.DataAccess;
-using Selnomex.Tara.BusinessServices.ExceptionHandlers;
-using Selnomex.Tara.BusinessServices.Internationalisation;
-using Selnomex.Tara.BusinessServices.Located;
-using Selnomex.Tara.BusinessServices.Logging;
 using Selnomex.Tara.BusinessServices.Rdb;
 
 namespace Selnomex.Tara.BusinessServices

@@ -5,17 +5,8 @@ using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Selnomex.Tara.BusinessServices.Located;
-using Selnomex.Tara.BusinessServices.Logging;
-using Selnomex.Tara.BusinessServices.ExceptionHandlers;
-using Selnomex.Tara.BusinessServices.Internationalisation;
-using Selnomex.Tara.BSInterface.Exceptions;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Acorn.Core;
-using Selnomex.Acorn;
+using static Selnomex.Tara.BSInterface.Configs;
 using System.Web;
-using Selnomex.Tara.BusinessServices.ServiceProxy;
-using Selnomex.Tara.BusinessServices.Helpers;
 
 namespace Selnomex.Tara.BusinessServices
 {    

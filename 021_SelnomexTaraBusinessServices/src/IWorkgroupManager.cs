@@ -4,27 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Selnomex.Tara.BusinessServices.Located;
-using Selnomex.Tara.BusinessServices.Logging;
-using Selnomex.Tara.BusinessServices.ExceptionHandlers;
-using Selnomex.Tara.BusinessServices.Internationalisation;
-using Selnomex.Tara.BusinessServices.Helpers.Events;
-using Selnomex.Tara.BSInterface.Exceptions;
-using Selnomex.Tara.BSInterface.DistributionList;
-using Selnomex.Acorn.Core;
-using Selnomex.Acorn;
-using Selnomex.Acorn.DataAccess;
-using Selnomex.Acorn.Logging;
-using Selnomex.Acorn.LibraryManagement;
-using Selnomex.Acorn.SessionManagement;
-using Selnomex.Tara.BusinessServices.ExternalData;
-using Selnomex.Tara.BusinessServices.ServiceProxy;
-using Selnomex.Tara.BusinessServices.Helpers;
-using Selnomex.Tara.BusinessServices.Validation;
 using Selnomex.Tara.BusinessServices.Cache.DataCache;
 
 namespace Selnomex.Tara.BusinessServices

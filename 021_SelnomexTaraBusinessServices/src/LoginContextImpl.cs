@@ -67,7 +67,7 @@ namespace Selnomex.Tara.BusinessServices
       // have asserted as a the system caller should be ignored
       _isSystemCaller = isSystemCaller && subject.SystemRole.Equals( "SYSADMIN" );
 
-      _homeWorkgroup = _bsMgr.WorkgroupManager.GetWorkgroup( null, _subjectDto.HomeWorkgroupId );
+      _homeWorkgroup = _bsMgr.WorkgroupManager.GetWorkgroup((RdbTransaction)null, _subjectDto.HomeWorkgroupId );
       _homeWorkgroupDto = (WorkgroupDTO)_homeWorkgroup.GetDto();
       String homeWorkgroupRole = _bsMgr.WorkgroupManager.GetWorkgroupRoleForSubject( _subjectDto.ObjectId, _subjectDto.HomeWorkgroupId );
       // A subject with no role in its home workgroup gets "" rather than null; ChangeHomeWorkgroup
@@ -274,7 +274,7 @@ namespace Selnomex.Tara.BusinessServices
         }
         else
         {
-          Workgroup p_homeWorkgroup = _bsMgr.WorkgroupManager.GetWorkgroup(null, newHomeWorkgroupId);
+          Workgroup p_homeWorkgroup = _bsMgr.WorkgroupManager.GetWorkgroup((RdbTransaction)null, newHomeWorkgroupId);
           if (p_homeWorkgroup == null)
           {
             throw new TaraUserException(TaraUserExceptionCode.DATA_NOT_FOUND_ERROR,
@@ -330,7 +330,7 @@ namespace Selnomex.Tara.BusinessServices
         {
           // The subject is re-read from the database before the membership check and the
           // write-back below, so WorkgroupId is compared against the stored value.
-          _subject = _bsMgr.UserManager.GetSubject( null, _subject.ObjectId, true );
+          _subject = _bsMgr.UserManager.GetSubject((RdbTransaction)null, _subject.ObjectId, true );
           // Membership is required unless the caller is a sysadmin; the check runs before any
           // field is assigned, so a refusal leaves the current workgroup untouched.
           if ( !(_bsMgr.WorkgroupManager.SubjectInWorkgroup( null, _subjectDto.ObjectId, workgroupId )) &&
@@ -341,7 +341,7 @@ namespace Selnomex.Tara.BusinessServices
           }
           String roleForSubject = _bsMgr.WorkgroupManager.GetWorkgroupRoleForSubject( _subject.ObjectId, workgroupId );
           String composeRole = _bsMgr.WorkgroupManager.GetComposeRoleForSubject( _subject.ObjectId, workgroupId );
-          Workgroup p_workgroup = _bsMgr.WorkgroupManager.GetWorkgroup( null, workgroupId );
+          Workgroup p_workgroup = _bsMgr.WorkgroupManager.GetWorkgroup((RdbTransaction)null, workgroupId );
           if ( p_workgroup == null )
           {
             throw new TaraUserException(TaraUserExceptionCode.DATA_NOT_FOUND_ERROR,
@@ -392,7 +392,7 @@ namespace Selnomex.Tara.BusinessServices
               // workgroup and the subject's role in it, defaulting a missing role to "".
               masterLicenseFileDto = _bsMgr.LicenseFileManager.GetMasterLicenseFileDtoForSublicense(null, _workgroup.LicenseId);
 
-              BusinessObjects.Workgroup mLWorkgroup = _bsMgr.WorkgroupManager.GetWorkgroup(null, masterLicenseFileDto.WorkgroupId);
+              BusinessObjects.Workgroup mLWorkgroup = _bsMgr.WorkgroupManager.GetWorkgroup((RdbTransaction)null, masterLicenseFileDto.WorkgroupId);
               this._masterLicenseWorkgroup = mLWorkgroup;
               this._masterLicenseWorkgroupDto = (WorkgroupDTO)_masterLicenseWorkgroup.GetDto();
               String p_masterLicenseWorkgroupRole = _bsMgr.WorkgroupManager.GetWorkgroupRoleForSubject(_subject.ObjectId, _masterLicenseWorkgroup.ObjectId);

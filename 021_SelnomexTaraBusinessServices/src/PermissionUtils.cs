@@ -1,5 +1,5 @@
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Rdb;
@@ -199,15 +199,15 @@ namespace Selnomex.Tara.BusinessServices
 
             switch (refObjectType)
             {
-                case ObjectType.Workgroup:
+                case ObjectType.WORKGROUP:
                     CheckWorkgroupConfigsPermission(bsMgr, trans, loginContext, refObjectId, makingChange);
                     break;
 
-                case ObjectType.Review:
+                case ObjectType.REVIEW:
                     CheckReviewSettingsPermission(bsMgr, trans, loginContext, refObjectId, makingChange);
                     break;
 
-                case ObjectType.Subject:
+                case ObjectType.SUBJECT:
                     CheckSubjectSettingsPermission(bsMgr, trans, loginContext, refObjectId, makingChange);
                     break;
 

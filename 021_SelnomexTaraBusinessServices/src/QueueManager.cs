@@ -7,13 +7,11 @@ using System.Xml;
 using log4net;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.BusinessObjects.ControlMigrationServices;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Common.Entity;
 using Selnomex.Tara.TaraServiceIntf;
 
 namespace Selnomex.Tara.BusinessServices
@@ -227,7 +225,7 @@ namespace Selnomex.Tara.BusinessServices
                      emailType == "ReviewAutoDeleteReminder" )
             {
                 //If recycle bin enabled then move to recycle bin
-                int days = _bsMgr.ConfigManager.GetConfiguration(trans, null, Selnomex.Tara.BSInterface.Configs.ObjectType.Workgroup, 1, "RecyclePurgeDays").IntParam1;
+                int days = _bsMgr.ConfigManager.GetConfiguration(trans, null, Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, 1, "RecyclePurgeDays").IntParam1;
                 if(days!=0)
                 {
                     qe.StringParam4 = "moved to the recycle bin";
@@ -239,7 +237,7 @@ namespace Selnomex.Tara.BusinessServices
             }
             else if (emailType == "ReviewAutoComplete")
             {
-                ConfigDTO configDTOAutoCompleteDays = _bsMgr.ConfigManager.GetConfiguration(trans, null, Selnomex.Tara.BSInterface.Configs.ObjectType.Workgroup, 1, "AutoCompleteDays");
+                ConfigDTO configDTOAutoCompleteDays = _bsMgr.ConfigManager.GetConfiguration(trans, null, Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, 1, "AutoCompleteDays");
                 int days = configDTOAutoCompleteDays != null ? configDTOAutoCompleteDays.IntParam1 : -1;
                 qe.IntParam2 = days;
             }
@@ -748,9 +746,9 @@ namespace Selnomex.Tara.BusinessServices
             RdbTransaction trans = _rdbMgr.GetTransaction(loginContext);
 
             //Raise customized user exception message if conditions are not satisfied.
-            if (!_bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext, ObjectType.Review, reviewId, "UserEmailNotify"))
+            if (!_bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext, ObjectType.REVIEW, reviewId, "UserEmailNotify"))
             {
-                if (!_bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext, ObjectType.Workgroup, loginContext.WorkgroupDTO.ObjectId, "ParagraphLevelNotification"))
+                if (!_bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext, ObjectType.WORKGROUP, loginContext.WorkgroupDTO.ObjectId, "ParagraphLevelNotification"))
                 {
                     throw new TaraUserException(
                         TaraUserExceptionCode.ConfigurationNotPermitted,
@@ -787,7 +785,7 @@ namespace Selnomex.Tara.BusinessServices
             RdbTransaction trans = _rdbMgr.GetTransaction(loginContext);
 
             //Raise customized user exception message if conditions are not satisfied.
-            if (!_bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext, ObjectType.Review, reviewId, "UserEmailNotify"))
+            if (!_bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext, ObjectType.REVIEW, reviewId, "UserEmailNotify"))
                 throw new TaraUserException(TaraUserExceptionCode.ConfigurationNotPermitted,
                     String.Format(BSResource.BSResource180, "UserEmailNotify"), null);
 
@@ -872,7 +870,7 @@ namespace Selnomex.Tara.BusinessServices
             foreach (Participant participant in participants)
             {
                 // Don't send out for inactive workgroups
-                Workgroup wg = this._bsMgr.WorkgroupManager.GetWorkgroup(null, participant.Review.WorkgroupId);
+                Workgroup wg = this._bsMgr.WorkgroupManager.GetWorkgroup((RdbTransaction)null, participant.Review.WorkgroupId);
                 LicenseFileDTO licenseFile = this._bsMgr.LicenseFileManager.GetLicenseFileDto(null, wg.LicenseId);
                 
                 if (this._bsMgr.LicenseFileManager.HasLicenseExpired(licenseFile)) continue;

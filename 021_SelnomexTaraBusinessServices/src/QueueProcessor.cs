@@ -11,15 +11,13 @@ using System.Xml;
 using System.Xml.Linq;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.BusinessServices.Zones.Generation;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Selnomex.Tara.BusinessServices.Sharepoint;
 using Selnomex.Tara.BusinessServices.UserManagement;
 using Selnomex.Tara.BusinessServices.Zones;
 using Selnomex.Tara.TaraServiceIntf;
@@ -384,10 +382,10 @@ namespace Selnomex.Tara.BusinessServices
 					diffDocSetting.IntParam2);
 			}
 
-			Document document = _bsMgr.ReviewManager.GetDocument(null, qe.DocumentId);
+			Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, qe.DocumentId);
 			if (document == null) return null;
 
-			Review review = _bsMgr.ReviewManager.GetReview(null, document.ReviewId);
+			Review review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, document.ReviewId);
 			if (review == null) return null;
 			// Only OpenSpace reviews serialise a prepare against other prepares and syncs on the
 			// same review.
@@ -489,8 +487,8 @@ namespace Selnomex.Tara.BusinessServices
 		{
 			if (queueEntry.DocumentId > 0)
 			{
-				Document documentVersion = _bsMgr.ReviewManager.GetDocument(null, queueEntry.DocumentId);
-				Review review = _bsMgr.ReviewManager.GetReview(null, documentVersion.ReviewId);
+				Document documentVersion = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, queueEntry.DocumentId);
+				Review review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, documentVersion.ReviewId);
 				// The temp directory is removed only on success; on failure it is kept, and the
 				// log is saved for diagnosis.
 				string tempDir = _bsMgr.GetTempFilename("generate_comparison", "dir");
@@ -535,18 +533,18 @@ namespace Selnomex.Tara.BusinessServices
 			{
 				int documentId = queueEntry.DocumentId;
 				int timeout;
-				Document document = _bsMgr.ReviewManager.GetDocument(null, documentId);
-				Review review = _bsMgr.ReviewManager.GetReview(null, document.ReviewId);
+				Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
+				Review review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, document.ReviewId);
 				// The timeout comes from the document's own workgroup when it has one, otherwise
 				// from the review's workgroup; it is in seconds.
 				if (document.WorkgroupId > 0)
 				{
-					timeout = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.Workgroup,
+					timeout = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP,
 						document.WorkgroupId, "DocPreparationTimeout").IntParam1;
 				}
 				else
 				{
-					timeout = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.Workgroup,
+					timeout = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP,
 						review.WorkgroupId, "DocPreparationTimeout").IntParam1;
 				}
 
@@ -583,7 +581,7 @@ namespace Selnomex.Tara.BusinessServices
 			string tempDir, Exception failure)
 		{
 			int documentId = queueEntry.DocumentId;
-			Document document = _bsMgr.ReviewManager.GetDocument(null, documentId);
+			Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
 
 			// When the document is gone, only its stored files are cleared and the queue entry is
 			// left untouched.
@@ -636,7 +634,7 @@ namespace Selnomex.Tara.BusinessServices
 								// update the review status
 								bool permitPublication =
 									_bsMgr.ConfigManager.IsPermittedByConfiguration(trans, sysadminLoginContext,
-										ObjectType.Review,
+										ObjectType.REVIEW,
 										thisReviewDocument.ReviewId, "ReviewFailedDocument");
 
 								thisReviewDocument.Review.UpdateInDb(trans);
@@ -698,7 +696,7 @@ namespace Selnomex.Tara.BusinessServices
 							{
 								bool permitPublication =
 									_bsMgr.ConfigManager.IsPermittedByConfiguration(trans, sysadminLoginContext,
-										ObjectType.Review,
+										ObjectType.REVIEW,
 										thisReviewDocument.ReviewId, "ReviewFailedDocument");
 
 								string reviewStatus = thisReviewDocument.Review.Status;
@@ -744,7 +742,7 @@ namespace Selnomex.Tara.BusinessServices
 			string tenantContext = string.Empty;
 
 			Subject owner = null;
-			Review review = _bsMgr.ReviewManager.GetReview(null, queueEntry.ReviewId);
+			Review review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, queueEntry.ReviewId);
 			if (review != null)
 			{
 				var reviewDto = (ReviewDTO)review.GetDto();
@@ -754,7 +752,7 @@ namespace Selnomex.Tara.BusinessServices
 					return;
 				}
 
-				owner = _bsMgr.UserManager.GetSubject(null, review.OwnerId, false);
+				owner = _bsMgr.UserManager.GetSubject((RdbTransaction)null, review.OwnerId, false);
 				tenantContext = _bsMgr.UserManager.GetSubjectExtSourceBestMatchUsingDocuments(null,
 					owner.ObjectId, null);
 			}
@@ -778,8 +776,8 @@ namespace Selnomex.Tara.BusinessServices
 			}
 			else if (queueEntry.EmailType == "MasterReviewDelete")
 			{
-				Review subReview = _bsMgr.ReviewManager.GetReview(null, queueEntry.ReviewId);
-				Subject subReviewOwner = _bsMgr.UserManager.GetSubject(null, review.OwnerId, false);
+				Review subReview = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, queueEntry.ReviewId);
+				Subject subReviewOwner = _bsMgr.UserManager.GetSubject((RdbTransaction)null, review.OwnerId, false);
 				hashtable["SubReviewOwner"] = subReviewOwner;
 				hashtable["SubReview"] = subReview;
 				hashtable["MasterReviewTitle"] = queueEntry.StringParam3;
@@ -788,15 +786,15 @@ namespace Selnomex.Tara.BusinessServices
 			}
 			else if (queueEntry.EmailType == "PasswordExpiry")
 			{
-				var subject = _bsMgr.UserManager.GetSubject(null, queueEntry.SubjectId, false);
+				var subject = _bsMgr.UserManager.GetSubject((RdbTransaction)null, queueEntry.SubjectId, false);
 				hashtable["Sender"] = subject;
 
-				var recipient = _bsMgr.UserManager.GetSubject(null, queueEntry.RecipientId, false);
+				var recipient = _bsMgr.UserManager.GetSubject((RdbTransaction)null, queueEntry.RecipientId, false);
 				hashtable["Recipient"] = recipient;
 
 				var reset = "false";
 
-				var configDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.Subject, recipient.ObjectId,
+				var configDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.SUBJECT, recipient.ObjectId,
 					"SendPasswordEmails");
 
 				if (configDto.IsIntParam1True)
@@ -811,10 +809,10 @@ namespace Selnomex.Tara.BusinessServices
 			{
 				hashtable["Review"] = review;
 
-				var sender = _bsMgr.UserManager.GetSubject(null, queueEntry.SubjectId, false);
+				var sender = _bsMgr.UserManager.GetSubject((RdbTransaction)null, queueEntry.SubjectId, false);
 				hashtable["Sender"] = sender;
 
-				var recipient = _bsMgr.UserManager.GetSubject(null, queueEntry.RecipientId, false);
+				var recipient = _bsMgr.UserManager.GetSubject((RdbTransaction)null, queueEntry.RecipientId, false);
 				hashtable["Recipient"] = recipient;
 
 				var document =
@@ -825,10 +823,10 @@ namespace Selnomex.Tara.BusinessServices
 			else if (queueEntry.EmailCategory == "Review")
 			{
 				var participant = _bsMgr.ReviewManager.GetParticipant(null, queueEntry.ParticipantId);
-				var participantSubject = _bsMgr.UserManager.GetSubject(null, participant.SubjectId, true);
-				Subject sender = _bsMgr.UserManager.GetSubject(null, queueEntry.SubjectId, false);
-				Subject recipient = _bsMgr.UserManager.GetSubject(null, queueEntry.RecipientId, false);
-				IList<Document> documents = _bsMgr.ReviewManager.ListDocuments(null, review.ObjectId, true, true);
+				var participantSubject = _bsMgr.UserManager.GetSubject((RdbTransaction)null, participant.SubjectId, true);
+				Subject sender = _bsMgr.UserManager.GetSubject((RdbTransaction)null, queueEntry.SubjectId, false);
+				Subject recipient = _bsMgr.UserManager.GetSubject((RdbTransaction)null, queueEntry.RecipientId, false);
+				IList<Document> documents = _bsMgr.ReviewManager.ListDocuments((RdbTransaction)null, review.ObjectId, true, true);
 				tenantContext = _bsMgr.UserManager.GetSubjectExtSourceBestMatchUsingDocuments(null,
 					participant.SubjectId, documents);
 				hashtable["Review"] = review;
@@ -878,7 +876,7 @@ namespace Selnomex.Tara.BusinessServices
 					var watchSettings = _bsMgr.SettingsManager.GetSettings(null, null, "Participant", participant.ObjectId,
 						"Watch", false);
 					hashtable["WatchSettings"] = watchSettings;
-					var commenter = _bsMgr.UserManager.GetSubject(null, queueEntry.IntParam2, false);
+					var commenter = _bsMgr.UserManager.GetSubject((RdbTransaction)null, queueEntry.IntParam2, false);
 					hashtable["Commenter.Subject"] = commenter;
 				}
 
@@ -909,7 +907,7 @@ namespace Selnomex.Tara.BusinessServices
 							if (contributor != null)
 							{
 								//FullName and Email
-								Subject editContributor = _bsMgr.UserManager.GetSubject(null, contributor.SubjectId,
+								Subject editContributor = _bsMgr.UserManager.GetSubject((RdbTransaction)null, contributor.SubjectId,
 									false);
 								if (editContributor != null)
 								{
@@ -936,8 +934,8 @@ namespace Selnomex.Tara.BusinessServices
 			}
 			else
 			{
-				Subject sender = _bsMgr.UserManager.GetSubject(null, queueEntry.SubjectId, false);
-				Subject recipient = _bsMgr.UserManager.GetSubject(null, queueEntry.RecipientId, true);
+				Subject sender = _bsMgr.UserManager.GetSubject((RdbTransaction)null, queueEntry.SubjectId, false);
+				Subject recipient = _bsMgr.UserManager.GetSubject((RdbTransaction)null, queueEntry.RecipientId, true);
 
 				var user = (Subject)_businessObjectMgr.GetBusinessObject(null, typeof(Subject), queueEntry.IntParam2);
 
@@ -1258,7 +1256,7 @@ namespace Selnomex.Tara.BusinessServices
 
 		private void AutoCompleteReview()
 		{
-			ConfigDTO autoCompleteDays =  _bsMgr.ConfigManager.GetConfiguration(null,null,ObjectType.Workgroup, 1,
+			ConfigDTO autoCompleteDays =  _bsMgr.ConfigManager.GetConfiguration(null,null,ObjectType.WORKGROUP, 1,
 					"AutoCompleteDays");
 			// When the setting is absent or -1, auto-complete is turned off.
 			int autoCompleteDay = (autoCompleteDays != null) ? autoCompleteDays.IntParam1 : -1;
@@ -1389,7 +1387,7 @@ namespace Selnomex.Tara.BusinessServices
 			{
 				log.Info("AutoDeleteReview::Start");
 				ConfigDTO autoDeleteDaysConfig = _bsMgr.ConfigManager.GetConfiguration(null, null
-					, ObjectType.Workgroup, 1, "AutoDeleteDays");
+					, ObjectType.WORKGROUP, 1, "AutoDeleteDays");
 
 				int autoDeleteDays = (autoDeleteDaysConfig == null) ? -1 : autoDeleteDaysConfig.IntParam1;
 				if (autoDeleteDays == -1)
@@ -1448,7 +1446,7 @@ namespace Selnomex.Tara.BusinessServices
 			, int autoDeleteDays)
 		{
 			ConfigDTO reviewAutoDeleteConfig = _bsMgr.GetConfiguration(loginContext
-				, ObjectType.Review, reviewDto.ObjectId, "AutoDelete");
+				, ObjectType.REVIEW, reviewDto.ObjectId, "AutoDelete");
 			if (!reviewAutoDeleteConfig.IsIntParam1True)
 			{
 				log.Debug($"AutoDeleteReview: Review {reviewDto.ObjectId} has auto delete disabled");
@@ -1499,7 +1497,7 @@ namespace Selnomex.Tara.BusinessServices
 		private bool WillSysconAllowReviewToBeAutoDeleted(LoginContext loginContext
 			, int reviewId)
 		{
-			var documents = _bsMgr.ReviewManager.ListDocuments(null, reviewId, true, true)
+			var documents = _bsMgr.ReviewManager.ListDocuments((RdbTransaction)null, reviewId, true, true)
 				.Cast<Document>();
 			return documents.All(o => WillSysconAllowDocumentToBeAutoDeleted(loginContext, o));
 		}
@@ -1533,7 +1531,7 @@ namespace Selnomex.Tara.BusinessServices
 		{
 			ConfigDTO autoDeleteReminderDaysConfig = _bsMgr.ConfigManager.
 			    GetConfiguration(null, null,
-			        ObjectType.Workgroup, 1, "AutoDeleteReminder");
+			        ObjectType.WORKGROUP, 1, "AutoDeleteReminder");
 
 			int autoDeleteReminderDays = (autoDeleteReminderDaysConfig == null) 
 			    ? -1 : autoDeleteReminderDaysConfig.IntParam1;
@@ -1669,7 +1667,7 @@ namespace Selnomex.Tara.BusinessServices
 		{
 			var statement = new StringBuilder();
 
-			var configDTO = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.Workgroup, 1,
+			var configDTO = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, 1,
 				"QueuePurgeTime");
 			// Removes SendEmail entries whose due, start and end dates are all older than
 			// QueuePurgeTime days.
@@ -1904,7 +1902,7 @@ namespace Selnomex.Tara.BusinessServices
 				foreach (Subject subject in subjects)
 				{
 					ConfigDTO config = _bsMgr.ConfigManager.GetConfiguration(trans, null,
-						ObjectType.Subject, subject.ObjectId, "Digest");
+						ObjectType.SUBJECT, subject.ObjectId, "Digest");
 					if (config != null && config.IntParam1 == 1)
 					{
 						if (_bsMgr.ConfigManager.CanSendEmailsForUser(trans, null, subject.ObjectId))
@@ -2265,7 +2263,7 @@ namespace Selnomex.Tara.BusinessServices
 				if (review.ParentReviewId != -1 && (review.Status == "P" || review.Status == "O"))
 				{
 					bool permitPublication = _bsMgr.IsPermittedByConfiguration(loginContext
-						, ObjectType.Review, review.ObjectId, "ReviewFailedDocument");
+						, ObjectType.REVIEW, review.ObjectId, "ReviewFailedDocument");
 
 					var listEditZoneDTO = new ListEditDTO() {ReviewId = review.ObjectId, IsEditInWordEnabled = true};
 					EditDTO[] editZones = _bsMgr.ListEdits(loginContext, listEditZoneDTO);
@@ -2326,7 +2324,7 @@ namespace Selnomex.Tara.BusinessServices
 			if (review.ParentReviewId != -1)
 			{
 				bool permitAutoProgress = _bsMgr.IsPermittedByConfiguration(loginContext
-					, ObjectType.Review, review.ObjectId, "AutoProgressDueDate");
+					, ObjectType.REVIEW, review.ObjectId, "AutoProgressDueDate");
 				if (!permitAutoProgress)
 				{
 					responsibleForAutoComplete = true;
@@ -2539,11 +2537,11 @@ namespace Selnomex.Tara.BusinessServices
 
 		private void SyncSingleWorkgroup(int workgroupId, int creatorId)
 		{
-			var creator = _bsMgr.UserManager.GetSubject(null, creatorId, true);
+			var creator = _bsMgr.UserManager.GetSubject((RdbTransaction)null, creatorId, true);
 			var exceptions = new List<Exception>();
 			try
 			{
-				Workgroup workgroup = _bsMgr.WorkgroupManager.GetWorkgroup(null, workgroupId);
+				Workgroup workgroup = _bsMgr.WorkgroupManager.GetWorkgroup((RdbTransaction)null, workgroupId);
 				string extSource = workgroup.ExtSource;
 
 				log.Info($"Starting single workgroup sync for {workgroupId} created by user {creatorId}");
@@ -2671,7 +2669,7 @@ namespace Selnomex.Tara.BusinessServices
 				//assume the first start point (NB: doc may not be associated with a review if being compared)
 					return _bsMgr.GetReviewFlow(null).GetReviewDocumentPreparer(formatName);
 
-				Review review = _bsMgr.ReviewManager.GetReview(null, document.ReviewId);
+				Review review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, document.ReviewId);
 				IReviewFlow reviewFlow = _bsMgr.GetReviewFlow(review?.ReviewFlow);
 				return reviewFlow.GetReviewDocumentPreparer(formatName);
 			}
@@ -2683,7 +2681,7 @@ namespace Selnomex.Tara.BusinessServices
 				CultureSwitch.SetThreadCulture(null, _bsMgr.GetCultureConfig());
 				try
 				{
-					Document document = _bsMgr.ReviewManager.GetDocument(null, _documentId);
+					Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, _documentId);
 					IReviewDocumentPreparer adapter = GetDocumentPreparer(document);
 					log.Debug("PrepareDocument: invoking review document preparer " + adapter);
 					adapter.PrepareDocument(_bsMgr.AuthenticationManager.GetSysadminLoginContext(), _fileLogger, document.ReviewId, _documentId);

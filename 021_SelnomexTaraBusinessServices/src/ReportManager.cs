@@ -373,7 +373,7 @@ namespace Selnomex.Tara.BusinessServices
               if ( folderid != -1 )
               {
                   IList<Folder> folders = _bsMgr.FolderManager.GetFolderPath(
-                      null, folderid );
+                      (RdbTransaction)null, folderid );
                   foreach ( Folder fld in folders )
                   {
                       mFolder = string.Format( "{0} {1} {2}", fld.Title, BSResource.BSResource316, mFolder );

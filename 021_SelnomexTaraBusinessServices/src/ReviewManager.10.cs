@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using JetBrains.Annotations;
 using log4net;
-using Selnomex.Tara.Bases;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
@@ -14,17 +13,10 @@ using Selnomex.Tara.BusinessServices.CloneReview;
 using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BusinessServices.Template;
-using Selnomex.Tara.BusinessServices.WorkflowMgr;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.ConfigurationDTOs;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.Constants;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.ObjectSearchCriteria;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Common.Bussvc;
-using Selnomex.Tara.Common.Exceptions;
-using Selnomex.Tara.Common.Log;
 using Utils = Selnomex.Tara.Common.Utils;
 
 namespace Selnomex.Tara.BusinessServices 
@@ -166,7 +158,7 @@ namespace Selnomex.Tara.BusinessServices
         /// </summary>
         private ReviewDocumentDTO[] ListReviewDocumentDtos(ref ReviewDocumentListArgs args)
         {
-            var reviewDocuments = ListReviewDocuments(null, args.reviewId, args.includeReferenceOnly, args.includeNonPrepared);
+            var reviewDocuments = ListReviewDocuments((RdbTransaction)null, args.reviewId, args.includeReferenceOnly, args.includeNonPrepared);
             
             var reviewDtos = BusinessObjectManager.BusinessObjectsToDtos<ReviewDocumentDTO>(reviewDocuments);
 
@@ -258,7 +250,7 @@ namespace Selnomex.Tara.BusinessServices
             var config = _bsMgr.ConfigManager.GetConfiguration(
                 null,
                 null,
-                ObjectType.Review,
+                ObjectType.REVIEW,
                 reviewId,
                 "Opinion"
             );

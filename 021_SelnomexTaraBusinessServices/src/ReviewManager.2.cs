@@ -8,17 +8,12 @@ using System.Data;
 using System.Linq;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.Search;
-using Selnomex.Tara.BusinessServices.TarknAct;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.Backend.ServerJs;
-using Selnomex.Tara.Backend.ServerJs.BackEnd;
-using Selnomex.Tara.Backend.ServerJs.Document;
 
 namespace Selnomex.Tara.BusinessServices
 {
@@ -112,7 +107,7 @@ namespace Selnomex.Tara.BusinessServices
         }
 
         public bool AllowToImportAnnotation(LoginContext loginContext, int reviewId ) {
-            ConfigDTO config = _bsMgr.GetConfiguration(loginContext, ObjectType.Review, reviewId,
+            ConfigDTO config = _bsMgr.GetConfiguration(loginContext, ObjectType.REVIEW, reviewId,
                 "ImportPdfAnnotations");
             // An IntParam1 of 0 turns the import off for this review regardless of the other
             // checks.
@@ -204,7 +199,7 @@ namespace Selnomex.Tara.BusinessServices
             IList res = new ArrayList();
             // A null transaction is passed to GetDocument, so the lookup does not use the caller's
             // transaction; the given trans is not used in this method.
-            Document doc = GetDocument(null, documentId);
+            Document doc = GetDocument((RdbTransaction)null, documentId);
 
             if (doc == null) {
                 // A missing document returns null, not an empty list, so callers must tell the two

@@ -11,7 +11,6 @@ using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import.Extractors;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Selnomex.Tara.BusinessServices.WorkqueueEngine;
 using Selnomex.Tara.Common;
 using log4net;
 
@@ -58,7 +57,7 @@ namespace Selnomex.Tara.BusinessServices
                         DocumentDTO[] externalDocs = filteredDocs.ToArray();
                         if (externalDocs.Length > 0)
                         {
-                            ExtSourceMeaningDTO[] meanings = _bsMgr.ListMeanings(loginContext, externalDocs[0].ExtSource, true);
+                            string[] meanings = _bsMgr.ListMeanings(loginContext, externalDocs[0].ExtSource, true);
                             if (meanings != null && dto.SubReviewParentId == 0)
                             {
 
@@ -72,11 +71,11 @@ namespace Selnomex.Tara.BusinessServices
                                     {
                                         settingsParams.IntParam1 = doc.ObjectId;
                                         SettingsDTO[] oldSettings = BusinessObjectManager.BusinessObjectsToDtos<SettingsDTO>(
-                                            _bsMgr.SettingsManager.ListSettings(trans, loginContext, settingsParams)).ToArray();
+                                            _bsMgr.SettingsManager.ListSettings(trans, loginContext, settingsParams, 0, SystemSettings.MAX_EXPECTED_ANY, null)).ToArray();
                                         SettingsDTO[] settings = _bsMgr.CreateAuditEntriesForDocument(loginContext, externalDocs[0].ExtSource, dto, participants, oldSettings, doc);
 
                                         log.Info(string.Format("Wrote audit trail into {0} for document {1} in review {2}", doc.ExtSource, doc.ExtRef, dto.ObjectId));
-                                        _bsMgr.SettingsManager.SaveSettings(trans, loginContext, settings);
+                                        _bsMgr.SettingsManager.SaveSettings(trans, loginContext, settings, false);
                                     }
                                     catch (TaraUserException ex)
                                     {
@@ -108,7 +107,7 @@ namespace Selnomex.Tara.BusinessServices
         /// <param name="extractFilter">a set of filter conditions</param>
         public virtual void CopyNativeCommentOnReviewStarting(RdbTransaction trans, LoginContext loginContext, ReviewDTO review, WordExtractFilter extractFilter)
         {
-            ConfigDTO config = _bsMgr.ConfigManager.GetConfiguration(trans, Configs.ObjectType.Review, review.ObjectId, Configs.ConfigName.ImportWordComment);
+            ConfigDTO config = _bsMgr.ConfigManager.GetConfiguration(trans, Configs.ObjectType.REVIEW, review.ObjectId, Configs.ConfigImportWordComment);
             if (config.IsIntParam1True)
             {
                 Review parent = _bsMgr.ReviewManager.ListChildReviews(trans, review.ObjectId).FirstOrDefault();
@@ -130,14 +129,14 @@ namespace Selnomex.Tara.BusinessServices
         /// <param name="extractFilter">a set of filter conditions</param>
         public virtual void CopyNativeCommentOnReviewInProgress(LoginContext loginContext, ReviewDTO review, int documentId, WordExtractFilter extractFilter)
         {
-            ConfigDTO config = _bsMgr.GetConfiguration(loginContext, Configs.ObjectType.Review, review.ObjectId, Configs.ConfigName.ImportWordComment);
+            ConfigDTO config = _bsMgr.GetConfiguration(loginContext, Configs.ObjectType.REVIEW, review.ObjectId, Configs.ConfigImportWordComment);
             string[] reviewStatuses = { "P", "C", "O" };
             if (config.IsIntParam1True)
             {
                 ReviewDTO parent = _bsMgr.ListChildReviews(loginContext, review.ObjectId, false).FirstOrDefault(r => reviewStatuses.Contains(r.Status));
                 if (parent != null)
                 {
-                    using (var trans = _bsMgr.RdbManager.GetDisposableRdbTransaction())
+                    using (var trans = _bsMgr.RdbManager.GetDisposableRdbTransaction(loginContext, null))
                     {
                         int lastCommentNumber;
                         _bsMgr.CommentManager.CopyReviewComments((RdbTransaction)trans, new ListCommentParamsDTO { ReviewId = parent.ParentReviewId, DocumentId = documentId }, parent.ObjectId, false, out lastCommentNumber, documentId, extractFilter);
@@ -281,7 +280,7 @@ namespace Selnomex.Tara.BusinessServices
         /// <returns>subreview id</returns>
         public int SaveSubReview(LoginContext loginContext, int reviewId, int subReviewWorkgroupId)
         {
-            Review review = GetReview(null, reviewId);
+            Review review = GetReview((RdbTransaction)null, reviewId);
             ReviewDTO reviewDTO = (ReviewDTO)review.GetDto();
             ReviewDocumentDTO[] reviewDocumentDTO = ListReviewDocumentsForCloning(loginContext, reviewId);
             string subReviewTitle = review.GetUniqueSubReviewTitle(
@@ -304,7 +303,7 @@ namespace Selnomex.Tara.BusinessServices
             int reviewTypeId = 0;
 
             List<ReviewTypeDTO> listReviewTypeDTO = _bsMgr.ListAllAncestorReviewTypes(loginContext, subReviewWorkgroupId, true).ToList();
-            ConfigDTO configDefaultReviewType = _bsMgr.GetConfiguration(loginContext, Configs.ObjectType.Workgroup, subReviewWorkgroupId, Configs.ConfigName.DefaultReviewType);
+            ConfigDTO configDefaultReviewType = _bsMgr.GetConfiguration(loginContext, Configs.ObjectType.WORKGROUP, subReviewWorkgroupId, Configs.CONFIG_DEFAULT_REVIEW_TYPE);
             if (listReviewTypeDTO.Count > 0 && configDefaultReviewType != null)
             {
                 string defaultReviewType = configDefaultReviewType.StringParam1 != null ? configDefaultReviewType.StringParam1.Trim() : string.Empty;
@@ -320,7 +319,7 @@ namespace Selnomex.Tara.BusinessServices
             }
 
             // Get Default Independent
-            ConfigDTO configDefaultIndependent = _bsMgr.GetConfiguration(loginContext, Configs.ObjectType.Workgroup, subReviewWorkgroupId, Configs.ConfigName.DefaultIndependent);
+            ConfigDTO configDefaultIndependent = _bsMgr.GetConfiguration(loginContext, Configs.ObjectType.WORKGROUP, subReviewWorkgroupId, Configs.CONFIG_DEFAULT_INDEPENDENT);
             string defaultIndependentString = configDefaultIndependent != null ? configDefaultIndependent.StringParam1 : "0";
             bool defaultIndependent = defaultIndependentString == "1";
 
@@ -348,7 +347,7 @@ namespace Selnomex.Tara.BusinessServices
                 ParticipantDTO newParticipantDTO = new ParticipantDTO();
                 newParticipantDTO.ReviewId = newReviewId;
                 newParticipantDTO.SubjectId = loginContext.SubjectId;
-                newParticipantDTO.Role = _bsMgr.ConfigManager.GetConfiguration(trans, loginContext, Configs.ObjectType.Review, newReviewId, Configs.ConfigName.OwnerDefaultRole).StringParam1;
+                newParticipantDTO.Role = _bsMgr.ConfigManager.GetConfiguration(trans, loginContext, Configs.ObjectType.REVIEW, newReviewId, Configs.CONFIG_OWNER_DEFAULT_ROLE).StringParam1;
                 newParticipantDTO.Status = "O";
                 newParticipantDTO.ReviewZoneRole = cloneZoneRole;
 
@@ -416,18 +415,18 @@ namespace Selnomex.Tara.BusinessServices
         /// <param name="reviewId">review id</param>
         public void DeleteReview(LoginContext loginContext, int reviewId)
         {
-            Review review = GetReview(null, reviewId);
+            Review review = GetReview((RdbTransaction)null, reviewId);
             
             // if user is not owner and it does not have createreview right
-            if (!HasParticipantRight(loginContext, review, loginContext.SubjectId, Participant.NO_REVIEW_ZONE, RightType.CREATE_REVIEW) &&
+            if (!HasParticipantRight(loginContext, review, loginContext.SubjectId, Participant.NO_REVIEW_ZONE, Authorization.PERMISSION_FLAG_CREATEREVIEW) &&
                 !_bsMgr.AuthorizationManager.IsSysAdmin(loginContext) &&
                 !_bsMgr.AuthorizationManager.IsWorkgroupAdmin(loginContext, loginContext.WorkgroupRole)) // or the user is a workgroup admin
             {
-                throw new TaraUserException(Exceptions.BSExceptionCode.INSUFFICIENT_RIGHT, BSResource.BSResource194, BSResource.BSResource195 + loginContext.SubjectId + BSResource.BSResource196 + reviewId);
+                throw new TaraUserException(TaraUserExceptionCode.InsufficientAccessRights, BSResource.BSResource194, BSResource.BSResource195 + loginContext.SubjectId + BSResource.BSResource196 + reviewId);
             }
 
             // get automatic purge SO days
-            int days = _bsMgr.ConfigManager.GetConfiguration(null, loginContext, Configs.ObjectType.Workgroup, 1, Configs.ConfigName.RecyclePurgeDays).IntParam1;
+            int days = _bsMgr.ConfigManager.GetConfiguration(null, loginContext, Configs.ObjectType.WORKGROUP, 1, Configs.CONFIG_RECYCLE_PURGE_DAYS).IntParam1;
 
             // no need to delete subreviews, only completed reviews can have subreviews
             if (days != 0 && review.ParentReviewId == Review.NO_PARENT && review.Deleted == 0)
@@ -457,7 +456,7 @@ namespace Selnomex.Tara.BusinessServices
                     if ((ownerReviews == null && participantReviews == null) ||
                         (ownerReviews != null && ownerReviews.Length == 0 && participantReviews != null && participantReviews.Length == 0))
                     {
-                        WorkgroupMember workgroupMember = _businessObjectMgr.BSManager.WorkgroupManager.GetWorkgroupMember(null, participant.SubjectId, review.WorkgroupId);
+                        WorkgroupMember workgroupMember = _businessObjectMgr.BSManager.WorkgroupManager.GetWorkgroupMember((RdbTransaction)null, participant.SubjectId, review.WorkgroupId);
                         if (workgroupMember != null)
                         {
                             _businessObjectMgr.BSManager.WorkgroupManager.DeleteWorkgroupMember(loginContext, workgroupMember.ObjectId);
@@ -494,7 +493,7 @@ namespace Selnomex.Tara.BusinessServices
             try
             {
                 // get the review
-                Review review = GetReview(null, reviewId);
+                Review review = GetReview((RdbTransaction)null, reviewId);
                 IReviewFlow reviewFlow = _bsMgr.GetReviewFlow(review.ReviewFlow);
 
                 string commandString = "UPDATE T_Review SET UpdateDate = " + _rdbMgr.AddQuotes(DateTime.Now, true)

@@ -10,10 +10,9 @@ using System.Diagnostics;
 using System.Threading;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.MdbRdb;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using System.Web;
@@ -122,7 +121,7 @@ namespace Selnomex.Tara.BusinessServices
         /// <param name="reviewId">The review ID</param>
         public void SendReconciliationEmails(LoginContext loginContext, int reviewId)
         {
-            Review review = GetReview(null, reviewId);
+            Review review = GetReview((RdbTransaction)null, reviewId);
             if (!HasParticipantRight(loginContext, review, loginContext.SubjectId, 0, "CREATEREVIEW"))
             {
                 throw new TaraUserException(TaraUserExceptionCode.AccessDenied, BSResource.BSResource197,
@@ -200,7 +199,7 @@ namespace Selnomex.Tara.BusinessServices
             else
             {
                 //Update
-                document = GetDocument(null, documentDto.ObjectId);
+                document = GetDocument((RdbTransaction)null, documentDto.ObjectId);
             }
             if (document.ReviewId != 0)
             {
@@ -394,7 +393,7 @@ namespace Selnomex.Tara.BusinessServices
             else
             {
                 //Update
-                document = GetDocument(null, dto.ObjectId);
+                document = GetDocument((RdbTransaction)null, dto.ObjectId);
             }
 
             //are we cloning a review? (in which case we wont have review documents for the cloned documents
@@ -406,7 +405,7 @@ namespace Selnomex.Tara.BusinessServices
             //[HTFE-1599 - prevent unauthorized users adding new (or updating) documents to reviews]
             if (document.ReviewId != -1)//-1 means creating a new review in which case there is no review to check
             {
-                Review review = GetReview(null, document.ReviewId);
+                Review review = GetReview((RdbTransaction)null, document.ReviewId);
                 clonedReview = (review.SubReviewParentId != 0);
                 reviewFlow = _bsMgr.GetReviewFlow(review.ReviewFlow);
                 //[HTFE-2042] : documents can update titles with compare feature - need to allow this
@@ -421,7 +420,7 @@ namespace Selnomex.Tara.BusinessServices
                     && !review.Status.Equals("H"))
                 {
                     //apply role setting for participants (external) and CREATEREVIEW priv for ext WG Mgrs
-                    bool allowAddDocument = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Review, document.ReviewId, "AllowAddDocumentAfterStart");
+                    bool allowAddDocument = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, document.ReviewId, "AllowAddDocumentAfterStart");
                     if (!allowAddDocument)
                     {
                         //if not started then can continue, if any other status then cannot add content as AllowAddDocumentAfterStart is no.
@@ -664,7 +663,7 @@ namespace Selnomex.Tara.BusinessServices
             else
             {
                 //Update
-                document = GetDocument(null, dto.ObjectId);
+                document = GetDocument((RdbTransaction)null, dto.ObjectId);
                 document.ConvertStatus = prepareDoc ? "Q" : document.ConvertStatus;
             }
             if (fileContents != null)
@@ -735,7 +734,7 @@ namespace Selnomex.Tara.BusinessServices
             DocumentDTO templateDoc = GetDocument(loginContext, documentId);
             if (templateDoc != null)
             {
-                Document document = GetDocument(null, documentId);
+                Document document = GetDocument((RdbTransaction)null, documentId);
                 document.PublishStatus = "P";
                 document.UpdateInDb();
                 return true;

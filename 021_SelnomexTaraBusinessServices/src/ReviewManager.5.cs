@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Licensing;
-using Selnomex.Tara.BSInterface.Reporting;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.DataAccess;
@@ -115,7 +113,7 @@ namespace Selnomex.Tara.BusinessServices
             CheckReviewNotComplete(review, BSResource.CannotDeleteDocumentAsReviewCompleted);
           }
 
-          purgeDays = _bsMgr.ConfigManager.GetConfiguration(null, loginContext, ObjectType.GLOBAL_CONFIG, 1, "RecyclePurgeDays").IntParam1;
+          purgeDays = _bsMgr.ConfigManager.GetConfiguration(null, loginContext, ObjectType.WORKGROUP, 1, "RecyclePurgeDays").IntParam1;
 
           if (purgeDays != 0)
           {

@@ -5,50 +5,21 @@ using System.Linq;
 using log4net;
 using Selnomex.Tara.BSInterface.DTOs;
 using CDTOs = Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Enums;
-using Selnomex.Tara.BSInterface.Exceptions;
-using Selnomex.Tara.BSInterface.Security;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.Comments;
 using BO = Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.Coordinates;
-using Selnomex.Tara.BusinessServices.Criteria;
-using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentContent;
 using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsWord;
 using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsWord.Providers;
-using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.Pdf;
 using Selnomex.Tara.BusinessServices.FileFormats;
 using Selnomex.Tara.BusinessServices.FileFormats.MSExcel;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord.WordControls;
 using Selnomex.Tara.BusinessServices.FileFormats.PDF;
-using Selnomex.Tara.BusinessServices.FileFormats.PlainTextFile;
-using Selnomex.Tara.BusinessServices.FileFormats.UserEditorEntities;
-using Selnomex.Tara.BusinessServices.FileFormats.ZIP;
-using Selnomex.Tara.BusinessServices.FileStoring.Persistence;
-using Selnomex.Tara.BusinessServices.FileStoring.RecycleBin;
 using Selnomex.Tara.BusinessServices.Managers;
 using Selnomex.Tara.BusinessServices.Managers.Participants;
-using Selnomex.Tara.BusinessServices.Managers.Permissions;
-using Selnomex.Tara.BusinessServices.Managers.WordControls;
-using Selnomex.Tara.BusinessServices.Notifications;
-using Selnomex.Tara.BusinessServices.RangeCapabilities;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Selnomex.Tara.BusinessServices.UserMappings;
-using Selnomex.Tara.BusinessServices.Workspace.WordControls;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BusinessServices.Trees.Display.Legacy;
-using Selnomex.Tara.BusinessServices.Trees.Display.Workspace;
-using Selnomex.Tara.BusinessServices.Versioning;
-using Selnomex.Tara.BusinessServices.Listeners.ButtonRequestReply;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.ServiceIntf.CEvent;
-using Selnomex.Tara.BusinessServices.Managers.Events;
 using System.IO.Compression;
-using Selnomex.Tara.BusinessServices.Managers.ElectronicSignature;
-using Selnomex.Tara.ServiceIntf;
-using Selnomex.Tara.BusinessServices.Managers.AutoContribute;
-using Selnomex.Tara.BusinessServices.RangeCapabilities.WordOpenXml;
 
 namespace Selnomex.Tara.BusinessServices
 {
@@ -57,7 +28,7 @@ namespace Selnomex.Tara.BusinessServices
         public virtual ReviewDocumentDTO[] ListReviewDocuments(LoginContext loginContext, int reviewId,
             bool includeReferenceOnly, bool includeNonPrepared)
         {
-            var review = GetReview(null, reviewId);
+            var review = GetReview((RdbTransaction)null, reviewId);
 
             if (review == null)
             {
@@ -91,13 +62,13 @@ namespace Selnomex.Tara.BusinessServices
                 }
             }
 
-            return ListReviewDocuments(null, reviewId, includeReferenceOnly, includeNonPrepared)
+            return ListReviewDocuments((RdbTransaction)null, reviewId, includeReferenceOnly, includeNonPrepared)
                 .BusinessObjectsToDtos<ReviewDocument, ReviewDocumentDTO>().ToArray();
         }
 
         public ReviewDocumentDTO[] ListReviewDocumentsForDocument(LoginContext loginContext, int documentId)
         {
-            IList<ReviewDocument> reviewDocs = ListReviewDocumentsForDocument(null, documentId);
+            IList<ReviewDocument> reviewDocs = ListReviewDocumentsForDocument((RdbTransaction)null, documentId);
             return reviewDocs.BusinessObjectsToDtos<ReviewDocument, ReviewDocumentDTO>().ToArray();
         }
 
@@ -135,7 +106,7 @@ namespace Selnomex.Tara.BusinessServices
             {
                 List<ReviewDocument> reviewDocList = new List<ReviewDocument>();
 
-                IList<ReviewDocument> reviewDocs = ListReviewDocuments(null, reviewId, false, false);
+                IList<ReviewDocument> reviewDocs = ListReviewDocuments((RdbTransaction)null, reviewId, false, false);
 
                 //get all review documents for cloning
                 foreach (ReviewDocument reviewDoc in reviewDocs)
@@ -174,7 +145,7 @@ namespace Selnomex.Tara.BusinessServices
         public virtual DocumentDTO[] ListDocuments(LoginContext loginContext, int reviewId,
             bool includeReferenceOnly, bool includeNonPrepared)
         {
-            Review review = GetReview(null, reviewId);
+            Review review = GetReview((RdbTransaction)null, reviewId);
 
             if (review.ReviewType == "Template")
             {
@@ -200,7 +171,7 @@ namespace Selnomex.Tara.BusinessServices
                 }
             }
 
-            var documents = ListDocuments(null, reviewId, includeReferenceOnly, includeNonPrepared);
+            var documents = ListDocuments((RdbTransaction)null, reviewId, includeReferenceOnly, includeNonPrepared);
             return documents.BusinessObjectsToDtos<Document, DocumentDTO>().ToArray();
         }
 
@@ -390,7 +361,7 @@ namespace Selnomex.Tara.BusinessServices
         public ParticipantDTO[] ListPermissibleParticipants(int subjectId, int reviewId, bool includeSubjectDto)
         {
             var participant = ParticipantMgr.GetParticipant(null, reviewId, subjectId);
-            var review = GetReview(null, reviewId);
+            var review = GetReview((RdbTransaction)null, reviewId);
 
             var permitedParticipants = ListPermissibleParticipants(participant, review, includeSubjectDto);
 
@@ -406,7 +377,7 @@ namespace Selnomex.Tara.BusinessServices
                 {
                     if (includeSubjectDto)
                     {
-                        participant.Subject = _bsMgr.UserManager.GetSubject(null, participant.SubjectId, false);
+                        participant.Subject = _bsMgr.UserManager.GetSubject((RdbTransaction)null, participant.SubjectId, false);
                     }
                     permitedParticipants = new List<Participant>(new[] { participant });
                 }
@@ -432,7 +403,7 @@ namespace Selnomex.Tara.BusinessServices
                                                                   bool includeSubjectDto)
         {
             var participant = ParticipantMgr.GetParticipant(null, reviewId, loginContext.SubjectId);
-            var review = GetReview(null, reviewId);
+            var review = GetReview((RdbTransaction)null, reviewId);
 
             var permittedParticipantSubjectIds = ListPermissibleParticipantSubjectIds(participant, review, includeSubjectDto);
 
@@ -454,7 +425,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public IEnumerable<int> ListPermissibleMentionSubjectIds(int subjectId, int reviewId)
         {
-            var review = GetReview(null, reviewId);
+            var review = GetReview((RdbTransaction)null, reviewId);
             var currentparticipant = ParticipantMgr.GetParticipant(null, reviewId, subjectId);
             var permittedUsers = ListPermissibleParticipants(currentparticipant, review, false)?.Select(p => p.SubjectId) ??
                                  ListAllParticipants(reviewId,false).Select(p => p.SubjectId);
@@ -477,7 +448,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public virtual ParticipantDTO[] ListParticipants(int subjectId, int reviewId, bool includeSubjectDto)
         {
-            var review = GetReview(null, reviewId);
+            var review = GetReview((RdbTransaction)null, reviewId);
 
             var participant = ParticipantMgr.GetParticipant(null, reviewId, subjectId);
 

@@ -6,10 +6,9 @@ using System.Xml;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.Managers.Participants;
-using Selnomex.Tara.BusinessServices.Simple;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BusinessServices.FileFormats;
 
@@ -366,7 +365,7 @@ namespace Selnomex.Tara.BusinessServices
 
     public virtual bool IsReviewOwner(int reviewId, int subjectId)
     {
-      var currentReview = GetReview(null, reviewId);
+      var currentReview = GetReview((RdbTransaction)null, reviewId);
       if (currentReview != null)
       {
         return IsOwnerOfReview(currentReview.OwnerId, subjectId);
@@ -383,7 +382,7 @@ namespace Selnomex.Tara.BusinessServices
 
     public bool IsReviewAutoProgress(int reviewId, string progressSetting)
     {
-      var review = GetReview(null, reviewId);
+      var review = GetReview((RdbTransaction)null, reviewId);
       // A ParentReviewId of -1 marks a review that is not a phase, and such a review never
       // auto-progresses.
       if (review != null && review.ParentReviewId != -1)
@@ -405,7 +404,7 @@ namespace Selnomex.Tara.BusinessServices
           else
           {
             var autoProgressComplete = _bsMgr.ConfigManager.GetConfiguration(null, null,
-              ObjectType.Review, review.ObjectId, "AutoProgressReviewersComplete");
+              ObjectType.REVIEW, review.ObjectId, "AutoProgressReviewersComplete");
             if (autoProgressComplete != null)
             {
               log.Debug(string.Format("Automatic progress when reviewers complete is: {0}", autoProgressComplete.IsIntParam1True));
@@ -419,7 +418,7 @@ namespace Selnomex.Tara.BusinessServices
             }
 
             var autoProgressEnddate = _bsMgr.ConfigManager.GetConfiguration(null, null,
-              ObjectType.Review, review.ObjectId, "AutoProgressDueDate");
+              ObjectType.REVIEW, review.ObjectId, "AutoProgressDueDate");
             if (autoProgressEnddate != null)
             {
               log.Debug(string.Format("Automatic progress when due date reached is: {0}", autoProgressEnddate.IsIntParam1True));

@@ -19,19 +19,13 @@ using Selnomex.Tara.BusinessServices.Managers.Participants;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Selnomex.Tara.BusinessServices.SubjectServiceAdaptor;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.RdbConstants;
 using Selnomex.Tara.Common;
 using Ionic.Zip;
 using HtmlAgilityPack;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BusinessServices.Settings;
-using Selnomex.Tara.Common.Logging;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BusinessServices.Zones;
-using Selnomex.Tara.BusinessServices.Renders;
 using Selnomex.Tara.BusinessServices.Find;
-using TaraBSInterface;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using System.Data.SqlTypes;
 using BSResource = Selnomex.Tara.BusinessServices.App_GlobalResources.BSResource;
@@ -94,7 +88,7 @@ namespace Selnomex.Tara.BusinessServices
                 IList<Document> documents = ListDocuments(trans, reviewId, true, true);
 
                 bool hasCancelCheckoutOnTransfer = this._bsMgr.IsPermittedByConfiguration(loginContext, 
-                    ObjectType.O_REVIEW, reviewId, "CancelCheckOutOnTransfer");
+                    ObjectType.REVIEW, reviewId, "CancelCheckOutOnTransfer");
 
                 foreach (Document document in documents)
                 {
@@ -108,7 +102,7 @@ namespace Selnomex.Tara.BusinessServices
                     // This configuration turns any checked-out document into a hard failure, so
                     // the whole transfer aborts and the transaction is closed without commit.
                     bool notransferifcheckout = this._bsMgr.IsPermittedByConfiguration(loginContext, 
-                        ObjectType.O_REVIEW, reviewId, "NoTransferIfCheckout");
+                        ObjectType.REVIEW, reviewId, "NoTransferIfCheckout");
                     if (notransferifcheckout)
                     {
                         throw new TaraUserException(TaraUserExceptionCode.DocumentCheckedOut, 
@@ -168,7 +162,7 @@ namespace Selnomex.Tara.BusinessServices
                             {
                                 checkInRef = this._bsMgr.CheckinDocument(newLogincontext, 
                                                                    document.ExtSource, document.ExtRef, 
-                                                                   (int)CheckinFlag.CheckinRevertOriginal, 
+                                                                   SystemConnector.CANCEL_CHECKOUT, 
                                                                    null, null, reviewId, document.ObjectId);
                             }
 
@@ -211,7 +205,7 @@ namespace Selnomex.Tara.BusinessServices
                             // non destructive check in because we have failed to unlock the document
                             checkInRef = this._bsMgr.CheckinDocument(loginContext,
                                                                 document.ExtSource, document.ExtRef,
-                                                                (int) CheckinFlag.CheckinNonDestructive,
+                                                                SystemConnector.LEAVE_LOCKED,
                                                                 null, null, reviewId, document.ObjectId);
                             document.ExtRef = checkInRef;
                             cancelCheckOut = true;
@@ -394,7 +388,7 @@ namespace Selnomex.Tara.BusinessServices
                                 // configuration, not the child's.
                                 ConfigDTO ownerDefaultRoleConfigDto =
                                     this._bsMgr.ConfigManager.GetConfiguration(trans,
-                                        ObjectType.O_REVIEW,
+                                        ObjectType.REVIEW,
                                         reviewId,
                                         "ParticipantDefaultRole");
 
@@ -467,7 +461,7 @@ namespace Selnomex.Tara.BusinessServices
                                     newOwnerAsParticipant.Status = "N";
                                 }
                                 newOwnerAsParticipant.Role = this._bsMgr.ConfigManager.GetConfiguration(trans,
-                                    ObjectType.O_REVIEW,
+                                    ObjectType.REVIEW,
                                     childReview.ObjectId,
                                     "OwnerDefaultRole").StringParam1;
                                 // Capacity is inherited from the old owner only when capacity is
@@ -554,7 +548,7 @@ namespace Selnomex.Tara.BusinessServices
             if (!this.ZoneMgr.IsAllocatedToEditZone(trans, reviewId, newOwner.SubjectId))
             {
                 newOwner.Role = this._bsMgr.ConfigManager.GetConfiguration(trans,
-                                           ObjectType.O_REVIEW,
+                                           ObjectType.REVIEW,
                                            reviewId,
                                            "OwnerDefaultRole").StringParam1;
             }
@@ -634,7 +628,7 @@ namespace Selnomex.Tara.BusinessServices
             }
 
             // Returns true when at least one review uses this review type.
-            IList<Review> reviewByReviewType = GetReviewByReviewType(null, reviewTypeId);
+            IList<Review> reviewByReviewType = GetReviewByReviewType((RdbTransaction)null, reviewTypeId);
 
             if ((reviewByReviewType).Count > 0)
                 return true;
@@ -666,7 +660,7 @@ namespace Selnomex.Tara.BusinessServices
 
         private void ValidateChangeDocumenTypePermission(LoginContext loginContext, int documentId)
         {
-            Document document = GetDocument(null, documentId);
+            Document document = GetDocument((RdbTransaction)null, documentId);
             // Review ids -1 and 0 mean the document has no review, so no participant right is
             // checked.
             if (document.ReviewId != -1 && document.ReviewId != 0 && 
@@ -950,7 +944,7 @@ namespace Selnomex.Tara.BusinessServices
                 // ReviewFailedDocument is configured.
                 var reviewFailedDocConfig = this._bsMgr.IsPermittedByConfiguration(
                         loginContext,
-                        ObjectType.O_REVIEW,
+                        ObjectType.REVIEW,
                         reviewId,
                         "ReviewFailedDocument");
 

@@ -4,8 +4,7 @@ using System.Collections.Generic;
 using System.Runtime.Caching;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.Managers.Review;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.DataAccess;
@@ -27,14 +26,14 @@ namespace Selnomex.Tara.BusinessServices
             var needToCheckLicenseFileCount = false;
             if (dto.ObjectId == 0)
             {
-                if (!_bsMgr.HasRequiredPermission(loginContext, ObjectNames.Workgroup, loginContext.WorkgroupRole, PermissionNames.CreateReview))
+                if (!_bsMgr.HasRequiredPermission(loginContext, Authorization.PERMISSION_TYPE_WORKGROUP, loginContext.WorkgroupRole, Authorization.PERMISSION_FLAG_CREATEREVIEW))
                 {
                     throw new TaraUserException(TaraUserExceptionCode.NoPermission, BSResource.BSResource241, BSResource.BSResource52 + loginContext.SubjectId + BSResource.BSResource242 + loginContext.WorkgroupId);
                 }
 
-                var defaultRole = _bsMgr.ConfigManager.GetConfiguration(trans, loginContext, ObjectType.Workgroup, loginContext.WorkgroupId, ConfigNames.OwnerDefaultRole).StringParam1;
+                var defaultRole = _bsMgr.ConfigManager.GetConfiguration(trans, loginContext, ObjectType.WORKGROUP, loginContext.WorkgroupId, CONFIG_OWNER_DEFAULT_ROLE).StringParam1;
                 var licenseFile = _bsMgr.GetLicenseFileForSubject(loginContext, loginContext.SubjectId);
-                if (licenseFile.SelleTraLicenseType == LicenseTypeValues.Active)
+                if (licenseFile.SelleTraLicenseType == LicenseFiles.LICENSE_TYPE_ACTIVE)
                 {
                     _bsMgr.CheckCanUserConsumeLicense(trans, loginContext.SubjectId, defaultRole, dto.ReviewType);
                 }
@@ -44,7 +43,7 @@ namespace Selnomex.Tara.BusinessServices
                 review.WorkgroupId = loginContext.WorkgroupId;
                 review.LastCommentNumber = 0;
                 review.Deleted = 0;
-                review.ReviewType = string.IsNullOrEmpty(dto.ReviewType) ? ReviewTypeValue.Review : dto.ReviewType;
+                review.ReviewType = string.IsNullOrEmpty(dto.ReviewType) ? Reviews.REVIEWTYPE_REVIEW : dto.ReviewType;
 
                 review.FolderId = (dto.FolderId != 0) ? dto.FolderId : -1;
                 review.ParentReviewId = (dto.ParentReviewId == 0) ? -1 : dto.ParentReviewId;
@@ -70,7 +69,7 @@ namespace Selnomex.Tara.BusinessServices
                 review = GetReview(trans, dto.ObjectId);
                 originalDataRecord = review.CloneDataRecord();
 
-                if (review.ReviewType == ReviewTypeValue.Review && !HasParticipantRight(loginContext, review, loginContext.SubjectId, 0, PermissionNames.CreateReview))
+                if (review.ReviewType == Reviews.REVIEWTYPE_REVIEW && !HasParticipantRight(loginContext, review, loginContext.SubjectId, 0, Authorization.PERMISSION_FLAG_CREATEREVIEW))
                 {
                     if (!_bsMgr.AuthorizationManager.IsSysAdmin(loginContext))
                     {
@@ -98,7 +97,7 @@ namespace Selnomex.Tara.BusinessServices
                             review.WorkgroupId == dto.WorkgroupId &&
                             review.ReviewTypeId == dto.ReviewTypeId)
                         {
-                            var isFinalised = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Review, review.ObjectId, ConfigNames.ReOpenReview);
+                            var isFinalised = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, review.ObjectId, CONFIG_REOPEN_REVIEW);
                             if (isFinalised)
                             {
                                     shouldPostReOpenNote = true;
@@ -120,7 +119,7 @@ namespace Selnomex.Tara.BusinessServices
                 review.FolderId = dto.FolderId;
                 review.CreateDate = dto.CreateDate;
 
-                needToCheckLicenseFileCount = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Review, review.ObjectId, ConfigNames.ReviewFailedDocument);
+                needToCheckLicenseFileCount = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, review.ObjectId, CONFIG_REVIEW_FAILED_DOCUMENT);
             }
 
             review.Title = dto.Title;
@@ -189,7 +188,7 @@ namespace Selnomex.Tara.BusinessServices
                 else
                 {
                     existing.ReviewTypeId = 1;
-                    existing.ReviewFlow = ReviewFlowValues.Standard;
+                    existing.ReviewFlow = ReviewFlows.Constants.Standard;
                 }
             }
         }
@@ -240,9 +239,9 @@ namespace Selnomex.Tara.BusinessServices
             diffDoc.DocumentType = "RD";
             diffDoc.UpdateInDb(trans);
 
-            Settings newSetting = MakeLinkSettings(newDocumentId, CompareTypeValue.New, oldDocumentId, diffDoc.ObjectId);
-            Settings oldSetting = MakeLinkSettings(oldDocumentId, CompareTypeValue.Old, newDocumentId, diffDoc.ObjectId);
-            Settings diffSetting = MakeLinkSettings(diffDoc.ObjectId, CompareTypeValue.Diff, oldDocumentId, newDocumentId);
+            Settings newSetting = MakeLinkSettings(newDocumentId, SystemSettings.COMPARE_NEW, oldDocumentId, diffDoc.ObjectId);
+            Settings oldSetting = MakeLinkSettings(oldDocumentId, SystemSettings.COMPARE_OLD, newDocumentId, diffDoc.ObjectId);
+            Settings diffSetting = MakeLinkSettings(diffDoc.ObjectId, SystemSettings.COMPARE_DIFF, oldDocumentId, newDocumentId);
 
             newSetting.UpdateInDb(trans);
             oldSetting.UpdateInDb(trans);
@@ -258,7 +257,7 @@ namespace Selnomex.Tara.BusinessServices
             Settings setting = (Settings)_bsMgr.BusinessObjectManager.CreateBusinessObject(typeof(Settings));
             setting.RefObjectType = "Document";
             setting.RefObjectId = documentId;
-            setting.EntryName = EntryNames.CompareLink;
+            setting.EntryName = SystemSettings.ENTRY_NAME_COMPARE_LINK;
             setting.StringParam1 = compareType;
             setting.IntParam1 = intParam1;
             setting.IntParam2 = intParam2;
@@ -282,7 +281,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public void SaveAutoLink(RdbTransaction trans, int reviewId, int linkedReviewId)
         {
-            Review review = GetReview(null, reviewId);
+            Review review = GetReview((RdbTransaction)null, reviewId);
             bool isSubReview = (review.SubReviewParentId != 0);
 
             if (!isSubReview)
@@ -292,7 +291,7 @@ namespace Selnomex.Tara.BusinessServices
                 ArrayList tempDocList = new ArrayList();
                 foreach (ReviewDocument doc in list)
                 {
-                    Settings setting = _bsMgr.SettingsManager.GetDocumentLinkSettings(trans, doc.DocumentId, CompareTypeValue.New);
+                    Settings setting = _bsMgr.SettingsManager.GetDocumentLinkSettings(trans, doc.DocumentId, SystemSettings.COMPARE_NEW);
 
                     if (setting != null)
                     {
@@ -302,8 +301,8 @@ namespace Selnomex.Tara.BusinessServices
                         }
                         else
                         {
-                            _bsMgr.SettingsManager.DeleteSettings(trans, "Document", setting.RefObjectId, EntryNames.CompareLink, null);
-                            _bsMgr.SettingsManager.DeleteSettings(trans, "Document", setting.IntParam1, EntryNames.CompareLink, null);
+                            _bsMgr.SettingsManager.DeleteSettings(trans, "Document", setting.RefObjectId, SystemSettings.ENTRY_NAME_COMPARE_LINK, null);
+                            _bsMgr.SettingsManager.DeleteSettings(trans, "Document", setting.IntParam1, SystemSettings.ENTRY_NAME_COMPARE_LINK, null);
                         }
                     }
                 }
@@ -374,8 +373,8 @@ namespace Selnomex.Tara.BusinessServices
 
                         if (doc.Document.FormatName != doc2.Document.FormatName || !_bsMgr.FileFormatManager.GetFormat(doc.Document.FormatName).ImplementsCompare || doc.Document.DocumentType == "FB" || doc2.Document.DocumentType == "FB")
                         {
-                            Settings newSetting = MakeLinkSettings(doc.DocumentId, CompareTypeValue.New, doc2.DocumentId, 0);
-                            Settings oldSetting = MakeLinkSettings(doc2.DocumentId, CompareTypeValue.Old, doc.DocumentId, 0);
+                            Settings newSetting = MakeLinkSettings(doc.DocumentId, SystemSettings.COMPARE_NEW, doc2.DocumentId, 0);
+                            Settings oldSetting = MakeLinkSettings(doc2.DocumentId, SystemSettings.COMPARE_OLD, doc.DocumentId, 0);
 
                             newSetting.UpdateInDb(trans);
                             oldSetting.UpdateInDb(trans);
@@ -423,7 +422,7 @@ namespace Selnomex.Tara.BusinessServices
 
             foreach (ReviewDocument doc in list)
             {
-                Settings setting = _bsMgr.SettingsManager.GetDocumentLinkSettings(trans, doc.DocumentId, CompareTypeValue.New);
+                Settings setting = _bsMgr.SettingsManager.GetDocumentLinkSettings(trans, doc.DocumentId, SystemSettings.COMPARE_NEW);
 
                 if (setting != null)
                 {
@@ -460,7 +459,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public bool IsReviewStarted(LoginContext loginContext, int reviewId)
         {
-            Review review = GetReview(null, reviewId);
+            Review review = GetReview((RdbTransaction)null, reviewId);
             return IsReviewStarted(review);
         }
 
@@ -521,7 +520,7 @@ namespace Selnomex.Tara.BusinessServices
         public virtual bool HasParticipantRight(RdbTransaction trans, LoginContext loginContext, int reviewId, int documentId, int subjectId,
            int participantId, string requiredRight)
         {
-            Review review = GetReview(null, reviewId);
+            Review review = GetReview((RdbTransaction)null, reviewId);
 
             return HasParticipantRight(trans, loginContext, review, documentId, subjectId, participantId, requiredRight);
         }
@@ -573,7 +572,7 @@ namespace Selnomex.Tara.BusinessServices
                 return false;
             }
 
-            return _bsMgr.AuthorizationManager.HasRequiredPermission(ObjectNames.Review, participant.Role, requiredRight);
+            return _bsMgr.AuthorizationManager.HasRequiredPermission(Authorization.PERMISSION_TYPE_REVIEW, participant.Role, requiredRight);
         }
 
         public bool CanViewTemplateData(LoginContext loginContext, int reviewId)
@@ -603,11 +602,11 @@ namespace Selnomex.Tara.BusinessServices
 
         public virtual bool HasExecutiveParticipantRight(RdbTransaction trans, LoginContext loginContext, Review review, int subjectId, string requiredRight)
         {
-            Subject subject = _bsMgr.UserManager.GetSubject(null, subjectId, false);
+            Subject subject = _bsMgr.UserManager.GetSubject((RdbTransaction)null, subjectId, false);
             var isSystemCaller = ((LoginContextImpl)loginContext).IsSystemCaller;
             var isSysAdmin = _bsMgr.AuthorizationManager.IsSysAdmin(subject);
             var isWgMonitor = _bsMgr.AuthorizationManager.IsWorkgroupMonitor(loginContext, review.WorkgroupId);
-            var enterAnyReview = _bsMgr.ConfigManager.IsPermittedByConfiguration(null,loginContext,ObjectType.Workgroup,1, ConfigNames.EnterAnyReview);
+            var enterAnyReview = _bsMgr.ConfigManager.IsPermittedByConfiguration(null,loginContext,ObjectType.WORKGROUP,1, CONFIG_ENTER_ANY_REVIEW);
             var hasPermissionToLinkedReview = HasPermissionToLinkedReview(trans, loginContext, review.ObjectId);
 
             bool hasExecutiveParticipantRight = HasExecutiveParticipantRight(isSystemCaller, isSysAdmin, isWgMonitor, enterAnyReview, hasPermissionToLinkedReview, requiredRight);
@@ -624,17 +623,17 @@ namespace Selnomex.Tara.BusinessServices
 
             if (isSysAdmin && EnterAnyReview)
             {
-                return requiredRight == PermissionNames.DoReview;
+                return requiredRight == Authorization.PERMISSION_FLAG_DOREVIEW;
             }
 
             if (isWgMonitor)
             {
-                return requiredRight == PermissionNames.DoReview;
+                return requiredRight == Authorization.PERMISSION_FLAG_DOREVIEW;
             }
 
             if (hasPermissionToLinkedReview)
             {
-                return requiredRight == PermissionNames.DoReview;
+                return requiredRight == Authorization.PERMISSION_FLAG_DOREVIEW;
             }
 
             return false;
@@ -642,16 +641,16 @@ namespace Selnomex.Tara.BusinessServices
 
         public bool HasTakeControlOfReviewRight(LoginContext loginContext, int reviewId)
         {
-            Review review = GetReview(null, reviewId);
+            Review review = GetReview((RdbTransaction)null, reviewId);
             return HasTakeControlOfReviewRight(loginContext, review);
         }
 
         public virtual bool HasTakeControlOfReviewRight(LoginContext loginContext, Review review)
         {
             bool wgAdminHaveRight = _bsMgr.AuthorizationManager.IsWorkgroupAdmin(loginContext, review.WorkgroupId, null);
-            bool wgAdminCanTakeControl = _bsMgr.ConfigManager.IsPermittedByConfiguration(null, loginContext, ObjectType.Workgroup, review.WorkgroupId, ConfigNames.TakeControlOfReview);
+            bool wgAdminCanTakeControl = _bsMgr.ConfigManager.IsPermittedByConfiguration(null, loginContext, ObjectType.WORKGROUP, review.WorkgroupId, CONFIG_TAKE_CONTROL_OF_REVIEW);
             bool sysAdminHaveRight = _bsMgr.AuthorizationManager.IsSysAdmin(loginContext);
-            bool sysAdminCanTakeControl = _bsMgr.ConfigManager.IsPermittedByConfiguration(null, loginContext, ObjectType.Workgroup, 1, ConfigNames.TakeControlOfReview);
+            bool sysAdminCanTakeControl = _bsMgr.ConfigManager.IsPermittedByConfiguration(null, loginContext, ObjectType.WORKGROUP, 1, CONFIG_TAKE_CONTROL_OF_REVIEW);
             bool isOwner = (review.OwnerId == loginContext.SubjectId);
 
             if ((isOwner && wgAdminCanTakeControl ||
@@ -670,7 +669,7 @@ namespace Selnomex.Tara.BusinessServices
 
                 foreach (Participant participant in participants)
                 {
-                    bool isContributor = _bsMgr.AuthorizationManager.HasRequiredPermission(ObjectNames.Review, participant.Role, "CONTRIBUTE");
+                    bool isContributor = _bsMgr.AuthorizationManager.HasRequiredPermission(Authorization.PERMISSION_TYPE_REVIEW, participant.Role, "CONTRIBUTE");
                     string emailType = CheckInvitationType(trans, review.ObjectId, participant.SubjectId, isContributor);
 
                     _bsMgr.QueueManager.QueueSendReviewEmail(trans, review.ObjectId, 0, null,
@@ -683,23 +682,23 @@ namespace Selnomex.Tara.BusinessServices
         {
             string emailType;
 
-            Settings setting = _bsMgr.SettingsManager.FindSetting(trans, "Review", reviewId, EntryNames.EmailOptions,
-                EntryNames.InvitationReviewer, false);
+            Settings setting = _bsMgr.SettingsManager.FindSetting(trans, "Review", reviewId, SystemSettings.ENTRY_NAME_EMAIL_OPTIONS,
+                EmailQueues.EMAIL_TYPE_INVITATION_REVIEWER, false);
             if (setting != null)
             {
                 if (isContributor)
                 {
-                    if (!ZoneMgr.IsAllocatedToEditZone(trans, reviewId, subjectId)) emailType = EntryNames.InvitationReviewer;
-                    else emailType = EntryNames.InvitationContributor;
+                    if (!ZoneMgr.IsAllocatedToEditZone(trans, reviewId, subjectId)) emailType = EmailQueues.EMAIL_TYPE_INVITATION_REVIEWER;
+                    else emailType = EmailQueues.EMAIL_TYPE_INVITATION_CONTRIBUTOR;
                 }
                 else 
                 {
-                    emailType = EntryNames.InvitationReviewer;
+                    emailType = EmailQueues.EMAIL_TYPE_INVITATION_REVIEWER;
                 }
             }
             else
             {
-                emailType = EntryNames.Invitation;
+                emailType = EmailQueues.EMAIL_TYPE_INVITATION;
             }
 
             return emailType;
@@ -710,7 +709,7 @@ namespace Selnomex.Tara.BusinessServices
             if (_bsMgr.IsInOfflineMode()) return false;
             if (isTabletModeAllowed) return false;
             if (!allowComment) return false;
-            return _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Review, reviewId, ConfigNames.CommentAttachment);
+            return _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, reviewId, CONFIG_COMMENT_ATTACHMENT);
         }
     }
 }

@@ -6,7 +6,8 @@ using Selnomex.Tara.BusinessServices.Managers.Participants;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Reviews;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 
@@ -14,8 +15,6 @@ namespace Selnomex.Tara.BusinessServices
 {
     public partial class ReviewManager
     {
-        public IParticipantManager ParticipantMgr { get; set; }
-
         public bool HasEditZonesInDocument(LoginContext loginContext, int reviewId, int documentId)
         {
             var doc = GetDocument(loginContext, documentId, reviewId);
@@ -105,7 +104,7 @@ namespace Selnomex.Tara.BusinessServices
             var allowCommentsZones = false;
             var allowResetZones = false;
 
-            var review = GetReview(null, reviewId);
+            var review = GetReview((RdbTransaction)null, reviewId);
 
             isOwnerOfReview = IsOwnerOfReview(review.OwnerId, loginContext.SubjectId);
 
@@ -170,12 +169,12 @@ namespace Selnomex.Tara.BusinessServices
             var allowProposeChanges = allowUpdate && canMakeChange;
 
             var allowProposeChange_final =
-                allowProposeChanges && _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Review, reviewId, "AllowProposedChange");
+                allowProposeChanges && _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, reviewId, "AllowProposedChange");
             var allowAuthorAccept = isAuthorParticipant;
             var allowAuthorClose = isAuthorParticipant;
-            var allowDelete = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Review, reviewId, "DeleteComments");
-            var allowReopen = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Review, reviewId, "ReOpenComment");
-            var allowDownload = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Review, reviewId, "AllowDownload");
+            var allowDelete = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, reviewId, "DeleteComments");
+            var allowReopen = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, reviewId, "ReOpenComment");
+            var allowDownload = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, reviewId, "AllowDownload");
             var allowRevise = canCommentWithSimplify;
 
             var permission = new ParticipantPermissionDTO
@@ -304,11 +303,11 @@ namespace Selnomex.Tara.BusinessServices
             // treated as in progress.
             switch (reviewStatus)
             {
-                case ReviewStatus.Completed:
+                case StatusCodes.STATUS_REVIEW_COMPLETED:
                     {
                         return GetCompletedReviewNotificationType(hasCloseOnlyPermission, isMonitorOnly);
                     }
-                case ReviewStatus.Closed:
+                case StatusCodes.STATUS_REVIEW_CLOSED:
                     {
                         return GetClosedReviewNotificationType(isMultiphaseParentReview, allowComment, allowProposeChange, hasAuthorPermission, hasCloseOnlyPermission, hasReplyOnlyPermission, hasCommentOnlyPermission, hasProposeChangeOnlyPermission, hasCloseOnlyAndActualPermission, isDelegated, isMonitorOnly);
                     }
@@ -364,7 +363,7 @@ namespace Selnomex.Tara.BusinessServices
 
             if (isProposeChangeOnly)
             {
-                return allowProposeChange ? NotificationMessageType.ProposeChangeOnlyInReview : NotificationMessageType.ChangeManagementActionRestrictions;
+                return allowProposeChange ? NotificationMessageType.ProposeChangeOnlyInReview : NotificationMessageType.NoPermissionToMakeChange;
             }
 
             if (isDelegated)
@@ -421,7 +420,7 @@ namespace Selnomex.Tara.BusinessServices
             // restriction messages.
             if(isDelegated)
             {
-                return isAuthor ? NotificationMessageType.CloseActionRestrictions : NotificationMessageType.DelegatedActionRestrictions;
+                return isAuthor ? NotificationMessageType.CloseOnlyInReview : NotificationMessageType.DelegatedInReview;
             }
 
             if (!isAuthor)
@@ -460,65 +459,65 @@ namespace Selnomex.Tara.BusinessServices
             // for.
             if (!review.ExistsInDb)
             {
-                newStatus = ReviewStatus.New;
+                newStatus = StatusCodes.STATUS_REVIEW_NOT_STARTED;
                 transition = Transition.NONE;
             }
             else
             {
                 switch (newStatus)
                 {
-                    case ReviewStatus.New:                         //new status = N        review/draft/template
-                    case ReviewStatus.Hold:                        //new status = H        review/draft/template
+                    case StatusCodes.STATUS_REVIEW_NOT_STARTED:                         //new status = N        review/draft/template
+                    case StatusCodes.STATUS_REVIEW_ON_HOLD:                        //new status = H        review/draft/template
                         {
-                            if (oldStatus.Equals(ReviewStatus.New) || oldStatus.Equals(ReviewStatus.Hold))                    //if the state was originally N or H
+                            if (oldStatus.Equals(StatusCodes.STATUS_REVIEW_NOT_STARTED) || oldStatus.Equals(StatusCodes.STATUS_REVIEW_ON_HOLD))                    //if the state was originally N or H
                             {
                                 transition = Transition.NONE;
                             }
-                            else if (oldStatus.Equals(ReviewStatus.Starting))              //if the state was originally S
+                            else if (oldStatus.Equals(StatusCodes.STATUS_REVIEW_STARTING))              //if the state was originally S
                             {
                                 transition = Transition.FAILING;
                             }
                             break;
                         }
-                    case ReviewStatus.Starting:                    //new status = S        review
+                    case StatusCodes.STATUS_REVIEW_STARTING:                    //new status = S        review
                         {
-                            if (oldStatus.Equals(ReviewStatus.Starting))
+                            if (oldStatus.Equals(StatusCodes.STATUS_REVIEW_STARTING))
                             {
                                 transition = Transition.NONE;
                             }
-                            else if (oldStatus.Equals(ReviewStatus.New)
-                                || oldStatus.Equals(ReviewStatus.Hold))
+                            else if (oldStatus.Equals(StatusCodes.STATUS_REVIEW_NOT_STARTED)
+                                || oldStatus.Equals(StatusCodes.STATUS_REVIEW_ON_HOLD))
                             {
                                 transition = Transition.STARTING;
                             }
                             break;
                         }
-                    case ReviewStatus.Progress:
-                    case ReviewStatus.Overdue:                     //new status = P or O   review
+                    case StatusCodes.STATUS_REVIEW_IN_PROGRESS:
+                    case StatusCodes.STATUS_REVIEW_OVERDUE:                     //new status = P or O   review
                         {
-                            if (oldStatus.Equals(ReviewStatus.Progress) || oldStatus.Equals(ReviewStatus.Overdue))
+                            if (oldStatus.Equals(StatusCodes.STATUS_REVIEW_IN_PROGRESS) || oldStatus.Equals(StatusCodes.STATUS_REVIEW_OVERDUE))
                             {
                                 transition = Transition.NONE;
                             }
-                            else if (oldStatus.Equals(ReviewStatus.Starting))
+                            else if (oldStatus.Equals(StatusCodes.STATUS_REVIEW_STARTING))
                             {
                                 transition = Transition.STARTED;
                             }
-                            else if (oldStatus.Equals(ReviewStatus.Closed) || oldStatus.Equals(ReviewStatus.Completed))
+                            else if (oldStatus.Equals(StatusCodes.STATUS_REVIEW_CLOSED) || oldStatus.Equals(StatusCodes.STATUS_REVIEW_COMPLETED))
                             {
                                 transition = Transition.REOPEN;
                             }
                             break;
                         }
                     // Closed is only reached from Progress or Overdue; a repeat Closed is a no-op.
-                    case ReviewStatus.Closed:                      //new status = C        review
+                    case StatusCodes.STATUS_REVIEW_CLOSED:                      //new status = C        review
                         {
-                            if (oldStatus.Equals(ReviewStatus.Closed))
+                            if (oldStatus.Equals(StatusCodes.STATUS_REVIEW_CLOSED))
                             {
                                 transition = Transition.NONE;
                             }
 
-                            if (oldStatus.Equals(ReviewStatus.Progress) || oldStatus.Equals(ReviewStatus.Overdue))
+                            if (oldStatus.Equals(StatusCodes.STATUS_REVIEW_IN_PROGRESS) || oldStatus.Equals(StatusCodes.STATUS_REVIEW_OVERDUE))
                             {
                                 transition = Transition.CLOSE;
                             }
@@ -527,9 +526,9 @@ namespace Selnomex.Tara.BusinessServices
                         }
                     // Completed is reached from Closed, Progress or Overdue; there is no Completed
                     // to Completed pair, so completing twice throws.
-                    case ReviewStatus.Completed:                       //new status = T
+                    case StatusCodes.STATUS_REVIEW_COMPLETED:                       //new status = T
                         {
-                            if (oldStatus.Equals(ReviewStatus.Closed) || oldStatus.Equals(ReviewStatus.Progress) || oldStatus.Equals(ReviewStatus.Overdue))
+                            if (oldStatus.Equals(StatusCodes.STATUS_REVIEW_CLOSED) || oldStatus.Equals(StatusCodes.STATUS_REVIEW_IN_PROGRESS) || oldStatus.Equals(StatusCodes.STATUS_REVIEW_OVERDUE))
                             {
                                 transition = Transition.COMPLETE;
                             }
@@ -588,12 +587,12 @@ namespace Selnomex.Tara.BusinessServices
                 if ((canPublish && !reviewFailedDoc)
                     || (canOpen && reviewFailedDoc))
                 {
-                    newStatus = ReviewStatus.Progress;
+                    newStatus = StatusCodes.STATUS_REVIEW_IN_PROGRESS;
                     reviewStarting = true;
                 }
                 else
                 {
-                    newStatus = ReviewStatus.Starting;
+                    newStatus = StatusCodes.STATUS_REVIEW_STARTING;
                 }
             }
 
@@ -622,7 +621,7 @@ namespace Selnomex.Tara.BusinessServices
                 {
                     _bsMgr.CommentManager.CheckForMentionsOnReviewStarting(trans, loginContext, review);
                 }
-                var autoUpdateFlag = _bsMgr.ConfigManager.GetConfiguration(trans, null, ObjectType.Review,
+                var autoUpdateFlag = _bsMgr.ConfigManager.GetConfiguration(trans, null, ObjectType.REVIEW,
                 review.ObjectId, "AutoUpdateChangesFromMasterReview");
 
                 // An inherited AutoUpdate setting is written as an entry of its own on this
@@ -641,7 +640,7 @@ namespace Selnomex.Tara.BusinessServices
                 // Propagate current parent review's comments in case AutoUpdateChanges is enabled
                 // The propagation only happens when the review for publish is a subreview
                 // Child review itself might not have a value in configuration, but rather Runtime Configuration.
-                if (review.SubReviewParentId != 0 && _bsMgr.ConfigManager.IsPermittedByConfiguration(trans, null, ObjectType.Review,
+                if (review.SubReviewParentId != 0 && _bsMgr.ConfigManager.IsPermittedByConfiguration(trans, null, ObjectType.REVIEW,
                     review.ObjectId, "AutoUpdateChangesFromMasterReview"))
                 {
                     // Only accepted ("A") comments of type "P" are copied from the parent. The
@@ -655,12 +654,12 @@ namespace Selnomex.Tara.BusinessServices
                     };
                     // The comment manager is fetched lazily and kept for later calls.
                     if (_commentMgr == null) _commentMgr = _bsMgr.CommentManager;
-                    _commentMgr.CopyReviewComments(trans, cmntParams, review.ObjectId, isReadOnlySubmission: true,
-                        out lastCommentNumber);
+                    _commentMgr.CopyReviewComments(trans, cmntParams, review.ObjectId, true,
+                        out lastCommentNumber, FileFormats.MSWord.Import.Extractors.WordExtractFilter.NoFilter);
                     review.LastCommentNumber = lastCommentNumber;
                 }
 
-                if (newStatus == ReviewStatus.Progress)
+                if (newStatus == StatusCodes.STATUS_REVIEW_IN_PROGRESS)
                 {
                     // When the first phase of a multiphase review starts while the parent has not
                     // yet opened (New, Hold or Starting), the parent's native comments are copied.
@@ -669,12 +668,12 @@ namespace Selnomex.Tara.BusinessServices
                     {
                         var parentReview = GetReview(trans, review.ParentReviewId);
                         var multiReviewFlow = _bsMgr.GetReviewFlow(parentReview.ReviewFlow);
-                        var eligibleStatus = new[] { ReviewStatus.New, ReviewStatus.Hold, ReviewStatus.Starting };
+                        var eligibleStatus = new[] { StatusCodes.STATUS_REVIEW_NOT_STARTED, StatusCodes.STATUS_REVIEW_ON_HOLD, StatusCodes.STATUS_REVIEW_STARTING };
                         if (multiReviewFlow.IsMultiphase && eligibleStatus.Contains(parentReview.Status))
                         {
                             var parentReviewDto = (ReviewDTO)parentReview.GetDto();
 
-                            CopyNativeCommentOnReviewStarting(trans, loginContext, parentReviewDto);
+                            CopyNativeCommentOnReviewStarting(trans, loginContext, parentReviewDto, FileFormats.MSWord.Import.Extractors.WordExtractFilter.NoFilter);
                             review.LastCommentNumber = parentReviewDto.LastCommentNumber;
                             review.UpdateInDb(trans);
                         }
@@ -720,11 +719,11 @@ namespace Selnomex.Tara.BusinessServices
                 }
 
                 //primary review
-                if (revIdx == 0 && (newStatus != ReviewStatus.Closed && newStatus != ReviewStatus.Completed))
+                if (revIdx == 0 && (newStatus != StatusCodes.STATUS_REVIEW_CLOSED && newStatus != StatusCodes.STATUS_REVIEW_COMPLETED))
                 {
-                    if (reviewStarting && (oldParentStatus == ReviewStatus.New || oldParentStatus == ReviewStatus.Hold))
+                    if (reviewStarting && (oldParentStatus == StatusCodes.STATUS_REVIEW_NOT_STARTED || oldParentStatus == StatusCodes.STATUS_REVIEW_ON_HOLD))
                     {
-                        oldParentStatus = ReviewStatus.Starting;
+                        oldParentStatus = StatusCodes.STATUS_REVIEW_STARTING;
                     }
                     else
                     {
@@ -749,7 +748,7 @@ namespace Selnomex.Tara.BusinessServices
                 {
                     var childReview = childReviews[revIdx + 1];
 
-                    var transferComment = _bsMgr.ConfigManager.GetConfiguration(trans, null, ObjectType.Review,
+                    var transferComment = _bsMgr.ConfigManager.GetConfiguration(trans, null, ObjectType.REVIEW,
                         review.ObjectId, "TransferComments");
 
                     // With TransferComments set to 1 only accepted comments are copied; any other
@@ -769,12 +768,12 @@ namespace Selnomex.Tara.BusinessServices
                             cmntParams.Status = new[] { "A" };
                         }
                         if (_commentMgr == null) _commentMgr = _bsMgr.CommentManager;
-                        _commentMgr.CopyReviewComments(trans, cmntParams, childReview.ObjectId, isReadOnlySubmission: false,
-                            out lastCommentNumber);
+                        _commentMgr.CopyReviewComments(trans, cmntParams, childReview.ObjectId, false,
+                            out lastCommentNumber, FileFormats.MSWord.Import.Extractors.WordExtractFilter.NoFilter);
                         childReview.LastCommentNumber = lastCommentNumber;
                     }
                     // update reviews
-                    UpdateReview(trans, childReview, ReviewStatus.Starting, reviewFailedDoc, loginContext);
+                    UpdateReview(trans, childReview, StatusCodes.STATUS_REVIEW_STARTING, reviewFailedDoc, loginContext);
                 }
             }
 
@@ -802,21 +801,21 @@ namespace Selnomex.Tara.BusinessServices
                     break;
             }
             // to prevent the situation to sending the updates to queue when the multireview phase is created and updated.
-            if ((oldStatus != null) || (transition != Transition.NONE) || ((review.SubReviewParentId == 0) || (!newStatus.Equals(ReviewStatus.New) && !newStatus.Equals(ReviewStatus.Hold))))
+            if ((oldStatus != null) || (transition != Transition.NONE) || ((review.SubReviewParentId == 0) || (!newStatus.Equals(StatusCodes.STATUS_REVIEW_NOT_STARTED) && !newStatus.Equals(StatusCodes.STATUS_REVIEW_ON_HOLD))))
             {
                 _bsMgr.QueueManager.UpdateReviewEndDate(trans, review);
             }
 
             // Progress and Overdue are derived from EndDate, not taken from the request. An end
             // date still at MinValue is always in the past and yields Overdue.
-            if (newStatus.Equals(ReviewStatus.Progress) || newStatus.Equals(ReviewStatus.Overdue))
+            if (newStatus.Equals(StatusCodes.STATUS_REVIEW_IN_PROGRESS) || newStatus.Equals(StatusCodes.STATUS_REVIEW_OVERDUE))
                 if (review.EndDate > DateTime.Now)
                 {
-                    newStatus = ReviewStatus.Progress;
+                    newStatus = StatusCodes.STATUS_REVIEW_IN_PROGRESS;
                 }
                 else
                 {
-                    newStatus = ReviewStatus.Overdue;
+                    newStatus = StatusCodes.STATUS_REVIEW_OVERDUE;
                 }
 
             // The event must be queued before Status is overwritten, since it reads the old value
@@ -850,7 +849,7 @@ namespace Selnomex.Tara.BusinessServices
             var reviewParms = new ListReviewDTO();
             reviewParms.OwnerId = subject.ObjectId;
             reviewParms.ReviewType = "Review";
-            reviewParms.Status = new [] {ReviewStatus.Progress, ReviewStatus.Overdue, ReviewStatus.Closed};
+            reviewParms.Status = new [] {StatusCodes.STATUS_REVIEW_IN_PROGRESS, StatusCodes.STATUS_REVIEW_OVERDUE, StatusCodes.STATUS_REVIEW_CLOSED};
             reviewParms.WorkgroupId = workgroupId;
 
             IList<Review> reviews = ListReviews(trans, subject.ObjectId, reviewParms);
@@ -879,10 +878,10 @@ namespace Selnomex.Tara.BusinessServices
                     {
                         ReviewId = review.ObjectId,
                         OldStatus = review.Status,
-                        NewStatus = ReviewStatus.Completed,
+                        NewStatus = StatusCodes.STATUS_REVIEW_COMPLETED,
                         LoginContext = loginContext
                     });
-                    review.Status = ReviewStatus.Completed;
+                    review.Status = StatusCodes.STATUS_REVIEW_COMPLETED;
                     review.CompleteDate = completedDate;
                     if (review.CloseDate == DateTime.MinValue)
                     {

@@ -5,21 +5,16 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Text;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.Constants;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.DTOs.Documents;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.CloneReview;
 using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.GetDocumentChecker;
 using Selnomex.Tara.BusinessServices.Managers.Participants;
-using Selnomex.Tara.BusinessServices.PlatformServices;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Selnomex.Tara.BusinessServices.Settings.SettingsValues;
 using Selnomex.Tara.BusinessServices.Template;
-using Selnomex.Tara.BusinessServices.ThinkingWithin;
 using Selnomex.Tara.BusinessServices.Zones;
 using Selnomex.Tara.Common;
 
@@ -53,13 +48,13 @@ namespace Selnomex.Tara.BusinessServices
         public ConfigDTO GetCapacitySetBy(LoginContext loginContext, int reviewId)
         {
             return _bsMgr.ConfigManager.GetConfiguration((RdbTransaction)null, null,
-                ObjectType.R, reviewId, "CapacitySetBy");
+                ObjectType.REVIEW, reviewId, "CapacitySetBy");
         }
 
         public bool IsCapacityEnabled(LoginContext loginContext, int reviewId)
         {
             ConfigDTO capacity = _bsMgr.ConfigManager.GetConfiguration((RdbTransaction)null, null,
-                ObjectType.R, reviewId, "Capacity");
+                ObjectType.REVIEW, reviewId, "Capacity");
             // A value of only whitespace counts as disabled. For example, "  " trims to length 0
             // and returns false.
             if (Utils.StringIsEmpty(capacity.StringParam1))
@@ -395,7 +390,7 @@ namespace Selnomex.Tara.BusinessServices
             // Callers holding "ReviewFailedDocument" also see documents whose conversion failed,
             // so those documents' links are searched too.
             bool isReviewAdmin =
-                _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.R, reviewId,
+                _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, reviewId,
                     "ReviewFailedDocument");
             DocumentDTO[] documents = _bsMgr.ListDocuments(loginContext, reviewId, true, isReviewAdmin);
             // Select is lazy, so FirstOrDefault stops looking up links at the first document that
@@ -427,7 +422,7 @@ namespace Selnomex.Tara.BusinessServices
                 }
 
                 if (selectedDocument.ConvertStatus != "C"
-                    && !_bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.R, selectedDocument.ReviewId,
+                    && !_bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, selectedDocument.ReviewId,
                         "ReviewFailedDocument"))
                 {
                     return 0;

@@ -4,13 +4,14 @@ using System.Linq;
 using System.Reflection;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
+using ReviewMetrics = Selnomex.Tara.BusinessServices.BusinessObjects.ReviewMetrics;
 
 namespace Selnomex.Tara.BusinessServices
 {
@@ -146,7 +147,7 @@ namespace Selnomex.Tara.BusinessServices
         /// </summary>
         public IEnumerable<ReviewMetricsDTO> FindRelevantReviewMetrics(LoginContext loginContext, int workgroupId)
         {
-            ConfigDTO config = _configManager.GetConfiguration(null, ObjectType.ConfigByGroup, 1, "ReviewMetrics");
+            ConfigDTO config = _configManager.GetConfiguration(null, ObjectType.WORKGROUP, 1, "ReviewMetrics");
             // Group 1 is checked first so a refusal at that level ends the search before any
             // workgroup is visited.
             if (!config.IsIntParam1True && !config.AllowOverride)
@@ -173,7 +174,7 @@ namespace Selnomex.Tara.BusinessServices
                 }
 
                 // Get results from parent workgroup Id
-                workgroupId = _workgroupManager.GetWorkgroup(null, workgroupId).ParentWorkgroupId;
+                workgroupId = _workgroupManager.GetWorkgroup((RdbTransaction)null, workgroupId).ParentWorkgroupId;
 
                 // If get Root level
                 if (workgroupId == 0)
@@ -183,7 +184,7 @@ namespace Selnomex.Tara.BusinessServices
                 }
 
                 // Check whether have permission to view Review metrics
-                config = _configManager.GetConfiguration(null, ObjectType.ConfigByGroup, workgroupId, "ReviewMetrics");
+                config = _configManager.GetConfiguration(null, ObjectType.WORKGROUP, workgroupId, "ReviewMetrics");
                 if (!config.IsIntParam1True && !config.AllowOverride)
                 {
                     Log.Debug(string.Format("Review metrics - Permission denied for workgroupId: {0}.", workgroupId));
@@ -396,7 +397,7 @@ namespace Selnomex.Tara.BusinessServices
                 throw new TaraUserException(TaraUserExceptionCode.ObjectWrongType, "Can not create new review metrics values", "");
             }
 
-            var review = _reviewManager.GetReview(null, reviewIds.First());
+            var review = _reviewManager.GetReview((RdbTransaction)null, reviewIds.First());
             // Status "T" blocks saving. The check happens before the transaction opens, so none of
             // the values in the batch are written.
             if (review.Status.Equals("T"))

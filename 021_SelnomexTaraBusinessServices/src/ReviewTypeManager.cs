@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.ReviewTypes;
+using static Selnomex.Tara.BSInterface.ReviewTypes;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Rdb;
@@ -170,7 +170,7 @@ namespace Selnomex.Tara.BusinessServices
                        BSResource.BSResource284,
                        BSResource.BSResource52 + loginContext.SubjectId + BSResource.BSResource285);
 
-            return IsReviewTypeNameExists(null, reviewTypeName, workgroupId);
+            return IsReviewTypeNameExists((RdbTransaction)null, reviewTypeName, workgroupId);
         }
 
         public ReviewTypeDTO[] GetListOfReviewType(Selnomex.Tara.BSInterface.LoginContext loginContext, int workgroupId)
@@ -181,7 +181,7 @@ namespace Selnomex.Tara.BusinessServices
                        BSResource.BSResource52 + loginContext.SubjectId + BSResource.BSResource285+
                        "object ID = "+workgroupId);
 
-            var reviewList = GetListOfReviewType(null, workgroupId);
+            var reviewList = GetListOfReviewType((RdbTransaction)null, workgroupId);
             return BusinessObjects.BusinessObjectManager.BusinessObjectsToDtos<ReviewTypeDTO>(reviewList).ToArray();
         }
 
@@ -267,7 +267,7 @@ namespace Selnomex.Tara.BusinessServices
                        BSResource.BSResource284,
                        BSResource.BSResource52 + loginContext.SubjectId + BSResource.BSResource285 + "object ID = " + reviewTypeId);
 
-            var reviewList = GetListOfChildReviewType(null, reviewTypeId);
+            var reviewList = GetListOfChildReviewType((RdbTransaction)null, reviewTypeId);
             var listOfReviewTypeDto = BusinessObjects.BusinessObjectManager.BusinessObjectsToDtos<ReviewTypeDTO>(reviewList);
             return listOfReviewTypeDto.Any();
         }

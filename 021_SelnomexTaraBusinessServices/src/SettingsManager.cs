@@ -208,7 +208,7 @@ namespace Selnomex.Tara.BusinessServices
             setting.UpdateInDb(trans);
             
             // Session level configuration
-            ConfigDTO reminderConfig = _bsMgr.ConfigManager.GetConfiguration(trans, null,BSInterface.Configs.ObjectType.Session, review.ObjectId,BSInterface.Configs.SessionConfig.DEFAULT_REMINDER);
+            ConfigDTO reminderConfig = _bsMgr.ConfigManager.GetConfiguration(trans, null,BSInterface.Configs.ObjectType.REVIEW, review.ObjectId,BSInterface.Configs.CONFIG_DEFAULT_REMINDER);
             string[] reminder = null;
             if (reminderConfig.StringParam1 != null && reminderConfig.StringParam1 != string.Empty) 
             {

@@ -343,7 +343,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public UserTypeRuntimePermissionDTO GetUserTypeRuntimePermission(int subjectId)
         {
-            Subject subject = _bsMgr.UserManager.GetSubject(null, subjectId, false);
+            Subject subject = _bsMgr.UserManager.GetSubject((RdbTransaction)null, subjectId, false);
             UserTypeDTO userType = GetUserType(subject.UserType);
             UserTypeFlagDTO[] flags = GetFlagsFromUserType(userType.ObjectId);
             return ConstructForRuntimePermission(flags, userType);
@@ -418,7 +418,7 @@ namespace Selnomex.Tara.BusinessServices
 
                 // A code with no matching field on the DTO gives null here, and SetValue would
                 // then throw.
-                FieldInfo flagField = permissionFlags.GetField(flag.FeatureFlagCode);
+                System.Reflection.FieldInfo flagField = permissionFlags.GetField(flag.FeatureFlagCode);
 
                 if (flag.FeatureFlagCode == "RT_NAV_MINIMISED" || flag.FeatureFlagCode == "CMP_SIMPLIFY")
                 {

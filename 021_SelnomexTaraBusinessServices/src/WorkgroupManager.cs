@@ -10,12 +10,11 @@ using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BusinessServices.Cache.DataCache;
 using Selnomex.Tara.BusinessServices.Cache;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
-using Selnomex.Tara.BusinessServices.Configuration.License;
 
 namespace Selnomex.Tara.BusinessServices
 {
@@ -721,7 +720,7 @@ namespace Selnomex.Tara.BusinessServices
         {
             WorkgroupMember member = GetWorkgroupMember((RdbTransaction)null, workgroupMemberId);
             bool isAuthoringPermittedByConfiguration = this._bsMgr.ConfigManager.IsPermittedByConfiguration((RdbTransaction)null, loginContext, 
-                ObjectType.Workgroup, (int)BsConfigAction.EditOneSelf, "TaskgroupsForReview");
+                ObjectType.WORKGROUP, 1, CONFIG_TASKGROUPS_FOR_REVIEW);
 
             if (!this._bsMgr.AuthorizationManager.IsSysAdmin(loginContext) 
                 && !this._bsMgr.IsWorkgroupAdmin(loginContext, member.WorkgroupId) 
@@ -763,7 +762,7 @@ namespace Selnomex.Tara.BusinessServices
         {
             WorkgroupMember member = GetWorkgroupMember(trans, workgroupMemberId);
             bool isAuthoringPermittedByConfiguration = this._bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext,
-                ObjectType.Workgroup, (int)BsConfigAction.EditOneSelf, "TaskgroupsForReview");
+                ObjectType.WORKGROUP, 1, CONFIG_TASKGROUPS_FOR_REVIEW);
 
             if (!this._bsMgr.AuthorizationManager.IsSysAdmin(loginContext)
                 && !this._bsMgr.IsWorkgroupAdmin(loginContext, member.WorkgroupId)
@@ -848,7 +847,7 @@ namespace Selnomex.Tara.BusinessServices
             bool forceMakeAdmin = false;
             int parentWorkgroupId = ddto.ParentWorkgroupId;
             if (ddto.ObjectId == 0
-                && _bsMgr.AuthorizationManager.IsWorkgroupAdmin(loginContext, parentWorkgroupId))
+                && _bsMgr.AuthorizationManager.IsWorkgroupAdmin(loginContext, parentWorkgroupId, null))
             {
                 forceMakeAdmin = true;
             }

@@ -98,11 +98,11 @@ namespace Selnomex.Tara.Shared
         /// Maps a zone's edit-in-Word status code and its edit versions to a ZoneStatus. Only
         /// element 0 is read, so callers must pass the versions sorted with the one that decides
         /// the status first. A null array counts as empty, and any unlisted code yields
-        /// VIEW_CURRENT.
+        /// CannotGetStatus.
         /// </summary>
         public static ZoneStatus GetZoneStatus(EditVersionDTO[] sortedEditVersionDtos, string editInWordStatus)
         {
-            ZoneStatus zoneStatus = ZoneStatus.VIEW_CURRENT;
+            ZoneStatus zoneStatus = ZoneStatus.CannotGetStatus;
             if (sortedEditVersionDtos == null)
             {
                 sortedEditVersionDtos = new EditVersionDTO[0];
@@ -111,48 +111,48 @@ namespace Selnomex.Tara.Shared
             // edited, one or more means it has a history.
             if (editInWordStatus == "P")
             {
-                zoneStatus = sortedEditVersionDtos.Length == 0 ? ZoneStatus.EDIT : ZoneStatus.VIEW_HISTORICAL;
+                zoneStatus = sortedEditVersionDtos.Length == 0 ? ZoneStatus.NotStarted : ZoneStatus.Published;
             }
             else if (editInWordStatus == "G"
                 || editInWordStatus == "L")
             {
                 // For "G" and "L" only a generating or failed head version changes the result.
-                // Other version statuses leave VIEW_CURRENT.
+                // Other version statuses leave CannotGetStatus.
                 if (sortedEditVersionDtos.Length != 0)
                 {
                     switch (sortedEditVersionDtos[0].Status)
                     {
                         case "G":
-                            zoneStatus = ZoneStatus.GENERATING;
+                            zoneStatus = ZoneStatus.Generating;
                             break;
                         case "F":
-                            zoneStatus = ZoneStatus.GENERATE_FAILED;
+                            zoneStatus = ZoneStatus.Failed;
                             break;
                     }
                 }
             }
             else if (editInWordStatus == "E")
             {
-                // "E" defaults to DOWNLOADED_FOR_EDITING, so an empty version list or an unlisted
+                // "E" defaults to DownloadedForEditing, so an empty version list or an unlisted
                 // head status still reads as downloaded.
-                zoneStatus = ZoneStatus.DOWNLOADED_FOR_EDITING;
+                zoneStatus = ZoneStatus.DownloadedForEditing;
                 if (sortedEditVersionDtos.Length != 0)
                 {
                     switch (sortedEditVersionDtos[0].Status)
                     {
                         case "G":
-                            zoneStatus = ZoneStatus.GENERATING;
+                            zoneStatus = ZoneStatus.Generating;
                             break;
                         case "R":
-                            zoneStatus = ZoneStatus.PUBLISHED_READ_ONLY;
+                            zoneStatus = ZoneStatus.PublishedReadOnly;
                             break;
                         case "S":
                         case "P":
                             /* read/write */
-                            zoneStatus = ZoneStatus.DOWNLOADED_FOR_EDITING;
+                            zoneStatus = ZoneStatus.DownloadedForEditing;
                             break;
                         case "F":
-                            zoneStatus = ZoneStatus.GENERATE_FAILED;
+                            zoneStatus = ZoneStatus.Failed;
                             break;
                     }
                 }
@@ -162,26 +162,26 @@ namespace Selnomex.Tara.Shared
 
         public static string GetEditInWordStatusDisplayText(ZoneStatus zoneStatus)
         {
-            // Any status without a case here, such as VIEW_CURRENT, shows the no-edit-status text.
+            // Any status without a case here, such as CannotGetStatus, shows the no-edit-status text.
             string result = App_GlobalResources.Shared.EditInWordStatus_NoEditStatus;
             switch (zoneStatus)
             {
-                case ZoneStatus.EDIT:
+                case ZoneStatus.NotStarted:
                     result = App_GlobalResources.Shared.EditInWordStatus_NotStarted;
                     break;
-                case ZoneStatus.DOWNLOADED_FOR_EDITING:
+                case ZoneStatus.DownloadedForEditing:
                     result = App_GlobalResources.Shared.EditInWordStatus_DownloadedForEditing;
                     break;
-                case ZoneStatus.VIEW_HISTORICAL:
+                case ZoneStatus.Published:
                     result = App_GlobalResources.Shared.EditInWordStatus_Published;
                     break;
-                case ZoneStatus.PUBLISHED_READ_ONLY:
+                case ZoneStatus.PublishedReadOnly:
                     result = App_GlobalResources.Shared.EditInWordStatus_PublishedReadOnly;
                     break;
-                case ZoneStatus.GENERATING:
+                case ZoneStatus.Generating:
                     result = App_GlobalResources.Shared.EditInWordStatus_Generating;
                     break;
-                case ZoneStatus.GENERATE_FAILED:
+                case ZoneStatus.Failed:
                     result = App_GlobalResources.Shared.EditInWordStatus_GeneratingFailed;
                     break;
             }

@@ -45,7 +45,7 @@ namespace Selnomex.Tara.TaraWeb
 
         protected void SaveCommentWindowSize(int pixels)
         {
-            ConfigDTO config = _bsMgr.GetConfiguration(_loginContext, Configs.ObjectType.OBJECT_TYPE_SUBJECT, _loginContext.SubjectId, "CommentWindowSize");
+            ConfigDTO config = _bsMgr.GetConfiguration(_loginContext, Configs.ObjectType.SUBJECT, _loginContext.SubjectId, "CommentWindowSize");
 
             // Skips the write when the stored width already matches the requested one.
             if (!config.IntParam1.Equals(pixels))

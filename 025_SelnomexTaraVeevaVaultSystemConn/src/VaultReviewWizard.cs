@@ -374,7 +374,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
 
         public void SetAdvancePreparation(DocumentDTO documentDto, ReviewDTO reviewDto)
         {
-            var secImpactIntegration = _bsMgr.IsPermittedByConfiguration(_loginContext, BSInterface.Configs.ObjectType.Workgroup, reviewDto.WorkgroupId, "UseAdvancedWordPrep");
+            var secImpactIntegration = _bsMgr.IsPermittedByConfiguration(_loginContext, BSInterface.Configs.ObjectType.WORKGROUP, reviewDto.WorkgroupId, "UseAdvancedWordPrep");
             // A file name without an extension gives an empty extension, so the check below fails
             // and no advanced setting is set.
             var extension = Path.GetExtension(documentDto.FileName)?.ToLowerInvariant();

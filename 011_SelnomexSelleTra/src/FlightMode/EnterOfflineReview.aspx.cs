@@ -208,7 +208,7 @@ namespace Selnomex.SelleTra.FlightMode
             {
                 ReviewDTO reviewDTO = _bsMgr.GetReview(_loginContext, _reviewId);
                 int subReviewCount = _bsMgr.GetParticipantsSubReviewCountByReviewId(_loginContext, _loginContext.SubjectId, reviewDTO.ObjectId, true);
-                bool readOnlyInMasterReview = _bsMgr.IsPermittedByConfiguration(_loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.Client, reviewDTO.ObjectId, "SubReviewOwnerReadOnlyInMasterReview");
+                bool readOnlyInMasterReview = _bsMgr.IsPermittedByConfiguration(_loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.REVIEW, reviewDTO.ObjectId, "SubReviewOwnerReadOnlyInMasterReview");
                 // Even with comment or change rights, a subject who owns sub-reviews of this
                 // review's object is read-only in the master review when the client config enables
                 // it, unless that subject owns the review.
@@ -248,7 +248,7 @@ namespace Selnomex.SelleTra.FlightMode
             }
 
             List<string> ListCategoryItem = _bsMgr.GetCommentCategory(_loginContext, this._reviewId).ToList();
-            ConfigDTO mandatoryCate = _bsMgr.GetConfiguration(_loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.Client, this._reviewId, "MandatoryCategorization");
+            ConfigDTO mandatoryCate = _bsMgr.GetConfiguration(_loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.REVIEW, this._reviewId, "MandatoryCategorization");
             if (mandatoryCate != null && mandatoryCate.IsIntParam1True)
             {
                 // When categorization is mandatory, a "<Blank>" entry is added unless the list

@@ -91,7 +91,7 @@ namespace Selnomex.SelleTra.FlightMode
 
         private void DisplayReviewDetails()
         {
-            bool isReviewTimePermitted = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review, ReviewId,
+            bool isReviewTimePermitted = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, ReviewId,
                     "ReviewTime");
             tr_TotalReviewTime.Visible = isReviewTimePermitted;
 
@@ -189,7 +189,7 @@ namespace Selnomex.SelleTra.FlightMode
                 return;
             }
 
-            bool isReviewFailedDocumentPermitted = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review,
+            bool isReviewFailedDocumentPermitted = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW,
                 ReviewId, "ReviewFailedDocument");
 
             bool loadFailedConversionDocument = isReviewFailedDocumentPermitted;
@@ -239,7 +239,7 @@ namespace Selnomex.SelleTra.FlightMode
                 return;
             }
 
-            var isReviewFailedDocumentPermitted = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review,
+            var isReviewFailedDocumentPermitted = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW,
                 ReviewId, "ReviewFailedDocument");
 
             bool loadFailedConversionDocument = isReviewFailedDocumentPermitted;

@@ -205,7 +205,7 @@ namespace Selnomex.SelleTra.OfflineWeb
             {
                 ReviewDTO reviewDTO = _bsMgr.GetReview(_loginContext, _reviewId);
                 int numSubReviews = _bsMgr.GetParticipantsSubReviewCountByReviewId(_loginContext, _loginContext.SubjectId, reviewDTO.ObjectId, true);
-                Boolean subReviewOwnerReadOnly = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review, reviewDTO.ObjectId, "SubReviewOwnerReadOnlyInMasterReview");
+                Boolean subReviewOwnerReadOnly = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, reviewDTO.ObjectId, "SubReviewOwnerReadOnlyInMasterReview");
                 // With that configuration set, a reviewer who owns at least one sub-review is
                 // read-only in the master review, unless they also own the master review.
                 if (subReviewOwnerReadOnly && numSubReviews != 0 && _loginContext.SubjectId != reviewDTO.OwnerId)
@@ -238,7 +238,7 @@ namespace Selnomex.SelleTra.OfflineWeb
             }
 
             List<String> reviewCategories = _bsMgr.GetCommentCategory(_loginContext, _reviewId).ToList<String>();
-            ConfigDTO mandatoryCat = _bsMgr.GetConfiguration(_loginContext, ObjectType.Review, _reviewId, "MandatoryCategorization");
+            ConfigDTO mandatoryCat = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "MandatoryCategorization");
             // When categorisation is mandatory and the list has no blank entry, "<Blank>" is added
             // so the drop-down still offers an uncategorised choice.
             if (mandatoryCat != null && mandatoryCat.IsIntParam1True && !SharedUtils.HasBlankCategory(reviewCategories))

@@ -6,8 +6,6 @@ namespace Selnomex.Tara.BSInterface.DTOs
     public enum CloneReviewType
     {
         FinalCopy,
-        OriginalCopy,
-        Normal,
-        Cloned
+        OriginalCopy        
     }
 }

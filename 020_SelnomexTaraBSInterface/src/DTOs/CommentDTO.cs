@@ -11,14 +11,6 @@ namespace Selnomex.Tara.BSInterface.DTOs
     public class CommentDTO
     {
         /// <summary>
-        /// CommentType codes, the same as the COMMENT_TYPE_ codes in Comments.
-        /// </summary>
-        public static class Types
-        {
-            public const string Proposed = Comments.COMMENT_TYPE_PROPOSED_CHANGE;
-        }
-
-        /// <summary>
         /// Record type and stored property names; each name is the DTO field it fills.
         /// </summary>
         public const string RECORD_TYPE            = "Comment";

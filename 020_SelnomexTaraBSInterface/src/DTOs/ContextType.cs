@@ -10,15 +10,6 @@ namespace Selnomex.Tara.BSInterface.DTOs
         ProposedChanges,
         Comment,
         CommentReply,
-        Reconcile,
-        Standard,
-        Resolved,
-        Delete,
-        Paragraph,
-        ParagraphComment,
-        ParagraphCommentReply,
-        OpenChange,
-        Reply,
-        ReplyHeadComment
+        Reconcile
     }
 }

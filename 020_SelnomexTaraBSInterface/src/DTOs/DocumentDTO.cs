@@ -35,11 +35,6 @@ namespace Selnomex.Tara.BSInterface.DTOs
         public const string ADVANCED_SETTING     = "AdvancedSetting";
         public const string PCC_GUID             = "PccGuid";
 
-        /// <summary>
-        /// ConvertStatus once preparation has finished.
-        /// </summary>
-        public const string CONVERT_STATUS_COMPLETE = "C";
-
         public int ObjectId; 
         public int ReviewId; 
         public int WorkgroupId;

@@ -7,12 +7,6 @@ namespace Selnomex.Tara.BSInterface.DTOs
     {
         None,
         Rating,
-        Bullet,
-        /// <summary>
-        /// Groups of feedback types, named after the adapter classes they stand for.
-        /// </summary>
-        SurveyFeedback,
-        PollingFeedback,
-        General
+        Bullet
     }
 }

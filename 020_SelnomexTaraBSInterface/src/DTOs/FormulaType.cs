@@ -12,10 +12,9 @@ namespace Selnomex.Tara.BSInterface.DTOs
         MASTER,
         REFERENCE,
         /// <summary>
-        /// Value and Array are the type names the document map gives a cell's formulas; Value is
-        /// taken when none is given.
+        /// An array formula: its cells hold one formula together, so one cell can't be edited
+        /// on its own.
         /// </summary>
-        Value,
         Array
     }
 }

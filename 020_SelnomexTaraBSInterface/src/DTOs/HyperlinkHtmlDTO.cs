@@ -18,13 +18,7 @@ namespace Selnomex.Tara.BSInterface.DTOs
             /// <summary>
             /// The fallback for links that fit none of the types above.
             /// </summary>
-            Others,
-            InternalHyperlink,
-            CommentHyperlink,
-            FootnoteHyperlink,
-            EndnoteHyperlink,
-            BookmarkHyperlink,
-            ExternalHyperlink
+            Others
         }
 
         public string UniqueId;

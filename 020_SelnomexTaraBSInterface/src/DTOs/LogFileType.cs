@@ -12,13 +12,6 @@ namespace Selnomex.Tara.BSInterface.DTOs
         WebUiLog = 1,
         ServiceLog = 2,
         DocPreparationLog = 4,
-        Others = 8,
-        Web = 16,
-        Service = 32,
-        Startup = 64,
-        Other = 128,
-        ReviewMVCLog = 256,
-        BusinessServicesLog = 512,
-        DocumentPreparationLog = 1024
+        Others = 8
     }
 }

@@ -8,12 +8,6 @@ namespace Selnomex.Tara.BSInterface.DTOs
         NONE,
         PARAGRAPH_ID_NOT_FOUND,
         EDITZONE_ERROR,
-        REVIEWZONE_ERROR,
-        NoError,
-        ParagraphNotExist,
-        ParagraphLocked,
-        MissingParagraphId,
-        EditZoneAndReviewZoneError,
-        OverlappingCommentError
+        REVIEWZONE_ERROR
     }
 }

@@ -9,8 +9,6 @@ namespace Selnomex.Tara.BSInterface.DTOs
     [Serializable]
     public class ParticipantDTO
     {
-        public const string STATUS_OWNER = StatusCodes.STATUS_PARTICIPANT_OWNER;
-
         public int ObjectId;
         public int ReviewId;
         public int SubjectId;

@@ -8,8 +8,6 @@ namespace Selnomex.Tara.BSInterface.DTOs
         Valid,
         BadInput,
         OutOfRange,
-        TooLong,
-        Mandatory,
-        NotInRange
+        TooLong
     }
 }

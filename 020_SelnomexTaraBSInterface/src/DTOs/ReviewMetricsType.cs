@@ -3,8 +3,8 @@ namespace Selnomex.Tara.BSInterface.DTOs
     using System;
 
     /// <summary>
-    /// Values run 0, 1, 2, 3 and on in declaration order, so Integer equals String combined with
-    /// Selection. Test these with equality, not as bits.
+    /// Values run 0, 1, 2, 3, so Integer equals String combined with Selection. Test these with
+    /// equality, not as bits.
     /// </summary>
     [Flags]
     public enum ReviewMetricsType
@@ -12,11 +12,6 @@ namespace Selnomex.Tara.BSInterface.DTOs
         None = 0,
         String,
         Integer,
-        Selection,
-        Unknown,
-        Text,
-        OpenText,
-        Selections,
-        PreDefined
+        Selection
     }
 }

@@ -14,6 +14,13 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 	
 	public class Bookmark : BusinessObject
 	{
+		/// <summary>
+		/// Column names, for building where clauses.
+		/// </summary>
+		public const string ParagraphIdAttribute = "ParagraphId";
+		public const string SubjectIdAttribute = "SubjectId";
+		public const string UpdateDateAttribute = "UpdateDate";
+
 		private Subject _subject;
 		private string _BookmarkIcon ;
 		public Bookmark()

@@ -9,7 +9,7 @@ using log4net;
 
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.Events;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.Rdb;
@@ -22,6 +22,11 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 	/// </summary>
 	public class BusinessObject
 	{
+        /// <summary>
+        /// Column of the record id every record type has.
+        /// </summary>
+        public const string ObjectIdAttribute = "ObjectId";
+
 
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         

@@ -8,7 +8,7 @@ using System.Text;
 using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.Cache.DataCache;
 
@@ -431,7 +431,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 			// list[0] is the only match.
 			IList<DataRecord> list = _dataStore.GetRecordList(trans, bo.RecordType,
 				"ObjectId=" + editVersionId.ToString(),
-				new OrderByElement ("T_EditVersion.ObjectId", OrderByElement.Direction.DESCENDING));
+				new OrderByElement[] { new OrderByElement("T_EditVersion.ObjectId", OrderByElement.Direction.DESCENDING) });
 			// An id with no row gives null rather than an exception.
 			if (list.Count == 0)
 			{
@@ -451,7 +451,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 			// that ids grow as versions are added.
 			IList<DataRecord> list = _dataStore.GetRecordList(trans, bo.RecordType,
 				"EditId=" + editId.ToString(),
-				new OrderByElement("T_EditVersion.ObjectId", OrderByElement.Direction.DESCENDING));
+				new OrderByElement[] { new OrderByElement("T_EditVersion.ObjectId", OrderByElement.Direction.DESCENDING) });
 			if (list.Count == 0)
 			{
 				return null;
@@ -525,7 +525,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 
 			IList<DataRecord> recList = _dataStore.GetRecordList(trans,
 				RECORD_TYPE_DOCUMENT, whereClause.ToString(),
-				new OrderByElement(PROP_TITLE, OrderByElement.Direction.ASCENDING));
+				new OrderByElement[] { new OrderByElement(PROP_TITLE, OrderByElement.Direction.ASCENDING) });
 			return RecordListToObjectList<Document>(recList);
 		}
 
@@ -544,7 +544,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 
 			IList<DataRecord> recList = _dataStore.GetRecordList(trans,
 				RECORD_TYPE_DOCUMENT, whereClause.ToString(),
-				new OrderByElement(PROP_TITLE, OrderByElement.Direction.ASCENDING));
+				new OrderByElement[] { new OrderByElement(PROP_TITLE, OrderByElement.Direction.ASCENDING) });
 			return RecordListToObjectList<Document>(recList);
 		}
 
@@ -565,7 +565,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 
 			IList<DataRecord> recList = _dataStore.GetRecordList(trans,
 				RECORD_TYPE_DOCUMENT, whereClause.ToString(),
-				new OrderByElement(PROP_TITLE, OrderByElement.Direction.ASCENDING));
+				new OrderByElement[] { new OrderByElement(PROP_TITLE, OrderByElement.Direction.ASCENDING) });
 			return RecordListToObjectList<Document>(recList);
 		}
 
@@ -582,7 +582,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 
 			IList<DataRecord> recList = _dataStore.GetRecordList(trans,
 				RECORD_TYPE_DOCUMENT, whereClause.ToString(),
-				new OrderByElement(PROP_TITLE, OrderByElement.Direction.ASCENDING));
+				new OrderByElement[] { new OrderByElement(PROP_TITLE, OrderByElement.Direction.ASCENDING) });
 			return RecordListToObjectList<Document>(recList);
 		}
 
@@ -648,8 +648,8 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 				recList = _dataStore.GetRecordList(trans, 
 					RECORD_TYPE_DISTENTRY, "de", "T_Subject s,T_WorkgroupMember wm", 
 					whereClause,
-					new OrderByElement("s.FullName", OrderByElement.Direction.ASCENDING),
-					new OrderByElement("wm.WorkgroupRole", OrderByElement.Direction.ASCENDING));
+					new OrderByElement[] { new OrderByElement("s.FullName", OrderByElement.Direction.ASCENDING),
+					new OrderByElement("wm.WorkgroupRole", OrderByElement.Direction.ASCENDING) });
 
 			}
 			else
@@ -657,7 +657,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 				recList = _dataStore.GetRecordList(trans, 
 					RECORD_TYPE_WORKGROUPMEMBER, "wm", "T_Subject s,T_DistEntry de",
 					whereClause,
-					new OrderByElement("s.FullName", OrderByElement.Direction.ASCENDING));
+					new OrderByElement[] { new OrderByElement("s.FullName", OrderByElement.Direction.ASCENDING) });
 			}
 
 			// This reuses the same where clause with Subject as the main table, so it returns
@@ -804,7 +804,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 			// appended text is only for the subject lookup below.
 			IList<DataRecord> recList = _dataStore.GetRecordList(null,
 				RECORD_TYPE_QUEUE_ENTRY, "q", null, whereClause.ToString(), 
-				new OrderByElement("q.DueDate", OrderByElement.Direction.ASCENDING)); 
+				new OrderByElement[] { new OrderByElement("q.DueDate", OrderByElement.Direction.ASCENDING) }); 
 
 			// This one dictionary holds both senders (q.SubjectId) and recipients (q.IntParam1),
 			// keyed by subject ObjectId.
@@ -983,7 +983,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 				.Append("FROM ").Append("T_").Append(BusinessObjectManager.RECORD_TYPE_DOCUMENT).Append(" d ")
 				.Append("WHERE ").Append(PROP_OBJECT_ID).Append(" = ").Append(CurrentDocumentId).Append(")");
 			IList<DataRecord> recList = _dataStore.GetRecordList(trans,
-			   BusinessObjectManager.RECORD_TYPE_DOCUMENT, whereClause.ToString(), new OrderByElement(PROP_DOC_SEQUENCE, OrderByElement.Direction.ASCENDING));
+			   BusinessObjectManager.RECORD_TYPE_DOCUMENT, whereClause.ToString(), new OrderByElement[] { new OrderByElement(PROP_DOC_SEQUENCE, OrderByElement.Direction.ASCENDING) });
 
 			return RecordListToObjectList<Document>(recList);
 

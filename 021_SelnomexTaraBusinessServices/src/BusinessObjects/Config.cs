@@ -2,24 +2,11 @@ using System;
 
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices;
-using Selnomex.Tara.BusinessServices.Imaging;
-using Selnomex.Tara.BusinessServices.Parsing;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BusinessServices.FileFormats;
-using Selnomex.Tara.BusinessServices.Utils;
-using Selnomex.Tara.BusinessServices.Validation;
-using Selnomex.Tara.BusinessServices.Configs;
-using Selnomex.Tara.BusinessServices.Distribution;
-using Selnomex.Tara.BusinessServices.Integration;
-using Selnomex.Tara.BusinessServices.ServiceProxy.VersionManager;
-using Selnomex.Tara.BusinessServices.Exporting;
-using Selnomex.Tara.BusinessServices.Exporting.Csv;
-using Selnomex.Tara.BusinessServices.Job;
-using Selnomex.Tara.BusinessServices.ExcelAddin;
-using Selnomex.Tara.TaraLogging;
 
 namespace Selnomex.Tara.BusinessServices.BusinessObjects
 {

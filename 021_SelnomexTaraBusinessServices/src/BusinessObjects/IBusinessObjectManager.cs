@@ -2,28 +2,15 @@ using System;
 using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
-using Selnomex.Acorn.Diagnostics;
 
 using Selnomex.Tara.BSInterface;
 
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BusinessServices.DataAccess;
-using Selnomex.Tara.BusinessServices.Located;
-using Selnomex.Tara.BusinessServices.Logging;
-using Selnomex.Tara.BusinessServices.ExceptionHandlers;
-using Selnomex.Tara.BusinessServices.Internationalisation;
-using Selnomex.Tara.BusinessServices.Helpers;
-using Selnomex.Tara.BSInterface.Document;
 using System.Linq;
 using Selnomex.Tara.BSInterface.DTOs;
 
-using Selnomex.Acorn.Core;
-using Selnomex.Acorn;
-using Selnomex.Acorn.SessionManagement;
-using Selnomex.Tara.BusinessServices.LogEventHandlers;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.Connector;
-using Selnomex.Tara.BSInterface.Exceptions;
+using static Selnomex.Tara.BSInterface.Configs;
 
 namespace Selnomex.Tara.BusinessServices.BusinessObjects
 {

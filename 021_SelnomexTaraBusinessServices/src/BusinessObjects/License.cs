@@ -197,7 +197,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 				}
 				else if (fi.FieldType == FieldInfo.FieldTypes.DATETIME)
 				{
-					lp.ParameterValue = getDateTimeProperty(lp.ParameterName).FormatDateInternal();
+					lp.ParameterValue = SharedUtils.FormatDateInternal(getDateTimeProperty(lp.ParameterName));
 				}
 				else if (fi.FieldType == FieldInfo.FieldTypes.INT)
 				{
@@ -270,7 +270,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 
 				paramEl = xmlDoc.CreateElement("LicenseParameter");
 				paramEl.SetAttribute("ParameterName", "EndDate");
-				paramEl.SetAttribute("ParameterValue", EndDate.FormatDateInternal());
+				paramEl.SetAttribute("ParameterValue", SharedUtils.FormatDateInternal(EndDate));
 				paramsEl.AppendChild(paramEl);
 
 				paramEl = xmlDoc.CreateElement("LicenseParameter");
@@ -291,7 +291,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 				paramEl = xmlDoc.CreateElement("LicenseParameter");
 				paramEl.SetAttribute("ParameterName", PROP_CREATE_DATE);
 				// Written as DateTime.MinValue in internal date format.
-				paramEl.SetAttribute("ParameterValue", DateTime.MinValue.FormatDateInternal());
+				paramEl.SetAttribute("ParameterValue", SharedUtils.FormatDateInternal(DateTime.MinValue));
 				paramsEl.AppendChild(paramEl);
 				
 				licenseDetailsEl.AppendChild(paramsEl);
@@ -419,7 +419,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 				}
 				else if (fi.FieldType == FieldInfo.FieldTypes.DATETIME)
 				{
-					setProperty(lp.ParameterName, lp.ParameterValue.ParseDateInternal());
+					setProperty(lp.ParameterName, SharedUtils.ParseDateInternal(lp.ParameterValue));
 				}
 				else
 				{

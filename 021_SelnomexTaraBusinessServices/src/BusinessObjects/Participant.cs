@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
@@ -16,6 +16,13 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
     /// </summary>
     public class Participant : BusinessObject
     {
+        public const string TABLE_NAME = "Participant";
+        /// <summary>
+        /// Passed where a participant id is taken, when the right is checked for the review as a
+        /// whole rather than for one participant's zone.
+        /// </summary>
+        public const int NO_REVIEW_ZONE = 0;
+
         private Subject _subject;
         private Review _review;
         private bool _Watch;

@@ -73,7 +73,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
                 {
                     if (_flags == null)
                     {
-                        _flags = new HashSet<string>(Utils.SplitString(this.PermissionFlags, ';'));
+                        _flags = new HashSet<string>(Utils.SplitString(this.PermissionFlags, new[] { ';' }));
                     }
                 }
             }

@@ -19,6 +19,12 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
     /// </summary>
     public class Review : BusinessObject
     {
+        public const string TABLE_NAME = "Review";
+        /// <summary>
+        /// ParentReviewId of a review that is not a sub-review.
+        /// </summary>
+        public const int NO_PARENT = Reviews.NO_REVIEW;
+
         protected static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 		private Subject _ownerSubject;
         private string _documentFormatName;

@@ -1,3 +1,4 @@
+using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 
 namespace Selnomex.Tara.BusinessServices.BusinessObjects
@@ -7,6 +8,11 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
     /// </summary>
     public class ReviewType : BusinessObject
     {
+        /// <summary>
+        /// The ReviewType value of a real review, as opposed to a template.
+        /// </summary>
+        public const string REVIEW = Reviews.REVIEWTYPE_REVIEW;
+
         #region constructor
 
         public ReviewType()

@@ -13,6 +13,35 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
     /// </summary>
     public class Settings : BusinessObject
     {
+        /// <summary>
+        /// Record type and column names, for building where clauses and order lists.
+        /// </summary>
+        public const string TABLE_NAME = "Settings";
+        public const string OBJECT_ID = "ObjectId";
+        public const string REF_OBJECT_TYPE = "RefObjectType";
+        public const string REF_OBJECT_ID = "RefObjectId";
+        public const string ENTRY_NAME = "EntryName";
+        public const string STRING_PARAM_1 = "StringParam1";
+        public const string STRING_PARAM_2 = "StringParam2";
+        public const string INT_PARAM_1 = "IntParam1";
+        public const string INT_PARAM_2 = "IntParam2";
+        public const string DATE_PARAM_1 = "DateParam1";
+        public const string DATE_PARAM_2 = "DateParam2";
+        public const string TEXT_PARAM_1 = "TextParam1";
+
+        /// <summary>
+        /// Entry names; an EmailOptions entry holds one of the EMAIL_* kinds in StringParam1.
+        /// </summary>
+        public const string EMAIL_OPTIONS = "EmailOptions";
+        public const string EMAIL_FINISHED = "Finished";
+        public const string EMAIL_REMINDER = "Reminder";
+        public const string EMAIL_INVITATION = "Invitation";
+        public const string EMAIL_REVIEW_OVERDUE = "ReviewOverdue";
+        public const string COMPARE_LINK = "CompareLink";
+        public const string REVIEW_ACTIVITY = "ReviewActivity";
+        public const string NAVIGAION_PANEL = SystemSettings.ENTRY_NAME_NAVIGATION_PANEL;
+        public const string PASSWORD_LOCKOUT = SystemSettings.ENTRY_PASSWORD_LOCKOUT;
+
         #region constructor
 
         public Settings ()

@@ -20,6 +20,8 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
     /// </summary>
     public class Subject : BusinessObject
     {
+        public const string TABLE_NAME = "Subject";
+
         public string _connectorName;
 
         //---------------------------------------------------------------------

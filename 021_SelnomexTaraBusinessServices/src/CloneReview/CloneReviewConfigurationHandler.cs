@@ -1,5 +1,5 @@
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 
@@ -21,7 +21,7 @@ namespace Selnomex.Tara.BusinessServices.CloneReview
         {
             try
             {
-                ConfigDTO[] configs = _configManager.GetListOfConfiguration(loginContext, ObjectType.Review, cloneReviewParamsDto.ReviewId);
+                ConfigDTO[] configs = _configManager.GetListOfConfiguration(loginContext, ObjectType.REVIEW, cloneReviewParamsDto.ReviewId);
                 foreach (var config in configs)
                 {
                     // Object id 0 makes each save create a new entry, leaving the source review's

@@ -164,7 +164,7 @@ namespace Selnomex.Tara.BusinessServices.CloneReview
                     // Each document is written in its own transaction, so a failure on a later
                     // document leaves the earlier ones committed in the new review. The caller
                     // then reports the clone as incomplete.
-                    using (var trans = _rdbManager.GetDisposableRdbTransaction(loginContext)) {
+                    using (var trans = _rdbManager.GetDisposableRdbTransaction(loginContext, null)) {
                         reviewDocument.AllocateNewObjectId();
                         reviewDocument.ReviewId = newReviewId;
 
@@ -243,7 +243,7 @@ namespace Selnomex.Tara.BusinessServices.CloneReview
             // The modification count is reset to 0 before the save, so the copied content starts
             // fresh in the new review.
             var reviewDocumentDto = _reviewManager.GetReviewDocument(loginContext, newReviewId, newDocumentId);
-            _reviewManager.SaveDocument(loginContext, documentDto, reviewDocumentDto, fileContentDto);
+            _reviewManager.SaveDocument(loginContext, documentDto, reviewDocumentDto, new[] { fileContentDto });
 
             // Comments are copied only when both comments and participants are included.
             if (cloneReviewParamsDto.IncludeComment && cloneReviewParamsDto.IncludeParticipant) {
@@ -290,7 +290,7 @@ namespace Selnomex.Tara.BusinessServices.CloneReview
         private byte[] GetOriginalCopyDocumentContent(int documentId)
         {
             // Reads the stored "orig" file, version "1", of the old document unchanged.
-            using (var stream = _fileStore.GetFile(documentId, "orig", "1")) {
+            using (var stream = _fileStore.GetFile(documentId, "orig", "1", 0)) {
                 return FileUtils.StreamToByteArray(stream);
             }
         }

@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.ReviewFlows;
+using static Selnomex.Tara.BSInterface.ReviewFlows;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Licensing;
-using Selnomex.Tara.BusinessServices.New.Documents;
-using Selnomex.Tara.BusinessServices.New.Search.ReviewSearch;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
 
@@ -169,7 +167,7 @@ namespace Selnomex.Tara.BusinessServices.CloneReview
         {
             // When "CreateReviewOnlyInTaskgroups" applies, the current workgroup must exist and be
             // a taskgroup, otherwise the clone is refused.
-            if (_configManager.IsPermittedByConfiguration(null, loginContext, ObjectType.Workgroup, 1, "CreateReviewOnlyInTaskgroups"))
+            if (_configManager.IsPermittedByConfiguration(null, loginContext, ObjectType.WORKGROUP, 1, "CreateReviewOnlyInTaskgroups"))
             {
                 WorkgroupDTO currentWorkgroup = _workgroupManager.GetWorkgroup(loginContext, loginContext.WorkgroupId);
                 if (currentWorkgroup == null || !currentWorkgroup.IsTaskgroup)
@@ -187,7 +185,7 @@ namespace Selnomex.Tara.BusinessServices.CloneReview
             {
                 // The owner role comes from the current workgroup's "OwnerDefaultRole", since the
                 // new review does not exist yet.
-                string ownerDefaultRole = _configManager.GetConfiguration(null, loginContext, ObjectType.Workgroup, loginContext.WorkgroupId, "OwnerDefaultRole").StringParam1;
+                string ownerDefaultRole = _configManager.GetConfiguration(null, loginContext, ObjectType.WORKGROUP, loginContext.WorkgroupId, "OwnerDefaultRole").StringParam1;
                 _licenseFileManager.CheckCanUserConsumeLicense(null, loginContext.LicenseFileDTO.ObjectId, loginContext.SubjectId, ownerDefaultRole, cloneReviewParamsDto.ReviewType);
             }
         }
@@ -209,7 +207,7 @@ namespace Selnomex.Tara.BusinessServices.CloneReview
             review.Status = cloneReviewParamsDto.IsResetReviewStatus ? "N" : review.Status;
             review.ReviewType = cloneReviewParamsDto.ReviewType;
 
-            var defaultReviewDurationConfig = _configManager.GetConfiguration(rdbTransaction, loginContext, ObjectType.ReviewType, review.ReviewTypeId, "DefaultReviewDuration");
+            var defaultReviewDurationConfig = _configManager.GetConfiguration(rdbTransaction, loginContext, ObjectType.REVIEWTYPE, review.ReviewTypeId, "DefaultReviewDuration");
             // Falls back to 1 day when the review type has no "DefaultReviewDuration". Example:
             // cloned on day D with 5 gives an end date of D+5 at 23:45.
             var defaultReviewDuration = defaultReviewDurationConfig?.IntParam1 ?? 1;

@@ -1,5 +1,5 @@
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using System;
@@ -48,7 +48,7 @@ namespace Selnomex.Tara.BusinessServices.CloneReview
             oldOwnerAsParticipant.ReviewId = newReviewId;
             // Read for the new review id, so it reflects the configuration as copied at this
             // point.
-            oldOwnerAsParticipant.Role = _configManager.GetConfiguration(null, loginContext, ObjectType.Review, newReviewId, "OwnerDefaultRole").StringParam1;
+            oldOwnerAsParticipant.Role = _configManager.GetConfiguration(null, loginContext, ObjectType.REVIEW, newReviewId, "OwnerDefaultRole").StringParam1;
             oldOwnerAsParticipant.ReviewZoneRole = "Author";
             oldOwnerAsParticipant.Status = "O";
             oldOwnerAsParticipant.ReviewTime = 0;
@@ -120,7 +120,7 @@ namespace Selnomex.Tara.BusinessServices.CloneReview
                 {
                     ReviewId = newReviewId,
                     SubjectId = loginContext.SubjectId,
-                    Role = _configManager.GetConfiguration(null, loginContext, ObjectType.Review, newReviewId, "OwnerDefaultRole").StringParam1,
+                    Role = _configManager.GetConfiguration(null, loginContext, ObjectType.REVIEW, newReviewId, "OwnerDefaultRole").StringParam1,
                     Status = "O"
                 };
 
@@ -130,7 +130,7 @@ namespace Selnomex.Tara.BusinessServices.CloneReview
 
             // Demotion of the old owner and promotion of the new one commit together in one
             // transaction.
-            using (var rdbTransaction = _rdbManager.GetDisposableRdbTransaction(loginContext))
+            using (var rdbTransaction = _rdbManager.GetDisposableRdbTransaction(loginContext, null))
             {
                 var oldOwnerAsParticipant = participants.FirstOrDefault(x => x.SubjectId == oldReview.OwnerId);
                 Participant oldOwnerParticipant = oldOwnerAsParticipant == null ?

@@ -31,7 +31,7 @@ namespace Selnomex.Tara.BusinessServices.CloneReview
                     setting.ObjectId = 0;
                     setting.RefObjectId = newReviewId;
 
-                    _settingsManager.SaveSettings(loginContext, new []{setting});
+                    _settingsManager.SaveSettings(loginContext, new []{setting}, false);
                 }
             }
             catch (TaraUserException)

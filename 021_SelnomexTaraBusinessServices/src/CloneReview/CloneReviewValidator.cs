@@ -1,5 +1,5 @@
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 
@@ -41,7 +41,7 @@ namespace Selnomex.Tara.BusinessServices.CloneReview
                 return false;
             if (!IsReviewFlowAllowDoCloneReview(review))
                 return false;
-            if (_bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Review, reviewId, "DisableReviewEdit"))
+            if (_bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, reviewId, "DisableReviewEdit"))
                 return false;
             // Templates need the right to view template data; other reviews need the DOREVIEW
             // right.

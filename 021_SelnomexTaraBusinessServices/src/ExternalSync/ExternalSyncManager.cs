@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Selnomex.Tara.SystemConnectorCommon.Interfaces;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.Shared;
@@ -11,6 +11,7 @@ using System.Globalization;
 using Selnomex.Tara.SystemConnectorCommon.DTOs;
 using ExtSyncLog = log4net.ILog;
 using ExtSyncLogMgr = log4net.LogManager;
+using Selnomex.Tara.BusinessServices.Rdb;
 
 
 namespace Selnomex.Tara.BusinessServices.ExternalSync
@@ -53,7 +54,7 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
         private SyncJob CreateSyncJob(LoginContext loginContext, string extSource, IExternalGroupSync syscon, bool syncAllUsersFromExtSource)
         {
             // Checked against configuration object 1 rather than a particular workgroup.
-            var autoAccessible = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Configuration, 1, "HomeWorkgroupRoot");
+            var autoAccessible = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.WORKGROUP, 1, "HomeWorkgroupRoot");
 
             return new SyncJob(_bsMgr.UserManager, _bsMgr.WorkgroupManager, _bsMgr.RdbManager, _bsMgr.PermissionSets.ListNonMonitorWorkgroupRoles(loginContext).Select(p=>p.Title).ToList(), _roleMappingConfig, loginContext, syscon, extSource, GetDefaultUserType(loginContext), autoAccessible, syncAllUsersFromExtSource);
         }
@@ -100,8 +101,8 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
         {
             // Null is passed for the login context here, while the welcome email setting below is
             // checked with the caller's context.
-            Workgroup loadedWorkgroup = _bsMgr.WorkgroupManager.GetWorkgroup(null, workgroupId);
-            bool NeverSendWelcomeEmail = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Configuration, workgroupId, "NeverSendWelcomeEmailForSyscon");
+            Workgroup loadedWorkgroup = _bsMgr.WorkgroupManager.GetWorkgroup((RdbTransaction)null, workgroupId);
+            bool NeverSendWelcomeEmail = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.WORKGROUP, workgroupId, "NeverSendWelcomeEmailForSyscon");
             var workGrouptoSync = new WorkgroupToSync(loadedWorkgroup.ExtRef, loadedWorkgroup.ObjectId, NeverSendWelcomeEmail);
             return workGrouptoSync;
         }

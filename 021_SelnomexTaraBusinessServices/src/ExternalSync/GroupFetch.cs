@@ -5,6 +5,7 @@ using log4net;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.SystemConnectorCommon;
 using Selnomex.Tara.SystemConnectorCommon.Interfaces;
+using Selnomex.Tara.SystemConnectorCommon.DTOs;
 
 namespace Selnomex.Tara.BusinessServices.ExternalSync
 {

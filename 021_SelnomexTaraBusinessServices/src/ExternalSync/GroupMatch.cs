@@ -36,7 +36,7 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
             if (Log.IsDebugEnabled) Log.Debug("MatchSingleGroup " + candidateGroup.ExtRef);
             // WorkgroupId.Value throws if the candidate group has no workgroup id; groups reaching
             // here must already be linked to a workgroup.
-            var prMembers = _workgroupManager.ListWorkgroupMembers(null, candidateGroup.WorkgroupId.Value, true);
+            var prMembers = _workgroupManager.ListWorkgroupMembers((RdbTransaction)null, candidateGroup.WorkgroupId.Value, true);
             // Keyed by subject so a matched user's subject can be looked up directly. Two members
             // with the same subject in one workgroup would make this throw.
             var prMembersBySubjectId = prMembers.ToDictionary(o => o.SubjectId);

@@ -6,6 +6,7 @@ using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.UserManagement;
+using Selnomex.Tara.BusinessServices.Rdb;
 
 namespace Selnomex.Tara.BusinessServices.ExternalSync
 {
@@ -119,7 +120,7 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
             Log.Info($"Inserting WorkgroupMember User={user} SubjectId={newWorkgroupMember.SubjectId} " +
                      $"WorkgroupId={newWorkgroupMember.WorkgroupId} ");
 
-            Workgroup workgroup = _workgroupManager.GetWorkgroup(null, newWorkgroupMember.WorkgroupId);
+            Workgroup workgroup = _workgroupManager.GetWorkgroup((RdbTransaction)null, newWorkgroupMember.WorkgroupId);
             _workgroupManager.SaveWorkgroupMember(
                 null, workgroup, newWorkgroupMember, null);
         }
@@ -138,7 +139,7 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
             // role is kept.
             if (newRole == null) { Log.Debug($"new role is blank - not updating"); return; }
 
-            var workgroupMember = _workgroupManager.GetWorkgroupMember(null, workgroupMemberId);
+            var workgroupMember = _workgroupManager.GetWorkgroupMember((RdbTransaction)null, workgroupMemberId);
             // Skipping an unchanged role avoids a save for every existing member on each run.
             if (workgroupMember.WorkgroupRole == newRole)
             {
@@ -146,7 +147,7 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
             }
 
             WorkgroupMemberDTO updateWorkgroupMemberDto = (WorkgroupMemberDTO)workgroupMember.GetDto();
-            Workgroup workgroup = _workgroupManager.GetWorkgroup(null, workgroupId);
+            Workgroup workgroup = _workgroupManager.GetWorkgroup((RdbTransaction)null, workgroupId);
 
             updateWorkgroupMemberDto.WorkgroupRole = newRole;
             Log.Info($"Updating WorkgroupMember User={user} SubjectId={workgroupMember.SubjectId} " +

@@ -89,8 +89,8 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
                     .ToList();
 
                 ExternalGroup externalGroup = new ExternalGroup(
-                    workgroupExtRef: workgroupExtRef,
-                    memberUserKeys: members);
+                    extRef: workgroupExtRef,
+                    members: members);
 
                 Log.Debug($"FetchSingleGroup returning {externalGroup}");
                 return new SingleGroupFetchResult(externalGroup);
@@ -134,7 +134,7 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
                 }
 
                 return ExternalUser.ConstructOk(
-                    userKey: userKey,
+                    key: userKey,
                     mailAddress: sysconResponse.MailAddress,
                     fullName: sysconResponse.FullName,
                     subjectRef: sysconResponse.SubjectRef,

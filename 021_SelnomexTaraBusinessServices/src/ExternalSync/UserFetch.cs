@@ -5,6 +5,7 @@ using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.UserManagement;
 using Selnomex.Tara.SystemConnectorCommon.Interfaces;
+using Selnomex.Tara.BusinessServices.Rdb;
 
 namespace Selnomex.Tara.BusinessServices.ExternalSync
 {
@@ -87,9 +88,8 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
         private ICollection<ExternalUserKey> ListPrGroupMembersForWorkgroup(int workgroupId)
         {
             Log.Debug($"ListPrGroupMembersForWorkgroup {workgroupId}");
-            // Only current memberships are listed, so ended memberships do not pull users into the
-            // fetch.
-            List<ExternalUserKey> result = _workgroupManager.ListWorkgroupMembers(null, workgroupId, onlyCurrent: true)
+            // Only active users are listed, so inactive members do not pull users into the fetch.
+            List<ExternalUserKey> result = _workgroupManager.ListWorkgroupMembers((RdbTransaction)null, workgroupId, showInactiveUsers: false)
                 .SelectMany(ListSubjectExtRefsForWorkgroupMember)
                 .ToList();
 
@@ -104,7 +104,7 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
         private ICollection<ExternalUserKey> ListSubjectExtRefsForWorkgroupMember(WorkgroupMember workgroupMember)
         {
             // Ext refs must be loaded here; the filter below reads SubjectExtSources.
-            Subject subject = _userManager.GetSubject(null, workgroupMember.SubjectId, retrieveExtRefs: true);
+            Subject subject = _userManager.GetSubject((RdbTransaction)null, workgroupMember.SubjectId, populateSubjectExtSources: true);
 
             // A subject may carry refs from several sources; only refs for this sync's source are
             // kept, so a member with none contributes nothing.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using log4net;
 using Selnomex.Tara.BusinessServices.UserManagement;
+using Selnomex.Tara.BusinessServices.Rdb;
 
 namespace Selnomex.Tara.BusinessServices.ExternalSync
 {
@@ -49,13 +50,13 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
 
             if (byExtRef != null)
             {
-                var subject = _userManager.GetSubject(null, byExtRef.SubjectId, retrieveExtRefs: false);
+                var subject = _userManager.GetSubject((RdbTransaction)null, byExtRef.SubjectId, populateSubjectExtSources: false);
                 return MatchedUser.ConstructMatchedExtRef(externalUser, subject, byExtRef);
             }
 
             // Subject ref and mail come from the directory response, so a missing or failed user
             // cannot go further.
-            if (externalUser.Status != ExternalUser.DataStatus.Ok)
+            if (externalUser.Status != ExternalUser.SysconStatus.Ok)
             {
                 // Can't use email address or subject ref anyway.
                 return MatchedUser.ConstructSysconFailed(externalUser, externalUser.Error);
@@ -65,7 +66,7 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
             var bySubjectRef = _userManager.GetSubjectExtSourceBySubjectRef(null, externalUser.SubjectRef, externalUser.Key.ExtSource);
             if (bySubjectRef != null)
             {
-                var subject = _userManager.GetSubject(null, bySubjectRef.SubjectId, retrieveExtRefs: false);
+                var subject = _userManager.GetSubject((RdbTransaction)null, bySubjectRef.SubjectId, populateSubjectExtSources: false);
                 return MatchedUser.ConstructMatchedSubjectRef(externalUser, subject, bySubjectRef);
             }
 

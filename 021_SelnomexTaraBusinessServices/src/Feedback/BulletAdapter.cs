@@ -7,7 +7,6 @@ using System.Xml.Linq;
 using Selnomex.Tara.BSInterface;
 using System.Text.RegularExpressions;
 using DocumentFormat.OpenXml.Packaging;
-using Selnomex.Tara.BSInterface.BusinessObjects;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 
 namespace Selnomex.Tara.BusinessServices.Feedback

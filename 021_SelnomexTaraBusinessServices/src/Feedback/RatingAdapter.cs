@@ -150,7 +150,7 @@ namespace Selnomex.Tara.BusinessServices.Feedback
             listCommentParamsDTO.CommentTypes = new string[] { "R" };
             // Comments are read without a review filter set here, so the listing covers whatever
             // ReviewId the caller put into the parameters.
-            IList<Comment> comments = _bsMgr.CommentManager.ListComments(null, listCommentParamsDTO);
+            IList<Comment> comments = _bsMgr.CommentManager.ListComments((RdbTransaction)null, listCommentParamsDTO);
             IList<CommentDTO> commentDtos = BusinessObjectManager.BusinessObjectsToDtos<CommentDTO>(comments);
 
             if (commentDtos.Count > 0)
@@ -293,7 +293,7 @@ namespace Selnomex.Tara.BusinessServices.Feedback
 
                 List<FeedbackOptionDTO> feedbackOptionDtos = GetFeedbackOptionList(null, listCommentParamsDTO.DocumentId, listCommentParamsDTO.ParagraphId);
                 listCommentParamsDTO.CommentTypes = new string[] { "R" };
-                IList<Comment> comments = _bsMgr.CommentManager.ListComments(null, listCommentParamsDTO);
+                IList<Comment> comments = _bsMgr.CommentManager.ListComments((RdbTransaction)null, listCommentParamsDTO);
                 IList<CommentDTO> commentDtos = BusinessObjectManager.BusinessObjectsToDtos<CommentDTO>(comments);
 
                 if (commentDtos.Count > 0)
@@ -448,7 +448,7 @@ namespace Selnomex.Tara.BusinessServices.Feedback
             listCommentParamsDTO.CommentTypes = new string[] { "R" };
 
             // No further feedback once any rating in the paragraph has been accepted.
-            IList<Comment> comments = _bsMgr.CommentManager.ListComments(null, listCommentParamsDTO);
+            IList<Comment> comments = _bsMgr.CommentManager.ListComments((RdbTransaction)null, listCommentParamsDTO);
             // A single accepted rating in the paragraph closes rating for everyone.
             foreach (Comment comment in comments)
             {

@@ -5,9 +5,6 @@ using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BusinessServices.Rendering;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.BSInterface.Caching;
-using Selnomex.Tara.BSInterface.LocalData;
-using Selnomex.Tara.RVAPI.Helpers;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats
 {

@@ -14,6 +14,7 @@ using Selnomex.Tara.Common;
 using ICSharpCode.SharpZipLib.Zip;
 
 using System.Xml;
+using Selnomex.Tara.BusinessServices.Rdb;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats
 {
@@ -327,9 +328,9 @@ namespace Selnomex.Tara.BusinessServices.FileFormats
 				.Append(",")
 				.Append(documentId)
 				.Append(",")
-				.Append(Utils.QuoteForJavascript(paragraphId, Utils.EncodeContentType.ClearDataAttribute))
+				.Append(Utils.QuoteForJavascript(paragraphId, Utils.EncodeContentType.PCDATA))
 				.Append(",")
-				.Append(Utils.QuoteForJavascript(commentType, Utils.EncodeContentType.ClearDataAttribute))
+				.Append(Utils.QuoteForJavascript(commentType, Utils.EncodeContentType.PCDATA))
 				.Append(",")
 				.Append(defaultTooltipsDelay)
 				.Append(");\"");
@@ -449,7 +450,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats
 			ListCommentParamsDTO listParamDTO = new ListCommentParamsDTO();
 			listParamDTO.ReviewId = docMarkUpParamsDTO.ReviewId;
 			listParamDTO.DocumentId = docMarkUpParamsDTO.DocumentId;  
-			System.Collections.Generic.IList<Comment> commentsList = _bsMgr.CommentManager.ListComments(null, listParamDTO);
+			System.Collections.Generic.IList<Comment> commentsList = _bsMgr.CommentManager.ListComments((RdbTransaction)null, listParamDTO);
 
 			foreach (Comment comment in commentsList)
 			{
@@ -466,7 +467,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats
 			listBookmarkParamDTO.ReviewId = docMarkUpParamsDTO.ReviewId;  
 			listBookmarkParamDTO.DocumentId = docMarkUpParamsDTO.DocumentId;  
 			listBookmarkParamDTO.SubjectIds = new int[]{docMarkUpParamsDTO.SubjectId};
-			BookmarkDTO[] bookmarkList = _bsMgr.CommentManager.ListBookmarks(null, listBookmarkParamDTO);
+			BookmarkDTO[] bookmarkList = _bsMgr.CommentManager.ListBookmarks((LoginContext)null, listBookmarkParamDTO);
 
 			foreach (BookmarkDTO bookmarkDTO in bookmarkList)
 			{
@@ -527,7 +528,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats
 			listBookmarkParamDTO.ReviewId = docMarkUpParamsDTO.ReviewId;  
 			listBookmarkParamDTO.DocumentId = docMarkUpParamsDTO.DocumentId;  
 			listBookmarkParamDTO.SubjectIds = new int[]{docMarkUpParamsDTO.SubjectId};
-			BookmarkDTO[] bookmarkList = _bsMgr.CommentManager.ListBookmarks(null, listBookmarkParamDTO);
+			BookmarkDTO[] bookmarkList = _bsMgr.CommentManager.ListBookmarks((LoginContext)null, listBookmarkParamDTO);
 
 			foreach (BookmarkDTO bookmarkDTO in bookmarkList)
 			{

@@ -11,8 +11,6 @@ using Selnomex.Tara.Shared.FileFormats;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.FileStorage;
-using Selnomex.TRF.WebUI.OfficeService.Conversion;
-using Selnomex.Tara.BusinessServices.Print;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using System.Collections.Generic;
 

@@ -26,6 +26,21 @@ namespace Selnomex.Tara.BusinessServices.FileStorage
             _ioHelper.CopyStream(filePath, stream);
         }
 
+        /// <summary>
+        /// Copies a stored blob to stream. Blob names begin with the document id
+        /// ("123.orig.1.docx"), which gives the folder the blob is in.
+        /// </summary>
+        public void GetBlob(string name, Stream stream)
+        {
+            string fileName = Path.GetFileName(name);
+            int dot = fileName.IndexOf('.');
+            int documentId = int.Parse(dot < 0 ? fileName : fileName.Substring(0, dot), System.Globalization.CultureInfo.InvariantCulture);
+            using (var input = File.OpenRead(GetFilePath(documentId, name)))
+            {
+                Utils.CopyStream(input, stream);
+            }
+        }
+
         private string GetFilePath(int documentId, string name)
         {
             return GetRootDir(documentId) + "/" + name;

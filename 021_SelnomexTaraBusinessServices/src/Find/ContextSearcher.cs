@@ -3,16 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using log4net;
-using Selnomex.Tara.Business_Services_Facades;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BusinessServices.Segment;
-using Selnomex.Tara.BusinessServices.Shared.Caching.RequestCache;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Shared.Extensions;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
 
 namespace Selnomex.Tara.BusinessServices.Find

@@ -11,6 +11,7 @@ using Selnomex.Tara.Shared.FileFormats.MSWord;
 using Selnomex.Tara.BusinessServices.Rendering;
 using Selnomex.Tara.BusinessServices.Zones;
 using Selnomex.Tara.BusinessServices.FileStorage;
+using Selnomex.Tara.BusinessServices.Find.MSWord;
 
 namespace Selnomex.Tara.BusinessServices.Find
 {

@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.Exceptions;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Shared;
+using PermissionSet = Selnomex.Tara.Shared.PermissionSet;
 
 namespace Selnomex.Tara.BusinessServices.GetDocumentChecker
 {
@@ -54,7 +54,7 @@ namespace Selnomex.Tara.BusinessServices.GetDocumentChecker
             // If zones are not shown to this user, no paragraph check applies.
             if (BSManager.ZoneManager.AllowShowZone(null, subjectId, reviewId, documentId, isMonitor))
             {
-                Document document = BSManager.ReviewManager.GetDocument(null, documentId);
+                Document document = BSManager.ReviewManager.GetDocument((RdbTransaction) null, documentId);
                 PermissionSet wholeDocPermission = 
                     BSManager.ZoneManager.GetDefaultZonePermissionSet(null, subjectId, reviewId);
                 Dictionary<string, PermissionSet> permissionSets = 

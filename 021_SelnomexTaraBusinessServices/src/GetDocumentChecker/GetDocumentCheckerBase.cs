@@ -2,7 +2,6 @@ using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Selnomex.Tara.Common.Resource;
 using Selnomex.Tara.BusinessServices.GetDocumentChecker.Utils;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 

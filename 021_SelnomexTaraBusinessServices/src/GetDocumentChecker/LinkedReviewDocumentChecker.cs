@@ -2,7 +2,6 @@ using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.GetDocumentChecker.Utils;
-using Selnomex.Tara.BusinessServices.LinkedReview;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
 
@@ -53,7 +52,7 @@ namespace Selnomex.Tara.BusinessServices.GetDocumentChecker
 
         protected override void ValidateGetDocumentParticipantPermission()
         {   
-            var isReviewOwner = BSManager.CanEnterReview(LoginContext, ReviewId);
+            var isReviewOwner = BSManager.CanEnterReview(LoginContext, ReviewId, 0);
             if (!GetDocumentUtils.HasValidDocumentParticipantPermission(ReviewId, isReviewOwner))
             {
                 var review = BSManager.ReviewManager.GetReview((RdbTransaction)null, ReviewId);

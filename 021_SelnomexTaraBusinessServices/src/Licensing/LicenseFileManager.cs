@@ -666,7 +666,7 @@ namespace Selnomex.Tara.BusinessServices.Licensing
                     HashSet<string> permissionFlags;
                     if (!permissionTypePermissionFlags.TryGetValue(permissionType, out permissionFlags))
                     {
-                        PermissionSet permissionSet = _bsMgr.AuthorizationManager.GetPermissionSet(permissionType, role);
+                        var permissionSet = _bsMgr.AuthorizationManager.GetPermissionSet(permissionType, role);
 
                         if (permissionSet != null)
                         {
@@ -1645,7 +1645,7 @@ namespace Selnomex.Tara.BusinessServices.Licensing
             {
                 string hostName = System.Net.Dns.GetHostName().ToLower(CultureInfo.InvariantCulture);
                 List<string> emails = GetLicenseAdminOrSysAdminEmail(licenseFileError.LicenseFile.WorkgroupId);
-                Workgroup wg = _bsMgr.WorkgroupManager.GetWorkgroup(null, licenseFileError.LicenseFile.WorkgroupId);
+                Workgroup wg = _bsMgr.WorkgroupManager.GetWorkgroup((RdbTransaction)null, licenseFileError.LicenseFile.WorkgroupId);
                 string wgName = wg?.WorkgroupName;
 
                 foreach (string e in emails)

@@ -10,7 +10,7 @@ namespace Selnomex.Tara.BusinessServices.Mention
     /// constructor.
     /// </summary>
     /// <typeparam name="T">The type parser will parse from</typeparam>
-    public class GenericMentionParser<T> : BaseMentionParser, IMentionParser<T>
+    public partial class GenericMentionParser<T> : BaseMentionParser, IMentionParser<T>
     {
         private readonly Func<T, IEnumerable<string>> _getTextFunction;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Selnomex.Tara.BSInterface.BusinessObjects;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BusinessServices.UserManagement;
@@ -48,7 +47,7 @@ namespace Selnomex.Tara.BusinessServices.Mention
             // One "Mention" review e-mail is queued per subject returned, within the caller's
             // transaction.
             foreach (var mentionedSubject in mentionedSubjects.Where(x => x != null))
-                _queueManager.QueueSendReviewEmail(trans, comment.ReviewId, comment.DocumentId, comment.ParagraphId, comment.ObjectId, comment.SubjectId, 0, mentionedSubject.ObjectId, "Mention", 0);
+                _queueManager.QueueSendReviewEmail(trans, comment.ReviewId, comment.DocumentId, comment.ParagraphId, comment.ObjectId, comment.SubjectId, 0, mentionedSubject.ObjectId, "Mention", 0, null, null);
         }
 
         public void QueueNotification(RdbTransaction trans, IEnumerable<CommentDTO> commentDtos)

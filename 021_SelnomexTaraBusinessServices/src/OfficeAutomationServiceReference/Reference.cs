@@ -59,14 +59,18 @@ namespace Selnomex.Tara.BusinessServices.OfficeAutomationServiceReference {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://www.selnomex.com/SelleTraOfficeService", ConfigurationName="OfficeAutomationServiceReference.IOfficeAutomationService")]
     public interface IOfficeAutomationService {
         
-        [OperationContractAttribute(Action="http://www.selnomex.com/SelleTraOfficeService/PerformConversion", ReplyAction="*")]
-        [XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.OperationContractAttribute(Action="http://www.selnomex.com/SelleTraOfficeService/IOfficeAutomationService/PerformConv" +
+            "ersion", ReplyAction="http://www.selnomex.com/SelleTraOfficeService/IOfficeAutomationService/PerformCo" +
+            "nversionResponse")]
         OfficeAutomationReponse PerformConversion(OfficeAutomationRequest request);
         
-        [OperationContractAttribute(Action="http://www.selnomex.com/SelleTraOfficeService/PerformConversion", ReplyAction="*")]
-        Task<OfficeAutomationReponse> PerformConversionAsync(OfficeAutomationRequest request);
+        [System.ServiceModel.OperationContractAttribute(Action="http://www.selnomex.com/SelleTraOfficeService/IOfficeAutomationService/PerformConv" +
+            "ersion", ReplyAction="http://www.selnomex.com/SelleTraOfficeService/IOfficeAutomationService/PerformCo" +
+            "nversionResponse")]
+        System.Threading.Tasks.Task<OfficeAutomationReponse> PerformConversionAsync(OfficeAutomationRequest request);
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

@@ -50,7 +50,7 @@ namespace Selnomex.Tara.BusinessServices.OpenSpaces
             if (!settings.IsRestrictedToTrackChangesOnly && !settings.IsFormattingRestricted)
             {
                 DebugLog(fileLogger, "Skip non-restricted document");
-                return documentStream.StreamToByteArray();
+                return FileUtils.StreamToByteArray(documentStream);
             }
 
             // Only the exact format "MSWordDocx" is edited in place with OpenXml; every other
@@ -118,7 +118,7 @@ namespace Selnomex.Tara.BusinessServices.OpenSpaces
                 // The document must be closed first, or this read could be refused.
                 using (var updatedFileStream = _ioHelper.OpenFile(originalFilePath, FileMode.Open))
                 {
-                    return updatedFileStream.StreamToByteArray();
+                    return FileUtils.StreamToByteArray(updatedFileStream);
                 }
             }
             finally

@@ -9,6 +9,7 @@ using Selnomex.Tara.SystemConnectorCommon.Interfaces;
 using Selnomex.Tara.Shared;
 using Review = Selnomex.Tara.BusinessServices.BusinessObjects.Review;
 using System.Linq;
+using Selnomex.Tara.BusinessServices.Rdb;
 
 namespace Selnomex.Tara.BusinessServices.OpenSpaces
 {
@@ -142,14 +143,14 @@ namespace Selnomex.Tara.BusinessServices.OpenSpaces
 
         private string GetLocationTagFromReviewId(int reviewId)
         {
-            Review review = _bsMgr.ReviewManager.GetReview(null, reviewId);
+            Review review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, reviewId);
             if (review == null)
             {
                 throw new TaraUserException(TaraUserExceptionCode.OPENSPACE_REVIEW_NOT_FOUND, $"The review with id {reviewId} was not found for OpenSpace sync", $"The review with id {reviewId} was not found for OpenSpace sync");
             }
             // The tag comes from the review type's "OpenSpaceLocationTag" setting, so every review
             // of one type maps to the same location.
-            string locationTag = _bsMgr.ConfigManager.GetConfiguration(null, Selnomex.Tara.BSInterface.Configs.ObjectType.ReviewType, review.ReviewTypeId, "OpenSpaceLocationTag")?.StringParam1;
+            string locationTag = _bsMgr.ConfigManager.GetConfiguration(null, Selnomex.Tara.BSInterface.Configs.ObjectType.REVIEWTYPE, review.ReviewTypeId, "OpenSpaceLocationTag")?.StringParam1;
             if (string.IsNullOrWhiteSpace(locationTag))
             {
                 throw new TaraUserException(TaraUserExceptionCode.OPENSPACE_LOCATION_TAG_NOT_FOUND, $"No location tag was found for review {review.Title} with id {reviewId}", $"No location tag was found for review {review.Title} with id {reviewId}");
@@ -165,7 +166,7 @@ namespace Selnomex.Tara.BusinessServices.OpenSpaces
 
         public void Sync(int reviewId)
         {
-            Review review = _bsMgr.ReviewManager.GetReview(null, reviewId);
+            Review review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, reviewId);
 
             var allReviewRols = _bsMgr.PermissionSets.ListRolesForReview();
             // Any role carrying the AUTHOR flag counts as an author, so only those participants
@@ -228,7 +229,7 @@ namespace Selnomex.Tara.BusinessServices.OpenSpaces
         public byte[] DownloadDocument(int reviewId, int documentId)
         {
             OpenSpaceLocationDTO location = GetOpenSpaceLocationFromReviewId(reviewId);
-            BusinessObjects.Document document = _bsMgr.ReviewManager.GetDocument(null, documentId);
+            BusinessObjects.Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
             // The document is matched in the folder by file name alone, so two review documents
             // with the same name resolve to one file.
             return _externalOpenSpacesHandler.DownloadDocument(location, reviewId, document.FileName);

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
+using Path = System.IO.Path;
 using System.Linq;
 using Run = DocumentFormat.OpenXml.Spreadsheet.Run;
 using RunProperties = DocumentFormat.OpenXml.Spreadsheet.RunProperties;
@@ -173,7 +174,7 @@ namespace OpenXmlPowerTools
             SetColumnWidth(spreadsheetDoc, worksheetName, columnIndex, columnIndex, width, bestFit);
         }
 
-        public static void SetColumnWidth(SpreadsheetDocument spreadsheetDoc, string worksheetName, int fromColumnIndex, int toColumnIndex, int width, bool bestFit)
+        public static void SetColumnWidth(SpreadsheetDocument spreadsheetDoc, string worksheetName, int fromColumnIndex, int toColumnIndex, int width, bool bestFit = false)
         {
             var worksheetPart = Get(spreadsheetDoc, worksheetName);
             // Columns must come before SheetData in the worksheet, which is why a new one is
@@ -243,9 +244,9 @@ namespace OpenXmlPowerTools
 
         #region Set Cell Value Functions
 
-        public static void SetCellValue(SpreadsheetDocument spreadsheetDoc, string worksheetName, int rowIndex, int columnIndex, string value, uint? cellStyleIndex)
+        public static void SetCellValue(SpreadsheetDocument spreadsheetDoc, string worksheetName, int rowIndex, int columnIndex, string value, uint? columnHeaderStyleIndex)
         {
-            SetCellValue(spreadsheetDoc, worksheetName, rowIndex, rowIndex, columnIndex, columnIndex, value, cellStyleIndex);
+            SetCellValue(spreadsheetDoc, worksheetName, rowIndex, rowIndex, columnIndex, columnIndex, value, columnHeaderStyleIndex);
         }
 
         public static void SetCellValue(SpreadsheetDocument spreadsheetDoc, string worksheetName, int fromRowIndex, int toRowIndex, int fromColumnIndex, int toColumnIndex, string value, uint? cellStyleIndex)
@@ -266,15 +267,15 @@ namespace OpenXmlPowerTools
             }
         }
 
-        public static void SetCellInlineString(SpreadsheetDocument spreadsheetDoc, string worksheetName, int rowIndex, int columnIndex, Run run, uint? cellStyleIndex)
+        public static void SetCellInlineString(SpreadsheetDocument spreadsheetDoc, string worksheetName, int rowIndex, int columnIndex, Run run, uint? columnHeaderStyleIndex)
         {
-            SetCellInlineString(spreadsheetDoc, worksheetName, rowIndex, rowIndex, columnIndex, columnIndex, new[] { run }, cellStyleIndex);
+            SetCellInlineString(spreadsheetDoc, worksheetName, rowIndex, rowIndex, columnIndex, columnIndex, new[] { run }, columnHeaderStyleIndex);
 
         }
 
-        public static void SetCellInlineString(SpreadsheetDocument spreadsheetDoc, string worksheetName, int rowIndex, int columnIndex, Run[] runs, uint? cellStyleIndex)
+        public static void SetCellInlineString(SpreadsheetDocument spreadsheetDoc, string worksheetName, int rowIndex, int columnIndex, Run[] runs, uint? columnHeaderStyleIndex)
         {
-            SetCellInlineString(spreadsheetDoc, worksheetName, rowIndex, rowIndex, columnIndex, columnIndex, runs, cellStyleIndex);
+            SetCellInlineString(spreadsheetDoc, worksheetName, rowIndex, rowIndex, columnIndex, columnIndex, runs, columnHeaderStyleIndex);
         }
 
         public static void SetCellInlineString(SpreadsheetDocument spreadsheetDoc, string worksheetName, int fromRowIndex, int toRowIndex, int fromColumnIndex, int toColumnIndex, Run[] runs, uint? cellStyleIndex)

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Text;
 using System.Data;
+using System.Data.Common;
 using System.Data.OracleClient;
 using System.Threading;
 using System.Xml.Linq;

@@ -1,16 +1,13 @@
 using System.Collections;
-using Selnomex.Tara.BSInterface.Utility;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.Element;
-using Selnomex.Tara.BusinessServices.Utility;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Shared;
 using log4net;
 
 using Selnomex.Tara.Common;
-using Selnomex.Tara.BSInterface.ReviewFlows;
+using static Selnomex.Tara.BSInterface.ReviewFlows;
 using Constants=Selnomex.Tara.BSInterface.ReviewFlows.Constants;
 
 using Matrix=System.Drawing.Drawing2D.Matrix;

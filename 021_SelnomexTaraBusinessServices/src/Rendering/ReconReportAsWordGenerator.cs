@@ -11,20 +11,21 @@ using System.Xml.Linq;
 using System.Xml.XPath;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
-using Selnomex.Tara.BSInterface.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.BSInterface;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BSInterface.Events;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
+using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BusinessServices.Events;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord;
-using Selnomex.Tara.BusinessServices.Renderer;
-using Selnomex.Tara.BusinessServices.Util;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraServiceIntf;
 using LoginContext = Selnomex.Tara.BSInterface.LoginContext;
 using FileFormatDTO = Selnomex.Tara.BSInterface.DTOs.FileFormatDTO;
+using IFileLogger = Selnomex.Tara.BSInterface.IFileLogger;
 using DocumentFormat.OpenXml.Packaging;
+using OpenXmlPowerTools;
 using System.Xml.Xsl;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 
@@ -52,7 +53,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
         /// </summary>
         private void GetReconReportAsWordDocumentContents(LoginContext loginContext, DocMarkUpParamsDTO docMarkUpParamsDto, bool supportRichText, bool isShortReport, XmlElement summaryEl, XmlElement reportParamEl, Stream outputStream)
         {
-            var document = _bsMgr.ReviewManager.GetDocument(null, docMarkUpParamsDto.DocumentId);
+            var document = _bsMgr.ReviewManager.GetDocument((RdbTransaction) null, docMarkUpParamsDto.DocumentId);
             var tempDir = _bsMgr.GetTempFilename("docoutput", "dir");
             Directory.CreateDirectory(tempDir);
             var flog = GetFileLogger(docMarkUpParamsDto, tempDir, document);
@@ -134,11 +135,11 @@ namespace Selnomex.Tara.BusinessServices.Rendering
 
             // Word formats use the modification count from the request, while PDF uses the
             // document's own count.
-            if (document.FormatName == NetConstants.MSWord || document.FormatName == NetConstants.MSWordDocx
-                                                           || document.FormatName == NetConstants.MSWordRtf || document.FormatName == NetConstants.MSWordDocm
-                                                           || document.FormatName == NetConstants.MSWordDot || document.FormatName == NetConstants.MSWordDotm || document.FormatName == NetConstants.MSWordDotx)
+            if (document.FormatName == FileFormatList.FILE_FORMAT_MSWORD || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCX
+                                                           || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_RTF || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCM
+                                                           || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOT || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTM || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTX)
                 version = docMarkUpParamsDto.ModificationCount;
-            else if (document.FormatName == NetConstants.PDF)
+            else if (document.FormatName == FileFormatList.FILE_FORMAT_PDF)
                 version = document.ModificationCount;
             else
                 return null;
@@ -270,7 +271,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             }
 
             string paragraphIdsToHighlight;
-            var rawReconReportDataXml = _reconReportGenerator.GetReconcileReport(loginContext, reportParams, generateRecordNumber: false, generateConsolidatedParagraph: true, generateExclusiveParagraph: true, docMarkUpParamsDto.CustomTag, out paragraphIdsToHighlight);
+            var rawReconReportDataXml = _reconReportGenerator.GetReconcileReport(loginContext, reportParams, showLinks: false, unformatted: true, isWordDocument: true, docMarkUpParamsDto.CustomTag, out paragraphIdsToHighlight);
 
             return new Tuple<XmlElement, string>(rawReconReportDataXml, paragraphIdsToHighlight);
         }
@@ -284,14 +285,14 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             var opts = new XmlDocument().CreateElement("conversionOptions");
             opts.SetAttribute("removeHidden", wcs.CleanDocument.ToString().ToLower(CultureInfo.InvariantCulture));
             // docm, dotm and dotx always ask for docx output and never set saveAsRtf.
-            if (document.FormatName == NetConstants.MSWordDocm || document.FormatName == NetConstants.MSWordDotm || document.FormatName == NetConstants.MSWordDotx)
+            if (document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCM || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTM || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTX)
             {
                 opts.SetAttribute("saveAsDocx", true.ToString().ToLower(CultureInfo.InvariantCulture));
             }
             else
             {
-                opts.SetAttribute("saveAsDocx", (document.FormatName == NetConstants.MSWordDocx).ToString().ToLower(CultureInfo.InvariantCulture));
-                opts.SetAttribute("saveAsRtf", (document.FormatName == NetConstants.MSWordRtf).ToString().ToLower(CultureInfo.InvariantCulture));
+                opts.SetAttribute("saveAsDocx", (document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCX).ToString().ToLower(CultureInfo.InvariantCulture));
+                opts.SetAttribute("saveAsRtf", (document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_RTF).ToString().ToLower(CultureInfo.InvariantCulture));
             }
 
             return opts;
@@ -310,8 +311,8 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             // have docoutput.docx produced by ConvertOutputToWordFormat, so no conversion is
             // needed here.
             if (Utils.CompareVersionStrings(document.ServerVersion, "4.2.0") >= 0 && 
-            (document.FormatName == NetConstants.MSWordDocx || document.FormatName == NetConstants.MSWord || document.FormatName == NetConstants.MSWordRtf || document.FormatName == NetConstants.MSWordDocm 
-                || document.FormatName == NetConstants.MSWordDotm || document.FormatName == NetConstants.MSWordDotx))
+            (document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCX || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_RTF || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCM 
+                || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTM || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTX))
             {
                 outputFile = tempDir + "/docoutput.docx";
             }
@@ -341,11 +342,11 @@ namespace Selnomex.Tara.BusinessServices.Rendering
         {
             string outputFile;
             if (Utils.CompareVersionStrings(document.ServerVersion, "4.2.0") >= 0 && 
-            (document.FormatName == NetConstants.MSWord || document.FormatName == NetConstants.MSWordDocx 
-            || document.FormatName == NetConstants.MSWordRtf || document.FormatName == NetConstants.MSWordDocm 
-            || document.FormatName == NetConstants.MSWordDot || document.FormatName == NetConstants.MSWordDotm || document.FormatName == NetConstants.MSWordDotx))
+            (document.FormatName == FileFormatList.FILE_FORMAT_MSWORD || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCX 
+            || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_RTF || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCM 
+            || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOT || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTM || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTX))
             {
-                var format = _bsMgr.FileFormatManager.GetFormat(NetConstants.MSWord);
+                var format = _bsMgr.FileFormatManager.GetFormat(FileFormatList.FILE_FORMAT_MSWORD);
                 var adapter = new MSWordAdapter();
                 adapter.Init(_bsMgr, format);
 
@@ -370,8 +371,8 @@ namespace Selnomex.Tara.BusinessServices.Rendering
                 // Every format except docx is converted again from docx through the conversion
                 // service, with optionsEl choosing docx or rtf. The extra checks for docm and the
                 // templates are already covered by the inequality.
-                if ((document.FormatName != NetConstants.MSWordDocx) || document.FormatName == NetConstants.MSWordDocm || document.FormatName == NetConstants.MSWordDot
-                        || document.FormatName == NetConstants.MSWordDotm || document.FormatName == NetConstants.MSWordDotx)
+                if ((document.FormatName != FileFormatList.FILE_FORMAT_MSWORD_DOCX) || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCM || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOT
+                        || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTM || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTX)
                 {
                     Log.Debug("GetReconReportAsWordDocumentContents-Conversion to doc-Begin");
                     var outputFiles = _bsMgr.FileConversionManager.PerformFileConversion(flog, "MSWord.Reconcile", tempDir, new[] { new FileParameter(null, "docoutput.docx"), }, optionsEl);
@@ -406,9 +407,9 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             var reviewTypeName = _bsMgr.GetReviewTypeName(loginContext, review.ReviewTypeId);
             XslCompiledTransform xslTransform;
             if ((Utils.CompareVersionStrings(document.ServerVersion, "4.2.0") >= 0) && 
-            (document.FormatName == NetConstants.MSWord || document.FormatName == NetConstants.MSWordDocx 
-            || document.FormatName == NetConstants.MSWordRtf || document.FormatName == NetConstants.MSWordDocm
-            || document.FormatName == NetConstants.MSWordDot || document.FormatName == NetConstants.MSWordDotm || document.FormatName == NetConstants.MSWordDotx))
+            (document.FormatName == FileFormatList.FILE_FORMAT_MSWORD || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCX 
+            || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_RTF || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCM
+            || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOT || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTM || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTX))
             {
                 // Handlers of this event may replace XslName depending on review type and custom
                 // tag. A resource entry with the resulting name takes priority over the name
@@ -472,8 +473,8 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             var functions = new XsltFunctions(_bsMgr.FileStore, document.ObjectId);
             xslArgumentList.AddExtensionObject("urn:ext", functions);
 
-            if ((document.FormatName == NetConstants.MSWord || document.FormatName == NetConstants.MSWordDocx || document.FormatName == NetConstants.MSWordRtf || document.FormatName == NetConstants.MSWordDocm
-                                                            || document.FormatName == NetConstants.MSWordDot || document.FormatName == NetConstants.MSWordDotm || document.FormatName == NetConstants.MSWordDotx)
+            if ((document.FormatName == FileFormatList.FILE_FORMAT_MSWORD || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCX || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_RTF || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCM
+                                                            || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOT || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTM || document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTX)
                )
             {
                 using (var docoutputstream = _bsMgr.FileStore.GetFile(docMarkUpParamsDto.DocumentId, "wordml",
@@ -900,9 +901,9 @@ namespace Selnomex.Tara.BusinessServices.Rendering
                 }
             }
 
-            var word2007 = (Utils.CompareVersionStrings(serverVersion, "4.2.0") >= 0) && (formatName == NetConstants.MSWord || formatName == NetConstants.MSWordDocx 
-               || formatName == NetConstants.MSWordRtf || formatName == NetConstants.MSWordDocm 
-               || formatName == NetConstants.MSWordDot || formatName == NetConstants.MSWordDotm || formatName == NetConstants.MSWordDotx);
+            var word2007 = (Utils.CompareVersionStrings(serverVersion, "4.2.0") >= 0) && (formatName == FileFormatList.FILE_FORMAT_MSWORD || formatName == FileFormatList.FILE_FORMAT_MSWORD_DOCX 
+               || formatName == FileFormatList.FILE_FORMAT_MSWORD_RTF || formatName == FileFormatList.FILE_FORMAT_MSWORD_DOCM 
+               || formatName == FileFormatList.FILE_FORMAT_MSWORD_DOT || formatName == FileFormatList.FILE_FORMAT_MSWORD_DOTM || formatName == FileFormatList.FILE_FORMAT_MSWORD_DOTX);
 
             string xhtml2WordTransformPath;
             if (word2007)
@@ -928,7 +929,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
 
             if (word2007)
             {
-                var format = _bsMgr.FileFormatManager.GetFormat(NetConstants.MSWord);
+                var format = _bsMgr.FileFormatManager.GetFormat(FileFormatList.FILE_FORMAT_MSWORD);
                 var adapter = new MSWordAdapter();
                 adapter.Init(_bsMgr, format);
                 var xDoc = new XmlDocument();

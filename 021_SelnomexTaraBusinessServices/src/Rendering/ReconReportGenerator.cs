@@ -15,7 +15,7 @@ using log4net;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BSInterface.Events;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
@@ -79,9 +79,9 @@ namespace Selnomex.Tara.BusinessServices.Rendering
         {
             var disableTrackedChangesOnWordReconcile = Utils.ParseOptionalString(_bsMgr.ConfigManager.GetConfig("Tara.Reports.ReconcileReportAsWord.DisableTrackedChanges"),
                 "false").ToLower(CultureInfo.InvariantCulture);
-            var document = _bsMgr.ReviewManager.GetDocument(null, param.DocumentId);
+            var document = _bsMgr.ReviewManager.GetDocument((RdbTransaction) null, param.DocumentId);
 
-            var review = _bsMgr.ReviewManager.GetReview(null, param.ReviewId);
+            var review = _bsMgr.ReviewManager.GetReview((RdbTransaction) null, param.ReviewId);
             string reviewTypeName = _bsMgr.GetReviewTypeName(loginContext, review.ReviewTypeId);
             var isMSWordBaseFileFormat = _bsMgr.IsMSWordBaseFileFormat(document.FormatName);
 
@@ -235,7 +235,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
                 sEl.AppendChild(stylesDocList);
             }
 
-            var reviewDocument = _bsMgr.ReviewManager.GetReviewDocument(null, param.ReviewId, param.DocumentId);
+            var reviewDocument = _bsMgr.ReviewManager.GetReviewDocument((RdbTransaction) null, param.ReviewId, param.DocumentId);
 
             if (reviewDocument.ReferenceOnly)
             {

@@ -9,17 +9,17 @@ using System.Xml;
 using System.Xml.XPath;
 using System.Xml.Xsl;
 using HtmlAgilityPack;
+using WmlDocument = OpenXmlPowerTools.WmlDocument;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Common;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
+using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord;
 using Selnomex.Tara.BusinessServices.Mention;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.DisplayServices;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.BusinessServices.FileFormats;
 
@@ -67,22 +67,22 @@ namespace Selnomex.Tara.BusinessServices.Rendering
         {
             // The document is looked up without a login context, so these lookups do not check the
             // caller's rights on the document.
-            Document document = _bsMgr.ReviewManager.GetDocument (null, documentId);
+            Document document = _bsMgr.ReviewManager.GetDocument ((RdbTransaction) null, documentId);
             return _bsMgr.FileFormatManager.GetFileFormatAdapter (document.FormatName).GetParagraphText (documentId, paragraphId);
         }
 
         public string GetHeaderText (LoginContext loginContext, int documentId, string paragraphId)
         {
-            Document document = _bsMgr.ReviewManager.GetDocument (null, documentId);
+            Document document = _bsMgr.ReviewManager.GetDocument ((RdbTransaction) null, documentId);
             // Header text exists only for the Word family of formats; every other format gets null
             // rather than an adapter call.
-            if (document.FormatName == StandardFormatNames.MSWord ||
-                document.FormatName == StandardFormatNames.MSWordDocx ||
-                document.FormatName == StandardFormatNames.MSWordRtf ||
-                document.FormatName == StandardFormatNames.MSWordDocm ||
-                document.FormatName == StandardFormatNames.MSWordDot ||
-                document.FormatName == StandardFormatNames.MSWordDotm ||
-                document.FormatName == StandardFormatNames.MSWordDotx)
+            if (document.FormatName == FileFormatList.FILE_FORMAT_MSWORD ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCX ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_RTF ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOT ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTX)
             {
                 return _bsMgr.FileFormatManager.GetFileFormatAdapter (document.FormatName).GetHeaderText (documentId, paragraphId);
             }
@@ -92,14 +92,14 @@ namespace Selnomex.Tara.BusinessServices.Rendering
 
         public virtual string GetTitleText (LoginContext loginContext, int documentId, string paragraphId)
         {
-            Document document = _bsMgr.ReviewManager.GetDocument (null, documentId);
-            if (document.FormatName == StandardFormatNames.MSWord ||
-                document.FormatName == StandardFormatNames.MSWordDocx ||
-                document.FormatName == StandardFormatNames.MSWordRtf ||
-                document.FormatName == StandardFormatNames.MSWordDocm ||
-                document.FormatName == StandardFormatNames.MSWordDot ||
-                document.FormatName == StandardFormatNames.MSWordDotm ||
-                document.FormatName == StandardFormatNames.MSWordDotx)
+            Document document = _bsMgr.ReviewManager.GetDocument ((RdbTransaction) null, documentId);
+            if (document.FormatName == FileFormatList.FILE_FORMAT_MSWORD ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCX ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_RTF ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOT ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTX)
             {
                 return _bsMgr.FileFormatManager.GetFileFormatAdapter (document.FormatName).GetTitleText (documentId, paragraphId);
             }
@@ -137,15 +137,15 @@ namespace Selnomex.Tara.BusinessServices.Rendering
 
         public EditDTO GetSmartEditRange (LoginContext loginContext, int documentId, int modificationCount, string paragraphId, bool returnSection)
         {
-            Document document = _bsMgr.ReviewManager.GetDocument (null, documentId);
+            Document document = _bsMgr.ReviewManager.GetDocument ((RdbTransaction) null, documentId);
             // Smart edit ranges are offered only for Word formats; other formats get null.
-            if (document.FormatName == StandardFormatNames.MSWord ||
-                document.FormatName == StandardFormatNames.MSWordDocx ||
-                document.FormatName == StandardFormatNames.MSWordRtf ||
-                document.FormatName == StandardFormatNames.MSWordDocm ||
-                document.FormatName == StandardFormatNames.MSWordDot ||
-                document.FormatName == StandardFormatNames.MSWordDotm ||
-                document.FormatName == StandardFormatNames.MSWordDotx)
+            if (document.FormatName == FileFormatList.FILE_FORMAT_MSWORD ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCX ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_RTF ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOT ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTX)
             {
                 return _bsMgr.FileFormatManager.GetFileFormatAdapter (document.FormatName).GetSmartEditRange (documentId, modificationCount, paragraphId, returnSection);
             }
@@ -155,16 +155,16 @@ namespace Selnomex.Tara.BusinessServices.Rendering
 
         public bool ValidateSmartEditRange (LoginContext loginContext, int documentId, EditDTO edit, EditDTO[] editsDto)
         {
-            Document document = _bsMgr.ReviewManager.GetDocument (null, documentId);
+            Document document = _bsMgr.ReviewManager.GetDocument ((RdbTransaction) null, documentId);
             // Only Word formats can validate a range; any other format is reported as invalid,
             // never as valid.
-            if (document.FormatName == StandardFormatNames.MSWord ||
-                document.FormatName == StandardFormatNames.MSWordDocx ||
-                document.FormatName == StandardFormatNames.MSWordRtf ||
-                document.FormatName == StandardFormatNames.MSWordDocm ||
-                document.FormatName == StandardFormatNames.MSWordDot ||
-                document.FormatName == StandardFormatNames.MSWordDotm ||
-                document.FormatName == StandardFormatNames.MSWordDotx)
+            if (document.FormatName == FileFormatList.FILE_FORMAT_MSWORD ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCX ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_RTF ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOT ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTX)
             {
                 return _bsMgr.FileFormatManager.GetFileFormatAdapter (document.FormatName).ValidateSmartEditRange (documentId, edit, editsDto);
             }
@@ -178,14 +178,14 @@ namespace Selnomex.Tara.BusinessServices.Rendering
         /// </summary>
         public bool ValidateSmartEditRangeForOfflineReview (int documentId, EditDTO edit, EditDTO[] editsDto)
         {
-            Document document = _bsMgr.ReviewManager.GetDocument (null, documentId);
-            if (document.FormatName == StandardFormatNames.MSWord ||
-                document.FormatName == StandardFormatNames.MSWordDocx ||
-                document.FormatName == StandardFormatNames.MSWordRtf ||
-                document.FormatName == StandardFormatNames.MSWordDocm ||
-                document.FormatName == StandardFormatNames.MSWordDot ||
-                document.FormatName == StandardFormatNames.MSWordDotm ||
-                document.FormatName == StandardFormatNames.MSWordDotx)
+            Document document = _bsMgr.ReviewManager.GetDocument ((RdbTransaction) null, documentId);
+            if (document.FormatName == FileFormatList.FILE_FORMAT_MSWORD ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCX ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_RTF ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOT ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTX)
             {
                 return _bsMgr.FileFormatManager.GetFileFormatAdapter (document.FormatName).ValidateSmartEditRange (documentId, edit, editsDto);
             }
@@ -195,17 +195,17 @@ namespace Selnomex.Tara.BusinessServices.Rendering
 
         public CellDTO GetExcelResultText (LoginContext loginContext, int documentId, int modificationCount, string paragraphId)
         {
-            Document document = _bsMgr.ReviewManager.GetDocument (null, documentId);
+            Document document = _bsMgr.ReviewManager.GetDocument ((RdbTransaction) null, documentId);
             // Result text is available only for the Excel family of formats, including the binary
             // and template variants; other formats get null.
-            if (document.FormatName == StandardFormatNames.MSExcel ||
-                document.FormatName == StandardFormatNames.MSExcelXlsx ||
-                document.FormatName == StandardFormatNames.MSExcelXlsm ||
-                document.FormatName == StandardFormatNames.MSExcelXltm ||
-                document.FormatName == StandardFormatNames.MSExcelXltx ||
-                document.FormatName == StandardFormatNames.MSExcelXlam ||
-                document.FormatName == StandardFormatNames.MSExcelXlsb ||
-                document.FormatName == StandardFormatNames.MSExcelXlt)
+            if (document.FormatName == FileFormatList.FILE_FORMAT_MSEXCEL ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSEXCEL_XLSX ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSEXCEL_XLSM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSEXCEL_XLTM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSEXCEL_XLTX ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSEXCEL_XLAM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSEXCEL_XLSB ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSEXCEL_XLT)
             {
                 return _bsMgr.FileFormatManager.GetFileFormatAdapter (document.FormatName).GetExcelResultText (documentId, modificationCount, paragraphId);
             }
@@ -215,14 +215,14 @@ namespace Selnomex.Tara.BusinessServices.Rendering
 
         public string[] GetExistingRange (LoginContext loginContext, int documentId, string startId, string endId)
         {
-            Document document = _bsMgr.ReviewManager.GetDocument (null, documentId);
-            if (document.FormatName == StandardFormatNames.MSWord ||
-                document.FormatName == StandardFormatNames.MSWordDocx ||
-                document.FormatName == StandardFormatNames.MSWordRtf ||
-                document.FormatName == StandardFormatNames.MSWordDocm ||
-                document.FormatName == StandardFormatNames.MSWordDot ||
-                document.FormatName == StandardFormatNames.MSWordDotm ||
-                document.FormatName == StandardFormatNames.MSWordDotx)
+            Document document = _bsMgr.ReviewManager.GetDocument ((RdbTransaction) null, documentId);
+            if (document.FormatName == FileFormatList.FILE_FORMAT_MSWORD ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCX ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_RTF ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOCM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOT ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTM ||
+                document.FormatName == FileFormatList.FILE_FORMAT_MSWORD_DOTX)
             {
                 return _bsMgr.FileFormatManager.GetFileFormatAdapter (document.FormatName).GetExistingRange (documentId, startId, endId);
             }
@@ -240,7 +240,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
 
         public FileContentDTO GetImageFromDocument (LoginContext loginContext, int documentId, int modificationCount, string imageId, Stream outputStream)
         {
-            Document document = _bsMgr.ReviewManager.GetDocument (null, documentId);
+            Document document = _bsMgr.ReviewManager.GetDocument ((RdbTransaction) null, documentId);
             // A modificationCount of -1 means the document's current version. Any other value
             // requests that exact version.
             int modCount = modificationCount == -1 ? document.ModificationCount : modificationCount;
@@ -301,11 +301,11 @@ namespace Selnomex.Tara.BusinessServices.Rendering
 
         public void GetDocumentContents (LoginContext loginContext, DocMarkUpParamsDTO docMarkUpParamsDto, Stream outputStream)
         {
-            Document document = _bsMgr.ReviewManager.GetDocument (null, docMarkUpParamsDto.DocumentId);
+            Document document = _bsMgr.ReviewManager.GetDocument ((RdbTransaction) null, docMarkUpParamsDto.DocumentId);
             // A ReviewId of -1 means the document is viewed outside a review. In that case review
             // is null and no subject filter is applied.
             Review review = docMarkUpParamsDto.ReviewId == -1 ? null :
-                _bsMgr.ReviewManager.GetReview (null, docMarkUpParamsDto.ReviewId);
+                _bsMgr.ReviewManager.GetReview ((RdbTransaction) null, docMarkUpParamsDto.ReviewId);
 
             int[] subjectIds = GetCallerSubjectIds (loginContext, docMarkUpParamsDto, review);
 
@@ -507,7 +507,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             {
                 string rootDir = _bsMgr.FileStore.GetRootDir (documentDto.ObjectId);
                 outStream = new FileStream (rootDir + '/' + wordmlFileName, FileMode.Create);
-                wordmlStream = _bsMgr.FileStore.GetFile (documentDto.ObjectId, StandardFileTypes.Wordml, "1", documentDto.ModificationCount);
+                wordmlStream = _bsMgr.FileStore.GetFile (documentDto.ObjectId, "wordml", "1", documentDto.ModificationCount);
 
                 // fetch editable sections that needed to be excluded from output document.
                 ListEditDTO listEditDto = new ListEditDTO () { ObjectId = editId };
@@ -583,8 +583,8 @@ namespace Selnomex.Tara.BusinessServices.Rendering
                 showReviewDetails = Utils.ParseOptionalBool (optionsEl.GetAttribute ("showReviewDetails"), false);
             }
 
-            Document doc = _bsMgr.ReviewManager.GetDocument (null, documentId);
-            Review rev = _bsMgr.ReviewManager.GetReview (null, reviewId);
+            Document doc = _bsMgr.ReviewManager.GetDocument ((RdbTransaction) null, documentId);
+            Review rev = _bsMgr.ReviewManager.GetReview ((RdbTransaction) null, reviewId);
             string reviewTitle = rev.Title;
             string reviewDescription = rev.Description;
             string reviewEndDate = _bsMgr.FormatDateForDisplay (rev.EndDate, true);
@@ -731,7 +731,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             AuditReportParticipantDetails (xmlDoc, partTableEl, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, 0, true, optionsEl);
             // Documents are passed so that the login name comes from the external source that best
             // matches the review's documents.
-            IList<Document> attDocs = _bsMgr.ReviewManager.ListDocuments (null, reviewId, true, true);
+            IList<Document> attDocs = _bsMgr.ReviewManager.ListDocuments ((RdbTransaction) null, reviewId, true, true);
             foreach (ParticipantDTO p in partList)
             {
                 string partStatus = _bsMgr.StatusCodes.GetStatusCodeDesc ("P", p.Status);
@@ -749,7 +749,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
                 }
 
                 string bestExtSrcName = _bsMgr.UserManager.GetSubjectExtSourceBestMatchUsingDocuments (null, p.SubjectId, attDocs);
-                Subject s = _bsMgr.UserManager.GetSubject (null, p.SubjectId, true);
+                Subject s = _bsMgr.UserManager.GetSubject ((RdbTransaction) null, p.SubjectId, true);
                 SubjectExtSource bestExtSrc = s.GetFirstSubjectExtSource (bestExtSrcName);
 
                 AuditReportParticipantDetails (xmlDoc, partTableEl, p.SubjectDTO.FullName, bestExtSrc.SubjectRef, p.SubjectDTO.MailAddress, partStatus, p.Role, p.Summary, commentCount, false, optionsEl);

@@ -4,7 +4,6 @@ using System.Xml;
 
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Report;
-using Selnomex.Tara.BusinessServices.Utility;
 using Selnomex.Tara.Shared;
 
 namespace Selnomex.Tara.BusinessServices.Report

@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 using System.Web;
 using System.Xml;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
@@ -16,7 +16,6 @@ using Selnomex.Tara.BusinessServices.FileFormats;
 using Selnomex.Tara.BusinessServices.OpenSpaces;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Service.Shared;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.TaraServiceIntf;
 
@@ -109,7 +108,7 @@ namespace Selnomex.Tara.BusinessServices.ReviewFlow
 			var configDto = new ConfigDTO
 			{
 				RefObjectId = reviewTypeId,
-				RefObjectType = ObjectType.ReviewType.ToString(),
+				RefObjectType = ObjectType.REVIEWTYPE.ToString(),
 				EntryName = "OpenSpaceLocationTag",
 				AllowOverride = true,
 				StringParam1 = configurations["OpenSpaceLocationTag"]
@@ -477,7 +476,7 @@ namespace Selnomex.Tara.BusinessServices.ReviewFlow
 		private string GetLocationTag(LoginContext loginContext, int? reviewTypeId)
 		{
 			return reviewTypeId.HasValue
-				? BsManager.GetConfiguration(loginContext, ObjectType.ReviewType, reviewTypeId.Value, "OpenSpaceLocationTag")?.StringParam1
+				? BsManager.GetConfiguration(loginContext, ObjectType.REVIEWTYPE, reviewTypeId.Value, "OpenSpaceLocationTag")?.StringParam1
 				: null;
 		}
 
@@ -725,13 +724,13 @@ namespace Selnomex.Tara.BusinessServices.ReviewFlow
 
 		public override DistEntryDTO[] GetListOfDistributionEntries(LoginContext loginContext, int distributionId, int reviewId, int workgroupId, bool includeInactiveUser)
 		{
-			return BsManager.ListDistEntriesByRefObject(loginContext, distributionId, ObjectType.Review, reviewId,
+			return BsManager.ListDistEntriesByRefObject(loginContext, distributionId, ObjectType.REVIEW, reviewId,
 				includeInactiveUser, workgroupId, "Author");
 		}
 
 		public override DistEntryDTO[] GetListOfDistributionEntries(LoginContext loginContext, string searchText, int reviewId)
 		{
-			return BsManager.ListDistEntriesByRefObject(loginContext, searchText, ObjectType.Review, reviewId,
+			return BsManager.ListDistEntriesByRefObject(loginContext, searchText, ObjectType.REVIEW, reviewId,
 				loginContext.WorkgroupId, "Author");
 		}
 

@@ -4,10 +4,11 @@ using System.Linq;
 using log4net;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.ReviewFlows;
+using static Selnomex.Tara.BSInterface.ReviewFlows;
 using Selnomex.Tara.BusinessServices.Events;
 using Selnomex.Tara.BusinessServices.FileFormats;
 using Selnomex.Tara.Shared;
+using Selnomex.Tara.BusinessServices.Rdb;
 
 namespace Selnomex.Tara.BusinessServices.ReviewFlow
 {
@@ -85,7 +86,7 @@ namespace Selnomex.Tara.BusinessServices.ReviewFlow
 
                     // The review is loaded with a null login context, so the lookup does not
                     // depend on the event's user.
-                    var review = _bsManager.ReviewManager.GetReview(null, eventArgs.ReviewId);
+                    var review = _bsManager.ReviewManager.GetReview((RdbTransaction)null, eventArgs.ReviewId);
 
                     // A review that no longer exists is skipped rather than counted as a failure.
                     if (review == null)
@@ -93,7 +94,7 @@ namespace Selnomex.Tara.BusinessServices.ReviewFlow
                         continue;
                     }
 
-                    GetReviewFlow(review.ReviewFlow).HandleReviewStatusChanged(localLoginContext, review.GetDto(), eventArgs.OldStatus);
+                    GetReviewFlow(review.ReviewFlow).HandleReviewStatusChanged(localLoginContext, (ReviewDTO)review.GetDto(), eventArgs.OldStatus);
                 }
                 catch (Exception ex)
                 {

@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Xml;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.FileFormats;
@@ -157,7 +157,7 @@ namespace Selnomex.Tara.BusinessServices.ReviewFlow
         public virtual string GetValidatedParticipantsDefaultRole(LoginContext loginContext, int reviewId, string[] roleList)
         {
             // The configured role is trimmed before it is compared with the list.
-            string defaultParticipantRole = BsManager.GetConfiguration(loginContext, ObjectType.Review, reviewId, "ParticipantDefaultRole").StringParam1.Trim();
+            string defaultParticipantRole = BsManager.GetConfiguration(loginContext, ObjectType.REVIEW, reviewId, "ParticipantDefaultRole").StringParam1.Trim();
 
             // The order is the configured role if it is in the list, then "Reviewer" if present,
             // otherwise "Viewer". "Viewer" is returned even when the list does not contain it.

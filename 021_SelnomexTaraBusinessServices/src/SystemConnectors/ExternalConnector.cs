@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Interfaces;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.SystemConnectorCommon.Config;
 using Selnomex.Tara.SystemConnectorCommon;

@@ -6,6 +6,7 @@ using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.UserManagement;
 using Selnomex.Tara.Common;
+using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.SystemConnectorCommon;
 using Selnomex.Tara.SystemConnectorCommon.Config;
 using Selnomex.Tara.SystemConnectorCommon.Interfaces;
@@ -66,7 +67,7 @@ namespace Selnomex.Tara.BusinessServices.SystemConnectors
 
         public override int CheckPasswordStatus(string subjectRef)
         {
-            Subject sub = _bsMgrImpl.UserManager.GetSubjectBySubjectRef(null,
+            Subject sub = _bsMgrImpl.UserManager.GetSubjectBySubjectRef((RdbTransaction)null,
                 subjectRef, "SelleTra:NativeUser", false);
             if (sub == null)
             {
@@ -107,7 +108,7 @@ namespace Selnomex.Tara.BusinessServices.SystemConnectors
             {
                 return null;
             }
-            var subject = _bsMgrImpl.UserManager.GetSubject(null, token.SubjectId, true);
+            var subject = _bsMgrImpl.UserManager.GetSubject((RdbTransaction)null, token.SubjectId, true);
             var extSource = subject.NativeExtSource;
             if (extSource == null)
             {
@@ -146,7 +147,7 @@ namespace Selnomex.Tara.BusinessServices.SystemConnectors
                 return PasswordStatuses.PASSWORD_NOT_AVAILABLE;
             }
 
-            var subject = _bsMgrImpl.UserManager.GetSubject(null, token.SubjectId, true);
+            var subject = _bsMgrImpl.UserManager.GetSubject((RdbTransaction)null, token.SubjectId, true);
             if (subject == null)
             {
                 return PasswordStatuses.PASSWORD_NOT_AVAILABLE;
@@ -183,7 +184,7 @@ namespace Selnomex.Tara.BusinessServices.SystemConnectors
                 log.Warn(string.Format("Login failed for {0} on {1} due to {2}.", username, System.DateTime.Now, "native user not found"));
                 return false;
             }
-            Subject subject = _bsMgrImpl.UserManager.GetSubjectBySubjectRef(null, nativeUser.Username, "SelleTra:NativeUser", false);
+            Subject subject = _bsMgrImpl.UserManager.GetSubjectBySubjectRef((RdbTransaction)null, nativeUser.Username, "SelleTra:NativeUser", false);
             int objectId = subject.ObjectId;
             String newPasswordHash;
             if (_bsMgrImpl.UserManager.IsAccountLockoutEnabled(null))
@@ -265,7 +266,7 @@ namespace Selnomex.Tara.BusinessServices.SystemConnectors
         {
 
         }
-        void IAuthenticator.AddLoginMethod(LoginMethod lm)
+        void IAuthenticator.AddLoginMethod(SystemConnectorCommon.Config.LoginMethod lm)
         {
             base.AddLoginMethod(lm);
         }

@@ -8,17 +8,15 @@ using Selnomex.Tara.BusinessServices.CloneReview;
 using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.BusinessServices.Location;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
-using Selnomex.Tara.BusinessServices.ConfigService;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 
 namespace Selnomex.Tara.BusinessServices.Template
 {
     /// <summary>
     /// Contains methods for auth checks.
     /// </summary>
-    public class TemplateManager : BusinessObjects.ITemplateManager
+    public class TemplateManager : ITemplateManager
     {
         private readonly IConfigManager _configManager;
         private readonly IAuthorizationManager _authorizationManager;
@@ -57,7 +55,7 @@ namespace Selnomex.Tara.BusinessServices.Template
 
             if (CanAccessTemplateAsSysadmin(loginContext, review))
             {
-                return _configManager.IsPermittedByConfiguration(null, loginContext, ObjectType.System, 1, "EnterAnyReview");
+                return _configManager.IsPermittedByConfiguration(null, loginContext, ObjectType.WORKGROUP, 1, "EnterAnyReview");
             }
 
             return CanAccessTemplateAsAuthor(loginContext, review);
@@ -112,7 +110,7 @@ namespace Selnomex.Tara.BusinessServices.Template
 
         private static void EnsureIsTemplate(BusinessObjects.Review review)
         {
-            if (review.ReviewType != ReviewInstance.TYPE_TEMPLATE)
+            if (review.ReviewType != Reviews.REVIEWTYPE_TEMPLATE)
                 throw new TaraUserException(TaraUserExceptionCode.TemplateReviewTypeNotTemplate,
                     BSResource.OperationOnlyValidForTemplate,
                     string.Format(BSResource.TemplateInvalidReviewTypeExceptionMessage, review.ObjectId, review.ReviewType));
@@ -154,52 +152,52 @@ namespace Selnomex.Tara.BusinessServices.Template
             // where clause limits types to Templates + does the following filters
             // Is owned by caller or is public
             var whereClauses = new System.Text.StringBuilder();
-            whereClauses.Append(BusinessObjects.Review.REVIEW_TYPE_ATTRIBUTE).Append("=").Append(_rdbMgr.AddQuotes(ReviewInstance.TYPE_TEMPLATE));
+            whereClauses.Append("ReviewType").Append("=").Append(_rdbMgr.AddQuotes(Reviews.REVIEWTYPE_TEMPLATE));
             whereClauses.Append(" AND (r.").
-                Append(BusinessObjects.Review.OWNER_ID_ATTRIBUTE).Append("=").Append(callerSubjectId).
-                Append(" OR r.").Append(BusinessObjects.Review.IS_PUBLIC_ATTRIBUTE).Append("=1)");
+                Append("OwnerId").Append("=").Append(callerSubjectId).
+                Append(" OR r.").Append("IsPublic").Append("=1)");
 
             if (listParams.WorkgroupId != 0)
             {
-                whereClauses.Append(" AND r.").Append(BusinessObjects.Review.WORKGROUP_ID_ATTRIBUTE).Append("=").Append(listParams.WorkgroupId);
+                whereClauses.Append(" AND r.").Append("WorkgroupId").Append("=").Append(listParams.WorkgroupId);
             }
 
             if (listParams.Title != null)
             {
                 if (listParams.Title.Contains("%"))
                 {
-                    whereClauses.Append(" AND r.").Append(BusinessObjects.Review.TITLE_ATTRIBUTE)
+                    whereClauses.Append(" AND r.").Append("Title")
                         .Append(" LIKE ").Append(_rdbMgr.AddQuotes(listParams.Title));
                 }
                 else
                 {
-                    whereClauses.Append(" AND r.").Append(BusinessObjects.Review.TITLE_ATTRIBUTE)
+                    whereClauses.Append(" AND r.").Append("Title")
                         .Append("=").Append(_rdbMgr.AddQuotes(listParams.Title));
                 }
             }
 
             OrderByElement[] orderBys;
-            if (listParams.ParentReviewId != 0 && listParams.ParentReviewId != BusinessObjects.Review.OBJECTID_FOR_NO_PARENT)
-                orderBys = new[] { new OrderByElement("r." + BusinessObjects.Review.OBJECTID_ATTRIBUTE, OrderByElement.Direction.ASCENDING) };
+            if (listParams.ParentReviewId != 0 && listParams.ParentReviewId != Reviews.NO_REVIEW)
+                orderBys = new[] { new OrderByElement("r.ObjectId", OrderByElement.Direction.ASCENDING) };
             else
-                orderBys = new[] { new OrderByElement("r." + BusinessObjects.Review.END_DATE_ATTRIBUTE, OrderByElement.Direction.ASCENDING) };
+                orderBys = new[] { new OrderByElement("r.EndDate", OrderByElement.Direction.ASCENDING) };
 
             var whereClause = whereClauses.ToString();
-            var reviewRecords = _dataStore.GetRecordList(null, BusinessObjects.Review.ClassName, "r", null, whereClause, orderBys);
+            var reviewRecords = _dataStore.GetRecordList(null, "Review", "r", null, whereClause, orderBys);
 
             var ownerWhereClauses = new System.Text.StringBuilder(whereClause);
-            ownerWhereClauses.Append(" AND s.").Append(BusinessObjects.Subject.OBJECTID_ATTRIBUTE)
-                .Append("=r.").Append(BusinessObjects.Review.OWNER_ID_ATTRIBUTE);
-            var subjects = _dataStore.GetRecordDict(null, BusinessObjects.Subject.ClassName, "s", "T_Review r", ownerWhereClauses.ToString());
+            ownerWhereClauses.Append(" AND s.").Append("ObjectId")
+                .Append("=r.").Append("OwnerId");
+            var subjects = _dataStore.GetRecordDict(null, "Subject", "s", "T_Review r", ownerWhereClauses.ToString(), null);
             var lazyFormatNames = new Lazy<Dictionary<int, string>>(() =>
             {
                 var docSql = new System.Text.StringBuilder();
-                docSql.Append("SELECT DISTINCT r." + Constants.OBJECTID_ATTRIBUTE)
-                    .Append(", d." + Constants.FORMAT_NAME_ATTRIBUTE)
+                docSql.Append("SELECT DISTINCT r.ObjectId")
+                    .Append(", d.FormatName")
                     .Append(" FROM T_Review r, T_ReviewDocument rd, T_Document d")
                     .Append(" WHERE ").Append(whereClause)
-                    .Append(" AND rd.").Append(Constants.REVIEW_ID_ATTRIBUTE).Append("=r.").Append(Constants.OBJECTID_ATTRIBUTE)
-                    .Append(" AND d.").Append(Constants.OBJECTID_ATTRIBUTE).Append("=rd.").Append(Constants.DOCUMENT_ID_ATTRIBUTE);
+                    .Append(" AND rd.").Append("ReviewId").Append("=r.").Append("ObjectId")
+                    .Append(" AND d.").Append("ObjectId").Append("=rd.").Append("DocumentId");
 
                 return _reviewDataAccess.GetReviewFormatNames(null, docSql.ToString());
             });

@@ -1,5 +1,6 @@
 using Selnomex.Tara.BSInterface;
-using Selnomex.Framework.Core;
+using Selnomex.Tara.BSInterface.DTOs;
+using Selnomex.Tara.SystemConnectorCommon.Interfaces;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 
@@ -144,6 +145,59 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
             get
             {
                 return "Trusted";
+            }
+        }
+    }
+
+    /// <summary>
+    /// Sign-in with a user name and password, checked by an IPasswordLogin authenticator.
+    /// </summary>
+    internal class ExplicitPasswordLoginHander : AbstractLoginHandler
+    {
+        private readonly string _password;
+
+        public ExplicitPasswordLoginHander(BSManager bsMgr, string extSource, string username, string password,
+                            string userArg1, string userArg2, string authenticator)
+            : base(bsMgr, extSource, authenticator)
+        {
+            this.Username = username;
+            this._password = password;
+            this.UserArg1 = userArg1;
+            this.UserArg2 = userArg2;
+        }
+
+        protected override void InvokeAuthenticator()
+        {
+            IPasswordLogin passwordLogin = AuthenticatorImpl as IPasswordLogin;
+            if (passwordLogin == null)
+            {
+                throw new LoginFailedException("authenticator does not support password login");
+            }
+            var subjectExtSourceDto = new SubjectExtSourceDTO { ExtSource = RequestedExtSource, SubjectRef = Username };
+            if (!passwordLogin.Login(subjectExtSourceDto, _password, UserArg1, UserArg2, out ExternalSession))
+            {
+                throw new LoginFailedException("password refused");
+            }
+        }
+
+        protected override string GetUsername()
+        {
+            return Username;
+        }
+
+        protected override string LoginFailureAdditionalInfo
+        {
+            get
+            {
+                return Username;
+            }
+        }
+
+        protected override string AuthenticationType
+        {
+            get
+            {
+                return "Password";
             }
         }
     }

@@ -9,7 +9,7 @@ using System.Security.Cryptography;
 using System.Text;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
@@ -98,7 +98,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
         public SubjectDTO GetSubjectBySubjectRef(LoginContext loginContext, String subjectRef, String extSource, bool populateSubjectExtSources)
         {
 
-            Subject subject = GetSubjectBySubjectRef(null, subjectRef, extSource, populateSubjectExtSources);
+            Subject subject = GetSubjectBySubjectRef((RdbTransaction) null, subjectRef, extSource, populateSubjectExtSources);
 
             return subject == null ? null : (SubjectDTO)subject.GetDto();
         }
@@ -118,7 +118,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
           */
         public SubjectDTO GetSubject(LoginContext loginContext, int subjectId, bool populateSubjectExtSources)
         {
-            Subject subject = GetSubject(null, subjectId, populateSubjectExtSources);
+            Subject subject = GetSubject((RdbTransaction) null, subjectId, populateSubjectExtSources);
             if(subject == null)
             {
                 return null;
@@ -429,7 +429,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
         {
             // GetSubject is called without a null check, so an unknown id fails when
             // HomeWorkgroupId is read below.
-            Subject s = GetSubject(null, subjectId, false);
+            Subject s = GetSubject((RdbTransaction) null, subjectId, false);
 
             bool editAllUsersConfigOn = _bsMgr.ConfigManager.IsPermittedByConfiguration(
                     null, loginContext, ObjectType.System, 1, "EditAllUsers");

@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.BSData;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.StatusCodes;
+using static Selnomex.Tara.BSInterface.StatusCodes;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.DocumentRendering.Cache;
 using Selnomex.Tara.BusinessServices.FileFormats;
@@ -22,6 +21,7 @@ using Selnomex.Tara.Shared;
 using Selnomex.Tara.Shared.FileFormats;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
 using SharedUtils = Selnomex.Tara.Shared.SharedUtils;
+using PermissionSet = Selnomex.Tara.Shared.PermissionSet;
 
 namespace Selnomex.Tara.BusinessServices.Zones
 {

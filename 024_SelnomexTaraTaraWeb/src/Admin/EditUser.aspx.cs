@@ -136,7 +136,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
             {
                 return _bsManager.GetConfiguration(
                     _loginContext,
-                    Selnomex.Tara.BSInterface.Configs.ObjectType.Subject,
+                    Selnomex.Tara.BSInterface.Configs.ObjectType.SUBJECT,
                     _loginContext.SubjectId,   // The baseline subject is ALLWAYS creator himself.
                     "Digest"
                 );
@@ -1851,7 +1851,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                         // Sys admin modifies someone
                         enableChangePassword = _bsMgr.IsPermittedByConfiguration(
                             _loginContext,
-                            Selnomex.Tara.BSInterface.Configs.ObjectType.Workgroup,
+                            Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP,
                             1,
                             "SysAdminChangePassword"
                         );
@@ -1861,7 +1861,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                         // Workgroup admin modifies someone
                         enableChangePassword = _bsMgr.IsPermittedByConfiguration(
                             _loginContext,
-                            Selnomex.Tara.BSInterface.Configs.ObjectType.Workgroup,
+                            Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP,
                             1,
                             "AdminChangePassword"
                         );
@@ -1881,11 +1881,11 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
 #pragma warning disable 618
                 useEmailAsUserName = _bsMgr.IsPermittedByConfiguration(_loginContext,
-                    Selnomex.Tara.BSInterface.Configs.ObjectType.Workgroup, 1, "UseEmailAsUserName");
+                    Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, 1, "UseEmailAsUserName");
                 neverSendEmailToSyscon = _bsMgr.IsPermittedByConfiguration(_loginContext,
-                    Selnomex.Tara.BSInterface.Configs.ObjectType.Workgroup, homeworkgroupId, "NeverSendWelcomeEmailForSyscon");
+                    Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, homeworkgroupId, "NeverSendWelcomeEmailForSyscon");
                 enableLoginAs = _bsMgr.IsPermittedByConfiguration(_loginContext, 
-                    Selnomex.Tara.BSInterface.Configs.ObjectType.Workgroup, 1, "EnableLoginAs");
+                    Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, 1, "EnableLoginAs");
 #pragma warning restore 618
 
                 if (_subjectDto != null && !_subjectDto.Active)
@@ -2194,7 +2194,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 string userTypeName = this.ddl_UserType.SelectedValue;
                 UserTypeDTO userTypeDTO = this.BSInterface.GetUserType(this.LoginContext, userTypeName);
                 configDTO = this.BSInterface.GetConfiguration(
-                    this.LoginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.UserType, userTypeDTO.ObjectId, "PasswordRulesDescription");
+                    this.LoginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.USERTYPE, userTypeDTO.ObjectId, "PasswordRulesDescription");
 
                 // when the passwordRule for userType is null then get it for current workgroup
                 if (configDTO == null || configDTO.TextParam1 == null || configDTO.TextParam1.Trim() == string.Empty)
@@ -2202,13 +2202,13 @@ namespace Selnomex.Tara.TaraWeb.Admin
                     // Convert.ToInt32 throws on a non-numeric selection; an empty string gives 0.
                     int wgId = Convert.ToInt32(this.cbo_HomeWorkgroups.SelectedValue);
                     configDTO = this.BSInterface.GetConfiguration(
-                        this.LoginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.Workgroup, wgId, "PasswordRulesDescription");
+                        this.LoginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, wgId, "PasswordRulesDescription");
                 }
             }
             else
             {
                 configDTO = this.BSInterface.GetConfiguration(
-                    this.LoginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.Subject, this._subjectId, "PasswordRulesDescription");
+                    this.LoginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.SUBJECT, this._subjectId, "PasswordRulesDescription");
             }
 
             bool isPasswordRuleExist = configDTO != null && configDTO.TextParam1 != null && configDTO.TextParam1.Trim() != string.Empty;
@@ -3037,7 +3037,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 {
 
 #pragma warning disable 618
-                    bool useEmailAsUsername = _bsMgr.IsPermittedByConfiguration(_loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.Workgroup, 1, "UseEmailAsUserName");
+                    bool useEmailAsUsername = _bsMgr.IsPermittedByConfiguration(_loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, 1, "UseEmailAsUserName");
 #pragma warning restore 618
 
                     if (_hasImplementedExtIdentifier)

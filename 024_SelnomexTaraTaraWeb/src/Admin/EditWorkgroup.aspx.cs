@@ -506,7 +506,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
         /// <param name="workgroupId">The workgroup ID to set the config information for</param>
         private void SetWorkgroupConfigForNeverSendWelcomeEmail(int workgroupId)
         {
-            var configDto = _bsMgr.GetConfiguration(_loginContext, Configs.ObjectType.Workgroup,
+            var configDto = _bsMgr.GetConfiguration(_loginContext, Configs.ObjectType.WORKGROUP,
                 workgroupId, "NeverSendWelcomeEmailForSyscon");
 
             bool oldNeverSendWelcomeEmail = configDto.IntParam1 == 1;
@@ -581,7 +581,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
         {
             try
             {
-                if (_bsMgr.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.Workgroup, 1, "UnlockedWorkgroups"))
+                if (_bsMgr.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.WORKGROUP, 1, "UnlockedWorkgroups"))
                 {
                     tr_Locked.Visible = true;
                     chk_Locked.Checked = true;
@@ -779,7 +779,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 // The welcome-email checkbox starts from the parent's
                 // "NeverSendWelcomeEmailForSyscon" setting, reversed.
                 chk_SendWelcomeEmails.Checked = !BSInterface.IsPermittedByConfiguration(
-                    _loginContext, Configs.ObjectType.Workgroup,
+                    _loginContext, Configs.ObjectType.WORKGROUP,
                     _parentWorkgroupId, "NeverSendWelcomeEmailForSyscon");
 
                 // With queued syncing ticked, the member preview is skipped. The page mode is then

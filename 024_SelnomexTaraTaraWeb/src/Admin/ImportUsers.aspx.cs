@@ -663,7 +663,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
         private void PageValidation()
         {
-            if (!_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Site, 1, "EnableUserImport"))
+            if (!_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnableUserImport"))
             {
                 throw new TaraException("import user not enabled");
             }

@@ -65,7 +65,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                   , Resources.WorkgroupManagement.ExMsg1, Resources.WorkgroupManagement.ExMsg2 + _loginContext.SubjectId + Resources.WorkgroupManagement.ExMsg3);
 
             // check if review type could be disabled
-            if (_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Workgroup, _workgroupId, "DisableReviewTypes"))
+            if (_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, _workgroupId, "DisableReviewTypes"))
                 throw new Common.TaraUserException(Common.TaraUserExceptionCode.DisableReviewTypes, Resources.WorkgroupManagement.ExMsg1, Resources.WorkgroupManagement.ReviewTypesIsDisabled);
 
             // Breadcrumbs and grid are built only on first load; on postback the controls keep
@@ -89,7 +89,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
             // list, where no parent exists.
             if (CurrentType == TYPE.CHILD)
                 Response.Redirect("ConfigurationSettings.aspx?mode=list&obj=" +
-                                  (ObjectType.ReviewType).ToString().ToLower(CultureInfo.InvariantCulture) + "&refobjectid=" +
+                                  (ObjectType.REVIEWTYPE).ToString().ToLower(CultureInfo.InvariantCulture) + "&refobjectid=" +
                                   _parentReviewTypeId.ToString());
         }
 

@@ -162,7 +162,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 		{
 			// Bookmark navigation needs both the user-type permission and the workgroup
 			// configuration. If either is missing, the option stays in the list but is disabled.
-			_allowBookmark = _loginContext.UserTypeRuntimePermission.GL_USE_BOOKMARK && _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Workgroup, _loginContext.WorkgroupDTO.ObjectId, "AllowBookmark");
+			_allowBookmark = _loginContext.UserTypeRuntimePermission.GL_USE_BOOKMARK && _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, _loginContext.WorkgroupDTO.ObjectId, "AllowBookmark");
 			if (!_allowBookmark)
 			{
 				ddl_defaultNavigation.Items.FindByValue("bookmark").Enabled = false;
@@ -509,7 +509,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 					{
 						EntryName = "DefaultView",
 						RefObjectId = _loginContext.SubjectId,
-						RefObjectType = ObjectType.Subject.ToString()
+						RefObjectType = ObjectType.SUBJECT.ToString()
 					};
 				}
 
@@ -538,7 +538,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 					{
 						EntryName = "ReviewDefaultNavigation",
 						RefObjectId = _loginContext.SubjectId,
-						RefObjectType = ObjectType.Subject.ToString()
+						RefObjectType = ObjectType.SUBJECT.ToString()
 					};
 				}
 
@@ -667,22 +667,22 @@ namespace Selnomex.Tara.TaraWeb.Admin
 				_bsMgr = bsMgr;
 				_loginContext = loginContext;
 
-				AutoRefresh = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "AutoRefresh"));
+				AutoRefresh = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "AutoRefresh"));
 				// The auto refresh minimum comes from workgroup 1, not from the user's own
 				// workgroup.
-				RootWorkgroupAutoRefresh = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.Workgroup, 1, "AutoRefresh"));
-				HighlightParagraph = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "HighlightParagraph"));
-				CommentLocation = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "CommentLocation"));
-				DefaultView = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "DefaultView"));
-				DefaultTrack = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "DefaultTrack"));
-				EmbedReview = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "EmbedReview"));
-				ShowPageBorders = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "ShowPageBorders"));
-				InlineEditing = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "InlineEditing"));
+				RootWorkgroupAutoRefresh = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "AutoRefresh"));
+				HighlightParagraph = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "HighlightParagraph"));
+				CommentLocation = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "CommentLocation"));
+				DefaultView = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "DefaultView"));
+				DefaultTrack = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "DefaultTrack"));
+				EmbedReview = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "EmbedReview"));
+				ShowPageBorders = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "ShowPageBorders"));
+				InlineEditing = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "InlineEditing"));
 				// The entry is named "AllowPdfReview". Its AllowChange flag decides whether the
 				// PDF row is shown, and its StringParam1 holds the chosen mode.
-				PdfReview = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "AllowPdfReview"));
-				QuickAccept = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "QuickAccept"));
-                DefaultNavigation = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "ReviewDefaultNavigation"));
+				PdfReview = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "AllowPdfReview"));
+				QuickAccept = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "QuickAccept"));
+                DefaultNavigation = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "ReviewDefaultNavigation"));
             }
 
 			public Lazy<ConfigDTO> AutoRefresh { get; private set; }

@@ -208,7 +208,7 @@ $(function() {{
                 
                 cmd_WorkgroupMetrics.Visible =
                     _bsMgr.IsSysadminOrWorkgroupAdmin(_loginContext, WorkgroupID.Value)
-                    && _bsMgr.GetConfiguration(_loginContext, Configs.ObjectType.Workgroup, WorkgroupID.Value, "ReviewMetrics").IsIntParam1True;
+                    && _bsMgr.GetConfiguration(_loginContext, Configs.ObjectType.WORKGROUP, WorkgroupID.Value, "ReviewMetrics").IsIntParam1True;
 
                 ReturnUrl = Request["ReturnPath"];
             }  // if !IsPostBack
@@ -542,12 +542,12 @@ $(function() {{
             }
 
             // Disable the Review Types button based on the config settings
-            bool disableReviewTypes = _bsMgr.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.Workgroup,
+            bool disableReviewTypes = _bsMgr.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.WORKGROUP,
                                                                                 WorkgroupID.Value, "DisableReviewTypes");
 
             cmd_WorkgroupReviewTypes.Visible = StandardPermission() && !disableReviewTypes;
             cmd_WorkgroupSettings.Visible = _isSysAdmin || (WorkgroupID != null) && _bsMgr.IsWorkgroupAdmin(_loginContext, WorkgroupID.Value) &&
-                                            !_bsMgr.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.Workgroup,
+                                            !_bsMgr.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.WORKGROUP,
                                                                                        WorkgroupID.Value, "DisableConfigurationsForWorkgroupAdmin");
             hplCopyEmail.Visible                = StandardPermission();
             cmd_WorkgroupMembers.Visible        = StandardPermission();

@@ -6,7 +6,7 @@ using System.Resources;
 using System.Web;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.ServerInfo;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;

@@ -11,17 +11,17 @@ using System.Xml;
 using System.Net.Http;
 
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Documents;
-using Selnomex.Tara.BSInterface.Comments;
-using Selnomex.Tara.BSInterface.Bookmarks;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Comments;
+using static Selnomex.Tara.BSInterface.Bookmarks;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Participants;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.Feedback;
-using Selnomex.Tara.BSInterface.Edits;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.Participants;
+using static Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Feedback;
+using static Selnomex.Tara.BSInterface.Edits;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.ServerInfo;
 
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
@@ -31,7 +31,7 @@ using Selnomex.Tara.Shared.FileFormats.MSWord;
 using Selnomex.Tara.TaraWeb.Code.Events;
 using Selnomex.Tara.TaraWeb.Code.FileFormats;
 using Selnomex.Tara.TaraWeb.CommonControls;
-using Selnomex.Tara.BSInterface.ReviewFlows;
+using static Selnomex.Tara.BSInterface.ReviewFlows;
 using Selnomex.Tara.TaraWeb.Code.FileFormats.MSWord.MSPowerPointX;
 
 
@@ -163,7 +163,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
             // System administrators and workgroup monitors skip this role check. Everyone else is
             // checked only when the site-level "EnterAnyReview" override is permitted.
             if (!BsManager.Authorization().IsSysAdmin(_loginContext) && !BsManager.Authorization().IsWorkgroupMonitor(_loginContext)) { 
-                bool isOverride = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.Site, 1, "EnterAnyReview");
+                bool isOverride = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnterAnyReview");
                 if (isOverride) {
                     // Check if user has logged into a workgroup role and it is a more restricted role
                     if (!string.IsNullOrEmpty(_loginContext.WorkgroupRole)) {
@@ -234,7 +234,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
             }
 
             int subReviewCount = BsManager.Participants().GetParticipantsSubReviewCountByReviewId(_loginContext, _loginContext.SubjectId, ReviewId, true);
-            bool isSubReviewOwnerReadOnlyInMasterReview = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.Review, ReviewId, "SubReviewOwnerReadOnlyInMasterReview");
+            bool isSubReviewOwnerReadOnlyInMasterReview = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, ReviewId, "SubReviewOwnerReadOnlyInMasterReview");
             // A sub-review owner who is not the review owner becomes fully read-only in the master
             // review when the config is on. A subReviewCount of zero means this rule does not
             // apply.
@@ -264,7 +264,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
             LoadEditList();
 
             LastUpdate = DateTime.Now;
-            ShowCommentNumber = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.Review, ReviewId, "CommentNumber");
+            ShowCommentNumber = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, ReviewId, "CommentNumber");
 
             LinkedReviewId = BsManager.Reviews().GetLinkedReviewId(_loginContext, ReviewId);
             _comparisonDocuments = GetComparisonDocuments();
@@ -590,7 +590,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
                 return;
 
             lock (this) {
-                bool checkTranslationStatus = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.Review, ReviewId, "ReviewFailedDocument"); ;
+                bool checkTranslationStatus = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, ReviewId, "ReviewFailedDocument"); ;
 
                 bool showCheckTranslationDocument = checkTranslationStatus;
                 _reviewDocuments = BsManager.Documents().ListReviewDocuments(_loginContext, ReviewId, true, showCheckTranslationDocument);
@@ -1734,7 +1734,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
 
         public virtual bool BookmarkEnabled {
             get {
-                bool configControlled = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.Review, ReviewId, "AllowBookmark");
+                bool configControlled = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, ReviewId, "AllowBookmark");
                 bool isPdfDoc = _fileFormat.FormatName == "PDF";
                 if (configControlled && !isPdfDoc && _documentDto.DocumentType != "FB")
                     return true;
@@ -1767,7 +1767,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
                 else {
                     
                     bool canSendEmail = BsManager.Configs().CanSendEmailsForReview(_loginContext, ReviewId);
-                    bool configControlled = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.Review, ReviewId, "ParagraphLevelNotification");
+                    bool configControlled = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, ReviewId, "ParagraphLevelNotification");
                     if (canSendEmail && configControlled && IsReviewer && !ReferenceOnly && _documentDto.DocumentType != "FB")
                         return true;
                     else
@@ -1787,7 +1787,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
                     return false;
                 }
                 else {
-                    ConfigDTO proposedChangeConfig = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.Review, ReviewId, "AllowProposedChange");
+                    ConfigDTO proposedChangeConfig = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.REVIEW, ReviewId, "AllowProposedChange");
                     if (!proposedChangeConfig.IsIntParam1True) {
                         // "Propose a change" is disallowed
                         return false;
@@ -1845,7 +1845,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
                     if (_appMgr.IsTabletModeAllowed(_loginContext))
                         return true;
                     else {
-                        ConfigDTO configDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "AllowPdfReview");
+                        ConfigDTO configDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "AllowPdfReview");
                         if (configDto != null && (configDto.StringParam1 == "image" || configDto.StringParam1 == "default")) {
                             return true;
                         }
@@ -2046,7 +2046,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
                     return false;
 
                 int subReviewCount = BsManager.Participants().GetParticipantsSubReviewCountByReviewId(_loginContext, _loginContext.SubjectId, ReviewId, true);
-                bool subReviewOwnerCommentReadOnly = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.Review, ReviewId, "SubReviewOwnerReadOnlyInMasterReview");
+                bool subReviewOwnerCommentReadOnly = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, ReviewId, "SubReviewOwnerReadOnlyInMasterReview");
                 if (subReviewOwnerCommentReadOnly && subReviewCount != 0) {
                     // Change 100835, if subject is the owner of the review regardless its sub review count in a master review, then he can add comments
                     if (_loginContext.SubjectId != ReviewDTO.OwnerId)
@@ -2322,7 +2322,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
         }
 
         public int GetCommentWindowSize() {
-            var commentWindowSizeConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "CommentWindowSize");
+            var commentWindowSizeConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "CommentWindowSize");
             return commentWindowSizeConfigDto.IntParam1;
         }
 
@@ -2586,12 +2586,12 @@ namespace Selnomex.Tara.TaraWeb.Code {
             int subjectId = _loginContext.SubjectId;
 
             _autoRefresh = BsManager.Configs().GetAutoRefreshRate(_loginContext);
-            _quickAcceptConfiguration = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.Subject, subjectId, "QuickAccept");
+            _quickAcceptConfiguration = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.SUBJECT, subjectId, "QuickAccept");
             _quickAccept = _quickAcceptConfiguration.StringParam1;
-            ConfigDTO highlightConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.Subject, subjectId, "HighlightParagraph");
+            ConfigDTO highlightConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.SUBJECT, subjectId, "HighlightParagraph");
             _highlightParagraph = (highlightConfigDto != null && highlightConfigDto.IsIntParam1True);
 
-            ConfigDTO inlineEditingConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.Subject, subjectId, "InlineEditing");
+            ConfigDTO inlineEditingConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.SUBJECT, subjectId, "InlineEditing");
             if (inlineEditingConfigDto != null) {
                 _inlineEditing = inlineEditingConfigDto.StringParam1;
                 // Any value other than "InlineEditing" turns the mode off. For "InlineEditing",
@@ -2604,7 +2604,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
                 _inlineEditing = "ToolbarOff";
             }
 
-            ConfigDTO commentLocationConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.Subject, subjectId, "CommentLocation");
+            ConfigDTO commentLocationConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.SUBJECT, subjectId, "CommentLocation");
             if (commentLocationConfigDto != null)
                 _commentLocation = commentLocationConfigDto.StringParam1;
             else
@@ -2615,7 +2615,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
                 _inlineEditingMode = "False";
 
 
-            ConfigDTO defaultNavigationConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.Subject, subjectId, "ReviewDefaultNavigation");
+            ConfigDTO defaultNavigationConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.SUBJECT, subjectId, "ReviewDefaultNavigation");
             if (defaultNavigationConfigDto != null && !string.IsNullOrEmpty(defaultNavigationConfigDto.StringParam1)) {
                 _defaultNavigation = defaultNavigationConfigDto.StringParam1;
             }
@@ -2625,7 +2625,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
             ResetNavigationToDefault();
 
 
-            ConfigDTO trackedChangeConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.Subject, subjectId, "DefaultTrack");
+            ConfigDTO trackedChangeConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.SUBJECT, subjectId, "DefaultTrack");
             string mode = trackedChangeConfigDto.StringParam1;
             if (mode == "accept") {
                 _trackedChangeMode = "A";
@@ -2645,7 +2645,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
 
 
 
-            ConfigDTO defaultViewConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.Subject, subjectId, "DefaultView");
+            ConfigDTO defaultViewConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.SUBJECT, subjectId, "DefaultView");
             if (defaultViewConfigDto != null) {
                 _defaultView = defaultViewConfigDto.StringParam1;
                 _viewModeName = _defaultView;
@@ -2685,14 +2685,14 @@ namespace Selnomex.Tara.TaraWeb.Code {
 
 
             _showPageBorders = false;
-            ConfigDTO showPageConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.Subject, subjectId, "ShowPageBorders");
+            ConfigDTO showPageConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.SUBJECT, subjectId, "ShowPageBorders");
             // A missing config shows page borders.
             if (showPageConfigDto == null || showPageConfigDto.IsIntParam1True) {
                 _showPageBorders = true;
             }
 
             _showMandatoryCategorization = false;
-            ConfigDTO showCategorizationConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.Review, ReviewId, "MandatoryCategorization");
+            ConfigDTO showCategorizationConfigDto = BsManager.Configs().GetConfiguration(_loginContext, ObjectType.REVIEW, ReviewId, "MandatoryCategorization");
             if (showCategorizationConfigDto != null){
                 _showMandatoryCategorization = showCategorizationConfigDto.IsIntParam1True;
             }

@@ -2,7 +2,7 @@ using System.Collections;
 
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.ServerInfo;
 
 namespace Selnomex.Tara.TaraWeb.Code
 {

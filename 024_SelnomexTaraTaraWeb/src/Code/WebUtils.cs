@@ -14,22 +14,22 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Xml;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.Cultures;
+using static Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Cultures;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Participants;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.ReviewFlows;
-using Selnomex.Tara.BSInterface.SystemConnector;
-using Selnomex.Tara.BSInterface.SystemSettings;
+using static Selnomex.Tara.BSInterface.Participants;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.ReviewFlows;
+using static Selnomex.Tara.BSInterface.SystemConnector;
+using static Selnomex.Tara.BSInterface.SystemSettings;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.SystemConnectorCommon;
 using Selnomex.Tara.TaraWeb.Code;
 using System.Configuration;
 using Selnomex.Tara.Shared.XmlDiff;
-using Selnomex.Tara.BSInterface.Workgroups;
+using static Selnomex.Tara.BSInterface.Workgroups;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels.Tcp;
@@ -186,7 +186,7 @@ namespace Selnomex.Tara.TaraWeb.Code
             {
                 return true;
             }
-            return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Workgroup, 1, "AddNewUser");
+            return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "AddNewUser");
         }
 
         public static bool IsAllowEditAllUsers(LoginContext _loginContext, BSInterface.BSInterface _bsMgr)
@@ -195,7 +195,7 @@ namespace Selnomex.Tara.TaraWeb.Code
             {
                 return true;
             }
-            return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Workgroup, 1, "EditAllUsers");
+            return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EditAllUsers");
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace Selnomex.Tara.TaraWeb.Code
             {
                 result = true;
             }
-            if (!result && _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Workgroup, 1, "EditAllUsers") && _bsMgr.IsWorkgroupAdmin(loginContext))
+            if (!result && _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.WORKGROUP, 1, "EditAllUsers") && _bsMgr.IsWorkgroupAdmin(loginContext))
             {
                 result = true;
             }
@@ -773,7 +773,7 @@ namespace Selnomex.Tara.TaraWeb.Code
                 {
                     // This reads the workgroup's LocalFileUpload policy. A value of "syscon" hides
                     // the local file system entry.
-                    policy = bsMgr.GetConfiguration(loginContext, ObjectType.Workgroup, loginContext.WorkgroupDTO.ObjectId, permission).StringParam1;
+                    policy = bsMgr.GetConfiguration(loginContext, ObjectType.WORKGROUP, loginContext.WorkgroupDTO.ObjectId, permission).StringParam1;
                     if (policy == "syscon")
                     {
                         showLocalFileSystem = false;

@@ -213,7 +213,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
 
                     // The workgroup's default role wins if it is in the list; otherwise "Reviewer"
                     // is selected if present; with no config the role from FillRoleList stays.
-                    ConfigDTO defaultRoleConfig = Owner.BSInterface.GetConfiguration(Owner.LoginContext, ObjectType.Workgroup, _workgroupDTO.ObjectId, "ParticipantDefaultRole");
+                    ConfigDTO defaultRoleConfig = Owner.BSInterface.GetConfiguration(Owner.LoginContext, ObjectType.WORKGROUP, _workgroupDTO.ObjectId, "ParticipantDefaultRole");
                     if (defaultRoleConfig!=null && string.IsNullOrEmpty(defaultRoleConfig.StringParam1)==false)
                     {
                         ListItem item = thisDropdownList.Items.FindByValue(defaultRoleConfig.StringParam1);

@@ -172,7 +172,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls {
 
                     if (_appCtrl == null) {
                         Selnomex.Tara.BSInterface.DTOs.ConfigDTO configDTO = _bsMgr.Configs.GetConfiguration(_loginContext,
-                            Selnomex.Tara.BSInterface.Configs.ObjectType.Review, _reviewId, "MandatoryCategorization");
+                            Selnomex.Tara.BSInterface.Configs.ObjectType.REVIEW, _reviewId, "MandatoryCategorization");
                         if (configDTO != null && configDTO.IsIntParam1True) {
                             mandatoryCategorization = true; 
                         }
@@ -754,7 +754,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls {
                         comment2.Status = "M";
                         comment2.ReconcileText =
                             _bsMgr.ServerInfo.ReviewDefaultReason(_loginContext,
-                                Configs.ReasonCode.ReconcileCommentReason.ToString(), _reviewId);
+                                Configs.ReasonCode.M.ToString(), _reviewId);
                         _bsMgr.Comments.SaveComment(_loginContext, comment2, true);
                     }
                 }
@@ -938,7 +938,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls {
                                         }
                                         newComment.OriginalText = comment.OriginalText;
                                         newComment.CommentText = _bsMgr.ServerInfo.ReviewDefaultReason(_loginContext,
-                                            Configs.ReasonCode.MergedCommentReason.ToString(), _reviewId);
+                                            Configs.ReasonCode.MC.ToString(), _reviewId);
                                         newComment.Status = "A";
                                         newComment.IsNewCommentFromMerge = true;
                                         // Waits one second between saved paragraph changes.
@@ -1211,7 +1211,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls {
             }
         }
         public static CommentSelection GetDefaultCommentSelection(BSInterface.BSInterface bsMgr, LoginContext loginContext) {
-            ConfigDTO configDTO=bsMgr.Configs.GetConfiguration(loginContext,Configs.ObjectType.Unit,
+            ConfigDTO configDTO=bsMgr.Configs.GetConfiguration(loginContext,Configs.ObjectType.WORKGROUP,
                 loginContext.WorkgroupId,"DefaultCommentSelectorOptions");
             // Split always returns at least one element, so a non-empty selection is returned
             // whenever the config holds a value. Names are compared without case.

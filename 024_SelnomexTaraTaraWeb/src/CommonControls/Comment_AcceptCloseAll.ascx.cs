@@ -621,7 +621,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
             if (mode == CommentMode.ACCEPT)
             {
                 string[] acceptReasons = _bsMgr.GetAcceptCommentReasons(_loginContext, _controller.ReviewId);
-                string reason = _bsMgr.ReviewDefaultReason(_loginContext, ReasonCode.ACCEPTCOMMENT.ToString(), _controller.ReviewId);
+                string reason = _bsMgr.ReviewDefaultReason(_loginContext, ReasonCode.A.ToString(), _controller.ReviewId);
                 foreach (string element in acceptReasons)
                 {
                     // Display text is decoded and value encoded, so CommentText returns the
@@ -650,7 +650,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
             else if (mode == CommentMode.REJECT)
             {
                 string[] rejectReasons = _bsMgr.GetCloseCommentReasons(_loginContext, _controller.ReviewId);
-                string reason = _bsMgr.ReviewDefaultReason(_loginContext, ReasonCode.CLOSECOMMENT.ToString(), _controller.ReviewId);
+                string reason = _bsMgr.ReviewDefaultReason(_loginContext, ReasonCode.C.ToString(), _controller.ReviewId);
                 foreach (string element in rejectReasons)
                 {
                     ListItem li = new ListItem(HttpUtility.HtmlDecode(element), HttpUtility.HtmlEncode(element));

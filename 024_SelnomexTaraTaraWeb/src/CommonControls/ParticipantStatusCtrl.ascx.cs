@@ -138,7 +138,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
             // configuration supplies the starting value.
             if (watchSettings.ObjectId == 0)
             {
-                watchSettings.IntParam1 = Owner.BSInterface.GetConfiguration(Owner.LoginContext, ObjectType.Review, 
+                watchSettings.IntParam1 = Owner.BSInterface.GetConfiguration(Owner.LoginContext, ObjectType.REVIEW, 
                     participantDto.ReviewId, @"DefaultWatch").IntParam1;
             }
 
@@ -161,7 +161,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
             var participantDto = Owner.BSInterface.GetParticipant(Owner.LoginContext, ParticipantId, true);
             txt_Summary.Text = participantDto.Summary;
 
-            var reviewUsage = Owner.BSInterface.IsPermittedByConfiguration(Owner.LoginContext, ObjectType.Review, participantDto.ReviewId, @"ReviewTime");
+            var reviewUsage = Owner.BSInterface.IsPermittedByConfiguration(Owner.LoginContext, ObjectType.REVIEW, participantDto.ReviewId, @"ReviewTime");
             if (reviewUsage)
             {
                 reviewtime.Visible = true;
@@ -264,7 +264,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
             var participantDto = Owner.BSInterface.GetParticipant(Owner.LoginContext, ParticipantId, false);
             participantDto.Summary = txt_Summary.Text;
 
-            var reviewUsage = Owner.BSInterface.IsPermittedByConfiguration(Owner.LoginContext, ObjectType.Review, participantDto.ReviewId, @"ReviewTime");
+            var reviewUsage = Owner.BSInterface.IsPermittedByConfiguration(Owner.LoginContext, ObjectType.REVIEW, participantDto.ReviewId, @"ReviewTime");
             if (reviewUsage)
             {
                 int reviewTime = 0;

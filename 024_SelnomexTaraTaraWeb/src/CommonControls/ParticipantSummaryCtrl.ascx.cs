@@ -148,7 +148,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
                     TryHideColumn(columns, "NumComments");
                 }
                 
-                if (!Owner.BSInterface.IsPermittedByConfiguration(Owner.LoginContext, ObjectType.Review, review.ObjectId, @"ReviewTime"))
+                if (!Owner.BSInterface.IsPermittedByConfiguration(Owner.LoginContext, ObjectType.REVIEW, review.ObjectId, @"ReviewTime"))
                 {
                     TryHideColumn(columns, "ReviewTime");
                 }

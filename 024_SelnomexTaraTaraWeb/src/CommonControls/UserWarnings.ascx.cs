@@ -49,7 +49,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
 			DateTime LicEndDate = Selnomex.Tara.Shared.SharedUtils.ParseDateInternal(dtoLicense.EndDate);
 			// A licence without an end date that can be parsed gets no expiry warning.
 			if (LicEndDate == DateTime.MinValue) return;
-			Selnomex.Tara.BSInterface.DTOs.ConfigDTO dtoConfigLength = ((Selnomex.Tara.BSInterface.Configs.Methods)Owner.BSInterface).GetConfiguration(Owner.LoginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.Workgroup,
+			Selnomex.Tara.BSInterface.DTOs.ConfigDTO dtoConfigLength = ((Selnomex.Tara.BSInterface.Configs.Methods)Owner.BSInterface).GetConfiguration(Owner.LoginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP,
 				dtoLicense.WorkgroupId, "LicenseExpiryWarning");
 
 			// Warns this many days before the end. A workgroup "LicenseExpiryWarning"

@@ -56,7 +56,7 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
         ConfigureParticipantTable(currentParticipant);
         Selnomex.Tara.BSInterface.DTOs.ReviewDTO reviewDTO = _bsMgr.GetReview(_loginContext, _reviewId);
         Selnomex.Tara.BSInterface.IReviewFlow reviewFlow = _bsMgr.GetReviewFlow(reviewDTO.ReviewFlow);
-        AddDelegateCtrl.AddParticipantText = reviewFlow.GetParticipantsDefaultRole(_loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.Review, _reviewId);
+        AddDelegateCtrl.AddParticipantText = reviewFlow.GetParticipantsDefaultRole(_loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.REVIEW, _reviewId);
         // The handler is subscribed on every load so the control's add event can reach this page
         // on postback.
         AddDelegateCtrl.Event_AddedParticipant += HandleAddedParticipant;

@@ -62,7 +62,7 @@ public class CloneReview : Selnomex.Tara.TaraWeb.Code.TaraPage
             ReviewTitle = newReviewTitle,
             IncludeParticipant = chkIncludeParticipant.Checked,
             IncludeComment= chkIncludeComments.Checked,
-            CloneReviewType = Selnomex.Tara.BSInterface.DTOs.CloneReviewType.Cloned
+            CloneReviewType = Selnomex.Tara.BSInterface.DTOs.CloneReviewType.OriginalCopy
         };
 
         var result = _bsMgr.CloneReview(_loginContext, cloneReviewParamsDTO);

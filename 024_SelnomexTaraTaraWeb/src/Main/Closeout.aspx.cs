@@ -204,7 +204,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                         // review ("T"), a document-mode audit trail and a mode that creates a new
                         // revision, and only after the check-in succeeded.
                         if ((!string.IsNullOrEmpty(meaning)) &&
-                            (_bsMgr.GetAuditTrailObjectMode(_loginContext, aDocument.ExtSource) == AuditTrailObjectMode.Document && reviewDto.Status.Equals("T") &&
+                            (_bsMgr.GetAuditTrailObjectMode(_loginContext, aDocument.ExtSource) == AuditTrailObjectMode.CHECKINREVIEWEDDOCUMENT && reviewDto.Status.Equals("T") &&
                             SysconCheckInModeIdAsNewRevision.Contains(checkinMode)))
                         {
                             SystemConnectorCommonUI.UpdateDocumentMeaning(_bsMgr, _loginContext, _reviewId, documentId, meaning);
@@ -536,7 +536,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                 }
                 else // SubReviewParentId == 0
                 {
-                    if (_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review, reviewDto.ObjectId, "ReOpenReview"))
+                    if (_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, reviewDto.ObjectId, "ReOpenReview"))
                     {
                         var reviewFlow = _bsMgr.GetReviewFlow(reviewDto.ReviewFlow);
 
@@ -574,7 +574,7 @@ namespace Selnomex.Tara.TaraWeb.Main
         /// </summary>
         private void SetupTransferComment()
         {
-            var config = _bsMgr.GetConfiguration(_loginContext, ObjectType.Review, _reviewId, "TransferComments");
+            var config = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "TransferComments");
 
             if (config == null)
             {
@@ -727,7 +727,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             }
             else
             {
-                ConfigDTO transferCommentsConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.Review, _reviewId, "TransferComments");
+                ConfigDTO transferCommentsConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "TransferComments");
 
                 int value;
                 if (rdo_TransferNone.Checked)
@@ -751,7 +751,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                     {
                         AllowOverride = true,
                         RefObjectId = _reviewId,
-                        RefObjectType = ObjectType.Review.ToString(),
+                        RefObjectType = ObjectType.REVIEW.ToString(),
                         EntryName = "TransferComments"
                     };
                 }
@@ -918,7 +918,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                     bool isPdfDocumentWithMap = _bsMgr.isPdfDocumentWithMap(_loginContext, fileFormatDto.FormatName,
                         Int32.Parse(docDTOWrapper.ObjectId), 0);
 
-                    var pdfReview = _bsMgr.GetConfiguration(_loginContext, ObjectType.User,
+                    var pdfReview = _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT,
                         _loginContext.SubjectId, "AllowPdfReview");
                     bool pdfImageReview = pdfReview != null && pdfReview.StringParam1 == "image";
                     bool displayRecon = isPdfDocumentWithMap && pdfImageReview;
@@ -948,13 +948,13 @@ namespace Selnomex.Tara.TaraWeb.Main
 
                 var isCheckInAvailable = _bsMgr.IsPermittedByConfiguration(
                                                     _loginContext, 
-                                                    ObjectType.Review, 
+                                                    ObjectType.REVIEW, 
                                                     _reviewId, 
                                                     "CheckInAvailable");
 
                 var isCheckInWhenReviewOpen = _bsMgr.IsPermittedByConfiguration(
                                                     _loginContext, 
-                                                    ObjectType.Review, 
+                                                    ObjectType.REVIEW, 
                                                     _reviewId, 
                                                     "CheckInWhenReviewOpen");
 
@@ -1017,7 +1017,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                       (reviewDto.Status == "C" ||
                        (reviewDto.Status == "T" &&
                         (_bsMgr.GetAuditTrailObjectMode(_loginContext, docDTOWrapper.ExtSource) ==
-                         AuditTrailObjectMode.Document)) && bolCheckedOut)))
+                         AuditTrailObjectMode.CHECKINREVIEWEDDOCUMENT)) && bolCheckedOut)))
                 {
                     var meanings = _bsMgr.ListMeanings(_loginContext, docDTOWrapper.ExtSource, true);
                     var meanList = new List<string>();
@@ -1383,7 +1383,7 @@ namespace Selnomex.Tara.TaraWeb.Main
         /// </summary>
         protected void grd_Files_OnPreRender(object sender, EventArgs e)
         {
-            var reviewFailedAllowed = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review, _reviewId, "ReviewFailedDocument");
+            var reviewFailedAllowed = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "ReviewFailedDocument");
             var documents = _bsMgr.ListDocuments(_loginContext, _reviewId, false, reviewFailedAllowed);
             var isCheckedOut = documents.Aggregate(false, (current, doc) => current | _bsMgr.IsDocumentCheckedOut(_loginContext, doc.ExtSource, doc.ExtRef));
             var containsExternalDocuments = documents.Aggregate(false, (current, doc) => current | !string.IsNullOrWhiteSpace(doc.ExtSource));
@@ -1391,9 +1391,9 @@ namespace Selnomex.Tara.TaraWeb.Main
             var containsSharepointDocuments =
                 documents.Aggregate(false, (current, doc) => current | string.Compare(_bsMgr.GetSystemConnectorDTO(doc.ExtSource).ConnectorName, "Sharepoint2013", true, System.Globalization.CultureInfo.InvariantCulture) == 0);
 
-            var isCheckInAvailable = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review, _reviewId, "CheckInAvailable");
+            var isCheckInAvailable = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "CheckInAvailable");
 
-            var isCheckInWhenReviewOpen = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review, _reviewId, "CheckInWhenReviewOpen");
+            var isCheckInWhenReviewOpen = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "CheckInWhenReviewOpen");
 
             // Turn off the display of the All button in the first place
             // and in certain circumstances reset the state of the other buttons

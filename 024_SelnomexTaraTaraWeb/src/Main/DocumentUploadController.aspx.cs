@@ -213,7 +213,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             lstReviewDocumentDto.Add(uploadedReviewDto);
 
             var wrapperResult = TaraPage.MakeWrapperDataSource(context.AppMgr, context.LoginContext, lstReviewDocumentDto, typeof(ReviewDocumentDTOWrapper));
-            bool configExternalDocTypeChangeAllow = context.BsMgr.IsPermittedByConfiguration(context.LoginContext, ObjectType.Workgroup, context.LoginContext.WorkgroupDTO.ObjectId, "AllowExtSourceDocTypeChange");
+            bool configExternalDocTypeChangeAllow = context.BsMgr.IsPermittedByConfiguration(context.LoginContext, ObjectType.WORKGROUP, context.LoginContext.WorkgroupDTO.ObjectId, "AllowExtSourceDocTypeChange");
             var documents = ApplyExtraDocumentLogic(wrapperResult, configExternalDocTypeChangeAllow);
             return new DocumentUploadModel() { IsSuccess = true, DocumentId = documentId, Documents = documents };
         }

@@ -93,7 +93,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             _tabItemTemplates = new TabStripCtrl.TabItem(TAB_TEMPLATES_OPTION, Resources.Inbox.TabTitle_Templates, null, true, true, " return true;");
 
             tab_Action.Initialize(new[] { _tabItemParticipantReviews, _tabItemOwnerReviews, _tabItemSearch, _tabItemRecycleBin, _tabItemTemplates });
-            int recyclePurgeDays = _bsMgr.GetConfiguration(_loginContext, ObjectType.System, 1, "RecyclePurgeDays").IntParam1;
+            int recyclePurgeDays = _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "RecyclePurgeDays").IntParam1;
             // A RecyclePurgeDays setting of 0 disables the recycle bin. It then hides the bin tab
             // and the "search deleted" checkbox.
             _recycleBinDisabled = recyclePurgeDays == 0;
@@ -280,14 +280,14 @@ namespace Selnomex.Tara.TaraWeb.Main
                 var reviewsInProgress = 0;
                 var reviewsInDraft = 0;
                 // Only participant statuses "P" and "N" are counted. The review's own status then
-                // decides whether a row counts as green (in progress) or red (in draft).
+                // decides whether a row counts as green (in progress) or red (overdue).
                 foreach (var participant in _participantReview.Where(x => x.Status == "P" || x.Status == "N"))
                 {
-                    if (participant.ReviewDTO.Status.Equals(ReviewStatus.InProgress))
+                    if (participant.ReviewDTO.Status.Equals(StatusCodes.STATUS_REVIEW_IN_PROGRESS))
                     {
                         reviewsInProgress++;
                     }
-                    else if (participant.ReviewDTO.Status.Equals(ReviewStatus.InDraft))
+                    else if (participant.ReviewDTO.Status.Equals(StatusCodes.STATUS_REVIEW_OVERDUE))
                     {
                         reviewsInDraft++;
                     }
@@ -661,10 +661,10 @@ namespace Selnomex.Tara.TaraWeb.Main
         {
             var reviewFlowUi = _appMgr.GetReviewFlow(reviewDto.ReviewFlow);
             return _bsMgr.CanEnterReview(_loginContext, reviewDto)
-                        && (reviewDto.Status.Equals(ReviewStatus.InProgress)
-                        || reviewDto.Status.Equals(ReviewStatus.InDraft)
-                        || reviewDto.Status.Equals(ReviewStatus.Closed)
-                        || (reviewDto.Status.Equals(ReviewStatus.Completed) && reviewFlowUi.AllowEnterCompletedReview))
+                        && (reviewDto.Status.Equals(StatusCodes.STATUS_REVIEW_IN_PROGRESS)
+                        || reviewDto.Status.Equals(StatusCodes.STATUS_REVIEW_OVERDUE)
+                        || reviewDto.Status.Equals(StatusCodes.STATUS_REVIEW_CLOSED)
+                        || (reviewDto.Status.Equals(StatusCodes.STATUS_REVIEW_COMPLETED) && reviewFlowUi.AllowEnterCompletedReview))
                         && !reviewFlowUi.IsMultiphase
                         && reviewFlowUi.IsEnterReviewAllowed(_loginContext, reviewDto.ObjectId, participant);
         }
@@ -873,7 +873,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             // "EnterAnyReview" grants entry to any review.
             if (_bsMgr.IsSysAdmin(_loginContext))
             {
-                link.Visible = _loginContext.SubjectId == aTemp.Dto.OwnerId || _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.System, 1, "EnterAnyReview");
+                link.Visible = _loginContext.SubjectId == aTemp.Dto.OwnerId || _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnterAnyReview");
             }
             else if (!_bsMgr.CanEnterReview(_loginContext, aTemp.Dto) || !_bsMgr.CanEnterReview(_loginContext, aTemp.Dto.ObjectId, 0))
             {
@@ -1296,8 +1296,8 @@ namespace Selnomex.Tara.TaraWeb.Main
             listParticipantParamsDto.IncludeOwnerDto = true;
             listParticipantParamsDto.IncludeDocumentFormatName = true;
             listParticipantParamsDto.IncludeDeletedReviews = searchDeletedReviews;
-            listParticipantParamsDto.ReviewType = ReviewType.Review;
-            listParticipantParamsDto.SortBy = Sort.ReviewEndDate;
+            listParticipantParamsDto.ReviewType = Reviews.REVIEWTYPE_REVIEW;
+            listParticipantParamsDto.SortBy = Participants.SORT_BY_END_DATE;
 
             var reviews = new HashSet<int>();
             var participantsFound = new List<ParticipantDTO>();
@@ -1310,7 +1310,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                 {
                     // Not-started reviews with a parent (ParentReviewId other than -1) are
                     // sub-reviews and are left out.
-                    if (participant.ReviewDTO.Status == ReviewStatus.NotStarted && participant.ReviewDTO.ParentReviewId != -1)
+                    if (participant.ReviewDTO.Status == StatusCodes.STATUS_REVIEW_NOT_STARTED && participant.ReviewDTO.ParentReviewId != -1)
                         continue;
                     reviews.Add(participant.ReviewId);
                     participantsFound.Add(participant);
@@ -1322,7 +1322,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             {
                 if (!reviews.Contains(participant.ReviewId))
                 {
-                    if (participant.ReviewDTO.Status == ReviewStatus.NotStarted && participant.ReviewDTO.ParentReviewId != -1)
+                    if (participant.ReviewDTO.Status == StatusCodes.STATUS_REVIEW_NOT_STARTED && participant.ReviewDTO.ParentReviewId != -1)
                         continue;
                     if (bsMgr.HasTakeControlOfReviewRight(loginContext, participant.ReviewId) || bsMgr.HasParticipantRight(loginContext, participant.ReviewId, loginContext.SubjectId, 0, RoleName.DoReview))
                     {
@@ -1355,7 +1355,7 @@ namespace Selnomex.Tara.TaraWeb.Main
         {
             var listReviewDto = new ListReviewDTO();
             listReviewDto.ParentReviewId = -1;
-            listReviewDto.ReviewType = ReviewType.Review;
+            listReviewDto.ReviewType = Reviews.REVIEWTYPE_REVIEW;
 
             if (!allWorkgroups)
             {
@@ -1370,26 +1370,26 @@ namespace Selnomex.Tara.TaraWeb.Main
             else
             {
                 var reviewStatusList = new List<string>();
-                // "Not started" also covers hidden and cclePaused reviews.
+                // "Not started" also covers on-hold and starting reviews.
                 if (notStarted)
                 {
-                    reviewStatusList.Add(ReviewStatus.NotStarted);
-                    reviewStatusList.Add(ReviewStatus.Hidden);
-                    reviewStatusList.Add(ReviewStatus.cclePaused);
+                    reviewStatusList.Add(StatusCodes.STATUS_REVIEW_NOT_STARTED);
+                    reviewStatusList.Add(StatusCodes.STATUS_REVIEW_ON_HOLD);
+                    reviewStatusList.Add(StatusCodes.STATUS_REVIEW_STARTING);
                 }
                 if (inProgress)
                 {
-                    // "In progress" also covers drafts.
-                    reviewStatusList.Add(ReviewStatus.InProgress);
-                    reviewStatusList.Add(ReviewStatus.InDraft);
+                    // "In progress" also covers overdue reviews.
+                    reviewStatusList.Add(StatusCodes.STATUS_REVIEW_IN_PROGRESS);
+                    reviewStatusList.Add(StatusCodes.STATUS_REVIEW_OVERDUE);
                 }
                 if (closed)
                 {
-                    reviewStatusList.Add(ReviewStatus.Closed);
+                    reviewStatusList.Add(StatusCodes.STATUS_REVIEW_CLOSED);
                 }
                 if (completed)
                 {
-                    reviewStatusList.Add(ReviewStatus.Completed);
+                    reviewStatusList.Add(StatusCodes.STATUS_REVIEW_COMPLETED);
                 }
                 // With every status checkbox off, an empty status array is sent to the service.
                 listReviewDto.Status = reviewStatusList.ToArray();
@@ -1518,37 +1518,37 @@ namespace Selnomex.Tara.TaraWeb.Main
             {
                 listParticipantParams.WorkgroupId = _loginContext.WorkgroupId;
             }
-            // InProgress and InDraft reviews are always included. Closed and Completed reviews are
+            // In-progress and overdue reviews are always included. Closed and completed reviews are
             // added only when chk_ClosedReviews is checked.
-            reviewStatuses.Add(ReviewStatus.InProgress);
-            reviewStatuses.Add(ReviewStatus.InDraft);
+            reviewStatuses.Add(StatusCodes.STATUS_REVIEW_IN_PROGRESS);
+            reviewStatuses.Add(StatusCodes.STATUS_REVIEW_OVERDUE);
             if (chk_ClosedReviews.Checked)
             {
-                reviewStatuses.Add(ReviewStatus.Closed);
-                reviewStatuses.Add(ReviewStatus.Completed);
+                reviewStatuses.Add(StatusCodes.STATUS_REVIEW_CLOSED);
+                reviewStatuses.Add(StatusCodes.STATUS_REVIEW_COMPLETED);
             }
             listParticipantParams.ReviewStatus = reviewStatuses.ToArray();
             if (chk_ParticipantInProgress.Checked)
             {
-                // The participant "in progress" filter also includes CyclePaused.
-                statuses.Add(ParticipantStatus.InProgress);
-                statuses.Add(ParticipantStatus.CyclePaused);
+                // The participant "in progress" filter also includes offline participants.
+                statuses.Add(StatusCodes.STATUS_PARTICIPANT_IN_PROGRESS);
+                statuses.Add(StatusCodes.STATUS_PARTICIPANT_OFFLINE);
             }
             if (chk_ParticipantNotStarted.Checked)
             {
-                statuses.Add(ParticipantStatus.NotStarted);
+                statuses.Add(StatusCodes.STATUS_PARTICIPANT_NOT_STARTED);
             }
             if (chk_ParticipantCompleted.Checked)
             {
-                statuses.Add(ParticipantStatus.Completed);
+                statuses.Add(StatusCodes.STATUS_PARTICIPANT_COMPLETED);
             }
             listParticipantParams.Status = statuses.ToArray();
 
             listParticipantParams.IncludeReviewDto = true;
             listParticipantParams.IncludeOwnerDto = true;
             listParticipantParams.IncludeDocumentFormatName = true;
-            listParticipantParams.ReviewType = ReviewType.Review;
-            listParticipantParams.SortBy = Sort.ReviewEndDate;
+            listParticipantParams.ReviewType = Reviews.REVIEWTYPE_REVIEW;
+            listParticipantParams.SortBy = Participants.SORT_BY_END_DATE;
             var participants = _bsMgr.ListParticipantsBySubject(_loginContext, listParticipantParams);
 
             // Multiphase flows and reviews the user owns are removed, so the owner tab alone shows

@@ -29,7 +29,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             _isMonitorSource = new Lazy<bool>(() => bsMgr.IsWorkgroupMonitor(loginContext));
             _isSysAdminSource = new Lazy<bool>(() => bsMgr.IsSysAdmin(loginContext));
             _isWgAdminSource = new Lazy<bool>(() => bsMgr.HasRequiredPermission(loginContext, "Workgroup", null, "WORKGROUPADMIN"));
-            _enterAnyReviewSource = new Lazy<bool>(() => bsMgr.IsPermittedByConfiguration(loginContext, BSInterface.Configs.ObjectType.Workgroup, 1, "EnterAnyReview"));
+            _enterAnyReviewSource = new Lazy<bool>(() => bsMgr.IsPermittedByConfiguration(loginContext, BSInterface.Configs.ObjectType.WORKGROUP, 1, "EnterAnyReview"));
         }
     }
     public class LeftMenu : Code.TaraPage
@@ -118,7 +118,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             // review creation outside of taskgroups? 
             // then disable the New Review options
 			if(_appMgr.TaskGroupsForReviewEnabled(_loginContext) && !_loginContext.WorkgroupDTO.IsTaskgroup &&
-                _bsMgr.IsPermittedByConfiguration(_loginContext, BSInterface.Configs.ObjectType.Workgroup, 1, "CreateReviewOnlyInTaskgroups"))
+                _bsMgr.IsPermittedByConfiguration(_loginContext, BSInterface.Configs.ObjectType.WORKGROUP, 1, "CreateReviewOnlyInTaskgroups"))
 			{
 				// Hide the New Review menu options
 				li_NewReview.Visible = false;

@@ -176,7 +176,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			_sysAdminMode = _bsMgr.IsSysAdmin(_loginContext);
             _monitorMode = _bsMgr.IsWorkgroupMonitor(_loginContext);
             _wgAdminMode = _bsMgr.HasRequiredPermission(_loginContext, "Workgroup", _loginContext.WorkgroupRole, "WORKGROUPADMIN"); // CR 761
-            _EnterAnyReview = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Global, 1, "EnterAnyReview");
+            _EnterAnyReview = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnterAnyReview");
 			_isInWorkgroup = _bsMgr.SubjectInWorkgroup(_loginContext, _loginContext.SubjectDTO, _loginContext.WorkgroupId);
 
 			CommonControls.CommentSelector.MakeDefaultCommentSelection(Session, "ReconcileReportAsWord", string.Empty, true, CommonControls.CommentSelector.GetDefaultCommentSelection(_bsMgr, _loginContext));
@@ -212,7 +212,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 				IncludeParticipant = true,
 				IncludeComment = false,
 				IsResetReviewStatus = true,
-				CloneReviewType = CloneReviewType.Normal,
+				CloneReviewType = CloneReviewType.OriginalCopy,
 				ReviewType = "Review"
 			};
 			try
@@ -465,7 +465,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             bool isEnterable = (wr.Dto.Status == "P" || wr.Dto.Status == "O" || wr.Dto.Status == "C" || wr.Dto.Status == "T") && !isParentDeleted;
             participantDto = SetupLnkEnter((HyperLink)e.Item.Cells[4].FindControl("lnk_Enter"), isEnterable, wr, participantDto);
 
-            bool isDisableReviewEdit = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review, _reviewId, "DisableReviewEdit");
+            bool isDisableReviewEdit = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "DisableReviewEdit");
             // When there is no participant at all, the comparison is false, so the close-out
             // button stays hidden.
             bool isAuthor = participantDto?.SubjectId == wr.Dto.OwnerId;
@@ -582,12 +582,12 @@ namespace Selnomex.Tara.TaraWeb.Main
 
             ReviewDTO reviewDto = _bsMgr.GetReview(_loginContext, _reviewId);
             bool isOffline = _bsMgr.IsInOfflineMode();
-            bool reviewFailedDoc = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review, _reviewId, "ReviewFailedDocument");
+            bool reviewFailedDoc = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "ReviewFailedDocument");
 			bool isMonitor = _bsMgr.IsWorkgroupMonitor(_loginContext);
 			bool canTakeControlOfReview = _bsMgr.HasTakeControlOfReviewRight(_loginContext, _reviewId);
 			bool canEnterReview = _bsMgr.HasParticipantRight(_loginContext, _reviewId, _loginContext.SubjectId, 0, "DOREVIEW");
             bool canEnterTemplate = reviewDto.ReviewType == "Template" && _bsMgr.CanEnterReview(_loginContext, _reviewId);
-            bool isDisableReviewEdit = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review, _reviewId, "DisableReviewEdit");
+            bool isDisableReviewEdit = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "DisableReviewEdit");
             bool isOwner = _bsMgr.IsReviewOwner(_loginContext, _reviewId, _loginContext.SubjectId);
 
             ParticipantDTO participantDto;
@@ -782,7 +782,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             ctl_ParticipantSummary.PrintableMode = _printable;
             ctl_ParticipantSummary.ShowSubteamNames = Utils.ShowSubteamNames(_bsMgr, _loginContext, reviewDto, currLoggedInParticipant);
 
-            bool reviewTimeEnabled = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review, _reviewId, "ReviewTime");
+            bool reviewTimeEnabled = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "ReviewTime");
             tr_ReviewTime.Visible = reviewTimeEnabled && !flow.IsMultiphase && !reviewDto.IsTemplate; // "Review Time" does not apply to multi-phase reviews.
             if(flow.IsMultiphase)
             {
@@ -857,7 +857,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
             // can this author create a sub review ?
             var subReviewDisabledInExternalUI = _appMgr.IsTabletModeAllowed(_loginContext);
-            var allowSubReview = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review, _reviewId, "AllowSubReviews") && !subReviewDisabledInExternalUI;
+            var allowSubReview = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "AllowSubReviews") && !subReviewDisabledInExternalUI;
             if (allowSubReview)
             {
                 var allowedWorkgroups = _bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, "AUTHOR", false, true);
@@ -906,7 +906,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
             bool canTakeControlOfReviewVisible = !isAuthor && canTakeControlOfReview;
             bool showEditReview = !isDisableReviewEdit && !hasParent;
-            bool isWorkgroupReviewEditDisabled = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Global, _loginContext.WorkgroupId, "DisableReviewEdit");
+            bool isWorkgroupReviewEditDisabled = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, _loginContext.WorkgroupId, "DisableReviewEdit");
             bool showDeleteReview = GetDeleteReviewLinkVisibility(hasParent, isDisableReviewEdit);
             bool showCreateSubReview = GetCreateSubReviewLinkVisibility(isWorkgroupReviewEditDisabled, allowSubReview);
             pnl_AuthorLinks.Visible = renderAuthorLinks;
@@ -934,13 +934,13 @@ namespace Selnomex.Tara.TaraWeb.Main
 			
 			lnk_ViewEditHistory.NavigateUrl = "EditHistory.aspx?reviewid=" + _reviewId;
 			// The AllowDownload value is read from IntParam1 in the download visibility below.
-			ConfigDTO download = _bsMgr.GetConfiguration(_loginContext, ObjectType.Review, participantDto.ReviewId, "AllowDownload");
+			ConfigDTO download = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, participantDto.ReviewId, "AllowDownload");
 			if (pnl_ReviewerLinks.Visible)
 			{
 				lnk_Status.Visible = canCartographerStartReview && hasAlias && !reviewDto.IsTemplate;
                 lnk_Download.Visible = !_appMgr.IsTabletModeAllowed(_loginContext) && download.IsIntParam1True && !reviewDto.IsTemplate;
 				lnk_Notify.Visible = _bsMgr.CanSendEmailsForReview(_loginContext, participantDto.ReviewId) && 
-					_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review, participantDto.ReviewId, "UserEmailNotify") 
+					_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, participantDto.ReviewId, "UserEmailNotify") 
 					&& hasAlias && !reviewDto.IsTemplate;
                 lnk_ImportAnnotation.Visible = !Request.Browser.IsMobileDevice && _bsMgr.AllowToImportAnnotation(LoginContext, _reviewId);
                 lnk_ImportAnnotation.NavigateUrl = $"~/ManageReview/{_reviewId}/ImportAnnotation";
@@ -986,7 +986,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                 {
                     bool isSimpleDelegationEnabled = _bsMgr.IsSimpleDelegationFeatureLicensedForCurrentUser(_loginContext);
                     // DE21703 - Add disallow delegate configuration to restrict author to delegate the review
-                    bool disallowDelegate = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review, _reviewId, "DisallowDelegate");
+                    bool disallowDelegate = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "DisallowDelegate");
                     bool isReviewDelegated = participantDto.Role == "Delegated";
                     // Simple delegation is refused to owners, to an already delegated participant
                     // and where DisallowDelegate is configured.
@@ -1052,7 +1052,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                 {
                     // && binds tighter than ||, so the owner always qualifies. Other system admins
                     // need both the enter right and EnterAnyReview.
-                    plc_EnterTemplateButton.Visible = _loginContext.SubjectId == reviewDto.OwnerId || _bsMgr.CanEnterReview(_loginContext, _reviewId) && _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Global, 1, "EnterAnyReview");
+                    plc_EnterTemplateButton.Visible = _loginContext.SubjectId == reviewDto.OwnerId || _bsMgr.CanEnterReview(_loginContext, _reviewId) && _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnterAnyReview");
                 }
             }
 			// Templates are entered with participant id 0, without a participant record.
@@ -1238,7 +1238,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             //Create review only in taskgroups and author in current workgroup
             if (workgroup?.IsTaskgroup != true)
             {
-                return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Global, 1, "CreateReviewOnlyInTaskgroups")
+                return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "CreateReviewOnlyInTaskgroups")
                     ? _bsMgr.GetWorkgroup(_loginContext, _loginContext.WorkgroupId).IsTaskgroup && createSubReviewLinkVisibility
                     : createSubReviewLinkVisibility;
             }

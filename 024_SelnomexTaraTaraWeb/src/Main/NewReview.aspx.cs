@@ -629,7 +629,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 				return;
 			}
 
-			bool disableReviewEdit = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW_TYPE, Convert.ToInt32(ddl_ReviewTypeId.SelectedValue), ConfigurationKey.DisableReviewEdit);
+			bool disableReviewEdit = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEWTYPE, Convert.ToInt32(ddl_ReviewTypeId.SelectedValue), ConfigurationKey.DisableReviewEdit);
 			string erroMessage = Resources.NewReview.DisableEditReviewOnReviewType;
 			var canCreateReviewForReviewType = CanCreateReviewForReviewType(disableReviewEdit);
 
@@ -826,7 +826,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 				if (reviewType > 0)
 				{
 					//Get the estimated Review end date based on the default review duration
-					defaultReviewDuration = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW_TYPE, reviewType, ConfigurationKey.DefaultReviewDuration);
+					defaultReviewDuration = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEWTYPE, reviewType, ConfigurationKey.DefaultReviewDuration);
 				}
 				else
 				{
@@ -950,7 +950,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			IEnumerable<XElement> templates = new List<XElement>();
 			try
 			{
-				ConfigDTO config = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW_TYPE, reviewTypeId, ConfigurationKey.ReviewTemplate);
+				ConfigDTO config = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEWTYPE, reviewTypeId, ConfigurationKey.ReviewTemplate);
 				XDocument templateXml = XDocument.Parse(config.TextParam1);
 				templates =
 					from t in templateXml.Descendants("template")
@@ -1532,7 +1532,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			string reviewTemplateType = String.Empty;
 			try
 			{
-				ConfigDTO config = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW_TYPE, reviewTypeId, ConfigurationKey.ReviewTemplate);
+				ConfigDTO config = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEWTYPE, reviewTypeId, ConfigurationKey.ReviewTemplate);
 				if (config == null)
 				{
 					return "";

@@ -63,7 +63,7 @@ namespace Selnomex.Tara.TaraWeb.Main {
 
 			// Only users who may create reviews in the current workgroup can use this page, on the
 			// first load and on every postback.
-			if (!(_bsMgr.HasRequiredPermission(_loginContext, Interface.Acl.ScopeType.WORKGROUP, _loginContext.WorkgroupRole, Interface.Acl.PermissionType.CREATEREVIEW))) {
+			if (!(_bsMgr.HasRequiredPermission(_loginContext, Interface.Authorization.PERMISSION_TYPE_WORKGROUP, _loginContext.WorkgroupRole, Interface.Authorization.PERMISSION_FLAG_CREATEREVIEW))) {
 				throw new Common.TaraUserException(Common.TaraUserExceptionCode.WS_USER_NOT_ALLOWED_TO_PERFORM_OPERATION,
 					Resources.NewReview5.ExMsg1, Resources.NewReview5.ExMsg2 + _loginContext.SubjectId);
 			} // if 
@@ -78,8 +78,8 @@ namespace Selnomex.Tara.TaraWeb.Main {
 				ReviewDto = _bsMgr.GetReview(_loginContext, _reviewId);
 				// Phases can only be added or deleted while the parent has not started or is on
 				// hold.
-				bool statusnoth = ReviewDto.Status == Interface.Reviews.ReviewStatus.NOT_STARTED
-					|| ReviewDto.Status == Interface.Reviews.ReviewStatus.HOLD;
+				bool statusnoth = ReviewDto.Status == Interface.StatusCodes.STATUS_REVIEW_NOT_STARTED
+					|| ReviewDto.Status == Interface.StatusCodes.STATUS_REVIEW_ON_HOLD;
 
 				LoadReviewList();
 
@@ -106,8 +106,8 @@ namespace Selnomex.Tara.TaraWeb.Main {
 			ReviewDto = _bsMgr.GetReview(_loginContext, reviewId);
 			_isAuthor = _loginContext.SubjectId == ReviewDto.OwnerId;
 			_isSysAdmin = _bsMgr.IsSysAdmin(_loginContext);
-			_isWgAdmin = _bsMgr.HasRequiredPermission(_loginContext, Interface.Acl.ScopeType.WORKGROUP, _loginContext.WorkgroupRole, Interface.Acl.PermissionType.WORKGROUPADMIN);
-			_EnterAnyReview = _bsMgr.IsPermittedByConfiguration(_loginContext, Interface.Configs.ObjectType.SYSTEM, 1, Configuration.ConfigEntry.EnterAnyReview);
+			_isWgAdmin = _bsMgr.HasRequiredPermission(_loginContext, Interface.Authorization.PERMISSION_TYPE_WORKGROUP, _loginContext.WorkgroupRole, Interface.Authorization.PERMISSION_FLAG_WORKGROUPADMIN);
+			_EnterAnyReview = _bsMgr.IsPermittedByConfiguration(_loginContext, Interface.Configs.ObjectType.WORKGROUP, 1, Configuration.ConfigEntry.EnterAnyReview);
 
 			lit_BigHeaderMultiPhaseDocument.Text = ReviewDto.Title;
 			lblBigHeaderMultiPhaseDocument.Visible = true;
@@ -156,8 +156,8 @@ namespace Selnomex.Tara.TaraWeb.Main {
 			string status = wr.PreparationStatus;
 			// A preview opens only for fully prepared documents. A failed or pending document
 			// shows an alert instead of navigating.
-			if (!status.Equals(Interface.Documents.PreparationStatus.COMPLETE)) {
-				string statusText = status.Equals(Interface.Documents.PreparationStatus.FAILED) ?
+			if (!status.Equals(Interface.StatusCodes.STATUS_QUEUE_COMPLETE)) {
+				string statusText = status.Equals(Interface.StatusCodes.STATUS_QUEUE_FAILED) ?
 					Resources.EditReview.CustomResource6 :Resources.EditReview.CustomResource7;
 				previewButton.Attributes["onclick"] = "alert(" + Common.Utils.QuoteForJavascript(Resources.EditReview.CustomResource12 +
                     statusText) + ");return false;";
@@ -259,15 +259,15 @@ namespace Selnomex.Tara.TaraWeb.Main {
 				Interface.DTOs.ParticipantDTO participantDto = new Interface.DTOs.ParticipantDTO();
 				participantDto.ReviewId = reviewId;
 				participantDto.SubjectId = _loginContext.SubjectId;
-				participantDto.Status = Interface.Participants.ParticipantStatus.OWNER;
+				participantDto.Status = Interface.StatusCodes.STATUS_PARTICIPANT_OWNER;
 				participantDto.Role = _bsMgr.GetConfiguration(_loginContext, Interface.Configs.ObjectType.REVIEW,
-					reviewId, Interface.Configs.ConfigEntry.OwnerDefaultRole).StringParam1;
+					reviewId, Interface.Configs.CONFIG_OWNER_DEFAULT_ROLE).StringParam1;
 
 				// The new owner copies the review-zone role of the parent's owner. If the parent
 				// has no owner entry, the role stays unset.
 				Interface.DTOs.ParticipantDTO[] participants = _bsMgr.ListParticipants(_loginContext, _reviewId, false);
 				foreach(Interface.DTOs.ParticipantDTO p in participants) {
-					if (p.Status == Interface.Participants.ParticipantStatus.OWNER) {
+					if (p.Status == Interface.StatusCodes.STATUS_PARTICIPANT_OWNER) {
 						participantDto.ReviewZoneRole = p.ReviewZoneRole;
 						break;
 					}
@@ -286,9 +286,9 @@ namespace Selnomex.Tara.TaraWeb.Main {
 				Interface.DTOs.ReviewDTO parentReview = _bsMgr.GetReview(_loginContext, _reviewId);
 				// Once the parent is running, its end date becomes its start plus the sum of all
 				// phase durations. For example, phases of 2 and 3 days end 5 days after the start.
-				if (parentReview.Status != Interface.Reviews.ReviewStatus.NOT_STARTED &&
-					parentReview.Status != Interface.Reviews.ReviewStatus.STARTING &&
-					parentReview.Status != Interface.Reviews.ReviewStatus.HOLD) {
+				if (parentReview.Status != Interface.StatusCodes.STATUS_REVIEW_NOT_STARTED &&
+					parentReview.Status != Interface.StatusCodes.STATUS_REVIEW_STARTING &&
+					parentReview.Status != Interface.StatusCodes.STATUS_REVIEW_ON_HOLD) {
 					Interface.DTOs.ReviewDTO[] childs = Code.WebUtils.ListChildReviews(_bsMgr, _loginContext, _reviewId);
 					int newDuration = 0;
 					foreach (Interface.DTOs.ReviewDTO r in childs)
@@ -309,7 +309,7 @@ namespace Selnomex.Tara.TaraWeb.Main {
 		private void CreateReviewOptions(int childReviewId) {
 			// get all review options for the parent ...
 			Interface.DTOs.SettingsDTO templ = new Interface.DTOs.SettingsDTO();
-			templ.RefObjectType = Interface.DTOs.Const.SettingsObjectStrings.REVIEW;
+			templ.RefObjectType = Interface.SystemSettings.OBJECT_TYPE_REVIEW;
 			templ.RefObjectId = _reviewId;
 
 			Interface.DTOs.SettingsDTO[] reviewOptions = _bsMgr.ListSettings(_loginContext, templ, 0, -1);
@@ -349,7 +349,7 @@ namespace Selnomex.Tara.TaraWeb.Main {
 
 			// The child's settings are deleted before saving. Otherwise the copies would sit next
 			// to the defaults created with the phase.
-			_bsMgr.DeleteSettings(_loginContext, Interface.DTOs.Const.SettingsObjectStrings.REVIEW, childReviewId, null);
+			_bsMgr.DeleteSettings(_loginContext, Interface.SystemSettings.OBJECT_TYPE_REVIEW, childReviewId, null);
 			_bsMgr.SaveSettings(_loginContext, (Interface.DTOs.SettingsDTO[])r.ToArray(typeof(Interface.DTOs.SettingsDTO)), false);
 		} // CreateReviewOptions
 

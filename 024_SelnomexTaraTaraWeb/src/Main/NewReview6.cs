@@ -39,7 +39,7 @@ namespace Selnomex.Tara.TaraWeb.Main {
 			lnk_ControlPanel.NavigateUrl = "ManageReview.aspx?reviewid=" + _reviewId;
 
 
-			if(! (_bsMgr.HasRequiredPermission(_loginContext, Interface.Acl.ScopeType.WORKGROUP, _loginContext.WorkgroupRole, Interface.Acl.PermissionType.CREATEREVIEW)) ) {
+			if(! (_bsMgr.HasRequiredPermission(_loginContext, Interface.Authorization.PERMISSION_TYPE_WORKGROUP, _loginContext.WorkgroupRole, Interface.Authorization.PERMISSION_FLAG_CREATEREVIEW)) ) {
 				throw new Common.TaraUserException(Common.TaraUserExceptionCode.WS_USER_NOT_ALLOWED_TO_PERFORM_OPERATION,
 					Resources.NewReview5.ExMsg1, Resources.NewReview5.ExMsg2 + _loginContext.SubjectId);
 			} // if 
@@ -69,20 +69,20 @@ namespace Selnomex.Tara.TaraWeb.Main {
 			lnk_ControlPanel.ToolTip = Resources.NewReview6.ReviewControlPanelLinkToolTip;
 
 			switch (reviewDto.Status) {
-				case Interface.Reviews.ReviewStatus.NOT_STARTED:
+				case Interface.StatusCodes.STATUS_REVIEW_NOT_STARTED:
 				// A review that has not started is shown with the same on-hold notice as a held
 				// one.
-				case Interface.Reviews.ReviewStatus.HOLD:
+				case Interface.StatusCodes.STATUS_REVIEW_ON_HOLD:
 					lbl_OnHold.Visible = true;
 					break;
 
-				case Interface.Reviews.ReviewStatus.STARTING:
+				case Interface.StatusCodes.STATUS_REVIEW_STARTING:
 					lbl_Starting.Visible = true;
 				    break;
-				case Interface.Reviews.ReviewStatus.PAUSE:
-				case Interface.Reviews.ReviewStatus.OPEN:
-				case Interface.Reviews.ReviewStatus.CLOSED:
-				case Interface.Reviews.ReviewStatus.TEMPLATE:
+				case Interface.StatusCodes.STATUS_REVIEW_IN_PROGRESS:
+				case Interface.StatusCodes.STATUS_REVIEW_OVERDUE:
+				case Interface.StatusCodes.STATUS_REVIEW_CLOSED:
+				case Interface.StatusCodes.STATUS_REVIEW_COMPLETED:
 					lbl_ReviewStarted.Visible = true;
 					Interface.IReviewFlow reviewFlow = _bsMgr.GetReviewFlow(reviewDto.ReviewFlow);
 
@@ -93,11 +93,11 @@ namespace Selnomex.Tara.TaraWeb.Main {
 													  "&participantid=" + participantDto.ObjectId;
 					} else {
 						Interface.DTOs.ListReviewDTO criteria = new Interface.DTOs.ListReviewDTO();
-						criteria.ReviewType = Interface.DTOs.Const.ReviewTypeStrings.Review;
+						criteria.ReviewType = Interface.Reviews.REVIEWTYPE_REVIEW;
 						criteria.ParentReviewId = reviewDto.ObjectId;
-						// Only phases in PAUSE status are considered. With descending sort, the
+						// Only phases in progress are considered. With descending sort, the
 						// first entry is taken.
-						criteria.Status = new[] { Interface.Reviews.ReviewStatus.PAUSE };
+						criteria.Status = new[] { Interface.StatusCodes.STATUS_REVIEW_IN_PROGRESS };
 						criteria.SortBy = (int)Common.SortOrder.Modifier.DESCENDING;
 						Interface.DTOs.ReviewDTO[] activePhases = _bsMgr.ListReviews(_loginContext, criteria);
 
@@ -147,12 +147,12 @@ namespace Selnomex.Tara.TaraWeb.Main {
 	    /// </summary>
 	    private bool AllDocumentPrepared() {
 	        var showFailed = _bsMgr.IsPermittedByConfiguration(_loginContext, Interface.Configs.ObjectType.REVIEW,
-	            _reviewId, Interface.Configs.ConfigEntry.ReviewFailedDocument);
+	            _reviewId, Interface.Configs.CONFIG_REVIEW_FAILED_DOCUMENT);
             var docs = _bsMgr.ListDocuments(_loginContext, _reviewId, true, true);
             return docs.Any() && (showFailed
-                ? docs.All(d => d.ConvertStatus.Equals(Interface.Documents.PreparationStatus.COMPLETE)
-                                || d.ConvertStatus.Equals(Interface.Documents.PreparationStatus.FAILED))
-                : docs.All(d => d.ConvertStatus.Equals(Interface.Documents.PreparationStatus.COMPLETE)));
+                ? docs.All(d => d.ConvertStatus.Equals(Interface.StatusCodes.STATUS_QUEUE_COMPLETE)
+                                || d.ConvertStatus.Equals(Interface.StatusCodes.STATUS_QUEUE_FAILED))
+                : docs.All(d => d.ConvertStatus.Equals(Interface.StatusCodes.STATUS_QUEUE_COMPLETE)));
         } // AllDocumentPrepared
 
 

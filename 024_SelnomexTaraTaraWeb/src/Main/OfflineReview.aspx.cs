@@ -86,7 +86,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			// failed documents, so every row can be matched.
 			_documents = _bsMgr.ListDocuments( _loginContext, _reviewId, true, true ).ToList();
 
-			ConfigDTO config = _bsMgr.GetConfiguration( _loginContext, ObjectType.Review, _reviewId, "AllowDownload" );
+			ConfigDTO config = _bsMgr.GetConfiguration( _loginContext, ObjectType.REVIEW, _reviewId, "AllowDownload" );
 			bool isViewStatusAllowed = CheckIfViewStatusAllowed( reviewDto.Status );
 			// An outsider has no participant record, so the status tab stays disabled for them.
 			bool isOutsider = _participantId == 0; // outsider review, participant id is 0.
@@ -166,7 +166,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			//populate button panel
 			if ( tabId.Equals( TabDownload ) )
 			{
-				bool downloadFailedDocument = _bsMgr.IsPermittedByConfiguration( _loginContext, ObjectType.Review, _reviewId, "ReviewFailedDocument" );
+				bool downloadFailedDocument = _bsMgr.IsPermittedByConfiguration( _loginContext, ObjectType.REVIEW, _reviewId, "ReviewFailedDocument" );
 				bool showFailedDocument = downloadFailedDocument;
 				DocumentDTO[] docs = _bsMgr.ListDocuments( _loginContext, _reviewId, false, showFailedDocument );
 				bool isAnyDocuments = false;

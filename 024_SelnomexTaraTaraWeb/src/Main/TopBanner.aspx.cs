@@ -153,13 +153,13 @@ namespace Selnomex.Tara.TaraWeb.Main
 						"clientScript", "<script>JustLogin(" + Utils.QuoteForJavascript(Server.UrlEncode(messageDivString)) + ");</script>");
 				}
 
-				ConfigDTO configCommentLocation = _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "CommentLocation");
+				ConfigDTO configCommentLocation = _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "CommentLocation");
 				if (configCommentLocation != null)
 					_commentLocation = configCommentLocation.StringParam1;
 				else
 					_commentLocation = "right";
 
-				ConfigDTO configInlineEditing = _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "InlineEditing");
+				ConfigDTO configInlineEditing = _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "InlineEditing");
 				if (configInlineEditing != null)
 				{
 					_inlineEditing = configInlineEditing.StringParam1;
@@ -168,7 +168,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 				offlinebanner.Visible = false;
 
 				// Determine whether users has the authorization to display the user setting button
-				bool isPermitted = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "UserPreferences");
+				bool isPermitted = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "UserPreferences");
 				if (isPermitted)
 				{
                     AdminUserSettings.Visible = true;
@@ -231,7 +231,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 							if (paraId == null)
 								paraId = "";
 
-							ConfigDTO configDTO = _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "AllowPdfReview");
+							ConfigDTO configDTO = _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "AllowPdfReview");
 
 							bool isCorrectChromeOlc = false;
 							bool useOlc = false;
@@ -607,7 +607,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
 		private ConfigDTO GetDefaultPdfReview()
 		{
-			return _bsMgr.GetConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "AllowPdfReview");
+			return _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "AllowPdfReview");
 		}
 
         protected void Logout_Click(object sender, EventArgs e) 

@@ -151,7 +151,7 @@ namespace Selnomex.Tara.TaraWeb.Public
             // The support address is read from the global configuration using the login context,
             // so this path expects a logged-in session.
             string recipientMailAddress = _bsMgr.GetConfiguration(_loginContext,
-                BSInterface.Configs.ObjectType.GLOBAL,
+                BSInterface.Configs.ObjectType.SUBJECT,
                 _loginContext.SubjectId, "SupportMailAddress")
                 .StringParam1;
             _bsMgr.SendGeneralEmail("Support", txt_MailAddress.Text, txt_Fullname.Text,

@@ -460,7 +460,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 			//load the Reason options for Accept or Reject
 			if (_mode.Equals(CommentMode.ACCEPT))
             {
-                string defaultAcceptReason = _bsMgr.ReviewDefaultReason(this._loginContext,ReasonCode.ACCEPT.ToString(),this._controller.ReviewId);
+                string defaultAcceptReason = _bsMgr.ReviewDefaultReason(this._loginContext,ReasonCode.A.ToString(),this._controller.ReviewId);
 
 				cbo_Reason.DataSource = _bsMgr.GetAcceptCommentReasons(this._loginContext, this._controller.ReviewId);
 				cbo_Reason.DataBind();
@@ -484,7 +484,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 			}
 			else if (_mode.Equals(CommentMode.REJECT))
             {
-                string defaultRejectReason = _bsMgr.ReviewDefaultReason(this._loginContext, ReasonCode.REJECT.ToString(), this._controller.ReviewId);
+                string defaultRejectReason = _bsMgr.ReviewDefaultReason(this._loginContext, ReasonCode.C.ToString(), this._controller.ReviewId);
 
                 cbo_Reason.DataSource = _bsMgr.GetCloseCommentReasons(this._loginContext, this._controller.ReviewId);
                 cbo_Reason.DataBind();

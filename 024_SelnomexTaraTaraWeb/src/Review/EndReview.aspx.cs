@@ -158,7 +158,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                     }
 				}
 
-				ForceParticipantStatus = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, BSInterface.Configs.ObjectType.GLOBAL, ReviewId, "ForceParticipantStatus");
+				ForceParticipantStatus = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, BSInterface.Configs.ObjectType.REVIEW, ReviewId, "ForceParticipantStatus");
 
 				if (((EndReviewFlag.IsReviewOwner || EndReviewFlag.ReviewCompleted || ParticipantId == 0) || ForceParticipantStatus == false))
 				{

@@ -326,7 +326,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 		{
 			return participantDto.SubjectId == _loginContext.SubjectId
 				&& _bsMgr.IsSysAdmin(_loginContext)
-				&& _bsMgr.IsPermittedByConfiguration(_loginContext, BSInterface.Configs.ObjectType.SYSTEM_CATEGORY_PERMITTED_ACTIONS, 1, "EnterAnyReview")
+				&& _bsMgr.IsPermittedByConfiguration(_loginContext, BSInterface.Configs.ObjectType.WORKGROUP, 1, "EnterAnyReview")
 				&& !_bsMgr.SubjectInWorkgroup(_loginContext, _loginContext.SubjectDTO, _loginContext.WorkgroupId);
 		}
 

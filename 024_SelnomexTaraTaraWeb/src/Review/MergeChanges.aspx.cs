@@ -120,7 +120,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 			} 
 			else
 			{
-				string code = _bsMgr.ReviewDefaultReason(_loginContext, ReasonCode.ACCEPTCOMMENT.ToString(), _controller.ReviewId);
+				string code = _bsMgr.ReviewDefaultReason(_loginContext, ReasonCode.A.ToString(), _controller.ReviewId);
 
 				cbo_Reason.DataSource = _bsMgr.GetAcceptCommentReasons(_loginContext, _controller.ReviewId);
 				cbo_Reason.DataBind();
@@ -391,7 +391,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 				D.SubjectDTO conflictUser = _bsMgr.GetSubject(_loginContext, conflictComment.SubjectId, false);
 				_conflictDate = _appMgr.FormatDateForDisplay(_loginContext, conflictComment.CreateDate, true);
 				_conflictUserName = conflictUser.FullName;
-				_conflictType = ThreadDTOWrapper.GetCommentTypeDesc(conflictComment, true, _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.SYSTEM, _controller.ReviewId, "CommentNumber"));
+				_conflictType = ThreadDTOWrapper.GetCommentTypeDesc(conflictComment, true, _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, _controller.ReviewId, "CommentNumber"));
 			}
 			if (_refreshMergeResult)
 			{
@@ -458,7 +458,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 							commentDTO = _bsMgr.GetComment(_loginContext, commentDTO.ObjectId);
 						}
 						commentDTO.Status = "M";
-						commentDTO.ReconcileText = _bsMgr.ReviewDefaultReason(_loginContext, ReasonCode.MERGEDITEMS.ToString(), _controller.ReviewId);
+						commentDTO.ReconcileText = _bsMgr.ReviewDefaultReason(_loginContext, ReasonCode.M.ToString(), _controller.ReviewId);
 						_bsMgr.SaveComment(_loginContext, commentDTO, true);
 						// keep track of this one
 						conflictComments.Add(commentDTO);
@@ -493,7 +493,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 				mergeComment.OriginalText = _sessionStuff.originalText;
 				mergeComment.CategoryText = cbo_commentCategoryText.SelectedValue;
 				mergeComment.ReviewerCategoryText = cbo_commentCategoryText.SelectedValue;
-				mergeComment.CommentText = _bsMgr.ReviewDefaultReason(_loginContext, ReasonCode.MERGECOMMENT.ToString(), _controller.ReviewId);
+				mergeComment.CommentText = _bsMgr.ReviewDefaultReason(_loginContext, ReasonCode.MC.ToString(), _controller.ReviewId);
 				mergeComment.IsNewCommentFromMerge = true;
                 // The pause separates the new comment's create date from the just-merged source
                 // comments, since comments are ordered by create date.

@@ -187,7 +187,7 @@ namespace Selnomex.Tara.TaraWeb.Review
       //
       // display / hide navigator
       _HideNavigator = _bsMgr.IsPermittedByConfiguration(_loginContext, 
-        ObjectType.Review, _controller.ReviewId, "HideReviewNavigatorForPDF")
+        ObjectType.REVIEW, _controller.ReviewId, "HideReviewNavigatorForPDF")
         && _controller.FileFormatDTO.FormatName == "PDF" && !_controller.AllowPdfAsImageReview;
 
       // A minimised or denied navigation pane hides the navigator whatever the PDF setting says.

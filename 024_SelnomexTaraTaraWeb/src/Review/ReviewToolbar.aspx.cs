@@ -84,7 +84,7 @@ namespace Selnomex.Tara.TaraWeb.Review
             // FormatException.
             ct_CountDownTimer.CountDownTimerRefreshPeriod = Convert.ToInt32(_appMgr.ServerConfig.GetConfig("Tara.Review.CountDownTimerRefreshPeriod")) * 1000;
             ct_CountDownTimer.ReviewStatus = review.Status;
-            if (_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Review, _controller.ReviewId, "AllowReviewCountDownTimer") && !_bsMgr.IsInOfflineMode())
+            if (_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, _controller.ReviewId, "AllowReviewCountDownTimer") && !_bsMgr.IsInOfflineMode())
                 ct_CountDownTimer.ShowCountDownTimer = true;
             else
                 ct_CountDownTimer.ShowCountDownTimer = false;
@@ -119,7 +119,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 
             btn_Settings.Visible = false;
             btn_Help.Visible = false;
-            bool userPreferencesPermitted = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.Subject, _loginContext.SubjectId, "UserPreferences");
+            bool userPreferencesPermitted = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "UserPreferences");
             if (userPreferencesPermitted)
             {
                 btn_Settings.Visible = true;
@@ -147,7 +147,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                 // The control panel is hidden in OEM mode.
                 btn_ControlPanel.Visible = !_appMgr.IsOemMode;
 
-                ConfigDTO downloadConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.Review, _controller.ReviewId, "AllowDownload");
+                ConfigDTO downloadConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, _controller.ReviewId, "AllowDownload");
                 // Starting value for original-document download. It needs the review's
                 // AllowDownload config, and the format must render as HTML or the PDF must be
                 // reviewed as images. Every later check can only set it to false, so new

@@ -121,7 +121,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                 
                 btn_ControlPanel.Visible = !this._appMgr.IsOemMode;
       
-                ConfigDTO config = this._bsMgr.GetConfiguration(_loginContext, ObjectType.Review, _controller.ReviewId, "AllowDownload");
+                ConfigDTO config = this._bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, _controller.ReviewId, "AllowDownload");
                 // Download of the original starts out allowed only when the review's AllowDownload
                 // setting is on and the format has an HTML download or PDF-as-image review is
                 // allowed. The checks below can only turn it off.

@@ -130,10 +130,10 @@ namespace Selnomex.Tara.TaraWeb.Review
                     paragraphIdCommentNumber = GetLocalResourceObject("ParaId").ToString() + " " + paragraphIdClear;
                 }
 
-                if (contextSearchDTO.ContextType == ContextType.Standard ||
-                    contextSearchDTO.ContextType == ContextType.Reply ||
-                    contextSearchDTO.ContextType == ContextType.Resolved ||
-                    contextSearchDTO.ContextType == ContextType.Delete)
+                if (contextSearchDTO.ContextType == ContextType.Comment ||
+                    contextSearchDTO.ContextType == ContextType.CommentReply ||
+                    contextSearchDTO.ContextType == ContextType.Reconcile ||
+                    contextSearchDTO.ContextType == ContextType.ProposedChanges)
                 {
                     if (contextSearchDTO.ParagraphId == "-1")
                     {
@@ -144,7 +144,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                         paragraphIdCommentNumber = paragraphIdCommentNumber + " " + GetLocalResourceObject("Comment").ToString() + " " + contextSearchDTO.CommentNumber.ToString();
                     }
 
-                    if (contextSearchDTO.ContextType == ContextType.Reply)
+                    if (contextSearchDTO.ContextType == ContextType.CommentReply)
                     {
                         paragraphIdCommentNumber = paragraphIdCommentNumber + " " + GetLocalResourceObject("Reply").ToString();
                     }

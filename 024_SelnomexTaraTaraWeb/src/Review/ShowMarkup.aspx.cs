@@ -1012,7 +1012,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                     // in foreign zones, for comments reconciled by the master review subject, and
                     // for comments already published to master.
                     bool reopenEnabled = _bsMgr.IsPermittedByConfiguration(_loginContext,
-                        ObjectType.T_PARTICIPANT, _reviewId, "ReOpenComment");
+                        ObjectType.REVIEW, _reviewId, "ReOpenComment");
                     LinkButton lnk_ReOpen = (LinkButton)repItem.FindControl("lnk_ReOpen");
                     if ((_controller.IsReviewZoneEnabled &&
                          threadHead.ParagraphId != null &&
@@ -1107,7 +1107,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                         //offline client can delete comment if its own comment
                         bool deleteIsShow = isOffline && comment.ObjectId > nextObjectId;
                         bool canDeleteComments = _bsMgr.IsPermittedByConfiguration(_loginContext,
-                            ObjectType.T_WORKGROUP, _loginContext.WorkgroupDTO.ObjectId, "DeleteComments");
+                            ObjectType.WORKGROUP, _loginContext.WorkgroupDTO.ObjectId, "DeleteComments");
                         bool isSubReviewComment = comment.SubReviewCommentId != 0;
 
                         LinkButton lnk_Delete_Temp =
@@ -1568,7 +1568,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                         CommentCtrl.CommentMode.EDIT);
                 }
                 else if (cmd.Equals("Delete") && _bsMgr.IsPermittedByConfiguration(_loginContext,
-                    ObjectType.T_WORKGROUP, _loginContext.WorkgroupDTO.ObjectId, "DeleteComments"))
+                    ObjectType.WORKGROUP, _loginContext.WorkgroupDTO.ObjectId, "DeleteComments"))
                 {
                     int commentId = int.Parse((string)e.CommandArgument);
                     DeleteComment(commentId);
@@ -1611,7 +1611,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                         CommentCtrl.CommentMode.EDIT);
                 }
                 else if (cmd.Equals("Delete") && _bsMgr.IsPermittedByConfiguration(_loginContext,
-                    ObjectType.T_WORKGROUP, _loginContext.WorkgroupDTO.ObjectId, "DeleteComments"))
+                    ObjectType.WORKGROUP, _loginContext.WorkgroupDTO.ObjectId, "DeleteComments"))
                 {
                     DeleteComment(commentId);
                 }
@@ -2171,7 +2171,7 @@ namespace Selnomex.Tara.TaraWeb.Review
             try
             {
                 if (_bsMgr.IsPermittedByConfiguration(_loginContext,
-                    ObjectType.T_WORKGROUP, _loginContext.WorkgroupDTO.ObjectId, "DeleteComments"))
+                    ObjectType.WORKGROUP, _loginContext.WorkgroupDTO.ObjectId, "DeleteComments"))
                 {
                     CommentDTO commentDTO = _bsMgr.GetComment(_loginContext, commentId);
                     _bsMgr.DeleteComment(_loginContext, commentId);

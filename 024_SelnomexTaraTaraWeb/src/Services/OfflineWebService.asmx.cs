@@ -194,17 +194,17 @@ namespace Selnomex.Tara.TaraWeb.Services
                 if (commentDTOs.Count > 0)
                 {
                     OfflineReviewCommentSyncError commentValidationError = GetBsInterface().ValidateComment(loginContext, commentDTOs);
-                    if (commentValidationError == OfflineReviewCommentSyncError.NoError)
+                    if (commentValidationError == OfflineReviewCommentSyncError.NONE)
                     {
                         retSave = GetBsInterface().SaveComment(loginContext, commentDTOs);
                     }
-                    else if (commentValidationError == OfflineReviewCommentSyncError.MissingParagraphId)
+                    else if (commentValidationError == OfflineReviewCommentSyncError.PARAGRAPH_ID_NOT_FOUND)
                     {
                         var strErrorMessage = Resources.OfflineWebService.FailedToSyncCommentBecauseOfCommentParagraphIdMissing;
                         log.Error("(Document ID : " + strErrorMessage + ") " + Resources.OfflineWebService.FailedToSyncCommentBecauseOfCommentParagraphIdMissing + " " + Resources.OfflineWebService.ErrorMessage + " Success value = 0");
-                        return new { success = false, errorType = OfflineReviewCommentSyncError.MissingParagraphId.ToString(), message = strErrorMessage };
+                        return new { success = false, errorType = OfflineReviewCommentSyncError.PARAGRAPH_ID_NOT_FOUND.ToString(), message = strErrorMessage };
                     }
-                    else if (commentValidationError == OfflineReviewCommentSyncError.EditZoneAndReviewZoneError || commentValidationError == OfflineReviewCommentSyncError.OverlappingCommentError)
+                    else if (commentValidationError == OfflineReviewCommentSyncError.EDITZONE_ERROR || commentValidationError == OfflineReviewCommentSyncError.REVIEWZONE_ERROR)
                     {
                         var strErrorMessage = Resources.OfflineWebService.FailedToSyncCommentBecauseOfEditZoneAndReviewZoneError;
                         log.Error("(Document ID : " + strErrorMessage + ") " + Resources.OfflineWebService.FailedToSyncCommentBecauseOfEditZoneAndReviewZoneError + " " + Resources.OfflineWebService.ErrorMessage + " Success value = 0");

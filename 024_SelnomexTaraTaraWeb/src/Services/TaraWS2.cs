@@ -826,7 +826,7 @@ namespace Selnomex.Tara.TaraWeb.Services
          cfp.DocumentDTO = bsInterface.GetDocument(loginContext, pluginContext.DocumentId, pluginContext.ReviewId);
          cfp.ReviewDTO = bsInterface.GetReview(loginContext, pluginContext.ReviewId);
          ConfigDTO configDTO0 = bsInterface.GetConfiguration(
-            loginContext, ObjectType.Review, pluginContext.ReviewId, "AllowDownload");
+            loginContext, ObjectType.REVIEW, pluginContext.ReviewId, "AllowDownload");
 
          cfp.PluginMode = pluginContext.Mode.ToString();
 
@@ -1010,7 +1010,7 @@ namespace Selnomex.Tara.TaraWeb.Services
                isActiveReviewOrOpenForm && rolePermissionSet.ContainsFlag("COMMENT"));
 
             bool reOpenCommentAllowed = bsInterface.IsPermittedByConfiguration(
-               loginContext, ObjectType.Review, pluginContext.ReviewId, "ReOpenComment");
+               loginContext, ObjectType.REVIEW, pluginContext.ReviewId, "ReOpenComment");
             // Reopening needs the accept right as well as the review's ReOpenComment
             // configuration.
             cfp.CanReOpen = cfp.CanAccept && reOpenCommentAllowed;

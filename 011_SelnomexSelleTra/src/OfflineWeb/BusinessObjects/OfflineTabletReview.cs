@@ -388,7 +388,7 @@ namespace Selnomex.SelleTra.OfflineWeb.BusinessObjects
             ReviewDTO reviewDto = ((ReviewMethods)_bsMgr).GetReview(loginContext, reviewId);
             int subReviewCount = ((ParticipantMethods)_bsMgr).GetParticipantsSubReviewCountByReviewId(loginContext, loginContext.SubjectId, reviewDto.ObjectId, true);
 
-            bool disableSubReviewOwnerReadOnlyInMasterReview = ((ConfigMethods)_bsMgr).IsPermittedByConfiguration(loginContext, ObjectType.Review, reviewDto.ObjectId, "SubReviewOwnerReadOnlyInMasterReview");
+            bool disableSubReviewOwnerReadOnlyInMasterReview = ((ConfigMethods)_bsMgr).IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, reviewDto.ObjectId, "SubReviewOwnerReadOnlyInMasterReview");
             bool isFullyLockedReview = false;
             // A review becomes read-only for this user when three things hold: the configuration
             // flag is set, the user owns at least one sub-review, and the user is not the owner of
@@ -635,7 +635,7 @@ namespace Selnomex.SelleTra.OfflineWeb.BusinessObjects
                             {
                                 // Reconcile text equal to one of the review's default reasons is
                                 // hidden, so only custom explanations are shown.
-                                if ((commentGroup[0].ReconcileText != ((ServerInfoMethods)_bsMgr).ReviewDefaultReason(loginContext, ReasonCode.Accepted.ToString(), reviewId)) && (commentGroup[0].ReconcileText != ((ServerInfoMethods)_bsMgr).ReviewDefaultReason(loginContext, ReasonCode.Closed.ToString(), reviewId)) && (commentGroup[0].ReconcileText != ((ServerInfoMethods)_bsMgr).ReviewDefaultReason(loginContext, ReasonCode.Merged.ToString(), reviewId)))
+                                if ((commentGroup[0].ReconcileText != ((ServerInfoMethods)_bsMgr).ReviewDefaultReason(loginContext, ReasonCode.A.ToString(), reviewId)) && (commentGroup[0].ReconcileText != ((ServerInfoMethods)_bsMgr).ReviewDefaultReason(loginContext, ReasonCode.C.ToString(), reviewId)) && (commentGroup[0].ReconcileText != ((ServerInfoMethods)_bsMgr).ReviewDefaultReason(loginContext, ReasonCode.M.ToString(), reviewId)))
                                 {
                                     html.AppendLine(string.Format("<br />{0}", HtmlEncode(commentGroup[0].ReconcileText)));
                                 }
@@ -690,7 +690,7 @@ namespace Selnomex.SelleTra.OfflineWeb.BusinessObjects
                             }
                             if (commentGroup[0].ReconcileText != null && commentGroup[0].ReconcileText.Length > 0)
                             {
-                                if ((commentGroup[0].ReconcileText != ((ServerInfoMethods)_bsMgr).ReviewDefaultReason(loginContext, ReasonCode.Accepted.ToString(), reviewId)) && (commentGroup[0].ReconcileText != ((ServerInfoMethods)_bsMgr).ReviewDefaultReason(loginContext, ReasonCode.Closed.ToString(), reviewId)) && (commentGroup[0].ReconcileText != ((ServerInfoMethods)_bsMgr).ReviewDefaultReason(loginContext, ReasonCode.Merged.ToString(), reviewId)))
+                                if ((commentGroup[0].ReconcileText != ((ServerInfoMethods)_bsMgr).ReviewDefaultReason(loginContext, ReasonCode.A.ToString(), reviewId)) && (commentGroup[0].ReconcileText != ((ServerInfoMethods)_bsMgr).ReviewDefaultReason(loginContext, ReasonCode.C.ToString(), reviewId)) && (commentGroup[0].ReconcileText != ((ServerInfoMethods)_bsMgr).ReviewDefaultReason(loginContext, ReasonCode.M.ToString(), reviewId)))
                                 {
                                     html.AppendLine(string.Format("<br />{0}", HtmlEncode(commentGroup[0].ReconcileText)));
                                 }
@@ -817,7 +817,7 @@ namespace Selnomex.SelleTra.OfflineWeb.BusinessObjects
             {
                 html.Append("\n  var lstSubjects = new Array();\n");
                 bool allowProposedChange;
-                ConfigDTO propsedChangeDTO = ((ConfigMethods)_bsMgr).GetConfiguration(loginContext, ObjectType.Review, reviewId, "AllowProposedChange");
+                ConfigDTO propsedChangeDTO = ((ConfigMethods)_bsMgr).GetConfiguration(loginContext, ObjectType.REVIEW, reviewId, "AllowProposedChange");
                 // The review-level setting limits every participant. A role with CHANGE permission
                 // still cannot propose changes when the setting is off.
                 allowProposedChange = propsedChangeDTO.IsIntParam1True;
@@ -996,7 +996,7 @@ namespace Selnomex.SelleTra.OfflineWeb.BusinessObjects
                     html.Append("  objReview" + i + ".SubjectId = '" + loginContext.SubjectId + "';\n");
                     html.Append("  objReview" + i + ".ReviewId = '" + review.ReviewId + "';\n");
                     html.Append("  objReview" + i + ".Title = '" + Utils.QuoteForJavascript(review.Title) + "';\n");
-                    ConfigDTO mandatoryCategoryDTO = ((ConfigMethods)_bsMgr).GetConfiguration(loginContext, ObjectType.Review, review.ReviewId, "MandatoryCategorization");
+                    ConfigDTO mandatoryCategoryDTO = ((ConfigMethods)_bsMgr).GetConfiguration(loginContext, ObjectType.REVIEW, review.ReviewId, "MandatoryCategorization");
                     // The flag is written only when it is enabled. When it is off, the property is
                     // left undefined on the client instead of being set to 'false'.
                     if (mandatoryCategoryDTO != null && mandatoryCategoryDTO.IsIntParam1True)

@@ -34,7 +34,7 @@ namespace Selnomex.Tara.BusinessServices.Cache.DataCache
 
                 if (workgroupId != null)
                 {
-                    var workGroup = BsManager.WorkgroupManager.GetWorkgroup(null, workgroupId.GetValueOrDefault());
+                    var workGroup = BsManager.WorkgroupManager.GetWorkgroup((RdbTransaction)null, workgroupId.GetValueOrDefault());
                     isTaskgroup = workGroup == null || workGroup.IsTaskgroup;
                 }
 

@@ -1,6 +1,4 @@
 using System;
-using Selnomex.Tara.BusinessObjects.Cache;
-using Selnomex.Tara.BusinessObjects.Shared.Common.Settings;
 using Selnomex.Tara.BusinessServices.Cache;
 using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.Base;
 using Selnomex.Tara.Shared.FileFormats;

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml;
-using Selnomex.ExceptionManagement;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
@@ -13,6 +12,7 @@ using Selnomex.Tara.BusinessServices.FileStorage;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared.FileFormats.MSExcel;
 using Selnomex.Tara.TaraServiceIntf;
+using Selnomex.Tara.BusinessServices.Rdb;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
 {
@@ -84,7 +84,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
 
         public override void PrepareDocument(LoginContext loginContext, IFileLogger flog, int documentId)
         {
-            Document document = _bsMgr.ReviewManager.GetDocument(null, documentId);
+            Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
             bool success = false;
             bool alreadyAddedHtmlToDocFileStore = false;
             string tempDir = flog.DirectoryName;
@@ -199,8 +199,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
             {
                 if (docMarkUpParamsDTO.ShowMarkup || docMarkUpParamsDTO.IncludeParagraphIds)
                 {
-                    var document = _bsMgr.ReviewManager.GetDocument(null /*RdbTransaction*/, docMarkUpParamsDTO.DocumentId);
-                    var review = _bsMgr.ReviewManager.GetReview(null, docMarkUpParamsDTO.ReviewId);
+                    var document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, docMarkUpParamsDTO.DocumentId);
+                    var review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, docMarkUpParamsDTO.ReviewId);
 
                     _toExcel.GetExcelDocumentContents(document, review, callerSubjectIds, docMarkUpParamsDTO, outputStream);
                 }
@@ -243,13 +243,13 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
         public override string GetParagraphText(int documentId, string paragraphId)
         {
             XmlDocument xml = null;
-            var document = _bsMgr.ReviewManager.GetDocument(null, documentId);
+            var document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
             return _mapGenerator.GetParagraphText(documentId, document.ModificationCount, paragraphId, ref xml);
         }
 
         public override string GetParagraphText(int documentId, string paragraphId, ref XmlDocument xmlDocument)
         {
-            var document = _bsMgr.ReviewManager.GetDocument(null, documentId);
+            var document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
             return _mapGenerator.GetParagraphText(documentId, document.ModificationCount, paragraphId, ref xmlDocument);
         }
 
@@ -261,7 +261,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
 
         public override Dictionary<string, string> GetParagraphText(int documentId, string[] paragraphIds)
         {
-            var document = _bsMgr.ReviewManager.GetDocument(null, documentId);
+            var document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
             return _mapGenerator.GetHTMLParagraphText(documentId, paragraphIds, document.ModificationCount);
         }
 

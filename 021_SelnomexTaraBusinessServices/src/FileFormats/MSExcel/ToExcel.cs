@@ -390,7 +390,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
                     if (callerSubjectIds != null && callerSubjectIds.Count == 1)
                         userId = callerSubjectIds[0];
 
-                    var currentUser = this._bsMgr.UserManager.GetSubject(null, userId, false);
+                    var currentUser = this._bsMgr.UserManager.GetSubject((RdbTransaction)null, userId, false);
 
                     // The comments part is touched only when this sheet produced notes.
                     if (comments.Count > 0)
@@ -896,7 +896,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
                 var dateUpdated = xn.Attributes["UpdateDate"].Value;
                 var statusId = xn.Attributes["Status"].Value;
 
-                var s = this._bsMgr.UserManager.GetSubject(null, subjectId, false);
+                var s = this._bsMgr.UserManager.GetSubject((RdbTransaction)null, subjectId, false);
 
                 var cmtUser = "";
 

@@ -10,13 +10,13 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Xsl;
 using System.Xml.XPath;
-using OpcTransformTool;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.FileStorage;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
+using Selnomex.Tara.BusinessServices.Rdb;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 {
@@ -510,7 +510,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
             }
             else
             {
-                Document document = _bsMgr.ReviewManager.GetDocument(null, documentId);
+                Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
                 Stream hFileStream = null;
                 try
                 {
@@ -543,7 +543,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                 // With no existing edits or no new edit the range is treated as valid.
                 if ((editsDto != null) && (edit != null))
                 {
-                    document = _bsMgr.ReviewManager.GetDocument(null, documentId);
+                    document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
 
                     ArrayList arrayListAll = new ArrayList();
 

@@ -4,41 +4,17 @@ using Ionic.Zip;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.ErrorHandling;
-using Selnomex.Tara.BSInterface.Managers;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Common.ErrorHandling;
-using Selnomex.Tara.Common.Exceptions;
-using Selnomex.Tara.Common.FileFormats.BTCProcessingRules;
-using Selnomex.Tara.Common.FileFormats.Excel;
-using Selnomex.Tara.Common.FileFormats.MSWord;
-using Selnomex.Tara.Common.Logging;
-using Selnomex.Tara.Common.SendMailSimple;
-using Selnomex.Tara.Integrations.SignatureService;
-using Selnomex.Tara.LicenceService;
-using Selnomex.Tara.Server.Extensions;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.Shared.DataModel;
-using Selnomex.Tara.Shared.DesignControl;
-using Selnomex.Tara.Shared.EventHistory;
 using Selnomex.Tara.Shared.FileFormats;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
-using Selnomex.Tara.Shared.ImageData;
-using Selnomex.Tara.Shared.Report;
-using Selnomex.Tara.Shared.WebServices.ClientServer;
-using Selnomex.Tara.ArchivalService;
-using Selnomex.Tara.BusinessServices.BTCProcessing;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BusinessServices.Report;
-using Selnomex.Tara.BusinessServices.RuleProcessing;
-using Selnomex.Tara.BusinessServices.Workflow;
 using Selnomex.Tara.BusinessServices.DocumentRendering.Cache;
 using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsWord;
 using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsWord.Providers;
-using Selnomex.Tara.BusinessServices.ObjectPermissions;
-using Selnomex.Tara.DataAccess;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -51,11 +27,8 @@ using Document = Selnomex.Tara.BusinessServices.BusinessObjects.Document;
 using Participant = Selnomex.Tara.BusinessServices.BusinessObjects.Participant;
 using ObjectArray = Selnomex.Tara.BusinessServices.BusinessObjects.ObjectArray;
 using ParagraphFormat = Selnomex.Tara.BusinessServices.Rendering.ParagraphFormat;
-using Section = DocumentFormat.OpenXml.Wordprocessing.Section;
 using Tbl = DocumentFormat.OpenXml.Wordprocessing.Table;
 using System.Web;
-using Selnomex.Tara.Extensions;
-using Selnomex.Tara.EventHistory.Dtos;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord;
 using System.Text.RegularExpressions;
 using Selnomex.Tara.BusinessServices;
@@ -75,7 +48,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
             TextWriter writer = null;
             Stream inputStream = null;
             UserTypeRuntimePermissionDTO subjectUserTypeInfo = _bsMgr.GetUserTypeRuntimePermission(param.SubjectId);
-            Document docObj = _bsMgr.ReviewManager.GetDocument(null, param.DocumentId);
+            Document docObj = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, param.DocumentId);
             bool highlightParagraph = param.HighlightParagraph;
             bool showPageBorders = param.ShowPageBorders;
             XmlDocument participantColorDoc;
@@ -260,12 +233,12 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                                         // caller's highlight setting. In the code shown, the other
                                         // branches pass a value copied from that same setting.
                                         if (iListAllowThruPara.Contains(commentForParagraphId))
-                                            writer.Write(RenderParagraphStart((CommentManager.ParagraphCommentDetails)paragraphsById[commentForParagraphId], reviewId, commentForParagraphId, documentId, param, commentImages, highlightParagraph, param.ShowEdit, iListConflict, iListEdit, iListReviewZoneOfCurrentSubject, processParagraphIds, subjectId, iListBookmark, iListParticipant, iListEditParticipant, elementCheck, htmlOutputForReviewZoneRendering, htmlOutputForInsideReviewZoneRendering, paraLevelUserZone, subjectUserTypeInfo, isAFeedback: docObj.DocumentType == "FB")); //render paragraph provider output
+                                            writer.Write(RenderParagraphStart((CommentManager.ParagraphCommentDetails)paragraphsById[commentForParagraphId], reviewId, commentForParagraphId, documentId, param, commentImages, highlightParagraph, param.ShowEdit, iListConflict, iListEdit, iListReviewZoneOfCurrentSubject, processParagraphIds, subjectId, iListBookmark, iListParticipant, iListEditParticipant, elementCheck, htmlOutputForReviewZoneRendering, htmlOutputForInsideReviewZoneRendering, paraLevelUserZone, subjectUserTypeInfo, isFeedBackDocument: docObj.DocumentType == "FB")); //render paragraph provider output
                                         else
-                                            writer.Write(RenderParagraphStart((CommentManager.ParagraphCommentDetails)paragraphsById[commentForParagraphId], reviewId, commentForParagraphId, documentId, param, commentImages, highlightParagraphIfComments, param.ShowEdit, iListConflict, iListEdit, iListReviewZoneOfCurrentSubject, processParagraphIds, subjectId, iListBookmark, iListParticipant, iListEditParticipant, elementCheck, htmlOutputForReviewZoneRendering, htmlOutputForInsideReviewZoneRendering, paraLevelUserZone, subjectUserTypeInfo, isAFeedback: docObj.DocumentType == "FB")); //render paragraph provider output
+                                            writer.Write(RenderParagraphStart((CommentManager.ParagraphCommentDetails)paragraphsById[commentForParagraphId], reviewId, commentForParagraphId, documentId, param, commentImages, highlightParagraphIfComments, param.ShowEdit, iListConflict, iListEdit, iListReviewZoneOfCurrentSubject, processParagraphIds, subjectId, iListBookmark, iListParticipant, iListEditParticipant, elementCheck, htmlOutputForReviewZoneRendering, htmlOutputForInsideReviewZoneRendering, paraLevelUserZone, subjectUserTypeInfo, isFeedBackDocument: docObj.DocumentType == "FB")); //render paragraph provider output
                                     }
                                     else
-                                        writer.Write(RenderParagraphStart((CommentManager.ParagraphCommentDetails)paragraphsById[commentForParagraphId], reviewId, commentForParagraphId, documentId, param, commentImages, highlightParagraphIfComments, param.ShowEdit, iListConflict, iListEdit, iListReviewZoneOfCurrentSubject, processParagraphIds, subjectId, iListBookmark, iListParticipant, iListEditParticipant, elementCheck, htmlOutputForReviewZoneRendering, htmlOutputForInsideReviewZoneRendering, paraLevelUserZone, subjectUserTypeInfo, isAFeedback: docObj.DocumentType == "FB")); //render paragraph provider output
+                                        writer.Write(RenderParagraphStart((CommentManager.ParagraphCommentDetails)paragraphsById[commentForParagraphId], reviewId, commentForParagraphId, documentId, param, commentImages, highlightParagraphIfComments, param.ShowEdit, iListConflict, iListEdit, iListReviewZoneOfCurrentSubject, processParagraphIds, subjectId, iListBookmark, iListParticipant, iListEditParticipant, elementCheck, htmlOutputForReviewZoneRendering, htmlOutputForInsideReviewZoneRendering, paraLevelUserZone, subjectUserTypeInfo, isFeedBackDocument: docObj.DocumentType == "FB")); //render paragraph provider output
                                 }
                                 else
                                 {
@@ -415,7 +388,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                                 writer.WriteLine("function loadParagraph(){");
                                 // String values are JavaScript-encoded because they are placed
                                 // inside single-quoted literals.
-                                writer.WriteLine(" refreshParagraph(" + (param.refreshInterval * 1000).ToString() + ",'" + param.ReviewId + "','" + param.DocumentId + "','" + HttpUtility.JavaScriptStringEncode(param.OrigFormat) + "','" + param.ShowMarkup + "','" + param.ShowEdit + "','" + param.ShowBookmark + "','" + HttpUtility.JavaScriptStringEncode(param.IncludeParagraphIds) + "','" + param.ModificationCount.ToString() + "','" + HttpUtility.JavaScriptStringEncode(param.Vid) + "');");
+                                writer.WriteLine(" refreshParagraph(" + (param.refreshInterval * 1000).ToString() + ",'" + param.ReviewId + "','" + param.DocumentId + "','" + param.OrigFormat + "','" + param.ShowMarkup + "','" + param.ShowEdit + "','" + param.ShowBookmark + "','" + param.IncludeParagraphIds + "','" + param.ModificationCount.ToString() + "','" + HttpUtility.JavaScriptStringEncode(param.Vid) + "');");
                                 writer.WriteLine(" try {");
                                 writer.WriteLine(" if(getTopmostFrame('menu').frames['navtoolbar'].document.getElementById('sel_NavigateBy').value != 'contents'){");
                                 writer.WriteLine(" getTopmostFrame('menu').frames['reviewmenu'].document.getElementById('btn_UpdateNavigation').click();");
@@ -487,7 +460,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                                     {
                                         genBookmarkDetail = null;
                                     }
-                                    writer.Write(CheckForGeneralComments(reviewId, documentId, param, commentImages, iListConflict, genBookmarkDetail, param.SubjectId, processParagraphIds, subjectId, subjectUserTypeInfo, isAFeedback: docObj.DocumentType == "FB"));
+                                    writer.Write(CheckForGeneralComments(reviewId, documentId, param, commentImages, iListConflict, genBookmarkDetail, param.SubjectId, processParagraphIds, subjectId, subjectUserTypeInfo, isFeedbackDoucment: docObj.DocumentType == "FB"));
                                 }
                             }
                         }
@@ -914,7 +887,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
             Dictionary<string, PermissionSet> zonePermissionSets = null;
             // Zone permissions apply only to reviews of type "Review". For other types the
             // dictionary stays null.
-            if (_bsMgr.ReviewManager.GetReview(null, renderParams.ReviewId).ReviewType == "Review")
+            if (_bsMgr.ReviewManager.GetReview((RdbTransaction)null, renderParams.ReviewId).ReviewType == "Review")
             {
                 PermissionSet defaultZonePermission = _bsMgr.ZoneManager.GetDefaultZonePermissionSet(null, loginContext.SubjectId, reviewId);
                 zonePermissionSets = _bsMgr.ZoneManager.GetParagraphZonePermissionSets(null,

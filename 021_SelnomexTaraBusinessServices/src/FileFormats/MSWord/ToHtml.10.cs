@@ -3,22 +3,16 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Selnomex.Tara.MSWordXmlInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
 using System.IO;
-using Selnomex.Tara.Shared.TaraConfiguration;
 using System.Xml;
-using Selnomex.Tara.BSInterface.BusinessEnums;
-using Selnomex.Tara.BSInterface.BusinessObjects;
-using Selnomex.Tara.BSInterface.BusinessObjects.Configs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using System.Text.RegularExpressions;
 using Selnomex.Tara.BusinessServices.Rendering;
-using Selnomex.Tara.BusinessServices.XmlRenderer;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 {
@@ -477,7 +471,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
         /// </summary>
         private ParagraphFormat ProcessBookmarkStart(BookmarkDTO bm, int currentLoginSubjectId, bool xmlMode, ParagraphFormat paragraphFormat)
         {
-            bool enableBookmark = _bsMgr.ConfigManager.IsPermittedByConfiguration(null, null, ObjectType.Review, bm.ReviewId, "AllowBookmark");
+            bool enableBookmark = _bsMgr.ConfigManager.IsPermittedByConfiguration(null, null, ObjectType.REVIEW, bm.ReviewId, "AllowBookmark");
             if (!enableBookmark)
             {
                 return paragraphFormat;
@@ -526,7 +520,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 
         private ParagraphFormat RenderBookmarkStart(BookmarkDTO bm, int currentLoginSubjectId, TextWriter osw, ParagraphFormat paragraphFormat)
         {
-            bool enableBookmark = _bsMgr.ConfigManager.IsPermittedByConfiguration(null, null, ObjectType.Review, bm.ReviewId, "AllowBookmark");
+            bool enableBookmark = _bsMgr.ConfigManager.IsPermittedByConfiguration(null, null, ObjectType.REVIEW, bm.ReviewId, "AllowBookmark");
             if (!enableBookmark)
             {
                 return paragraphFormat;
@@ -703,7 +697,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
         {
             XmlNode markupAndImageInfoNode;
             XmlElement batchComments = tmpDoc.CreateElement("comments");
-            _msWordAdapter.ToWord.AddMarkupForParagraph(paragraph, batchComments, documentMap, wcs, false, out markupAndImageInfoNode);
+            _msWordAdapter.ToWord.AddMarkupForParagraph(paragraph, batchComments, documentMap, wcs, false, out markupAndImageInfoNode, false);
 
             // A null markup node means the paragraph has no markup; the out text is then empty and
             // false is returned.

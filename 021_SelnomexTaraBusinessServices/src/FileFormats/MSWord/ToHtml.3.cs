@@ -11,6 +11,7 @@ using Selnomex.Tara.Common;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.FileStorage;
 using Selnomex.Tara.BSInterface;
+using Selnomex.Tara.BusinessServices.Rdb;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 {
@@ -232,7 +233,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
         public String PreRenderWordDocx(IFileLogger flog, String wordMLFilePath, int documentId, int modificationCount)
         {
             String htmlFilePath = _bsMgr.GetTempFilename("prerender", "html");
-            var doc = _bsMgr.ReviewManager.GetDocument(null, documentId);
+            var doc = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
             XPathDocument wordMLDoc = new XPathDocument(wordMLFilePath);
             String xsltTemplate = _docxToHtmlTemplate;
 

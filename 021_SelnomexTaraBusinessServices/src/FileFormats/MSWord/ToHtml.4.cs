@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using System.Globalization;
+using OpenXmlPowerTools;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 {

@@ -17,8 +17,8 @@ using Selnomex.Tara.Shared.FileFormats.MSWord;
 using System.Xml.Serialization;
 using log4net;
 using Jalroro.Zalverio.Common.Pdf;
-using Selnomex.Tara.Shared.TrackedChanges;
 using Selnomex.Tara.Shared;
+using Selnomex.Tara.BusinessServices.Rdb;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 {
@@ -105,13 +105,13 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 			paramDto.DocumentId = param.DocumentId;
 			paramDto.ReviewId = param.ReviewId;
 			paramDto.ModificationCount = param.ModificationCount;
-			IList<Comment> paragraphsInDb = _businessObjectMgr.BSManager.CommentManager.ListComments(null, paramDto);
+			IList<Comment> paragraphsInDb = _businessObjectMgr.BSManager.CommentManager.ListComments((RdbTransaction)null, paramDto);
 
 			// The second query differs only by UpdateDate, so it returns comments touched since
 			// the client's last update. These are collected as bookmarkParagraphsInDb even though
 			// they come from comments.
 			paramDto.UpdateDate = param.LastUpdate;
-			IList<Comment> paragraphsChanged = _businessObjectMgr.BSManager.CommentManager.ListComments(null, paramDto);
+			IList<Comment> paragraphsChanged = _businessObjectMgr.BSManager.CommentManager.ListComments((RdbTransaction)null, paramDto);
 			Dictionary<string, int> commentStatDB = new Dictionary<string, int>();
 
 			foreach (Comment comment in paragraphsInDb)
@@ -161,7 +161,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 			{
 				ObjectArray objectArray;
 
-				Document document = _bsMgr.ReviewManager.GetDocument(null, param.DocumentId);
+				Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, param.DocumentId);
 				param.ServerVersion = document.ServerVersion.ToString();
 
 				format = _bsMgr.FileFormatManager.GetFormat(document.FormatName);
@@ -257,7 +257,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 				bookmarkDto.ReviewId = param.ReviewId;
 				bookmarkDto.DocumentId = param.DocumentId;
 				bookmarkDto.SubjectIds = new int[] {param.SubjectId};
-				BookmarkDTO[] bookmarks = _bsMgr.CommentManager.ListBookmarks(null, bookmarkDto);
+				BookmarkDTO[] bookmarks = _bsMgr.CommentManager.ListBookmarks((LoginContext)null, bookmarkDto);
 
 				foreach (BookmarkDTO bookmark in bookmarks)
 				{
@@ -897,7 +897,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 
         private bool ShowEditZone(int reviewID, int currentSubjectId)
         {
-            Review review = _bsMgr.ReviewManager.GetReview(null, reviewID);
+            Review review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, reviewID);
             //45202 Refresh editzone colour on review coordinator change
             Participant currentParticipant = _bsMgr.ParticipantManager.GetParticipant(null, reviewID, currentSubjectId);
             // Editing counts as complete when the review status is "T". It also counts as complete

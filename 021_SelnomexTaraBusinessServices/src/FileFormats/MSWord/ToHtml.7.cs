@@ -14,6 +14,7 @@ using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
+using Selnomex.Tara.BusinessServices.Rdb;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 {
@@ -47,10 +48,10 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 			try
 			{
 				//Get Doc
-				Document doc = _bsMgr.ReviewManager.GetDocument(null, param.DocumentId);
+				Document doc = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, param.DocumentId);
 				param.ServerVersion = doc.ServerVersion.ToString();
 				FileFormatDTO format = _bsMgr.FileFormatManager.GetFormat(doc.FormatName);
-				bool supportRichText = (format.SupportsRichTextEditing && !Utils.CompareVersionStrings(doc.ServerVersion, "3.5.0")<0);
+				bool supportRichText = (format.SupportsRichTextEditing && !(Utils.CompareVersionStrings(doc.ServerVersion, "3.5.0")<0));
 
 				//Get all Editzoon including no contributor
 				ListExtendedEditRoleDTO listReviewZoneOfCurrentSubjectParam = new ListExtendedEditRoleDTO();
@@ -118,7 +119,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 				{
 					participantDic[participant.SubjectId.ToString()] = participant;
 				}
-				BookmarkDTO[] bookmarkDtoReturned = _bsMgr.CommentManager.ListBookmarks(null,listBookmarkParam);
+				BookmarkDTO[] bookmarkDtoReturned = _bsMgr.CommentManager.ListBookmarks((LoginContext)null,listBookmarkParam);
 				ObjectArray newProp;
 				foreach(BookmarkDTO bookmark in bookmarkDtoReturned)
 				{
@@ -145,7 +146,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 					listCommentParamsDto.SubjectIds = callerSubjectIds;
 					listCommentParamsDto.ShowOpenTrackChanges = param.TrackedChangeMode == "O";
 
-					iListCommentsRoleDto = _bsMgr.CommentManager.GetParagraphCommentDetailsAsList(listCommentParamsDto);
+					iListCommentsRoleDto = _bsMgr.CommentManager.GetParagraphCommentDetailsAsList(listCommentParamsDto, null, null);
 					
 					//process comment for paragraph
 					tmpDoc = new XmlDocument();
@@ -219,7 +220,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 			Stream wordMarkUpDocFile = null;
 			
 			UserTypeRuntimePermissionDTO userTypeRuntimePermissionDto = _bsMgr.GetUserTypeRuntimePermission(param.SubjectId);
-			Document document = _bsMgr.ReviewManager.GetDocument(null, param.DocumentId);
+			Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, param.DocumentId);
 
 			bool showComments		= param.HighlightParagraph; 
 			bool showPageBorders	= param.ShowPageBorders;

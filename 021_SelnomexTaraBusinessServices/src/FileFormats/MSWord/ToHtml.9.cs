@@ -8,12 +8,7 @@ using System.Globalization;
 
 using log4net;
 
-using Selnomex.Tara.BusinessServices.WorkFlow;
-using Selnomex.Tara.SystemConnector;
-using Selnomex.Tara.BSInterface.Utils;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BusinessServices.Utils;
-using Selnomex.Tara.BSInterface.Zones;
 using Selnomex.Tara.BusinessServices.Rendering;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord

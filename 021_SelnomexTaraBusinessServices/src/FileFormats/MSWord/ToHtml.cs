@@ -1,23 +1,15 @@
 using System.Xml.Linq;
 using System.Xml;
 using System.Text.RegularExpressions;
-using Selnomex.Aspose.Words;
-using Selnomex.Aspose.Words.Lists;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml;
-using Selnomex.Grace.Data.Objects;
 
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.CellLib;
-using Selnomex.Tara.BaseLib;
 using Selnomex.Tara.BSInterface;
 
-using Selnomex.Tara.BusinessServices.Util;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.FileStorage;
-using Selnomex.Tara.BusinessServices.FileFormats.Spreadsheet;
 
-using Selnomex.ServerJsRunner;
 using HtmlAgilityPack;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord

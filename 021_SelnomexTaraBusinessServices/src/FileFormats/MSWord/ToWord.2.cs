@@ -17,6 +17,8 @@ using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
 using Selnomex.Tara.TaraServiceIntf;
+using Selnomex.Tara.BusinessServices.Rdb;
+using OpenXmlPowerTools;
 
 #endregion
 
@@ -57,10 +59,10 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
             fileLogger.Log("Document Modification Count:" + docMarkUpParamsDTO.ModificationCount);
             fileLogger.Log("Paragraph ID: From " + edit.StartParagraphId + " to " + edit.EndParagraphId);
             fileLogger.Log("Time Start Processing:" + DateTime.Now);
-            Subject subject = _bsMgr.UserManager.GetSubject(null, docMarkUpParamsDTO.SubjectId, true);
+            Subject subject = _bsMgr.UserManager.GetSubject((RdbTransaction)null, docMarkUpParamsDTO.SubjectId, true);
             // The review owner's ObjectId is written into the reviewOwnerId property or XSLT
             // parameter.
-            Subject subjectReviewOwner = _bsMgr.UserManager.GetSubject(null, review.OwnerId, true);
+            Subject subjectReviewOwner = _bsMgr.UserManager.GetSubject((RdbTransaction)null, review.OwnerId, true);
             try
             {
                 var cvtr = new OpcTransformTool();

@@ -13,6 +13,7 @@ using Selnomex.Tara.TaraServiceIntf;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Zones;
 using Selnomex.Tara.BusinessServices.FileStorage;
+using OpenXmlPowerTools;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 {

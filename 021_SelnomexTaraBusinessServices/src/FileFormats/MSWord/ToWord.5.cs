@@ -19,6 +19,9 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
 using Selnomex.Tara.BusinessServices.Bidirectional;
+using OpenXmlPowerTools;
+using Comment = Selnomex.Tara.BusinessServices.BusinessObjects.Comment;
+using Selnomex.Tara.BSInterface.DTOs;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 {
@@ -204,7 +207,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
             XmlNode originalXmlNode = MergeModule.StringToXmlNode(paragraph.OriginalText, true);
             MergeModule mergeModuleForOriginalText = new MergeModule(originalXmlNode);
             ArrayList arrTemp = new ArrayList();
-            XmlDocument mergedXmlDocumentForOriginalText = mergeModuleForOriginalText.Result;
+            XmlDocument mergedXmlDocumentForOriginalText = (XmlDocument)mergeModuleForOriginalText.Result;
             MergeModule.AppendSubjectIdToChangeNode(mergedXmlDocumentForOriginalText, arrTemp, true);
             xmlDiffNod = MergeModule.StringToXmlNode(paragraph.CurrentText, true);
 
@@ -307,7 +310,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                 {
                     // The result is taken only after a merge without conflict. If every change
                     // conflicts, it stays null.
-                    documentForMerge = mergeModule.Result;
+                    documentForMerge = (XmlDocument)mergeModule.Result;
                     MergeModule.AppendSubjectIdToChangeNode(documentForMerge, arrTemp, true);
                 }
             }

@@ -4,25 +4,17 @@ using System.Text.RegularExpressions;
 using System.Web;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.StatusCodes;
-using Selnomex.Tara.BusinessServices.ExceptionHandling;
+using static Selnomex.Tara.BSInterface.StatusCodes;
 using Selnomex.Tara.BusinessServices.FileStorage;
-using Selnomex.Tara.BusinessServices.FileStorage.EntityHelpers;
-using Selnomex.Tara.Common.Http;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.Shared.DTO.ViewConnectionResponse;
-using ToWordAssistant = Selnomex.Tara.BusinessServices.FileFormats.MSWord.Assistance.ToWord;
 
-using Selnomex.Tara.BusinessServices.Database;
 
-using AsposeWhitelist = Selnomex.Tara.BusinessServices.AsposeWhitelist;
 using System.Runtime.Caching;
 using Selnomex.Tara.BusinessServices.Bidirectional;
 using DocumentFormat.OpenXml.Wordprocessing;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Office.CustomUI;
-using Aspose.Pdf.TeX;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 {

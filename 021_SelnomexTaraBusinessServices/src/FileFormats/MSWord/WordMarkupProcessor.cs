@@ -7,6 +7,7 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.XPath;
+using OpenXmlPowerTools;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 {

@@ -185,11 +185,11 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF
                 {
                     // Only a filled-triangle end counts as an arrow; any other head is a plain
                     // line.
-                    return endHeadType == "FilledTriangle" ? SelleTraMarkTypes.LineArrow : SelleTraMarkTypes.Line;
+                    return endHeadType == "FilledTriangle" ? SelleTraMarkTypes.Line | SelleTraMarkTypes.Arrow : SelleTraMarkTypes.Line;
                 }
                 else if (type == "StrikethroughAnnotation")
                 {
-                    return CustomMarkType == "ReplaceTextAnnotation" ? SelleTraMarkTypes.ReplaceText : SelleTraMarkTypes.StrikeText;
+                    return CustomMarkType == "ReplaceTextAnnotation" ? SelleTraMarkTypes.ReplaceText : SelleTraMarkTypes.DeleteText;
                 }
                 else if (type == "RectangleAnnotation")
                 {
@@ -213,7 +213,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF
                 }
                 else if (type == "RectangleRedaction")
                 {
-                    return CustomMarkType == "BlockRedaction" ? SelleTraMarkTypes.BlockRedaction : SelleTraMarkTypes.RectangleRedaction;
+                    return CustomMarkType == "BlockRedaction" ? SelleTraMarkTypes.BlockRedaction : SelleTraMarkTypes.PageRedaction;
                 }
 
                 return SelleTraMarkTypes.Unknown;
@@ -241,5 +241,27 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF
     {
         public float width { get; set; }
         public float height { get; set; }
+    }
+    public class CommentRectangle
+    {
+        public float x { get; set; }
+        public float y { get; set; }
+        public float width { get; set; }
+        public float height { get; set; }
+    }
+    /// <summary>
+    /// One line of a text selection, in page coordinates from the top left.
+    /// </summary>
+    public class Line
+    {
+        public float x { get; set; }
+        public float y { get; set; }
+        public float width { get; set; }
+        public float height { get; set; }
+    }
+    public class Point
+    {
+        public float x { get; set; }
+        public float y { get; set; }
     }
 }

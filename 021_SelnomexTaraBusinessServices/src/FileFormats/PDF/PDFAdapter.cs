@@ -9,23 +9,18 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Xml.Xsl;
-using System.Xml.Xsl.Runtime;
 using Jalroro.Zalverio.Common.Pdf;
 using Jalroro.Zalverio.Common.Pdf.Text;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.FileFormats.PDF.Download;
-using Selnomex.Tara.BusinessServices.FileFormats.PDF.ToHtml;
-using Selnomex.Tara.BusinessServices.FileFormats.PDF.ToHtml.Preprocessors;
-using Selnomex.Tara.BusinessServices.FileFormats.PDF.ToHtml.Processors;
-using Selnomex.Tara.BusinessServices.FileFormats.PDF.TOC;
 using Selnomex.Tara.BusinessServices.FileStorage;
-using Selnomex.Tara.BusinessServices.Logger;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Shared.FileFormats.PdfAsImageListDocumentMap;
+using Selnomex.Tara.Shared.FileFormats;
+using static Selnomex.Tara.Shared.FileFormats.PdfAsImageListDocumentMap;
 using Selnomex.Tara.TaraServiceIntf;
 using log4net;
 
@@ -387,7 +382,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF
 
         static bool IsModernPccDocument(BSManager bsManager, int documentId)
         {
-            return bsManager.ReviewManager.IsPccDocument(bsManager.ReviewManager.GetDocument(null, documentId));
+            return bsManager.ReviewManager.IsPccDocument(bsManager.ReviewManager.GetDocument((RdbTransaction)null, documentId));
         }
 
         /// <summary>
@@ -418,7 +413,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF
                 outputStream.Close();
                 outputStream = null;
                 helper.Log("PDFAdapter-PrepareDocument - Getting File Done " + tmpFilename);
-                var configDto = helper.GetConfiguration(null, ObjectType.System, document.ReviewId, "AllowPdfReview");
+                var configDto = helper.GetConfiguration(null, ObjectType.REVIEW, document.ReviewId, "AllowPdfReview");
 
                 if (configDto.StringParam1 == "default")
                 {

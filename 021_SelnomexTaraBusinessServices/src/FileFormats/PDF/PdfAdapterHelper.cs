@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Rdb;

@@ -19,6 +19,18 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF
     {
         private const int MaxLevel = 10;
 
+        /// <summary>Largest difference, in points, at which two PDF measures count as equal.</summary>
+        private const float PointTolerance = 0.01f;
+
+        /// <summary>
+        /// Compares two PDF measures (points) within PointTolerance, so sizes that went through
+        /// rounding on their way in and out of a document still match.
+        /// </summary>
+        public static bool EqualsTo(this float value, float other)
+        {
+            return Math.Abs(value - other) <= PointTolerance;
+        }
+
         /// <summary>Gets the pages.</summary>
         /// <param name="reader">The reader.</param>
         /// <returns></returns>
@@ -48,7 +60,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF
             }
 
             // A page with no /Annots entry yields nothing instead of failing.
-            PdfArray annotations = page.GetAsArray(PdfName.ANNOTS) ?? new PdfArray();
+            PdfArray annotations = page.GetAsArray(PdfName.Annots) ?? new PdfArray();
 
             for (int i = 0; i < annotations.Size; ++i)
             {
@@ -326,7 +338,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF
                 writer.WritePropertyName(key.ToString());
                 // Parent and page references point back up the object graph, and following them
                 // would loop or dump the whole page.
-                if (key.Equals(PdfName.PARENT) || key.Equals(PdfName.P))
+                if (key.Equals(PdfName.Parent) || key.Equals(PdfName.P))
                 {
                     writer.WriteValue($"<{key} data omitted>");
                     continue;

@@ -100,7 +100,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PlainText
         {
             try 
             {
-                Document document = _bsMgr.ReviewManager.GetDocument(null, documentId);
+                Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
                 XmlDocument outputDoc = new XmlDocument();
                 XmlElement rootEl = outputDoc.CreateElement("text");
                 outputDoc.AppendChild(rootEl);
@@ -206,7 +206,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PlainText
             IList<Comment> updatedComments;
             IList<Comment> latestComments;
             Dictionary<string, int> lastCommentMap = new Dictionary<string, int>();
-            Document document = _bsMgr.ReviewManager.GetDocument(null, docMarkUpParamsDTO.DocumentId);
+            Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, docMarkUpParamsDTO.DocumentId);
             XmlDocument doc = new XmlDocument();
             XmlElement rootEl = doc.CreateElement("text");
             doc.AppendChild(rootEl);
@@ -226,7 +226,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PlainText
                 bookmarksParams.ReviewId = docMarkUpParamsDTO.ReviewId;
                 bookmarksParams.DocumentId = docMarkUpParamsDTO.DocumentId;
                 bookmarksParams.SubjectIds = new int[] { docMarkUpParamsDTO.SubjectId };
-                BookmarkDTO[] updateBookmarks = _bsMgr.CommentManager.ListBookmarks(null, bookmarksParams);
+                BookmarkDTO[] updateBookmarks = _bsMgr.CommentManager.ListBookmarks((LoginContext)null, bookmarksParams);
                 // With bookmarks hidden, the baseline sent back is empty, so a later XML refresh
                 // treats every bookmark as new.
                 if (!docMarkUpParamsDTO.ShowBookmark)
@@ -244,7 +244,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PlainText
                 listCommentParamsDto.UpdateDate = DateTime.MinValue;
                 listCommentParamsDto.DocumentId = docMarkUpParamsDTO.DocumentId;
                 listCommentParamsDto.ReviewId = docMarkUpParamsDTO.ReviewId;
-                var updateComments = _bsMgr.CommentManager.ListComments(null, listCommentParamsDto);
+                var updateComments = _bsMgr.CommentManager.ListComments((RdbTransaction)null, listCommentParamsDto);
                 commentList = new ArrayList();
                 foreach (Comment comment in updateComments)
                 {
@@ -302,10 +302,10 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PlainText
                 var listCommentParamsDto = new ListCommentParamsDTO();
                 listCommentParamsDto.DocumentId = docMarkUpParamsDTO.DocumentId;
                 listCommentParamsDto.ReviewId = docMarkUpParamsDTO.ReviewId;
-                latestComments = _bsMgr.CommentManager.ListComments(null, listCommentParamsDto);
+                latestComments = _bsMgr.CommentManager.ListComments((RdbTransaction)null, listCommentParamsDto);
 
                 listCommentParamsDto.UpdateDate = docMarkUpParamsDTO.LastUpdate;
-                updatedComments = _bsMgr.CommentManager.ListComments(null, listCommentParamsDto);
+                updatedComments = _bsMgr.CommentManager.ListComments((RdbTransaction)null, listCommentParamsDto);
 
                 foreach (Comment comment in latestComments)
                 {
@@ -323,7 +323,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PlainText
                 bookmarksParams.ReviewId = docMarkUpParamsDTO.ReviewId;
                 bookmarksParams.DocumentId = docMarkUpParamsDTO.DocumentId;
                 bookmarksParams.SubjectIds = new int[] { docMarkUpParamsDTO.SubjectId };
-                BookmarkDTO[] updateBookmarks = _bsMgr.CommentManager.ListBookmarks(null, bookmarksParams);
+                BookmarkDTO[] updateBookmarks = _bsMgr.CommentManager.ListBookmarks((LoginContext)null, bookmarksParams);
                 foreach (var updateBookmark in updateBookmarks)
                 {
                     if (!bookmarkList.Contains(updateBookmark.ParagraphId)) bookmarkList.Add(updateBookmark.ParagraphId.ToString());
@@ -720,7 +720,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PlainText
                         xslTransform.Transform(doc, xslArgs, xw);
                     }
                     string fullfilepath = sw.ToString();
-                    Document document = _bsMgr.ReviewManager.GetDocument(null, docMarkUpParamsDTO.DocumentId);
+                    Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, docMarkUpParamsDTO.DocumentId);
                     // A trailing separator is added so the prefix test below cannot match a
                     // sibling folder. With base C:\tmp\, the path C:\tmp2\x fails the test even
                     // though it starts with "C:\tmp".

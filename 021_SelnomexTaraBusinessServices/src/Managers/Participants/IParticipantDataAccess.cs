@@ -1,7 +1,6 @@
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.Managers.Reviews;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Shared;
 

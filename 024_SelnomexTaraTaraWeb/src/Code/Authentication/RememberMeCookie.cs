@@ -4,7 +4,7 @@ using Selnomex.Tara.SystemConnectorCommon;
 using System;
 using System.Web;
 using System.Reflection;
-using Selnomex.Tara.BSInterface.Authentication;
+using static Selnomex.Tara.BSInterface.Authentication;
 
 namespace Selnomex.Tara.TaraWeb.Code.Authentication
 {

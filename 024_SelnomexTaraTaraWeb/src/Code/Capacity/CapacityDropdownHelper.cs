@@ -3,7 +3,7 @@ using System.Reflection;
 using System.Web;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.CommentCategory;
 
@@ -27,7 +27,7 @@ namespace Selnomex.Tara.TaraWeb.Code.Capacity
         public void GetCapacity(LoginContext loginContext, int reviewId, out string multiLevelCapacities, out string commentSubCategoryDelimiter)
         {
             // Get CommentSubCategoryDelimiter
-            var csd = BsManager.GetConfiguration(loginContext, ObjectType.Review, reviewId, "CommentSubCategoryDelimiter");
+            var csd = BsManager.GetConfiguration(loginContext, ObjectType.REVIEW, reviewId, "CommentSubCategoryDelimiter");
             string[] multiple_capacity = BsManager.GetCapacity(loginContext, reviewId);     
             var docTag = new CommentCategoryParser(csd.StringParam1);
             multiLevelCapacities = docTag.ParseAsHtml(multiple_capacity);

@@ -3,7 +3,7 @@ using System.Collections;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.TaraWeb.Code.WrapperDataSource;
+using static Selnomex.Tara.TaraWeb.Code.WrapperDataSource;
 using SharedResources;
 
 namespace Selnomex.Tara.TaraWeb.Code.DTOWrappers

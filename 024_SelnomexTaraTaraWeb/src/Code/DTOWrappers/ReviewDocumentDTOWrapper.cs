@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.TaraWeb.Code.WrapperDataSource;
+using static Selnomex.Tara.TaraWeb.Code.WrapperDataSource;
 using SharedResources;
 
 namespace Selnomex.Tara.TaraWeb.Code.DTOWrappers

@@ -2,9 +2,9 @@ using System;
 using System.Collections;
 using System.Web;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.TaraWeb.Code.WrapperDataSource;
+using static Selnomex.Tara.TaraWeb.Code.WrapperDataSource;
 using Selnomex.Tara.TaraWeb.Code.WrapperStatics;
 using SharedResources;
 
@@ -40,7 +40,7 @@ namespace Selnomex.Tara.TaraWeb.Code.DTOWrappers
 					showCommentNumber: 
 						((Methods) _context.AppManager.BSInterface)
 							.IsPermittedByConfiguration(
-								_context.LoginContext, ObjectType.Review,
+								_context.LoginContext, ObjectType.REVIEW,
 								headComment.ReviewId, "CommentNumber"));
 			}
 		}

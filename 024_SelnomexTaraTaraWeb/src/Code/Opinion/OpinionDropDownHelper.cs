@@ -23,7 +23,7 @@ namespace Selnomex.Tara.TaraWeb.Code.Opinion
         public void GetOpinion(LoginContext loginContext, int reviewId,
             out string multiLevelOpinions, out string commentSubCategoryDelimiter)
         {
-            ConfigDTO config = BsManager.GetConfiguration(loginContext, BSInterface.Configs.ObjectType.Review, reviewId, "CommentSubCategoryDelimiter");
+            ConfigDTO config = BsManager.GetConfiguration(loginContext, BSInterface.Configs.ObjectType.REVIEW, reviewId, "CommentSubCategoryDelimiter");
             string[] opinions = BsManager.GetOpinion(loginContext, reviewId);
 
             // The configuration is dereferenced without a check, so a review must have a

@@ -1,12 +1,11 @@
 using System.Web;
-using BSInterface = Selnomex.Tara.BSInterface.BSInterface;
 
 
 namespace Selnomex.Tara.TaraWeb.Code.ReviewFlow
 {
     public class MultiphaseReviewFlowUi : StandardReviewFlowUi
     {
-        public MultiphaseReviewFlowUi(BSInterface bsManager, AppManager appManager) : base(bsManager, appManager)
+        public MultiphaseReviewFlowUi(BSInterface.BSInterface bsManager, AppManager appManager) : base(bsManager, appManager)
         {
         }
 

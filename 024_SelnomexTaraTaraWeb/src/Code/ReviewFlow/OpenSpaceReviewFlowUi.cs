@@ -4,7 +4,7 @@ using System.Linq;
 using System.Web;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Shared;
 
@@ -127,7 +127,7 @@ namespace Selnomex.Tara.TaraWeb.Code.ReviewFlow
 
                 return reviewTypeId == null
                     ? null
-                    : BsManager.GetConfiguration(loginContext, ObjectType.ReviewType, reviewTypeId.Value,
+                    : BsManager.GetConfiguration(loginContext, ObjectType.REVIEWTYPE, reviewTypeId.Value,
                         "OpenSpaceLocationTag")?.StringParam1;
             }
         }

@@ -1,7 +1,7 @@
 using System.Web;
 using System.Web.UI;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.RoleDelegation;

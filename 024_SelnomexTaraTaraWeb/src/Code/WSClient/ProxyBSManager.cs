@@ -14,8 +14,8 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using Selnomex.Tara.BSFactory;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Authentication;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Authentication;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BSInterface.SessionData;
 using Selnomex.Tara.BusinessServices;
@@ -23,7 +23,7 @@ using Selnomex.Tara.Common;
 using Selnomex.Tara.Common.Exceptions;
 using Selnomex.Tara.TaraSessions;
 using Selnomex.Tara.BSInterface.CSharpHelpers;
-using Selnomex.Tara.BSInterface.SystemConnector;
+using static Selnomex.Tara.BSInterface.SystemConnector;
 
 namespace Selnomex.Tara.TaraWeb.Code.WSClient
 {
@@ -5316,8 +5316,8 @@ namespace Selnomex.Tara.TaraWeb.Code.WSClient
         public AuditTrailObjectMode GetAuditTrailObjectMode(LoginContext loginContext, string extSource)
         {
 
-            // Always reports ReferenceDocument, whatever extSource is given.
-            return AuditTrailObjectMode.ReferenceDocument;
+            // Always reports CHECKOUTMAINDOCUMENT, whatever extSource is given.
+            return AuditTrailObjectMode.CHECKOUTMAINDOCUMENT;
         }
 
         /// <summary>

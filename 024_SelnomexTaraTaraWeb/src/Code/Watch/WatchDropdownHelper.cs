@@ -1,7 +1,7 @@
 using System;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.CommentCategory;
 
@@ -25,7 +25,7 @@ namespace Selnomex.Tara.TaraWeb.Code.Watch
         public void GetWatches(LoginContext loginContext, int reviewId,out string multiLevelWatches,out string commentSubCategoryDelimiter)
         {
             ConfigDTO commentSubCategoryDelimiterConfig = BsManager.GetConfiguration(loginContext,
-                ObjectType.System, reviewId,
+                ObjectType.REVIEW, reviewId,
                 "CommentSubCategoryDelimiter");
 
             string[] watches = {Resources.Code.AnyParagraph, Resources.Code.CommentedParagraph, Resources.Code.DontSendEmails};
@@ -43,7 +43,7 @@ namespace Selnomex.Tara.TaraWeb.Code.Watch
 
             if (settings.ObjectId == 0)
             {
-                settings.IntParam1= BsManager.GetConfiguration(loginContext, ObjectType.System, participantDto.ReviewId, "DefaultWatch").IntParam1;
+                settings.IntParam1= BsManager.GetConfiguration(loginContext, ObjectType.REVIEW, participantDto.ReviewId, "DefaultWatch").IntParam1;
             }
 
             return settings;

@@ -100,7 +100,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers
 			string relativeUrl = ToRelativeUrl("~");
 			DateTime now = DateTime.Now;
 
-			bool checkPermissionForLockedByReject = BSManager.Configs.IsPermittedByConfiguration(LoginContext, ObjectType.Review, id, ConfigCodes.REVIEW_FAILED_DOCUMENT);
+			bool checkPermissionForLockedByReject = BSManager.Configs.IsPermittedByConfiguration(LoginContext, ObjectType.REVIEW, id, ConfigCodes.REVIEW_FAILED_DOCUMENT);
 
 			List<ReviewDocumentDTO> reviewDocs = BSManager.Documents.ListReviewDocuments(LoginContext, id, true, checkPermissionForLockedByReject).ToList();
 			var docs = reviewDocs.Select(rd => rd.DocumentDTO).ToArray();
@@ -139,9 +139,9 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers
 																Config = commentConfigs
 															};
 
-			ConfigDTO commentNumberConfig = BSManager.Configs.GetConfiguration(LoginContext, ObjectType.Review, id, "CommentNumber");
+			ConfigDTO commentNumberConfig = BSManager.Configs.GetConfiguration(LoginContext, ObjectType.REVIEW, id, "CommentNumber");
 			paragraphDetailsModel.CommentNumberEnabled = commentNumberConfig.IsIntParam1True;
-			paragraphDetailsModel.AgreeDisagreeEnabled = BSManager.Configs.IsPermittedByConfiguration(LoginContext, ObjectType.Review, id, "AllowAgreeDisagree");
+			paragraphDetailsModel.AgreeDisagreeEnabled = BSManager.Configs.IsPermittedByConfiguration(LoginContext, ObjectType.REVIEW, id, "AllowAgreeDisagree");
 			paragraphDetailsModel.CommentStatusCodes = StatusCodes.GetCommentStatusDescriptionList(hideSystemStatus: true).Select(pair => pair);
 
 			return View(paragraphDetailsModel);

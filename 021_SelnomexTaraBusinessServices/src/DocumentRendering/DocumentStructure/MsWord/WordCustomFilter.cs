@@ -1,4 +1,3 @@
-using Selnomex.Tara.BSInterface.Constants;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
 using System;

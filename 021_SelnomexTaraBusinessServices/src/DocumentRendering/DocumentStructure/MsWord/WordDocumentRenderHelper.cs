@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Constants;
 
 namespace Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsWord {
     public static class WordDocumentRenderHelper {

@@ -8,8 +8,6 @@ using Selnomex.Tara.BusinessServices.FileFormats.MSWord;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BusinessServices.BusinessActions;
-using Selnomex.Tara.BusinessServices.BusinessActions.ReviewActions;
 
 namespace Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsWord
 {

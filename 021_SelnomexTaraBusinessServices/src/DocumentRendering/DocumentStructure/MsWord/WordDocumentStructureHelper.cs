@@ -134,7 +134,7 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsW
                             if (!docStruct.IsHorizontalSeparatorRendered)
                             {
                                 docStruct.IsHorizontalSeparatorRendered = true;
-                                var horizontalSeparator = new WordTaraHtml("<hr align=\"left\" size=\"1\" width=\"33%\"></hr>");
+                                var horizontalSeparator = new WordTaraHtml(new[] { "<hr align=\"left\" size=\"1\" width=\"33%\"></hr>" });
                                 newPage.Add(horizontalSeparator);
                             }
                         }

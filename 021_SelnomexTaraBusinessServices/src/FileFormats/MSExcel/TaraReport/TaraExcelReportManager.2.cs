@@ -6,7 +6,6 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using System.Web.UI;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.FormatReports;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
 {

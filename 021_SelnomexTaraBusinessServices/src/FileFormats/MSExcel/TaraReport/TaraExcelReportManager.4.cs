@@ -8,36 +8,18 @@ using System.Web;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
-using Selnomex.Tara.BusinessServices.AppReport;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord;
 using Selnomex.Tara.BusinessServices.Bidirectional;
-using Selnomex.Tara.BusinessServices.SharedFunctions;
-using Selnomex.Tara.BusinessServices.ShareServer.Multipart;
 using Ionic.Zip;
 using OpenXmlPowerTools;
 using Run = DocumentFormat.OpenXml.Spreadsheet.Run;
 using System.Security.Principal;
 using System.Web.Script.Serialization;
-using Selnomex.Tara.BSInterface.ClientMessages;
-using Selnomex.Tara.BSInterface.ServerMessages;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.DTOs.ClientRequests;
-using Selnomex.Tara.BSInterface.DTOs.ServerResponses;
-using Selnomex.Tara.BusinessServices.ServiceCommand;
-using Selnomex.Tara.Common.Exceptions;
-using Selnomex.Tara.Common.Kernel;
-using Selnomex.Tara.Common.Messages;
-using Selnomex.Tara.Common.Service;
-using Selnomex.Tara.Common.UDT;
-using Selnomex.Tara.Common.Util;
-using Selnomex.Tara.TGlossary.Matching;
-using SharedFunctions;
 using DocumentFormat.OpenXml.Drawing;
 using Wp = DocumentFormat.OpenXml.Wordprocessing;
 using HtmlAgilityPack;
-using Selnomex.Tara.BSInterface.DTOs.ServerRequests;
 using System.Data.SqlTypes;
-using Selnomex.Tara.BSInterface.FileFormat;
 //****************************************************
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
 {

@@ -7,11 +7,8 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using log4net;
 using OpenXmlPowerTools;
-using OpenXmlPowerTools.Internal;
 using Selnomex.Tara.BusinessServices.Bidirectional;
-using Selnomex.Tara.BusinessServices.FileFormats.MSOfficeXML;
 using Selnomex.Tara.BusinessServices.FileFormats.PDF;
-using Selnomex.Tara.BusinessServices.FileFormats.Pdf;
 using Selnomex.Tara.BSInterface.DTOs;
 
 

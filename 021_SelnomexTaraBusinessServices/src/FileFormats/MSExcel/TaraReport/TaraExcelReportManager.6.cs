@@ -8,15 +8,8 @@ using DocumentFormat.OpenXml.Wordprocessing;
 using DocumentFormat.OpenXml.Spreadsheet;
 using OpenXmlPowerTools;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Orders;
-using Selnomex.Tara.BusinessServices.Comments;
 using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.FileFormats.PlainText;
-using Selnomex.Tara.BusinessServices.GeneralComparison;
-using Selnomex.Tara.BusinessServices.Office;
-using Selnomex.Tara.BusinessServices.Utilities;
-using Selnomex.Tara.BusinessServices.WordProcessing;
-using Selnomex.Tara.ServiceInterface.Facade;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
 {

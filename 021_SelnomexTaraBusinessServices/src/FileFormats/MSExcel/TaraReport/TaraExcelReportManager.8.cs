@@ -13,20 +13,14 @@ using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Shared;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
-using Selnomex.Tara.BusinessServices.Comments;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord;
-using Selnomex.Tara.BusinessServices.FileFormats.MSWord.MapGenerator;
-using Selnomex.Tara.BusinessServices.Reporting;
-using Selnomex.Tara.BusinessServices.PdfAnnotations;
+using static Selnomex.Tara.BusinessServices.FileFormats.MSWord.MapGenerator;
 using Selnomex.Tara.BusinessServices.Rendering;
-using Selnomex.Tara.BusinessServices.AnnotationsAccess;
 using System.Xml;
 using DocumentFormat.OpenXml.Validation;
 using System.Xml.Xsl;
 using OpenXmlPowerTools;
-using Shared;
 using Ionic.Zip;
-using Selnomex.Tara.FileFormat.MSWord.MarkupConverter.StyleLoader;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
 {

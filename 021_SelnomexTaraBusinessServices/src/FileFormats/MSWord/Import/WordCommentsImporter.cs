@@ -1,7 +1,6 @@
 using HtmlAgilityPack;
 using Newtonsoft.Json;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BusinessServices.FileFormats.Html.Toolbar.Mention;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import.Cleaners;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import.Extractors;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import.PartialSelection;
@@ -152,14 +151,14 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import
       try
       {
         var mentionFixer = new MentionFixer(importContext.PermissibleSubjectIds);
-        using IDisposableRdbTransaction trans = RdbManager.GetDisposableRdbTransaction(reader: null, commandLogger: null);
+        using IDisposableRdbTransaction trans = RdbManager.GetDisposableRdbTransaction(null, null);
         foreach (var comment in comments)
         {
           try
           {
             // Mentions are limited to the permitted subjects before storing.
             comment.CommentText = mentionFixer.Fix(comment.CommentText);
-            comment.ObjectId = CommentManager.StoreComment(trans, importContext.LoginContext, comment, issueNotification: true, raiseIndexEvent: false, rdbTransactionReference: -2);
+            comment.ObjectId = CommentManager.StoreComment(trans, importContext.LoginContext, comment);
             StoreReplies(trans, importContext, comment, mentionFixer);
           }
           catch (Exception ex)
@@ -187,7 +186,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import
       {
         reply.ParentCommentId = comment.ObjectId;
         reply.CommentText = mentionFixer.Fix(reply.CommentText);
-        reply.ObjectId = CommentManager.StoreComment(trans, importContext.LoginContext, reply, issueNotification: true, raiseIndexEvent: false, rdbTransactionReference: -2);
+        reply.ObjectId = CommentManager.StoreComment(trans, importContext.LoginContext, reply);
       }
     }
 

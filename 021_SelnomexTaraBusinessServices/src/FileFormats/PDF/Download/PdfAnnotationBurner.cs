@@ -143,7 +143,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download
             // The loop counts from zero while PDF pages count from one, so page 0 reads page 1.
             for (var page = 0; page < pageCount; page++)
             {
-                var annots = pdfReader.GetPageN(page + 1).GetAsArray(PdfName.ANNOTS);
+                var annots = pdfReader.GetPageN(page + 1).GetAsArray(PdfName.Annots);
 
                 if (annots == null)
                 {
@@ -153,7 +153,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download
                 for (var j = 0; j < annots.Size; j++)
                 {
                     var annot = annots.GetAsDict(j);
-                    var irt = annot?.GetAsString(PdfName.IRT);
+                    var irt = annot?.GetAsString(PdfName.Irt);
 
                     if (irt == null || !irt.IsString())
                     {
@@ -165,7 +165,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download
                     for (var k = j == 0 ? annots.Size - 1 : j - 1; k != j; k = k == 0 ? annots.Size - 1 : k - 1)
                     {
                         var newIrt = annots.GetAsDict(k);
-                        var nm = newIrt?.GetAsString(PdfName.NM);
+                        var nm = newIrt?.GetAsString(PdfName.Nm);
 
                         if (nm == null || !nm.ToString().Equals(irt.ToString()))
                         {
@@ -173,10 +173,10 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download
                         }
 
                         var nmAnnot = annots.GetAsIndirectObject(k);
-                        annot.Put(PdfName.IRT, nmAnnot);
+                        annot.Put(PdfName.Irt, nmAnnot);
                         // NM is removed once matched, so a later annotation cannot match the same
                         // name again.
-                        newIrt.Remove(PdfName.NM);
+                        newIrt.Remove(PdfName.Nm);
                     }
                     // The irt passed here is still the original string, so these passes can match
                     // even after IRT has been replaced by a reference above; if several
@@ -198,7 +198,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download
             for (var k = i == 0 ? annots.Size - 1 : i - 1; k != i; k = k == 0 ? annots.Size - 1 : k - 1)
             {
                 var newIrt = annots.GetAsDict(k);
-                var nm = newIrt?.GetAsString(PdfName.NM);
+                var nm = newIrt?.GetAsString(PdfName.Nm);
 
                 if (nm == null || !nm.ToString().Equals(irt.ToString()))
                 {
@@ -206,7 +206,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download
                 }
 
                 var nmAnnot = annots.GetAsIndirectObject(k);
-                annot.Put(PdfName.IRT, nmAnnot);
+                annot.Put(PdfName.Irt, nmAnnot);
             }
         }
 
@@ -227,7 +227,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download
                 }
 
                 var nmAnnot = annots.GetAsIndirectObject(k);
-                annot.Put(PdfName.IRT, nmAnnot);
+                annot.Put(PdfName.Irt, nmAnnot);
             }
         }
     }

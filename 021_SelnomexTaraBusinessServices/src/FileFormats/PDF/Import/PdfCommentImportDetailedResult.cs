@@ -1,6 +1,5 @@
 using System;
 
-using Selnomex.Tara.Common.Pdf;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import
 {

@@ -51,7 +51,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import
 		{
 			var tempFolder = PrepareTempDirectory();
 			// The file logger must exist before any LogToFile call below.
-			context.CreateFileLogger(tempFolder, $"import_{context.ReviewId}_{context.DocumentId}.txt");
+			context.CreateFileLogger(tempFolder, $"import_{context.ReviewId}_{context.DocumentId}.txt", _bsMgr.AppDir + "/data/log");
 			context.LogInfo("Begin importing PDF annotations");
 			context.LogToFile($"Review: {context.ReviewId}, Document: {context.DocumentId}");
 			context.LogToFile("Copying import PDF to " + tempFolder);
@@ -197,7 +197,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import
 			var logInfo = $"[Page {pageData.Number}]";
 			context.LogToFile(logInfo + "Extracting annotations from page");
 			var page = reader.GetPageN(pageData.Number);
-			var annotations = page.GetAsArray(PdfName.ANNOTS);
+			var annotations = page.GetAsArray(PdfName.Annots);
 			if (annotations == null)
 			{
 				context.LogToFile(logInfo + "No annotation found");

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Selnomex.Dranelia.BusinessServices.BusinessObjects;
-using Selnomex.Dranelia.BusinessServices.Rdb;
+using Selnomex.Tara.BusinessServices.BusinessObjects;
+using Selnomex.Tara.BusinessServices.Rdb;
 
-namespace Selnomex.Dranelia.BusinessServices
+namespace Selnomex.Tara.BusinessServices
 {
     public class ReviewDataAccess : IReviewDataAccess
     {

@@ -76,7 +76,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 			base.FixCommentModel(commentModel);
 			// A blank or whitespace-only original text on a proposed change is normalized to an
 			// empty string, so later code sees one form of "no original text".
-			if (commentModel.CommentType == CommentDTO.Types.Proposed &&
+			if (commentModel.CommentType == BSInterface.Comments.COMMENT_TYPE_PROPOSED_CHANGE &&
 				string.IsNullOrWhiteSpace(commentModel.OriginalText))
 			{
 				commentModel.OriginalText = string.Empty;
@@ -241,7 +241,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 				// The proposed text is the replacement text. For redaction this is whatever
 				// ReplaceText holds.
 				data.ParagraphText = data.ReplaceText;
-				data.CommentType = CommentDTO.Types.Proposed;
+				data.CommentType = BSInterface.Comments.COMMENT_TYPE_PROPOSED_CHANGE;
 				string commentData = JsonConvert.SerializeObject(pdfCommentData, serializerSettings);
 				data.CommentData = commentData;
 			}

@@ -109,7 +109,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 
             // Preferences are read per subject, meaning the logged-in user. A missing
             // configuration leaves the change flag false.
-            var configNavigation = BSManager.GetConfiguration(LoginContext, ObjectType.Subject, LoginContext.SubjectId, "ReviewDefaultNavigation");
+            var configNavigation = BSManager.GetConfiguration(LoginContext, ObjectType.SUBJECT, LoginContext.SubjectId, "ReviewDefaultNavigation");
             // When the stored value matches no option, or the configuration is null, the first
             // option is selected instead.
             this.SetUserSettingsSelectedValue(configNavigation, userSettings.DefaultNavigationMode, (i, c) => i.Value == c.StringParam1);
@@ -117,12 +117,12 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 
             //quickAccept
             userSettings.QuickAcceptMode = this.GetQuickAcceptModeOptions().ToList();
-            var configQuickAcceptMode = BSManager.GetConfiguration(LoginContext, ObjectType.Subject, LoginContext.SubjectId, "QuickAccept");
+            var configQuickAcceptMode = BSManager.GetConfiguration(LoginContext, ObjectType.SUBJECT, LoginContext.SubjectId, "QuickAccept");
             this.SetUserSettingsSelectedValue(configQuickAcceptMode, userSettings.QuickAcceptMode, (i, c) => i.Value == c.StringParam1);
             userSettings.IsQuickAcceptModeAllowChange = this.GetIsQuickAcceptModeEnabled(configQuickAcceptMode);
 
             //displayActiveHeaderFooter
-            var configActiveHeaderFooter = BSManager.GetConfiguration(LoginContext, ObjectType.Subject, LoginContext.SubjectId, "DisplayHeaderFooter");
+            var configActiveHeaderFooter = BSManager.GetConfiguration(LoginContext, ObjectType.SUBJECT, LoginContext.SubjectId, "DisplayHeaderFooter");
             // Headers and footers are shown only when IntParam1 is exactly 1. A missing
             // configuration means they are hidden.
             userSettings.DisplayHeadersFooters = configActiveHeaderFooter != null && configActiveHeaderFooter.IntParam1 == 1;
@@ -403,7 +403,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
         public virtual ListCommentParamsDTO CreateCommentParameters(int reviewId, int documentId, int modificationCount,
             string paragraphId)
         {
-            var permittedForAgreeAndDisagree = BSManager.IsPermittedByConfiguration(LoginContext, ObjectType.Review,
+            var permittedForAgreeAndDisagree = BSManager.IsPermittedByConfiguration(LoginContext, ObjectType.REVIEW,
                 reviewId, "AllowAgreeDisagree");
             return Shared.Shared.CreateCommentParameters(reviewId, documentId, modificationCount, LoginContext.SubjectId,
                 permittedForAgreeAndDisagree, paragraphId);
@@ -411,7 +411,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 
         public virtual ListCommentParamsDTO CreateCommentParameters(int reviewId, int documentId, int modificationCount)
         {
-            var permittedForAgreeAndDisagree = BSManager.IsPermittedByConfiguration(LoginContext, ObjectType.Review,
+            var permittedForAgreeAndDisagree = BSManager.IsPermittedByConfiguration(LoginContext, ObjectType.REVIEW,
                 reviewId, "AllowAgreeDisagree");
             return Shared.Shared.CreateCommentParameters(reviewId, documentId, modificationCount, LoginContext.SubjectId,
                 permittedForAgreeAndDisagree);
@@ -423,7 +423,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
         /// </summary>
         public virtual ListCommentParamsDTO CreateCommentParameters(int reviewId, int documentId, int modificationCount, string[] forceUpdateParagraphIds, DateTime? filterByUpdateDate)
         {
-            var permittedForAgreeAndDisagree = BSManager.IsPermittedByConfiguration(LoginContext, ObjectType.Review,
+            var permittedForAgreeAndDisagree = BSManager.IsPermittedByConfiguration(LoginContext, ObjectType.REVIEW,
                 reviewId, "AllowAgreeDisagree");
             var param = Shared.Shared.CreateCommentParameters(reviewId, documentId, modificationCount, LoginContext.SubjectId,
                 permittedForAgreeAndDisagree,forceUpdateParagraphIds, filterByUpdateDate);

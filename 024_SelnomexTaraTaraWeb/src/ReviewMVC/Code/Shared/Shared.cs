@@ -570,7 +570,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             reviewModel.Config.CountDownTimerRefreshPeriodInSecond = (Convert.ToInt32(appManager.ServerConfig.GetConfig("Tara.Review.CountDownTimerRefreshPeriod"))) * 1000;
 
             // TA-11771
-            if (BSManager.Configs().IsPermittedByConfiguration(loginContext, BSInterface.Configs.ObjectType.Review, renderParams.ReviewId, "AllowReviewCountDownTimer") 
+            if (BSManager.Configs().IsPermittedByConfiguration(loginContext, BSInterface.Configs.ObjectType.REVIEW, renderParams.ReviewId, "AllowReviewCountDownTimer") 
                     && !reviewModel.IsOfflineMode) reviewModel.Config.AllowCountDownTimer = true;
             else reviewModel.Config.AllowCountDownTimer = false;
 
@@ -660,7 +660,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             // CreateReviewModel. This check therefore sees the default value when it runs through
             // the Lazy above.
             if (reviewModel.IsOwner) return false;
-            if (!bsManager.Configs().IsPermittedByConfiguration(loginContext, BSInterface.Configs.ObjectType.Review, reviewModel.ReviewId, "SubReviewOwnerReadOnlyInMasterReview")) return false;
+            if (!bsManager.Configs().IsPermittedByConfiguration(loginContext, BSInterface.Configs.ObjectType.REVIEW, reviewModel.ReviewId, "SubReviewOwnerReadOnlyInMasterReview")) return false;
             if (bsManager.Participants().GetParticipantsSubReviewCountByReviewId(loginContext, loginContext.SubjectId, reviewModel.ReviewId, true) == 0) return false;
 
             return true;
@@ -748,7 +748,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             var NavigationUserSettings = BSManager.SystemSettings().GetSettings(LoginContext, "Subject", LoginContext.SubjectId, "NavigationPanel", false);
             NavigationPanel.Size = NavigationUserSettings != null ? NavigationUserSettings.IntParam1 : 300;
             NavigationPanel.State = NavigationUserSettings != null ? NavigationUserSettings.StringParam1 : "pinned";
-            var DefaultNavigation = BSManager.Configs().GetConfiguration(LoginContext, BSInterface.Configs.ObjectType.Subject, LoginContext.SubjectId, "ReviewDefaultNavigation");
+            var DefaultNavigation = BSManager.Configs().GetConfiguration(LoginContext, BSInterface.Configs.ObjectType.SUBJECT, LoginContext.SubjectId, "ReviewDefaultNavigation");
             NavigationPanel.DefaultNavigation = DefaultNavigation.StringParam1;
             configModel.NavigationPanel = NavigationPanel;
 
@@ -759,30 +759,30 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             bool.TryParse(BSManager.ServerInfo().GetServerConfig().First(x => x.EntryName == "Tara.Review.AllowClassicInterface").EntryValue, out isClassicUIAllowed);
             configModel.AllowClassicInterface = isClassicUIAllowed && isClassicUISupportedFileFormat;
 
-            var CommentNumber = BSManager.Configs().GetConfiguration(LoginContext, BSInterface.Configs.ObjectType.Review, reviewId, "CommentNumber");
+            var CommentNumber = BSManager.Configs().GetConfiguration(LoginContext, BSInterface.Configs.ObjectType.REVIEW, reviewId, "CommentNumber");
             configModel.CommentNumberEnabled = CommentNumber.IsIntParam1True;
 
-            configModel.AgreeDisagreeEnabled = BSManager.Configs().IsPermittedByConfiguration(LoginContext, BSInterface.Configs.ObjectType.Review, reviewId, "AllowAgreeDisagree");
+            configModel.AgreeDisagreeEnabled = BSManager.Configs().IsPermittedByConfiguration(LoginContext, BSInterface.Configs.ObjectType.REVIEW, reviewId, "AllowAgreeDisagree");
             string[] acceptReasons = BSManager.Configs().GetAcceptCommentReasons(LoginContext, reviewId);
             configModel.AcceptCommentReasons = acceptReasons.Select(s => new SelectListItem { Value = (SharedUtils.IsBlankCategory(s)) ? "" : s, Text = s });
             string[] closeReasons = BSManager.Configs().GetCloseCommentReasons(LoginContext, reviewId);
             configModel.CloseCommentReasons = closeReasons.Select(s => new SelectListItem { Value = (SharedUtils.IsBlankCategory(s)) ? "" : s, Text = s });
 
-            configModel.DefaultAcceptCommentReason = BSManager.ServerInfo().ReviewDefaultReason(LoginContext, BSInterface.Configs.ReasonCode.AcceptComment.ToString(), reviewId);
-            configModel.DefaultCloseCommentReason = BSManager.ServerInfo().ReviewDefaultReason(LoginContext, BSInterface.Configs.ReasonCode.CloseComment.ToString(), reviewId);
-            configModel.DefaultWithdrawCommentReason = BSManager.ServerInfo().ReviewDefaultReason(LoginContext, BSInterface.Configs.ReasonCode.WithdrawProposedChange.ToString(), reviewId);
-            configModel.DefaultMergeChangesReason = BSManager.ServerInfo().ReviewDefaultReason(LoginContext, BSInterface.Configs.ReasonCode.ReconcileChanges.ToString(), reviewId);
-            configModel.DefaultMergeReason = BSManager.ServerInfo().ReviewDefaultReason(LoginContext, BSInterface.Configs.ReasonCode.MergeDocument.ToString(), reviewId);
+            configModel.DefaultAcceptCommentReason = BSManager.ServerInfo().ReviewDefaultReason(LoginContext, BSInterface.Configs.ReasonCode.A.ToString(), reviewId);
+            configModel.DefaultCloseCommentReason = BSManager.ServerInfo().ReviewDefaultReason(LoginContext, BSInterface.Configs.ReasonCode.C.ToString(), reviewId);
+            configModel.DefaultWithdrawCommentReason = BSManager.ServerInfo().ReviewDefaultReason(LoginContext, BSInterface.Configs.ReasonCode.W.ToString(), reviewId);
+            configModel.DefaultMergeChangesReason = BSManager.ServerInfo().ReviewDefaultReason(LoginContext, BSInterface.Configs.ReasonCode.MC.ToString(), reviewId);
+            configModel.DefaultMergeReason = BSManager.ServerInfo().ReviewDefaultReason(LoginContext, BSInterface.Configs.ReasonCode.M.ToString(), reviewId);
             int autoRefreshRate = BSManager.Configs().GetAutoRefreshRate(LoginContext);
             configModel.AutoRefreshRate = autoRefreshRate;
             // A rate of -1 is the value that turns auto refresh off. Any other value, including 0,
             // leaves it on.
             configModel.AutoRefreshEnabled = !(autoRefreshRate == -1);
 
-            var mandatoryCategorization = BSManager.Configs().GetConfiguration(LoginContext, BSInterface.Configs.ObjectType.Review, reviewId, "MandatoryCategorization");
+            var mandatoryCategorization = BSManager.Configs().GetConfiguration(LoginContext, BSInterface.Configs.ObjectType.REVIEW, reviewId, "MandatoryCategorization");
             configModel.MandatoryCategorization = mandatoryCategorization.IsIntParam1True;
 
-            var pdfReviewConfigConfiguration = BSManager.Configs().GetConfiguration(LoginContext, BSInterface.Configs.ObjectType.Review, reviewId, "PdfReviewConfig");
+            var pdfReviewConfigConfiguration = BSManager.Configs().GetConfiguration(LoginContext, BSInterface.Configs.ObjectType.REVIEW, reviewId, "PdfReviewConfig");
             // Lowercasing both sides makes the button names match regardless of case. Entries are
             // split on commas without trimming, so " Redaction" would not match.
             var pdfReviewConfigTrimmed = pdfReviewConfigConfiguration.StringParam1.ToLower(System.Globalization.CultureInfo.InvariantCulture).Split(',');
@@ -794,12 +794,12 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
                 configModel.AllowStickyNoteButton = pdfReviewConfigTrimmed.Contains("StickyNote".ToLower(System.Globalization.CultureInfo.InvariantCulture));
             }
 
-            var importPdfAnnotations = BSManager.Configs().GetConfiguration(LoginContext, BSInterface.Configs.ObjectType.Review, reviewId, "ImportPdfAnnotations");
+            var importPdfAnnotations = BSManager.Configs().GetConfiguration(LoginContext, BSInterface.Configs.ObjectType.REVIEW, reviewId, "ImportPdfAnnotations");
             // A missing configuration enables the import link. Otherwise only an IntParam1 of 0
             // turns it off.
             configModel.AllowImportPdfAnnotationsLink = importPdfAnnotations == null ? true : importPdfAnnotations.IntParam1 != 0;
 
-            var CommentSubCategoryDelimiter = BSManager.Configs().GetConfiguration(LoginContext, BSInterface.Configs.ObjectType.Review, reviewId, "CommentSubCategoryDelimiter");
+            var CommentSubCategoryDelimiter = BSManager.Configs().GetConfiguration(LoginContext, BSInterface.Configs.ObjectType.REVIEW, reviewId, "CommentSubCategoryDelimiter");
             var commentCategories = BSManager.Configs().GetCommentCategory(LoginContext, reviewId);
             // When categorization is mandatory, a blank choice is put first so the user has to
             // pick a category on purpose.
@@ -818,7 +818,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             configModel.ShowQuickClose = true;
             configModel.ShowCloseWithReason = true;
             configModel.DefaultClosesWithReason = true;
-            var configDto = BSManager.Configs().GetConfiguration(LoginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.Subject, LoginContext.SubjectId, "QuickAccept");
+            var configDto = BSManager.Configs().GetConfiguration(LoginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.SUBJECT, LoginContext.SubjectId, "QuickAccept");
             if (configDto != null)
             {
                 // When no override is allowed, "Off" hides quick accept and "On" hides
@@ -840,7 +840,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             // CreateServerConfigModel sets HelpURL again in the same way, so changing one copy
             // alone has no effect.
             configModel = CreateServerConfigModel(appManager, BSManager, configModel);
-            configModel.AllowToggleAddParagraph = BSManager.Configs().IsPermittedByConfiguration(LoginContext, BSInterface.Configs.ObjectType.Workgroup, LoginContext.WorkgroupId, "Beta.AddParagraph");
+            configModel.AllowToggleAddParagraph = BSManager.Configs().IsPermittedByConfiguration(LoginContext, BSInterface.Configs.ObjectType.WORKGROUP, LoginContext.WorkgroupId, "Beta.AddParagraph");
             return configModel;
         }
 
@@ -958,7 +958,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             int reviewId, int documentId, ParagraphCommentDetailsDTO[] paragraphCommentDTOs, string rootUrl, 
             bool encodeParagraphText = false, bool allowRewriteImageUrl = true, bool encodeCommentText = true, bool includeEditorText = false, bool transformMarkupText = true)
         {
-            bool allowReopen = appManager.BSInterface.Configs().IsPermittedByConfiguration(loginContext, BSInterface.Configs.ObjectType.Review, reviewId, "ReOpenComment");
+            bool allowReopen = appManager.BSInterface.Configs().IsPermittedByConfiguration(loginContext, BSInterface.Configs.ObjectType.REVIEW, reviewId, "ReOpenComment");
             // This service call is skipped when documentId is 0 or negative, and unique treatment
             // is then off.
             bool treatEachProposeChangeUniquely = documentId > 0 && appManager.BSInterface.Reviews().TreatEachProposeChangeUnique(loginContext, documentId);

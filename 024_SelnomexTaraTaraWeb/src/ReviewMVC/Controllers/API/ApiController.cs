@@ -119,11 +119,11 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         {
             switch (type)
             {
-                case LogFileType.ReviewMVCLog:
+                case LogFileType.WebUiLog:
                     return Resources.ReviewMVC.LogFiles_LogTypeWebUiLog;
-                case LogFileType.BusinessServicesLog:
+                case LogFileType.ServiceLog:
                     return Resources.ReviewMVC.LogFiles_LogTypeServiceLog;
-                case LogFileType.DocumentPreparationLog:
+                case LogFileType.DocPreparationLog:
                     return Resources.ReviewMVC.LogFiles_LogTypeDocPreparationLog;
                 default:
                     return Resources.ReviewMVC.LogFiles_LogTypeOthers;

@@ -33,7 +33,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             if (!AppManager.BSInterface.IsSysadminOrWorkgroupAdmin(loginContext, workgroupId))
                 return BadRequest(Resources.ReviewMVC.ReviewMetricsNoAccess);
 
-            var reviewMetricsType = type ?? ReviewMetricsType.Unknown;
+            var reviewMetricsType = type ?? ReviewMetricsType.None;
             var currentPage = page ?? 1;
             var currentPageSize = pageSize ?? 10;
             var reviewMetrics = BSManager.ListReviewMetrics(loginContext, workgroupId);
@@ -139,7 +139,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 
             switch (model.Type)
             {
-                case (int) ReviewMetricsType.OpenText:
+                case (int) ReviewMetricsType.String:
                     // The allowed limit range is 0 to 1000 inclusive, though 0 has already been
                     // replaced by 1000.
                     if (model.Limit < 0)
@@ -177,7 +177,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                     }
 
                     break;
-                case (int) ReviewMetricsType.PreDefined:
+                case (int) ReviewMetricsType.Selection:
                     // Each choice must be non-blank and pass the cross-site scripting check, since
                     // choices are shown back to users.
                     if (model.ListOfValues.Any(string.IsNullOrWhiteSpace))
@@ -278,9 +278,9 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         private IEnumerable<ReviewMetricsListItemApiModel> FilterReviewMetrics(
             IEnumerable<ReviewMetricsDTO> reviewMetrics, ReviewMetricsType reviewMetricsType)
         {
-            // Unknown means no filter: each item is compared with its own type and always matches.
+            // None means no filter: each item is compared with its own type and always matches.
             return reviewMetrics
-                .Where(x => x.Type == (reviewMetricsType == ReviewMetricsType.Unknown ? x.Type : reviewMetricsType))
+                .Where(x => x.Type == (reviewMetricsType == ReviewMetricsType.None ? x.Type : reviewMetricsType))
                 .Select(n => new ReviewMetricsListItemApiModel
                 {
                     Title = n.Name,
@@ -307,7 +307,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             // Types other than the three handled leave Definition unset.
             switch (model.Type)
             {
-                case (int) ReviewMetricsType.OpenText:
+                case (int) ReviewMetricsType.String:
                     dto.Definition = new StringDefinition { MaxLength = model.Limit ?? LimitMaximumValue };
                     break;
                 case (int) ReviewMetricsType.Integer:
@@ -317,7 +317,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                         MaxValue = model.MaximumValue ?? DefaultMaximumValue
                     };
                     break;
-                case (int) ReviewMetricsType.PreDefined:
+                case (int) ReviewMetricsType.Selection:
                     dto.Definition = new SelectionsDefinition { Selections = model.ListOfValues };
                     break;
             }
@@ -343,14 +343,14 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             // InvalidCastException.
             switch (dto.Type)
             {
-                case ReviewMetricsType.OpenText:
+                case ReviewMetricsType.String:
                     viewModel.Limit = ((StringDefinition) dto.Definition).MaxLength;
                     break;
                 case ReviewMetricsType.Integer:
                     viewModel.MinimumValue = ((IntegerDefinition) dto.Definition).MinValue;
                     viewModel.MaximumValue = ((IntegerDefinition) dto.Definition).MaxValue;
                     break;
-                case ReviewMetricsType.PreDefined:
+                case ReviewMetricsType.Selection:
                     viewModel.ListOfValues = ((SelectionsDefinition) dto.Definition).Selections;
                     break;
             }

@@ -262,9 +262,9 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                     // original records it.
                     revisedCommentModel.LatestAcceptedText = null;
 
-                    // The close reason is the review's default for reason code PC, so the caller
+                    // The close reason is the review's default for reason code R (revise), so the caller
                     // does not supply one.
-                    var reason = ((BSInterface.ServerInfo.Methods)BSManager).ReviewDefaultReason(loginContext, BSInterface.Configs.ReasonCode.PC.ToString(), commentModel.ReviewId);
+                    var reason = ((BSInterface.ServerInfo.Methods)BSManager).ReviewDefaultReason(loginContext, BSInterface.Configs.ReasonCode.R.ToString(), commentModel.ReviewId);
                     commentModel.ReconcileText = reason;
                     commentModel.CategoryText = commentDto.CategoryText;
                     // The original is closed before the revision is saved. If the save then fails,

@@ -44,7 +44,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             ReviewDTO review = BSManager.GetReview(loginContext, reviewId);
             // Whether failed documents are hidden comes from the review's configuration and is
             // passed to the document list below.
-            bool hidePermanentErrorDocuments = BSManager.IsPermittedByConfiguration(loginContext, Bsi.Configs.ObjectType.Review, reviewId, "ReviewFailedDocument");
+            bool hidePermanentErrorDocuments = BSManager.IsPermittedByConfiguration(loginContext, Bsi.Configs.ObjectType.REVIEW, reviewId, "ReviewFailedDocument");
             IEnumerable<ReviewDocumentDTO> reviewDocuments = BSManager.ListReviewDocuments(loginContext, reviewId, includeAllDocuments: true,
                 hidePermanentErrorDocuments: hidePermanentErrorDocuments).ToList();
             var renderableDocuments = (from rd in reviewDocuments select rd.DocumentDTO).ToArray();

@@ -334,7 +334,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.AdminMVC
             {
                 // The copied settings are saved first, and the flow settings posted from the form
                 // are then written on top of them.
-                BSManager.CopyListOfConfiguration(LoginContext, Configs.ObjectType.ReviewType, saveModel.CopyReviewTypeId.Value, savedReviewType.ObjectId);
+                BSManager.CopyListOfConfiguration(LoginContext, Configs.ObjectType.REVIEWTYPE, saveModel.CopyReviewTypeId.Value, savedReviewType.ObjectId);
             }
 
             BSManager.GetReviewFlow(savedReviewType.ReviewFlow).SaveReviewFlowConfigurations(LoginContext, savedReviewType.ObjectId, saveModel.ReviewFlowConfigurations);

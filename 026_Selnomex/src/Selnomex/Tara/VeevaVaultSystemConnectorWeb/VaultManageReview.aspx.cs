@@ -123,7 +123,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
 
                 var hasManageReviewDOREVIEW = _bsMgr.HasParticipantRight(_loginContext, _reviewId, _loginContext.SubjectId, 0, "DOREVIEW");
 
-                _allowDownloadConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.Review, _currentParticipant.ReviewId, "AllowDownload");
+                _allowDownloadConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, _currentParticipant.ReviewId, "AllowDownload");
 
                 _isOffline = _bsMgr.IsInOfflineMode();
 

@@ -1017,7 +1017,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             ownerDto.SubjectId = _loginContext.SubjectId;
             ownerDto.Role = _bsMgr.GetConfiguration(this._loginContext, ConfigDTO.REVIEW_OBJECT_TYPE, reviewId, "OwnerDefaultRole").StringParam1;
             ownerDto.ReviewZoneRole = "Author";
-            ownerDto.Status = ParticipantDTO.STATUS_OWNER;
+            ownerDto.Status = StatusCodes.STATUS_PARTICIPANT_OWNER;
             _bsMgr.SaveParticipant(this._loginContext, ownerDto);
         }
 
@@ -1735,7 +1735,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             if (reviewDocuments != null && reviewDocuments.Length > 0)
             {
                 lnk_PreviewReviewZones.Enabled = _isReviewFailedDocumentPermit
-                    || reviewDocuments.Any(x => x.DocumentDTO.ConvertStatus == DocumentDTO.CONVERT_STATUS_COMPLETE);
+                    || reviewDocuments.Any(x => x.DocumentDTO.ConvertStatus == StatusCodes.STATUS_QUEUE_COMPLETE);
                 lnk_PreviewReviewZones.NavigateUrl = $"../Main/Default.aspx?&action=loaddocumentandquit&reviewid={_reviewId}&previewmode=true&mode=preview&documentid={(_isReviewFailedDocumentPermit ? _prDocId : "")}";
             }
         }

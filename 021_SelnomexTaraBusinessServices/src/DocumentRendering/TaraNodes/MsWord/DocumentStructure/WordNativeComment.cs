@@ -20,12 +20,12 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.MsWord.Docu
 
         public WordTaraSection ParentSection
         {
-            get { return OfType<WordTaraSection>(Ancestors()).FirstOrDefault(); }
+            get { return Ancestors().OfType<WordTaraSection>().FirstOrDefault(); }
         }
 
         public WordTaraPage ParentPage
         {
-            get { return OfType<WordTaraPage>(Ancestors()).FirstOrDefault(); }
+            get { return Ancestors().OfType<WordTaraPage>().FirstOrDefault(); }
         }
 
         #region Construction

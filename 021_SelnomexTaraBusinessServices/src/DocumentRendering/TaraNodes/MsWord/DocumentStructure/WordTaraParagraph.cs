@@ -310,7 +310,7 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.MsWord.Docu
             var parentP = paraDom.Descendants("p").FirstOrDefault();
             var parentSpan = paraDom.Descendants("span").FirstOrDefault();
             var paraContent = paraDom.Descendants(TaraNamespace + "paraContent").FirstOrDefault();
-            var spanOfParaContent = paraContent.Elements().RemoveExcludedElements()
+            var spanOfParaContent = HtmlUtils.RemoveExcludedElements(paraContent.Elements())
                 ?.Where(x => x.Name.LocalName.Equals("span", StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
 
             if(parentDiv != null)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
-using Selnomex.Tara.BusinessObjects.DataModel;
 using Selnomex.Tara.BusinessServices.DocumentRendering.Readers;
 using Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.Base;
 using Selnomex.Tara.Shared;
@@ -67,7 +66,7 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.MsWord.Docu
         {
             while(!reader.IsEndOfStream)
             {
-                var page = new WordTaraPage(replaceInitialTag: true);
+                var page = new WordTaraPage(isRealPage: true);
                 page.ProcessLine(null, reader);
 
                 if (page.HasElements)

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Xml.Linq;
 using Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.Base;
-using Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.HtmlNodes;
 using Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.MsWord.DocumentStructure;
 using Selnomex.Tara.BusinessServices.DocumentRendering.Readers;
 using System.Collections.Generic;
@@ -33,7 +32,7 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.MsWord.Para
         {
             get
             {
-                return OfType<WordTaraParagraph>(Descendants()).Where(p => p.IsInNormalParagraph);
+                return Descendants().OfType<WordTaraParagraph>().Where(p => p.IsInNormalParagraph);
             }
         }
 
@@ -43,7 +42,7 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.MsWord.Para
         /// <value>The parent section.</value>
         public WordTaraSection ParentSection
         {
-            get { return OfType<WordTaraSection>(Ancestors()).FirstOrDefault(); }
+            get { return Ancestors().OfType<WordTaraSection>().FirstOrDefault(); }
         }
 
         #region Construction

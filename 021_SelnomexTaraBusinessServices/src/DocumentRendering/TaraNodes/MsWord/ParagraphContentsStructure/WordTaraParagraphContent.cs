@@ -5,7 +5,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.Base;
-using Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.HtmlNodes;
 using Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.MsWord.DocumentStructure;
 using Selnomex.Tara.BusinessServices.DocumentRendering.Readers;
 using Selnomex.Tara.Shared;

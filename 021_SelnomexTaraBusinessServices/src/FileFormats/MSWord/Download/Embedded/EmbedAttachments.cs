@@ -7,6 +7,7 @@ using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.FileConversion;
 using Selnomex.Tara.BusinessServices.FileStorage;
 using Selnomex.Tara.Shared;
+using Selnomex.Tara.BusinessServices.Rdb;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.Download.Embedded
 {
@@ -97,7 +98,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.Download.Embedded
                 var commentRId = OpenXmlUtils.GetNewRelationshipId();
                 var shapeRId = OpenXmlUtils.GetNewRelationshipId();
 
-                var document = _reviewManager.GetDocument(null, commentWithAttachment.AttachDocumentId);
+                var document = _reviewManager.GetDocument((RdbTransaction)null, commentWithAttachment.AttachDocumentId);
                 var embeddedAttachment = _embeddedAttachmentFactory(commentWithAttachment.AttachDocumentId);
                 _fileLogger?.Log($"EmbedCommentAttachment: [originalAttachmentFileName={embeddedAttachment.FileName}]");
 
@@ -167,7 +168,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.Download.Embedded
             };
 
             // Only comments with a positive AttachDocumentId count as having an attachment.
-            var commentsWithAttachment = _commentManager.ListComments(null, listCommentParamsDto)
+            var commentsWithAttachment = _commentManager.ListComments((RdbTransaction)null, listCommentParamsDto)
                                             .Where(x => x.AttachDocumentId > 0)
                                             .ToList();
             return commentsWithAttachment;

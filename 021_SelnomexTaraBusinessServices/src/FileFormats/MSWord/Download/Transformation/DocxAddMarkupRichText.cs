@@ -6,7 +6,6 @@ using System.Xml;
 using System.Xml.XPath;
 using System.Xml.Xsl;
 using log4net;
-using Selnomex.Tara.BusinessServices.FileFormats.MSWord.Download.Transformation.Strategies;
 using Selnomex.Tara.Common;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.Download.Transformation

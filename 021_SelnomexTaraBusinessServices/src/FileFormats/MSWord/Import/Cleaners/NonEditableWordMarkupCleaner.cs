@@ -2,6 +2,7 @@ using System.Linq;
 using System.Xml.Linq;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import.Extractors;
 using Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import.Utils;
+using OpenXmlPowerTools;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import.Cleaners
 {

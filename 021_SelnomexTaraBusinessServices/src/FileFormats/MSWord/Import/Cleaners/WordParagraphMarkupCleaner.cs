@@ -1,4 +1,5 @@
 using System.Xml.Linq;
+using OpenXmlPowerTools;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import.Cleaners
 {

@@ -5,6 +5,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
+using OpenXmlPowerTools;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import.Utils
 {

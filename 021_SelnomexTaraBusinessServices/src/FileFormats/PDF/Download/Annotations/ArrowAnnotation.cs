@@ -1,6 +1,5 @@
 using System;
 using iTextSharp.text.pdf;
-using Selnomex.Tara.Shared.Extension;
 using System.Diagnostics;
 using iTextSharp.text;
 
@@ -112,7 +111,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
             appearance.ClosePathFillStroke();
             appearance.Fill();
 
-            pdfAnnotation.SetAppearance(PdfAnnotation.APPEARANCE_NORMAL, appearance);
+            pdfAnnotation.SetAppearance(PdfAnnotation.AppearanceNormal, appearance);
 
         }
 

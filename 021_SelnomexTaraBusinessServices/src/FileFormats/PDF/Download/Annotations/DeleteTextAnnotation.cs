@@ -1,6 +1,6 @@
 using iTextSharp.text.pdf;
 using Selnomex.Tara.BSInterface.DTOs;
-using iTextSharp_Color = iTextSharp.text.Color;
+using iTextSharp_Color = iTextSharp.text.BaseColor;
 using iTextSharp_Rectangle = iTextSharp.text.Rectangle;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations

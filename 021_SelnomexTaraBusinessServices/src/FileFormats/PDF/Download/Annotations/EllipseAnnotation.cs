@@ -54,7 +54,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 			DrawOuterCircle(appearance);
 			DrawInnerCircle(appearance);
 
-			pdfAnnotation.SetAppearance(PdfAnnotation.APPEARANCE_NORMAL, appearance);
+			pdfAnnotation.SetAppearance(PdfAnnotation.AppearanceNormal, appearance);
 		}
 
 		private void DrawOuterCircle(PdfAppearance appearance)

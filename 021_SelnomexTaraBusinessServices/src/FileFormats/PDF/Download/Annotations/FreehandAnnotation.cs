@@ -79,7 +79,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 			}
 
 			appearance.Stroke();
-			pdfAnnotation.SetAppearance(PdfAnnotation.APPEARANCE_NORMAL, appearance);
+			pdfAnnotation.SetAppearance(PdfAnnotation.AppearanceNormal, appearance);
 		}
 
 		/// <summary>
@@ -146,7 +146,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 				}
 			}
 
-			pdfAnnotation.Put(PdfName.INKLIST, inkList);
+			pdfAnnotation.Put(PdfName.Inklist, inkList);
 		}
 
 		private static float[] GetRotatedPoint(int rotate, float x, float y, float height, float xOrigin, float yOrigin, float pageWidth, float pageHeight)

@@ -1,6 +1,6 @@
 using iTextSharp.text.pdf;
 using Selnomex.Tara.BSInterface.DTOs;
-using iTextSharp_Color = iTextSharp.text.Color;
+using iTextSharp_Color = iTextSharp.text.BaseColor;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 {
@@ -84,7 +84,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 
 			appearance.Fill();
 
-			pdfAnnotation.SetAppearance(PdfAnnotation.APPEARANCE_NORMAL, appearance);
+			pdfAnnotation.SetAppearance(PdfAnnotation.AppearanceNormal, appearance);
 		}
 	}
 }

@@ -75,7 +75,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
         /// <value>
         /// The colors.
         /// </value>
-        global::iTextSharp.text.Color Colour { get; }
+        global::iTextSharp.text.BaseColor Colour { get; }
 
         /// <summary>
         /// Gets or sets a value indicating whether [use acrobat default colours].

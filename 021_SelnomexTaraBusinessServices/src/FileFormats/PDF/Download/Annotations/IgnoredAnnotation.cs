@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using iTextSharp.text.pdf;
 using iTextSharp_Rectangle = iTextSharp.text.Rectangle;
 using Selnomex.Tara.BSInterface.DTOs;
-using iTextSharp_Color = iTextSharp.text.Color;
+using iTextSharp_Color = iTextSharp.text.BaseColor;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 {

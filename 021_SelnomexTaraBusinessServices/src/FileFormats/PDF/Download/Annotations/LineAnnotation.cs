@@ -87,7 +87,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 			appearance.LineTo(endX, endY);
 			appearance.Stroke();
 
-			pdfAnnotation.SetAppearance(PdfAnnotation.APPEARANCE_NORMAL, appearance);
+			pdfAnnotation.SetAppearance(PdfAnnotation.AppearanceNormal, appearance);
 		}
 	}
 }

@@ -86,7 +86,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
                 appearance.LineTo(px + CommentData.border, py + CommentData.border);
             }
             appearance.Stroke();
-            pdfAnnotation.SetAppearance(PdfAnnotation.APPEARANCE_NORMAL, appearance);
+            pdfAnnotation.SetAppearance(PdfAnnotation.AppearanceNormal, appearance);
 
         }
 

@@ -1,6 +1,5 @@
 using Selnomex.Tara.BSInterface.DTOs;
 using iTextSharp.text.pdf;
-using Selnomex.Tara.Shared.Extension;
 using iTextSharp.text;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
@@ -65,7 +64,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
             {
                 appearance.Stroke();
             }
-            pdfAnnotation.SetAppearance(PdfAnnotation.APPEARANCE_NORMAL, appearance);
+            pdfAnnotation.SetAppearance(PdfAnnotation.AppearanceNormal, appearance);
 
         }
         

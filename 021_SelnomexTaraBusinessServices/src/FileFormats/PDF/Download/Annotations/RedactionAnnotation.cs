@@ -9,7 +9,6 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
     using System.Linq;
     using iTextSharp.text;
     using iTextSharp.text.pdf;
-    using Shared.Services;
 
     #region redaction annotations
 
@@ -34,7 +33,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 
         public override string Subtype => "Redact";
 
-        public override iTextSharp.text.Color DefaultColour => BlackColour;
+        public override iTextSharp.text.BaseColor DefaultColour => BlackColour;
 
         #endregion
 
@@ -125,7 +124,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
         {
             // A null colour removes the key, so a colour left over from earlier is not kept.
             SetAnnotationColor(pdfAnnotation, PdfCustomName.AFC, CommentData.fillColor);
-            SetAnnotationColor(pdfAnnotation, PdfName.OC, CommentData.borderColor);
+            SetAnnotationColor(pdfAnnotation, PdfName.Oc, CommentData.borderColor);
             SetAnnotationColor(pdfAnnotation, PdfCustomName.IC, _mouseOverColor);
             // This must run after CustomizeAppearance, because it reads the colours that method
             // sets.
@@ -148,8 +147,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
             SetRolloverAppearanceOverlayText(appearance, overlayText, textRect);
 
             // take the current displayed PDF AP and assign it to the R entry in the AP dictionary,
-            pdfAnnotation.SetAppearance(PdfAnnotation.APPEARANCE_ROLLOVER, appearance);
-            var pdfDict = pdfAnnotation.GetAsDict(PdfName.AP);
+            pdfAnnotation.SetAppearance(PdfAnnotation.AppearanceRollover, appearance);
+            var pdfDict = pdfAnnotation.GetAsDict(PdfName.Ap);
             if (pdfDict == null)
             {
                 return;
@@ -164,7 +163,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
             }
 
             // delete the AP entry from the annotation's dictionary
-            pdfAnnotation.Remove(PdfName.AP);
+            pdfAnnotation.Remove(PdfName.Ap);
         }
 
         private void SetRolloverAppearanceOverlayText(PdfContentByte appearance, global::Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Configurations.OverlayText overlayText, RectangleF textRect)
@@ -190,7 +189,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 
             // Set font colour
             var fontColor = overlayText.FontColor.HexToArray() ?? new[] { 1f, 1f, 1f };
-            appearance.SetRGBColorFillF(fontColor[0], fontColor[1], fontColor[2]);
+            appearance.SetRgbColorFillF(fontColor[0], fontColor[1], fontColor[2]);
 
             // Calculate the total space that font occupies then center align the text
             var fullTextHeight =
@@ -225,7 +224,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
         private void SetRolloverAppearanceRedactedColor(PdfContentByte appearance)
         {
             var color = (_mouseOverColor ?? "#FFFFFF").HexToArray();
-            appearance.SetRGBColorFillF(color[0], color[1], color[2]);
+            appearance.SetRgbColorFillF(color[0], color[1], color[2]);
             // Fills the rectangles path built just before; this call must come after the path is
             // built.
             appearance.Fill(); // fill the rectangle formed 

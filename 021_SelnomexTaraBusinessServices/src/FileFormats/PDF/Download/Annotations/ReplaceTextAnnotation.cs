@@ -12,7 +12,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
             : base(context)
         { }
 
-        public override Color DefaultColour => BlueColour;
+        public override BaseColor DefaultColour => BlueColour;
 
         /// <summary>
         /// The base colour logic is skipped; stroke and fill are both blue.
@@ -52,29 +52,29 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
             rect.Bottom = rect.Top - height;
 
             var pdfAnnotation = new PdfAnnotation(Context.Stamper.Writer, rect);
-            pdfAnnotation.Put(PdfName.TYPE, PdfName.ANNOT);
-            pdfAnnotation.Put(PdfName.SUBTYPE, new PdfName("Caret"));
+            pdfAnnotation.Put(PdfName.TYPE, PdfName.Annot);
+            pdfAnnotation.Put(PdfName.Subtype, new PdfName("Caret"));
             pdfAnnotation.Color = Colour;
             CreateAppearanceCaret(pdfAnnotation);
             // Sets flags 4 and 128.
             SetAnnotationFlags(pdfAnnotation, new[] { 4, 128 });
 
             pdfAnnotation.Title = HeadComment.SubjectDTO.FullName;
-            pdfAnnotation.Put(PdfName.CREATIONDATE, new PdfDate(HeadComment.CreateDate));
+            pdfAnnotation.Put(PdfName.Creationdate, new PdfDate(HeadComment.CreateDate));
             pdfAnnotation.Put(PdfName.M, new PdfDate(HeadComment.UpdateDate));
             if (HeadComment.ParagraphText != null)
             {
                 var richText = CreateRichtextComment(HeadComment, HeadComment.ParagraphText);
-                pdfAnnotation.Put(PdfName.RC, new PdfString(richText));
+                pdfAnnotation.Put(PdfName.Rc, new PdfString(richText));
 
                 // The rich text moves to the caret, so the parent's copy is removed to avoid
                 // showing it twice.
-                if (parent.Contains(PdfName.RC))
-                    parent.Remove(PdfName.RC);
+                if (parent.Contains(PdfName.Rc))
+                    parent.Remove(PdfName.Rc);
             }
 
             // Add reference to parent Annotation
-            parent.Put(new PdfName("RT"), PdfName.GROUP);
+            parent.Put(new PdfName("RT"), PdfName.Group);
             parent.Put(new PdfName("IT"), new PdfName("StrikeOutTextEdit"));
 
             // Personalise caret as 'Replace' and set the content as 'Replacement Text'
@@ -84,12 +84,12 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
             // The caret's name is built from the comment number, and the parent's IRT points at it
             // to link the pair.
             var nm = "MOSX_" + HeadComment.CommentNumber;
-            pdfAnnotation.Put(PdfName.NM, new PdfString(nm));
+            pdfAnnotation.Put(PdfName.Nm, new PdfString(nm));
             CreateReplyAnnotationForReplaceTextAnnotation(pdfAnnotation);
 
             // Note it is IMPORTANT to set 'IRT' third, otherwise some or all applications (especially Preview)
             // do not show the reply of a reply in a thread
-            parent.Put(PdfName.IRT, new PdfString(nm));
+            parent.Put(PdfName.Irt, new PdfString(nm));
 
             Context.Stamper.AddAnnotation(pdfAnnotation, PageNumber + 1);
             System.Diagnostics.Debug.WriteLine("Adding Caret annotation to page " + (PageNumber + 1));

@@ -33,10 +33,10 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
                 replyAnnotation.Put(PdfName.CA, new PdfNumber(0.GetFractionFromValue(255f)));
 
                 var richtext = CreateRichtextComment(reply,reply.CommentText);
-                replyAnnotation.Put(PdfName.RC, new PdfString(richtext));
+                replyAnnotation.Put(PdfName.Rc, new PdfString(richtext));
 
-                replyAnnotation.Put(PdfName.IRT, new PdfString($"{IrtName}{headCommentId}"));
-                replyAnnotation.Put(PdfName.CREATIONDATE, new PdfDate(reply.CreateDate));
+                replyAnnotation.Put(PdfName.Irt, new PdfString($"{IrtName}{headCommentId}"));
+                replyAnnotation.Put(PdfName.Creationdate, new PdfDate(reply.CreateDate));
                 replyAnnotation.Put(PdfName.M, new PdfDate(reply.UpdateDate));
 
                 SetAnnotationFlags(replyAnnotation, PdfAnnotation.FLAGS_PRINT, PdfAnnotation.FLAGS_LOCKED);

@@ -40,10 +40,10 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
     public int PageNumber => ParagraphId.P;
     public bool HasReplies => HeadComment.HasChildren;
     public bool IsOpen => HeadComment.Status == "O";
-    public virtual Color DefaultColour { get { return YellowColour; } }
+    public virtual BaseColor DefaultColour { get { return YellowColour; } }
     public Rectangle Rect { get; protected set; }
-    public Color Colour { get; protected set; }
-    public Color FillColour { get; protected set; }
+    public BaseColor Colour { get; protected set; }
+    public BaseColor FillColour { get; protected set; }
     public bool UseAcrobatDefaultColours { get; set; }
 
     public virtual void Initialize(CommentDTO headComment, ModernPdfCommentData pdfCommentData, List<CommentDTO> replyComments)
@@ -67,11 +67,11 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
       // Rect must already be set by CalculateAnnotationRect, since the annotation is built around
       // it.
       var pdfAnnotation = new PdfAnnotation(Context.Stamper.Writer, Rect);
-      pdfAnnotation.Put(PdfName.TYPE, PdfName.ANNOT);
-      pdfAnnotation.Put(PdfName.SUBTYPE, new PdfName(Subtype));
+      pdfAnnotation.Put(PdfName.TYPE, PdfName.Annot);
+      pdfAnnotation.Put(PdfName.Subtype, new PdfName(Subtype));
       pdfAnnotation.Title = HeadComment.SubjectDTO.FullName;
       pdfAnnotation.Put(new PdfName("Subj"), new PdfString(Subject));
-      pdfAnnotation.Put(PdfName.CREATIONDATE, new PdfDate(HeadComment.CreateDate));
+      pdfAnnotation.Put(PdfName.Creationdate, new PdfDate(HeadComment.CreateDate));
       pdfAnnotation.Put(PdfName.M, new PdfDate(HeadComment.UpdateDate));
       SetAnnotationContents(pdfAnnotation);
       // Print and locked flags are merged into any flags already present instead of replacing
@@ -112,7 +112,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
       // Redact annotations get an outline colour from borderColor, which must not be null here.
       if (Subtype == "Redact")
       {
-        CreatePdfArray(pdfAnnotation, PdfName.OC, CommentData.borderColor.HexToArray());
+        CreatePdfArray(pdfAnnotation, PdfName.Oc, CommentData.borderColor.HexToArray());
       }
       // An explicit fill colour takes priority; otherwise line-ended shapes with a colour fill
       // their ends with the stroke colour.
@@ -154,13 +154,13 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
       }
       if (pdfBorder.Size > 0)
       {
-        pdfAnnotation.Put(PdfName.BS, pdfBorder);
+        pdfAnnotation.Put(PdfName.Bs, pdfBorder);
       }
     }
     public virtual void SetAnnotationContents(PdfDictionary pdfAnnotation)
     {
       var richcontent = CreateRichtextComment(HeadComment, $"{Contents ?? ""}");
-      pdfAnnotation.Put(PdfName.RC, new PdfString(richcontent));
+      pdfAnnotation.Put(PdfName.Rc, new PdfString(richcontent));
     }
     public virtual void SetAnnotationFlags(PdfDictionary pdfAnnotation, params int[] flags)
     {
@@ -388,11 +388,11 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
       p.y = y;
     }
 
-    protected static readonly Color RedColour = new Color(255, 0, 0);
-    protected static readonly Color YellowColour = new Color(255, 255, 0);
-    protected static readonly Color BlueColour = new Color(0, 0, 255);
-    protected static readonly Color BlackColour = new Color(0, 0, 0);
-    protected static readonly Color GreyColour = new Color(127, 127, 127);
+    protected static readonly BaseColor RedColour = new BaseColor(255, 0, 0);
+    protected static readonly BaseColor YellowColour = new BaseColor(255, 255, 0);
+    protected static readonly BaseColor BlueColour = new BaseColor(0, 0, 255);
+    protected static readonly BaseColor BlackColour = new BaseColor(0, 0, 0);
+    protected static readonly BaseColor GreyColour = new BaseColor(127, 127, 127);
 
     public void CreateAppearanceCaret(PdfAnnotation pdfAnnotation)
     {
@@ -411,7 +411,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
       appearance.Fill();
       appearance.Stroke();
 
-      pdfAnnotation.SetAppearance(PdfAnnotation.APPEARANCE_NORMAL, appearance);
+      pdfAnnotation.SetAppearance(PdfAnnotation.AppearanceNormal, appearance);
     }
 
     public void CreateAppearanceStrikeOut(PdfAnnotation pdfAnnotation)
@@ -461,7 +461,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 
       appearance.Stroke();
 
-      pdfAnnotation.SetAppearance(PdfAnnotation.APPEARANCE_NORMAL, appearance);
+      pdfAnnotation.SetAppearance(PdfAnnotation.AppearanceNormal, appearance);
     }
 
     public void CreateAppearanceComment(PdfAnnotation pdfAnnotation)
@@ -513,17 +513,17 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
       }
 
       appearance.Stroke();
-      pdfAnnotation.SetAppearance(PdfAnnotation.APPEARANCE_NORMAL, appearance);
+      pdfAnnotation.SetAppearance(PdfAnnotation.AppearanceNormal, appearance);
 #pragma warning restore
     }
 
-    protected static Color GetColour(string colour, Color defaultColour)
+    protected static BaseColor GetColour(string colour, BaseColor defaultColour)
     {
       // Only a seven-character "#RRGGBB" string is parsed; any other length returns the default,
       // and non-hex digits throw.
       if (colour?.Length != 7) return defaultColour;
 
-      return new Color(
+      return new BaseColor(
         int.Parse(colour.Substring(1, 2), System.Globalization.NumberStyles.AllowHexSpecifier),
         int.Parse(colour.Substring(3, 2), System.Globalization.NumberStyles.AllowHexSpecifier),
         int.Parse(colour.Substring(5, 2), System.Globalization.NumberStyles.AllowHexSpecifier)

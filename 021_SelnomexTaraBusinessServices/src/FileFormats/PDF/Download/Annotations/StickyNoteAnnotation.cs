@@ -11,8 +11,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 
     public override string Contents { get { return HeadComment.CommentText; } }
     public override string Subject { get { return "Sticky Note"; } }
-    public override string Subtype { get { return PdfName.TEXT.ToString().Substring(1); } }
-    public override Color DefaultColour { get { return YellowColour; } }
+    public override string Subtype { get { return PdfName.Text.ToString().Substring(1); } }
+    public override BaseColor DefaultColour { get { return YellowColour; } }
 
     public override void UpdateColours()
     {

@@ -33,7 +33,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Converter
 
 		protected override CommentRectangle GetModernPdfCommentRectangleForAnnotation(PdfDictionary annotation, iTextSharp.text.Rectangle pageSize, float thickness)
 		{
-			var rectArray = annotation.GetAsArray(PdfName.RECT);
+			var rectArray = annotation.GetAsArray(PdfName.Rect);
 			if (rectArray == null)
 			{
 				return null;

@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Loader;
 
 namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Converter
 {
@@ -40,7 +39,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Converter
         {
             // PdfName.ToString includes the leading slash, so Substring(1) turns "/Square" into
             // "Square".
-            var pdfAnnotationType = annotation.GetAsName(PdfName.SUBTYPE).ToString().Substring(1);
+            var pdfAnnotationType = annotation.GetAsName(PdfName.Subtype).ToString().Substring(1);
             // Comment data is built first because the text getters and GetParagraphId read from
             // it, for example selectedText.
             var modernPdfCommentData = CreatePdfCommentData(reader, annotation, pdfPageData);
@@ -140,7 +139,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Converter
             // Thickness must be read before the rectangle, which shrinks by it when AdjustRect is
             // true.
             pdfCommentData.pageNumber = pdfPageData.Number;
-            pdfCommentData.creationDateTime = annotation.GetDateTime(PdfName.CREATIONDATE);
+            pdfCommentData.creationDateTime = annotation.GetDateTime(PdfName.Creationdate);
             pdfCommentData.modificationDateTime = annotation.GetDateTime(PdfName.M);
             pdfCommentData.thickness = GetModernPdfCommentBorderThickness(annotation, pdfCommentData.thickness);
             pdfCommentData.rectangle = GetModernPdfCommentRectangleForAnnotation(
@@ -160,8 +159,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Converter
         /// </summary>
         protected static String GetPdfAnnotationCommentText(PdfDictionary annotation)
         {
-            var annotationContents = annotation?.GetAsString(PdfName.CONTENTS);
-            return annotationContents == null ? annotation.GetRichTextContent(PdfName.RC) : annotationContents.ToUnicodeString();
+            var annotationContents = annotation?.GetAsString(PdfName.Contents);
+            return annotationContents == null ? annotation.GetRichTextContent(PdfName.Rc) : annotationContents.ToUnicodeString();
         }
 
         /// <summary>
@@ -197,8 +196,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Converter
         /// </summary>
         protected virtual float GetModernPdfCommentBorderThickness(PdfDictionary annotation, float defaultValue)
         {
-            var borderArray = annotation.GetAsArray(PdfName.BORDER);
-            var borderDict = annotation.GetAsDict(PdfName.BS);
+            var borderArray = annotation.GetAsArray(PdfName.Border);
+            var borderDict = annotation.GetAsDict(PdfName.Bs);
             if (borderArray != null)
             {
                 if (borderArray.Size >= 3)
@@ -243,7 +242,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Converter
         /// </summary>
         protected static Point[] GetRectPoints(PdfDictionary annotation)
         {
-            var rectArray = annotation.GetAsArray(PdfName.RECT);
+            var rectArray = annotation.GetAsArray(PdfName.Rect);
             if (rectArray == null || rectArray.Size != 4)
             {
                 return new Point[0];

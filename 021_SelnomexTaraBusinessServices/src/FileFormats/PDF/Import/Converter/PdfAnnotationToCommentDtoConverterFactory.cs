@@ -13,7 +13,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Converter
     {
         public IPdfAnnotationToCommentDtoConverter CreateConverter(PdfArray annotations, PdfDictionary annotation)
         {
-            var annotationSubtype = annotation.GetAsName(PdfName.SUBTYPE);
+            var annotationSubtype = annotation.GetAsName(PdfName.Subtype);
             // Subtypes are compared without the leading slash. An annotation with no Subtype
             // throws here.
             switch (annotationSubtype.ToString().Substring(1))
@@ -45,7 +45,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Converter
                 case "Caret":
                     // A caret that a non-Text annotation refers to is ignored, since the referring
                     // annotation already covers that edit.
-                    return IsLinkedAnnotation(annotation, annotations, PdfName.TEXT)
+                    return IsLinkedAnnotation(annotation, annotations, PdfName.Text)
                     ? GetIgnoredConverter(annotationSubtype.ToString().Substring(1))
                     : _insertTextConverter.Value;
                 case "Redact":
@@ -85,12 +85,12 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Converter
             for (var i = 0; i < allAnnotations.Size; i++)
             {
                 var annotation = allAnnotations.GetAsDict(i);
-                if (annotation == target || excludeSourceSubtypes.Contains(annotation.GetAsName(PdfName.SUBTYPE)))
+                if (annotation == target || excludeSourceSubtypes.Contains(annotation.GetAsName(PdfName.Subtype)))
                 {
                     continue;
                 }
 
-                var related = annotation.GetAsDict(PdfName.IRT);
+                var related = annotation.GetAsDict(PdfName.Irt);
                 if (related == target)
                 {
                     return true;
@@ -105,7 +105,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Converter
         /// </summary>
         private static Boolean HasLinkedAnnotation(PdfDictionary source, PdfArray allAnnotations)
         {
-            var related = source.Contains(PdfName.IRT) ? source.GetAsDict(PdfName.IRT) : null;
+            var related = source.Contains(PdfName.Irt) ? source.GetAsDict(PdfName.Irt) : null;
             if (related == null)
             {
                 return false;
@@ -125,7 +125,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Converter
 
         private static Boolean AnnotationIsTextRedaction(PdfDictionary annotation)
         {
-            var annotationQuadPoints = annotation.GetAsArray(PdfName.QUADPOINTS);
+            var annotationQuadPoints = annotation.GetAsArray(PdfName.Quadpoints);
 
             return annotationQuadPoints != null && annotationQuadPoints.Size > 0 && annotationQuadPoints.Size % 8 == 0;
         }

@@ -24,7 +24,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Converter
         {
             // Reads the IRT target directly; the factory only picks this converter when IRT is
             // present.
-            return GetPdfAnnotationCommentText(annotation.GetAsDict(PdfName.IRT));
+            return GetPdfAnnotationCommentText(annotation.GetAsDict(PdfName.Irt));
         }
 
         protected override string GetOriginalText(PdfDictionary annotation, ModernPdfCommentData pdfCommentData)

@@ -3,7 +3,6 @@ using System.Linq;
 
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.TextSelection;
-using Selnomex.Tara.Common.Pdf;
 
 using iTextSharp.text;
 using iTextSharp.text.pdf;

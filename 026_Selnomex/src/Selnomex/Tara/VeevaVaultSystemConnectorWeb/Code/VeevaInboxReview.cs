@@ -97,7 +97,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb.Code
             // nothing here conflicts with it.
             if (!IsReviewStarted && docsReview.Any())
             {
-                var isDocFailedToImport = _bsMgr.Configurations.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.Review, _reviewDtoWrapper.Dto.ObjectId, "ReviewFailedDocument");
+                var isDocFailedToImport = _bsMgr.Configurations.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.REVIEW, _reviewDtoWrapper.Dto.ObjectId, "ReviewFailedDocument");
                 // A failed first document counts as a failed prep only when the
                 // "ReviewFailedDocument" configuration does not permit failed documents.
                 IsFirstDocFailedPrep = docsReview.First().DocumentDTO.ConvertStatus.Equals("F") && !isDocFailedToImport;

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Sylara.SyntaxHighlighting
+{
+	public class ScannerCollection : List<IScanner>
+	{
+	}
+}
