@@ -479,7 +479,7 @@ namespace Selnomex.Tara.BusinessServices
                 return (GetSystemConnector(extSource) as IExternalAuditTrail).GetAuditTrailObjectMode(extSource);
             }
             // Connectors without an external audit trail report None instead of null.
-            return AuditTrailObjectMode.None;
+            return AuditTrailObjectMode.NONE;
         }
 
 

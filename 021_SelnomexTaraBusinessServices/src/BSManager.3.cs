@@ -448,7 +448,7 @@ namespace Selnomex.Tara.BusinessServices
             // Cloning needs both the workgroup setting AllowCloneReview and the review manager's
             // own check; the setting is tested first, so the review check is skipped when the
             // workgroup forbids cloning. No transaction is passed.
-            return ConfigManager.IsPermittedByConfiguration(null, loginContext, BSInterface.Configs.ObjectType.WORKGROUP, loginContext.WorkgroupDTO.ObjectId, BSInterface.ConfigValueTypeWorkgroup.AllowCloneReview.ToString())
+            return ConfigManager.IsPermittedByConfiguration(null, loginContext, BSInterface.Configs.ObjectType.WORKGROUP, loginContext.WorkgroupDTO.ObjectId, BSInterface.Configs.CONFIG_ALLOW_CLONE_REVIEW)
                     && _reviewMgr.AllowDoCloneReview(loginContext, reviewId);
         }
 

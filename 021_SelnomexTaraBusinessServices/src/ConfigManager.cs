@@ -737,7 +737,7 @@ namespace Selnomex.Tara.BusinessServices
                         parameters.Add(paramLineage);
 
                         log.Debug("GetConfiguration: Getting config from database.");
-                        select = _bsMgr.RdbManager.ExecuteReaderProcedure(transaction: trans, procedureName: GetConfigStoredProc, parameters: parameters);
+                        select = _bsMgr.RdbManager.ExecuteReaderProcedure(trans: trans, procedureName: GetConfigStoredProc, parameters: parameters);
 
                         while (select.Reader.Read())
                         {

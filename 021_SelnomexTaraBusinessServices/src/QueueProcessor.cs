@@ -480,7 +480,7 @@ namespace Selnomex.Tara.BusinessServices
 
 			// Success deletes the entry instead of marking it complete, so a finished sync leaves
 			// no row behind.
-			queueEntry.DeleteFromDb(null);
+			queueEntry.DeleteFromDb(null, null);
 		}
 
 		private void ProcessOpenSpaceCompareDocument(QueueEntry queueEntry)
@@ -519,7 +519,7 @@ namespace Selnomex.Tara.BusinessServices
 					return;
 				}
 			}
-			queueEntry.DeleteFromDb(null);
+			queueEntry.DeleteFromDb(null, null);
 		}
 
 		/// <summary>
@@ -653,7 +653,7 @@ namespace Selnomex.Tara.BusinessServices
 							}
 						}
 
-						queueEntry.DeleteFromDb(trans);
+						queueEntry.DeleteFromDb(trans, null);
 
 						//we dont need this file anymore
 						Utils.DeleteDirectorySilent(tempDir);
@@ -1184,7 +1184,7 @@ namespace Selnomex.Tara.BusinessServices
 			{
 				// a Queue Entry of type Periodic with a StringParam1 = 'runonce' is run once only and not re-queued
 				if (queueEntry.StringParam1 == "runonce") 
-					queueEntry.DeleteFromDb(null);
+					queueEntry.DeleteFromDb(null, null);
 				else
 					ReQueuePeriodicEntry(queueEntry);
 			}
@@ -1922,7 +1922,7 @@ namespace Selnomex.Tara.BusinessServices
 			{
 				_rdbMgr.CloseTransaction(trans); 
 				if (queueEntry.StringParam1 == "runonce") 
-					queueEntry.DeleteFromDb(null);
+					queueEntry.DeleteFromDb(null, null);
 				else
 					ReQueuePeriodicEntry(queueEntry);
 			}
@@ -2294,7 +2294,7 @@ namespace Selnomex.Tara.BusinessServices
 
 				// The entry is deleted whether or not the review was completed, so a due date is
 				// handled once.
-				queueEntry.DeleteFromDb(trans);
+				queueEntry.DeleteFromDb(trans, null);
 				_rdbMgr.CommitTransaction(trans);
 			}
 			finally
@@ -2448,7 +2448,7 @@ namespace Selnomex.Tara.BusinessServices
 			finally
 			{
 				if (queueEntry.StringParam1 == "runonce") // a Queue Entry with a StringParam1 = 'runonce' is run once only and not re-queued
-					queueEntry.DeleteFromDb(null);
+					queueEntry.DeleteFromDb(null, null);
 				else
 					ReQueuePeriodicEntry(queueEntry);
 			}
@@ -2529,7 +2529,7 @@ namespace Selnomex.Tara.BusinessServices
 			finally
 			{
 				if (queueEntry.StringParam1 == "runonce") // a Queue Entry with a StringParam1 = 'runonce' is run once only and not re-queued
-					queueEntry.DeleteFromDb(null);
+					queueEntry.DeleteFromDb(null, null);
 				else
 					ReQueuePeriodicEntry(queueEntry);
 			}

@@ -458,7 +458,7 @@ namespace Selnomex.Tara.BusinessServices
       bool locked = _bsMgr.IsLockedWorkgroup(w.ExtSource, w.ExtRef);
       SubjectDTO subjectDTO = (SubjectDTO)_bsMgr.UserManager.GetSubject(trans, participant.SubjectId, false).GetDto();
       var reviewDocumentsBOs = ListDocuments(trans, dto.ReviewId, true, true);
-      var reviewDocsDTOs = reviewDocumentsBOs.BusinessObjectsToDtos<DocumentDTO>().ToArray();
+      var reviewDocsDTOs = BusinessObjectManager.BusinessObjectsToDtos<DocumentDTO>(reviewDocumentsBOs).ToArray();
 
       if ((dto.ObjectId == 0) | reviewBeingTransfered)
       {

@@ -62,14 +62,14 @@ namespace Selnomex.Tara.BusinessServices
                 }
             }
 
-            return ListReviewDocuments((RdbTransaction)null, reviewId, includeReferenceOnly, includeNonPrepared)
-                .BusinessObjectsToDtos<ReviewDocument, ReviewDocumentDTO>().ToArray();
+            return BusinessObjectManager.BusinessObjectsToDtos<ReviewDocumentDTO>(ListReviewDocuments((RdbTransaction)null, reviewId, includeReferenceOnly, includeNonPrepared))
+                .ToArray();
         }
 
         public ReviewDocumentDTO[] ListReviewDocumentsForDocument(LoginContext loginContext, int documentId)
         {
             IList<ReviewDocument> reviewDocs = ListReviewDocumentsForDocument((RdbTransaction)null, documentId);
-            return reviewDocs.BusinessObjectsToDtos<ReviewDocument, ReviewDocumentDTO>().ToArray();
+            return BusinessObjectManager.BusinessObjectsToDtos<ReviewDocumentDTO>(reviewDocs).ToArray();
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace Selnomex.Tara.BusinessServices
                 if (reviewDocList.Count == 0)
                     return null;
 
-                return reviewDocList.BusinessObjectsToDtos<ReviewDocument, ReviewDocumentDTO>().ToArray();
+                return BusinessObjectManager.BusinessObjectsToDtos<ReviewDocumentDTO>(reviewDocList).ToArray();
             }
         }
 
@@ -172,7 +172,7 @@ namespace Selnomex.Tara.BusinessServices
             }
 
             var documents = ListDocuments((RdbTransaction)null, reviewId, includeReferenceOnly, includeNonPrepared);
-            return documents.BusinessObjectsToDtos<Document, DocumentDTO>().ToArray();
+            return BusinessObjectManager.BusinessObjectsToDtos<DocumentDTO>(documents).ToArray();
         }
 
         /// <summary>
@@ -238,7 +238,7 @@ namespace Selnomex.Tara.BusinessServices
         public DocumentDTO[] ListDocuments(LoginContext loginContext, int workgroupId)
         {
             var documents = _businessObjectMgr.ListDocuments(null, workgroupId);
-            DocumentDTO[] docList = documents.BusinessObjectsToDtos<Document, DocumentDTO>().ToArray();
+            DocumentDTO[] docList = BusinessObjectManager.BusinessObjectsToDtos<DocumentDTO>(documents).ToArray();
             return docList;
         }
 
@@ -252,7 +252,7 @@ namespace Selnomex.Tara.BusinessServices
         public DocumentDTO[] ListDocuments(LoginContext loginContext, int workgroupId, int folderId)
         {
             IList<Document> documents = _businessObjectMgr.ListDocuments(null, workgroupId, folderId);
-            DocumentDTO[] docList = documents.BusinessObjectsToDtos<Document, DocumentDTO>().ToArray();
+            DocumentDTO[] docList = BusinessObjectManager.BusinessObjectsToDtos<DocumentDTO>(documents).ToArray();
             return docList;
         }
 
@@ -272,7 +272,7 @@ namespace Selnomex.Tara.BusinessServices
         public DocumentDTO[] ListRecycleBinDocuments(LoginContext loginContext, int workgroupId)
         {
             IList<Document> documents = _businessObjectMgr.ListRecycleBinDocuments(null, workgroupId);
-            DocumentDTO[] docList = documents.BusinessObjectsToDtos<Document, DocumentDTO>().ToArray();
+            DocumentDTO[] docList = BusinessObjectManager.BusinessObjectsToDtos<DocumentDTO>(documents).ToArray();
             return docList;
         }
 
@@ -286,7 +286,7 @@ namespace Selnomex.Tara.BusinessServices
         public DocumentDTO[] ListRecycleBinDocuments(LoginContext loginContext, int workgroupId, int folderId)
         {
             IList<Document> documents = _businessObjectMgr.ListRecycleBinDocuments(null, workgroupId, folderId);
-            DocumentDTO[] docList = documents.BusinessObjectsToDtos<Document, DocumentDTO>().ToArray();
+            DocumentDTO[] docList = BusinessObjectManager.BusinessObjectsToDtos<DocumentDTO>(documents).ToArray();
             return docList;
         }
 
@@ -365,7 +365,7 @@ namespace Selnomex.Tara.BusinessServices
 
             var permitedParticipants = ListPermissibleParticipants(participant, review, includeSubjectDto);
 
-            return permitedParticipants?.BusinessObjectsToDtos<Participant, ParticipantDTO>().ToArray();
+            return permitedParticipants == null ? null : BusinessObjectManager.BusinessObjectsToDtos<ParticipantDTO>(permitedParticipants).ToArray();
         }
 
         public IEnumerable<Participant> ListPermissibleParticipants(Participant participant, Review review, bool includeSubjectDto)
@@ -454,7 +454,7 @@ namespace Selnomex.Tara.BusinessServices
 
             List<Participant> permitedParticipants = ListParticipants(review, participant, includeSubjectDto);
 
-            return permitedParticipants.BusinessObjectsToDtos<Participant, ParticipantDTO>().ToArray();
+            return BusinessObjectManager.BusinessObjectsToDtos<ParticipantDTO>(permitedParticipants).ToArray();
         }
 
         public virtual ParticipantDTO[] ListParticipants(LoginContext loginContext, int reviewId, bool includeSubjectDto)

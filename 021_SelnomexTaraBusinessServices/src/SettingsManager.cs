@@ -192,7 +192,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public SettingsDTO[] ListPasswordLockoutEntry(LoginContext loginContext, int subjectId)
         {
-            return ListPasswordLockoutEntry(null, loginContext, subjectId).BusinessObjectsToDtos<SettingsDTO>().ToArray();
+            return BusinessObjectManager.BusinessObjectsToDtos<SettingsDTO>(ListPasswordLockoutEntry(null, loginContext, subjectId)).ToArray();
         }
 
         public void CreateDefaultEmailOptions(RdbTransaction trans, Review review)
@@ -314,13 +314,13 @@ namespace Selnomex.Tara.BusinessServices
         public virtual SettingsDTO[] ListSettings(LoginContext loginContext, SettingsDTO param, int minExpected, int maxExpected)
         {
             var ret = ListSettings(null, loginContext, param, minExpected, maxExpected, null);
-            return ret.BusinessObjectsToDtos<SettingsDTO>().ToArray();
+            return BusinessObjectManager.BusinessObjectsToDtos<SettingsDTO>(ret).ToArray();
         }
 
         public virtual SettingsDTO[] ListSettings(RdbTransaction trans, LoginContext loginContext, SettingsDTO param, int minExpected, int maxExpected)
         {
             var ret = ListSettings(trans, loginContext, param, minExpected, maxExpected, null);
-            return ret.BusinessObjectsToDtos<SettingsDTO>().ToArray();
+            return BusinessObjectManager.BusinessObjectsToDtos<SettingsDTO>(ret).ToArray();
         }
 
         // Do not run ListSettings, just insert or update Navigation Panel Settings if needed.
@@ -513,7 +513,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public SettingsDTO[] ListReviewActivity(LoginContext loginContext, int participantId)
         {
-            return ListReviewActivity(null, loginContext, participantId).BusinessObjectsToDtos<SettingsDTO>().ToArray();
+            return BusinessObjectManager.BusinessObjectsToDtos<SettingsDTO>(ListReviewActivity(null, loginContext, participantId)).ToArray();
 
         }
 
@@ -555,7 +555,7 @@ namespace Selnomex.Tara.BusinessServices
 
         public SettingsDTO[] ListEmailOptions(LoginContext loginContext, int reviewId)
         {
-            return ListEmailOptions(null, loginContext, reviewId).BusinessObjectsToDtos<SettingsDTO>().ToArray();
+            return BusinessObjectManager.BusinessObjectsToDtos<SettingsDTO>(ListEmailOptions(null, loginContext, reviewId)).ToArray();
         }
     }
 }

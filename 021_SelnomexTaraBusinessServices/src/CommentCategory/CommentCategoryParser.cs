@@ -25,7 +25,7 @@ namespace Selnomex.Tara.BusinessServices.CommentCategory {
             if (commentCategories != null) {
                 var delimiter = Delimiter;
                 var normalizedCategories = commentCategories
-                    .Select(c => c.NormalizeWhiteSpace(delimiter));
+                    .Select(c => SharedUtils.NormalizeWhiteSpace(c, delimiter));
                 foreach (var category in normalizedCategories) {
                     // Segments are trimmed after splitting, so "A / B" gives "A" and "B"; a
                     // segment of only spaces becomes an empty name.
@@ -93,7 +93,7 @@ namespace Selnomex.Tara.BusinessServices.CommentCategory {
 
         public string GenerateStartTag(string name, string fullPath) {
             // the value attribute in the HTML tag for (Blank) should not have full path
-            fullPath = name.IsBlankCategory() ? "" : HttpUtility.HtmlEncode(fullPath);
+            fullPath = SharedUtils.IsBlankCategory(name) ? "" : HttpUtility.HtmlEncode(fullPath);
             name = HttpUtility.HtmlEncode(name);
             return $"<li data-dropdown-value=\"{fullPath}\">{name}";
         }

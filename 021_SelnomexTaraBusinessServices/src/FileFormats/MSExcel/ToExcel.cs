@@ -357,7 +357,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
                         // skipped.
                         var sheetEl = workbookPart.Workbook.Descendants<Sheet>().SingleOrDefault(s => (string)s.Name == sheetName);
                         var relationshipType = workbookPart.GetPartById((string)sheetEl.Id).RelationshipType;
-                        if (ExcelUtils.GetSheetType(relationshipType) != ExcelUtils.ExcelSheetType.Worksheet)
+                        if (ExcelUtils.GetSheetType(relationshipType) != ExcelUtils.ExcelSheetType.WORKSHEET)
                         {
                             continue;
                         }
