@@ -15,7 +15,6 @@ using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure;
 using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsWord;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using static Selnomex.Tara.BSInterface.Configs;
-using WT = Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.WordToolBelt;
 using PermissionSet = Selnomex.Tara.Shared.PermissionSet;
 
 namespace Selnomex.Tara.BusinessServices
@@ -60,7 +59,7 @@ namespace Selnomex.Tara.BusinessServices
             };
 
             //--- Group comments by paragraph ids.
-            List<ParagraphCommentDetails> paraComments = GetParagraphCommentDetailsAsList(openCommentParams);
+            List<ParagraphCommentDetails> paraComments = GetParagraphCommentDetailsAsList(openCommentParams, null, null);
             // Only the first entry of each thread is kept and null threads are dropped; paragraphs
             // with no comments are left out, so they get no entry.
             Dictionary<string, Dictionary<int, Comment>> openCommentsByParaId = paraComments.Where(p => p.Comments.Count > 0).ToDictionary(
@@ -69,7 +68,7 @@ namespace Selnomex.Tara.BusinessServices
             );
 
             //--- Check for combination conflicts against every single open comment.
-            List<ParagraphCommentDetails> selectedParaComments = GetParagraphCommentDetailsAsList(filter.CommentParams);
+            List<ParagraphCommentDetails> selectedParaComments = GetParagraphCommentDetailsAsList(filter.CommentParams, null, null);
             // The zone permission sets are looked up once and reused by the paragraph filter
             // below.
             PermissionSet defaultPermissionSet = _bsMgr.ZoneManager.GetDefaultZonePermissionSet(null, loginContext.SubjectId, documentRenderingParam.ReviewId);
@@ -376,7 +375,7 @@ namespace Selnomex.Tara.BusinessServices
                 // A paragraph id of "-1" never fails the existence check.
                 if (count == 0 && curParaId != "-1")
                 {
-                    return OfflineReviewCommentSyncError.ParagraphNotExist;
+                    return OfflineReviewCommentSyncError.PARAGRAPH_ID_NOT_FOUND;
                 }
 
                 string editRestriction = string.Empty;
@@ -424,12 +423,12 @@ namespace Selnomex.Tara.BusinessServices
                 // "Viewer" locks.
                 if (editRestriction != string.Empty || (zoneRestriction != string.Empty && (zoneRestriction.ToLower(CultureInfo.InvariantCulture) == "hidden" || zoneRestriction.ToLower(CultureInfo.InvariantCulture) == "viewer")))
                 {
-                    return OfflineReviewCommentSyncError.ParagraphLocked;
+                    return editRestriction != string.Empty ? OfflineReviewCommentSyncError.EDITZONE_ERROR : OfflineReviewCommentSyncError.REVIEWZONE_ERROR;
                 }
             }
             #endregion
 
-            return OfflineReviewCommentSyncError.NoError;
+            return OfflineReviewCommentSyncError.NONE;
 
         }
     }

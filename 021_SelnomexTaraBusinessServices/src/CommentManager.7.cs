@@ -402,13 +402,13 @@ namespace Selnomex.Tara.BusinessServices
             try
             {
                 trans = this._rdbMgr.GetTransaction(loginContext);
-                bookmark.UpdateInDb((DataAccess.Transaction)trans);
+                bookmark.UpdateInDb(trans);
                 this._rdbMgr.CommitTransaction(trans);
                 return bookmark.ObjectId;
             }
             finally
             {
-                this._rdbMgr.CloseTransaction((DataAccess.Transaction)trans);
+                this._rdbMgr.CloseTransaction(trans);
             }
         }
 
@@ -434,7 +434,7 @@ namespace Selnomex.Tara.BusinessServices
         /// <returns>The bookmark.</returns>
         public Bookmark GetBookmark(RdbTransaction trans, int bookmarkId)
         {
-            return (Bookmark)this._businessObjectMgr.GetBusinessObject((DataAccess.Transaction)trans, typeof(Bookmark), bookmarkId);
+            return (Bookmark)this._businessObjectMgr.GetBusinessObject(trans, typeof(Bookmark), bookmarkId);
         }
 
         /// <summary>
@@ -447,7 +447,7 @@ namespace Selnomex.Tara.BusinessServices
             Bookmark bookmark = this.GetBookmark((RdbTransaction)null, bookmarkId);
             if (bookmark == null)
                 throw new TaraUserException(TaraUserExceptionCode.BookmarkNotExists, BSResource.BSResource125, (string)null);
-            bookmark.DeleteFromDb((DataAccess.Transaction)null, loginContext);
+            bookmark.DeleteFromDb((RdbTransaction)null, loginContext);
         }
 
         /// <summary>
@@ -484,7 +484,7 @@ namespace Selnomex.Tara.BusinessServices
             Selnomex.Tara.BusinessServices.BusinessObjects.Comment comment = this.GetComment((RdbTransaction)null, dto.CommentId);
             if (comment == null)
                 throw new TaraUserException(TaraUserExceptionCode.CommentNotExists, BSResource.BSResource320, (string)null);
-            if (!this.IsOpen(comment.Status))
+            if (!IsOpen(comment.Status))
                 throw new TaraUserException(TaraUserExceptionCode.RecordNotInExpectedStatus, BSResource.CannotAgreeDisagreeWhenCommentIsNotOpen, (string)null);
             Selnomex.Tara.BusinessServices.BusinessObjects.Review review = this._reviewMgr.GetReview((RdbTransaction)null, comment.ReviewId);
             ParticipantDTO participant = this._bsMgr.GetParticipant(loginContext, review.ObjectId, dto.SubjectId, true);
@@ -520,7 +520,7 @@ namespace Selnomex.Tara.BusinessServices
             try
             {
                 trans = this._rdbMgr.GetTransaction(loginContext);
-                commentLike.UpdateInDb((DataAccess.Transaction)trans);
+                commentLike.UpdateInDb(trans);
                 Selnomex.Tara.BusinessServices.BusinessObjects.Comment headComment = this.GetHeadComment(trans, comment);
                 this.CheckForWatches(trans, comment, headComment, review, loginContext.SubjectId);
                 this._rdbMgr.CommitTransaction(trans);
@@ -528,7 +528,7 @@ namespace Selnomex.Tara.BusinessServices
             }
             finally
             {
-                this._rdbMgr.CloseTransaction((DataAccess.Transaction)trans);
+                this._rdbMgr.CloseTransaction(trans);
             }
         }
 
@@ -548,7 +548,7 @@ namespace Selnomex.Tara.BusinessServices
         /// </summary>
         public CommentLike GetCommentLike(RdbTransaction trans, int commentLikeId)
         {
-            return (CommentLike)this._businessObjectMgr.GetBusinessObject((DataAccess.Transaction)trans, typeof(CommentLike), commentLikeId);
+            return (CommentLike)this._businessObjectMgr.GetBusinessObject(trans, typeof(CommentLike), commentLikeId);
         }
 
         /// <summary>
@@ -569,7 +569,7 @@ namespace Selnomex.Tara.BusinessServices
         {
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder.Append("CommentId").Append("=").Append(commentId).Append(" AND ").Append("SubjectId").Append("=").Append(subjectId);
-            return (CommentLike)this._businessObjectMgr.GetBusinessObject((DataAccess.Transaction)trans, typeof(CommentLike), stringBuilder.ToString());
+            return (CommentLike)this._businessObjectMgr.GetBusinessObject(trans, typeof(CommentLike), stringBuilder.ToString());
         }
         #endregion
     }

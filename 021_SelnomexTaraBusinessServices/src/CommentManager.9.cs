@@ -302,7 +302,7 @@ namespace Selnomex.Tara.BusinessServices
 
             private void Erase(BusinessObjectManager businessObjectMgr, Subject subject)
             {
-                subject.init(businessObjectMgr, new DataRecord("Subject"));
+                subject.init(businessObjectMgr, new DataRecord("Subject", subject.ObjectId));
             }
         }
 
@@ -343,7 +343,7 @@ namespace Selnomex.Tara.BusinessServices
 
             thread.Add(comment);
 
-            foreach (var child in comment.Children) { Flatten(thread, depth + 1, child); }
+            foreach (Comment child in comment.Children) { Flatten(thread, depth + 1, child); }
         }
 
         public class CommentFilter
@@ -706,9 +706,11 @@ namespace Selnomex.Tara.BusinessServices
             XmlNode baseNode = MergeModule.StringToXmlNode(baseText, isRichText);
             MergeModule merge = new MergeModule(baseNode);
 
+            // Each text gets its own non-zero update id, so a clash with an earlier text shows.
+            int updateId = 0;
             foreach (var textToMerge in textsToMerge)
             {
-				int mergeStatus = MergeModule.MergeChanges(merge, textToMerge, msWordDocument: isRichText);
+				int mergeStatus = MergeModule.MergeChanges(merge, textToMerge, ++updateId, isRichText);
 
                 bool success = mergeStatus == 0;
 

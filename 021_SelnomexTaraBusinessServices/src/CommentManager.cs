@@ -588,7 +588,7 @@ namespace Selnomex.Tara.BusinessServices
                 if (Utils.TryParsePartialSelectionFromLocation(comment.EffectiveLocation, out start, out length))
                 {
                     var updatedOffset = HtmlUtils.ApplyOffsets(trackChangeOffset, start, length);
-                    comment.EffectiveLocation = Utils.CreateLocationFromPartialSelection(startsWithTag: true, start: updatedOffset.Start, length: updatedOffset.Length);
+                    comment.EffectiveLocation = Utils.CreateLocationFromPartialSelection(true, updatedOffset.Start, updatedOffset.Length);
                 }
             }
         }

@@ -25,6 +25,14 @@ namespace Selnomex.Tara.BusinessServices
 	public partial class CommentManager : ICommentManager
 	{
         /// <summary>
+        /// Merging a sub-review into its master review is publishing it; see PublishSubReview.
+        /// </summary>
+        public string MergeSubReviewToMaster(LoginContext loginContext, int subReviewId)
+        {
+            return PublishSubReview(loginContext, subReviewId);
+        }
+
+        /// <summary>
         /// Returns "-1" when the parent review is missing or has status "C" or "T", and "-2" when
         /// storing a comment throws a TaraException. Otherwise it returns the published count,
         /// followed by the names of any documents missing from the parent review, each after a

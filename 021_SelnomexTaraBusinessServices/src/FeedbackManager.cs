@@ -257,13 +257,13 @@ namespace Selnomex.Tara.BusinessServices
                     feedbackTypeDTO.BsAdapter = Utils.ParseOptionalString(child.GetAttribute("class"), null);
 
                     // The group type is taken from the adapter class name. For example, a name
-                    // containing ".SurveyFeedback" sets SurveyFeedback.
-                    if (feedbackTypeDTO.BsAdapter.Contains("." + FeedbackTypeList.SurveyFeedback.ToString()))
-                        feedbackTypeDTO.GroupType = FeedbackTypeList.SurveyFeedback;
-                    else if (feedbackTypeDTO.BsAdapter.Contains("." + FeedbackTypeList.PollingFeedback.ToString()))
-                        feedbackTypeDTO.GroupType = FeedbackTypeList.PollingFeedback;
+                    // containing ".Rating" (RatingAdapter) sets Rating.
+                    if (feedbackTypeDTO.BsAdapter.Contains("." + FeedbackTypeList.Rating.ToString()))
+                        feedbackTypeDTO.GroupType = FeedbackTypeList.Rating;
+                    else if (feedbackTypeDTO.BsAdapter.Contains("." + FeedbackTypeList.Bullet.ToString()))
+                        feedbackTypeDTO.GroupType = FeedbackTypeList.Bullet;
                     else
-                        feedbackTypeDTO.GroupType = FeedbackTypeList.General;
+                        feedbackTypeDTO.GroupType = FeedbackTypeList.None;
 
                 }
                 else if (n.Name == "webAdapter")
@@ -403,10 +403,10 @@ namespace Selnomex.Tara.BusinessServices
                     reader.Read();
                 }
 
-                // No type, or an unknown name, gives an empty General type with no adapter, so
+                // No type, or an unknown name, gives an empty None type with no adapter, so
                 // callers fall back to their empty results.
                 FeedbackTypeDTO emptyFeedbackType = new FeedbackTypeDTO();
-                emptyFeedbackType.GroupType = FeedbackTypeList.General;
+                emptyFeedbackType.GroupType = FeedbackTypeList.None;
                 return emptyFeedbackType;
             }
             finally

@@ -91,7 +91,7 @@ namespace Selnomex.Tara.BusinessServices
             }
             
             // Check that the user can enter the review or view the review data.
-            if (!bsMgr.CanEnterReview(loginContext, review) && !bsMgr.CanViewReviewData(loginContext, review))
+            if (!bsMgr.CanEnterReview(loginContext, review, 0) && !bsMgr.CanViewReviewData(loginContext, review))
             {
                 throw new TaraUserException(TaraUserExceptionCode.LackPermission,
                     App_GlobalResources.BSResource.BSResource260, 
@@ -125,7 +125,7 @@ namespace Selnomex.Tara.BusinessServices
                 // Check that the user can enter at least one review for the document.
                 foreach (ReviewDocument reviewDocument in bsMgr.ReviewManager.ListReviewDocumentsForDocument(trans, documentId))
                 {
-                    if (bsMgr.CanEnterReview(loginContext, reviewDocument.Review))
+                    if (bsMgr.CanEnterReview(loginContext, reviewDocument.Review, 0))
                     {
                         return;
                     }

@@ -609,7 +609,7 @@ namespace Selnomex.Tara.BusinessServices
             return _bsMgr.BusinessObjectManager.GetObjectList<Review>(trans,
                 "Review",
                 null, null,
-                "ReviewTypeId" + " = " + reviewTypeId + " ");
+                "ReviewTypeId" + " = " + reviewTypeId + " ", null);
         }
 
         public bool GetReviewByReviewType(LoginContext loginContext, int reviewTypeId)

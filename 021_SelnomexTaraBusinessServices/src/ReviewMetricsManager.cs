@@ -107,7 +107,7 @@ namespace Selnomex.Tara.BusinessServices
 
             // Create a new ReviewMetrics object and allocate a new object ID.
             var reviewMetricsObject = new ReviewMetrics();
-            reviewMetricsObject.init(_businessObjectManager, new DataRecord("ReviewMetrics"));
+            reviewMetricsObject.init(_businessObjectManager, new DataRecord("ReviewMetrics", 0));
             reviewMetricsObject.AllocateNewObjectId();
 
             return reviewMetricsObject;
@@ -245,7 +245,7 @@ namespace Selnomex.Tara.BusinessServices
                 foreach (var reviewMetricsDto in reviewMetricsDtos)
                 {
                     var reviewMetricsValueObject = new ReviewMetricsValue();
-                    reviewMetricsValueObject.init(_businessObjectManager, new DataRecord("ReviewMetricsValue"));
+                    reviewMetricsValueObject.init(_businessObjectManager, new DataRecord("ReviewMetricsValue", 0));
                     reviewMetricsValueObject.AllocateNewObjectId();
                     reviewMetricsValueObject.ReviewId = reviewId;
                     // Name, type, definition and the rest are copied rather than referenced, so
@@ -333,8 +333,8 @@ namespace Selnomex.Tara.BusinessServices
                 // becomes "7" and "-0" becomes "0".
                 dto.MetricsValue = int.Parse(dto.MetricsValue).ToString();
             }
-            // Trim Text value, remove leading and trailing white spaces.
-            else if (dto.Type == ReviewMetricsType.Text)
+            // Trim String value, remove leading and trailing white spaces.
+            else if (dto.Type == ReviewMetricsType.String)
             {
                 dto.MetricsValue = dto.MetricsValue?.Trim();
             }
@@ -348,10 +348,10 @@ namespace Selnomex.Tara.BusinessServices
             var errorMsg = "";
             switch (errorType)
             {
-                case ReviewMetricsErrorType.Mandatory:
+                case ReviewMetricsErrorType.BadInput:
                     errorMsg = BSResource.InvalidInput;
                     break;
-                case ReviewMetricsErrorType.NotInRange:
+                case ReviewMetricsErrorType.OutOfRange:
                     // Only integer definitions carry a range; for any other definition, both
                     // bounds are null in the message.
                     var integerDefinition = dto.Definition as IntegerDefinition;

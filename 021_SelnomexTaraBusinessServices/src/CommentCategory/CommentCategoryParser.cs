@@ -25,7 +25,7 @@ namespace Selnomex.Tara.BusinessServices.CommentCategory {
             if (commentCategories != null) {
                 var delimiter = Delimiter;
                 var normalizedCategories = commentCategories
-                    .Select(c => SharedUtils.NormalizeWhiteSpace(c, delimiter));
+                    .Select(c => StringUtils.NormalizeWhiteSpace(c, delimiter));
                 foreach (var category in normalizedCategories) {
                     // Segments are trimmed after splitting, so "A / B" gives "A" and "B"; a
                     // segment of only spaces becomes an empty name.

@@ -30,8 +30,8 @@ namespace Selnomex.Tara.BusinessServices.LogFileManagement
                 .GetFileInfos(logFilePath, GetLogFileTypeSearchPattern(logFileType))
                 .Select(n => new LogFileDTO(n));
 
-            // Only Other uses the "*" pattern, so files with a known type are filtered out here.
-            if (logFileType == LogFileType.Other)
+            // Only Others uses the "*" pattern, so files with a known type are filtered out here.
+            if (logFileType == LogFileType.Others)
             {
                 files = files.Where(l => l.FileType == logFileType);
             }
@@ -71,16 +71,16 @@ namespace Selnomex.Tara.BusinessServices.LogFileManagement
         {
             switch (logFileType)
             {
-                case LogFileType.Web:
+                case LogFileType.WebUiLog:
                     return "*taraweb*";
 
-                case LogFileType.Service:
+                case LogFileType.ServiceLog:
                     return "*taraservice*";
 
-                case LogFileType.Startup:
+                case LogFileType.DocPreparationLog:
                     return "prepare*";
             }
-            // Other and any unlisted type match every file.
+            // Others and any unlisted type match every file.
             return "*";
         }
 

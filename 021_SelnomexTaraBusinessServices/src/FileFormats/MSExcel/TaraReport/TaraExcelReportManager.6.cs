@@ -96,7 +96,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
                 if (lineNumber > 0)
                     originalLine = lines[lineNumber - 1]; // Line numbers are 1-based
                 // Line number for display
-                var paragraphIdForDisplay = plainTextAdapter.FormatParagraphIdForDisplay(comment.ParagraphId);
+                var paragraphIdForDisplay = plainTextAdapter.FormatParagraphIdForDisplay(comment.ParagraphId, false);
                 // The proposed-change text is built from the raw line, the comment's stored
                 // original text and its paragraph text, and is written as a rich inline string
                 // rather than a plain value.
@@ -243,7 +243,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
                 if (lineNumber > 0)
                     originalLine = lines[lineNumber - 1]; // Line numbers are 1-based
                 // Line number for display
-                var paragraphIdForDisplay = plainTextAdapter.FormatParagraphIdForDisplay(comment.ParagraphId);
+                var paragraphIdForDisplay = plainTextAdapter.FormatParagraphIdForDisplay(comment.ParagraphId, false);
                 // The extra false argument is the only difference from the plain-text worksheet;
                 // everything else in this method matches it.
                 var paragraphText = GetProposedChangeText(comment.CommentType, paragraphIdForDisplay, external, originalLine, comment.OriginalText, comment.ParagraphText,false);
