@@ -628,7 +628,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 			}
 
 			// Check if List of Members for a taskgroup and restrict list, otherwise add workgroupmember role to see if pick administrator
-			if (refObjectType == ObjectType.Workgroup && refObjectId > 0)
+			if (refObjectType == ObjectType.WORKGROUP && refObjectId > 0)
 			{
 				whereClause += (" AND wm.WorkgroupId = " + refObjectId + " AND " + 
 					"s.ObjectId = wm.SubjectId "); 
@@ -643,7 +643,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 			// For a workgroup the DistEntry table is the main record and the rows are ordered by
 			// name, then role. Otherwise WorkgroupMember is the main record, so each row carries
 			// member fields such as WorkgroupRole, which HasOwnerOrAuthorRight reads.
-			if (refObjectType == ObjectType.Workgroup)
+			if (refObjectType == ObjectType.WORKGROUP)
 			{
 				recList = _dataStore.GetRecordList(trans, 
 					RECORD_TYPE_DISTENTRY, "de", "T_Subject s,T_WorkgroupMember wm", 
@@ -680,7 +680,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 			// A bit dodgy but our only option to work around problem of not knowing what review we are distributing to 
 			// if it is a task list or a subreview, so need to get its workgroupid.
 			int workgroupId = int.MinValue;
-			if (refObjectType == ObjectType.Workgroup)
+			if (refObjectType == ObjectType.WORKGROUP)
 			{
 				workgroupId = refObjectId;
 			}
@@ -779,7 +779,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 		{
 			int ownerId = 0;
 
-			if (refObjectType == ObjectType.Review)
+			if (refObjectType == ObjectType.REVIEW)
 			{
 				// Only reviews have an owner here; the review is loaded through BSManager with the
 				// caller's login context.

@@ -58,7 +58,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
                     trans = manager.GetTransaction(loginContext);
 
                 // Entries go first so no entry is left pointing at a missing list.
-                IList<DistEntry> entryList = _businessObjectMgr.ListDistEntries(loginContext, trans, ObjectId, true, ObjectType.DISTLIST, 0, "");
+                IList<DistEntry> entryList = _businessObjectMgr.ListDistEntries(loginContext, trans, ObjectId, true, ObjectType.WORKGROUP, 0, "");
 
                 foreach(DistEntry distEntry in entryList)
                 {

@@ -64,7 +64,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
                     // If configuration permits removing participants with comments, the comment
                     // lookup is skipped entirely. Otherwise a single comment by this subject in
                     // this review blocks removal.
-                    bool allowed = _businessObjectMgr.BSManager.ConfigManager.IsPermittedByConfiguration(null, loginContext, ObjectType.Review, ReviewId, "DeleteParticipantWithComments");
+                    bool allowed = _businessObjectMgr.BSManager.ConfigManager.IsPermittedByConfiguration(null, loginContext, ObjectType.REVIEW, ReviewId, "DeleteParticipantWithComments");
                     if (!allowed)
                     {
                         IList<Comment> comments = _businessObjectMgr.BSManager.CommentManager.ListCommentsByParticipant(trans, SubjectId, ReviewId);

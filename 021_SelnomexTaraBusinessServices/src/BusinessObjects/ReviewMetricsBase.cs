@@ -77,7 +77,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
                 case ReviewMetricsType.Integer:
                     result.Definition = new IntegerDefinition(Definition);
                     break;
-                case ReviewMetricsType.Selections:
+                case ReviewMetricsType.Selection:
                     result.Definition = new SelectionsDefinition(Definition);
                     break;
                 default:

@@ -154,7 +154,7 @@ namespace Selnomex.Tara.BusinessServices.Find
 
             // The paragraph is tested first, so its context type always wins. The comment and
             // reconcile steps set one only while it is still None.
-            result.ContextType = commentDTO.CommentType == "P" ? ContextType.ParagraphCommentReply : ContextType.Paragraph;
+            result.ContextType = commentDTO.CommentType == "P" ? ContextType.ProposedChanges : ContextType.Original;
         }
 
         private void MatchCommentText (SearchParams searchParams, CommentTexts normalizedTexts, ContextSearchDTO result)
@@ -168,7 +168,7 @@ namespace Selnomex.Tara.BusinessServices.Find
 
             if (result.ContextType == ContextType.None)
             {
-                result.ContextType = ContextType.ParagraphComment;
+                result.ContextType = ContextType.Comment;
             }
         }
 
@@ -183,7 +183,7 @@ namespace Selnomex.Tara.BusinessServices.Find
 
             if (result.ContextType == ContextType.None)
             {
-                result.ContextType = ContextType.OpenChange;
+                result.ContextType = ContextType.Reconcile;
             }
         }
 

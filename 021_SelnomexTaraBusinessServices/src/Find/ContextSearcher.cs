@@ -516,7 +516,7 @@ namespace Selnomex.Tara.BusinessServices.Find
         {
             // Only reply results without a number are resolved; any other result, or a reply
             // already numbered, is left unchanged.
-            if (contextSearchDTO.ContextType != ContextType.Reply || contextSearchDTO.CommentNumber != 0)
+            if (contextSearchDTO.ContextType != ContextType.CommentReply || contextSearchDTO.CommentNumber != 0)
             {
                 return;
             }
@@ -529,7 +529,7 @@ namespace Selnomex.Tara.BusinessServices.Find
 
             contextSearchDTO.CommentNumber = headCommentDto.CommentNumber;
             // The type changes so the client shows the head's number rather than the reply's own.
-            contextSearchDTO.ContextType = ContextType.ReplyHeadComment;
+            contextSearchDTO.ContextType = ContextType.Comment;
         }
 
         private static void ApplySectionIdAndHeaderFooter(ContextSearchDTO contextSearchDTO,

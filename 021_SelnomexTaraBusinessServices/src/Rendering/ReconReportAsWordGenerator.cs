@@ -66,7 +66,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
 
                 // Comment numbers appear in the report only when the review configuration allows
                 // the "CommentNumber" feature.
-                bool showCommentNumber = _bsMgr.IsPermittedByConfiguration(loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.Review, docMarkUpParamsDto.ReviewId, "CommentNumber");
+                bool showCommentNumber = _bsMgr.IsPermittedByConfiguration(loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.REVIEW, docMarkUpParamsDto.ReviewId, "CommentNumber");
 
                 // Builds tempDir/docoutput.xml. Every later step reads that file by that fixed
                 // name, so it must exist before the conversion starts.
@@ -622,7 +622,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             var participantsEl = xmlSummaryDoc.CreateElement("participants");
             summaryEl.AppendChild(participantsEl);
 
-            bool reviewTime = _bsMgr.IsPermittedByConfiguration(loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.Review, reviewId, "ReviewTime");
+            bool reviewTime = _bsMgr.IsPermittedByConfiguration(loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.REVIEW, reviewId, "ReviewTime");
             participantsEl.SetAttribute("ReviewTime", reviewTime ? "Y" : "N");
 
             bool capacityEnabled = _bsMgr.IsCapacityEnabled(loginContext, reviewId);

@@ -96,7 +96,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             param.IncludeSubjectDto = true;
             param.IncludeOriginalTextForComments = true;
             param.ShowOpenTrackChanges = false;
-            param.IncludeCommentLikeCount = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Review, param.ReviewId, "AllowAgreeDisagree");
+            param.IncludeCommentLikeCount = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, param.ReviewId, "AllowAgreeDisagree");
             param.IncludeCommentLikeList = true;
             param.LoginContextSubjectId = loginContext.SubjectId;
 
@@ -250,7 +250,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             var reconcileAuthorsSet = new Hashtable();
             var tocDictionary = new Hashtable();
 
-            var showCommentNumbers = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.Review, param.ReviewId, "CommentNumber");
+            var showCommentNumbers = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.REVIEW, param.ReviewId, "CommentNumber");
 
             // Flattens paragraphs into threads, and threads into single comments. This is a lazy
             // query and is enumerated by each consumer.

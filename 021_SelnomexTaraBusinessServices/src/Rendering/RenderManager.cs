@@ -382,7 +382,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             Log.Debug ("Start fetching comments.");
 
             // only fetch comment like count if needed
-            bool commentLikeSetting = _bsMgr.IsPermittedByConfiguration (loginContext, ObjectType.Review, reviewId, "AllowAgreeDisagree");
+            bool commentLikeSetting = _bsMgr.IsPermittedByConfiguration (loginContext, ObjectType.REVIEW, reviewId, "AllowAgreeDisagree");
             // DocumentId 0 asks for the comments of every document in the review.
             CommentDTO[] tccomments = _bsMgr.ListComments (loginContext, new ListCommentParamsDTO { ReviewId = reviewId, DocumentId = 0, IncludeCommentLikeCount = commentLikeSetting, IncludeCommentLikeList = true, LoginContextSubjectId = loginContext.SubjectId }); // get all comments for all documents
             // Comments are grouped by paragraph and put in chronological order within each
@@ -441,8 +441,8 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             Log.Debug ("Generating Excel Document.");
 
             var opts = new TaraExcelReportManager.ReconciliationReportSetting ();
-            opts.ShowAttachment = _bsMgr.IsPermittedByConfiguration (loginContext, ObjectType.Review, review.ObjectId, "CommentAttachment");
-            opts.ShowReviewTime = _bsMgr.IsPermittedByConfiguration (loginContext, ObjectType.Review, review.ObjectId, "ReviewTime");
+            opts.ShowAttachment = _bsMgr.IsPermittedByConfiguration (loginContext, ObjectType.REVIEW, review.ObjectId, "CommentAttachment");
+            opts.ShowReviewTime = _bsMgr.IsPermittedByConfiguration (loginContext, ObjectType.REVIEW, review.ObjectId, "ReviewTime");
 
             // This can be null when the requester is neither a participant nor a former commenter.
             var loggedInParticipant = participantDTOs.FirstOrDefault (p => p.SubjectId == loginContext.SubjectId);

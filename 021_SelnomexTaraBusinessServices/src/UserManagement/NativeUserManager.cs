@@ -95,7 +95,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
         public string GetPasswordRules(string token)
         {
             Subject subject = GetSubjectFromResetToken(token);
-            ConfigDTO rules = _bsMgr.ConfigManager.GetConfiguration(null, ObjectType.Subject, subject.ObjectId, CONFIG_PASSWORD_RULES_DESCRIPTION);
+            ConfigDTO rules = _bsMgr.ConfigManager.GetConfiguration(null, ObjectType.SUBJECT, subject.ObjectId, CONFIG_PASSWORD_RULES_DESCRIPTION);
             return rules == null ? "" : (rules.TextParam1 ?? rules.StringParam1 ?? "");
         }
 
@@ -180,7 +180,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
                 nativeUser.PasswordChangeDate = DateTime.Now;
                 nativeUser.UpdateInDb(trans);
 
-                ConfigDTO history = _bsMgr.ConfigManager.GetConfiguration(trans, ObjectType.Subject, subject.ObjectId, CONFIG_PASSWORD_HISTORY);
+                ConfigDTO history = _bsMgr.ConfigManager.GetConfiguration(trans, ObjectType.SUBJECT, subject.ObjectId, CONFIG_PASSWORD_HISTORY);
                 TrimPreviousPasswords(trans, subject.ObjectId, history == null ? 0 : history.IntParam1);
                 CheckAndRemovePasswordExpirySettingEntry(trans, subject.ObjectId);
                 _bsMgr.UserManager.RemovePasswordLockoutEntries(trans, subject.ObjectId);
@@ -206,7 +206,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
                 return;
             }
 
-            ConfigDTO policy = _bsMgr.ConfigManager.GetConfiguration(null, ObjectType.Workgroup, workgroupId, CONFIG_PASSWORD_POLICY);
+            ConfigDTO policy = _bsMgr.ConfigManager.GetConfiguration(null, ObjectType.WORKGROUP, workgroupId, CONFIG_PASSWORD_POLICY);
             if (policy != null && policy.IntParam1 != 0 && !MeetsStandardPolicy(password))
             {
                 throw new TaraUserException(TaraUserExceptionCode.INVALID_PASSWORD, GetRulesText(workgroupId), dto.SubjectRef ?? "");
@@ -216,7 +216,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
             {
                 return;
             }
-            ConfigDTO history = _bsMgr.ConfigManager.GetConfiguration(null, ObjectType.Subject, dto.SubjectId, CONFIG_PASSWORD_HISTORY);
+            ConfigDTO history = _bsMgr.ConfigManager.GetConfiguration(null, ObjectType.SUBJECT, dto.SubjectId, CONFIG_PASSWORD_HISTORY);
             int historySize = history == null ? 0 : history.IntParam1;
             if (historySize <= 0)
             {
@@ -242,7 +242,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
 
         private string GetRulesText(int workgroupId)
         {
-            ConfigDTO rules = _bsMgr.ConfigManager.GetConfiguration(null, ObjectType.Workgroup, workgroupId, CONFIG_PASSWORD_RULES_DESCRIPTION);
+            ConfigDTO rules = _bsMgr.ConfigManager.GetConfiguration(null, ObjectType.WORKGROUP, workgroupId, CONFIG_PASSWORD_RULES_DESCRIPTION);
             string text = rules == null ? null : (rules.TextParam1 ?? rules.StringParam1);
             return Utils.StringIsEmpty(text)
                 ? "The password must have at least " + STANDARD_POLICY_MIN_LENGTH + " characters, with letters and digits"

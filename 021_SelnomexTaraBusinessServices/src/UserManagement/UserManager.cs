@@ -309,12 +309,12 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
 
                 //Retrieve the home workgroup configuration value for the first subject matching the user type and id
                 ConfigDTO passwordChangeDateConfig = _bsMgr.ConfigManager.GetConfiguration(trans, null,
-                    ObjectType.Subject, distinctUserTypeHomeWorkgroup.FirstSubjectId, "MaximumPasswordAge");
+                    ObjectType.SUBJECT, distinctUserTypeHomeWorkgroup.FirstSubjectId, "MaximumPasswordAge");
 
                 int maximumPasswordAge = passwordChangeDateConfig != null ? passwordChangeDateConfig.IntParam1 : 0;
 
                 ConfigDTO passwordExpiryReminderConfig = _bsMgr.ConfigManager.GetConfiguration(trans, null,
-                    ObjectType.Subject, distinctUserTypeHomeWorkgroup.FirstSubjectId, "PasswordExpiryReminder");
+                    ObjectType.SUBJECT, distinctUserTypeHomeWorkgroup.FirstSubjectId, "PasswordExpiryReminder");
 
                 int passwordExpiryReminderDays = passwordExpiryReminderConfig != null ? passwordExpiryReminderConfig.IntParam1 : 0;
 
@@ -432,7 +432,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
             Subject s = GetSubject((RdbTransaction) null, subjectId, false);
 
             bool editAllUsersConfigOn = _bsMgr.ConfigManager.IsPermittedByConfiguration(
-                    null, loginContext, ObjectType.System, 1, "EditAllUsers");
+                    null, loginContext, ObjectType.WORKGROUP, 1, "EditAllUsers");
 
             WorkgroupDTO[] wgs = _bsMgr.WorkgroupManager.ListWorkgroupsForSubject(null, loginContext, loginContext.SubjectId,
                     "WORKGROUPADMIN", false, true, true, null);
@@ -511,7 +511,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
             bool isSysAdmin                  = _bsMgr.AuthorizationManager.IsSysAdmin(loginContext);
             bool isUpdatingOwnUser           = loginContext.SubjectId == dto.ObjectId;
             bool editAllUsersConfigOn        = _bsMgr.ConfigManager.IsPermittedByConfiguration(
-                null, loginContext, ObjectType.System, 1, "EditAllUsers");
+                null, loginContext, ObjectType.WORKGROUP, 1, "EditAllUsers");
 
             bool isSubscriptionMode = _bsMgr.IsSubscriptionMode();
             // New subjects need only some workgroup admin role. Existing ones need sysadmin rights
@@ -555,7 +555,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
                 existingSub = GetSubject(trans, dto.ObjectId, true);
             }
             bool emailOnlyMode = _bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext,
-                ObjectType.System, 1, "UseEmailAsUserName");
+                ObjectType.WORKGROUP, 1, "UseEmailAsUserName");
             if (emailOnlyMode)
             {
                 // need to ensure that the content of the usr ext sources are applied
@@ -719,9 +719,9 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
             bool isAWorkgroupAdmin    = wgs.Any();
             bool isSysAdmin           = _bsMgr.AuthorizationManager.IsSysAdmin(loginContext);
             bool editAllUsersConfigOn = _bsMgr.ConfigManager.IsPermittedByConfiguration(
-                    null, loginContext, ObjectType.System, 1, "EditAllUsers");
+                    null, loginContext, ObjectType.WORKGROUP, 1, "EditAllUsers");
             bool emailOnlyMode        = _bsMgr.ConfigManager.IsPermittedByConfiguration(
-                    trans, loginContext, ObjectType.System, 1, "UseEmailAsUserName");
+                    trans, loginContext, ObjectType.WORKGROUP, 1, "UseEmailAsUserName");
             SystemConnectorDTO extSrcCfg = _bsMgr.GetSystemConnectorDTO(dto.ExtSource);
             if(extSrcCfg == null)
             {
@@ -903,7 +903,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
                             prevPassword.ObjectId, prevPassword.SubjectId));
                     }
 
-                    ConfigDTO passwordHistoryConfig = _bsMgr.ConfigManager.GetConfiguration(trans, null, ObjectType.Subject, subjectId, "PasswordHistory");
+                    ConfigDTO passwordHistoryConfig = _bsMgr.ConfigManager.GetConfiguration(trans, null, ObjectType.SUBJECT, subjectId, "PasswordHistory");
                     if (passwordHistoryConfig == null)
                     {
                         log.Debug(string.Format("SaveSubjectExtSource : passwordHistoryConfig {0} for subjectId {1}", "null", subjectId));
@@ -1243,10 +1243,10 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
 
         public virtual bool IsAccountLockoutEnabled(RdbTransaction transaction)
         {
-            ConfigDTO thresholdConfig = _bsMgr.ConfigManager.GetConfiguration(transaction, ObjectType.System,
+            ConfigDTO thresholdConfig = _bsMgr.ConfigManager.GetConfiguration(transaction, ObjectType.WORKGROUP,
                 1, "PasswordAttemptsBeforeLockout");
             var attempts  = thresholdConfig.IntParam1;
-            ConfigDTO durationConfig = _bsMgr.ConfigManager.GetConfiguration(transaction, ObjectType.System,
+            ConfigDTO durationConfig = _bsMgr.ConfigManager.GetConfiguration(transaction, ObjectType.WORKGROUP,
                  1, "PasswordLockoutDuration");
             var timePeriod = durationConfig.IntParam1;
  
@@ -1288,11 +1288,11 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
             // not expired, and a DateTime.MinValue deadline.
             if (subjectId > 0)
             {
-                ConfigDTO thresholdConfig = _bsMgr.ConfigManager.GetConfiguration(transaction, ObjectType.System, 1, "PasswordAttemptsBeforeLockout");
+                ConfigDTO thresholdConfig = _bsMgr.ConfigManager.GetConfiguration(transaction, ObjectType.WORKGROUP, 1, "PasswordAttemptsBeforeLockout");
                 var attempts = thresholdConfig.IntParam1;
                 IList<Settings> list = _bsMgr.SettingsManager.ListPasswordLockoutEntry(transaction, null, subjectId);
                 var numberOfAttempts = list.Count;
-                ConfigDTO durationConfig = _bsMgr.ConfigManager.GetConfiguration(transaction, ObjectType.System,
+                ConfigDTO durationConfig = _bsMgr.ConfigManager.GetConfiguration(transaction, ObjectType.WORKGROUP,
                    1, "PasswordLockoutDuration");
                 var timePeriod = durationConfig.IntParam1;
                 double lockoutDuration = GetLockoutDuration(timePeriod, numberOfAttempts, attempts);

@@ -305,7 +305,7 @@ namespace Selnomex.Tara.BusinessServices.Zones
                 bool isAdmin = AuthorizationManager.IsSysAdmin(subject);
                 // A system admin who is not a participant sees zones only while the EnterAnyReview
                 // configuration flag is on.
-                bool enableAdminPartPartInner = ConfigManager.GetConfiguration(transaction, ObjectType.Config, 1, "EnterAnyReview").IsIntParam1True;
+                bool enableAdminPartPartInner = ConfigManager.GetConfiguration(transaction, ObjectType.WORKGROUP, 1, "EnterAnyReview").IsIntParam1True;
                 if (isAdmin && enableAdminPartPartInner)
                 {
                     return true;

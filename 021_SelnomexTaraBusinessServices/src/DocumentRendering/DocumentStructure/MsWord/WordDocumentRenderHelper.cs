@@ -200,17 +200,17 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsW
                     string url = HyperlinkHashRegex.Match(fullUrl).Value;
 
                     if (url.Contains("#_Toc")) {
-                        yield return CreateHyperlinkDTO(attrs, HyperlinkHtmlDTO.HyperlinkTypes.InternalHyperlink, url, paragraphId, nextParagraphId);
+                        yield return CreateHyperlinkDTO(attrs, HyperlinkHtmlDTO.HyperlinkTypes.TOC, url, paragraphId, nextParagraphId);
                     } else if (url.Contains("#_mso")) {
-                        yield return CreateHyperlinkDTO(attrs, HyperlinkHtmlDTO.HyperlinkTypes.CommentHyperlink, url, paragraphId, nextParagraphId);
+                        yield return CreateHyperlinkDTO(attrs, HyperlinkHtmlDTO.HyperlinkTypes.WordNative, url, paragraphId, nextParagraphId);
                     } else if (url.Contains("#_ftn")) {
-                        yield return CreateHyperlinkDTO(attrs, HyperlinkHtmlDTO.HyperlinkTypes.FootnoteHyperlink, url, paragraphId, nextParagraphId);
+                        yield return CreateHyperlinkDTO(attrs, HyperlinkHtmlDTO.HyperlinkTypes.FootNote, url, paragraphId, nextParagraphId);
                     } else if (url.Contains("#_edn")) {
-                        yield return CreateHyperlinkDTO(attrs, HyperlinkHtmlDTO.HyperlinkTypes.EndnoteHyperlink, url, paragraphId, nextParagraphId);
+                        yield return CreateHyperlinkDTO(attrs, HyperlinkHtmlDTO.HyperlinkTypes.EndNote, url, paragraphId, nextParagraphId);
                     } else if (content.Contains("bookmark.gif")) {
-                        yield return CreateHyperlinkDTO(attrs, HyperlinkHtmlDTO.HyperlinkTypes.BookmarkHyperlink, url, paragraphId, nextParagraphId);
+                        yield return CreateHyperlinkDTO(attrs, HyperlinkHtmlDTO.HyperlinkTypes.Bookmark, url, paragraphId, nextParagraphId);
                     } else {
-                        yield return CreateHyperlinkDTO(attrs, HyperlinkHtmlDTO.HyperlinkTypes.ExternalHyperlink, url, paragraphId, nextParagraphId);
+                        yield return CreateHyperlinkDTO(attrs, HyperlinkHtmlDTO.HyperlinkTypes.Others, url, paragraphId, nextParagraphId);
                     }
                 }
             }
@@ -232,9 +232,9 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsW
 
             // Internal links are keyed only by id; comment, footnote and endnote links are keyed
             // only by name.
-            if (type == HyperlinkHtmlDTO.HyperlinkTypes.InternalHyperlink) {
+            if (type == HyperlinkHtmlDTO.HyperlinkTypes.TOC) {
                 uniqueId = HyperlinkIdRegex.Match(attrs).Groups["attrValue"].Value;
-            } else if (type == HyperlinkHtmlDTO.HyperlinkTypes.ExternalHyperlink || type == HyperlinkHtmlDTO.HyperlinkTypes.BookmarkHyperlink) {
+            } else if (type == HyperlinkHtmlDTO.HyperlinkTypes.Others || type == HyperlinkHtmlDTO.HyperlinkTypes.Bookmark) {
                 uniqueId = HyperlinkIdRegex.Match(attrs).Groups["attrValue"].Value;
                 if (string.IsNullOrWhiteSpace(uniqueId)) {
                     uniqueId = HyperlinkNameRegex.Match(attrs).Groups["attrValue"].Value;
