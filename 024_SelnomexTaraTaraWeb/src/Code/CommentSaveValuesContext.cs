@@ -3,17 +3,12 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Admin;
 
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Common.FormsProcessing;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.TaraWeb.Code.MetaData;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Logic;
 
 using System.Web.Services;
-using Selnomex.Tara.TaraWeb.Manage;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using System.Resources;
 using System.Web.UI.HtmlControls;

@@ -3,6 +3,7 @@ using System.Reflection;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using System.Xml;
+using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 

@@ -26,13 +26,11 @@ using static Selnomex.Tara.BSInterface.ServerInfo;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.Shared.FileFormats;
-using Selnomex.Tara.Shared.FileFormats.Native;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
 using Selnomex.Tara.TaraWeb.Code.Events;
 using Selnomex.Tara.TaraWeb.Code.FileFormats;
 using Selnomex.Tara.TaraWeb.CommonControls;
 using static Selnomex.Tara.BSInterface.ReviewFlows;
-using Selnomex.Tara.TaraWeb.Code.FileFormats.MSWord.MSPowerPointX;
 
 
 namespace Selnomex.Tara.TaraWeb.Code {

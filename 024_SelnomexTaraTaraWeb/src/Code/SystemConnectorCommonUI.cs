@@ -31,7 +31,7 @@ namespace Selnomex.Tara.TaraWeb.Code
 			filter.RefObjectId = participant.ObjectId;
 			filter.RefObjectType = "Participant";
 			filter.EntryName = "ParticipantMeaning";
-			SettingsDTO[] settings = bsMgr.ListSettings(loginContext, filter);
+			SettingsDTO[] settings = bsMgr.ListSettings(loginContext, filter, 0, BSInterface.SystemSettings.MAX_EXPECTED_ANY);
 			var sDefaultMeaning = (string)null;
 
 			List<SettingsDTO> updatedSettings = new List<SettingsDTO>();
@@ -131,7 +131,7 @@ namespace Selnomex.Tara.TaraWeb.Code
 
 			// Updates the first stored setting for this document, or creates one if none is
 			// stored.
-			var sMeaningSetting = bsMgr.ListSettings(loginContext, meaningFilter).FirstOrDefault() ?? 
+			var sMeaningSetting = bsMgr.ListSettings(loginContext, meaningFilter, 0, BSInterface.SystemSettings.MAX_EXPECTED_ANY).FirstOrDefault() ?? 
 			                      new SettingsDTO
 			                      {
 				                      RefObjectId = participant.ObjectId,

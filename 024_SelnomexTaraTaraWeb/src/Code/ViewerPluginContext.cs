@@ -47,7 +47,7 @@ namespace Selnomex.Tara.TaraWeb.Code
 
                 if (c == null) 
                 {
-                    c = new ViewerPluginContext(vid, reviewId, Selnomex.Tara.TaraWeb.SessionUtils.GetLoginContext(context.Session));
+                    c = new ViewerPluginContext(vid, reviewId, Selnomex.Tara.TaraWeb.Code.SessionUtils.GetLoginContext(context.Session));
                     list.Add(c);
                 }
 

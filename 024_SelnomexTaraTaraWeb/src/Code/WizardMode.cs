@@ -3,7 +3,6 @@ using System.Web;
 using System.Data.SqlClient;
 using System.Data.Sql;
 
-using Selnomex.Tara.TaraWeb.Helpers;
 
 namespace Selnomex.Tara.TaraWeb.Code
 {

@@ -438,9 +438,9 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
 
                             if (resultNode.HasChildNodes)
                             {
-                                // The formula type defaults to Value when the formulas child has
+                                // The formula type defaults to NONE (a plain value) when the formulas child has
                                 // no type attribute.
-                                string formulaTypeString = FormulaType.Value.ToString();
+                                string formulaTypeString = FormulaType.NONE.ToString();
                                 // This assumes a formulas child exists whenever the node has
                                 // children; without one, SelectSingleNode returns null and the
                                 // attribute access throws.

@@ -152,7 +152,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
             if (isFeedBackDocument)
             {
                 var feedback = _bsMgr.FeedbackManager.GetFeedbackType(documentId, paragraphId);
-                if (feedback != null && feedback.GroupType != FeedbackGroupTypes.INVALID)
+                if (feedback != null && feedback.GroupType != FeedbackTypeList.None)
                 {
                     // The "-1" pseudo paragraph never carries feedback in this call path, so its
                     // tag was already closed at line 80. For other paragraphs the span tag stays

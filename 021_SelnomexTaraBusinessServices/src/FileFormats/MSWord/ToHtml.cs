@@ -37,7 +37,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
         private const string RETURN_TYPE_BOOL = "2";
 
         private BusinessObjectManager _businessObjectMgr;
-        XNamespace ns = "kcentrix:tara";
+        XNamespace ns = "solratia:tara";
         /// <summary>
         /// These data- attributes mark in the produced HTML which content may be edited or deleted.
         /// </summary>

@@ -7,6 +7,7 @@ using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.SystemConnectorCommon;
 using Selnomex.Tara.SystemConnectorCommon.Interfaces;
+using Selnomex.Tara.SystemConnectorCommon.DTOs;
 
 namespace Selnomex.Tara.TaraWeb.Code.Authentication
 {

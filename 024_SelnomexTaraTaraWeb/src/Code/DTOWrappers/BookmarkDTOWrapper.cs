@@ -5,7 +5,6 @@ using System.Web;
 using Selnomex.Tara.TaraWeb;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.BSMethods;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.Shared;
 using System.Data.Common;

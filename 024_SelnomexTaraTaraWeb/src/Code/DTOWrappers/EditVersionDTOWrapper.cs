@@ -5,7 +5,6 @@ using System.Web;
 using Selnomex.Tara.TaraWeb;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.BSMethods;
 
 namespace Selnomex.Tara.TaraWeb.Code.DTOWrappers
 {

@@ -4,7 +4,6 @@ using System.Globalization;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using static Selnomex.Tara.TaraWeb.Code.WrapperDataSource;
-using SharedResources;
 
 namespace Selnomex.Tara.TaraWeb.Code.DTOWrappers
 {	

@@ -4,7 +4,6 @@ using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Shared;
 using static Selnomex.Tara.TaraWeb.Code.WrapperDataSource;
-using SharedResources;
 
 namespace Selnomex.Tara.TaraWeb.Code.DTOWrappers
 {

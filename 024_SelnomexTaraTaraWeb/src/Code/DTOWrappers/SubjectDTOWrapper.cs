@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Selnomex.Tara.BSInterface.DTOs;
 using static Selnomex.Tara.TaraWeb.Code.WrapperDataSource;
-using SharedResources;
 
 namespace Selnomex.Tara.TaraWeb.Code.DTOWrappers
 {

@@ -5,8 +5,6 @@ using Selnomex.Tara.BSInterface;
 using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using static Selnomex.Tara.TaraWeb.Code.WrapperDataSource;
-using Selnomex.Tara.TaraWeb.Code.WrapperStatics;
-using SharedResources;
 
 namespace Selnomex.Tara.TaraWeb.Code.DTOWrappers
 {

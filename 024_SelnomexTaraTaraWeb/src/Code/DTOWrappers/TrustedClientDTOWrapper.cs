@@ -3,7 +3,6 @@ using System.Collections;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using static Selnomex.Tara.TaraWeb.Code.WrapperDataSource;
-using SharedResources;
 
 namespace Selnomex.Tara.TaraWeb.Code.DTOWrappers
 {

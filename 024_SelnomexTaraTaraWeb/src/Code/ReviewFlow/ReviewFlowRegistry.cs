@@ -4,10 +4,8 @@ using Selnomex.Tara.BSInterface;
 using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices;
-using Selnomex.Tara.BusinessServices.RoleDelegation;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.TaraWeb.Code.Utils;
 
 namespace Selnomex.Tara.TaraWeb.Code.ReviewFlow
 {

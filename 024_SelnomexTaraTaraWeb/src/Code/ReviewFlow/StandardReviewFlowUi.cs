@@ -4,11 +4,9 @@ using System.Linq;
 using System.Web;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.DocumentQueue;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.TaraWeb.Code.Utils;
 
 namespace Selnomex.Tara.TaraWeb.Code.ReviewFlow
 {
@@ -60,7 +58,7 @@ namespace Selnomex.Tara.TaraWeb.Code.ReviewFlow
 
         public virtual bool IsEnterReviewAllowed(LoginContext loginContext, int reviewId, ParticipantDTO participantDto)
         {
-            return BsManager.CanEnterReview(loginContext, reviewId);
+            return BsManager.CanEnterReview(loginContext, reviewId, participantDto?.ObjectId ?? 0);
         }
 
         public ILoadDocument LoadDocument { get; }

@@ -17,12 +17,8 @@ using Selnomex.Tara.BSInterface;
 using static Selnomex.Tara.BSInterface.Authentication;
 using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.SessionData;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Common.Exceptions;
-using Selnomex.Tara.TaraSessions;
-using Selnomex.Tara.BSInterface.CSharpHelpers;
 using static Selnomex.Tara.BSInterface.SystemConnector;
 
 namespace Selnomex.Tara.TaraWeb.Code.WSClient

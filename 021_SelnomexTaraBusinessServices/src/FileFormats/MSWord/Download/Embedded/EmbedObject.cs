@@ -36,26 +36,19 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.Download.Embedded
             var shapeId = OpenXmlUtils.GetShapeId();
 
             // The original size is given in twentieths of a point, so 1200 equals 60pt.
-            var embeddedObject = new EmbeddedObject
-            {
-                DxaOriginal = new StringValue(1200.ToString()),
-                DyaOriginal = new StringValue(1200.ToString()),
-                ChildElements =
-                {
-                    new Shape {
+            var embeddedObject = new EmbeddedObject(
+                    new Shape(
+                        new ImageData
+                        {
+                            // The title is left empty on purpose. RelationshipId points to the
+                            // icon image part.
+                            Title = new StringValue(""),
+                            RelationshipId = new StringValue(_shapeRId)
+                        })
+                    {
                         Id = new StringValue(shapeId),
                         Style = new StringValue(_style),
-                        PreferRelative = true,
-                        ChildElements =
-                        {
-                            new ImageData
-                            {
-                                // The title is left empty on purpose. RelationshipId points to the
-                                // icon image part.
-                                Title = new StringValue(""),
-                                RelationshipId = new StringValue(_shapeRId)
-                            }
-                        }
+                        PreferRelative = true
                     },
                     new OleObject
                     {
@@ -65,8 +58,10 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.Download.Embedded
                         DrawAspect = OleDrawAspectValues.Content,
                         ObjectId = new StringValue(OpenXmlUtils.GetOleObjectId()),
                         Id = new StringValue(_commentRId)
-                    }
-                }
+                    })
+            {
+                DxaOriginal = new StringValue(1200.ToString()),
+                DyaOriginal = new StringValue(1200.ToString())
             };
 
             return embeddedObject;
