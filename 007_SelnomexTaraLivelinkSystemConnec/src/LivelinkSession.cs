@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using Selnomex.Tara.SystemConnectorCommon;
 using Selnomex.Tara.SystemConnectorCommon.Config;
 using Selnomex.Tara.SystemConnectorCommon.DTOs;
-using Selnomex.Tara.Common.Util;
-using LAPI_NET;
-using Selnomex.Tara.SystemConnectorCommon.Exceptions;
 using log4net;
 
 

@@ -8,7 +8,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.BSInterface.SystemConnector;
+using static Selnomex.Tara.BSInterface.SystemConnector;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.SystemConnectorCommon;
 using Selnomex.Tara.BSInterface;
@@ -75,12 +75,12 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
 
         protected override void PageLoadEvent(object sender, EventArgs e)
         {
-            _interop = LivelinkSystemConnector.InteropFactory();
+            _interop = Selnomex.Tara.LivelinkSystemConnector.LivelinkSystemConnector.InteropFactory();
 
             // RefreshToken may replace the session through ref, so it runs before any interop call
             // on this request.
             _session = LivelinkExternalSession.GetInteropSession(_loginContext.ExternalSession);
-            _server = LivelinkSystemConnector.GetServerInfo(_loginContext.SubjectExtSourceDTO.ExtSource);
+            _server = Selnomex.Tara.LivelinkSystemConnector.LivelinkSystemConnector.GetServerInfo(_loginContext.SubjectExtSourceDTO.ExtSource);
 
             _interop.RefreshToken(_server, ref _session);
 
