@@ -1082,7 +1082,7 @@ namespace Selnomex.Tara.DirectorySystemConnector
             Log.Debug("ActiveDirectoryLogin init: " + config.Name);
         }
 
-        public void AddLoginMethod(LoginMethod lm)
+        public void AddLoginMethod(SystemConnectorCommon.Config.LoginMethod lm)
         {
             Log.Debug("AbstractDirectoryConnector AddLoginMethod:"+lm.ExtSource);
         }

@@ -8,7 +8,6 @@ using System.Text;
 using System.Web;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.SystemConnectorCommon.System;
 using Newtonsoft.Json.Linq;
 using System.Globalization;
 

@@ -17,7 +17,6 @@ using System.Security.Cryptography.Pkcs;
 using Selnomex.Tara.SystemConnectorCommon.Config;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.SystemConnectorCommon.DTOs;
-using Selnomex.Tara.TaraWeb.Code;
 
 namespace Selnomex.Tara.Saml2Authenticator
 {

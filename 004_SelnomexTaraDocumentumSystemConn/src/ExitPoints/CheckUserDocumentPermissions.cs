@@ -39,7 +39,7 @@ namespace Selnomex.Tara.DocumentumSystemConnector.ExitPoints
                     // repository object id; for example, "0901:abc" gives "0901". A value with no
                     // colon is used whole.
                     string dctmObjectId = document.ExtRef.Split(':')[0];
-                    string result = documentumClient.HasUserRequiredPermissionOnDocument(externalSessionCode, dctmObjectId, subject.FullName, (int)DocumentumPermission.DD_PERMIT_READ);
+                    string result = documentumClient.HasUserRequiredPermissionOnDocument(externalSessionCode, dctmObjectId, subject.FullName, (int)SysconUtils.DCTMObjectPerms.READ);
 
                     // A null or empty result means the permission is held. Any other text is the
                     // refusal message passed on to the user.
