@@ -1,57 +1,66 @@
 using System;
 using System.Collections;
-using System.Management;
+using System.Diagnostics;
 
 namespace Selnomex.Tara.Common
 {
     public class ProcessUtils
     {
         /// <summary>
-        /// Gets the process ids of the specified process name.
-        /// This is a hack to replace <code>System.Diagnostics.Process.GetProcessesByName(string name)</code>,
-        /// which holds a resource lock preventing child processes to be killed.
+        /// Gets the process ids of the specified executable name (for example "WINWORD.EXE"),
+        /// ignoring case, as WMI's process Name matched it. Windows gives ProcessName without
+        /// ".exe", other systems give the whole name, so both forms are compared. Each Process
+        /// object is disposed at once, so no handle is held that would keep a child from being
+        /// killed. A null name matches no process.
         /// </summary>
         public static ArrayList ListProcessesIdsByName(string processName)
         {
             ArrayList processIdsList = new ArrayList();
-            // The name is escaped because it is inserted into a quoted WQL literal. A null name
-            // becomes empty and matches no process.
-            string wmiQueryString = "select ProcessId from win32_process where Name='" + EscapeWqlString(processName) + "'";
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher(wmiQueryString);
-            foreach (ManagementObject wmiProcessObject in searcher.Get())
+            foreach (Process process in Process.GetProcesses())
             {
-                // WMI returns ProcessId as a uint, and it is converted to int to match the type of
-                // Process.Id.
-                uint processId = (uint) wmiProcessObject["ProcessId"];
-                processIdsList.Add(int.Parse(processId.ToString()));
+                using (process)
+                {
+                    try
+                    {
+                        if (string.Equals(process.ProcessName, processName, StringComparison.OrdinalIgnoreCase)
+                            || string.Equals(process.ProcessName + ".exe", processName, StringComparison.OrdinalIgnoreCase))
+                        {
+                            processIdsList.Add(process.Id);
+                        }
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The process ended while the list was read, so it is not listed.
+                    }
+                }
             }
             return processIdsList;
         }
 
         /// <summary>
-        /// A better performing version of System.Diagnostics.Process.Kill()
+        /// Kills the process with the given id. If no process has that id, or it has already
+        /// ended, nothing happens.
         /// </summary>
         /// <param name="processId">
         /// Id of the process to kill
         /// </param>
         public static void KillProcess(int processId)
         {
-            // The int is concatenated directly, so no quoting is needed. If no process matches,
-            // nothing happens.
-            string wmiQueryString = "select * from win32_process where ProcessId=" + processId;
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher(wmiQueryString);
-            foreach (ManagementObject wmiProcessObject in searcher.Get())
+            try
             {
-                // Terminate is invoked without arguments, and its return code is not checked.
-                wmiProcessObject.InvokeMethod("Terminate", null);
+                using (Process process = Process.GetProcessById(processId))
+                {
+                    process.Kill();
+                }
             }
-        }
-
-        private static string EscapeWqlString(string value)
-        {
-            if (value == null)
-                return string.Empty;
-            return value.Replace("\\", "\\\\").Replace("'", "\\'");
+            catch (ArgumentException)
+            {
+                // No process has this id.
+            }
+            catch (InvalidOperationException)
+            {
+                // The process has already ended.
+            }
         }
     }
 }

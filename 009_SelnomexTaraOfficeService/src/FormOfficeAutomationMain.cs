@@ -197,6 +197,8 @@ namespace Selnomex.Tara.OfficeService
         private void timer_Tick(object sender, EventArgs e)
         {
             this.ViewModel.UpdateStatuses();
+            // Mono's bindings do not follow PropertyChanged, so the fields are re-read here.
+            this.sourceViewModel.ResetBindings(false);
         }
 
         private void notificationIcon_MouseClick(object sender, MouseEventArgs e)

@@ -307,7 +307,12 @@ namespace Selnomex.Tara.OfficeService.ViewModel
                 foreach (OperationDescription op in proxy.Endpoint.Contract.Operations)
                 {
                     DataContractSerializerOperationBehavior dataContractBehavior = op.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
-                    dataContractBehavior.MaxItemsInObjectGraph = int.MaxValue;
+                    // Mono's WCF client gives the operations no serializer behaviour, so there is
+                    // none to raise there.
+                    if (dataContractBehavior != null)
+                    {
+                        dataContractBehavior.MaxItemsInObjectGraph = int.MaxValue;
+                    }
                 }
 
                 //call service
