@@ -55,7 +55,7 @@ namespace Selnomex.Tara.QPulseSystemConnector
         /// <summary>
         /// This is specifically for update commands, redundant attempts to update should be avoided
         /// </summary>
-        private readonly ISyncPolicy _qpNoRetryPolicy = Policy.NoOpAsync();
+        private readonly ISyncPolicy _qpNoRetryPolicy = Policy.NoOp();
 
         /// <summary>
         /// Constructor

@@ -896,6 +896,33 @@ namespace Selnomex.Tara.BusinessServices
             get { return this._HighlightColor_Normal; }
         }
 
+        // The service areas seen on their own: this manager serves every area itself.
+        BSInterface.Authentication.Methods BSInterface.BSInterface.Authentication => this;
+        BSInterface.Authorization.Methods BSInterface.BSInterface.Authorization => this;
+        BSInterface.Bookmarks.Methods BSInterface.BSInterface.Bookmarks => this;
+        BSInterface.Comments.Methods BSInterface.BSInterface.Comments => this;
+        BSInterface.CommentsLike.Methods BSInterface.BSInterface.CommentsLike => this;
+        BSInterface.Configs.Methods BSInterface.BSInterface.Configs => this;
+        BSInterface.Cultures.Methods BSInterface.BSInterface.Cultures => this;
+        BSInterface.Delegate.Methods BSInterface.BSInterface.Delegate => this;
+        BSInterface.Documents.Methods BSInterface.BSInterface.Documents => this;
+        BSInterface.EditVersions.Methods BSInterface.BSInterface.EditVersions => this;
+        BSInterface.Edits.Methods BSInterface.BSInterface.Edits => this;
+        BSInterface.Feedback.Methods BSInterface.BSInterface.Feedback => this;
+        BSInterface.LicenseFiles.Methods BSInterface.BSInterface.LicenseFiles => this;
+        BSInterface.Participants.Methods BSInterface.BSInterface.Participants => this;
+        BSInterface.Reports.Methods BSInterface.BSInterface.Reports => this;
+        BSInterface.ReviewFlows.Methods BSInterface.BSInterface.ReviewFlows => this;
+        BSInterface.ReviewTypes.Methods BSInterface.BSInterface.ReviewTypes => this;
+        BSInterface.Reviews.Methods BSInterface.BSInterface.Reviews => this;
+        BSInterface.ServerInfo.Methods BSInterface.BSInterface.ServerInfo => this;
+        BSInterface.Subjects.Methods BSInterface.BSInterface.Subjects => this;
+        BSInterface.SystemConnector.Methods BSInterface.BSInterface.SystemConnector => this;
+        BSInterface.SystemSettings.Methods BSInterface.BSInterface.SystemSettings => this;
+        BSInterface.TrustedClients.Methods BSInterface.BSInterface.TrustedClients => this;
+        BSInterface.UserTypes.Methods BSInterface.BSInterface.UserTypes => this;
+        BSInterface.Workgroups.Methods BSInterface.BSInterface.Workgroups => this;
+
         public string EditZoneColor_InProgress
         {
             get { return this._EditZoneColor_InProgress; }

@@ -1,18 +1,7 @@
 using Newtonsoft.Json.Linq;
-using Selnomex.Tara.BSInterface.Consts;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Subjects;
-using Selnomex.Tara.BSInterface.Subjects.VO;
-using Selnomex.Tara.BSInterface.Templates;
-using Selnomex.Tara.BSInterface.Templates.VO;
-using Selnomex.Tara.Common.Services;
-using Selnomex.Tara.Common.Services.OAuth;
-using Selnomex.Tara.Common.Utils;
-using Selnomex.Tara.Common.Utils.Extensions;
-using Selnomex.Tara.ServiceInterfaces.SystemServices;
-using Selnomex.Tara.Shared.DTOs.Sys;
-using Selnomex.Tara.SystemCommon.Services;
-using Selnomex.Tara.SystemCommon.Utils.Helper;
+using static Selnomex.Tara.BSInterface.Subjects;
+using static Selnomex.Tara.Common.Utils;
 
 namespace Selnomex.Tara.VeevaVaultSystemConnector
 {

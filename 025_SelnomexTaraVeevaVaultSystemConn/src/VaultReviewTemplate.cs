@@ -1,11 +1,11 @@
 using log4net;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Documents;
-using Selnomex.Tara.BSInterface.Participants;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.SystemConnector;
-using Selnomex.Tara.BSInterface.Workgroups;
+using static Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Participants;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.SystemConnector;
+using static Selnomex.Tara.BSInterface.Workgroups;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Rdb;
@@ -15,10 +15,9 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using Selnomex.Tara.BSInterface.Subjects;
+using static Selnomex.Tara.BSInterface.Subjects;
 using Selnomex.Tara.VeevaVaultSystemConnector.Context;
 using static Selnomex.Tara.VeevaVaultSystemConnector.Context.VaultContext;
-using Selnomex.Tara.BSInterface.Shared;
 using Selnomex.Tara.Common;
 
 namespace Selnomex.Tara.VeevaVaultSystemConnector
@@ -518,7 +517,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                                  veevaParticipant.Role + " doesn't exist in SelleTra.");
                         continue;
                     }
-                    if (!validRoles.HasPermissionOnCurrentWorkgroup(veevaParticipant.SubjectId, veevaParticipant.Role))
+                    if (!validRoles.HasPermissionOnCurrentWorkgroup(veevaParticipant.SubjectId, veevaParticipant.Role, 0))
                     {
                         if (failedPermissionUsers.Length == 0)
                         {
@@ -611,7 +610,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
             if (fromMember != null)
             {
                 BSManager manager = ((BSManager)_BsMgr);
-                Workgroup workgroup = manager.WorkgroupManager.GetWorkgroup(null, toWorkgroupId);
+                Workgroup workgroup = manager.WorkgroupManager.GetWorkgroup((RdbTransaction)null, toWorkgroupId);
                 WorkgroupMemberDTO toMember = _BsMgr.GetWorkgroupMember(_LoginCtx, subjectId, toWorkgroupId);
                 if (toMember == null)
                 {
@@ -803,7 +802,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                     // The member is replicated before the permission check, so the check sees the
                     // role the subject holds in the mapped workgroup.
                     ReplicateWorkgroupMember(veevaParticipant.SubjectId, _MappedWorkgroupDTO.ObjectId, _WorkgroupDTO.ObjectId);
-                    var hasPermission = validRoles.HasPermissionOnCurrentWorkgroup(veevaParticipant.SubjectId, veevaParticipant.Role);
+                    var hasPermission = validRoles.HasPermissionOnCurrentWorkgroup(veevaParticipant.SubjectId, veevaParticipant.Role, reviewId);
                     if (!hasPermission)
                     {
                         failures.Add(new ParticipantResyncResult(veevaParticipant.FullName,
@@ -835,7 +834,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                                 && IsRoleVeeva(vault, x.Key, participant.Role)))
                         {
                             ReplicateWorkgroupMember(veevaParticipant.SubjectId, _MappedWorkgroupDTO.ObjectId, _WorkgroupDTO.ObjectId);
-                            var hasPermission = validRoles.HasPermissionOnCurrentWorkgroup(veevaParticipant.SubjectId, veevaParticipant.Role);
+                            var hasPermission = validRoles.HasPermissionOnCurrentWorkgroup(veevaParticipant.SubjectId, veevaParticipant.Role, reviewId);
                             if (!hasPermission)
                             {
                                 failures.Add(new ParticipantResyncResult(veevaParticipant.FullName,
@@ -1100,7 +1099,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                         {
                             // Dictionary.Add throws if two workflow task roles map to the same
                             // participant role. Task roles that map to nothing are skipped.
-                            veevaRolesInActiveWorkflow.Add(participantRole, new DocumentRole(participantRole, String.Empty, x.assignedusers, null));
+                            veevaRolesInActiveWorkflow.Add(participantRole, new DocumentRole(participantRole, String.Empty, x.assignedusers, null, null, null));
                         }
                     });
 

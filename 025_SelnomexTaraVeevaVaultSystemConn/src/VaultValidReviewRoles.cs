@@ -60,7 +60,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
 
             _workgroupRoles = new Dictionary<int, string>();
             //get all the members of the workgroup 
-            WorkgroupMemberDTO[] wgms = _bsMgr.Workgroups.ListWorkgroupMembers(_loginContext, _workgroupId, false);
+            WorkgroupMemberDTO[] wgms = _bsMgr.ListWorkgroupMembers(_loginContext, _workgroupId, false);
 
             foreach (WorkgroupMemberDTO wgm in wgms)
             {
@@ -129,7 +129,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
             {                               
                   // A participant record in this review takes precedence over the member's
                   // workgroup role.
-                  ParticipantDTO participant = _bsMgr.Participants.GetParticipant(_loginContext, reviewId, subjectId, false);
+                  ParticipantDTO participant = _bsMgr.GetParticipant(_loginContext, reviewId, subjectId, false);
                   bool isOwner = (subjectId == reviewOwnerId);
                   // The role name found here is looked up as a review role title in
                   // _validReviewRoles.
@@ -196,7 +196,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                 // edits.
                 cri.IsEditInWordEnabled = true;
                 //get all the edits that we did and make sure we show all of the saved reviews for this user
-                EditDTO[] edits = _bsMgr.Edits.ListEdits(_loginContext, cri);
+                EditDTO[] edits = _bsMgr.ListEdits(_loginContext, cri);
 
                 foreach (EditDTO edit in edits)
                 {
@@ -216,7 +216,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
             switch (participantRole)
             {
                 case "Contributor":
-                    participantWorkgroups = _bsMgr.Workgroups.ListWorkgroupsForSubject(_loginContext, subjectId, "CONTRIBUTE", true);
+                    participantWorkgroups = _bsMgr.ListWorkgroupsForSubject(_loginContext, subjectId, "CONTRIBUTE", true);
                     hasAccess = ContainsWorkgroup(participantWorkgroups, _workgroupId);
                     break;
 
@@ -228,7 +228,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                     }
                     else
                     {
-                        participantWorkgroups = _bsMgr.Workgroups.ListWorkgroupsForSubject(_loginContext, subjectId, "AUTHOR", true);
+                        participantWorkgroups = _bsMgr.ListWorkgroupsForSubject(_loginContext, subjectId, "AUTHOR", true);
                         hasAccess = ContainsWorkgroup(participantWorkgroups, _workgroupId);
                     }
                     break;
@@ -237,11 +237,11 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                 case "Super-Contributor":                    
                     // The combined roles need both AUTHOR and CONTRIBUTE on the workgroup.
                     // CONTRIBUTE is only checked once AUTHOR passes.
-                    participantWorkgroups = _bsMgr.Workgroups.ListWorkgroupsForSubject(_loginContext, subjectId, "AUTHOR", true);
+                    participantWorkgroups = _bsMgr.ListWorkgroupsForSubject(_loginContext, subjectId, "AUTHOR", true);
                     hasAccess = ContainsWorkgroup(participantWorkgroups, _workgroupId);
                     if (hasAccess)
                     {
-                         participantWorkgroups = _bsMgr.Workgroups.ListWorkgroupsForSubject(_loginContext, subjectId, "CONTRIBUTE", true);
+                         participantWorkgroups = _bsMgr.ListWorkgroupsForSubject(_loginContext, subjectId, "CONTRIBUTE", true);
                         hasAccess = ContainsWorkgroup(participantWorkgroups, _workgroupId);
                     }
                     break;
@@ -256,7 +256,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                     }
                     else
                     {
-                        participantWorkgroups = _bsMgr.Workgroups.ListWorkgroupsForSubject(_loginContext, subjectId, "DOREVIEW", true);
+                        participantWorkgroups = _bsMgr.ListWorkgroupsForSubject(_loginContext, subjectId, "DOREVIEW", true);
                         hasAccess = ContainsWorkgroup(participantWorkgroups, _workgroupId);
                     }
                     break;

@@ -5380,6 +5380,33 @@ namespace Selnomex.Tara.TaraWeb.Code.WSClient
             get { throw new NotImplementedException(); }
         }
 
+        // The service areas seen on their own: this proxy serves every area itself.
+        Selnomex.Tara.BSInterface.Authentication.Methods Selnomex.Tara.BSInterface.BSInterface.Authentication => this;
+        Selnomex.Tara.BSInterface.Authorization.Methods Selnomex.Tara.BSInterface.BSInterface.Authorization => this;
+        Selnomex.Tara.BSInterface.Bookmarks.Methods Selnomex.Tara.BSInterface.BSInterface.Bookmarks => this;
+        Selnomex.Tara.BSInterface.Comments.Methods Selnomex.Tara.BSInterface.BSInterface.Comments => this;
+        Selnomex.Tara.BSInterface.CommentsLike.Methods Selnomex.Tara.BSInterface.BSInterface.CommentsLike => this;
+        Selnomex.Tara.BSInterface.Configs.Methods Selnomex.Tara.BSInterface.BSInterface.Configs => this;
+        Selnomex.Tara.BSInterface.Cultures.Methods Selnomex.Tara.BSInterface.BSInterface.Cultures => this;
+        Selnomex.Tara.BSInterface.Delegate.Methods Selnomex.Tara.BSInterface.BSInterface.Delegate => this;
+        Selnomex.Tara.BSInterface.Documents.Methods Selnomex.Tara.BSInterface.BSInterface.Documents => this;
+        Selnomex.Tara.BSInterface.EditVersions.Methods Selnomex.Tara.BSInterface.BSInterface.EditVersions => this;
+        Selnomex.Tara.BSInterface.Edits.Methods Selnomex.Tara.BSInterface.BSInterface.Edits => this;
+        Selnomex.Tara.BSInterface.Feedback.Methods Selnomex.Tara.BSInterface.BSInterface.Feedback => this;
+        Selnomex.Tara.BSInterface.LicenseFiles.Methods Selnomex.Tara.BSInterface.BSInterface.LicenseFiles => this;
+        Selnomex.Tara.BSInterface.Participants.Methods Selnomex.Tara.BSInterface.BSInterface.Participants => this;
+        Selnomex.Tara.BSInterface.Reports.Methods Selnomex.Tara.BSInterface.BSInterface.Reports => this;
+        Selnomex.Tara.BSInterface.ReviewFlows.Methods Selnomex.Tara.BSInterface.BSInterface.ReviewFlows => this;
+        Selnomex.Tara.BSInterface.ReviewTypes.Methods Selnomex.Tara.BSInterface.BSInterface.ReviewTypes => this;
+        Selnomex.Tara.BSInterface.Reviews.Methods Selnomex.Tara.BSInterface.BSInterface.Reviews => this;
+        Selnomex.Tara.BSInterface.ServerInfo.Methods Selnomex.Tara.BSInterface.BSInterface.ServerInfo => this;
+        Selnomex.Tara.BSInterface.Subjects.Methods Selnomex.Tara.BSInterface.BSInterface.Subjects => this;
+        Selnomex.Tara.BSInterface.SystemConnector.Methods Selnomex.Tara.BSInterface.BSInterface.SystemConnector => this;
+        Selnomex.Tara.BSInterface.SystemSettings.Methods Selnomex.Tara.BSInterface.BSInterface.SystemSettings => this;
+        Selnomex.Tara.BSInterface.TrustedClients.Methods Selnomex.Tara.BSInterface.BSInterface.TrustedClients => this;
+        Selnomex.Tara.BSInterface.UserTypes.Methods Selnomex.Tara.BSInterface.BSInterface.UserTypes => this;
+        Selnomex.Tara.BSInterface.Workgroups.Methods Selnomex.Tara.BSInterface.BSInterface.Workgroups => this;
+
         public IReviewFlow GetReviewFlow(string reviewFlowName)
         {
             throw new NotImplementedException();

@@ -6,9 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.TaraWeb.Code;
-using VeevaVaultSystemConnector.StaticClasses;
-using Selnomex.Tara.TaraShared;
-using Selnomex.Tara.TaraCommon;
 using Selnomex.Tara.SystemConnectorCommon;
 
 namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb

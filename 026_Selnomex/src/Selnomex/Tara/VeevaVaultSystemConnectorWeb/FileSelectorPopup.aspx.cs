@@ -4,7 +4,7 @@ using System.Linq;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using Selnomex.Tara.BSInterface.SystemConnector;
+using static Selnomex.Tara.BSInterface.SystemConnector;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb;
 using Selnomex.Tara.VeevaVaultSystemConnector;
@@ -15,7 +15,7 @@ using System.Data;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.ServerInfo;
 
 namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
 {

@@ -12,26 +12,22 @@ using System.Data.Common;
 
 
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Common.DataAccess;
 using Selnomex.Tara.TaraWeb;
 using Selnomex.Tara.TaraWeb.CommonControls;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Documents;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Comments;
-using Selnomex.Tara.BSInterface.Exceptions;
-using Selnomex.Tara.BSInterface.Participants;
-using Selnomex.Tara.BSInterface.Folders;
-using Selnomex.Tara.BSInterface.Obligations;
+using static Selnomex.Tara.BSInterface.Comments;
+using static Selnomex.Tara.BSInterface.Participants;
+using static Selnomex.Tara.BSInterface.Folders;
 
 using Selnomex.Tara.VeevaVaultSystemConnector;
 using Selnomex.Tara.VeevaVaultSystemConnector.Context;
-using Selnomex.Tara.VeevaVaultSystemConnector.Exceptions;
 using Resources;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.ServerInfo;
 
 namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
 {

@@ -3,7 +3,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb.Code
     using System.Linq;
 
     using Selnomex.Tara.BSInterface;
-    using Selnomex.Tara.BSInterface.Documents;
+    using static Selnomex.Tara.BSInterface.Documents;
     using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
     using Selnomex.Tara.VeevaVaultSystemConnector;
 

@@ -14,7 +14,6 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb.Public
     using log4net;
 
     using Selnomex.Tara.BSInterface.DTOs;
-    using Selnomex.Tara.BSInterface.Exceptions;
     using Selnomex.Tara.Common;
     using Selnomex.Tara.TaraWeb.Code;
 
