@@ -1444,7 +1444,7 @@ namespace SelnoMex.Tara.AdminClient
             // Quotes are doubled for the condition string, as in loadQueueValue. When no matching
             // row exists, nothing is saved and no message is shown.
             string condition = " ObjectID='" + txtObjectID.Text.Replace("'", "''") + "'";
-            IList<DataRecord> l_record = Program._bsMgr.DataStore.GetRecordList(null, "QueueEntry", condition, new OrderByElement("ObjectId", OrderByElement.Direction.Ascending));
+            IList<DataRecord> l_record = Program._bsMgr.DataStore.GetRecordList(null, "QueueEntry", condition, new[] { new OrderByElement("ObjectId", OrderByElement.Direction.ASCENDING) });
 
             if (l_record.Count == 0)
             {
@@ -1499,7 +1499,7 @@ namespace SelnoMex.Tara.AdminClient
             emailrootURL = Program._bsMgr.GetConfig("Tara.Email.RootUrl");
 
             bool found = false;
-            foreach (TrustedClient trustedclient in Program._bsMgr.TrustedClientManager.ListTrustedClients(null))
+            foreach (TrustedClient trustedclient in Program._bsMgr.TrustedClientManager.ListTrustedClients(trans: null))
             {
                 if (trustedclient.AccessKey == AdminAccessKey)
                 {
@@ -1767,7 +1767,7 @@ namespace SelnoMex.Tara.AdminClient
         {
             QueueEntry oQueueEntry;
             string condition = " ObjectID='" + txtObjectID.Text.Replace("'", "''") + "'";
-            IList<DataRecord> l_record = Program._bsMgr.DataStore.GetRecordList(null, "QueueEntry", condition, new OrderByElement("ObjectId", OrderByElement.Direction.Ascending));
+            IList<DataRecord> l_record = Program._bsMgr.DataStore.GetRecordList(null, "QueueEntry", condition, new[] { new OrderByElement("ObjectId", OrderByElement.Direction.ASCENDING) });
 
             if (l_record.Count == 0)
             {
