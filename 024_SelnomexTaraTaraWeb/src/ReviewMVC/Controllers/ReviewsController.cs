@@ -1,6 +1,6 @@
-using Selnomex.Tara.BSInterface.Cultures;
+using static Selnomex.Tara.BSInterface.Cultures;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Participants;
+using static Selnomex.Tara.BSInterface.Participants;
 using Selnomex.Tara.TaraWeb.ReviewMVC.CustomAttribute;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewSharedDataModels;
 using System;
@@ -9,30 +9,32 @@ using System.Linq;
 using System.Web.Mvc;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.DependencyInjection;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews;
-using Selnomex.Tara.BSInterface.Comments;
+using static Selnomex.Tara.BSInterface.Comments;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared;
-using Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Documents;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewOnDemandDataModels;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.Filters;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.Edits;
+using static Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Edits;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.BSInterface.SystemConnector;
-using BaseController = Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.Base.BaseController;
+using static Selnomex.Tara.BSInterface.SystemConnector;
+using BaseController = Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.BaseController;
 using ModelReview = Selnomex.Tara.BSInterface.DTOs.ReviewDTO;
 using ModelDocument = Selnomex.Tara.BSInterface.DTOs.DocumentDTO;
 using ModelParticipant = Selnomex.Tara.BSInterface.DTOs.ParticipantDTO;
 using ModelSettings = Selnomex.Tara.BSInterface.DTOs.SettingsDTO;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.SystemSettings;
-using Selnomex.Tara.BSInterface.ServerInfo;
-using Selnomex.Tara.TaraWeb.Code.Logging;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.SystemSettings;
+using static Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.TaraWeb.Code.Logging;
 using PermissionSet = Selnomex.Tara.Shared.PermissionSet;
 
 namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers
 {
+	using Shared = Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared.Shared;
+
 	public class ReviewsController : BaseController
 	{
 		[Dependency]
@@ -100,7 +102,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers
 			string relativeUrl = ToRelativeUrl("~");
 			DateTime now = DateTime.Now;
 
-			bool checkPermissionForLockedByReject = BSManager.Configs.IsPermittedByConfiguration(LoginContext, ObjectType.REVIEW, id, ConfigCodes.REVIEW_FAILED_DOCUMENT);
+			bool checkPermissionForLockedByReject = BSManager.Configs.IsPermittedByConfiguration(LoginContext, ObjectType.REVIEW, id, CONFIG_REVIEW_FAILED_DOCUMENT);
 
 			List<ReviewDocumentDTO> reviewDocs = BSManager.Documents.ListReviewDocuments(LoginContext, id, true, checkPermissionForLockedByReject).ToList();
 			var docs = reviewDocs.Select(rd => rd.DocumentDTO).ToArray();

@@ -41,8 +41,8 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.ManageReview
         }
         public virtual ImportAnnotationModel CreateImportAnnotationModel()
         {
-            var isMandatoryCategorization = _bsManager.Configs.GetConfiguration(_loginContext, TaraConstants.ConfigObjectTypes.ReviewWideAll, _reviewId, "MandatoryCategorization").IsIntParam1True;
-            var commentCategoryDelimiterConfig = _bsManager.Configs.GetConfiguration(_loginContext, TaraConstants.ConfigObjectTypes.ReviewWideAll, _reviewId, "CommentSubCategoryDelimiter");
+            var isMandatoryCategorization = _bsManager.Configs.GetConfiguration(_loginContext, Configs.ObjectType.REVIEW, _reviewId, "MandatoryCategorization").IsIntParam1True;
+            var commentCategoryDelimiterConfig = _bsManager.Configs.GetConfiguration(_loginContext, Configs.ObjectType.REVIEW, _reviewId, "CommentSubCategoryDelimiter");
             var commentCategories = _bsManager.Configs.GetCommentCategory(_loginContext, _reviewId);
             // Passed by ref because the preparation can replace the array, and the replaced list
             // is what the multi-level parse below reads.

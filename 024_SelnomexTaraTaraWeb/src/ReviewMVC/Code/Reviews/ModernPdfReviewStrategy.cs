@@ -5,8 +5,6 @@ using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared.FileFormats;
 using Selnomex.Tara.Shared.FileFormats.Pdf;
-using Selnomex.Tara.Shared.FileFormats.Pdf.Import.TextExtraction;
-using Selnomex.Tara.TaraWeb.Common;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews.Utils;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewOnDemandDataModels;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewSharedDataModels;

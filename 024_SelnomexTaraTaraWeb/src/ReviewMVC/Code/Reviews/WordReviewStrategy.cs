@@ -11,7 +11,6 @@ using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews.Utils;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewOnDemandDataModels;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewSharedDataModels;
-using Selnomex.Tara.TaraWeb.Resources;
 using HtmlUtils = Selnomex.Tara.Shared.HtmlUtils;
 
 namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
@@ -188,25 +187,25 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 
 			if (WebUtils.ValidateFootNotesOrEndNotesParagraph(commentModel.OriginalText, commentModel.ParagraphText))
 			{
-				throw new TaraUserException(TaraUserExceptionCode.FootnoteEndNoteContent, ShowMarkup.CustomResource10);
+				throw new TaraUserException(TaraUserExceptionCode.FootnoteEndNoteContent, Resources.ShowMarkup.CustomResource10);
 			}
 
 			if (WebUtils.ValidateDuplicateImages(commentModel.OriginalText, commentModel.ParagraphText))
 			{
-				throw new TaraUserException(TaraUserExceptionCode.FootnoteEndNoteContent, ShowMarkup.CustomResource10);
+				throw new TaraUserException(TaraUserExceptionCode.FootnoteEndNoteContent, Resources.ShowMarkup.CustomResource10);
 			}
 			
 			// validate Xml Document
 			if (!WebUtils.IsValidXMLDocument(commentModel.ParagraphText))
 			{
-				throw new TaraUserException(TaraUserExceptionCode.FootnoteEndNoteContent, ShowMarkup.CustomResource7);
+				throw new TaraUserException(TaraUserExceptionCode.FootnoteEndNoteContent, Resources.ShowMarkup.CustomResource7);
 			}
 
 			// OriginalText may be null, for instance for a newly added paragraph, so it is
 			// validated only when present.
 			if (commentModel.OriginalText != null && !WebUtils.IsValidXMLDocument(commentModel.OriginalText))
 			{
-				throw new TaraUserException(TaraUserExceptionCode.FootnoteEndNoteContent, ShowMarkup.CustomResource31);
+				throw new TaraUserException(TaraUserExceptionCode.FootnoteEndNoteContent, Resources.ShowMarkup.CustomResource31);
 			}
 		}
 

@@ -6,8 +6,9 @@ using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models;
-using static Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewOnDemandDataModels;
-using static Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewSharedDataModels;
+using ReviewSharedDataModels = Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewSharedDataModels;
+using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewOnDemandDataModels;
+using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewSharedDataModels;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -517,7 +518,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             {
                 reviewModel.NotificationMessages.AddRange(participantPermissionDTO.NotificationMessages.Select(message => new NotificationMessageModel(
                     NotificationMessageModel.Types.Warning,
-                    message.Message.ConvertToHtmlFormat(),
+                    HtmlUtils.ConvertToHtmlFormat(message.Message),
                     NotificationGroups.ParticipantPermissions.ToString(),
                     message.IsCached
                 )));
@@ -541,20 +542,20 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             }
             // These code pairs are serialized for the client-side filter, so the codes must stay
             // in line with the comment status values the client sends back.
-            ap<string, string>[] participantFilterStatusOptions = 
+            KeyValuePair<string, string>[] participantFilterStatusOptions = 
                 {   
-                    new ap<string, string>(Resources.ReviewMVC.CustomFilter_StatusClosed, "R"),
-                    new ap<string, string>(Resources.ReviewMVC.CustomFilter_StatusMerged, "M"),
-                    new ap<string, string>(Resources.ReviewMVC.CustomFilter_StatusAccepted, "A"),
-                    new ap<string, string>(Resources.ReviewMVC.CustomFilter_StatusOpen, "O")
+                    new KeyValuePair<string, string>(Resources.ReviewMVC.CustomFilter_StatusClosed, "R"),
+                    new KeyValuePair<string, string>(Resources.ReviewMVC.CustomFilter_StatusMerged, "M"),
+                    new KeyValuePair<string, string>(Resources.ReviewMVC.CustomFilter_StatusAccepted, "A"),
+                    new KeyValuePair<string, string>(Resources.ReviewMVC.CustomFilter_StatusOpen, "O")
                 };
             reviewModel.CommentStatuses = JsonConvert.SerializeObject(participantFilterStatusOptions);
 
-            ap<string, string>[] participantFilterCommentTypeOptions = 
+            KeyValuePair<string, string>[] participantFilterCommentTypeOptions = 
                 {   
-                    new ap<string, string>(Resources.ReviewMVC.CustomFilter_CommentTypeGeneral, "G"),
-                    new ap<string, string>(Resources.ReviewMVC.CustomFilter_CommentTypeComment, "C"),
-                    new ap<string, string>(Resources.ReviewMVC.CustomFilter_CommentTypeProposedChange, "P")
+                    new KeyValuePair<string, string>(Resources.ReviewMVC.CustomFilter_CommentTypeGeneral, "G"),
+                    new KeyValuePair<string, string>(Resources.ReviewMVC.CustomFilter_CommentTypeComment, "C"),
+                    new KeyValuePair<string, string>(Resources.ReviewMVC.CustomFilter_CommentTypeProposedChange, "P")
                 };
             reviewModel.CommentTypes = JsonConvert.SerializeObject(participantFilterCommentTypeOptions);
 
@@ -697,7 +698,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             {
                 reviewModel.NotificationMessages.Add(new NotificationMessageModel(
                     NotificationMessageModel.Types.Info,
-                    Resources.ReviewMVC.IncrementalLoadingNotification.ConvertToHtmlFormat(),
+                    HtmlUtils.ConvertToHtmlFormat(Resources.ReviewMVC.IncrementalLoadingNotification),
                     nameof(NotificationGroups.PartialLoading),
                     false
                     ));
@@ -979,8 +980,8 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             LoginContext loginContext,
             IEnumerable<CommentModel[][]> commentResult)
         {
-            List<CommentModel> commentList = commentResult.FlattenProperty(c => c).ToList();
-            var formatter = new MentionRenderer<string>(formatter: new CommentBalloonMentionFormatter());
+            List<CommentModel> commentList = Selnomex.Tara.Common.Utils.FlattenProperty<CommentModel, CommentModel>(commentResult, c => c).ToList();
+            var formatter = new MentionRenderer<string>(new MentionParser(), new CommentBalloonMentionFormatter());
             // Subjects are looked up once, for the distinct mentions of all heads together, and
             // the results are then used to render every comment, replies included.
             formatter.Analyze(commentList
@@ -1130,7 +1131,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             }
             if (encodeCommentText)
             {
-                commentModel.CommentText = string.IsNullOrWhiteSpace(commentDTO.CommentText) ? commentDTO.CommentText : commentDTO.CommentText.ConvertToHtmlFormat();
+                commentModel.CommentText = string.IsNullOrWhiteSpace(commentDTO.CommentText) ? commentDTO.CommentText : HtmlUtils.ConvertToHtmlFormat(commentDTO.CommentText);
             }
             else
             {
@@ -1146,17 +1147,17 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             {
                 // With allowRewriteImageUrl on, the rewrite is also applied to a null markup text
                 // on reply comments.
-                paragraph = paragraph.RewriteImageUrl(rootUrl);
-                paragraphMarkupText = paragraphMarkupText.RewriteImageUrl(rootUrl);
-                originalText = originalText.RewriteImageUrl(rootUrl);
+                paragraph = HtmlUtils.RewriteImageUrl(paragraph, rootUrl);
+                paragraphMarkupText = HtmlUtils.RewriteImageUrl(paragraphMarkupText, rootUrl);
+                originalText = HtmlUtils.RewriteImageUrl(originalText, rootUrl);
             }
             if (encodeParagraphText)
             {
                 // Encode HTML tags to avoid HTML tag injection
-                paragraph = string.IsNullOrWhiteSpace(paragraph) ? paragraph : paragraph.ConvertToHtmlFormat();
+                paragraph = string.IsNullOrWhiteSpace(paragraph) ? paragraph : HtmlUtils.ConvertToHtmlFormat(paragraph);
                 // Values that are null or whitespace are left as they are rather than encoded.
-                paragraphMarkupText = string.IsNullOrWhiteSpace(paragraphMarkupText) ? paragraphMarkupText : paragraphMarkupText.ConvertToHtmlFormat();
-                originalText = string.IsNullOrWhiteSpace(originalText) ? originalText : originalText.ConvertToHtmlFormat();
+                paragraphMarkupText = string.IsNullOrWhiteSpace(paragraphMarkupText) ? paragraphMarkupText : HtmlUtils.ConvertToHtmlFormat(paragraphMarkupText);
+                originalText = string.IsNullOrWhiteSpace(originalText) ? originalText : HtmlUtils.ConvertToHtmlFormat(originalText);
             }
             if (includeEditorText)
             {
@@ -1164,9 +1165,9 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             }
 
             // TA-13529 - Normalize whitespace after transforming URL and encoding HTML to clean up tags left by server markup generation
-            paragraph = paragraph.NormalizeWhiteSpace();
-            paragraphMarkupText = paragraphMarkupText.NormalizeWhiteSpace();
-            originalText = originalText.NormalizeWhiteSpace();
+            paragraph = HtmlUtils.NormalizeWhiteSpace(paragraph);
+            paragraphMarkupText = HtmlUtils.NormalizeWhiteSpace(paragraphMarkupText);
+            originalText = HtmlUtils.NormalizeWhiteSpace(originalText);
             commentModel.ParagraphText = paragraph;
             commentModel.ParagraphMarkupText = paragraphMarkupText;
             commentModel.OriginalText = originalText;
@@ -1310,7 +1311,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
 
         public static List<MentionParticipantModel> CreateMentionParticipantModels(BSInterface.BSInterface bsInterface, LoginContext loginContext, List<ParticipantDTO> ParticipantDTOs, List<CommentModel[][]> commentModels)
         {
-            var lstComment = commentModels.FlattenProperty(c => c).ToList();
+            var lstComment = Selnomex.Tara.Common.Utils.FlattenProperty<CommentModel, CommentModel>(commentModels, c => c).ToList();
             IEnumerable<int> lstMentionSubjectIds = lstComment.Where(c => c.ParentCommentId == 0).SelectMany(x => x.MentionSubjectIds).Distinct();
             // Only mentioned subjects who are not participants are fetched, and they are marked as
             // not searchable.

@@ -2,24 +2,17 @@ using log4net;
 using log4net.Core;
 using Newtonsoft.Json;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Authentication;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.DatabaseMaintenance;
+using static Selnomex.Tara.BSInterface.Authentication;
+using static Selnomex.Tara.BSInterface.Authorization;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.LogFileManagement;
-using Selnomex.Tara.BSInterface.NoteAdvanced;
-using Selnomex.Tara.BSInterface.Settings;
-using Selnomex.Tara.BSInterface.UserManagement;
+using static Selnomex.Tara.BSInterface.LogFileManagement;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.TaraWeb.Code.Attributes;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
-using Selnomex.Tara.TaraWeb.Code.Extensions;
-using Selnomex.Tara.TaraWeb.Code.WebObjects;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Extensions;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.AdminModels;
-using Selnomex.Tara.TaraWeb.ReviewMVC.Resources;
+using Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,7 +31,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [HttpGet]
         public IHttpActionResult List(LogFileType? type = null, DateTime? from = null, DateTime? to = null, int? pageSize = null, int? page = null, string sortBy = "Date", string direction = "desc")
         {
-            LoginContext loginContext = FindLoginContext();
+            LoginContext loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -56,7 +49,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [HttpDelete]
         public IHttpActionResult Delete(string fileName)
         {
-            LoginContext loginContext = FindLoginContext();
+            LoginContext loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -148,7 +141,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [HttpGet]
         public IHttpActionResult GetSystemDetails()
         {
-            LoginContext loginContext = FindLoginContext();
+            LoginContext loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -175,7 +168,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [HttpGet]
         public IHttpActionResult GetSystemConnectorsInfo()
         {
-            LoginContext loginContext = FindLoginContext();
+            LoginContext loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -194,7 +187,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [HttpGet]
         public IHttpActionResult GetAssembliesInfo()
         {
-            LoginContext loginContext = FindLoginContext();
+            LoginContext loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -209,7 +202,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [HttpGet]
         public IHttpActionResult GetSystemCacheInfo()
         {
-            LoginContext loginContext = FindLoginContext();
+            LoginContext loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -254,7 +247,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [HttpGet]
         public IHttpActionResult GetLoggedOnUsersInfo()
         {
-            LoginContext loginContext = FindLoginContext();
+            LoginContext loginContext = FindLoginContext(null);
             if(!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -269,7 +262,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [HttpGet]
         public IHttpActionResult GetLoggedOnUsersInfo(string id)
         {
-            LoginContext loginContext = FindLoginContext();
+            LoginContext loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -309,7 +302,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [HttpDelete]
         public IHttpActionResult LogoutUserSession(string id)
         {
-            LoginContext loginContext = FindLoginContext();
+            LoginContext loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -349,7 +342,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [HttpGet]
         public IHttpActionResult GetSysUtils()
         {
-            LoginContext loginContext = FindLoginContext();
+            LoginContext loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -369,7 +362,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [HttpPost]
         public IHttpActionResult SysUtilsTest(string id)
         {
-            LoginContext loginContext = FindLoginContext();
+            LoginContext loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -388,7 +381,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [HttpPost]
         public IHttpActionResult GetEncryptedPassword(string password)
         {
-            LoginContext loginContext = FindLoginContext();
+            LoginContext loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);

@@ -6,6 +6,7 @@ using log4net;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
+using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewMetricsModels;
 
 namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
@@ -28,7 +29,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         public IHttpActionResult List(ReviewMetricsType? type = null, int? pageSize = null, int? page = null,
             int workgroupId = 0)
         {
-            var loginContext = FindLoginContext();
+            var loginContext = FindLoginContext(null);
 
             if (!AppManager.BSInterface.IsSysadminOrWorkgroupAdmin(loginContext, workgroupId))
                 return BadRequest(Resources.ReviewMVC.ReviewMetricsNoAccess);
@@ -52,7 +53,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [ActionName("")]
         public IHttpActionResult Get(int objectId, int workgroupId)
         {
-            var loginContext = FindLoginContext();
+            var loginContext = FindLoginContext(null);
 
             if (!AppManager.BSInterface.IsSysadminOrWorkgroupAdmin(loginContext, workgroupId))
                 return BadRequest(Resources.ReviewMVC.ReviewMetricsNoAccess);
@@ -79,7 +80,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [ActionName("")]
         public IHttpActionResult Add(ReviewMetricsViewModel model)
         {
-            var loginContext = FindLoginContext();
+            var loginContext = FindLoginContext(null);
             // Add only creates; a positive ObjectId would make the save overwrite an existing
             // metric.
             if (model.ObjectId > 0)
@@ -203,7 +204,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [ActionName("")]
         public IHttpActionResult Update(ReviewMetricsViewModel model)
         {
-            var loginContext = FindLoginContext();
+            var loginContext = FindLoginContext(null);
 
             // Checked against the workgroup in the body; the check below uses the stored metric's
             // workgroup so a metric cannot be moved out of a workgroup the caller does not manage.
@@ -248,7 +249,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [ActionName("")]
         public IHttpActionResult Delete(int objectId, int workgroupId)
         {
-            var loginContext = FindLoginContext();
+            var loginContext = FindLoginContext(null);
 
             if (!AppManager.BSInterface.IsSysadminOrWorkgroupAdmin(loginContext, workgroupId))
             {

@@ -1,15 +1,12 @@
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Views;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Common.Reviews;
-using Selnomex.Tara.TaraWeb.ReviewMVC.AppCode;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewOnDemandDataModels;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewSharedDataModels;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.TaraWeb.Code.Logging;
+using static Selnomex.Tara.TaraWeb.Code.Logging;
 using Resources;
 using System.IO;
 using System.Linq;
@@ -36,7 +33,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                 reviewStrategy.ValidateParagraphZoneAuthorPermission(comment, GetParagraphOriginalContent(commentModel));
                 if (comment.PublishToMaster != 0)
                 {
-                    throw new TaraUserException(TaraUserExceptionCode.CommentOperationNotAllowed, ShowMarkup.ExMsg12);
+                    throw new TaraUserException(TaraUserExceptionCode.CommentOperationNotAllowed, Resources.ShowMarkup.ExMsg12);
                 }
                 comment.Status = "O";
                 comment.CategoryText = comment.ReviewerCategoryText;
@@ -60,7 +57,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             }
             catch (System.Exception exp)
             {
-                ErrorInfo errorInfo = base.HandleException(exp);
+                ErrorInfo errorInfo = HandleException(exp);
                 return Json(new SaveCommentResultModel(false, null, null, null, null, false, null, null, string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
             }
         }
@@ -110,7 +107,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             }
             catch (System.Exception exp)
             {
-                ErrorInfo errorInfo = base.HandleException(exp);
+                ErrorInfo errorInfo = HandleException(exp);
                 return Json(new SaveCommentResultModel(false, null, null, null, null, false, null, null, string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
             }
         }
@@ -267,7 +264,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             }
             catch (System.Exception exp)
             {
-                ErrorInfo errorInfo = base.HandleException(exp);
+                ErrorInfo errorInfo = HandleException(exp);
                 return Json(new SaveCommentResultModel(false, null, null, null, null, false, null, null, string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
             }
         }
@@ -329,7 +326,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             }
             catch (System.Exception exp)
             {
-                ErrorInfo errorInfo = base.HandleException(exp);
+                ErrorInfo errorInfo = HandleException(exp);
                 return Json(new CommentRatingResultModel(false, null, string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
             }
         }

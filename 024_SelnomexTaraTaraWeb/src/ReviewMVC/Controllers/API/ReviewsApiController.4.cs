@@ -5,22 +5,15 @@ using System.Net.Http;
 using System.Web;
 using System.Web.Http;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews;
-using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews.PronounConsistency;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.BusinessServices.Filters;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.DTOs.PronounConsistency;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.TaraWeb.Code.Logging;
-using Selnomex.Tara.TaraWeb.Code.WebServices;
-using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Utility;
+using static Selnomex.Tara.TaraWeb.Code.Logging;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models;
-using Selnomex.Tara.TaraWeb.ReviewMVC.Models.AcceptReject;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewOnDemandDataModels;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewSharedDataModels;
-using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewView.PronounConsistency;
 using Selnomex.Tara.BusinessServices.DocumentRendering.Cache;
 using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsWord;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
@@ -384,7 +377,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             Selnomex.Tara.BSInterface.DTOs.DocumentDTO documentDto = BSManager.GetDocument(loginContext, addParagraphModel.DocumentId, addParagraphModel.ReviewId);
             if (documentDto == null)
             {
-                throw new Selnomex.Tara.Common.TaraUserException(Selnomex.Tara.Common.TaraUserExceptionCode.ModifiedContents, Selnomex.Tara.TaraWeb.Resources.ReviewMVC.DataIsOutdatedError);
+                throw new Selnomex.Tara.Common.TaraUserException(Selnomex.Tara.Common.TaraUserExceptionCode.ModifiedContents, Resources.ReviewMVC.DataIsOutdatedError);
             }
 
             // The modification count is read before the paragraph is added and is passed on to key

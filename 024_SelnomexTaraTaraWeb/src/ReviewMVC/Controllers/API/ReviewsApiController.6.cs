@@ -4,7 +4,6 @@ using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BusinessServices.Mention;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.Shared.Extensions;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared;
@@ -16,10 +15,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Http;
+using System.Web.Http.Results;
 
 
 namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 {
+    using Shared = Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared;
+
     public partial class ReviewsApiController : BaseApiController
     {
         private SaveCommentResultModel CreateSaveCommentResultModel(LoginContext loginContext, bool success, int reviewId, int documentId, string paragraphId, int? updatedCommentId, int[] selectedCommentIdsForTrackChangeRendering, FilterModel filterData = null, string message = null)
@@ -149,7 +151,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             try
             {
                 PerformAntiCSRFValidation();
-                LoginContext loginContext = FindLoginContext();
+                LoginContext loginContext = FindLoginContext(null);
                 var resultString = BSManager.Comments.PublishSubReview(loginContext, reviewId);
 
                 // The service returns "count[:name...]". The first field is the published count or

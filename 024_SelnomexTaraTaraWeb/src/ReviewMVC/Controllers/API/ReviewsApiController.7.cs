@@ -1,11 +1,11 @@
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.StatusCodes;
+using static Selnomex.Tara.BSInterface.StatusCodes;
 using Selnomex.Tara.BusinessServices.Find;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Common.ExceptionCode;
+using static Selnomex.Tara.Common.ExceptionCode;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.TaraWeb.Code.Logging;
+using static Selnomex.Tara.TaraWeb.Code.Logging;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.Find;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewOnDemandDataModels;
@@ -69,7 +69,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 		{
 			PerformAntiCSRFValidation();
 
-			var loginContext = FindLoginContext();
+			var loginContext = FindLoginContext(null);
 
 			var zone = new EditDTO();
 			var doc = this.BSManager.Documents.GetDocument(loginContext, documentId, reviewId);
@@ -120,7 +120,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 			{
 				PerformAntiCSRFValidation();
 
-				var loginContext = FindLoginContext();
+				var loginContext = FindLoginContext(null);
 				var doc = this.BSManager.Documents.GetDocument(loginContext, documentId, reviewId);
 				if (doc == null)
 				{
@@ -133,7 +133,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 				int sourceSubjectId = this.BSManager.Reviews.AllowDoZone(loginContext, reviewId, documentId) && !AppManager.IsUserOnSupportedTabletDevice() ? 0 : loginContext.SubjectId;
 				var zones = this.BSManager.Edits.GetReviewZones(loginContext, reviewId, documentId, doc.ModificationCount, sourceSubjectId, DateTime.MinValue).ToList();
 
-				var model = new ZonesResultModel(Success: true, data: zones);
+				var model = new ZonesResultModel(success: true, entity: zones);
 
 				var participants = this.BSManager.Participants.ListParticipants(loginContext, reviewId, true);
 				var settingsDto = this.BSManager.SystemSettings.GetSettings(loginContext, "Review", reviewId, "ReviewZoneDefaultRole");
@@ -162,20 +162,20 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 			{
 				// User errors are returned as a failed result with a readable message instead of
 				// an HTTP error, so the client always receives the JSON shape.
-				var model = new ZonesResultModel(Success: false, data: null, logMessage: GetUserErrorMessage(tue));
+				var model = new ZonesResultModel(success: false, entity: null, message: GetUserErrorMessage(tue));
 				HandleTaraUserException(model, tue);
 				return Json(model);
 			}
 			catch (HttpRequestValidationException)
 			{
-				return Json(new ZonesResultModel(Success: false, data: null, logMessage: Resources.ShowMarkup.JavascriptMsg3));
+				return Json(new ZonesResultModel(success: false, entity: null, message: Resources.ShowMarkup.JavascriptMsg3));
 			}
 			catch (Exception I)
 			{
 				// Unexpected errors are handled first so the error id shown to the user can be
 				// matched to the logged entry.
 				var errorInfo = HandleException(I);
-				return Json(new ZonesResultModel(Success: false, data: null, logMessage: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
+				return Json(new ZonesResultModel(success: false, entity: null, message: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
 			}
 		}
 
@@ -192,7 +192,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 				// Do validation
 				PerformAntiCSRFValidation();
 
-				var loginContext = FindLoginContext();
+				var loginContext = FindLoginContext(null);
 				var review = this.BSManager.Reviews.GetReview(loginContext, zone.ReviewId);
 
 				int newEditId = -1;
@@ -220,7 +220,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 				var doc = this.BSManager.Documents.GetDocument(loginContext, zone.DocumentId, zone.ReviewId);
 				var zones = this.BSManager.Edits.GetReviewZones(loginContext, zone.ReviewId, zone.DocumentId, doc.ModificationCount, comparisonSubjectId, DateTime.MinValue).ToList();
 
-				var model = new ZonesResultModel(Success: true, data: zones);
+				var model = new ZonesResultModel(success: true, entity: zones);
 
 				var participants = this.BSManager.Participants.ListParticipants(loginContext, zone.ReviewId, true);
 				var settingsDto = this.BSManager.SystemSettings.GetSettings(loginContext, "Review", zone.ReviewId, "ReviewZoneDefaultRole");
@@ -231,18 +231,18 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 			}
 			catch (TaraUserException tue)
 			{
-				var model = new ZonesResultModel(Success: false, data: null, logMessage: GetUserErrorMessage(tue));
+				var model = new ZonesResultModel(success: false, entity: null, message: GetUserErrorMessage(tue));
 				HandleTaraUserException(model, tue);
 				return Json(model);
 			}
 			catch (HttpRequestValidationException)
 			{
-				return Json(new ZonesResultModel(Success: false, data: null, logMessage: Resources.ShowMarkup.JavascriptMsg3));
+				return Json(new ZonesResultModel(success: false, entity: null, message: Resources.ShowMarkup.JavascriptMsg3));
 			}
 			catch (Exception I)
 			{
 				var errorInfo = HandleException(I);
-				return Json(new ZonesResultModel(Success: false, data: null, logMessage: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
+				return Json(new ZonesResultModel(success: false, entity: null, message: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
 			}
 		}
 
@@ -253,7 +253,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 			{
 				PerformAntiCSRFValidation();
 
-				var loginContext = FindLoginContext();
+				var loginContext = FindLoginContext(null);
 
 				var zone = this.BSManager.Edits.GetEdit(loginContext, uploadModel.ZoneId);
 				if (zone == null)
@@ -278,7 +278,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 				int comparisonSubjectId = this.BSManager.Reviews.AllowDoZone(loginContext, uploadModel.ReviewId, uploadModel.DocumentId) && !AppManager.IsUserOnSupportedTabletDevice() ? 0 : loginContext.SubjectId;
 				var doc = this.BSManager.Documents.GetDocument(loginContext, uploadModel.DocumentId, uploadModel.ReviewId);
 				var zones = this.BSManager.Edits.GetReviewZones(loginContext, uploadModel.ReviewId, uploadModel.DocumentId, doc.ModificationCount, comparisonSubjectId, DateTime.MinValue).ToList();
-				var model = new ZonesResultModel(Success: true, data: zones);
+				var model = new ZonesResultModel(success: true, entity: zones);
 
 				var participants = this.BSManager.Participants.ListParticipants(loginContext, uploadModel.ReviewId, true);
 				var settingsDto = this.BSManager.SystemSettings.GetSettings(loginContext, "Review", uploadModel.ReviewId, "ReviewZoneDefaultRole");
@@ -288,18 +288,18 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 			}
 			catch (TaraUserException tue)
 			{
-				var model = new ZonesResultModel(Success: false, data: null, logMessage: GetUserErrorMessage(tue));
+				var model = new ZonesResultModel(success: false, entity: null, message: GetUserErrorMessage(tue));
 				HandleTaraUserException(model, tue);
 				return Json(model);
 			}
 			catch (HttpRequestValidationException)
 			{
-				return Json(new ZonesResultModel(Success: false, data: null, logMessage: Resources.ShowMarkup.JavascriptMsg3));
+				return Json(new ZonesResultModel(success: false, entity: null, message: Resources.ShowMarkup.JavascriptMsg3));
 			}
 			catch (Exception I)
 			{
 				var errorInfo = HandleException(I);
-				return Json(new ZonesResultModel(Success: false, data: null, logMessage: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
+				return Json(new ZonesResultModel(success: false, entity: null, message: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
 			}
 		}
 
@@ -347,7 +347,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 				// Do validation
 				PerformAntiCSRFValidation();
 
-				var loginContext = FindLoginContext();
+				var loginContext = FindLoginContext(null);
 
 				var zone = this.BSManager.Edits.GetEdit(loginContext, editId);
 				if (zone == null)
@@ -376,18 +376,18 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 			}
 			catch (TaraUserException tue)
 			{
-				var model = new ZonesResultModel(Success: false, data: null, logMessage: GetUserErrorMessage(tue));
+				var model = new ZonesResultModel(success: false, entity: null, message: GetUserErrorMessage(tue));
 				HandleTaraUserException(model, tue);
 				return Json(model);
 			}
 			catch (HttpRequestValidationException)
 			{
-				return Json(new ZonesResultModel(Success: false, data: null, logMessage: Resources.ShowMarkup.JavascriptMsg3));
+				return Json(new ZonesResultModel(success: false, entity: null, message: Resources.ShowMarkup.JavascriptMsg3));
 			}
 			catch (Exception I)
 			{
 				var errorInfo = HandleException(I);
-				return Json(new ZonesResultModel(Success: false, data: null, logMessage: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
+				return Json(new ZonesResultModel(success: false, entity: null, message: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
 			}
 		}
 
@@ -399,7 +399,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 				// Do validation
 				PerformAntiCSRFValidation();
 
-				var loginContext = FindLoginContext();
+				var loginContext = FindLoginContext(null);
 				var zone = this.BSManager.Edits.GetEdit(loginContext, editId);
 				if (zone == null)
 				{
@@ -423,18 +423,18 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 			}
 			catch (TaraUserException tue)
 			{
-				var model = new ZonesResultModel(Success: false, data: null, logMessage: GetUserErrorMessage(tue));
+				var model = new ZonesResultModel(success: false, entity: null, message: GetUserErrorMessage(tue));
 				HandleTaraUserException(model, tue);
 				return Json(model);
 			}
 			catch (HttpRequestValidationException)
 			{
-				return Json(new ZonesResultModel(Success: false, data: null, logMessage: Resources.ShowMarkup.JavascriptMsg3));
+				return Json(new ZonesResultModel(success: false, entity: null, message: Resources.ShowMarkup.JavascriptMsg3));
 			}
 			catch (Exception I)
 			{
 				var errorInfo = HandleException(I);
-				return Json(new ZonesResultModel(Success: false, data: null, logMessage: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
+				return Json(new ZonesResultModel(success: false, entity: null, message: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
 			}
 		}
 	}

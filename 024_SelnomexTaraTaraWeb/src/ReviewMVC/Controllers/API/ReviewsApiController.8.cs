@@ -7,18 +7,14 @@ using System.Web;
 using System.Web.Http;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Reviews;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb;
-using Selnomex.Tara.TaraWeb.Code.Attachments;
-using Selnomex.Tara.TaraWeb.Code.Logging;
+using static Selnomex.Tara.TaraWeb.Code.Logging;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews;
-using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Service;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Controllers;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewOnDemandDataModels;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewSharedDataModels;
-using TaraDAC.Interface;
-using TaraDACInterface;
 
 namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Linq;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.BSInterface.API;
-using Selnomex.Tara.TaraWeb.ReviewMVC.Services;
-using Selnomex.Tara.TaraWeb.ReviewMVC.Data.Models;
 
 namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 {
@@ -20,7 +17,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             {
                 PerformAntiCSRFValidation();
 
-                var loginContext = FindLoginContext();
+                var loginContext = FindLoginContext(null);
                 var zone = BSManager.Edits.GetEdit(loginContext, editId);
                 // A missing zone is treated as a stale client view, not as a server error.
                 if (zone == null)
@@ -49,7 +46,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                 // User-level failures return success=false with a readable message instead of an
                 // HTTP error.
                 var result = new Models.ReviewOnDemandDataModels.ZonesResultModel(false, 
-                    null, this.GetUserErrorMessage(e));
+                    null, GetUserErrorMessage(e));
 
                 this.HandleTaraUserException(result, e);
                 return Json(result);
@@ -80,7 +77,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             {
                 PerformAntiCSRFValidation();
 
-                var loginContext = FindLoginContext();
+                var loginContext = FindLoginContext(null);
                 var zone = BSManager.Edits.GetEdit(loginContext, editId);
                 if (zone == null)
                 {
@@ -101,7 +98,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             catch (Common.TaraUserException e)
             {
                 var result = new Models.ReviewOnDemandDataModels.ZonesResultModel(false,
-                    null, this.GetUserErrorMessage(e));
+                    null, GetUserErrorMessage(e));
 
                 this.HandleTaraUserException(result, e);
                 return Json(result);
@@ -226,7 +223,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                 (!participantPermissionSet.HasAuthorPermission && review.Status == "C"))
             {
                 throw new Common.TaraUserException(Common.TaraUserExceptionCode.RequestContentIsInvalid,
-                    ReviewMVC.Resources.ReviewMVC.DataIsOutdatedError);
+                    Resources.ReviewMVC.DataIsOutdatedError);
             }
 
             // Zone actions are refused on supported tablets regardless of role.
@@ -298,7 +295,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                 (!participantPermissionSet.HasAuthorPermission && review.Status == "C"))
             {
                 throw new Common.TaraUserException(Common.TaraUserExceptionCode.RequestContentIsInvalid,
-                    ReviewMVC.Resources.ReviewMVC.DataIsOutdatedError);
+                    Resources.ReviewMVC.DataIsOutdatedError);
             }
 
             if (!BSManager.Reviews.AllowZoneActions(loginContext, zone.ReviewId, zone.DocumentId) || AppManager.IsUserOnSupportedTabletDevice())
@@ -363,7 +360,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                 (!participantPermissionSet.HasAuthorPermission && review.Status == "C"))
             {
                 throw new Common.TaraUserException(Common.TaraUserExceptionCode.RequestContentIsInvalid,
-                    ReviewMVC.Resources.ReviewMVC.DataIsOutdatedError);
+                    Resources.ReviewMVC.DataIsOutdatedError);
             }
 
             if (!BSManager.Reviews.AllowZoneActions(loginContext, zone.ReviewId, zone.DocumentId) || AppManager.IsUserOnSupportedTabletDevice())

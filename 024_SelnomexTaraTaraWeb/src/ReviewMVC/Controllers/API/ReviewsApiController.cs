@@ -11,13 +11,11 @@ using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.Shared.XmlDiff;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.DependencyInjection;
-using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Logging;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewOnDemandDataModels;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewSharedDataModels;
-using Selnomex.Tara.TaraWeb.Code.Logging;
-using Selnomex.Tara.TaraWeb.Controllers;
+using static Selnomex.Tara.TaraWeb.Code.Logging;
 using Resources;
 using Bsi = Selnomex.Tara.BSInterface;
 using CommentModel = Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewSharedDataModels.CommentModel;
@@ -39,7 +37,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         {
             PerformAntiCSRFValidation();
 
-            var loginContext = FindLoginContext();
+            var loginContext = FindLoginContext(null);
 
             ReviewDTO review = BSManager.GetReview(loginContext, reviewId);
             // Whether failed documents are hidden comes from the review's configuration and is
@@ -182,7 +180,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         {
             PerformAntiCSRFValidation();
 
-            var loginContext = FindLoginContext();
+            var loginContext = FindLoginContext(null);
             var documentMetaData = BSManager.GetDocument(loginContext, paragraphInfoModel.DocumentId, paragraphInfoModel.ReviewId);
             return AppManager.GetFileFormatAdapter(documentMetaData.FormatName).FormatParagraphId(paragraphInfoModel.ParagraphId);
         }
@@ -451,7 +449,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             }
             catch (HttpRequestValidationException)
             {
-                return Json(new SaveCommentResultModel(isSuccess: false, null, null, null, null, false, null, null, ShowMarkup.JavascriptMsg3));
+                return Json(new SaveCommentResultModel(isSuccess: false, null, null, null, null, false, null, null, Resources.ShowMarkup.JavascriptMsg3));
             }
             catch (Exception ex)
             {

@@ -19,7 +19,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [ActionName("Messages")]
         public IHttpActionResult GetSystemAlertMessages()
         {
-            var loginContext = FindLoginContext();
+            var loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -34,7 +34,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [ActionName("Messages")]
         public IHttpActionResult GetSystemAlertMessage(int? id)
         {
-            var loginContext = FindLoginContext();
+            var loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -59,7 +59,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [ActionName("Messages")]
         public IHttpActionResult AddSystemAlertMessage(SystemAlertApiModel systemAlert)
         {
-            var loginContext = FindLoginContext();
+            var loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -87,7 +87,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [ActionName("Messages")]
         public IHttpActionResult UpdateSystemAlertMessage(SystemAlertApiModel systemAlert)
         {
-            var loginContext = FindLoginContext();
+            var loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -116,7 +116,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         [ActionName("Messages")]
         public IHttpActionResult DeleteSystemAlertMessage([FromUri] int[] id)
         {
-            var loginContext = FindLoginContext();
+            var loginContext = FindLoginContext(null);
             if (!AppManager.BSInterface.IsSysAdmin(loginContext))
             {
                 return StatusCode(HttpStatusCode.Forbidden);
@@ -170,7 +170,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         /// <summary>
         /// Returns null when no setting matches, which the caller turns into 404.
         /// </summary>
-        private static SystemAlertApiModel GetSystemAlertMessage(BSInterface.BSInterface bsMgr, LoginContext loginContext, Code.AppManager appMgr, int id)
+        private static SystemAlertApiModel GetSystemAlertMessage(BSInterface.BSInterface bsMgr, LoginContext loginContext, TaraWeb.Code.AppManager appMgr, int id)
         {
             var filter = new SettingsDTO
             {
@@ -202,7 +202,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         /// Reference type, reference id and entry name are forced here rather than taken from the
         /// model, so a client cannot save a setting under another key.
         /// </summary>
-        private static void SaveSystemAlertMessage(BSInterface.BSInterface bsMgr, LoginContext loginContext, Code.AppManager appMgr, SystemAlertApiModel systemAlert)
+        private static void SaveSystemAlertMessage(BSInterface.BSInterface bsMgr, LoginContext loginContext, TaraWeb.Code.AppManager appMgr, SystemAlertApiModel systemAlert)
         {
             var systemAlertDto = new SettingsDTO
             {

@@ -2,8 +2,8 @@ using System.Net;
 using System.Web.Mvc;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.TaraWeb.ReviewMVC.Common;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.AdminModels;
+using Selnomex.Tara.TaraWeb.ReviewMVC.Extensions;
 
 namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.AdminMVC
 {

@@ -3,8 +3,7 @@ using System.Net;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.Common;
 using System.Web.Mvc;
-using Selnomex.Tara.TaraWeb.ReviewMVC.Common;
-using Selnomex.Tara.TaraWeb.ReviewMVC.Resources;
+using Resources;
 
 namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.AdminMVC
 {

@@ -1,5 +1,4 @@
 using System.Web.Mvc;
-using Selnomex.Tara.TaraWeb.ReviewMVC.Common;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.AdminModels;
 using System.Net;
 using Selnomex.Tara.BSInterface;

@@ -1,7 +1,6 @@
 using System.Net;
 using System.Web.Mvc;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.TaraWeb.ReviewMVC.Common;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.AdminModels;
 
 namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.AdminMVC
