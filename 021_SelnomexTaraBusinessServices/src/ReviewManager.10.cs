@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
-using JetBrains.Annotations;
 using log4net;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;

@@ -220,7 +220,9 @@ namespace Tara.Tests.OfficeService
             try
             {
                 domain.SetData("dir", dir);
+                domain.DoCallBack(() => AppDomain.CurrentDomain.AssemblyLoad += (o, e) => { if (e.LoadedAssembly.GetName().Name.Contains("ServerJs")) Console.Error.WriteLine("DIAG load in child: " + Environment.StackTrace); });
                 domain.DoCallBack(scenario);
+                domain.DoCallBack(() => Console.Error.WriteLine("DIAG child after: " + string.Join(",", AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetName().Name).Where(n => n.StartsWith("Selnomex")))));
                 return (Dictionary<string, string>)domain.GetData("result");
             }
             finally

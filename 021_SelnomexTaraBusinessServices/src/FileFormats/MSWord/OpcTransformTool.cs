@@ -71,10 +71,18 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                 {
                     return mapped;
                 }
-                return target.StartsWith(EncodedUriPrefix, StringComparison.Ordinal)
-                    ? Uri.UnescapeDataString(target.Substring(EncodedUriPrefix.Length))
-                    : target;
+                return DecodeUri(target);
             });
+        }
+
+        /// <summary>
+        /// A target EncodeUris escaped, restored; any other target as it is.
+        /// </summary>
+        public string DecodeUri(string target)
+        {
+            return target.StartsWith(EncodedUriPrefix, StringComparison.Ordinal)
+                ? Uri.UnescapeDataString(target.Substring(EncodedUriPrefix.Length))
+                : target;
         }
 
         /// <summary>

@@ -87,7 +87,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download
             // single thread is taken as is.
             var threads = paragraphs.SelectMany(p => p.Comments.Length <= 1
                 ? p.Comments
-                : p.Comments.Reverse());
+                : p.Comments.AsEnumerable().Reverse());
 
             foreach (var thread in threads)
             {
