@@ -144,7 +144,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers
 			ConfigDTO commentNumberConfig = BSManager.Configs.GetConfiguration(LoginContext, ObjectType.REVIEW, id, "CommentNumber");
 			paragraphDetailsModel.CommentNumberEnabled = commentNumberConfig.IsIntParam1True;
 			paragraphDetailsModel.AgreeDisagreeEnabled = BSManager.Configs.IsPermittedByConfiguration(LoginContext, ObjectType.REVIEW, id, "AllowAgreeDisagree");
-			paragraphDetailsModel.CommentStatusCodes = StatusCodes.GetCommentStatusDescriptionList(hideSystemStatus: true).Select(pair => pair);
+			paragraphDetailsModel.CommentStatusCodes = StatusCodes.GetCommentStatusDescriptionList(toDisplayOnly: true).Select(pair => pair);
 
 			return View(paragraphDetailsModel);
 		}
@@ -242,7 +242,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers
 				                                                                                commentParagraphIds,
 				                                                                                autoRefreshModel.LastRefreshedDateTime);
 
-				ParagraphCommentDetailsDTO[] paraDetails = BSManager.Comments.GetParagraphCommentDetails(LoginContext, listCommentParams);
+				ParagraphCommentDetailsDTO[] paraDetails = BSManager.Comments.GetParagraphCommentDetails(LoginContext, listCommentParams, null);
 				
                 var commentModels = Shared.CreateCommentModelsAsArray
 					                                       (AppManager,

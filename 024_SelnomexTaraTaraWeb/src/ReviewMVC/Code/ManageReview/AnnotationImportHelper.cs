@@ -67,7 +67,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.ManageReview
                 model.SubstitutedImportCount = _result?.Count(r=>r.IsSubstituted) ?? 0;
                 model.FailedImportCount = _result?.Count(r => !r.Success) ?? 0;
                 model.ImportReport = GetResultsForReport(_result);
-                model.Status = Status.Completed;
+                model.Status = Status.Success;
             }
 
             model.TargetedDocumentTitle = GetTargetedDocumentTitle(model);

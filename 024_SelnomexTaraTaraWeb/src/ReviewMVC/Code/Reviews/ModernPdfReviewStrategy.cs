@@ -251,7 +251,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 			ModernPdfCommentData pdfCommentData = new ModernPdfCommentData
 			{
 				uid = $"{PrefixFindReplaceAnnotation}{Guid.NewGuid()}".Replace("-", string.Empty),
-				interactionMode = InteractionMode.SelectText.ToString(),
+				interactionMode = InteractionMode.Full.ToString(),
 				type = "StrikethroughAnnotation",
 				data = new Data
 				{
@@ -280,7 +280,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 			ModernPdfCommentData pdfCommentData = new ModernPdfCommentData
 			{
 				uid = $"{PrefixFindRedactAnnotation}{Guid.NewGuid()}".Replace("-", string.Empty),
-				interactionMode = InteractionMode.SelectText.ToString(),
+				interactionMode = InteractionMode.Full.ToString(),
 				type = "TextSelectionRedaction",
 				pageNumber = page.Number,
 				pageData = new MediaBox

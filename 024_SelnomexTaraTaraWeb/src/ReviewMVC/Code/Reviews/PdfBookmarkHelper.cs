@@ -81,7 +81,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 		private static string FormatParagraphId(PdfBookmark bookmark, BookmarkPositions positions)
 		{
 			// Only Goto bookmarks get a target. Other actions get an empty paragraph id.
-			if (bookmark.Action != PdfBookmarkAction.Goto)
+			if (bookmark.Action != PdfBookmarkAction.GoTo)
 				return "";
 
 			// The page is written zero-based again. Values have two decimals, and width and height

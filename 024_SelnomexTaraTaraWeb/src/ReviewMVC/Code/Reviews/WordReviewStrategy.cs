@@ -35,7 +35,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
             bool isReviewOwner = reviewDTO.OwnerId == LoginContext.SubjectId;
 			//this needs to be retrieved to populate the TM.isParticipant / TM.isDirectParticipant
             ParticipantDTO participantDto = reviewDTO.IsTemplate && !isReviewOwner
-                ? null : BSManager.Participants.GetParticipant(LoginContext, reviewParams.RenderParams.ReviewId, LoginContext.SubjectId);
+                ? null : BSManager.Participants.GetParticipant(LoginContext, reviewParams.RenderParams.ReviewId, LoginContext.SubjectId, false);
 			// for showing the participants color list
 			var participantsDtoList = GetParticipantList(reviewParams.RenderParams.ReviewId);
 			// for showing the participants color 

@@ -950,7 +950,8 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
                                                                 bool includeEditorText = false, bool transformMarkupText = true)
         {
             var ccs = CreateCommentModels(appManager, loginContext, reviewId, documentId, paragraphCommentDTOs, rootUrl, encodeParagraphText, allowRewriteImageUrl, encodeCommentText, includeEditorText, transformMarkupText);
-            return (from thread in ccs
+            return (from paragraph in ccs
+                    from thread in paragraph
                     from c in thread
                     select c).ToArray();
         }
@@ -1036,7 +1037,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
                         // The markup is built only for proposed-change heads. The "\r\n" to "<br
                         // />" replacement runs on whatever TransformMarkUpText returns.
                         string partialParagraphMarkupText = transformMarkupText && c.CommentType == "P" ?
-                            appManager.BSInterface.Comments().TransformMarkUpText(loginContext, c.XmlDiff, colorMap).Replace("\r\n", "<br />") : null;
+                            appManager.BSInterface.Comments().TransformMarkUpText(loginContext, c.XmlDiff, colorMap, null, false, false).Replace("\r\n", "<br />") : null;
                         commentModel = CreateCommentModel(
                             appManager, loginContext, c, rootUrl, canReopen, encodeParagraphText, allowRewriteImageUrl,
                              encodeCommentText, includeEditorText, partialParagraphMarkupText);

@@ -40,7 +40,8 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             var filterByType = type ?? LogFileType.None;
             var currentPage = page ?? 1;
             var currentPageSize = pageSize ?? 10;
-            var logFiles = GetAllLogFiles(loginContext, filterByType, from, to).OrderBy(GetOrderBySelector(sortBy), direction?.ToLower() != "asc").ToList();
+            var allLogFiles = GetAllLogFiles(loginContext, filterByType, from, to);
+            var logFiles = (direction?.ToLower() != "asc" ? allLogFiles.OrderByDescending(GetOrderBySelector(sortBy)) : allLogFiles.OrderBy(GetOrderBySelector(sortBy))).ToList();
 
             return Json(new LogFilesListApiModel(logFiles, currentPage, currentPageSize));
         }
@@ -84,7 +85,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 
         private IEnumerable<LogFileListItemApiModel> GetAllLogFiles(LoginContext loginContext, LogFileType filterByType, DateTime? from, DateTime? to)
         {
-            var allFiles = BSManager.ListLogFiles(loginContext, filterByType);
+            IEnumerable<LogFileDTO> allFiles = BSManager.ListLogFiles(loginContext, filterByType);
 
             if(from.HasValue){
                 DateTime utcFrom = from.Value.ToUniversalTime();

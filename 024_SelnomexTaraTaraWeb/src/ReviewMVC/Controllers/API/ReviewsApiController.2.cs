@@ -44,19 +44,19 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             {
                 // Request validation failures (for example markup in input text) return an empty,
                 // unsuccessful result with a text-input message instead of an error id.
-                return Json(new SaveBatchCommentResultModel(false, new CommentModel[] { }, replyToCommentId: 0, filteredCommentsCount: 0,
-                                                            activeComment: new ActiveCommentModel(), relatedComments: new ActiveCommentModel[] { },
-                                                            failureMessage: Resources.ReviewMVC.InvalidTextInputMessage));
+                return Json(new SaveBatchCommentResultModel(false, new CommentModel[] { }, addedCount: 0, acceptedCount: 0,
+                                                            errorComment: new ActiveCommentModel(), skippedComments: new ActiveCommentModel[] { },
+                                                            message: Resources.ReviewMVC.InvalidTextInputMessage));
             }
             catch (Exception ex)
             {
                 // Unexpected failures are logged through HandleException, and only the error id is
                 // shown to the user.
                 var errorInfo = HandleException(ex);
-                return Json(new SaveBatchCommentResultModel(isSuccessful: false, savedComments: new CommentModel[] { },
-                                                            replyToCommentId: 0, filteredCommentsCount: 0, activeComment: new ActiveCommentModel(),
-                                                            relatedComments: new ActiveCommentModel[] { },
-                                                            failureMessage: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
+                return Json(new SaveBatchCommentResultModel(success: false, savedComments: new CommentModel[] { },
+                                                            addedCount: 0, acceptedCount: 0, errorComment: new ActiveCommentModel(),
+                                                            skippedComments: new ActiveCommentModel[] { },
+                                                            message: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
             }
         }
 
@@ -110,9 +110,9 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                     throw new Selnomex.Tara.Common.TaraUserException(Common.TaraUserExceptionCode.DocumentNotFound, Resources.ReviewMVC.DataIsOutdatedError, null);
                 }
 
-                var reviewParams = new ReviewParams(null, null, documents: new[] { document });
+                var reviewParams = new ReviewParams(null, null, documentDtos: new[] { document });
                 var reviewStrategy = ReviewStrategiesManager.SelectStrategy(reviewParams);
-                reviewStrategy.Initialize(loginContext, BSManager, AppManager, reviewUrl: ToRelativeUrl("~"));
+                reviewStrategy.Initialize(loginContext, BSManager, AppManager, rootUrl: ToRelativeUrl("~"));
 
                 var saveCommentDto = CreateSaveCommentDto(loginContext, commentModel);
                 // Permission is checked before anything is deleted, so a refused request leaves
@@ -201,9 +201,9 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                 var commentDto = GetSingleCommentDto(loginContext, commentModel.CommentId);
                 var document = ((BSInterface.Documents.Methods)BSManager).GetDocument(loginContext, commentModel.DocumentId, commentModel.ReviewId);
 
-                var reviewParams = new ReviewParams(null, null, documents: new[] { document });
+                var reviewParams = new ReviewParams(null, null, documentDtos: new[] { document });
                 var reviewStrategy = ReviewStrategiesManager.SelectStrategy(reviewParams);
-                reviewStrategy.Initialize(loginContext, BSManager, AppManager, reviewUrl: ToRelativeUrl("~"));
+                reviewStrategy.Initialize(loginContext, BSManager, AppManager, rootUrl: ToRelativeUrl("~"));
 
                 var previousParagraph = reviewStrategy.GetOriginalParagraph(commentModel);
 
@@ -230,9 +230,8 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                 // running-id version with one that only has the document's nbsp entity applied.
                 revisedCommentModel.OriginalText = Shared.HtmlUtils.TinyMCENbspConversion(commentDto.OriginalText, nbspReplacementEntity, false);
 
-                // allowEmpty lets a caller who is not a participant through to this point. Only
-                // Role is then used, in the permission check.
-                var participantDto = ((BSInterface.Participants.Methods)BSManager).GetParticipant(loginContext, commentDto.ReviewId, loginContext.SubjectId, allowEmpty: true);
+                // Only Role is used, in the permission check, so the review DTO is not fetched.
+                var participantDto = ((BSInterface.Participants.Methods)BSManager).GetParticipant(loginContext, commentDto.ReviewId, loginContext.SubjectId, false);
                 bool hasAuthorPermission = ((BSInterface.Authorization.Methods)BSManager).HasRequiredPermission(loginContext, "Review", participantDto.Role, "AUTHOR");
                 bool paragraphAuthorPermission = GetParagraphOriginalContent(commentModel)?.AllowAuthor ?? false;
 
@@ -248,7 +247,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                     // ahead.
                     if (commentModel.LatestAcceptedText != null)
                     {
-                        var paragraphComment = GetParagraphComment(commentModel, isRevisionComment: true);
+                        var paragraphComment = GetParagraphComment(commentModel, isBasedOnProposeChangeOnly: true);
                         var paragraphText = paragraphComment.ParagraphText;
                         // If the paragraph changed since the client loaded it, the request is
                         // rejected as outdated before anything is closed or saved.

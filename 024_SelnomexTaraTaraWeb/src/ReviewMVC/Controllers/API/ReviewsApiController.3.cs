@@ -190,7 +190,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                 comment.AttachDocumentId = 0;
                 comment.AttachFileName = string.Empty;
 
-                BSManager.Comments.SaveComment(loginContext, comment, advancedMode: true);
+                BSManager.Comments.SaveComment(loginContext, comment, closeConflictingChanges: true);
 
                 CommentDTO commentDTO = GetSingleCommentDto(loginContext, commentModel.CommentId);
 
@@ -355,7 +355,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         {
             // reject all case
             commentModel.Status = "R";
-            var resultModel = PerformAcceptCloseAll(commentModel, isCloseAll: false);
+            var resultModel = PerformAcceptCloseAll(commentModel, performAcceptClose: false);
             return Json(resultModel);
         }
 
@@ -364,7 +364,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         {
             // accept all case
             commentModel.Status = "A";
-            var resultModel = PerformAcceptCloseAll(commentModel, isCloseAll: false);
+            var resultModel = PerformAcceptCloseAll(commentModel, performAcceptClose: false);
             return Json(resultModel);
         }
 
@@ -373,7 +373,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         {
             // reject all case
             commentModel.Status = "R";
-            var resultModel = PerformAcceptCloseAll(commentModel, isCloseAll: true);
+            var resultModel = PerformAcceptCloseAll(commentModel, performAcceptClose: true);
             return Json(resultModel);
         }
 
@@ -382,7 +382,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         {
             // accept all case
             commentModel.Status = "A";
-            var resultModel = PerformAcceptCloseAll(commentModel, isCloseAll: true);
+            var resultModel = PerformAcceptCloseAll(commentModel, performAcceptClose: true);
             return Json(resultModel);
         }
 

@@ -74,7 +74,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             }
             // Fetch All Comments by Paragraphs affected with Accepted Comment
             var paragraphCommentParametersAccept = reviewStrategy.CreateCommentParameters(commentModel.ReviewId, commentModel.DocumentId, document.ModificationCount, acceptCloseAllResult.AffectedParagraphIds, dateAccepted);
-            var commentDetailsByParagraphAccept = BSManager.GetParagraphCommentDetails(loginContext, paragraphCommentParametersAccept);
+            var commentDetailsByParagraphAccept = BSManager.GetParagraphCommentDetails(loginContext, paragraphCommentParametersAccept, null);
             result.UpdatedComments = Code.Shared.Shared.CreateCommentModelsAsArray(AppManager, loginContext, commentModel.ReviewId, commentModel.DocumentId, commentDetailsByParagraphAccept, relativePath, paragraphCommentParametersAccept.EncodeParagraphText, paragraphCommentParametersAccept.AllowRewriteImageUrl, true, false);
 
             // The first rendering uses the request's own filters, which were changed above.
@@ -322,22 +322,22 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             }
             catch (TaraUserException ex)
             {
-                var result = new AddParagraphResultModel(false, null, null, null, GetUserErrorMessage(ex), (string[])null);
+                var result = new AddParagraphResultModel(false, null, null, null, GetUserErrorMessage(ex));
                 HandleTaraUserException(result, ex);
                 return Json(result);
             }
             catch (HttpRequestValidationException)
             {
-                return Json(new AddParagraphResultModel(false, null, null, null, Resources.ShowMarkup.JavascriptMsg3, (string[])null));
+                return Json(new AddParagraphResultModel(false, null, null, null, Resources.ShowMarkup.JavascriptMsg3));
             }
             catch (ArgumentException ex)
             {
-                return Json(new AddParagraphResultModel(false, null, null, null, ex.Message, (string[])null));
+                return Json(new AddParagraphResultModel(false, null, null, null, ex.Message));
             }
             catch (Exception ex)
             {
                 ErrorInfo einfo = HandleException(ex);
-                return Json(new AddParagraphResultModel(false, null, null, null, string.Format(Resources.ReviewMVC.UnexpectedError, einfo.ErrorId), (string[])null));
+                return Json(new AddParagraphResultModel(false, null, null, null, string.Format(Resources.ReviewMVC.UnexpectedError, einfo.ErrorId)));
             }
         }
 

@@ -39,7 +39,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             if (success)
             {
                 ListCommentParamsDTO parameters = CreateCommentParameters(loginContext, reviewId, documentId, paragraphId, false);
-                ParagraphCommentDetailsDTO[] paragraphCommentDetails = BSManager.Comments.GetParagraphCommentDetails(loginContext, parameters);
+                ParagraphCommentDetailsDTO[] paragraphCommentDetails = BSManager.Comments.GetParagraphCommentDetails(loginContext, parameters, null);
                 
                 commentModels = Shared.Shared.CreateCommentModelsAsArray(AppManager, loginContext, reviewId, documentId, paragraphCommentDetails, relativeBaseRefresh, parameters.EncodeParagraphText, parameters.AllowRewriteImageUrl, true, false, true);
 
@@ -276,7 +276,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                 var dictionaryFindCount = new Dictionary<int, int>();
 
                 LoginContext loginContext = FindLoginContext(findParams.LoginContextId);
-                var documentDtos = BSManager.Documents.ListReviewDocuments(loginContext, findParams.ReviewId, getContent: true, getDerivedContent: false).Select(rd => rd.DocumentDTO).ToArray();
+                var documentDtos = BSManager.Documents.ListReviewDocuments(loginContext, findParams.ReviewId, includeReferenceOnly: true, includeNonPrepared: false).Select(rd => rd.DocumentDTO).ToArray();
 
                 int activeDocumentId = findParams.DocumentId;
                 foreach (var documentDto in documentDtos)

@@ -73,7 +73,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 
 			var zone = new EditDTO();
 			var doc = this.BSManager.Documents.GetDocument(loginContext, documentId, reviewId);
-			var smartEdit = this.BSManager.Edits.GetSmartEditRange(loginContext, documentId, doc.ModificationCount, paragraphId);
+			var smartEdit = this.BSManager.Edits.GetSmartEditRange(loginContext, documentId, doc.ModificationCount, paragraphId, false);
 
 			if (smartEdit == null)
 			{
@@ -136,7 +136,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 				var model = new ZonesResultModel(success: true, entity: zones);
 
 				var participants = this.BSManager.Participants.ListParticipants(loginContext, reviewId, true);
-				var settingsDto = this.BSManager.SystemSettings.GetSettings(loginContext, "Review", reviewId, "ReviewZoneDefaultRole");
+				var settingsDto = this.BSManager.SystemSettings.GetSettings(loginContext, "Review", reviewId, "ReviewZoneDefaultRole", false);
 				model.DefaultReviewZone = Code.Shared.Shared.CreateDefaultReviewZoneModel(participants.ToList(), settingsDto);
 
 				var relativeUrl = ToRelativeUrl("~/");
@@ -223,7 +223,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 				var model = new ZonesResultModel(success: true, entity: zones);
 
 				var participants = this.BSManager.Participants.ListParticipants(loginContext, zone.ReviewId, true);
-				var settingsDto = this.BSManager.SystemSettings.GetSettings(loginContext, "Review", zone.ReviewId, "ReviewZoneDefaultRole");
+				var settingsDto = this.BSManager.SystemSettings.GetSettings(loginContext, "Review", zone.ReviewId, "ReviewZoneDefaultRole", false);
 				model.DefaultReviewZone = Code.Shared.Shared.CreateDefaultReviewZoneModel(participants.ToList(), settingsDto);
 				model.EditId = newEditId;
 
@@ -281,7 +281,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 				var model = new ZonesResultModel(success: true, entity: zones);
 
 				var participants = this.BSManager.Participants.ListParticipants(loginContext, uploadModel.ReviewId, true);
-				var settingsDto = this.BSManager.SystemSettings.GetSettings(loginContext, "Review", uploadModel.ReviewId, "ReviewZoneDefaultRole");
+				var settingsDto = this.BSManager.SystemSettings.GetSettings(loginContext, "Review", uploadModel.ReviewId, "ReviewZoneDefaultRole", false);
 				model.DefaultReviewZone = Code.Shared.Shared.CreateDefaultReviewZoneModel(participants.ToList(), settingsDto);
 
 				return Json(model);

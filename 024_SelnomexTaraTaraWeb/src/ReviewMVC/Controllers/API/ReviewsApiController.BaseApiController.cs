@@ -28,7 +28,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 
                 // A null participant leaves participantDto null. The validator then rejects the
                 // request through its null review or null permission-set checks.
-                var participantDto = BSManager.Participants.GetParticipant(loginContext, zone.ReviewId, loginContext.SubjectId);
+                var participantDto = BSManager.Participants.GetParticipant(loginContext, zone.ReviewId, loginContext.SubjectId, true);
                 var participantPermissionSet = AppManager.PermissionSets.GetReviewRole(participantDto?.Role);
                 // All validation runs before the state change, so a rejected request never alters
                 // the zone.
@@ -85,7 +85,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                         Resources.ReviewMVC.DataIsOutdatedError);
                 }
 
-                var participantDto = BSManager.Participants.GetParticipant(loginContext, zone.ReviewId, loginContext.SubjectId);
+                var participantDto = BSManager.Participants.GetParticipant(loginContext, zone.ReviewId, loginContext.SubjectId, true);
                 var participantPermissionSet = AppManager.PermissionSets.GetReviewRole(participantDto?.Role);
                 // All checks run before the state flips, and the zone must currently be ReadOnly.
                 ValidateAllowCommentsPermission(loginContext, participantDto?.ReviewDTO, zone, participantPermissionSet);
@@ -130,11 +130,11 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                 documentDTO.ModificationCount, subjectId, DateTime.MinValue).ToList();
             
             var participantDTOs =
-                BSManager.Participants.ListParticipants(loginContext, zone.ReviewId, isIncludeReviewDTO: true);
+                BSManager.Participants.ListParticipants(loginContext, zone.ReviewId, includeSubjectDto: true);
             
             //get default setting for new zones
             var defaultZoneRoleSettingInfo =
-                BSManager.SystemSettings.GetSettings(loginContext, "Review", zone.ReviewId, "ReviewZoneDefaultRole");
+                BSManager.SystemSettings.GetSettings(loginContext, "Review", zone.ReviewId, "ReviewZoneDefaultRole", false);
 
             var zonesResultModel = new Models.ReviewOnDemandDataModels.ZonesResultModel(true, zones, string.Empty);
 
@@ -419,7 +419,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                 TaraWeb.Code.WebUtils.ValidateString(zone.Description, "Zone Description");
             }
             
-            var participantDTOs = BSManager.Participants.ListAllParticipants(loginContext, zone.ReviewId, isIncludeReviewDTO: false);
+            var participantDTOs = BSManager.Participants.ListAllParticipants(loginContext, zone.ReviewId, includeSubjectDto: false);
 
             var zoneSubjectIds = zone.EditRoleDTOs.Select(r => r.SubjectId);
             var participantSubjectIds = participantDTOs.Select(p => p.SubjectId);

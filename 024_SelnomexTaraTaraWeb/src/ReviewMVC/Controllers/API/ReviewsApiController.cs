@@ -43,11 +43,11 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             // Whether failed documents are hidden comes from the review's configuration and is
             // passed to the document list below.
             bool hidePermanentErrorDocuments = BSManager.IsPermittedByConfiguration(loginContext, Bsi.Configs.ObjectType.REVIEW, reviewId, "ReviewFailedDocument");
-            IEnumerable<ReviewDocumentDTO> reviewDocuments = BSManager.ListReviewDocuments(loginContext, reviewId, includeAllDocuments: true,
-                hidePermanentErrorDocuments: hidePermanentErrorDocuments).ToList();
+            IEnumerable<ReviewDocumentDTO> reviewDocuments = BSManager.ListReviewDocuments(loginContext, reviewId, includeReferenceOnly: true,
+                includeNonPrepared: hidePermanentErrorDocuments).ToList();
             var renderableDocuments = (from rd in reviewDocuments select rd.DocumentDTO).ToArray();
             string relativeToUrl = ToRelativeUrl("~");
-            var renderParameters = Shared.CreateRenderParameters(reviewId, documentId: documentId, allowRewriteImageUrl: IsRichText, relativeToUrl: relativeToUrl);
+            var renderParameters = Shared.CreateRenderParameters(reviewId, documentId, null, null, null, true, relativeToUrl, "O", null, null);
             var configModel = Shared.CreateConfigModel(loginContext, AppManager, BSManager, renderParameters);
             // The refresh time is the server's local time in the global format.
             configModel.LastRefreshDateTime = DateTimeUtils.ToGlobalFormat(DateTime.Now);
@@ -163,7 +163,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             string relativeToUrl = ToRelativeUrl("~/");
             var currentParagraph = Shared.GetUpdatedParagraphModel(BSManager, loginContext, relativeToUrl, commentModel.ReviewId,
                 commentModel.DocumentId, commentModel.ParagraphId, commentModel.SelectedCommentIdsForTrackChangeRendering, commentModel.Filters,
-                editorMode: "N");
+                trackedChangeMode: "N");
 
             if (currentParagraph != null)
             {
@@ -195,7 +195,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             ListCommentParamsDTO commentParams = CreateCommentParameters(loginContext, paragraphModel.ReviewId, paragraphModel.DocumentId,
                 paragraphModel.ParagraphId, true);
 
-            ParagraphCommentDetailsDTO[] rows = BSManager.GetParagraphCommentDetails(loginContext, commentParams);
+            ParagraphCommentDetailsDTO[] rows = BSManager.GetParagraphCommentDetails(loginContext, commentParams, null);
             // Only the first row's ParagraphText is used as the merge base; an empty result throws
             // here.
             string paragraphText = rows[0].ParagraphText;
@@ -435,28 +435,28 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             catch (OperationCanceledException)
             {
                 var loginContext = FindLoginContext(commentModel.LoginContextId);
-                SaveCommentResultModel result = CreateSaveCommentResultModel(loginContext, isSuccess: true, reviewId: commentModel.ReviewId, documentId: commentModel.DocumentId,
-                    paragraphId: commentModel.ParagraphId, commentIdsForTrackChangeRendering: commentModel.SelectedCommentIdsForTrackChangeRendering);
+                SaveCommentResultModel result = CreateSaveCommentResultModel(loginContext, success: true, reviewId: commentModel.ReviewId, documentId: commentModel.DocumentId,
+                    paragraphId: commentModel.ParagraphId, updatedCommentId: null, selectedCommentIdsForTrackChangeRendering: commentModel.SelectedCommentIdsForTrackChangeRendering);
                 return Json(result);
             }
             catch (TaraUserException tex)
             {
                 // User errors return a failed result carrying their friendly message;
                 // request-validation errors get a fixed markup message.
-                var result = new SaveCommentResultModel(isSuccess: false, null, null, null, null, false, null, null, GetUserErrorMessage(tex));
+                var result = new SaveCommentResultModel(success: false, null, null, null, null, false, null, null, GetUserErrorMessage(tex));
                 HandleTaraUserException(result, tex);
                 return Json(result);
             }
             catch (HttpRequestValidationException)
             {
-                return Json(new SaveCommentResultModel(isSuccess: false, null, null, null, null, false, null, null, Resources.ShowMarkup.JavascriptMsg3));
+                return Json(new SaveCommentResultModel(success: false, null, null, null, null, false, null, null, Resources.ShowMarkup.JavascriptMsg3));
             }
             catch (Exception ex)
             {
                 // Unexpected errors are logged through HandleException and only the error id is
                 // shown to the user.
                 ErrorInfo errorInfo = HandleException(ex);
-                return Json(new SaveCommentResultModel(isSuccess: false, null, null, null, null, false, null, null, string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
+                return Json(new SaveCommentResultModel(success: false, null, null, null, null, false, null, null, string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
             }
         }
     }

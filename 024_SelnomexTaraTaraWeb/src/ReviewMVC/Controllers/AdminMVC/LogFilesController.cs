@@ -43,7 +43,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.AdminMVC
             // still sees the original error.
             try
             {
-                var content = BSManager.LogFileManagement.GetLogFileContent(LoginContext, fileName);
+                var content = BSManager.GetLogFileContent(LoginContext, fileName);
                 // The requested file name is reused as the download name, served as plain text.
                 return File(content, "text/plain", fileName);
             }

@@ -152,8 +152,8 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.AdminMVC
                 ReviewTypeDTOWrapper.GetParentIDFunc,
                 ReviewTypeDTOWrapper.GetSortOrder,
                 ReviewTypeDTOWrapper.SetTreeDisplayTextFunc_DropDownList,
-                initTopLevelNPLs: false,
-                initSibling: true,
+                displayFullPath: false,
+                showHidden: true,
                 sortComparer: ReviewTypeDTOWrapper.SortComparer);
 
             foreach (var reviewTypeWrapper in treeDataSource)
