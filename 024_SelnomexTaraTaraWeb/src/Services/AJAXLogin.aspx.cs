@@ -5,7 +5,6 @@ using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Main;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.Authentication;
-using Selnomex.Tara.TaraWeb.Code.AuthenticationMethods;
 
 namespace Selnomex.Tara.TaraWeb.Services
 {
@@ -39,7 +38,7 @@ namespace Selnomex.Tara.TaraWeb.Services
 			SsoStatus status = UserLoginSession.AttemptAutomaticLogin(
 				ContextBase, syscon, null , null, !isAjax);
 
-			if (status != SsoStatus.OK) 
+			if (status != SsoStatus.Success) 
 			{
 				return LoginResult.FAILED;
 			}

@@ -523,7 +523,7 @@ namespace Selnomex.Tara.TaraWeb.Services
             {
                 resptype =              AppMgr_Constants.GENERAL_API_ERROR;
                 resperrstr =            ex.ToString();
-                resperrnumber =         int.Parse(Logging.MakeErrorId());
+                resperrnumber =         long.Parse(Logging.MakeErrorId());
                 lstErrors.Add(new Error { code = resperrnumber, type = resptype, message = resperrstr });
 
                 log.Error("Unexpected exception handling web service request. errorId=" + resperrnumber, ex);

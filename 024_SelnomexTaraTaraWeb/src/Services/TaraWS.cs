@@ -8,41 +8,40 @@ using System.Web.Script.Serialization;
 using System.Web.Security;
 using System.Xml;
 using System.IO;
-using Selnomex.Tara.BSInterface.Authentication;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.Bookmarks;
-using Selnomex.Tara.BSInterface.ConnectorUsageReports;
-using Selnomex.Tara.BSInterface.CommentsLike;
-using Selnomex.Tara.BSInterface.CommentsHistory;
-using Selnomex.Tara.BSInterface.Comments;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.Documents;
-using Selnomex.Tara.BSInterface.DistLists;
+using static Selnomex.Tara.BSInterface.Authentication;
+using static Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Bookmarks;
+using Selnomex.Tara.BSInterface;
+using static Selnomex.Tara.BSInterface.CommentsLike;
+using static Selnomex.Tara.BSInterface.CommentsHistory;
+using static Selnomex.Tara.BSInterface.Comments;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.DistLists;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.EmailQueues;
-using Selnomex.Tara.BSInterface.Folders;
-using Selnomex.Tara.BSInterface.EditVersions;
-using Selnomex.Tara.BSInterface.Edits;
-using Selnomex.Tara.BSInterface.LicenseFiles;
-using Selnomex.Tara.BSInterface.Participants;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.ServerInfo;
-using Selnomex.Tara.BSInterface.Subjects;
-using Selnomex.Tara.BSInterface.StatusCodes;
-using Selnomex.Tara.BSInterface.SystemConnector;
-using Selnomex.Tara.BSInterface.SystemSettings;
-using Selnomex.Tara.BSInterface.TrustedClients;
-using Selnomex.Tara.BSInterface.Workgroups;
+using static Selnomex.Tara.BSInterface.EmailQueues;
+using static Selnomex.Tara.BSInterface.Folders;
+using static Selnomex.Tara.BSInterface.EditVersions;
+using static Selnomex.Tara.BSInterface.Edits;
+using static Selnomex.Tara.BSInterface.LicenseFiles;
+using static Selnomex.Tara.BSInterface.Participants;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.Subjects;
+using static Selnomex.Tara.BSInterface.StatusCodes;
+using static Selnomex.Tara.BSInterface.SystemConnector;
+using static Selnomex.Tara.BSInterface.SystemSettings;
+using static Selnomex.Tara.BSInterface.TrustedClients;
+using static Selnomex.Tara.BSInterface.Workgroups;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.SystemConnectorCommon;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.Authentication;
-using Selnomex.Tara.TaraWeb.Code.UserControls;
 using Selnomex.Tara.TaraWeb.Main;
 using Feedback = Selnomex.Tara.BSInterface.Feedback;
 using Selnomex.Tara.TaraWeb.Review.BusinessObjects;
-using Selnomex.Tara.BSInterface.Feedback;
-using Selnomex.Tara.BSInterface.UserTypes;
+using static Selnomex.Tara.BSInterface.Feedback;
+using static Selnomex.Tara.BSInterface.UserTypes;
 using RatingFeedbackResources = Selnomex.Tara.TaraWeb.Review.BusinessObjects.Resources.RatingFeedback;
 
 namespace Selnomex.Tara.TaraWeb.Services
@@ -155,7 +154,7 @@ namespace Selnomex.Tara.TaraWeb.Services
 
                 AutomaticLoginHandler autoLoginHandler = new AutomaticLoginHandler(_appMgr, new HttpContextWrapper(Context), _appMgr.AuthenticationMgr.LoginMethods);
                 AutomaticLoginResult autoLoginResult = autoLoginHandler.AttemptAutomaticLogin(null, extSource, authenticator, null);
-                Context.Response.Redirect(autoLoginResult.SsoStatus == SystemConnectorStatus.Status.SUCCESS ?
+                Context.Response.Redirect(autoLoginResult.SsoStatus == SsoStatus.Success ?
                     "TaraWsSSOLogin.aspx?login3result=" + PrepareLoginContext(autoLoginResult.LoginContext, accessKey) :
                     "TaraWsSSOLogin.aspx?ErrorMsg=SSO Login Fail", false);
 

@@ -1,6 +1,6 @@
 using System;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Authentication;
+using static Selnomex.Tara.BSInterface.Authentication;
 using Selnomex.Tara.SystemConnectorCommon;
 using System.Web.Services;
 

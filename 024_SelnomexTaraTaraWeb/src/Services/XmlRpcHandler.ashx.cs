@@ -10,9 +10,9 @@ using System.Collections.Specialized;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.BSInterface.LicenseFiles;
-using Selnomex.Tara.BSInterface.ReviewFlows;
-using Selnomex.Tara.BSInterface.Participants;
+using static Selnomex.Tara.BSInterface.LicenseFiles;
+using static Selnomex.Tara.BSInterface.ReviewFlows;
+using static Selnomex.Tara.BSInterface.Participants;
 using Selnomex.Tara.TaraWeb.CommonControls;
 
 namespace Selnomex.Tara.TaraWeb.Services

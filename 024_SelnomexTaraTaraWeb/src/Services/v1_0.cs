@@ -1,8 +1,6 @@
-using Selnomex.Tara.BSInterface.Users;
-using Selnomex.Tara.BSInterface.Workgroups;
+using static Selnomex.Tara.BSInterface.Workgroups;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.TaraWeb.Code.ExceptionHandling;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;

@@ -8,6 +8,7 @@ using Selnomex.Tara.Common;
 using Selnomex.Tara.BSInterface;
 using System.Reflection;
 using log4net;
+using Selnomex.Tara.TaraWeb.Code;
 
 namespace Selnomex.Tara.TaraWeb.ServicesInternal
 {

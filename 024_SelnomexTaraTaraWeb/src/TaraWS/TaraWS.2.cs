@@ -503,7 +503,7 @@ namespace Selnomex.Tara.TaraWeb.TaraWS {
         /// each argument travels as a child element named after the parameter, inside one element
         /// named after the operation.
         /// </summary>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://selnomex.example/tara/taraws/CheckinDocument", RequestNamespace="http://selnomex.example/tara/taraws", ResponseNamespace="http://selnomex.example/tara/taraws", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://selnomex.com/tara/taraws/CheckinDocument", RequestNamespace="http://selnomex.com/tara/taraws", ResponseNamespace="http://selnomex.com/tara/taraws", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string CheckinDocument(string loginContextId, string extSource, string extRef, int checkinMode, FileContentDTO contents, string extraInfo, int reviewid, int documentid) {
             // The order of the values in this array must follow the parameter order in the
             // signature, because the protocol base class pairs them by position with the
@@ -609,7 +609,7 @@ namespace Selnomex.Tara.TaraWeb.TaraWS {
         /// The wrapped literal binding applies here as it does for CheckinDocument. The action and
         /// namespaces must match the server's description of IsDocumentCheckedOut.
         /// </summary>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://selnomex.example/tara/taraws/IsDocumentCheckedOut", RequestNamespace="http://selnomex.example/tara/taraws", ResponseNamespace="http://selnomex.example/tara/taraws", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://selnomex.com/tara/taraws/IsDocumentCheckedOut", RequestNamespace="http://selnomex.com/tara/taraws", ResponseNamespace="http://selnomex.com/tara/taraws", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public bool IsDocumentCheckedOut(string loginContextId, string extSource, string extRef) {
             // The external source and external reference are sent in this order, after the login
             // context id. That order must match the parameter order in the signature.
@@ -684,7 +684,7 @@ namespace Selnomex.Tara.TaraWeb.TaraWS {
         /// This operation returns an array of CheckinOptionDTO, one entry for each check-in action
         /// the server offers for the given external source.
         /// </summary>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://selnomex.example/tara/taraws/GetCheckinActions", RequestNamespace="http://selnomex.example/tara/taraws", ResponseNamespace="http://selnomex.example/tara/taraws", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://selnomex.com/tara/taraws/GetCheckinActions", RequestNamespace="http://selnomex.com/tara/taraws", ResponseNamespace="http://selnomex.com/tara/taraws", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public CheckinOptionDTO[] GetCheckinActions(string loginContextId, string extSource) {
             // Only the login context id and the external source are sent, in that order.
             object[] results = this.Invoke("GetCheckinActions", new object[] {
@@ -755,7 +755,7 @@ namespace Selnomex.Tara.TaraWeb.TaraWS {
         /// This operation returns the external check-in address for the given external source as a
         /// plain string. No URI checking is done on the client side.
         /// </summary>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://selnomex.example/tara/taraws/GetExternalCheckinUrl", RequestNamespace="http://selnomex.example/tara/taraws", ResponseNamespace="http://selnomex.example/tara/taraws", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://selnomex.com/tara/taraws/GetExternalCheckinUrl", RequestNamespace="http://selnomex.com/tara/taraws", ResponseNamespace="http://selnomex.com/tara/taraws", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string GetExternalCheckinUrl(string loginContextId, string extSource) {
             // Only the login context id and the external source are sent, in that order.
             object[] results = this.Invoke("GetExternalCheckinUrl", new object[] {

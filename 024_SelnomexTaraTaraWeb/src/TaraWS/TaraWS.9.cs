@@ -1,37 +1,5 @@
 namespace Selnomex.Tara.TaraWeb.TaraWS {
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.4084.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Web.Services.WebServiceBindingAttribute(Name="TaraWSSoap", Namespace="http://selnomex.com/tara/taraws")]
     public partial class TaraWS : System.Web.Services.Protocols.SoapHttpClientProtocol {
-        
-        private System.Threading.SendOrPostCallback DeleteEmailQueueEntryOperationCompleted;
-        
-        private System.Threading.SendOrPostCallback SaveEmailQueueEntryOperationCompleted;
-        
-        private System.Threading.SendOrPostCallback SendParagraphEmailOperationCompleted;
-        
-        private System.Threading.SendOrPostCallback SendReviewEmailOperationCompleted;
-        
-        private System.Threading.SendOrPostCallback ListSettingsOperationCompleted;
-        
-        private System.Threading.SendOrPostCallback GetSettingsOperationCompleted;
-        
-        private System.Threading.SendOrPostCallback GetConfigurationOperationCompleted;
-        
-        private System.Threading.SendOrPostCallback IsPermittedByConfigurationOperationCompleted;
-        
-        private System.Threading.SendOrPostCallback FindSettingOperationCompleted;
-        
-        private System.Threading.SendOrPostCallback SaveSettingsOperationCompleted;
-        
-        private System.Threading.SendOrPostCallback SaveSettings1OperationCompleted;
-        
-        private System.Threading.SendOrPostCallback DeleteSettingsOperationCompleted;
-        
-        private System.Threading.SendOrPostCallback DeleteSettings1OperationCompleted;
-        
-        private System.Threading.SendOrPostCallback GetOfflineSettingsOperationCompleted;
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://selnomex.com/tara/taraws/DeleteEmailQueueEntry", RequestNamespace="http://selnomex.com/tara/taraws", ResponseNamespace="http://selnomex.com/tara/taraws", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void DeleteEmailQueueEntry(string loginContextId, int queueEntryId) {

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="GetComments.aspx.cs" Inherits="Selnomex.Tara.TaraWeb.Services.GetComments" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="Selnomex.Tara.TaraWeb.Services.TaraWS" %>
