@@ -6,11 +6,10 @@ using System.Collections.Specialized;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Entities;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.TaraWeb.Code;
 
-namespace Selnomex.Tara.TaraWeb
+namespace Selnomex.Tara.TaraWeb.CommonControls
 {
     /// <summary>
     /// Lets a user choose delegates for a review from a user search, from everyone or from a
@@ -499,5 +498,14 @@ namespace Selnomex.Tara.TaraWeb
                 this.lblSingleSelectedHeader.Visible = true;
             }
         }
+    }
+
+    /// <summary>
+    /// Whether the delegate control lets the user pick one person or several.
+    /// </summary>
+    public enum Selection
+    {
+        SingleSelection,
+        MultipleSelection
     }
 }

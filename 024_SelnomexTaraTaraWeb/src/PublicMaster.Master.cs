@@ -6,7 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.ServerInfo;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
@@ -64,7 +64,7 @@ namespace Selnomex.Tara.TaraWeb
                         return !string.IsNullOrEmpty(cul.LoginPageTitle);
                     } );
 
-                rep_Cultures.DataSource = new WrapperDataSource(cultures, typeof(CultureDTOWrapper));
+                rep_Cultures.DataSource = new WrapperDataSource(cultures, typeof(CultureDTOWrapper), new DTOWrapperContext(null, _appMgr));
                 rep_Cultures.DataBind();
 
                 // The selector is still bound but hidden when the default culture is enforced.

@@ -4,7 +4,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-namespace Selnomex.Tara.TaraWeb
+namespace Selnomex.Tara.TaraWeb.CommonControls
 {
     /// <summary>
     /// Holds the please-wait dialog and its labels; it has no server-side behavior.

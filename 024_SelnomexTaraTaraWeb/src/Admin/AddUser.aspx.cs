@@ -8,17 +8,15 @@ using System.Globalization;
 using System.Text;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.Subjects;
-using Selnomex.Tara.BSInterface.Workgroups;
-using Selnomex.Tara.Common.Authorization;
-using Selnomex.Tara.Common.Subjects;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Subjects;
+using static Selnomex.Tara.BSInterface.Workgroups;
 using Selnomex.Tara.SystemConnectorCommon;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using BSAuthorization = Selnomex.Tara.BSInterface.Authorization;
 using System.Web;
-using Selnomex.Tara.BSInterface.LicenseFiles;
+using static Selnomex.Tara.BSInterface.LicenseFiles;
 
 namespace Selnomex.Tara.TaraWeb.Admin
 {
@@ -341,7 +339,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 		/// </summary>
 		private void LoadSearchMode()
 		{
-			int sysconCount = WebUtils.RenderSysconList(_bsMgr, _loginContext, cbo_LoginSource, null, WebUtils.SysconMode.USER, _isAdminMode || !WebUtils.IsAllowAddUser(_loginContext, _bsMgr));
+			int sysconCount = WebUtils.RenderSysconList(_bsMgr, _loginContext, cbo_LoginSource, null, WebUtils.SysconMode.USER, _isAdminMode || !WebUtils.IsAllowAddUser(_loginContext, _bsMgr), null);
 
 		    // The source picker is shown only when there is more than one source, and in admin
 		    // mode only when a review is involved.

@@ -1,7 +1,7 @@
 using System;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface;
 
 namespace Selnomex.Tara.TaraWeb.Admin
@@ -34,7 +34,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
             // whatever state it had.
             if ((objectId != 0) && (!String.IsNullOrEmpty(entryName)))
             {
-                ConfigDTO dto = _bsMgr.ConfigurationsBSMgr.GetConfiguration(_loginContext, objectType, objectId, entryName);
+                ConfigDTO dto = _bsMgr.Configs.GetConfiguration(_loginContext, objectType, objectId, entryName);
 
                 pnResult.Visible = true;
                 if (dto != null)

@@ -1,5 +1,6 @@
+using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.SystemConnector;
+using static Selnomex.Tara.BSInterface.SystemConnector;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
@@ -7,11 +8,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.UI.WebControls;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.Subjects;
-using Selnomex.Tara.BSInterface.Workgroups;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Subjects;
+using static Selnomex.Tara.BSInterface.Workgroups;
 
 namespace Selnomex.Tara.TaraWeb.Admin
 {
@@ -377,7 +378,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
         private void BindExtSourcesDropDown()
         {
-            WebUtils.RenderSysconList(_bsMgr, _loginContext, cbo_LoginSource, null, WebUtils.SysconMode.USER, !WebUtils.IsAllowAddUser(_loginContext, _bsMgr));
+            WebUtils.RenderSysconList(_bsMgr, _loginContext, cbo_LoginSource, null, WebUtils.SysconMode.USER, !WebUtils.IsAllowAddUser(_loginContext, _bsMgr), null);
 
             // Items are copied first because removing them while walking the live collection would
             // break the loop.

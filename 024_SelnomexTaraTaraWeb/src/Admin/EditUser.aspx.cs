@@ -1,21 +1,21 @@
 namespace Selnomex.Tara.TaraWeb.Admin
 {
     using Selnomex.Tara.BSInterface;
-    using Selnomex.Tara.BSInterface.Authentication;
-    using Selnomex.Tara.BSInterface.Authorization;
-    using Selnomex.Tara.BSInterface.Configs;
+    using static Selnomex.Tara.BSInterface.Authentication;
+    using static Selnomex.Tara.BSInterface.Authorization;
+    using static Selnomex.Tara.BSInterface.Configs;
     using Selnomex.Tara.BSInterface.DTOs;
-    using Selnomex.Tara.BSInterface.Edits;
-    using Selnomex.Tara.BSInterface.LicenseFiles;
-    using Selnomex.Tara.BSInterface.Participants;
-    using Selnomex.Tara.BSInterface.ReviewFlows;
-    using Selnomex.Tara.BSInterface.Reviews;
-    using Selnomex.Tara.BSInterface.ServerInfo;
-    using Selnomex.Tara.BSInterface.Subjects;
-    using Selnomex.Tara.BSInterface.SystemConnector;
-    using Selnomex.Tara.BSInterface.SystemSettings;
-    using Selnomex.Tara.BSInterface.UserTypes;
-    using Selnomex.Tara.BSInterface.Workgroups;
+    using static Selnomex.Tara.BSInterface.Edits;
+    using static Selnomex.Tara.BSInterface.LicenseFiles;
+    using static Selnomex.Tara.BSInterface.Participants;
+    using static Selnomex.Tara.BSInterface.ReviewFlows;
+    using static Selnomex.Tara.BSInterface.Reviews;
+    using static Selnomex.Tara.BSInterface.ServerInfo;
+    using static Selnomex.Tara.BSInterface.Subjects;
+    using static Selnomex.Tara.BSInterface.SystemConnector;
+    using static Selnomex.Tara.BSInterface.SystemSettings;
+    using static Selnomex.Tara.BSInterface.UserTypes;
+    using static Selnomex.Tara.BSInterface.Workgroups;
     using Selnomex.Tara.Common;
     using Selnomex.Tara.TaraWeb.Code;
     using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
@@ -71,7 +71,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
         private class DailyDigestConfig
         {
             private readonly Func<Mode> _getMode;
-            private readonly BSInterface.BSInterface _bsManager;
+            private readonly Selnomex.Tara.BSInterface.BSInterface _bsManager;
             private readonly LoginContext _loginContext;
             private readonly ConfigDTO _config;
 

@@ -28,6 +28,8 @@ namespace Selnomex.Tara.TaraWeb.Admin
         protected PageMode _pageMode;
         protected bool _isTaskgroup;
         protected string _groupDesc;
+        // Set on each load when the page edits an existing group rather than making a new one.
+        protected bool EditMode;
 
         protected HtmlForm Form1;
         protected Literal lit_Title;

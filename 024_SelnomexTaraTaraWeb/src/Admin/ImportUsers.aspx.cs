@@ -9,13 +9,12 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using FileHelpers;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.SystemConnectorCommon;
-using Selnomex.Tara.TaraWeb.Resources;
 
 namespace Selnomex.Tara.TaraWeb.Admin
 {

@@ -11,12 +11,11 @@ using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.TaraServiceIntf;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.LicenseFiles;
-using Selnomex.Tara.BSInterface.Workgroups;
-using Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.LicenseFiles;
+using static Selnomex.Tara.BSInterface.Workgroups;
+using static Selnomex.Tara.BSInterface.Reviews;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.AppMgr.Web;
 
 
 namespace Selnomex.Tara.TaraWeb.Admin
@@ -300,7 +299,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 				lit_Workgroup.Text = workgroup.WorkgroupName;
 
 				// End date
-				DateTime endDate = licenseFile.EndDate.ParseDateInternal();
+				DateTime endDate = SharedUtils.ParseDateInternal(licenseFile.EndDate);
 				lit_EndDate.Text = _appMgr.FormatDateForDisplay(_loginContext, endDate, true);
 				// DateTime.MinValue stands for "no end date", so the row is hidden in that case.
 				tr_LicenseEndDate.Visible = (endDate != DateTime.MinValue);
@@ -467,9 +466,9 @@ namespace Selnomex.Tara.TaraWeb.Admin
 				drow["WorkgroupName"] = string.Format("{0} (ID:{1})", workgroup.WorkgroupName, workgroup.ObjectId.ToString());
 				// An end date that parses to DateTime.MinValue shows the localised NoEndDate text
 				// instead of a date.
-				drow["EndDate"] = sublicense.EndDate.ParseDateInternal() == DateTime.MinValue
+				drow["EndDate"] = SharedUtils.ParseDateInternal(sublicense.EndDate) == DateTime.MinValue
 				                  	? GetLocalResourceObject("NoEndDate").ToString()
-				                  	: _appMgr.FormatDateForDisplay(_loginContext, sublicense.EndDate.ParseDateInternal(), false);
+				                  	: _appMgr.FormatDateForDisplay(_loginContext, SharedUtils.ParseDateInternal(sublicense.EndDate), false);
 
 				// A tier missing from a sublicence leaves its cell unset, so that grid cell shows
 				// empty.

@@ -6,7 +6,6 @@ using Selnomex.Tara.Shared;
 using Selnomex.Tara.TaraWeb.Code;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Selnomex.Tara.TaraWeb.Resources;
 namespace Selnomex.Tara.TaraWeb.Admin
 {
 	/// <summary>
@@ -31,7 +30,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
             // markup changes what this hides.
             grd_Members.Columns[2].Visible = !_loginContext.WorkgroupDTO.IsTaskgroup;
 
-            grd_Members.DataSource = MakeWrapperDataSource(wgMembers, typeof(DTOWrappers.WorkgroupMemberDTOWrapper));
+            grd_Members.DataSource = MakeWrapperDataSource(wgMembers, typeof(Code.DTOWrappers.WorkgroupMemberDTOWrapper));
             grd_Members.DataBind();
 
             WorkgroupDTO[] ancestors = _bsMgr.GetWorkgroupAncestors(_loginContext, _loginContext.WorkgroupDTO.ObjectId, false);
@@ -42,9 +41,9 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
             // _WorkgroupType is first the bare type for the title, then extended with the members
             // suffix for use in the markup.
-            _WorkgroupType = _loginContext.WorkgroupDTO.IsTaskgroup ? WorkgroupManagement.Taskgroup : WorkgroupManagement.Workgroup;
-            lbl_Title.Text = string.Format(WorkgroupManagement.Title, _WorkgroupType);
-            _WorkgroupType = _WorkgroupType + WorkgroupManagement.Empty + WorkgroupManagement.Members;
+            _WorkgroupType = _loginContext.WorkgroupDTO.IsTaskgroup ? Resources.WorkgroupManagement.Taskgroup : Resources.WorkgroupManagement.Workgroup;
+            lbl_Title.Text = string.Format(Resources.WorkgroupManagement.Title, _WorkgroupType);
+            _WorkgroupType = _WorkgroupType + Resources.WorkgroupManagement.Empty + Resources.WorkgroupManagement.Members;
         }
         #endregion Event Handlers
 

@@ -7,9 +7,6 @@ using System.Web.UI.WebControls;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.BSInterface.SearchFilters;
-using Selnomex.Tara.BSInterface.SortPredicates;
-using Selnomex.Tara.BSInterface.Audits;
 using System.Xml;
 using Selnomex.Tara.TaraWeb.Code;
 
@@ -50,7 +47,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
             // Runs on every request, postbacks included, so a user lacking the sysadmin or
             // workgroup-admin role can never reach the save or back handlers.
-            if (!_bsMgr.AuthorisationBSMgr.IsSysAdmin(_loginContext) && !_bsMgr.AuthorisationBSMgr.IsWorkgroupAdmin(_loginContext, _workgroupId))
+            if (!_bsMgr.Authorization.IsSysAdmin(_loginContext) && !_bsMgr.Authorization.IsWorkgroupAdmin(_loginContext, _workgroupId))
             {
                 throw new TaraUserException(TaraUserExceptionCode.SubjectNotHaveRoleInWorkgroup, Resources.WorkgroupManagement.ExMsg1
                                             , Resources.WorkgroupManagement.ExMsg2 + _loginContext.SubjectId + Resources.WorkgroupManagement.ExMsg3);
@@ -125,7 +122,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                     licenseFileDTO.LicenseDetailsXml = XmlUtils.PrettyPrint(xmlDoc.OuterXml);
 
                     // Extract Metadata
-                    licenseFileDTO = _bsMgr.LicenseFilesBSMgr.ExtractLicenseFileFromXml(_loginContext, licenseFileDTO.LicenseDetailsXml);
+                    licenseFileDTO = _bsMgr.LicenseFiles.ExtractLicenseFileFromXml(_loginContext, licenseFileDTO.LicenseDetailsXml);
 
                     // Check if workgroup ID in license file is tally with the workgroup ID in URL.
                     if (licenseFileDTO.WorkgroupId == 0 || licenseFileDTO.WorkgroupId != _workgroupId)
@@ -134,7 +131,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                         return;
                     }
 
-                    if (!_bsMgr.LicenseFilesBSMgr.IsSignatureVerified(_loginContext, licenseFileDTO.LicenseDetailsXml))
+                    if (!_bsMgr.LicenseFiles.IsSignatureVerified(_loginContext, licenseFileDTO.LicenseDetailsXml))
                     {
                         ShowConfigurationErrorMsg(true, GetLocalResourceObject("LicenseSignatureVerificationFailed").ToString());
                         return;
@@ -145,7 +142,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 
                     // The upload path stores the pretty-printed text, not the bytes as uploaded,
                     // so the signature check above and the stored copy see the same text.
-                    objectId = _bsMgr.LicenseFilesBSMgr.SaveMasterLicenseFileXml(_loginContext, _workgroupId, licenseFileDTO.LicenseDetailsXml, licenseFileDTO.ObjectId);
+                    objectId = _bsMgr.LicenseFiles.SaveMasterLicenseFileXml(_loginContext, _workgroupId, licenseFileDTO.LicenseDetailsXml, licenseFileDTO.ObjectId);
 
                     // A non-positive id means the save did not produce a record; the same error
                     // text as a bad upload is shown.
@@ -153,7 +150,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                     {
                         _objectId = objectId;
                         // Fetched again so the success message shows the current workgroup name.
-                        WorkgroupDTO = _bsMgr.WorkgroupsBSMgr.GetWorkgroup(_loginContext, _workgroupId);
+                        WorkgroupDTO = _bsMgr.Workgroups.GetWorkgroup(_loginContext, _workgroupId);
                         ShowConfigurationSuccessMsg(true, String.Format(GetLocalResourceObject("MasterLicenseSaved").ToString(), WorkgroupDTO.WorkgroupName));
                     }
                     else
@@ -189,7 +186,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                     licenseFileDTO.LicenseDetailsXml = XmlUtils.PrettyPrint(xmlDoc.OuterXml);
 
                     // Extract Metadata
-                    licenseFileDTO = _bsMgr.LicenseFilesBSMgr.ExtractLicenseFileFromXml(_loginContext, licenseFileDTO.LicenseDetailsXml);
+                    licenseFileDTO = _bsMgr.LicenseFiles.ExtractLicenseFileFromXml(_loginContext, licenseFileDTO.LicenseDetailsXml);
 
                     // Check if workgroup ID in license file is tally with the workgroup ID in URL.
                     if (licenseFileDTO.WorkgroupId == 0 || licenseFileDTO.WorkgroupId != _workgroupId)
@@ -198,7 +195,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                         return;
                     }
 
-                    if (!_bsMgr.LicenseFilesBSMgr.IsSignatureVerified(_loginContext, licenseFileDTO.LicenseDetailsXml))
+                    if (!_bsMgr.LicenseFiles.IsSignatureVerified(_loginContext, licenseFileDTO.LicenseDetailsXml))
                     {
                         ShowConfigurationErrorMsg(true, GetLocalResourceObject("LicenseSignatureVerificationFailed").ToString());
                         return;
@@ -208,12 +205,12 @@ namespace Selnomex.Tara.TaraWeb.Admin
                     // equals _workgroupId after the check above.
                     licenseFileDTO.ObjectId = _objectId;
                    
-                    objectId = _bsMgr.LicenseFilesBSMgr.SaveMasterLicenseFileXml(_loginContext, _workgroupId, licenseFileDTO.LicenseDetailsXml, licenseFileDTO.ObjectId);
+                    objectId = _bsMgr.LicenseFiles.SaveMasterLicenseFileXml(_loginContext, _workgroupId, licenseFileDTO.LicenseDetailsXml, licenseFileDTO.ObjectId);
 
                     if (objectId > 0)
                     {
                         _objectId = objectId;
-                        WorkgroupDTO = _bsMgr.WorkgroupsBSMgr.GetWorkgroup(_loginContext, _workgroupId);
+                        WorkgroupDTO = _bsMgr.Workgroups.GetWorkgroup(_loginContext, _workgroupId);
                         ShowConfigurationSuccessMsg(true, String.Format(GetLocalResourceObject("MasterLicenseSaved").ToString(), WorkgroupDTO.WorkgroupName));
                     }
                     else
@@ -247,7 +244,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
                 if (_objectId > 0)
                 {
-                    LicenseFileDTO licenseFileDTO = _bsMgr.LicenseFilesBSMgr.GetLicenseFile(_loginContext, _objectId);
+                    LicenseFileDTO licenseFileDTO = _bsMgr.LicenseFiles.GetLicenseFile(_loginContext, _objectId);
                     DisplayMasterLicense(licenseFileDTO);
                 }
             }
@@ -264,9 +261,9 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
             // Master licence admins return to the licence list; everyone else returns to workgroup
             // management. ReturnPath is passed on unchanged.
-            if (_bsMgr.LicenseFilesBSMgr.IsMasterLicenseAdminForWorkgroup(_loginContext, _workgroupId))
+            if (_bsMgr.LicenseFiles.IsMasterLicenseAdminForWorkgroup(_loginContext, _workgroupId))
             {
-                WorkgroupDTO workgroupDTO = _bsMgr.WorkgroupsBSMgr.GetWorkgroup(_loginContext, _workgroupId);
+                WorkgroupDTO workgroupDTO = _bsMgr.Workgroups.GetWorkgroup(_loginContext, _workgroupId);
                 // If the workgroup cannot be loaded no redirect happens and the page simply
                 // re-renders.
                 if (workgroupDTO != null)
@@ -329,7 +326,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
             if (_workgroupId != 0)
             {
-                WorkgroupDTO = _bsMgr.WorkgroupsBSMgr.GetWorkgroup(_loginContext, _workgroupId);
+                WorkgroupDTO = _bsMgr.Workgroups.GetWorkgroup(_loginContext, _workgroupId);
 
                 if (WorkgroupDTO == null)
                 {
@@ -339,7 +336,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 {
                     lblWorkgroupNameValue.Text = WorkgroupDTO.WorkgroupName.Trim();
 
-                    if (!_bsMgr.AuthorisationBSMgr.IsSysAdmin(_loginContext) && !_bsMgr.AuthorisationBSMgr.IsWorkgroupAdmin(_loginContext, _workgroupId))
+                    if (!_bsMgr.Authorization.IsSysAdmin(_loginContext) && !_bsMgr.Authorization.IsWorkgroupAdmin(_loginContext, _workgroupId))
                     {
                         queryOk = false;
                     }
@@ -349,7 +346,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                         // parent) owned by this workgroup.
                         if (_objectId > 0) // For Edit
                         {
-                            LicenseFileDTO licenseFileDTO = _bsMgr.LicenseFilesBSMgr.GetLicenseFile(_loginContext, _objectId);
+                            LicenseFileDTO licenseFileDTO = _bsMgr.LicenseFiles.GetLicenseFile(_loginContext, _objectId);
 
                             // Guards against showing another workgroup's licence; a mismatch is
                             // treated as lacking the role.
@@ -448,7 +445,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 return false;
             }
 
-            if (!_bsMgr.LicenseFilesBSMgr.IsSignatureVerified(_loginContext, licenseFileDTO.LicenseDetailsXml))
+            if (!_bsMgr.LicenseFiles.IsSignatureVerified(_loginContext, licenseFileDTO.LicenseDetailsXml))
             {
                 ShowConfigurationErrorMsg(true, GetLocalResourceObject("LicenseSignatureVerificationFailed").ToString());
                 return false;
@@ -473,8 +470,8 @@ namespace Selnomex.Tara.TaraWeb.Admin
                                                   string.Format(GetLocalResourceObject("UserWithHomeWorkgroupExistsInThisWorkgroupInfo").ToString(), _workgroupId));
             }
 
-            WorkgroupDTO workgroupDTO = _bsMgr.WorkgroupsBSMgr.GetWorkgroup(_loginContext, _workgroupId);
-            LicenseFileDTO masterLicenseFileDTO = _bsMgr.LicenseFilesBSMgr.GetLicenseFile(_loginContext, workgroupDTO.LicenseId);
+            WorkgroupDTO workgroupDTO = _bsMgr.Workgroups.GetWorkgroup(_loginContext, _workgroupId);
+            LicenseFileDTO masterLicenseFileDTO = _bsMgr.LicenseFiles.GetLicenseFile(_loginContext, workgroupDTO.LicenseId);
             // A licence of this workgroup that has a parent is a sub-licence, so it cannot be
             // replaced by a master licence.
             if (masterLicenseFileDTO.WorkgroupId == _workgroupId && masterLicenseFileDTO.ParentLicenseFileId != 0)
@@ -493,7 +490,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
         /// <returns></returns>
         private bool IsContainSubWorkgroup()
         {
-            bool isContain = _bsMgr.WorkgroupsBSMgr.IsContainSubWorkgroup(_loginContext, _workgroupId);
+            bool isContain = _bsMgr.Workgroups.IsContainSubWorkgroup(_loginContext, _workgroupId);
 
             return isContain;
         }
@@ -507,7 +504,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
             ListReviewDTO listReviewDTO = new ListReviewDTO();
             listReviewDTO.WorkgroupId = _workgroupId;
             // Any review listed for the workgroup counts, whatever its state.
-            bool isContain = (_bsMgr.ReviewsBSMgr.ListReviews(_loginContext, listReviewDTO).Length == 0) ? false : true;
+            bool isContain = (_bsMgr.Reviews.ListReviews(_loginContext, listReviewDTO).Length == 0) ? false : true;
 
             return isContain;
         }
@@ -518,7 +515,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
         /// <returns></returns>
         private bool IsContainUserHomeWorkgroup()
         {
-            bool isContain = (_bsMgr.WorkgroupsBSMgr.GetListOfSubjectsByHomeWorkgroupId(_loginContext, _workgroupId).Count > 0) ? true : false;
+            bool isContain = (_bsMgr.Workgroups.GetListOfSubjectsByHomeWorkgroupId(_loginContext, _workgroupId).Count > 0) ? true : false;
 
             return isContain;
         }
@@ -562,8 +559,8 @@ namespace Selnomex.Tara.TaraWeb.Admin
         {
             // Assumes the workgroup exists; a null result here fails before GetPageMode can report
             // an invalid query string.
-            WorkgroupDTO = _bsMgr.WorkgroupsBSMgr.GetWorkgroup(_loginContext, _workgroupId);
-            LicenseFileDTO licenseFileDTO = _bsMgr.LicenseFilesBSMgr.GetLicenseFile(_loginContext, WorkgroupDTO.LicenseId);
+            WorkgroupDTO = _bsMgr.Workgroups.GetWorkgroup(_loginContext, _workgroupId);
+            LicenseFileDTO licenseFileDTO = _bsMgr.LicenseFiles.GetLicenseFile(_loginContext, WorkgroupDTO.LicenseId);
 
             if (licenseFileDTO.WorkgroupId == _workgroupId)
             {
@@ -602,7 +599,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
             {
                 litNavigationBreadcrumb.Text = String.Empty;
                 // Each ancestor links back to its workgroup management page.
-                WorkgroupDTO[] workgroupDTOs = _bsMgr.WorkgroupsBSMgr.GetWorkgroupAncestors(_loginContext, workgroupId, true);
+                WorkgroupDTO[] workgroupDTOs = _bsMgr.Workgroups.GetWorkgroupAncestors(_loginContext, workgroupId, true);
                 WebUtils.BreadcrumbInputItem[] workgroupItems = workgroupDTOs.Select(a => new WebUtils.BreadcrumbInputItem { Text = a.WorkgroupName, Url = "WorkgroupManagement.aspx?workgroupid=" + a.ObjectId }).ToArray();
                 string breadcrumbTrail = WebUtils.GenerateBreadcrumbTrail(null, workgroupItems);
                 litNavigationBreadcrumb.Text = breadcrumbTrail;

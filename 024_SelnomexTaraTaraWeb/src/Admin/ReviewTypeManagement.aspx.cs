@@ -1,5 +1,5 @@
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
@@ -368,7 +368,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
         private static bool CanDelete(int reviewTypeId)
         {
-            return BSInterface.ReviewTypes.Constants.SystemReviewTypeIds.Contains(reviewTypeId) == false;
+            return Selnomex.Tara.BSInterface.ReviewTypes.Constants.SystemReviewTypeIds.Contains(reviewTypeId) == false;
         }
 
         protected void LoadBreadcrumbTrail()

@@ -10,10 +10,9 @@ using Ionic.Zip;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 
-using Selnomex.Tara.BSInterface.Utils;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Workgroups;
-using Selnomex.Tara.BSInterface.LicenseFiles;
+using static Selnomex.Tara.BSInterface.Workgroups;
+using static Selnomex.Tara.BSInterface.LicenseFiles;
 
 namespace Selnomex.Tara.TaraWeb.Admin
 {
@@ -79,8 +78,8 @@ namespace Selnomex.Tara.TaraWeb.Admin
         {
             try
             {
-                WorkgroupDTO workgroup = _bsMgr.Workgroup.GetWorkgroup(_loginContext, _workgroupId);
-                LicenseFileDTO existingLicenseFile = (LicenseFileDTO)_bsMgr.LicenseFile.GetLicenseFile(_loginContext, workgroup.LicenseId);
+                WorkgroupDTO workgroup = _bsMgr.Workgroups.GetWorkgroup(_loginContext, _workgroupId);
+                LicenseFileDTO existingLicenseFile = (LicenseFileDTO)_bsMgr.LicenseFiles.GetLicenseFile(_loginContext, workgroup.LicenseId);
 
                 // A workgroup whose own license has no parent (ParentLicenseFileId 0) holds the
                 // master license, which this page must not overwrite with a sublicense.
@@ -258,7 +257,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
                 // Saving goes through the business layer, which may raise TaraUserException with a
                 // message meant for the user; that is shown below.
-                int fileGenID = _bsMgr.LicenseFile.SaveSublicenseFile(_loginContext, subLicenseFile);
+                int fileGenID = _bsMgr.LicenseFiles.SaveSublicenseFile(_loginContext, subLicenseFile);
 
                 // After the first save the workgroup owns a sublicense, so the page is reloaded in
                 // edit mode and the availability figures now include the seats just allocated.
@@ -342,23 +341,23 @@ namespace Selnomex.Tara.TaraWeb.Admin
         /// </summary>
         private void LoadLicenseData()
         {
-             _workgroupDTO = _bsMgr.Workgroup.GetWorkgroup(_loginContext, _workgroupId);
+             _workgroupDTO = _bsMgr.Workgroups.GetWorkgroup(_loginContext, _workgroupId);
          
 
              if (_workgroupId == 1)
              {
-                 parentLicenseFile = _bsMgr.LicenseFile.GetRootLicenseFile(_loginContext);
-                 lstParentLicenseCountDTO = _bsMgr.LicenseFile.GetLicenseFileConsumptionCounts(_loginContext, parentLicenseFile.ObjectId);
+                 parentLicenseFile = _bsMgr.LicenseFiles.GetRootLicenseFile(_loginContext);
+                 lstParentLicenseCountDTO = _bsMgr.LicenseFiles.GetLicenseFileConsumptionCounts(_loginContext, parentLicenseFile.ObjectId);
              }
              else
              {
-                 WorkgroupDTO parentWorkgroupDtl = _bsMgr.Workgroup.GetWorkgroup(_loginContext, _workgroupDTO.ParentWorkgroupId);
+                 WorkgroupDTO parentWorkgroupDtl = _bsMgr.Workgroups.GetWorkgroup(_loginContext, _workgroupDTO.ParentWorkgroupId);
 
-                 myLicenseFile = _bsMgr.LicenseFile.GetLicenseFile(_loginContext, _workgroupDTO.LicenseId);
-                 parentLicenseFile = _bsMgr.LicenseFile.GetLicenseFile(_loginContext, parentWorkgroupDtl.LicenseId);
+                 myLicenseFile = _bsMgr.LicenseFiles.GetLicenseFile(_loginContext, _workgroupDTO.LicenseId);
+                 parentLicenseFile = _bsMgr.LicenseFiles.GetLicenseFile(_loginContext, parentWorkgroupDtl.LicenseId);
 
-                 lstParentLicenseCountDTO = _bsMgr.LicenseFile.GetLicenseFileConsumptionCounts(_loginContext, parentWorkgroupDtl.LicenseId);
-                 lstMyLicenseCountDTO = _bsMgr.LicenseFile.GetLicenseFileConsumptionCounts(_loginContext, _workgroupDTO.LicenseId);
+                 lstParentLicenseCountDTO = _bsMgr.LicenseFiles.GetLicenseFileConsumptionCounts(_loginContext, parentWorkgroupDtl.LicenseId);
+                 lstMyLicenseCountDTO = _bsMgr.LicenseFiles.GetLicenseFileConsumptionCounts(_loginContext, _workgroupDTO.LicenseId);
 
              }
 
@@ -974,7 +973,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 // Get the path of directories involved
                 litNavigationBreadcrumb.Text = string.Empty;
 
-                WorkgroupDTO[] ascanstors = _bsMgr.Workgroup.GetWorkgroupAncestors(_loginContext, workgroupId, true);
+                WorkgroupDTO[] ascanstors = _bsMgr.Workgroups.GetWorkgroupAncestors(_loginContext, workgroupId, true);
 
 
                 Code.WebUtils.BreadcrumbInputItem[] items = ascanstors.Select(a => new Code.WebUtils.BreadcrumbInputItem() { Text = a.WorkgroupName, Url = "WorkgroupManagement.aspx?workgroupid=" + a.ObjectId }).ToArray();

@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI;
 using System.Drawing;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.TaraWeb.Code;

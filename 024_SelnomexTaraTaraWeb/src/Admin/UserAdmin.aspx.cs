@@ -9,30 +9,20 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.License;
-using Selnomex.Tara.BSInterface.LicenseFiles;
-using Selnomex.Tara.BSInterface.AppServer;
-using Selnomex.Tara.BSInterface.Workgroups;
-using Selnomex.Tara.BSInterface.Authentication;
-using Selnomex.Tara.BSInterface.ResourceCentre;
-using Selnomex.Tara.BSInterface.ProjectCollections;
+using static Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.LicenseFiles;
+using static Selnomex.Tara.BSInterface.Workgroups;
+using static Selnomex.Tara.BSInterface.Authentication;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.DTOs.ComposeML.ReportTemplateFiles;
 using Selnomex.Tara.SystemConnectorCommon;
-using Selnomex.Tara.BSInterface.SystemConnector;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.CompositionAssembly;
-using Selnomex.Tara.BSInterface.Subjects;
-using Selnomex.Tara.BSInterface.AttachmentText;
+using static Selnomex.Tara.BSInterface.SystemConnector;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Subjects;
 using System.Text;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
-using Selnomex.Tara.TaraWeb.Code.JsonObjects;
 using Selnomex.Tara.TaraWeb.CommonControls;
-using Selnomex.Tara.BSInterface.CitationListByProperty;
 using System.Collections.Generic;
-using Selnomex.Tara.TaraWeb.ActProductationServices;
 
 namespace Selnomex.Tara.TaraWeb.Admin
 {
@@ -92,8 +82,8 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
 		protected override void PageLoadEvent(object sender, System.EventArgs e)        
 		{
-			li_Import.Visible = _bsMgr.ConfigManager.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnableUserImport") && _bsMgr.AuthorizationManager.IsSysAdmin(_loginContext) && (WebUtils.IsAllowAddUser(_loginContext, _bsMgr) || WebUtils.IsAllowEditAllUsers(_loginContext, _bsMgr));
-			WorkgroupDTO[] workGroupsForUser = _bsMgr.WorkgroupManager.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, null, true);
+			li_Import.Visible = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnableUserImport") && _bsMgr.Authorization.IsSysAdmin(_loginContext) && (WebUtils.IsAllowAddUser(_loginContext, _bsMgr) || WebUtils.IsAllowEditAllUsers(_loginContext, _bsMgr));
+			WorkgroupDTO[] workGroupsForUser = _bsMgr.Workgroups.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, null, true);
 			// Counts every workgroup the signed-in subject belongs to, not only the ones they
 			// administer. A non-sysadmin whose count is 1 cannot remove themselves (see the row
 			// binding below).
@@ -187,15 +177,15 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
 			// The grid's data key is the workgroup member id, not the subject id. The member is
 			// looked up to get the subject for the warnings.
-			WorkgroupMemberDTO wgmDTO = _bsMgr.WorkgroupManager.GetWorkgroupMember(_loginContext, int.Parse(strworkgroupmemberid));
+			WorkgroupMemberDTO wgmDTO = _bsMgr.Workgroups.GetWorkgroupMember(_loginContext, int.Parse(strworkgroupmemberid));
 
 			Dictionary<WebUtils.WorkgroupRoleWarningKey, WebUtils.WorkgroupRoleWarning> warnings = WebUtils.GetChangeWorkgroupRoleWarnings(_appMgr, _loginContext, new int[] { wgmDTO.SubjectId }, new int[] { _currentWorkgroup });
 			string warningsString = WebUtils.WorkgroupRoleWarningsToString(warnings);
 			string jScriptScript = string.Format("var warnings = {0};var subjectId={1};var userName={2};var role={3};",
 			                                     warningsString,
 			                                     wgmDTO.SubjectId,
-			                                     Utils.QuoteForJavascript(wgmDTO.WorkgroupRole, Utils.EncodeContentType.JsStringUrlInScript),
-			                                     Utils.QuoteForJavascript(wgmDTO.SubjectDTO.FullName, Utils.EncodeContentType.JsStringUrlInScript));
+			                                     Utils.QuoteForJavascript(wgmDTO.WorkgroupRole, Utils.EncodeContentType.CDATA),
+			                                     Utils.QuoteForJavascript(wgmDTO.SubjectDTO.FullName, Utils.EncodeContentType.CDATA));
 			// Registered under the fixed key "warnings", so at most one such block is emitted per
 			// request. The client-side confirmation reads these variables.
 			ClientScript.RegisterClientScriptBlock(GetType(), "warnings", jScriptScript, true);
@@ -204,7 +194,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 		protected void gv_users_OnRowDataBound(object sender, System.Web.UI.WebControls.GridViewRowEventArgs e)
 		{
 			// members of a locked workgroup cannot be removed here
-			if (_bsMgr.SystemConnectorManager.IsLockedWorkgroup(_workgroupDTO.ExtSource, _workgroupDTO.ExtRef))
+			if (_bsMgr.SystemConnector.IsLockedWorkgroup(_workgroupDTO.ExtSource, _workgroupDTO.ExtRef))
 			{
 				// Cell 5 holds the delete button. Members of an externally locked group can only
 				// change through sync.
@@ -221,7 +211,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 				// column layout breaks this cast.
 				LinkButton button = (LinkButton)e.Row.Cells[5].Controls[0];
 
-				if (!_bsMgr.AuthorizationManager.IsSysAdmin(_loginContext))
+				if (!_bsMgr.Authorization.IsSysAdmin(_loginContext))
 				{
                     // Hides delete only on the user's own row, and only when this is their sole
                     // workgroup. Sysadmins always keep the button.
@@ -280,7 +270,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
             // selected. In that case import is hidden and the member list is left untouched.
             if (int.TryParse(cbo_Workgroups.SelectedItem.Value, out wgId) && wgId > 0)
             {
-                var ancestors = _bsMgr.WorkgroupManager.GetWorkgroupAncestors(_loginContext, wgId, false);
+                var ancestors = _bsMgr.Workgroups.GetWorkgroupAncestors(_loginContext, wgId, false);
                 // The breadcrumb shows the ancestor chain of the selected group, built from their
                 // names only, with no links.
                 var breadcrumbTrailPath = ancestors.Select(a=>new WebUtils.BreadcrumbInputItem {Text = a.WorkgroupName}).ToArray();
@@ -324,9 +314,9 @@ namespace Selnomex.Tara.TaraWeb.Admin
             }
 
 			cmd_AddNew.Visible = true;
-        	_workgroupDTO	= _bsMgr.WorkgroupManager.GetWorkgroup(_loginContext, _currentWorkgroup);			
+        	_workgroupDTO	= _bsMgr.Workgroups.GetWorkgroup(_loginContext, _currentWorkgroup);			
 			if (reloadFromDB) {
-				_workgroupMembers = _bsMgr.WorkgroupManager.ListWorkgroupMembers(_loginContext, _currentWorkgroup, chk_ShowInactive.Checked);
+				_workgroupMembers = _bsMgr.Workgroups.ListWorkgroupMembers(_loginContext, _currentWorkgroup, chk_ShowInactive.Checked);
     			// save the data to the session
 				Session["_workgroupMembers"] = _workgroupMembers;
 			} else {
@@ -347,7 +337,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 				cmd_AddNew.ToolTip			= string.Format(this.GetLocalResourceObject("cmd_AddNewResource1.ToolTip").ToString() , _groupDesc);
 				
 				// Block the import button for user when current workgroup is task group
-				li_Import.Visible = _bsMgr.ConfigManager.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnableUserImport") &&
+				li_Import.Visible = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnableUserImport") &&
 					!_workgroupDTO.IsTaskgroup && // import user into taskgroup is not allowed
 					(WebUtils.IsAllowAddUser(_loginContext, _bsMgr) || WebUtils.IsAllowEditAllUsers(_loginContext, _bsMgr));
 
@@ -363,7 +353,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 {
                     gv_users.Columns[2].Visible = true;
                     // The compose role column appears only when the root is licensed for it.
-                    gv_users.Columns[3].Visible = _bsMgr.LicenseFileManager.IsPleaseComposeLicensedForRoot();
+                    gv_users.Columns[3].Visible = _bsMgr.LicenseFiles.IsPleaseComposeLicensedForRoot();
                 }
 			}
 
@@ -380,7 +370,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 				{
 					// Without the compose column the empty-state table has one fewer cell, so the
 					// error cell spans 5 columns.
-					this.td_ComposeRole.Visible = this._bsMgr.LicenseFileManager.IsPleaseComposeLicensedForRoot();
+					this.td_ComposeRole.Visible = this._bsMgr.LicenseFiles.IsPleaseComposeLicensedForRoot();
 					if (!this.td_ComposeRole.Visible)
 						this.errorLabel.ColSpan = 5;
 				}
@@ -407,17 +397,17 @@ namespace Selnomex.Tara.TaraWeb.Admin
 			}
 
 			// Add is hidden for groups whose membership is controlled by an external system.
-			li_AddNew.Visible = !_bsMgr.SystemConnectorManager.IsLockedWorkgroup(_workgroupDTO.ExtSource, _workgroupDTO.ExtRef);
+			li_AddNew.Visible = !_bsMgr.SystemConnector.IsLockedWorkgroup(_workgroupDTO.ExtSource, _workgroupDTO.ExtRef);
 
 			// Block the import button for user when current workgroup is task group
-			li_Import.Visible = _bsMgr.ConfigManager.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnableUserImport") &&
+			li_Import.Visible = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnableUserImport") &&
 			                    li_AddNew.Visible && li_Import.Visible
 			                    && (WebUtils.IsAllowAddUser(_loginContext, _bsMgr) ||
 			                        WebUtils.IsAllowEditAllUsers(_loginContext, _bsMgr));
 
 			// Sync is offered only to sysadmins, and only for externally locked groups.
-			li_Sync.Visible = _bsMgr.AuthorizationManager.IsSysAdmin(_loginContext) &&
-			                  _bsMgr.SystemConnectorManager.IsLockedWorkgroup(_workgroupDTO.ExtSource, _workgroupDTO.ExtRef);
+			li_Sync.Visible = _bsMgr.Authorization.IsSysAdmin(_loginContext) &&
+			                  _bsMgr.SystemConnector.IsLockedWorkgroup(_workgroupDTO.ExtSource, _workgroupDTO.ExtRef);
 		}
 
 		/// <summary>
@@ -427,10 +417,10 @@ namespace Selnomex.Tara.TaraWeb.Admin
 		private void ListWorkgroups()
 		{
             // Display only workgroup whom user is assigned to be admin
-            WorkgroupDTO[] workgroupDTOs = _bsMgr.WorkgroupManager.ListWorkgroupsForSubject(_loginContext,
+            WorkgroupDTO[] workgroupDTOs = _bsMgr.Workgroups.ListWorkgroupsForSubject(_loginContext,
 				_loginContext.SubjectId, "WORKGROUPADMIN", true);
 
-            bool taskGroupsForReviewEnabled = _bsMgr.ConfigManager.IsPermittedByConfiguration(_loginContext,
+            bool taskGroupsForReviewEnabled = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext,
                     ObjectType.WORKGROUP, 1, "CreateReviewOnlyInTaskgroups");
 
             // There are three modes. With review-only task groups, only task groups are
@@ -454,7 +444,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 }
 
                 taskGroupsFirst = (WorkgroupDTO[])taskGroupSorted.ToArray(typeof(WorkgroupDTO));
-                WrapperDataSource alldata = MakeWrapperDataSource(_bsMgr.WorkgroupManager.ListAllWorkgroups(_loginContext), typeof(WorkgroupDTOWrapper));
+                WrapperDataSource alldata = MakeWrapperDataSource(_bsMgr.Workgroups.ListAllWorkgroups(_loginContext), typeof(WorkgroupDTOWrapper));
                 WrapperDataSource data = MakeWrapperDataSource(taskGroupsFirst, typeof(WorkgroupDTOWrapper));
                 WorkgroupDTOWrapper[] dataSource = WebUtils.GenerateTreeDataSource<WorkgroupDTOWrapper>(
                     data.Cast<WorkgroupDTOWrapper>(), alldata.Cast<WorkgroupDTOWrapper>(),
@@ -490,7 +480,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
                 taskGroupsFirst = (WorkgroupDTO[])arraylistMergedDTOs.ToArray(typeof(WorkgroupDTO));
 
-                WrapperDataSource alldata = MakeWrapperDataSource(_bsMgr.WorkgroupManager.ListAllWorkgroups(_loginContext), typeof(WorkgroupDTOWrapper));
+                WrapperDataSource alldata = MakeWrapperDataSource(_bsMgr.Workgroups.ListAllWorkgroups(_loginContext), typeof(WorkgroupDTOWrapper));
                 WrapperDataSource data = MakeWrapperDataSource(taskGroupsFirst, typeof(WorkgroupDTOWrapper));
                 WorkgroupDTOWrapper[] dataSource = WebUtils.GenerateTreeDataSource<WorkgroupDTOWrapper>(
                     data.Cast<WorkgroupDTOWrapper>(), alldata.Cast<WorkgroupDTOWrapper>(),
@@ -516,7 +506,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
                 WorkgroupDTO[] workgroupAll = (WorkgroupDTO[])listTG.ToArray(typeof(WorkgroupDTO));
 
-                WrapperDataSource alldata = MakeWrapperDataSource(_bsMgr.WorkgroupManager.ListAllWorkgroups(_loginContext), typeof(WorkgroupDTOWrapper));
+                WrapperDataSource alldata = MakeWrapperDataSource(_bsMgr.Workgroups.ListAllWorkgroups(_loginContext), typeof(WorkgroupDTOWrapper));
                 WrapperDataSource data = MakeWrapperDataSource(workgroupAll, typeof(WorkgroupDTOWrapper));
                 WorkgroupDTOWrapper[] dataSource = WebUtils.GenerateTreeDataSource<WorkgroupDTOWrapper>(
                     data.Cast<WorkgroupDTOWrapper>(), alldata.Cast<WorkgroupDTOWrapper>(), 
@@ -568,7 +558,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
             {
                 // Reloaded with login sources, because a member with no active login source is
                 // flagged after the name.
-                SubjectDTO subject = _bsMgr.SubjectManager.GetSubject(_loginContext, subjectDTO.ObjectId, true);
+                SubjectDTO subject = _bsMgr.Subjects.GetSubject(_loginContext, subjectDTO.ObjectId, true);
 				StringBuilder builder = new StringBuilder();
 				// The name is HTML-encoded because the cell text is rendered as raw markup.
 				builder.Append(HttpUtility.HtmlEncode(subjectDTO.FullName));
@@ -593,7 +583,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 		protected void DeleteUser(int subjectid, int workgroupid)
 		{
 			bool deletingYourSelfFromCurrentWorkgroup = false;
-            WorkgroupMemberDTO workgroupMemberDTO = _bsMgr.WorkgroupManager.GetWorkgroupMember(_loginContext, subjectid, workgroupid);
+            WorkgroupMemberDTO workgroupMemberDTO = _bsMgr.Workgroups.GetWorkgroupMember(_loginContext, subjectid, workgroupid);
             if (workgroupMemberDTO == null)
             {
                 // The member may already be gone, for example after a repeated postback. That case
@@ -602,7 +592,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 return;
             }
 			// delete the member
-			_bsMgr.WorkgroupManager.DeleteWorkgroupMember(_loginContext, workgroupMemberDTO.ObjectId);
+			_bsMgr.Workgroups.DeleteWorkgroupMember(_loginContext, workgroupMemberDTO.ObjectId);
 
 			if (workgroupMemberDTO.SubjectId == _loginContext.SubjectId
                 && workgroupMemberDTO.WorkgroupId == _loginContext.WorkgroupId)
@@ -617,7 +607,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
             if ( _deletedSelf )
             {
                 // We need to change workgroup.
-                _bsMgr.AuthenticationManager.ChangeWorkgroup(_loginContext, 0);
+                _bsMgr.Authentication.ChangeWorkgroup(_loginContext, 0);
             }
             else if ( deletingYourSelfFromCurrentWorkgroup )
             {
@@ -692,9 +682,9 @@ namespace Selnomex.Tara.TaraWeb.Admin
 		{
 		    // The external system is read from a fresh copy of the group, while the sync call
 		    // below uses _workgroupDTO loaded during page load.
-		    var system = _bsMgr.WorkgroupManager.GetWorkgroup(_loginContext, _currentWorkgroup).ExtSource;
+		    var system = _bsMgr.Workgroups.GetWorkgroup(_loginContext, _currentWorkgroup).ExtSource;
 			AbstractExternalSessionData externalData = _loginContext.ExternalSession;
-            SystemConnectorDTO systemConnectorDTO = _bsMgr.SystemConnectorManager.GetSystemConnectorDTO(system);
+            SystemConnectorDTO systemConnectorDTO = _bsMgr.SystemConnector.GetSystemConnectorDTO(system);
 			// The label is shown whether the sync succeeds or fails. Only the text and style
 			// change.
 			lbl_ErrorMessage.Visible = true;
@@ -704,7 +694,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 // disposed when the block ends.
                 using (new ExternalSessionForSysAdmin(_loginContext, _bsMgr, system))
                 {                    
-                    string[] messages = _bsMgr.SystemConnectorManager.SyncWorkgroups(_loginContext, _workgroupDTO.ExtSource, new int[] { _workgroupDTO.ObjectId }, false, false);
+                    string[] messages = _bsMgr.SystemConnector.SyncWorkgroups(_loginContext, _workgroupDTO.ExtSource, new int[] { _workgroupDTO.ObjectId }, false, false);
                     // Any message returned by the sync counts as failure. All messages are joined
                     // with "; " into one user message.
                     if (messages.Length > 0)

@@ -8,14 +8,11 @@ using System.Web.UI.WebControls;
 
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Database.GmCommon;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.ServerInfo;
-using Selnomex.Tara.BSInterface.SystemConnector;
-using Selnomex.Tara.BSInterface.Impersonate;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.SystemConnector;
 
 using Selnomex.Tara.Common;
-using Selnomex.Tara.TaraBusinessServices.Util;
 
 using Selnomex.Tara.TaraWeb.Code;
 

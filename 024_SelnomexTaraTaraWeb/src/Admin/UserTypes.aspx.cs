@@ -10,7 +10,6 @@ using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.TaraWeb.Code.HelperClasses;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 
 namespace Selnomex.Tara.TaraWeb.Admin

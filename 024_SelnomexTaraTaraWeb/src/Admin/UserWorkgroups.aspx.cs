@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.Common.Log;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;

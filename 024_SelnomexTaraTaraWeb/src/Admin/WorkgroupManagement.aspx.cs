@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.BSInterface.DTOs.SearchCriteria;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using log4net;
@@ -635,7 +634,7 @@ $(function() {{
 
         private bool CanGroupsBeAddedFromExternalSystems()
         {
-            return WebUtils.GetSysconList(_bsMgr, _loginContext, WebUtils.SysconMode.GROUP).Any(s => s.UsesExternalGroups);
+            return WebUtils.GetSysconList(_bsMgr, _loginContext, WebUtils.SysconMode.GROUP, false).Any(s => s.UsesExternalGroups);
         }
 
         private void BindWorkgroupDatagrid()
@@ -651,13 +650,13 @@ $(function() {{
 
             var wrapperTeams = MakeWrapperDataSource(taskgroups, typeof(WorkgroupDTOWrapper));
 
-            var bindingData = WebUtils.GenerateTreeDataSource(wrapper.Cast<WorkgroupDTOWrapper>(), new WorkgroupDTOWrapper[0], WorkgroupDTOWrapper.GetIDFunc, WorkgroupDTOWrapper.GetTextFunc, WorkgroupDTOWrapper.GetParentIDFunc, WorkgroupDTOWrapper.GetSortOrder, WorkgroupDTOWrapper.SetTreeDisplayTextFunc_DropDownList, traverseFromRootToLeaf: true, resetLevels: false, comparer: WorkgroupDTOWrapper.SortComparer);
+            var bindingData = WebUtils.GenerateTreeDataSource(wrapper.Cast<WorkgroupDTOWrapper>(), new WorkgroupDTOWrapper[0], WorkgroupDTOWrapper.GetIDFunc, WorkgroupDTOWrapper.GetTextFunc, WorkgroupDTOWrapper.GetParentIDFunc, WorkgroupDTOWrapper.GetSortOrder, WorkgroupDTOWrapper.SetTreeDisplayTextFunc_DropDownList, displayFullPath: true, showHidden: false, sortComparer: WorkgroupDTOWrapper.SortComparer);
             grd_workgroups.DataSource = bindingData;
             grd_workgroups.DataBind();
 
             if (AppManager.TaskGroupsForReviewEnabled(_loginContext))
             {
-                var teamBindingData = WebUtils.GenerateTreeDataSource(wrapperTeams.Cast<WorkgroupDTOWrapper>(), new WorkgroupDTOWrapper[0], WorkgroupDTOWrapper.GetIDFunc, WorkgroupDTOWrapper.GetTextFunc, WorkgroupDTOWrapper.GetParentIDFunc, WorkgroupDTOWrapper.GetSortOrder, WorkgroupDTOWrapper.SetTreeDisplayTextFunc_DropDownList, traverseFromRootToLeaf: true, resetLevels: false, comparer: WorkgroupDTOWrapper.SortComparer);
+                var teamBindingData = WebUtils.GenerateTreeDataSource(wrapperTeams.Cast<WorkgroupDTOWrapper>(), new WorkgroupDTOWrapper[0], WorkgroupDTOWrapper.GetIDFunc, WorkgroupDTOWrapper.GetTextFunc, WorkgroupDTOWrapper.GetParentIDFunc, WorkgroupDTOWrapper.GetSortOrder, WorkgroupDTOWrapper.SetTreeDisplayTextFunc_DropDownList, displayFullPath: true, showHidden: false, sortComparer: WorkgroupDTOWrapper.SortComparer);
                 grd_taskgroups.DataSource = teamBindingData;
                 grd_taskgroups.DataBind();
             }

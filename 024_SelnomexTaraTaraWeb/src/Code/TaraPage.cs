@@ -46,6 +46,16 @@ namespace Selnomex.Tara.TaraWeb.Code
         }
 
         /// <summary>
+        /// True when the session runs inside an external application's window (set at sign-in
+        /// from that application), where pages leave out the links that open other windows.
+        /// </summary>
+        public bool IsExternalUI()
+        {
+            object externalUI = Session[SessionUtils.SESS_EXTERNAL_UI];
+            return externalUI != null && Convert.ToBoolean(externalUI);
+        }
+
+        /// <summary>
         /// Where the page's Back goes; kept across postbacks.
         /// </summary>
         protected string ReturnPath

@@ -8,7 +8,7 @@ namespace Selnomex.Tara.TaraWeb.Code
     public class ViewerPluginContext 
     {
 
-        public enum PluginMode { REVIEW, RECONCILE };
+        public enum PluginMode { REVIEW, RECONCILE, DOCUMENT };
 
         private int _documentId;
         private int _reviewId;

@@ -4,10 +4,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Collections;
-using Selnomex.Tara.Legacy.GuiConstants;
-using Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Documents;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.BSInterface.Search.SearchQueryResults;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
 
 namespace Selnomex.Tara.TaraWeb.DiffView
@@ -28,7 +26,7 @@ namespace Selnomex.Tara.TaraWeb.DiffView
             // fails before the contents are fetched.
             _documentId = int.Parse(Request["documentid"]);
             // get the output tracked differences 
-            XmlElement root = _bsMgr.Methods.GetTableOfContents(_loginContext, _documentId, -1);
+            XmlElement root = _bsMgr.Documents.GetTableOfContents(_loginContext, _documentId, -1);
             ArrayList adsc = new ArrayList();
             // Only two levels are walked: top-level paragraphs, and paragraphs inside a section's
             // headerFooter children. Other section children, and paragraphs directly under a

@@ -11,8 +11,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
+using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.Common.DTOWrappers;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using Selnomex.Tara.TaraWeb.Code.TagBlock;

@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using Selnomex.Tara.BSInterface.DTOs;
 using ControlPanelCommon = Resources.ControlPanelCommon;
 using DistListCommon = Resources.DistListCommon;
-using Selnomex.Tara.Common.DTOWrappers;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 
 using Selnomex.Tara.Common;
@@ -116,7 +115,7 @@ namespace Selnomex.Tara.TaraWeb.DistributionLists
 				LinkButton lb = (LinkButton)e.Item.Cells[3].Controls[0];
 				// The list title is quoted for JavaScript so it cannot break out of the confirm
 				// call.
-				lb.Attributes["onclick"] = "return confirmRemove(" + Utils.QuoteForJavascript(DistListCommon.CustomResource3 + distributionListDTO.Title + "?", Utils.EncodeContentType.HtmlAllowBR) + ", this);";
+				lb.Attributes["onclick"] = "return confirmRemove(" + Utils.QuoteForJavascript(DistListCommon.CustomResource3 + distributionListDTO.Title + "?", Utils.EncodeContentType.PCDATA) + ", this);";
                 
 
 				HyperLink hplCopyEmail = (HyperLink)e.Item.FindControl("hplCopyEmail");

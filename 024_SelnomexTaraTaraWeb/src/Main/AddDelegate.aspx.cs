@@ -50,7 +50,7 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
         // Throws when reviewid is missing or not an integer, since there is no fallback.
         _reviewId = int.Parse(Request["reviewid"]);
         _review = _bsMgr.GetReview(_loginContext, _reviewId);
-        var currentParticipant = _bsMgr.GetParticipant(_loginContext, _reviewId, _loginContext.SubjectId);
+        var currentParticipant = _bsMgr.GetParticipant(_loginContext, _reviewId, _loginContext.SubjectId, false);
         // Inserts the name column at index 0, which shifts every fixed column index used later. It
         // runs on each load because dynamically added columns are not restored from view state.
         ConfigureParticipantTable(currentParticipant);
@@ -92,7 +92,7 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
         // participant are required.
         bool hasApprovePermission = this._bsMgr.HasRequiredPermission(_loginContext, "Workgroup", _loginContext.WorkgroupRole, "DELEGATOR");
 
-        var currentParticipant = _bsMgr.GetParticipant(_loginContext, _reviewId, _loginContext.SubjectId);
+        var currentParticipant = _bsMgr.GetParticipant(_loginContext, _reviewId, _loginContext.SubjectId, false);
         bool isManagerDelegator = currentParticipant.ManagerDelegator;
 
         return (hasApprovePermission && isManagerDelegator);
@@ -269,7 +269,7 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
                 // The participant id is placed in view state by the edit command; it is read only
                 // while the edit panel is visible.
                 int participantId = int.Parse(this.ViewState["participantIdForEdit"].ToString());
-                participantDTO = _bsMgr.GetParticipant(_loginContext, participantId);
+                participantDTO = _bsMgr.GetParticipant(_loginContext, participantId, false);
                 participantDTO.Description = this.txt_Description.Text.Trim();
                 _bsMgr.SaveParticipant(_loginContext, participantDTO);
                 TriggerParticipantsUpdatedEvent();
@@ -328,13 +328,13 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
             string deleteOrWarnMessage;
             if (disableDeleteMessage != null)
             {
-                deleteOrWarnMessage = "showAlert(" + Utils.QuoteForJavascript(disableDeleteMessage, Utils.EncodeContentType.Javascript) + "); return false; ";
+                deleteOrWarnMessage = "showAlert(" + Utils.QuoteForJavascript(disableDeleteMessage, Utils.EncodeContentType.None) + "); return false; ";
             }
             else
             {
                 // Other rows ask for confirmation first, using the participant's name in the
                 // prompt.
-                deleteOrWarnMessage = "return showConfirm(this, " + Utils.QuoteForJavascript(Resources.NewReview3.JavascriptMsg1 + participantDTO.FullName + "?", Utils.EncodeContentType.Javascript) + ");";
+                deleteOrWarnMessage = "return showConfirm(this, " + Utils.QuoteForJavascript(Resources.NewReview3.JavascriptMsg1 + participantDTO.FullName + "?", Utils.EncodeContentType.None) + ");";
             }
             ibtn_Delete.Attributes["onclick"] = deleteOrWarnMessage;
 
@@ -343,7 +343,7 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
                 string delegatedByText = _bsMgr.GetDelegatedByText(_loginContext, participantDTO.Dto.DelegatedBy);
                 // The delegator's text is quoted for use as an attribute, because it goes into the
                 // title attribute without surrounding quotes.
-                e.Item.Cells[0].Text = String.Format("{0} <a href=\"#\" title={1}>{2}</a>", e.Item.Cells[0].Text, Utils.QuoteForJavascript(delegatedByText, Utils.EncodeContentType.Attribute), this.GetLocalResourceObject("hpl_DelegatedDenotation.Text").ToString());
+                e.Item.Cells[0].Text = String.Format("{0} <a href=\"#\" title={1}>{2}</a>", e.Item.Cells[0].Text, Utils.QuoteForJavascript(delegatedByText, Utils.EncodeContentType.PCDATA), this.GetLocalResourceObject("hpl_DelegatedDenotation.Text").ToString());
             }
 
             // Descriptions that are null or only whitespace do not count as notes.
@@ -408,7 +408,7 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
         // DataKeys holds the participant id as a string.
         int participantId = int.Parse((String)grd_Participants.DataKeys[e.Item.ItemIndex]);
 
-        participantDTO = _bsMgr.GetParticipant(_loginContext, participantId);
+        participantDTO = _bsMgr.GetParticipant(_loginContext, participantId, false);
         if (participantDTO != null && participantDTO.ObjectId == participantId)
         {
             EndEdit();
@@ -438,7 +438,7 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
         Selnomex.Tara.BSInterface.DTOs.ParticipantDTO participantDTO;
         int participantId = int.Parse((String)grd_Participants.DataKeys[e.Item.ItemIndex]);
 
-        participantDTO = _bsMgr.GetParticipant(_loginContext, participantId);
+        participantDTO = _bsMgr.GetParticipant(_loginContext, participantId, false);
         if (participantDTO != null)
         {
             participantDTO.SubjectDTO = _bsMgr.GetSubject(_loginContext, participantDTO.SubjectId);

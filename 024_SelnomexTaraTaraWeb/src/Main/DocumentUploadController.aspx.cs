@@ -7,15 +7,14 @@ using ICSharpCode.SharpZipLib.Zip;
 using log4net;
 using Newtonsoft.Json;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.SystemConnector;
+using static Selnomex.Tara.BSInterface.SystemConnector;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
-using Selnomex.Tara.TaraWeb.Code.Logging;
+using static Selnomex.Tara.TaraWeb.Code.Logging;
 using Selnomex.Tara.TaraWeb.Code.Models.DocumentUpload;
-using SystemConnectorCommon;
 
 namespace Selnomex.Tara.TaraWeb.Main
 {
@@ -212,7 +211,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             uploadedReviewDto.DocumentDTO = context.BsMgr.GetDocument(context.LoginContext, documentId);
             lstReviewDocumentDto.Add(uploadedReviewDto);
 
-            var wrapperResult = TaraPage.MakeWrapperDataSource(context.AppMgr, context.LoginContext, lstReviewDocumentDto, typeof(ReviewDocumentDTOWrapper));
+            var wrapperResult = new WrapperDataSource(lstReviewDocumentDto, typeof(ReviewDocumentDTOWrapper), new DTOWrapperContext(context.LoginContext, context.AppMgr));
             bool configExternalDocTypeChangeAllow = context.BsMgr.IsPermittedByConfiguration(context.LoginContext, ObjectType.WORKGROUP, context.LoginContext.WorkgroupDTO.ObjectId, "AllowExtSourceDocTypeChange");
             var documents = ApplyExtraDocumentLogic(wrapperResult, configExternalDocTypeChangeAllow);
             return new DocumentUploadModel() { IsSuccess = true, DocumentId = documentId, Documents = documents };
@@ -541,6 +540,15 @@ namespace Selnomex.Tara.TaraWeb.Main
             return results;
         }
 
+
+        /// <summary>
+        /// The site's cross-site request forgery check on the current request; the page methods
+        /// are static and run without a page instance, so they check HttpContext.Current.
+        /// </summary>
+        private new static void PerformAntiCSRFValidation()
+        {
+            AppManager.GetInstance(HttpContext.Current.Application).AntiCSRFValidator.ValidateRequest(new HttpRequestWrapper(HttpContext.Current.Request));
+        }
 
         private static ErrorInfo HandleException(Exception ex) {
             var appMgr = AppManager.GetInstance(HttpContext.Current.Application);

@@ -9,7 +9,7 @@ using log4net;
 using Newtonsoft.Json;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.ReviewFlows;
+using static Selnomex.Tara.BSInterface.ReviewFlows;
 using Selnomex.Tara.SystemConnectorCommon;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
@@ -130,7 +130,7 @@ namespace Selnomex.Tara.TaraWeb.Main
         throw new TaraUserException(TaraUserExceptionCode.NoPermission, Resources.NewReview2.ExMsg1, Resources.NewReview2.ExMsg2 + this._loginContext.SubjectId);
       }
 
-      string localFileUploadValue = this._bsMgr.Configuration.GetConfiguration(this._loginContext, Configs.ObjectType.WORKGROUP, this._loginContext.WorkgroupDTO.ObjectId, "LocalFileUpload").StringParam1;
+      string localFileUploadValue = this._bsMgr.Configs.GetConfiguration(this._loginContext, Configs.ObjectType.WORKGROUP, this._loginContext.WorkgroupDTO.ObjectId, "LocalFileUpload").StringParam1;
       this.UserSyscon = this._bsMgr.SystemConnector.GetSystemConnectorDTO(_loginContext.SubjectExtSourceDTO.ExtSource);
       // The "LocalFileUpload" setting takes "local", "syscon" or "both"; any other value turns
       // both upload kinds off.
@@ -141,7 +141,7 @@ namespace Selnomex.Tara.TaraWeb.Main
       // dot as the decimal separator.
       hdnMaximumFileSizeLimit.Value = ConvertBytesToMegaBytes(_appMgr.getMaxRequestLength()).ToString(CultureInfo.InvariantCulture);
 
-      bool useAdvancedWordPrep = this._bsMgr.Configuration.IsPermittedByConfiguration(this._loginContext, Configs.ObjectType.WORKGROUP, this._loginContext.WorkgroupDTO.ObjectId, "UseAdvancedWordPrep");
+      bool useAdvancedWordPrep = this._bsMgr.Configs.IsPermittedByConfiguration(this._loginContext, Configs.ObjectType.WORKGROUP, this._loginContext.WorkgroupDTO.ObjectId, "UseAdvancedWordPrep");
       // The configuration can only switch advanced preparation on here; it never clears a checked
       // box.
       if (useAdvancedWordPrep)
@@ -410,7 +410,7 @@ namespace Selnomex.Tara.TaraWeb.Main
         EditDTO[] editDtos = this._bsMgr.Edits.ListEdits(this._loginContext, new ListEditDTO { ReviewId = this._reviewId, DocumentId = documentUploaderDocumentModel.DocumentId });
         // This workgroup setting is the same for every document but is read again on each pass of
         // the loop.
-        bool sourceDocTypeChangePermitted = _bsMgr.Configuration.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.WORKGROUP, _loginContext.WorkgroupDTO.ObjectId, "AllowExtSourceDocTypeChange");
+        bool sourceDocTypeChangePermitted = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.WORKGROUP, _loginContext.WorkgroupDTO.ObjectId, "AllowExtSourceDocTypeChange");
         bool sourceDocTypeChangeAllowed = string.IsNullOrEmpty(documentUploaderDocumentModel.ExtSource) || sourceDocTypeChangePermitted;
 
         documentUploaderDocumentModel.AllowChangeDocType =

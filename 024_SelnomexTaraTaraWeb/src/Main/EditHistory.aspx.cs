@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.AG;
 using Selnomex.Tara.BSInterface.DTOs;
 
 using Selnomex.Tara.TaraWeb.Code;

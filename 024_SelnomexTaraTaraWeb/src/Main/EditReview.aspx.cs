@@ -216,9 +216,9 @@ namespace Selnomex.Tara.TaraWeb.Main
         /// </summary>
         protected void EditReview_PreRender(object sender, EventArgs e)
         {
-            WebUtils.ProcessFooter(grd_Files);
-            WebUtils.ProcessFooter(grd_Participants);
-            WebUtils.ProcessFooter(grd_Phases);
+            WebUtils.ProcessFooter(grd_Files, null);
+            WebUtils.ProcessFooter(grd_Participants, null);
+            WebUtils.ProcessFooter(grd_Phases, null);
         }
 
 
@@ -369,7 +369,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             {
                 e.Item.Cells[0].Text = string.Format("{0} <a href=\"#\" title={1}>{2}</a>",
                                        e.Item.Cells[0].Text,
-                                       Utils.QuoteForJavascript(_bsMgr.GetDelegatedByText(_loginContext, f.Dto.DelegatedBy), Utils.EncodeContentType.HTML),
+                                       Utils.QuoteForJavascript(_bsMgr.GetDelegatedByText(_loginContext, f.Dto.DelegatedBy), Utils.EncodeContentType.PCDATA),
                                        GetLocalResourceObject("hpl_DelegatedDenotation.Text"));
             }
 
@@ -378,7 +378,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             {
                 e.Item.Cells[3].Text = string.Format("{0} (<a href=\"#\" title={1}>{2}</a>)",
                                                      e.Item.Cells[3].Text,
-                                                     Utils.QuoteForJavascript(GetLocalResourceObject("hpl_ManagerDelegatorDenotation.Title").ToString(), Utils.EncodeContentType.HTML),
+                                                     Utils.QuoteForJavascript(GetLocalResourceObject("hpl_ManagerDelegatorDenotation.Title").ToString(), Utils.EncodeContentType.PCDATA),
                                                      GetLocalResourceObject("hpl_ManagerDelegatorDenotation.Text"));
             }
             // The remaining steps only apply when the capacity column is shown.

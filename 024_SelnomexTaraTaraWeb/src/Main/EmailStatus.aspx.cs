@@ -5,16 +5,15 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.EmailQueues;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.Workgroups;
-using Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.EmailQueues;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Workgroups;
+using static Selnomex.Tara.BSInterface.Reviews;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using Selnomex.Tara.TaraWeb.Code.TagBlock;
-using Selnomex.Tara.TaraWeb.Resources;
 
 namespace Selnomex.Tara.TaraWeb.Main
 {
@@ -53,8 +52,8 @@ namespace Selnomex.Tara.TaraWeb.Main
 					!((Selnomex.Tara.BSInterface.Authorization.Methods) _bsMgr).HasRequiredPermission(_loginContext, "Workgroup", role, "WORKGROUPADMIN"))
 				{
 					throw new TaraUserException(TaraUserExceptionCode.InsufficientPrivilege,
-						Selnomex.Tara.TaraWeb.Resources.EmailStatus.ExMsg1, 
-						Selnomex.Tara.TaraWeb.Resources.EmailStatus.ExMsg2 + _loginContext.SubjectId + Selnomex.Tara.TaraWeb.Resources.EmailStatus.ExMsg3 + "WORKGROUPADMIN");
+						Resources.EmailStatus.ExMsg1, 
+						Resources.EmailStatus.ExMsg2 + _loginContext.SubjectId + Resources.EmailStatus.ExMsg3 + "WORKGROUPADMIN");
 
 				}
 			}
@@ -64,8 +63,8 @@ namespace Selnomex.Tara.TaraWeb.Main
 					!((Selnomex.Tara.BSInterface.Authorization.Methods) _bsMgr).HasRequiredPermission(_loginContext, "Workgroup", _loginContext.WorkgroupRole, "CREATEREVIEW"))
 				{
 					throw new TaraUserException(TaraUserExceptionCode.NotAuthorized,
-						Selnomex.Tara.TaraWeb.Resources.EmailStatus.ExMsg4, 
-						Selnomex.Tara.TaraWeb.Resources.EmailStatus.ExMsg5 + _loginContext.SubjectId);
+						Resources.EmailStatus.ExMsg4, 
+						Resources.EmailStatus.ExMsg5 + _loginContext.SubjectId);
 				}
 			}
 
@@ -107,7 +106,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
 			if (this._reviewId == 0)
 			{
-				headerText = Selnomex.Tara.TaraWeb.Resources.EmailStatus.CustomResource1;
+				headerText = Resources.EmailStatus.CustomResource1;
 				queueEntries = ((Selnomex.Tara.BSInterface.EmailQueues.Methods) _bsMgr).ListAdminEmailQueue(_loginContext);
 			}
 			else
@@ -115,7 +114,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 				var review = ((Selnomex.Tara.BSInterface.Reviews.Methods) _bsMgr).GetReview(_loginContext, this._reviewId);
 				// The review title is HTML-encoded because the header goes into a Literal without
 				// encoding.
-				headerText = Selnomex.Tara.TaraWeb.Resources.EmailStatus.CustomResource2 + "\"" + HttpUtility.HtmlEncode(review.Title) + "\"";
+				headerText = Resources.EmailStatus.CustomResource2 + "\"" + HttpUtility.HtmlEncode(review.Title) + "\"";
 				queueEntries = ((Selnomex.Tara.BSInterface.EmailQueues.Methods) _bsMgr).ListReviewEmailQueue(_loginContext, this._reviewId);
 			}
 
@@ -123,7 +122,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			// is shown as a number of hours, for example "... 48 ...".
 			var purgeConfig = ((Selnomex.Tara.BSInterface.Configs.Methods) _bsMgr).GetConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "QueuePurgeTime");
 			var purgeTimeHours = purgeConfig.IntParam1;
-			headerText += Selnomex.Tara.TaraWeb.Resources.EmailStatus.CustomResource3 + purgeTimeHours + Selnomex.Tara.TaraWeb.Resources.EmailStatus.CustomResource4;
+			headerText += Resources.EmailStatus.CustomResource3 + purgeTimeHours + Resources.EmailStatus.CustomResource4;
 
 			lit_Header.Text = headerText;
 			grd_Queue.DataSource = this.MakeWrapperDataSource(queueEntries, typeof(EmailQueueEntryDTOWrapper));

@@ -13,13 +13,13 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Participants;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.SystemSettings;
-using Selnomex.Tara.BSInterface.Workgroups;
+using static Selnomex.Tara.BSInterface.Participants;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.SystemSettings;
+using static Selnomex.Tara.BSInterface.Workgroups;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
@@ -106,8 +106,8 @@ namespace Selnomex.Tara.TaraWeb.Main
             _enterReviewInNewTab = _inboxAction.HasFlag(InboxCustomAction.EnterReviewInNewTab) || IsExternalUI();
 
             bool templateAllWorkgroups = false;
-            WorkgroupDTO[] ownerWorkgroups = _bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, RoleName.CreateReview, true);
-            WorkgroupDTO[] participantWorkgroups = _bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, RoleName.DoReview, true);
+            WorkgroupDTO[] ownerWorkgroups = _bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, "CREATEREVIEW", true);
+            WorkgroupDTO[] participantWorkgroups = _bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, "DOREVIEW", true);
             // When task groups are disabled, task-group workgroups are dropped from both lists. If
             // every workgroup is a task group, the original array is kept, because the replacement
             // happens only on a non-empty result.
@@ -164,9 +164,9 @@ namespace Selnomex.Tara.TaraWeb.Main
             }
             // The templates tab is shown to authors, monitors and workgroup admins in any
             // workgroup. This is independent of the owner and participant checks above.
-            _tabItemTemplates.Visible = (_bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, RoleName.Author, true).Any() ||
-                                                  _bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, RoleName.Monitor, true).Any() ||
-                                                  _bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, RoleName.WorkgroupAdmin, true).Any());
+            _tabItemTemplates.Visible = (_bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, "AUTHOR", true).Any() ||
+                                                  _bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, "MONITOR", true).Any() ||
+                                                  _bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, "WORKGROUPADMIN", true).Any());
             _isTabletModeAllowed = _appMgr.IsTabletModeAllowed(_loginContext);
             // If not a postback, load any origination/user-default settings in...
             if (!IsPostBack)
@@ -200,7 +200,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                     // optional parsers used elsewhere.
                     _ownerMode = bool.Parse(Request["ownermode"]);
                 }
-                else if (_bsMgr.HasRequiredPermission(_loginContext, "Workgroup", _loginContext.WorkgroupRole, RoleName.CreateReview))
+                else if (_bsMgr.HasRequiredPermission(_loginContext, "Workgroup", _loginContext.WorkgroupRole, "CREATEREVIEW"))
                 {
                     // If no mode was passed in, we try to default to owner mode.
                     // If you can create reviews, and previously have
@@ -1324,7 +1324,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                 {
                     if (participant.ReviewDTO.Status == StatusCodes.STATUS_REVIEW_NOT_STARTED && participant.ReviewDTO.ParentReviewId != -1)
                         continue;
-                    if (bsMgr.HasTakeControlOfReviewRight(loginContext, participant.ReviewId) || bsMgr.HasParticipantRight(loginContext, participant.ReviewId, loginContext.SubjectId, 0, RoleName.DoReview))
+                    if (bsMgr.HasTakeControlOfReviewRight(loginContext, participant.ReviewId) || bsMgr.HasParticipantRight(loginContext, participant.ReviewId, loginContext.SubjectId, 0, "DOREVIEW"))
                     {
                         reviews.Add(participant.ReviewId);
                         participantsFound.Add(participant);

@@ -1,4 +1,3 @@
-using BSFactory;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.TaraWeb.Code;
@@ -8,7 +7,7 @@ using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Globalization;
-using Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.ServerInfo;
 
 
 namespace Selnomex.Tara.TaraWeb.Main
@@ -118,7 +117,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             // review creation outside of taskgroups? 
             // then disable the New Review options
 			if(_appMgr.TaskGroupsForReviewEnabled(_loginContext) && !_loginContext.WorkgroupDTO.IsTaskgroup &&
-                _bsMgr.IsPermittedByConfiguration(_loginContext, BSInterface.Configs.ObjectType.WORKGROUP, 1, "CreateReviewOnlyInTaskgroups"))
+                _bsMgr.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.WORKGROUP, 1, "CreateReviewOnlyInTaskgroups"))
 			{
 				// Hide the New Review menu options
 				li_NewReview.Visible = false;

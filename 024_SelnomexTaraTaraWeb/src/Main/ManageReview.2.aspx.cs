@@ -11,14 +11,14 @@ using Selnomex.Tara.Common ;
 using Selnomex.Tara.BSInterface.DTOs ;
 using Selnomex.Tara.TaraWeb.Code ;
 using Selnomex.Tara.TaraWeb.Code.ReviewFlow;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.TaraWeb.CommonControls;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using static System.FormattableString;
-using Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Documents;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.BSInterface.EmailQueues;
+using static Selnomex.Tara.BSInterface.EmailQueues;
 
 namespace Selnomex.Tara.TaraWeb.Main
 {

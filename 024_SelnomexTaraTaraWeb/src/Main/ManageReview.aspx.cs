@@ -15,13 +15,11 @@ using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.TaraWeb.ExternalUI;
+using static Selnomex.Tara.BSInterface.Configs;
 
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.BSInterface.LicenseFiles;
-using Selnomex.Tara.BSInterface.ReportSchedules;
+using static Selnomex.Tara.BSInterface.LicenseFiles;
 
 namespace Selnomex.Tara.TaraWeb.Main
 {
@@ -443,7 +441,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             }
 
             var wr = (ReviewDTOWrapper) e.Item.DataItem;
-            var participantDto = _bsMgr.GetParticipant(_loginContext, wr.Dto.ObjectId, _loginContext.SubjectId);
+            var participantDto = _bsMgr.GetParticipant(_loginContext, wr.Dto.ObjectId, _loginContext.SubjectId, false);
             bool isParentDeleted = false;
 
             // A ParentReviewId of -1 means the phase has no parent. Otherwise a deleted parent
@@ -586,7 +584,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			bool isMonitor = _bsMgr.IsWorkgroupMonitor(_loginContext);
 			bool canTakeControlOfReview = _bsMgr.HasTakeControlOfReviewRight(_loginContext, _reviewId);
 			bool canEnterReview = _bsMgr.HasParticipantRight(_loginContext, _reviewId, _loginContext.SubjectId, 0, "DOREVIEW");
-            bool canEnterTemplate = reviewDto.ReviewType == "Template" && _bsMgr.CanEnterReview(_loginContext, _reviewId);
+            bool canEnterTemplate = reviewDto.ReviewType == "Template" && _bsMgr.CanEnterReview(_loginContext, reviewDto);
             bool isDisableReviewEdit = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "DisableReviewEdit");
             bool isOwner = _bsMgr.IsReviewOwner(_loginContext, _reviewId, _loginContext.SubjectId);
 
@@ -684,7 +682,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 				lit_StartDate.Text += Resources.ManageReview.CustomResource6 + _appMgr.FormatDateForDisplay(_loginContext, reviewDto.StartDate, true) + "; " + Resources.ManageReview.CustomResource3 + _appMgr.FormatDateForDisplay(_loginContext, reviewDto.EndDate, true);
 			}
 
-			ReviewFlow.IReviewFlowUi flow = AppManager.GetReviewFlow(reviewDto.ReviewFlow);
+			Code.ReviewFlow.IReviewFlowUi flow = AppManager.GetReviewFlow(reviewDto.ReviewFlow);
 
             if(!isOffline) 
 			{
@@ -773,7 +771,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			ctl_DocumentSummary.BindData(displayedDocs, docStats);
             ctl_DocumentSummary.ShowCommentStats(AppManager.GetReviewFlow(reviewDto.ReviewFlow).ManageReview.ShowCommentsInfo);
 
-            var currLoggedInParticipant = _bsMgr.GetParticipant(_loginContext, _reviewId, _loginContext.SubjectId);
+            var currLoggedInParticipant = _bsMgr.GetParticipant(_loginContext, _reviewId, _loginContext.SubjectId, false);
             pnl_PhaseSummary.Visible                = flow.IsMultiphase;
 
             // my participants - for participant summary
@@ -1046,13 +1044,13 @@ namespace Selnomex.Tara.TaraWeb.Main
             {
                 if (!_bsMgr.IsSysAdmin(_loginContext)) // Not SysAdmin
                 {
-                    plc_EnterTemplateButton.Visible = _bsMgr.CanEnterReview(_loginContext, _reviewId);
+                    plc_EnterTemplateButton.Visible = _bsMgr.CanEnterReview(_loginContext, reviewDto);
                 }
                 else // is SysAdmin
                 {
                     // && binds tighter than ||, so the owner always qualifies. Other system admins
                     // need both the enter right and EnterAnyReview.
-                    plc_EnterTemplateButton.Visible = _loginContext.SubjectId == reviewDto.OwnerId || _bsMgr.CanEnterReview(_loginContext, _reviewId) && _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnterAnyReview");
+                    plc_EnterTemplateButton.Visible = _loginContext.SubjectId == reviewDto.OwnerId || _bsMgr.CanEnterReview(_loginContext, reviewDto) && _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnterAnyReview");
                 }
             }
 			// Templates are entered with participant id 0, without a participant record.
@@ -1248,7 +1246,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                 return _bsMgr.IsAuthorForWorkgroup(_loginContext, _loginContext.WorkgroupId) && createSubReviewLinkVisibility;
             }
 
-            var workgroupMembers = _bsMgr.ListWorkgroupMembers(_loginContext, _loginContext.WorkgroupId);
+            var workgroupMembers = _bsMgr.ListWorkgroupMembers(_loginContext, _loginContext.WorkgroupId, false);
 
             if (workgroupMembers.Any(x => x.SubjectId == _loginContext.SubjectId))
             {
@@ -1517,7 +1515,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
         private bool CanEnterReview(ReviewDTO reviewDto, ParticipantDTO participant)
         {
-            ReviewFlow.IReviewFlowUi flow = AppManager.GetReviewFlow(reviewDto.ReviewFlow);
+            Code.ReviewFlow.IReviewFlowUi flow = AppManager.GetReviewFlow(reviewDto.ReviewFlow);
             // Status T is enterable only when the flow allows entering completed reviews. The flow
             // and the back end must then both agree.
             if (reviewDto.Status == "T" && !flow.AllowEnterCompletedReview)

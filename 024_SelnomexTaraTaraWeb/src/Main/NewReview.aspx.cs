@@ -15,7 +15,7 @@ using System.Web.UI.WebControls;
 using System.Xml.Linq;
 using log4net;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.ReviewFlow;
 using Selnomex.Tara.Common;
@@ -99,7 +99,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
 		public NewReview()
 		{
-			CanCreateReviewOnlyInTaskgroups = new Lazy<bool>(() => _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, ConfigurationKey.CreateReviewOnlyInTaskgroups));
+			CanCreateReviewOnlyInTaskgroups = new Lazy<bool>(() => _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, CONFIG_CREATE_REVIEW_ONLY_IN_TASKGROUPS));
 			IsTaskGroupsForReviewEnabled = new Lazy<bool>(() => _appMgr.TaskGroupsForReviewEnabled(_loginContext));
 		}
 
@@ -132,7 +132,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 					_loginContext.WorkgroupRole + Resources.NewReview.ExMsg4 + _loginContext.WorkgroupId);
 			}
 
-			if (!bManagingReview && !_bsMgr.HasRequiredPermission(_loginContext, PermissionObjectType.Workgroup, _loginContext.WorkgroupRole, PermissionSet.CREATEREVIEW))
+			if (!bManagingReview && !_bsMgr.HasRequiredPermission(_loginContext, "Workgroup", _loginContext.WorkgroupRole, "CREATEREVIEW"))
 			{
 				throw new TaraUserException(TaraUserExceptionCode.DENY_EDIT,
 					Resources.NewReview.ExMsg1,
@@ -149,7 +149,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
 			if (_isNew)
 			{
-				bool disableReviewEdit = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, _loginContext.WorkgroupId, ConfigurationKey.DisableReviewEdit);
+				bool disableReviewEdit = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, _loginContext.WorkgroupId, ConfigDisableReviewEdit);
 
 				string workgroupErrorMessage = _isTemplate ? Resources.NewReview.DisableEditTemplateOnWorkgroup : Resources.NewReview.DisableEditReviewOnWorkgroup;
 			    ValidateReviewEditingOnLoad(disableReviewEdit, workgroupErrorMessage,
@@ -158,7 +158,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			else
 			{
 			    bool disableReviewEditOnReviewType = _bsMgr.IsPermittedByConfiguration(_loginContext,
-			        ObjectType.REVIEW, _reviewId, ConfigurationKey.DisableReviewEdit);
+			        ObjectType.REVIEW, _reviewId, ConfigDisableReviewEdit);
 
 			    ValidateReviewEditingOnLoad(disableReviewEditOnReviewType,
 			        Resources.NewReview.DisableEditReviewOnReviewType,
@@ -306,7 +306,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 				UpdateReviewTypesDropDown(ancestorReviewTypeDtoWrappers, reviewTypeId);
 			}
 
-			bool isDisableReviewTypesConfigured = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, _loginContext.WorkgroupId, ConfigurationKey.DisableReviewTypes);
+			bool isDisableReviewTypesConfigured = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, _loginContext.WorkgroupId, CONFIG_DISABLE_REVIEW_TYPES);
 			tr_ReviewType.Visible = !isDisableReviewTypesConfigured;
 
             if (_extendDeadline)
@@ -386,7 +386,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 				workgroupId = _reviewDto.WorkgroupId;
 			}
 
-			ConfigDTO defaultReviewTypeConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, workgroupId, ConfigurationKey.DefaultReviewType);
+			ConfigDTO defaultReviewTypeConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, workgroupId, CONFIG_DEFAULT_REVIEW_TYPE);
 			if (defaultReviewTypeConfig != null)
 			{
 				string defaultReviewType = (defaultReviewTypeConfig.StringParam1 ?? string.Empty).Trim();
@@ -474,7 +474,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			if (_isNew || (_mode == WizardMode.Mode.SUBREVIEWWIZARD))
 			{
 			    //for sub-review, this should be MEMBER role should be able to create a sub-review as long as the parent review is MEMBER role and above.
-				WorkgroupDTO[] wgs = _bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, PermissionSet.CREATEREVIEW, true, true, false);
+				WorkgroupDTO[] wgs = _bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, "CREATEREVIEW", true, true, false);
 				
 				ArrayList sortedList = new ArrayList();
 				if (IsTaskGroupsForReviewEnabled.Value && CanCreateReviewOnlyInTaskgroups.Value)
@@ -519,9 +519,9 @@ namespace Selnomex.Tara.TaraWeb.Main
 						WorkgroupDTOWrapper.GetParentIDFunc,
 						WorkgroupDTOWrapper.GetSortOrder,
 						WorkgroupDTOWrapper.SetTreeDisplayTextFunc_DropDownList,
-                        isMultiParent: false,
-						sorted: true,
-						sortingWrapperComparer: WorkgroupDTOWrapper.SortComparer);
+                        false,
+						true,
+						WorkgroupDTOWrapper.SortComparer);
 
 
 				cbo_Workgroups.DataSource = fullWorkgroupWrappers;
@@ -629,7 +629,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 				return;
 			}
 
-			bool disableReviewEdit = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEWTYPE, Convert.ToInt32(ddl_ReviewTypeId.SelectedValue), ConfigurationKey.DisableReviewEdit);
+			bool disableReviewEdit = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEWTYPE, Convert.ToInt32(ddl_ReviewTypeId.SelectedValue), ConfigDisableReviewEdit);
 			string erroMessage = Resources.NewReview.DisableEditReviewOnReviewType;
 			var canCreateReviewForReviewType = CanCreateReviewForReviewType(disableReviewEdit);
 
@@ -660,7 +660,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
 				    if (_isNew || (_mode == WizardMode.Mode.SUBREVIEWWIZARD)) //for sub-review, need to set the independence value if not owner is able to change the independence value
 				    {
-                        ConfigDTO defaultIndependentConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, int.Parse(cbo_Workgroups.SelectedValue), ConfigurationKey.DefaultIndependent);
+                        ConfigDTO defaultIndependentConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, int.Parse(cbo_Workgroups.SelectedValue), CONFIG_DEFAULT_INDEPENDENT);
 
 					    string independence = defaultIndependentConfig != null ? defaultIndependentConfig.StringParam1 : NOPHASE;
 					    _reviewDto.Independent = independence == "1";
@@ -826,12 +826,12 @@ namespace Selnomex.Tara.TaraWeb.Main
 				if (reviewType > 0)
 				{
 					//Get the estimated Review end date based on the default review duration
-					defaultReviewDuration = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEWTYPE, reviewType, ConfigurationKey.DefaultReviewDuration);
+					defaultReviewDuration = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEWTYPE, reviewType, CONFIG_DEFAULT_REVIEW_DURATION);
 				}
 				else
 				{
 					//Get the estimated Review end date based on the default review duration
-					defaultReviewDuration = _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, reviewDTO != null ? reviewDTO.WorkgroupId : int.Parse(cbo_Workgroups.SelectedValue), ConfigurationKey.DefaultReviewDuration);
+					defaultReviewDuration = _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, reviewDTO != null ? reviewDTO.WorkgroupId : int.Parse(cbo_Workgroups.SelectedValue), CONFIG_DEFAULT_REVIEW_DURATION);
 				}
 
 				durationdays = defaultReviewDuration != null ? defaultReviewDuration.IntParam1 : 1;
@@ -950,7 +950,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			IEnumerable<XElement> templates = new List<XElement>();
 			try
 			{
-				ConfigDTO config = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEWTYPE, reviewTypeId, ConfigurationKey.ReviewTemplate);
+				ConfigDTO config = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEWTYPE, reviewTypeId, CONFIG_REVIEW_TEMPLATE);
 				XDocument templateXml = XDocument.Parse(config.TextParam1);
 				templates =
 					from t in templateXml.Descendants("template")
@@ -1083,7 +1083,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
 		private void SaveOwner(int reviewId)
 		{
-			ConfigDTO config = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, reviewId, ConfigurationKey.OwnerDefaultRole);
+			ConfigDTO config = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, reviewId, CONFIG_OWNER_DEFAULT_ROLE);
 			ParticipantDTO participant = new ParticipantDTO
 			{
 				ReviewId = reviewId,
@@ -1176,7 +1176,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 				{
 				    // Check this subject has been specified in the template and if so save it as a participant with the correct role
                     //No need to check against owner as it was saved above
-                    if (distList.SubjectId !=  _loginContext.SubjectId && !_appMgr.PermissionSets.GetReviewRole(distList.Role).ContainsFlag(PermissionSet.CREATEREVIEW))
+                    if (distList.SubjectId !=  _loginContext.SubjectId && !_appMgr.PermissionSets.GetReviewRole(distList.Role).ContainsFlag("CREATEREVIEW"))
 				    {
 				        if (_validRoles == null)
 				        {
@@ -1191,7 +1191,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 				        continue;
 				    }
 
-				    if (_appMgr.PermissionSets.GetReviewRole(distList.Role).ContainsFlag(PermissionSet.CONTRIBUTE))
+				    if (_appMgr.PermissionSets.GetReviewRole(distList.Role).ContainsFlag("CONTRIBUTE"))
 				    {
 				        hasReviewer = true;
 				    }
@@ -1267,22 +1267,22 @@ namespace Selnomex.Tara.TaraWeb.Main
 			SettingsDTO settings = new SettingsDTO();
 			ConfigDTO config = new ConfigDTO();
 			string entryName = (string)xmlSetting.Attribute("entryname");
-			if (entryName.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AllowProposedChange.ToLower(CultureInfo.InvariantCulture) ||
-				entryName.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AllowOffline.ToLower(CultureInfo.InvariantCulture) ||
-				entryName.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AllowDownload.ToLower(CultureInfo.InvariantCulture) ||
-				entryName.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AutoDelete.ToLower(CultureInfo.InvariantCulture) ||
-				entryName.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.DisallowDelegate.ToLower(CultureInfo.InvariantCulture) ||
-				entryName.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AllowSubReviews.ToLower(CultureInfo.InvariantCulture) ||
+			if (entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_ALLOW_PROPOSED_CHANGE.ToLower(CultureInfo.InvariantCulture) ||
+				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_ALLOW_OFFLINE.ToLower(CultureInfo.InvariantCulture) ||
+				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_ALLOW_DOWNLOAD.ToLower(CultureInfo.InvariantCulture) ||
+				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_AUTO_DELETE.ToLower(CultureInfo.InvariantCulture) ||
+				entryName.ToLower(CultureInfo.InvariantCulture) == ConfigDisallowDelegate.ToLower(CultureInfo.InvariantCulture) ||
+				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_ALLOW_SUB_REVIEWS.ToLower(CultureInfo.InvariantCulture) ||
 
 				//kludge to make the AllowSubReviews config KIP 25708
-				entryName.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AutoProgressReviewersComplete.ToLower(CultureInfo.InvariantCulture) ||
-				entryName.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.MandatoryCategorization.ToLower(CultureInfo.InvariantCulture) ||
-				entryName.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.TransferComments.ToLower(CultureInfo.InvariantCulture) ||
-				entryName.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AutoProgressDueDate.ToLower(CultureInfo.InvariantCulture) ||
+				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_AUTO_PROGRESS_REVIEWERS_COMPLETE.ToLower(CultureInfo.InvariantCulture) ||
+				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_REVIEW_MANDATORY_CATEGORIZATION.ToLower(CultureInfo.InvariantCulture) ||
+				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_TRANSFER_COMMENTS.ToLower(CultureInfo.InvariantCulture) ||
+				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_AUTO_PROGRESS_DUE_DATE.ToLower(CultureInfo.InvariantCulture) ||
 
 				//#12697 Content creators should be able to disable sub reviews
 				//#14542 Change in default behaviour to Team Leader being able to disable sub-reviews if overriden in template
-				entryName.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AllowSubReviews.ToLower(CultureInfo.InvariantCulture)) 
+				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_ALLOW_SUB_REVIEWS.ToLower(CultureInfo.InvariantCulture)) 
 			{
 				config.RefObjectType = ObjectType.REVIEW.ToString();
 				config.RefObjectId = reviewid;
@@ -1340,21 +1340,21 @@ namespace Selnomex.Tara.TaraWeb.Main
 		protected void GetAndSaveSettingsFromTemplate(IEnumerable<XElement> templates, IDictionary<string, int> phaseAndReviewIds)
 		{
 			bool delegationLicense = _bsMgr.IsSimpleDelegationFeatureLicensedForCurrentUser(_loginContext);
-			ConfigDTO autoDeleteConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, 1, ConfigurationKey.AutoDeleteDays);
+			ConfigDTO autoDeleteConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, 1, CONFIG_AUTO_DELETE_DAYS);
 			int autoDeleteDays = (autoDeleteConfig != null ? autoDeleteConfig.IntParam1 : -1);
 			foreach (KeyValuePair<string, int> phase in phaseAndReviewIds)
 			{
-				ConfigDTO defaultEmailOptions = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, ConfigurationKey.SendSystemEmails);
-				ConfigDTO allowOfflineOptions = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, ConfigurationKey.AllowOffline);
-				ConfigDTO allowDownloadOptions = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, ConfigurationKey.AllowDownload);
-				ConfigDTO allowProposedOptions = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, ConfigurationKey.AllowProposedChange);
+				ConfigDTO defaultEmailOptions = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, CONFIG_SEND_SYSTEM_EMAILS);
+				ConfigDTO allowOfflineOptions = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, CONFIG_ALLOW_OFFLINE);
+				ConfigDTO allowDownloadOptions = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, CONFIG_ALLOW_DOWNLOAD);
+				ConfigDTO allowProposedOptions = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, CONFIG_ALLOW_PROPOSED_CHANGE);
 
-				ConfigDTO autoDeleteOptions = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, ConfigurationKey.AutoDelete);
-				ConfigDTO autoProgressOptions = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, ConfigurationKey.AutoProgressDueDate);
-				ConfigDTO reviewerComplete = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, ConfigurationKey.AutoProgressReviewersComplete);
-				ConfigDTO transferComment = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, ConfigurationKey.TransferComments);
-				ConfigDTO mandatoryCategorization = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, ConfigurationKey.MandatoryCategorization);
-				ConfigDTO allowSubReviews = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, ConfigurationKey.AllowSubReviews);
+				ConfigDTO autoDeleteOptions = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, CONFIG_AUTO_DELETE);
+				ConfigDTO autoProgressOptions = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, CONFIG_AUTO_PROGRESS_DUE_DATE);
+				ConfigDTO reviewerComplete = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, CONFIG_AUTO_PROGRESS_REVIEWERS_COMPLETE);
+				ConfigDTO transferComment = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, CONFIG_TRANSFER_COMMENTS);
+				ConfigDTO mandatoryCategorization = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, CONFIG_REVIEW_MANDATORY_CATEGORIZATION);
+				ConfigDTO allowSubReviews = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, phase.Value, CONFIG_ALLOW_SUB_REVIEWS);
 
 				IEnumerable<XElement> settings = GetSettingsFromTemplate(templates, phase.Key);
 
@@ -1366,47 +1366,47 @@ namespace Selnomex.Tara.TaraWeb.Main
 
 				foreach (XElement xmlSetting in settings)
 				{
-					if ((defaultEmail || (!defaultEmailOptions.AllowChange)) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.EmailOptions.ToLower(CultureInfo.InvariantCulture)))
+					if ((defaultEmail || (!defaultEmailOptions.AllowChange)) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == "EmailOptions".ToLower(CultureInfo.InvariantCulture)))
 					{
 						continue; //cannot do anything
 					}
-					else if ((!allowOfflineOptions.AllowChange) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AllowOffline.ToLower(CultureInfo.InvariantCulture)))
+					else if ((!allowOfflineOptions.AllowChange) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == CONFIG_ALLOW_OFFLINE.ToLower(CultureInfo.InvariantCulture)))
 					{
 						continue; //cannot do anything
 					}
-					else if ((!allowDownloadOptions.AllowChange) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AllowDownload.ToLower(CultureInfo.InvariantCulture)))
+					else if ((!allowDownloadOptions.AllowChange) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == CONFIG_ALLOW_DOWNLOAD.ToLower(CultureInfo.InvariantCulture)))
 					{
 						continue; //cannot do anything
 					}
-					else if ((!allowProposedOptions.AllowChange) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AllowProposedChange.ToLower(CultureInfo.InvariantCulture)))
+					else if ((!allowProposedOptions.AllowChange) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == CONFIG_ALLOW_PROPOSED_CHANGE.ToLower(CultureInfo.InvariantCulture)))
 					{
 						continue; //cannot do anything
 					}
-					else if (((!autoDeleteOptions.AllowChange) || (autoDeleteDays == -1)) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AutoDelete.ToLower(CultureInfo.InvariantCulture)))
+					else if (((!autoDeleteOptions.AllowChange) || (autoDeleteDays == -1)) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == CONFIG_AUTO_DELETE.ToLower(CultureInfo.InvariantCulture)))
 					{
 						continue; //cannot do anything
 					}
-					else if ((!autoProgressOptions.AllowChange) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AutoProgressDueDate.ToLower(CultureInfo.InvariantCulture)))
+					else if ((!autoProgressOptions.AllowChange) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == CONFIG_AUTO_PROGRESS_DUE_DATE.ToLower(CultureInfo.InvariantCulture)))
 					{
 						continue; //cannot do anything
 					}
-					else if ((!reviewerComplete.AllowChange) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AutoProgressReviewersComplete.ToLower(CultureInfo.InvariantCulture)))
+					else if ((!reviewerComplete.AllowChange) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == CONFIG_AUTO_PROGRESS_REVIEWERS_COMPLETE.ToLower(CultureInfo.InvariantCulture)))
 					{
 						continue; //cannot do anything
 					}
-					else if ((!transferComment.AllowChange) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.TransferComments.ToLower(CultureInfo.InvariantCulture)))
+					else if ((!transferComment.AllowChange) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == CONFIG_TRANSFER_COMMENTS.ToLower(CultureInfo.InvariantCulture)))
 					{
 						continue; //cannot do anything
 					}
-					else if (!mandatoryCategorization.AllowChange && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.MandatoryCategorization.ToLower(CultureInfo.InvariantCulture)))
+					else if (!mandatoryCategorization.AllowChange && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == CONFIG_REVIEW_MANDATORY_CATEGORIZATION.ToLower(CultureInfo.InvariantCulture)))
 					{
 						continue; //cannot do anything
 					}
-					else if ((!allowSubReviews.AllowChange) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.AllowSubReviews.ToLower(CultureInfo.InvariantCulture)))
+					else if ((!allowSubReviews.AllowChange) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == CONFIG_ALLOW_SUB_REVIEWS.ToLower(CultureInfo.InvariantCulture)))
 					{
 						continue; //cannot do anything
 					}
-					else if ((!delegationLicense) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == ConfigurationKey.DisallowDelegate.ToLower(CultureInfo.InvariantCulture)) && (!delegationLicense))
+					else if ((!delegationLicense) && (xmlSetting.Attribute("entryname").Value.ToLower(CultureInfo.InvariantCulture) == ConfigDisallowDelegate.ToLower(CultureInfo.InvariantCulture)) && (!delegationLicense))
 					{
 						continue; //cannot do anything
 					}
@@ -1497,7 +1497,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
 		protected string GetReviewFromTemplate(IEnumerable<XElement> templates, string phaseNumber)
 		{
-			ConfigDTO isIndependentConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, ConfigurationKey.DefaultIndependent);
+			ConfigDTO isIndependentConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, CONFIG_DEFAULT_INDEPENDENT);
 			string isIndependent = isIndependentConfig != null ? isIndependentConfig.StringParam1 : NOPHASE;
 			try
 			{
@@ -1532,7 +1532,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			string reviewTemplateType = String.Empty;
 			try
 			{
-				ConfigDTO config = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEWTYPE, reviewTypeId, ConfigurationKey.ReviewTemplate);
+				ConfigDTO config = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEWTYPE, reviewTypeId, CONFIG_REVIEW_TEMPLATE);
 				if (config == null)
 				{
 					return "";
@@ -1599,9 +1599,9 @@ namespace Selnomex.Tara.TaraWeb.Main
 	            rt => (string) null,
 	            ReviewTypeDTOWrapper.GetSortOrder,
 	            ReviewTypeDTOWrapper.SetTreeDisplayTextFunc,
-	            isMultiParent: false,
-	            sorted: true,
-	            sortingWrapperComparer: ReviewTypeDTOWrapper.SortComparer);
+	            false,
+	            true,
+	            ReviewTypeDTOWrapper.SortComparer);
             
 	        return generatedDataSource;
 	    }
@@ -1610,7 +1610,7 @@ namespace Selnomex.Tara.TaraWeb.Main
         {
             if (reviewTypeDtos.Any())
             {
-                reviewTypeDtos.RemoveAll(x => x.ReviewFlow != ReviewFlowManager.ReviewFlowStandard);
+                reviewTypeDtos.RemoveAll(x => x.ReviewFlow != ReviewFlows.Constants.Standard);
             }
         }
 

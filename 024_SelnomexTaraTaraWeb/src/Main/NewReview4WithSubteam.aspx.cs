@@ -9,21 +9,20 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Newtonsoft.Json;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.SystemSettings;
+using static Selnomex.Tara.BSInterface.SystemSettings;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using Selnomex.Tara.TaraWeb.Code.ReviewFlow;
 using Selnomex.Tara.TaraWeb.CommonControls;
-using Selnomex.Tara.TaraWeb.WebService;
 using static Selnomex.Tara.BSInterface.Documents;
 using static Selnomex.Tara.BSInterface.Participants;
 using static Selnomex.Tara.TaraWeb.Code.DTOWrappers.ParticipantDTOWrapper;
 using Resources;
-using Selnomex.Tara.BSInterface.ReviewMetrics;
+using static Selnomex.Tara.BSInterface.ReviewMetrics;
 using static Selnomex.Tara.TaraWeb.Code.WizardMode;
 
 namespace Selnomex.Tara.TaraWeb.Main
@@ -219,7 +218,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             ReviewDTO review = _bsMgr.ReviewMethods().GetReview(_loginContext, _reviewId);
             IReviewOptions reviewFlowOptions = _appMgr.GetReviewFlow(review.ReviewFlow).ReviewOptions;
             SetCannotProgressToNextPhaseMessageVisibility();
-            DocumentDTO[] docs = _bsMgr.DocumentMethods().ListDocuments(_loginContext, _reviewId, includeLatestVersion: true, includeIcon: true);
+            DocumentDTO[] docs = _bsMgr.DocumentMethods().ListDocuments(_loginContext, _reviewId, true, true);
             SetZonePanelVisibility(docs, reviewFlowOptions);
             // This is true only for a system administrator who is not a participant in this
             // review. Such a user gets no extension metrics tab.
@@ -377,7 +376,7 @@ namespace Selnomex.Tara.TaraWeb.Main
         private void SetupMetricsTab(IReviewOptions reviewFlowOptions)
         {
             enableMetrics = true;
-            TabStripCtrl.TabItem metricsTab = new TabStripCtrl.TabItem(TAB_METRICS_OPTION, _TaraWebExtDTO.buttonCaption, toolTip: null, visibility: true, enabled: true, onClientClick: _javascript);
+            TabStripCtrl.TabItem metricsTab = new TabStripCtrl.TabItem(TAB_METRICS_OPTION, _TaraWebExtDTO.buttonCaption, null, true, true, _javascript);
             if (reviewFlowOptions.ShowMetricsTab)
             {
                 this._tabItems.Add(metricsTab);
@@ -428,7 +427,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             if (_defaultIndependentConfig.AllowChange)
             {
                 _javascript = "return validateDocLink(this, " + Utils.QuoteForJavascript(javamsg2) + ") && confirmSaveChangesBeforeAction(this, " + Utils.QuoteForJavascript(javamsg) + ");";
-                TabStripCtrl.TabItem subteamTab = new TabStripCtrl.TabItem(TAB_SUBTEAMS_OPTION, Resources.NewReview4WithSubReview.Subteams, toolTip: null, visibility: true, enabled: true, onClientClick: _javascript);
+                TabStripCtrl.TabItem subteamTab = new TabStripCtrl.TabItem(TAB_SUBTEAMS_OPTION, Resources.NewReview4WithSubReview.Subteams, null, true, true, _javascript);
                 if (reviewFlowOptions.ShowSubteamsTab)
                 {
                     this._tabItems.Add(subteamTab);
@@ -439,14 +438,14 @@ namespace Selnomex.Tara.TaraWeb.Main
         private void SetupReviewEmailTab(string javamsg2, string javamsg)
         {
             _javascript = "return validateDocLink(this, " + Utils.QuoteForJavascript(javamsg2) + ") && confirmSaveChangesBeforeAction(this, " + Utils.QuoteForJavascript(javamsg) + ");";
-            TabStripCtrl.TabItem emailTab = new TabStripCtrl.TabItem(TAB_EMAIL_OPTION, NewReview4WithSubReview.CustomResource13, toolTip: null, visibility: true, enabled: true, onClientClick: _javascript);
+            TabStripCtrl.TabItem emailTab = new TabStripCtrl.TabItem(TAB_EMAIL_OPTION, NewReview4WithSubReview.CustomResource13, null, true, true, _javascript);
             this._tabItems.Add(emailTab);
         }
 
         private void SetupReviewOptionTab(string javamsg)
         {
             _javascript = "return confirmSaveChangesBeforeAction(this, " + Utils.QuoteForJavascript(javamsg) + ")";
-            TabStripCtrl.TabItem reviewTab = new TabStripCtrl.TabItem(TAB_REVIEW_OPTION, NewReview4WithSubReview.CustomResource12, toolTip: null, visibility: true, enabled: true, onClientClick: _javascript);
+            TabStripCtrl.TabItem reviewTab = new TabStripCtrl.TabItem(TAB_REVIEW_OPTION, NewReview4WithSubReview.CustomResource12, null, true, true, _javascript);
             this._tabItems.Add(reviewTab);
         }
 

@@ -107,7 +107,7 @@ namespace Selnomex.Tara.TaraWeb.Main {
 			_isAuthor = _loginContext.SubjectId == ReviewDto.OwnerId;
 			_isSysAdmin = _bsMgr.IsSysAdmin(_loginContext);
 			_isWgAdmin = _bsMgr.HasRequiredPermission(_loginContext, Interface.Authorization.PERMISSION_TYPE_WORKGROUP, _loginContext.WorkgroupRole, Interface.Authorization.PERMISSION_FLAG_WORKGROUPADMIN);
-			_EnterAnyReview = _bsMgr.IsPermittedByConfiguration(_loginContext, Interface.Configs.ObjectType.WORKGROUP, 1, Configuration.ConfigEntry.EnterAnyReview);
+			_EnterAnyReview = _bsMgr.IsPermittedByConfiguration(_loginContext, Interface.Configs.ObjectType.WORKGROUP, 1, Interface.Configs.CONFIG_ENTER_ANY_REVIEW);
 
 			lit_BigHeaderMultiPhaseDocument.Text = ReviewDto.Title;
 			lblBigHeaderMultiPhaseDocument.Visible = true;
@@ -321,10 +321,10 @@ namespace Selnomex.Tara.TaraWeb.Main {
 			bool foundReminderSetting = false;
 		    foreach (Interface.DTOs.SettingsDTO s in
                 System.Linq.Enumerable.Where<Interface.DTOs.SettingsDTO>(reviewOptions, (x =>
-                        x.EntryName != Configuration.ConfigEntry.ReviewHasReviewMetricsSnapshot))) {
+                        x.EntryName != Interface.SystemSettings.ENTRY_NAME_REVIEW_HAS_REVIEW_METRICS_SNAPSHOT))) {
 				// leave out the metrics settings, object may not exist yet ...
-				if ((string)s.EntryName == Configuration.ConfigEntry.EmailOptions &&
-					(string)s.StringParam1 == Configuration.ConfigEntry.EmailOptionValue.REMINDER)
+				if ((string)s.EntryName == Interface.SystemSettings.ENTRY_NAME_EMAIL_OPTIONS &&
+					(string)s.StringParam1 == Interface.EmailQueues.EMAIL_TYPE_REMINDER)
 					foundReminderSetting = true;
 				s.RefObjectId = childReviewId;
 				// ObjectId 0 makes each copied setting save as a new row for the child instead of
@@ -339,8 +339,8 @@ namespace Selnomex.Tara.TaraWeb.Main {
 				// to ensure that phase reviews always have a 
 				// reminder setting.
 				foreach (Interface.DTOs.SettingsDTO s in currentOptions) {
-					if ((string)s.EntryName == Configuration.ConfigEntry.EmailOptions &&
-						(string)s.StringParam1 == Configuration.ConfigEntry.EmailOptionValue.REMINDER) {
+					if ((string)s.EntryName == Interface.SystemSettings.ENTRY_NAME_EMAIL_OPTIONS &&
+						(string)s.StringParam1 == Interface.EmailQueues.EMAIL_TYPE_REMINDER) {
 						s.ObjectId = 0;
 						r.Add(s);
 					} // if

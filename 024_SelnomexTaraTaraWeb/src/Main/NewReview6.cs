@@ -98,7 +98,7 @@ namespace Selnomex.Tara.TaraWeb.Main {
 						// Only phases in progress are considered. With descending sort, the
 						// first entry is taken.
 						criteria.Status = new[] { Interface.StatusCodes.STATUS_REVIEW_IN_PROGRESS };
-						criteria.SortBy = (int)Common.SortOrder.Modifier.DESCENDING;
+						criteria.SortDescending = true;
 						Interface.DTOs.ReviewDTO[] activePhases = _bsMgr.ListReviews(_loginContext, criteria);
 
 						if (activePhases.Length > 0) {

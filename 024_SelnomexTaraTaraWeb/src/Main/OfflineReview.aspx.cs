@@ -10,15 +10,15 @@ using Selnomex.Tara.TaraWeb.Code ;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using Selnomex.Tara.TaraWeb.Code.ReviewFlow;
 using System.Linq;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.Participants;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Participants;
 using System.Globalization;
 using Selnomex.Tara.TaraWeb.CommonControls;
 using static System.FormattableString;
-using Selnomex.Tara.BSInterface.Edits;
+using static Selnomex.Tara.BSInterface.Edits;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Documents;
 using System.Collections;
 
 namespace Selnomex.Tara.TaraWeb.Main

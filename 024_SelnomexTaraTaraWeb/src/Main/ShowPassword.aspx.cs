@@ -6,7 +6,6 @@ using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.TaraWeb.Common;
 
 namespace Selnomex.Tara.TaraWeb.Main
 {
@@ -23,27 +22,27 @@ namespace Selnomex.Tara.TaraWeb.Main
 			// lookup.
 			int reviewId = int.Parse(Request["reviewid"]);
 
-			ReviewDTO reviewDTO = (ReviewDTO)_bsMgr.reviews.GetReview(_loginContext, reviewId);
+			ReviewDTO reviewDTO = (ReviewDTO)_bsMgr.Reviews.GetReview(_loginContext, reviewId);
 
 			bool isReviewOwner = reviewDTO.OwnerId == _loginContext.SubjectId;
 
-			bool isSysAdmin = _bsMgr.authorization.IsSysAdmin(_loginContext);
+			bool isSysAdmin = _bsMgr.Authorization.IsSysAdmin(_loginContext);
 
-			bool isWorkgroupAdmin = _bsMgr.authorization.HasRequiredPermission(_loginContext,
+			bool isWorkgroupAdmin = _bsMgr.Authorization.HasRequiredPermission(_loginContext,
 				"Workgroup", _loginContext.WorkgroupRole, "WORKGROUPADMIN");
 
 			// Any one of owner, system admin or workgroup admin is enough; everyone else gets an
 			// exception and the password is never fetched.
 			if(isReviewOwner || isSysAdmin || isWorkgroupAdmin)
 			{
-				string password = _bsMgr.openSpaces.GetDecryptedWordProtectionPassword(
+				string password = _bsMgr.GetDecryptedWordProtectionPassword(
 					_loginContext, reviewDTO.ObjectId);
 
 				txt_SharePointPassword.Text = password;
 			}
 			else
 			{
-				throw new TaraUserException(TaraUserExceptionCode.InSufficientPermission);
+				throw new TaraUserException(TaraUserExceptionCode.InSufficientPermission, "You do not have permission to see the password of this review.");
 			}
 		}
 

@@ -53,7 +53,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 		{
 		    _reviewId = int.Parse( Request["reviewid"]);
 
-			ReviewDTO reviewDTO = _bsMgr.reviews.GetReview(_loginContext, _reviewId);
+			ReviewDTO reviewDTO = _bsMgr.Reviews.GetReview(_loginContext, _reviewId);
 
 		    // The title is HTML-encoded because a Literal writes its text unescaped into the page.
 		    lit_Title.Text = HttpUtility.HtmlEncode(reviewDTO.Title);

@@ -13,7 +13,6 @@ using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.TaraWeb.Common;
 using Selnomex.Tara.TaraWeb.CommonControls;
 
 namespace Selnomex.Tara.TaraWeb.Main
@@ -79,17 +78,17 @@ namespace Selnomex.Tara.TaraWeb.Main
 		{
 			// The participant is read with the last argument true here and false in
 			// ExtractPermissionFlag.
-			var participantDto = _bsMgr.participants.GetParticipant(_loginContext, _reviewId, _loginContext.SubjectId, true);
+			var participantDto = _bsMgr.Participants.GetParticipant(_loginContext, _reviewId, _loginContext.SubjectId, true);
 			ReviewDTO reviewDTO = participantDto.ReviewDTO;
 
 			bool isSimpleDelegationFeatureLicensedForCurrentUser =
-				_bsMgr.licenseFiles.IsSimpleDelegationFeatureLicensedForCurrentUser(_loginContext);
+				_bsMgr.LicenseFiles.IsSimpleDelegationFeatureLicensedForCurrentUser(_loginContext);
 
-			bool isDisallowDelegationForReview = _bsMgr.configs.IsPermittedByConfiguration(_loginContext,
+			bool isDisallowDelegationForReview = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext,
 				ConfigSetting.Level.ReviewSetting, _reviewId,
 				"DisallowDelegate");
 
-			var reviewEditingDisabledByConfig = _bsMgr.configs.IsPermittedByConfiguration(_loginContext,
+			var reviewEditingDisabledByConfig = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext,
 				ConfigSetting.Level.ReviewSetting, _reviewId, "DisableReviewEdit");
 
 			// Closed ("C") or "T" reviews, owners, already delegated participants,
@@ -98,7 +97,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			bool isParticipantHasAccessToThisPage = reviewDTO.Status != "C" && 
 				reviewDTO.Status != "T" &&
 				isSimpleDelegationFeatureLicensedForCurrentUser && 
-				!_bsMgr.authorization.IsReviewOwner(_loginContext, _reviewId, _loginContext.SubjectId) && 
+				!_bsMgr.Authorization.IsReviewOwner(_loginContext, _reviewId, _loginContext.SubjectId) && 
 				participantDto.Role != "Delegated" &&
 				!isDisallowDelegationForReview &&
 				participantDto.Role != null;
@@ -122,17 +121,17 @@ namespace Selnomex.Tara.TaraWeb.Main
 
 		private void ExtractPermissionFlag()
 		{
-			var participantDto_CurrentUser = _bsMgr.participants.GetParticipant
+			var participantDto_CurrentUser = _bsMgr.Participants.GetParticipant
 				(_loginContext, _reviewId, _loginContext.SubjectId, false);
 			var currentDelegatorRole = participantDto_CurrentUser.Role;
 
-			var permissionSet = _bsMgr.authorization.ListPermissionSets("Workgroup");
+			var permissionSet = _bsMgr.Authorization.ListPermissionSets("Workgroup");
 			// SingleOrDefault throws if two permission sets share the role title; the workgroup
 			// sets are searched first, then the review sets.
 			var delegatorRolePermissionSet = permissionSet.SingleOrDefault(p => p.Title == currentDelegatorRole);
 			if (delegatorRolePermissionSet == null)
 			{
-				permissionSet = _bsMgr.authorization.ListPermissionSets("Review");
+				permissionSet = _bsMgr.Authorization.ListPermissionSets("Review");
 				delegatorRolePermissionSet = permissionSet.SingleOrDefault(p => p.Title == currentDelegatorRole);
 			}
 			// PermissionFlags is a semicolon-separated list, e.g. "A;B" becomes ["A","B"]; if no
@@ -160,7 +159,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 		{
 			DisplayEditPart();
 
-			SubjectDTO transferToSubject = _bsMgr.subjects.GetSubject(
+			SubjectDTO transferToSubject = _bsMgr.Subjects.GetSubject(
 				_loginContext, ctr_AddDelegateCtrl.SelectedParticipantDTO[0].SubjectId, false );
 
 			lbl_FullName.Text = HttpUtility.HtmlEncode(transferToSubject.FullName);
@@ -215,14 +214,14 @@ namespace Selnomex.Tara.TaraWeb.Main
 			{
 				// The delegation and the participant update are in one try block, so a failure in
 				// either is shown as an error message.
-				_bsMgr.delegate_.ProcessSimpleDelegation(_loginContext, _reviewId, _loginContext.SubjectId, transferTo,
+				_bsMgr.Delegate.ProcessSimpleDelegation(_loginContext, _reviewId, _loginContext.SubjectId, transferTo,
 					txt_Description.Text.Trim());
 
 				// OnParticipantUpdated will be triggered 
-				var reviewDTO = _bsMgr.reviews.GetReview(_loginContext, _reviewId);
+				var reviewDTO = _bsMgr.Reviews.GetReview(_loginContext, _reviewId);
 				// The review is reloaded after delegation so the flow of the current review state
 				// is notified.
-				var reviewFlow = _bsMgr.reviewFlows.GetReviewFlow(reviewDTO.ReviewFlow);
+				var reviewFlow = _bsMgr.ReviewFlows.GetReviewFlow(reviewDTO.ReviewFlow);
 				reviewFlow.OnParticipantsUpdated(_reviewId);
 
 				lbl_Message.CssClass = "successlabel";

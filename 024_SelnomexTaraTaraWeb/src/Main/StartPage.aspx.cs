@@ -6,12 +6,11 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.LicenseFiles;
+using static Selnomex.Tara.BSInterface.LicenseFiles;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.TaraWeb.Common;
 
 namespace Selnomex.Tara.TaraWeb.Main
 {
@@ -52,12 +51,12 @@ namespace Selnomex.Tara.TaraWeb.Main
         {
             // Users who can do reviews, administer the workgroup, are system admins or monitor the
             // workgroup go to their inbox.
-            if ((_bsMgr.authorization.HasRequiredPermission(_loginContext, "Workgroup",
+            if ((_bsMgr.Authorization.HasRequiredPermission(_loginContext, "Workgroup",
                     _loginContext.WorkgroupRole, "DOREVIEW")
-                 || _bsMgr.authorization.HasRequiredPermission(_loginContext, "Workgroup",
+                 || _bsMgr.Authorization.HasRequiredPermission(_loginContext, "Workgroup",
                      _loginContext.WorkgroupRole, "WORKGROUPADMIN")
-                 || _bsMgr.authorization.IsSysAdmin(_loginContext))
-                || _bsMgr.authorization.IsWorkgroupMonitor(_loginContext))
+                 || _bsMgr.Authorization.IsSysAdmin(_loginContext))
+                || _bsMgr.Authorization.IsWorkgroupMonitor(_loginContext))
             {
                 // In OEM mode there is no redirect, so these users fall through to the warning
                 // panel below.

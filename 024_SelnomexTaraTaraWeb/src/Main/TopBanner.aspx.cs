@@ -5,23 +5,23 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.Participants;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Participants;
 using Selnomex.Tara.TaraWeb.Code;
 using log4net;
 using log4net.Appender;
 using System.Reflection;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.BSInterface.ServerInfo;
-using Selnomex.Tara.BSInterface.Authentication;
-using Selnomex.Tara.BSInterface.Workgroups;
+using static Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.Authentication;
+using static Selnomex.Tara.BSInterface.Workgroups;
 using System.Linq;
-using Selnomex.Tara.BSInterface.Documents;
-using Selnomex.Tara.BSInterface.LicenseFiles;
+using static Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.LicenseFiles;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
-using Selnomex.Tara.BSInterface.SystemConnector;
+using static Selnomex.Tara.BSInterface.SystemConnector;
 using Selnomex.Tara.Shared;
 
 namespace Selnomex.Tara.TaraWeb.Main
@@ -664,7 +664,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
 					// Construct tree data source to display drop down list
 					WrapperDataSource wordkgroupWrapperDataSource = MakeWrapperDataSource(_bsMgr.ListAllWorkgroups(_loginContext), typeof (WorkgroupDTOWrapper));
-					wordkgroupWrapperDataSource.Sort("WorkgroupName");
+					wordkgroupWrapperDataSource.Sort("WorkgroupName", false);
 
 					WrapperDataSource userWorkgroupWrapperDataSource = MakeWrapperDataSource(sortedWorkgroupDTO, typeof (WorkgroupDTOWrapper));
 					WorkgroupDTOWrapper[] _dataSourceArray = WebUtils.GenerateTreeDataSource(userWorkgroupWrapperDataSource.Cast<WorkgroupDTOWrapper>(),

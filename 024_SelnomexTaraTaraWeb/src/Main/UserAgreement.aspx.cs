@@ -11,7 +11,6 @@ using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.CommonControls;
-using Selnomex.Tara.Common.DTOWrappers;
 
 using Resources;
 using Utils = Selnomex.Tara.Common.Utils;

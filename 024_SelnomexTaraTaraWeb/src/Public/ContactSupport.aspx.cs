@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.TaraWeb.Resources;
 using Selnomex.Tara.Common;
 
 namespace Selnomex.Tara.TaraWeb.Public
@@ -151,7 +150,7 @@ namespace Selnomex.Tara.TaraWeb.Public
             // The support address is read from the global configuration using the login context,
             // so this path expects a logged-in session.
             string recipientMailAddress = _bsMgr.GetConfiguration(_loginContext,
-                BSInterface.Configs.ObjectType.SUBJECT,
+                Selnomex.Tara.BSInterface.Configs.ObjectType.SUBJECT,
                 _loginContext.SubjectId, "SupportMailAddress")
                 .StringParam1;
             _bsMgr.SendGeneralEmail("Support", txt_MailAddress.Text, txt_Fullname.Text,

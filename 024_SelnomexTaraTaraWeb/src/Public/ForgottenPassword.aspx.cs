@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Web.UI.WebControls;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Authentication;
+using static Selnomex.Tara.BSInterface.Authentication;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code.Authentication;
 

@@ -6,14 +6,13 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Authentication;
+using static Selnomex.Tara.BSInterface.Authentication;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.SystemConnector;
+using static Selnomex.Tara.BSInterface.SystemConnector;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.SystemConnectorCommon;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.Authentication;
-using Selnomex.Tara.TaraWeb.Resources;
 
 namespace Selnomex.Tara.TaraWeb.Public
 {
@@ -498,7 +497,7 @@ namespace Selnomex.Tara.TaraWeb.Public
 
         // The last argument is a fixed placeholder reference that is passed only so an icon is
         // drawn.
-        lbl_currentconnector.Text = _bsMgr.DisplayIcons("member", _currentLoginMethod.FriendlyName, _currentLoginMethod.ExtSource, "fakeextref");
+        lbl_currentconnector.Text = _bsMgr.DisplayIcons("member", _currentLoginMethod.FriendlyName, _currentLoginMethod.ExtSource, "fakeextref", null);
 
         // See if we are hikacking the subject selector
         string subjectref = Utils.ParseOptionalString(Request["subjectref"], null);

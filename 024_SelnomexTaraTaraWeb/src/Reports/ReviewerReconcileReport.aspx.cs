@@ -10,7 +10,8 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Xml;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Exceptions;
+using Selnomex.Tara.BSInterface.DTOs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.TaraWeb.Code;
@@ -18,7 +19,7 @@ using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using Selnomex.Tara.TaraWeb.Code.ReviewFlow;
 using Selnomex.Tara.TaraWeb.Code.TagBlock;
 using Selnomex.Tara.TaraWeb.CommonControls;
-using Selnomex.Tara.TaraWeb.CommonControls.CommentSelector;
+using static Selnomex.Tara.TaraWeb.CommonControls.CommentSelector;
 
 using Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared;
 using Selnomex.Tara.TaraWeb.ReviewMVC.Models.ReviewSharedDataModels;
@@ -171,14 +172,14 @@ namespace Selnomex.Tara.TaraWeb.Reports
             if (action != null && action.Equals("reload"))
             {
                 ReloadAction = "document.location.reload();";
-                CommentSelectionControl = CommentSelector.GetSelection(Session, CommentSelection);
+                CommentSelectionControl = CommentSelector.GetSelection(Session, CommentSelection, "");
             }
             else
             {
                 DocumentId = Utils.ParseOptionalInt(Request["documentId"], 0);
                 var resetToDefault = Utils.ParseOptionalBool(Request["resetselection"], true);
 
-                var globalFormSelection = CommentSelector.GetSelection(Session, CommentSelection);
+                var globalFormSelection = CommentSelector.GetSelection(Session, CommentSelection, "");
 
                 // For the default report selection, resetselection defaults to true. A fresh
                 // default is then built unless the caller passes false.
@@ -191,7 +192,7 @@ namespace Selnomex.Tara.TaraWeb.Reports
                 {
                     // clone and use own comment selection
                     CommentSelectionControl = (CommentSelection)(globalFormSelection.Clone());
-                    CommentSelector.SetSelection(Session, CommentSelectionControl, CommentSelection);
+                    CommentSelector.SetSelection(Session, CommentSelectionControl, CommentSelection, "");
                     if (resetToDefault)
                         CommentSelectionControl.ResetToDefault(null);
                 }
@@ -224,7 +225,7 @@ namespace Selnomex.Tara.TaraWeb.Reports
             {
                 ParticipantId = participant.ObjectId;
                 WebUtils.SetWatchStatus(_bsMgr, _loginContext, participant.ObjectId, 1);
-                _bsMgr.UpdateReviewActivity(_loginContext, participant.ObjectId, ReviewActivityStatus.ReviewOpenedTime, DateTime.Now);
+                _bsMgr.UpdateReviewActivity(_loginContext, participant.ObjectId, SystemSettings.REVIEW_ACTIVITY_RECONCILE, DateTime.Now);
             }
             else
                 ParticipantId = 0;

@@ -7,11 +7,9 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.TaraWeb.Resources;
-using Selnomex.Tara.BSInterface.Reports;
+using static Selnomex.Tara.BSInterface.Reports;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
-using Selnomex.Tara.BSInterface.Privileges;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.Common;
 

@@ -7,8 +7,8 @@ using System.Web.UI.WebControls;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.Common;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.ServerInfo;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.TaraWeb.Code;
 using Resources;
@@ -86,13 +86,13 @@ namespace Selnomex.Tara.TaraWeb.Review
                 if (_comment.ParentCommentId == 0 && !_controller.AllowComments)
                 {
                     this.txt_CommentText.ReadOnly = true;
-                    this.txt_CommentText.Text = ShowMarkup.CustomResource18 + _controller.DisallowCommentsReason;
+                    this.txt_CommentText.Text = Resources.ShowMarkup.CustomResource18 + _controller.DisallowCommentsReason;
                     this.txt_CommentText.CssClass = "errorlabel";
                 }
                 else if (_comment.ParentCommentId > 0 && !_controller.AllowReplies)
                 {
                     this.txt_CommentText.ReadOnly = true;
-                    this.txt_CommentText.Text = ShowMarkup.CustomResource18 + _controller.DisallowCommentsReason;
+                    this.txt_CommentText.Text = Resources.ShowMarkup.CustomResource18 + _controller.DisallowCommentsReason;
                     this.txt_CommentText.CssClass = "errorlabel";
                 }
                 else if (_mode.Equals(CommentMode.REVISE) && _comment.CommentText!=null && _comment.CommentText.Trim() != "")
@@ -511,8 +511,8 @@ namespace Selnomex.Tara.TaraWeb.Review
 
 			if (this._mode.Equals(CommentMode.REPLY))
 			{
-                lit_Title.Text = ShowMarkup.CtrlCustomResource1;
-                lnk_Ok.Text = ShowMarkup.CtrlCustomResource2;
+                lit_Title.Text = Resources.ShowMarkup.CtrlCustomResource1;
+                lnk_Ok.Text = Resources.ShowMarkup.CtrlCustomResource2;
 			}
 			else if (this._mode.Equals(CommentMode.EDIT))
 			{
@@ -520,8 +520,8 @@ namespace Selnomex.Tara.TaraWeb.Review
                 {
                     pnl_CommentCategory.Visible = true;
                 }
-                lit_Title.Text = ShowMarkup.CtrlCustomResource3;
-				lnk_Ok.Text = ShowMarkup.CtrlCustomResource2;
+                lit_Title.Text = Resources.ShowMarkup.CtrlCustomResource3;
+				lnk_Ok.Text = Resources.ShowMarkup.CtrlCustomResource2;
                 if (this._comment.CommentText != null)
                 {
                     this.txt_CommentText.Text = this._comment.CommentText.Replace("<br />", "\r\n");
@@ -537,29 +537,29 @@ namespace Selnomex.Tara.TaraWeb.Review
                 {
                     pnl_CommentCategory.Visible = true;
                 }
-                lit_Title.Text = ShowMarkup.CtrlCustomResource4;
-                this.lnk_Ok.Text = ShowMarkup.CtrlCustomResource2;
+                lit_Title.Text = Resources.ShowMarkup.CtrlCustomResource4;
+                this.lnk_Ok.Text = Resources.ShowMarkup.CtrlCustomResource2;
                 this.txt_CommentText.Text = "";
             }
 			else
 			{
-                lit_Title.Text = ShowMarkup.CtrlCustomResource5;
+                lit_Title.Text = Resources.ShowMarkup.CtrlCustomResource5;
 				if (this._mode.Equals(CommentMode.ACCEPT))
 				{
 					pnl_CommentCategory.Visible= true;
-                    lnk_Ok.Text = ShowMarkup.CtrlCustomResource6;
+                    lnk_Ok.Text = Resources.ShowMarkup.CtrlCustomResource6;
                     this.txt_CommentText.Text = "";
 				}
 				else if (this._mode.Equals(CommentMode.REJECT))
 				{
 					pnl_CommentCategory.Visible= true;
-                    lnk_Ok.Text = ShowMarkup.CtrlCustomResource7;
+                    lnk_Ok.Text = Resources.ShowMarkup.CtrlCustomResource7;
                     this.txt_CommentText.Text = "";
 				}
 				if (this._mode.Equals(CommentMode.WITHDRAW))
                 {
                     this.pnl_CommentCategory.Visible = false;
-				    lnk_Ok.Text = ShowMarkup.CtrlCustomResource8;
+				    lnk_Ok.Text = Resources.ShowMarkup.CtrlCustomResource8;
 
                     txt_CommentText.Text = StatusCodes.GetCommentStatusDescription("W").Replace(" By #", "");
 				}
@@ -682,14 +682,14 @@ namespace Selnomex.Tara.TaraWeb.Review
                 // for the next try.
                 if (!pnl_ParagraphText.Visible && _mode.Equals(CommentMode.EDIT) && this.txt_CommentText.Text.Trim() == "")
                 {
-                    lbl_ErrMesgComment2.Text = ShowMarkup.CtrlCustomResource9;
+                    lbl_ErrMesgComment2.Text = Resources.ShowMarkup.CtrlCustomResource9;
                     this.txt_CommentText.Text = _comment.CommentText;
                 }
                     //Prevent block elements within revised paragraphs
                 else if (WebUtils.ValidateSpecialCharacter(txt_ParagraphText.Text, _supportRichText))
                 {
                     lbl_ErrMesgComment2.Text =
-                        HttpUtility.HtmlEncode(ShowMarkup.CtrlCustomResource10);
+                        HttpUtility.HtmlEncode(Resources.ShowMarkup.CtrlCustomResource10);
                 }
                     //Prevent entire document from being single paragraph of image(s)
                 else if (_supportRichText && (_mode.Equals(CommentCtrl.CommentMode.EDIT) || _mode.Equals(CommentCtrl.CommentMode.REVISE)) &&
@@ -697,15 +697,15 @@ namespace Selnomex.Tara.TaraWeb.Review
                                                            txt_ParagraphText.Text))
                 {
                     lbl_ErrMesgComment2.Text =
-                        HttpUtility.HtmlEncode(ShowMarkup.CtrlCustomResource10);
+                        HttpUtility.HtmlEncode(Resources.ShowMarkup.CtrlCustomResource10);
                 }
                 else if (txt_CommentText.Text.Length > Owner.AppManager.maxTextLength)
                 {
-                    lbl_ErrMesgComment2.Text = ShowMarkup.CtrlCustomResource11 + Owner.AppManager.maxTextLength + ShowMarkup.CtrlCustomResource12;
+                    lbl_ErrMesgComment2.Text = Resources.ShowMarkup.CtrlCustomResource11 + Owner.AppManager.maxTextLength + Resources.ShowMarkup.CtrlCustomResource12;
                 }
                 else if (this.pnl_ParagraphText.Visible && txt_ParagraphText.Text.Length > Owner.AppManager.maxTextLength)
                 {
-                    lbl_ErrMesgPara2.Text = ShowMarkup.CtrlCustomResource13 + Owner.AppManager.maxTextLength + ShowMarkup.CtrlCustomResource12;
+                    lbl_ErrMesgPara2.Text = Resources.ShowMarkup.CtrlCustomResource13 + Owner.AppManager.maxTextLength + Resources.ShowMarkup.CtrlCustomResource12;
                 }
                 else
                 {
@@ -740,7 +740,7 @@ namespace Selnomex.Tara.TaraWeb.Review
             //Prevent block elements within revised paragraphs
             if (WebUtils.ValidateSpecialCharacter(txt_ParagraphText.Text, _supportRichText))
             {
-                lbl_ErrMesgComment2.Text = HttpUtility.HtmlEncode(ShowMarkup.CtrlCustomResource10);
+                lbl_ErrMesgComment2.Text = HttpUtility.HtmlEncode(Resources.ShowMarkup.CtrlCustomResource10);
             }
                 //Prevent entire document from being single paragraph of image(s)
             else if (_supportRichText && (_mode.Equals(CommentCtrl.CommentMode.EDIT) ||
@@ -749,15 +749,15 @@ namespace Selnomex.Tara.TaraWeb.Review
                                                        txt_ParagraphText.Text))
             {
                 lbl_ErrMesgComment2.Text =
-                    HttpUtility.HtmlEncode(ShowMarkup.CtrlCustomResource10);
+                    HttpUtility.HtmlEncode(Resources.ShowMarkup.CtrlCustomResource10);
             }
             else if (txt_CommentText.Text.Length > Owner.AppManager.maxTextLength)
             {
-                lbl_ErrMesgComment2.Text = ShowMarkup.CtrlCustomResource11 + Owner.AppManager.maxTextLength + ShowMarkup.CtrlCustomResource12;
+                lbl_ErrMesgComment2.Text = Resources.ShowMarkup.CtrlCustomResource11 + Owner.AppManager.maxTextLength + Resources.ShowMarkup.CtrlCustomResource12;
             }
             else if (this.pnl_ParagraphText.Visible && txt_ParagraphText.Text.Length > Owner.AppManager.maxTextLength)
             {
-                lbl_ErrMesgPara2.Text = ShowMarkup.CtrlCustomResource13 + Owner.AppManager.maxTextLength + ShowMarkup.CtrlCustomResource12;
+                lbl_ErrMesgPara2.Text = Resources.ShowMarkup.CtrlCustomResource13 + Owner.AppManager.maxTextLength + Resources.ShowMarkup.CtrlCustomResource12;
             }
             else
             {

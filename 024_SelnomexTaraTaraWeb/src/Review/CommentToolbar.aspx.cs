@@ -1,7 +1,6 @@
 using System;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
-using BSFactory;
 
 namespace Selnomex.Tara.TaraWeb.Review
 {

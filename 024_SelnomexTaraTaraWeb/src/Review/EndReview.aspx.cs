@@ -10,8 +10,6 @@ namespace Selnomex.Tara.TaraWeb.Review
 	using Code;
 	using Code.DTOWrappers;
 	using Common;
-	using Enterprise;
-	using Enterprise.BusinessHelpers;
 
     public class EndReview: TaraPage
 	{
@@ -31,7 +29,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 
 		protected class EndReviewFlags
 		{
-			public EndReviewFlags(LoginContext loginContext, BSInterface.BSInterface bsMgr, ReviewController controller, int reviewId, int participantId, string exitStatus, bool isEndReviewNewInterface, string exitMode)
+			public EndReviewFlags(LoginContext loginContext, BSInterface bsMgr, ReviewController controller, int reviewId, int participantId, string exitStatus, bool isEndReviewNewInterface, string exitMode)
 			{
 				var reviewDto = bsMgr.Reviews.GetReview(loginContext, reviewId);
 				ReviewCompleted = reviewDto.Status.Equals("T");
@@ -158,7 +156,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                     }
 				}
 
-				ForceParticipantStatus = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, BSInterface.Configs.ObjectType.REVIEW, ReviewId, "ForceParticipantStatus");
+				ForceParticipantStatus = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.REVIEW, ReviewId, "ForceParticipantStatus");
 
 				if (((EndReviewFlag.IsReviewOwner || EndReviewFlag.ReviewCompleted || ParticipantId == 0) || ForceParticipantStatus == false))
 				{
@@ -314,7 +312,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 				if(meanings == null || meanings.Length == 0)
 					return;
 				System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-				BSInterface.DTOs.SettingsDTO setDto = new BSInterface.DTOs.SettingsDTO();
+				SettingsDTO setDto = new SettingsDTO();
 				setDto.RefObjectId = ParticipantId;
 				setDto.RefObjectType = "Participant";
 				setDto.EntryName = "ParticipantMeaning";

@@ -10,9 +10,9 @@ using System.Web.UI.HtmlControls;
 using System.Globalization;
 using Selnomex.Tara.TaraWeb.Review.BusinessObjects;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Comments;
-using Selnomex.Tara.BSInterface.Feedback;
-using Selnomex.Tara.BSInterface.CommentsLike;
+using static Selnomex.Tara.BSInterface.Comments;
+using static Selnomex.Tara.BSInterface.Feedback;
+using static Selnomex.Tara.BSInterface.CommentsLike;
 
 namespace Selnomex.Tara.TaraWeb.Review
 {
@@ -26,7 +26,7 @@ namespace Selnomex.Tara.TaraWeb.Review
         protected override void OnInit(EventArgs e)
         {
             base.OnInit(e);
-            Page_Load(this, e);
+            OnLoad(e);
             ReviewController controller = GetController(_vid);
             if (controller.DocumentDTO.DocumentType == "FB")
             {

@@ -79,7 +79,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 					"&editid=" + editId + 
 					"&origformat=true" + 
 					"&showmarkup=true" + 
-					"&commentselection=" + Common.Utils.QuoteForJavascript("Download", Common.Utils.EncodeContentType.UrlEncode) +
+					"&commentselection=" + Common.Utils.QuoteForJavascript("Download", Common.Utils.EncodeContentType.None) +
 					"&resetselection=false" +
 					"&editdownload=true" + 
 					"&vid=" + _vid;

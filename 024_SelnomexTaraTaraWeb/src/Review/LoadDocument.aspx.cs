@@ -5,14 +5,13 @@ namespace Selnomex.Tara.TaraWeb.Review
 	using BSInterface;
 	using BSInterface.DTOs;
 	using Code;
-	using Enterprise.BusinessHelpers;
 	using Common;
 
 	public class LoadDocument : LoadDocumentClassic
 	{
 		protected bool _isGracePeriod = false;
 
-        protected ReviewFlow.RedirectUrlList RedirectUrls;
+        protected Code.ReviewFlow.RedirectUrlList RedirectUrls;
 		protected string ReviewFlow;
 
 		protected override void PageLoadEvent(System.Object sender, System.EventArgs e)

@@ -73,7 +73,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 			string exitMode = Request["exitmode"];
 			_vid = Request["vid"];
 			DTOs.ReviewDTO review = _bsMgr.GetReview(_loginContext, reviewId);
-			_title = Common.Utils.QuoteForJavascript(review.Title, Common.Utils.EncodeContentType.UrlEncode);
+			_title = Common.Utils.QuoteForJavascript(review.Title, Common.Utils.EncodeContentType.None);
 
 			string documentPart = Request["documentPart"];
 			if (Common.Utils.StringIsEmpty(documentPart))
@@ -326,7 +326,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 		{
 			return participantDto.SubjectId == _loginContext.SubjectId
 				&& _bsMgr.IsSysAdmin(_loginContext)
-				&& _bsMgr.IsPermittedByConfiguration(_loginContext, BSInterface.Configs.ObjectType.WORKGROUP, 1, "EnterAnyReview")
+				&& _bsMgr.IsPermittedByConfiguration(_loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, 1, "EnterAnyReview")
 				&& !_bsMgr.SubjectInWorkgroup(_loginContext, _loginContext.SubjectDTO, _loginContext.WorkgroupId);
 		}
 

@@ -5,13 +5,13 @@ using D=Selnomex.Tara.BSInterface.DTOs;
 using System.Xml;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.ServerInfo;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using System;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.BSInterface.Comments;
-using Selnomex.Tara.BSInterface.Subjects;
+using static Selnomex.Tara.BSInterface.Comments;
+using static Selnomex.Tara.BSInterface.Subjects;
 using Selnomex.Tara.Shared.XmlDiff;
 using Selnomex.Tara.BSInterface;
 namespace Selnomex.Tara.TaraWeb.Review

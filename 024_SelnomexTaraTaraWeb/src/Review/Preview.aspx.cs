@@ -5,8 +5,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Participants;
-using Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Participants;
+using static Selnomex.Tara.BSInterface.Authorization;
 using Selnomex.Tara.Common;
 using Resources;
 using Selnomex.Tara.TaraWeb.Code;
@@ -40,7 +40,7 @@ namespace Selnomex.Tara.TaraWeb.Review
         if (!_bsMgr.HasParticipantRight(_loginContext, _reviewId, _loginContext.SubjectId, 0, "DOREVIEW"))
         {
           throw new TaraUserException(TaraUserExceptionCode.SecurityPermissionDenied,
-            LoadDocument.ExMsg1, LoadDocument.ExMsg2 + _loginContext.SubjectId + LoadDocument.ExMsg3 + _reviewId);
+            Resources.LoadDocument.ExMsg1, Resources.LoadDocument.ExMsg2 + _loginContext.SubjectId + Resources.LoadDocument.ExMsg3 + _reviewId);
         }
       }
 

@@ -10,17 +10,17 @@ using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.Common;
 using System.Text;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.StatusCodes;
+using static Selnomex.Tara.BSInterface.StatusCodes;
 using System.Globalization;
 using Selnomex.Tara.BSInterface;
 
 using Resources;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.EditVersions;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.EditVersions;
 using Selnomex.Tara.Shared;
 using System.Linq;
-using Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Authorization;
 
 namespace Selnomex.Tara.TaraWeb.Review
 {
@@ -562,7 +562,7 @@ namespace Selnomex.Tara.TaraWeb.Review
         string url = ClientScript.GetPostBackEventReference(btn_forcepostback, "");
         // Registers a script that posts back through btn_forcepostback, so the click handler
         // reloads the page.
-        ScriptManager.RegisterClientScriptBlock(((Selnomex.Tara.TaraWeb.Code.BasePage)this), this.GetType(), "forcePostBackScript", url, true);
+        ScriptManager.RegisterClientScriptBlock(((TaraPage)this), this.GetType(), "forcePostBackScript", url, true);
         }
       else if (e.CommandName.Equals("SelectDocument"))
         {
@@ -576,7 +576,7 @@ namespace Selnomex.Tara.TaraWeb.Review
         // Use forced postback of page for IE: 
         // Workaround for IE. Ensures ReviewMenu.cs is called
         string url = ClientScript.GetPostBackEventReference(btn_forcepostback, "");
-        ScriptManager.RegisterClientScriptBlock(((Selnomex.Tara.TaraWeb.Code.BasePage)this), this.GetType(), "forcePostBackScript", url, true);
+        ScriptManager.RegisterClientScriptBlock(((TaraPage)this), this.GetType(), "forcePostBackScript", url, true);
         }
       }
 
@@ -597,20 +597,20 @@ namespace Selnomex.Tara.TaraWeb.Review
       // manually by playing around with simultaneous user sessions and review state changes.
       if (_controller.ReferenceOnly)
       {
-        lbl_ReviewWarning.Text = ReviewMenu.CustomResource2;
+        lbl_ReviewWarning.Text = Resources.ReviewMenu.CustomResource2;
       }
       else if (!_controller.IsReviewer)
       {
-        lbl_ReviewWarning.Text = ReviewMenu.CustomResource3;
+        lbl_ReviewWarning.Text = Resources.ReviewMenu.CustomResource3;
       }
       else if (_controller.ReviewDTO.Status.Equals("C")
         && !_controller.IsAuthor)
       {
-        lbl_ReviewWarning.Text = ReviewMenu.CustomResource3;
+        lbl_ReviewWarning.Text = Resources.ReviewMenu.CustomResource3;
       }
       else if (_controller.ReviewDTO.Status.Equals("T"))
       {
-        lbl_ReviewWarning.Text = ReviewMenu.CustomResource3;
+        lbl_ReviewWarning.Text = Resources.ReviewMenu.CustomResource3;
       }
       else
       {
@@ -622,11 +622,11 @@ namespace Selnomex.Tara.TaraWeb.Review
       {
         if (lbl_ReviewWarning.Text.Length > 0)
         {
-          lbl_ReviewWarning.Text = String.Format("{0}; {1}", lbl_ReviewWarning.Text, ReviewMenu.CustomResource5);
+          lbl_ReviewWarning.Text = String.Format("{0}; {1}", lbl_ReviewWarning.Text, Resources.ReviewMenu.CustomResource5);
         }
         else
         {
-          lbl_ReviewWarning.Text = ReviewMenu.CustomResource5;
+          lbl_ReviewWarning.Text = Resources.ReviewMenu.CustomResource5;
         }
       }
 

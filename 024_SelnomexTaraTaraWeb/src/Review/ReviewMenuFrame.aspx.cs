@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Messages;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
 

@@ -1,6 +1,6 @@
 using System;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using System.Resources;
 using Selnomex.Tara.TaraWeb.Code;
 using System.IO;

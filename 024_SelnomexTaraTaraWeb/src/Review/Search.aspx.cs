@@ -14,7 +14,6 @@ using System.Web.Script.Serialization;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Assignments;
 using System.Xml.XPath;
 using System.Globalization;
 using System.Security.Policy;

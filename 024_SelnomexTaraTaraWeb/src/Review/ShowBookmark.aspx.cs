@@ -6,11 +6,9 @@ using System.Web.UI.HtmlControls;
 
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Proxy;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.CommonControls;
 
-using SSP.CommonUtils;
 
 namespace Selnomex.Tara.TaraWeb.Review
 {
@@ -327,7 +325,7 @@ namespace Selnomex.Tara.TaraWeb.Review
         //**************************************
         private void BindRepeaterData()
         {
-            rep_Bookmarks.DataSource = new WrapperDataSource(_allBookmarks, typeof(DTOWrappers.BookmarkDTOWrapper), new DTOWrappers.BookmarkDTOWrapper());
+            rep_Bookmarks.DataSource = new WrapperDataSource(_allBookmarks, typeof(Code.DTOWrappers.BookmarkDTOWrapper), new Code.DTOWrappers.BookmarkDTOWrapper());
             rep_Bookmarks.DataBind();
         }
 
@@ -335,7 +333,7 @@ namespace Selnomex.Tara.TaraWeb.Review
         // Return permission to edit/delete per the current user.
         private void rep_Bookmarks_ItemDataBound(object sender, RepeaterItemEventArgs e)
         {
-            DTOWrappers.BookmarkDTOWrapper wrapper = (DTOWrappers.BookmarkDTOWrapper)e.Item.DataItem;
+            Code.DTOWrappers.BookmarkDTOWrapper wrapper = (Code.DTOWrappers.BookmarkDTOWrapper)e.Item.DataItem;
             bool isAuthor = wrapper.SubjectId == _loginContext.SubjectId;
             var deleteButton = (LinkButton)e.Item.FindControl("lnk_Delete");
             var editButton = (LinkButton)e.Item.FindControl("lnk_Edit");

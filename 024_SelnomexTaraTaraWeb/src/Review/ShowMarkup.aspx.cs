@@ -12,20 +12,20 @@ using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.CommonControls;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.ServerInfo;
-using Selnomex.Tara.BSInterface.Comments;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.Comments;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.Shared;
 using System.Collections.Generic;
-using Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Documents;
 using System.Globalization;
 using System.Linq;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.BSInterface.Bookmarks;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.Edits;
-using Selnomex.Tara.BSInterface.Authentication;
+using static Selnomex.Tara.BSInterface.Bookmarks;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Edits;
+using static Selnomex.Tara.BSInterface.Authentication;
 using System.Threading;
 
 namespace Selnomex.Tara.TaraWeb.Review
@@ -808,8 +808,8 @@ namespace Selnomex.Tara.TaraWeb.Review
             bool hasMoreProposedChanges = _controller.IsAuthor && item.OpenChanges > 1;
             Repeater repThread = (Repeater)e.Item.FindControl("rep_Threads");
             repThread.DataSource = new WrapperDataSource(item.Comments,
-                                    typeof(DTOWrappers.ThreadDTOWrapper),
-                                    new DTOWrappers.CommentDTOWrapper.CommentDTOWrapperContext
+                                    typeof(Code.DTOWrappers.ThreadDTOWrapper),
+                                    new Code.DTOWrappers.CommentDTOWrapper.CommentDTOWrapperContext
                                     (_loginContext, _appMgr, _richEditing, _controller.DocumentDTO.ServerVersion));
 
             repThread.DataBind();
@@ -1082,8 +1082,8 @@ namespace Selnomex.Tara.TaraWeb.Review
                         isOpenProposedChange = true;
                     }
                     repComment.DataSource = new WrapperDataSource(item.Comments[repItem.ItemIndex],
-                                        typeof(DTOWrappers.CommentDTOWrapper),
-                                        new DTOWrappers.CommentDTOWrapper.CommentDTOWrapperContext
+                                        typeof(Code.DTOWrappers.CommentDTOWrapper),
+                                        new Code.DTOWrappers.CommentDTOWrapper.CommentDTOWrapperContext
                                         (_loginContext, _appMgr, _richEditing, _controller.DocumentDTO.ServerVersion));
 
                     repComment.DataBind();

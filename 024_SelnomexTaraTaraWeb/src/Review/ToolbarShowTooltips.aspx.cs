@@ -5,17 +5,17 @@ using System.Collections;
 using System.Globalization;
 using System.Linq;
 using System.Text;
-using Selnomex.Tara.BSInterface.Bookmarks;
-using Selnomex.Tara.BSInterface.Comments;
+using static Selnomex.Tara.BSInterface.Bookmarks;
+using static Selnomex.Tara.BSInterface.Comments;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Edits;
-using Selnomex.Tara.BSInterface.EditVersions;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.StatusCodes;
+using static Selnomex.Tara.BSInterface.Edits;
+using static Selnomex.Tara.BSInterface.EditVersions;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.StatusCodes;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.Shared;
-using Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Authorization;
 
 #endregion Using
 

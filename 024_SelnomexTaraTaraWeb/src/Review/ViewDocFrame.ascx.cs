@@ -8,10 +8,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.ServerInfo;
-using Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.Documents;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.BSInterface.Review;
 using Newtonsoft.Json;
 using Selnomex.Tara.Common;
 
@@ -97,7 +96,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 				{
 					if (_unsupportedDoc)
 					{						
-						((Normal.DocFrameNormal)frameset).IsUnknownFileFormat = true; // This is odd. LoadControl() returns Control, but is really of a specific type, so cast is applicable.
+						((DocFrameNormal)frameset).IsUnknownFileFormat = true; // This is odd. LoadControl() returns Control, but is really of a specific type, so cast is applicable.
 					}
 				}
 			}

@@ -9,7 +9,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.IO;
-using Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Documents;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.BSInterface.DTOs;
 using log4net;

@@ -12,25 +12,22 @@ using Ionic.Zip;
 using System.Xml;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.TaraWeb.Code.ReviewFlow;
-using Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Documents;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.BSInterface.ServerInfo;
-using Selnomex.Tara.BSInterface.ReviewTypes;
+using static Selnomex.Tara.BSInterface.ServerInfo;
+using static Selnomex.Tara.BSInterface.ReviewTypes;
 using Selnomex.Tara.TaraWeb.Code.Events;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.Edits;
-using Selnomex.Tara.TaraWeb.Constants;
-using Selnomex.Tara.BSInterface.Participants;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Edits;
+using static Selnomex.Tara.BSInterface.Participants;
+using static Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Reviews;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
 using Selnomex.Tara.TaraWeb.CommonControls;
 using Selnomex.Tara.TaraWeb.Code.TagBlock;
-using Selnomex.Tara.BSInterface.Zip;
-using Selnomex.Tara.BSInterface.ReviewCycle;
 
 namespace Selnomex.Tara.TaraWeb.Review
 {

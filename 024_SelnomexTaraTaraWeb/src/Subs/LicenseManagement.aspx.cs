@@ -5,7 +5,7 @@ using System.Web.UI.WebControls;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.LicenseFiles;
+using static Selnomex.Tara.BSInterface.LicenseFiles;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using System.Collections.Generic;

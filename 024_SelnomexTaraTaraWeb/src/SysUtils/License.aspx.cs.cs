@@ -14,7 +14,7 @@ using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 
 using System.Globalization;
-using Selnomex.Tara.BSInterface.LicenseFiles;
+using static Selnomex.Tara.BSInterface.LicenseFiles;
 
 namespace Selnomex.Tara.TaraWeb.SysUtils
 {

@@ -6,11 +6,10 @@ using System.Xml.Serialization;
 using log4net;
 
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Comments;
+using static Selnomex.Tara.BSInterface.Comments;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Documents;
-using Selnomex.Tara.BSInterface.Feedback;
-using Selnomex.Tara.BSInterface.ReviewDocuments;
+using static Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Feedback;
 using Selnomex.Tara.Common;
 
 namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects

@@ -1,9 +1,9 @@
 namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects {
 	using System;
 	using System.Xml.Serialization;
-	using Selnomex.Tara.BSInterface.Comments;
+	using static Selnomex.Tara.BSInterface.Comments;
 	using Selnomex.Tara.BSInterface.DTOs;
-	using Selnomex.Tara.BSInterface.Subjects;
+	using static Selnomex.Tara.BSInterface.Subjects;
 	using Selnomex.Tara.BSInterface;
     using Resources;
 

@@ -2,9 +2,9 @@ namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects {
 	using System;
 	using System.Xml.Serialization;
 	using System.Collections.Generic;
-	using Selnomex.Tara.BSInterface.Comments;
+	using static Selnomex.Tara.BSInterface.Comments;
 	using Selnomex.Tara.BSInterface.DTOs;
-	using Selnomex.Tara.BSInterface.Subjects;
+	using static Selnomex.Tara.BSInterface.Subjects;
 	using Selnomex.Tara.BSInterface;
 	using CommentMethods = Selnomex.Tara.BSInterface.Comments.Methods;
 	using SubjectMethods = Selnomex.Tara.BSInterface.Subjects.Methods;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Xml.Serialization;
-using Resources = Selnomex.Tara.TaraWeb.Review.BusinessObjects.Resources.RatingFeedback;
 
 namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects {
     /// <summary>
@@ -168,7 +167,7 @@ namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects {
 
                 // Callers must check the error list, because this path returns an object rather
                 // than throwing.
-                ratingFeedback._businessRuleErrorMsg.Add(Resources.err_NoLongerExists);
+                ratingFeedback._businessRuleErrorMsg.Add(Resources.RatingFeedback.err_NoLongerExists);
 
                 return ratingFeedback;
             }
@@ -291,7 +290,7 @@ namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects {
                     // On a closed rating the stored state overwrites this object, discarding local
                     // edits, and the reason is reported through the error list.
                     ratingFeedback.CopyTo(this);
-                    _businessRuleErrorMsg.Add(Resources.err_NoEditToClosedFeedback);
+                    _businessRuleErrorMsg.Add(Resources.RatingFeedback.err_NoEditToClosedFeedback);
                 }
                 else {
                     _bsMgr.Comments.DeleteComment(_loginContext, _objectId);
@@ -454,19 +453,19 @@ namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects {
 
             // Duplicate entry
             if (IsExists(this)) {
-                _businessRuleErrorMsg.Add(Resources.err_DuplicateEntry);
+                _businessRuleErrorMsg.Add(Resources.RatingFeedback.err_DuplicateEntry);
             }
 
             // Can not be empty
             if (SelectedOption == null || SelectedOption.Name == string.Empty) {
-                _businessRuleErrorMsg.Add(Resources.err_RatingSelectionIsMissing);
+                _businessRuleErrorMsg.Add(Resources.RatingFeedback.err_RatingSelectionIsMissing);
             }
 
             // One accepted sibling closes the whole paragraph to new or changed ratings; each
             // accepted sibling adds the message once.
             foreach (RatingFeedback sibling in GetSiblingRatingFeedback()) {
                 if (sibling.ReconcileStatus == "A") {
-                    _businessRuleErrorMsg.Add(Resources.err_NoEditToClosedFeedback);
+                    _businessRuleErrorMsg.Add(Resources.RatingFeedback.err_NoEditToClosedFeedback);
                 }
             }
 

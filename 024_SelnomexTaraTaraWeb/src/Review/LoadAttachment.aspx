@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="LoadAttachment.aspx.cs" Inherits="Selnomex.Tara.TaraWeb.Review.LoadAttachment" %>

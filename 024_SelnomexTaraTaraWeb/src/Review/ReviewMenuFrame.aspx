@@ -1,0 +1,9 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ReviewMenuFrame.aspx.cs" Inherits="Selnomex.Tara.TaraWeb.Review.ReviewMenuFrame" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><title></title></head>
+<body>
+<form id="Form1" runat="server">
+</form>
+</body>
+</html>
