@@ -30,14 +30,14 @@
     <asp:Label ID="Label8" runat="server" />
     <table><tr><td id="errorLabel" runat="server"></td></tr></table>
     <asp:Label ID="Label7" runat="server" />
-    <asp:GridView ID="gv_users" runat="server" AutoGenerateColumns="False" OnRowDeleting="gv_users_OnRowDeleting" OnRowDataBound="gv_users_OnRowDataBound" OnSorting="gv_users_OnSorting" OnRowCreated="gv_users_OnRowCreated">
+    <asp:GridView ID="gv_users" runat="server" AutoGenerateColumns="False" DataKeyNames="ObjectId" AllowSorting="True" OnRowDeleting="gv_users_OnRowDeleting" OnRowDataBound="gv_users_OnRowDataBound" OnSorting="gv_users_OnSorting" OnRowCreated="gv_users_OnRowCreated">
         <Columns>
-            <asp:BoundField />
-            <asp:BoundField />
-            <asp:BoundField />
-            <asp:BoundField />
-            <asp:BoundField />
-            <asp:BoundField />
+            <asp:BoundField DataField="FullName" SortExpression="FullName" HtmlEncode="False" />
+            <asp:BoundField DataField="MailAddress" SortExpression="MailAddress" />
+            <asp:BoundField DataField="WorkgroupRole" SortExpression="WorkgroupRole" />
+            <asp:BoundField DataField="ComposeRole" />
+            <asp:HyperLinkField Text="Edit" DataNavigateUrlFields="SubjectId" DataNavigateUrlFormatString="EditUser.aspx?subjectid={0}" />
+            <asp:CommandField ShowDeleteButton="True" ButtonType="Link" DeleteText="Remove" />
         </Columns>
     </asp:GridView>
     <asp:CheckBox ID="chk_ShowInactive" runat="server" Text="Show Inactive" OnCheckedChanged="chk_ShowInactive_CheckedChanged" AutoPostBack="True" />

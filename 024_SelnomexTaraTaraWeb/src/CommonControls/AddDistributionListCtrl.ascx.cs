@@ -8,16 +8,15 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using Selnomex.Tara.BSInterface.DistLists;
+using static Selnomex.Tara.BSInterface.DistLists;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Interface;
-using Selnomex.Tara.BSInterface.Workgroups;
+using static Selnomex.Tara.BSInterface.Workgroups;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Authorization;
-using Selnomex.Tara.BSInterface.LicenseFiles;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.LicenseFiles;
+using static Selnomex.Tara.BSInterface.Configs;
 
 #endregion
 

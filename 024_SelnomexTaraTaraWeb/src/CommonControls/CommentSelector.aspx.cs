@@ -355,7 +355,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls {
                 _commentSelection.StatusOpen = true;
 
                 _commentCtrl =
-                    (CommentSelectorAcceptCloseAll)LoadControl("CommentSelectorAcceptCloseAll.ascx");
+                    (CommentSelectorAcceptCloseAll)LoadControl("Comment_AcceptCloseAll.ascx");
                 _commentCtrl.SelectedIndexChanged += CommentSelectorAcceptCloseAll_SelectedIndexChange;
                 _controller = ReviewController.Get(Session, _vid);
                 // The controller's current mode picks whether the bulk control starts in reject or

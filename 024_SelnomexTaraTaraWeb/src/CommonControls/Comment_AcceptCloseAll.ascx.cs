@@ -7,10 +7,10 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
     using Selnomex.Tara.TaraWeb.Code;
     using Selnomex.Tara.BSInterface;
     using Selnomex.Tara.BSInterface.DTOs;
-    using Selnomex.Tara.BSInterface.Configs;
+    using static Selnomex.Tara.BSInterface.Configs;
     using Selnomex.Tara.Common;
     using Selnomex.Tara.Shared;
-    using Selnomex.Tara.BSInterface.ServerInfo;
+    using static Selnomex.Tara.BSInterface.ServerInfo;
     using Resources;
 
 

@@ -3,8 +3,6 @@
 using System.Xml;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Interface;
-using Selnomex.Tara.BSInterface.Objects;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.Shared.FileFormats;

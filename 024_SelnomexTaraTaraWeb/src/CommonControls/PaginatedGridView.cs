@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Web.UI;
 using System.Collections;
-using Selnomex.Tara.TaraWeb.Resources;
 
 namespace Selnomex.Tara.TaraWeb.CommonControls
 {

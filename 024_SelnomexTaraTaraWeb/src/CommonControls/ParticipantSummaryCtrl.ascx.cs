@@ -8,9 +8,9 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Selnomex.Tara.BSInterface;
-using Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Configs;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Reviews;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
 using static Selnomex.Tara.Common.Utils;
@@ -232,7 +232,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
             // With no Title resource the manager-delegator marker is left off rather than shown
             // without its tooltip.
             return tooltip != null
-                ? $@"{rolename} (<a href=""#"" title={QuoteForJavascript(tooltip.ToString(), Utils.EncodeContentType.Html)}>" +
+                ? $@"{rolename} (<a href=""#"" title={QuoteForJavascript(tooltip.ToString(), Utils.EncodeContentType.PCDATA)}>" +
                   $@"{GetLocalResourceObject("hpl_ManagerDelegatorDenotation.Text")}</a>)"
                 : rolename;
         }
@@ -309,7 +309,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
         {
             var sb = new StringBuilder();
                 sb.Append(@" <a href=""#"" title=");
-                sb.Append(QuoteForJavascript(delegatedBy, Utils.EncodeContentType.Html));
+                sb.Append(QuoteForJavascript(delegatedBy, Utils.EncodeContentType.PCDATA));
                 sb.Append(">&#948;</a>");
             return sb.ToString();
         }

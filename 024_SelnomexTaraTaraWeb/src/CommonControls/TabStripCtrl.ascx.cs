@@ -4,7 +4,6 @@ using System.Web.UI.WebControls;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.TaraWeb.Code;
 using System.Web.UI;
-using Selnomex.Tara.TaraWeb.Resources; 
 using Color = System.Drawing.Color;
 using Selnomex.Tara.BSInterface; 
 

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="CustomCommentSelector.ascx.cs" Inherits="Selnomex.Tara.TaraWeb.CommonControls.CustomCommentSelector" %>
