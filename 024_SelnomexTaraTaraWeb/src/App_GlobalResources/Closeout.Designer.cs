@@ -138,7 +138,7 @@ namespace Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to failed for document '.
+        ///   Looks up a localized string similar to  failed for document '.
         /// </summary>
         internal static string CustomResource16 {
             get {
@@ -174,7 +174,7 @@ namespace Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The action failed:.
+        ///   Looks up a localized string similar to The action failed: .
         /// </summary>
         internal static string CustomResource3 {
             get {
@@ -183,7 +183,7 @@ namespace Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Are you sure you want to complete this review?.
+        ///   Looks up a localized string similar to Are you sure you want to close this review?.
         /// </summary>
         internal static string CustomResource4 {
             get {
@@ -197,6 +197,15 @@ namespace Resources {
         internal static string CustomResource5 {
             get {
                 return ResourceManager.GetString("CustomResource5", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to complete this review?.
+        /// </summary>
+        internal static string CustomResource6 {
+            get {
+                return ResourceManager.GetString("CustomResource6", resourceCulture);
             }
         }
         
@@ -228,6 +237,24 @@ namespace Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Download documents.
+        /// </summary>
+        internal static string DownloadDocuments {
+            get {
+                return ResourceManager.GetString("DownloadDocuments", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Download documents with comments.
+        /// </summary>
+        internal static string DownloadDocumentsWithComments {
+            get {
+                return ResourceManager.GetString("DownloadDocumentsWithComments", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to The review is being changed by someone else. Please try again..
         /// </summary>
         internal static string ExMsg1 {
@@ -237,11 +264,20 @@ namespace Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Record locked for user.
+        ///   Looks up a localized string similar to Record locked for user .
         /// </summary>
         internal static string ExMsg2 {
             get {
                 return ResourceManager.GetString("ExMsg2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Completing this review ends commenting for all participants. Are you sure you wa.
+        /// </summary>
+        internal static string OpenSpaceReviewWarningForCompletion {
+            get {
+                return ResourceManager.GetString("OpenSpaceReviewWarningForCompletion", resourceCulture);
             }
         }
         
@@ -269,6 +305,15 @@ namespace Resources {
         internal static string ReviewMetricsIsRequiredBeforeNextPhase {
             get {
                 return ResourceManager.GetString("ReviewMetricsIsRequiredBeforeNextPhase", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to This is a sub-review. Are you sure you want to complete it?.
+        /// </summary>
+        internal static string SubReviewWarningForCompletion {
+            get {
+                return ResourceManager.GetString("SubReviewWarningForCompletion", resourceCulture);
             }
         }
         

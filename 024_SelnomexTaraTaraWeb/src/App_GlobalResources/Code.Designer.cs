@@ -48,7 +48,124 @@ namespace Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to -.
+        ///   Looks up a localized string similar to Any paragraph changes.
+        /// </summary>
+        internal static string AnyParagraph {
+            get {
+                return ResourceManager.GetString("AnyParagraph", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A paragraph I commented on changes.
+        /// </summary>
+        internal static string CommentedParagraph {
+            get {
+                return ResourceManager.GetString("CommentedParagraph", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The review is completed..
+        /// </summary>
+        internal static string CustomResource10 {
+            get {
+                return ResourceManager.GetString("CustomResource10", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Comments cannot be added while inline editing is on..
+        /// </summary>
+        internal static string CustomResource16 {
+            get {
+                return ResourceManager.GetString("CustomResource16", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to An unknown error occurred..
+        /// </summary>
+        internal static string CustomResource2 {
+            get {
+                return ResourceManager.GetString("CustomResource2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Your workgroup role does not allow you to enter this review..
+        /// </summary>
+        internal static string CustomResource3 {
+            get {
+                return ResourceManager.GetString("CustomResource3", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Temporary participants cannot add comments..
+        /// </summary>
+        internal static string CustomResource4 {
+            get {
+                return ResourceManager.GetString("CustomResource4", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Comments cannot be added to this review at this stage..
+        /// </summary>
+        internal static string CustomResource5 {
+            get {
+                return ResourceManager.GetString("CustomResource5", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to This document is for reference only..
+        /// </summary>
+        internal static string CustomResource6 {
+            get {
+                return ResourceManager.GetString("CustomResource6", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to You can only read the comments in this review..
+        /// </summary>
+        internal static string CustomResource7 {
+            get {
+                return ResourceManager.GetString("CustomResource7", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to You do not have permission to add comments..
+        /// </summary>
+        internal static string CustomResource8 {
+            get {
+                return ResourceManager.GetString("CustomResource8", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The review is closed..
+        /// </summary>
+        internal static string CustomResource9 {
+            get {
+                return ResourceManager.GetString("CustomResource9", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Don't send emails.
+        /// </summary>
+        internal static string DontSendEmails {
+            get {
+                return ResourceManager.GetString("DontSendEmails", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to  .
         /// </summary>
         internal static string RSpacer {
             get {

@@ -57,11 +57,164 @@ namespace Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to day(s).
+        /// </summary>
+        internal static string CustomResource11 {
+            get {
+                return ResourceManager.GetString("CustomResource11", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sent.
+        /// </summary>
+        internal static string CustomResource12 {
+            get {
+                return ResourceManager.GetString("CustomResource12", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Queued.
+        /// </summary>
+        internal static string CustomResource13 {
+            get {
+                return ResourceManager.GetString("CustomResource13", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Last activity on.
         /// </summary>
         internal static string CustomResource14 {
             get {
                 return ResourceManager.GetString("CustomResource14", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reconcile report viewed on.
+        /// </summary>
+        internal static string CustomResource15 {
+            get {
+                return ResourceManager.GetString("CustomResource15", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to None.
+        /// </summary>
+        internal static string CustomResource16 {
+            get {
+                return ResourceManager.GetString("CustomResource16", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to All.
+        /// </summary>
+        internal static string CustomResource17 {
+            get {
+                return ResourceManager.GetString("CustomResource17", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to comment.
+        /// </summary>
+        internal static string CustomResource18 {
+            get {
+                return ResourceManager.GetString("CustomResource18", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to proposed change.
+        /// </summary>
+        internal static string CustomResource19 {
+            get {
+                return ResourceManager.GetString("CustomResource19", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Ready.
+        /// </summary>
+        internal static string CustomResource2 {
+            get {
+                return ResourceManager.GetString("CustomResource2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Updated.
+        /// </summary>
+        internal static string CustomResource20 {
+            get {
+                return ResourceManager.GetString("CustomResource20", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to  by .
+        /// </summary>
+        internal static string CustomResource21 {
+            get {
+                return ResourceManager.GetString("CustomResource21", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to hour(s).
+        /// </summary>
+        internal static string CustomResource22 {
+            get {
+                return ResourceManager.GetString("CustomResource22", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Pending.
+        /// </summary>
+        internal static string CustomResource3 {
+            get {
+                return ResourceManager.GetString("CustomResource3", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed.
+        /// </summary>
+        internal static string CustomResource4 {
+            get {
+                return ResourceManager.GetString("CustomResource4", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No.
+        /// </summary>
+        internal static string No {
+            get {
+                return ResourceManager.GetString("No", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed (timed out).
+        /// </summary>
+        internal static string ReviewDocumentDTOWrapper_PreparationTimeoutText {
+            get {
+                return ResourceManager.GetString("ReviewDocumentDTOWrapper_PreparationTimeoutText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Yes.
+        /// </summary>
+        internal static string Yes {
+            get {
+                return ResourceManager.GetString("Yes", resourceCulture);
             }
         }
     }

@@ -47,7 +47,7 @@ namespace Selnomex.Tara.TaraWeb.Code
             string paramContextId = context.Request["logincontextid"];
             LoginContext sessionContext = GetLoginContext(context.Session);
             AppManager appMgr = AppManager.GetInstance(context.Application);
-            BSInterface.BSInterface bsInterface = appMgr.BSInterface;
+            Selnomex.Tara.BSInterface.BSInterface bsInterface = appMgr.BSInterface;
             if (Utils.StringIsEmpty(paramContextId))
             {
                 return sessionContext;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Globalization;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.TaraWeb.Resources.DTOWrappers;
 
 namespace Selnomex.Tara.TaraWeb.Code.DTOWrappers
 {
@@ -142,7 +141,7 @@ namespace Selnomex.Tara.TaraWeb.Code.DTOWrappers
                         {
                             // Any sort expression other than the three handled names throws rather
                             // than leaving the list unsorted.
-                            throw new NotImplementedException(CustomResource1.Sorry + " \"" + _sortExpr + "\"");
+                            throw new NotImplementedException(Resources.DTOWrappers.CustomResource1 + " \"" + _sortExpr + "\"");
                         }
 
                 // Negating reverses both the primary and the tie-break order, e.g. a result of 1
