@@ -215,14 +215,15 @@ namespace Tara.Tests.OfficeService
   </system.serviceModel>
 </configuration>");
 
-            var setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = configFile };
+            // Shadow copies give the domain assemblies of its own: Mono shares the loaded assemblies of
+            // one path between domains, and one that this domain loads first is then missing from the
+            // test domain's GetAssemblies (where Web API looks for controllers).
+            var setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = configFile, ShadowCopyFiles = "true" };
             var domain = AppDomain.CreateDomain("OfficeServiceTests", null, setup);
             try
             {
                 domain.SetData("dir", dir);
-                domain.DoCallBack(() => AppDomain.CurrentDomain.AssemblyLoad += (o, e) => { if (e.LoadedAssembly.GetName().Name.Contains("ServerJs")) Console.Error.WriteLine("DIAG load in child: " + Environment.StackTrace); });
                 domain.DoCallBack(scenario);
-                domain.DoCallBack(() => Console.Error.WriteLine("DIAG child after: " + string.Join(",", AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetName().Name).Where(n => n.StartsWith("Selnomex")))));
                 return (Dictionary<string, string>)domain.GetData("result");
             }
             finally
