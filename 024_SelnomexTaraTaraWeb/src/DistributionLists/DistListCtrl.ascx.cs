@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using Selnomex.Tara.BSInterface.DTOs;
-using ControlPanelCommon = Resources.ControlPanelCommon;
 using DistListCommon = Resources.DistListCommon;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 
