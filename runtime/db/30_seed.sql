@@ -103,3 +103,10 @@ INSERT INTO T_Config (ObjectId, RefObjectType, RefObjectId, EntryName, StringPar
   (9, 'WORKGROUP', 1, 'EmailTemplateReconcile', 'Reconcile', 1),
   (10, 'WORKGROUP', 1, 'EmailTemplateSystemError', 'SystemError', 1),
   (11, 'WORKGROUP', 1, 'EmailTemplateSupport', 'Support', 1);
+
+-- Account lockout, off (both 0, the NewAdminClient.xml defaults; global settings, so AllowOverride 0). Every
+-- SelleTra sign-in reads both (UserManager.IsAccountLockoutEnabled, which fails on a missing one), also before a
+-- full start has written the remaining defaults (ConfigManager.PopulateMissingDefaultConfiguration).
+INSERT INTO T_Config (ObjectId, RefObjectType, RefObjectId, EntryName, IntParam1, AllowOverride) VALUES
+  (12, 'WORKGROUP', 1, 'PasswordAttemptsBeforeLockout', 0, 0),
+  (13, 'WORKGROUP', 1, 'PasswordLockoutDuration', 0, 0);

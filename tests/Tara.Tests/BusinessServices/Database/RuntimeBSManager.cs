@@ -1,0 +1,75 @@
+using System.IO;
+using System.Threading;
+using Selnomex.Tara.BSInterface.DTOs;
+using Selnomex.Tara.BSInterface.Events;
+using Selnomex.Tara.BusinessServices;
+using Selnomex.Tara.BusinessServices.BusinessObjects;
+using Selnomex.Tara.BusinessServices.DataAccess;
+using Selnomex.Tara.BusinessServices.Events;
+using Selnomex.Tara.BusinessServices.Rdb;
+using Selnomex.Tara.BusinessServices.UserManagement;
+
+namespace Tara.Tests.BusinessServices.Database
+{
+    /// <summary>
+    /// A BSManager behind the licence check: made through BSManager's protected constructor for
+    /// tests, with the managers the tests use built by their own constructors on runtime/ and its
+    /// database (Config.xml's Tara.RDB keys).
+    /// </summary>
+    internal class RuntimeBSManager : BSManager
+    {
+        /// <summary>runtime/, from tests/Tara.Tests/bin/Debug where the test assembly lies.</summary>
+        public static readonly string RuntimeDir = Path.GetFullPath(Path.Combine(
+            Path.GetDirectoryName(typeof(RuntimeBSManager).Assembly.Location), "../../../../runtime"));
+
+        private readonly ConfigManager _configManager;
+        private readonly RdbManager _rdbManager;
+        private readonly DataStore _dataStore;
+        private readonly BusinessObjectManager _businessObjectManager;
+        private readonly UserManager _userManager;
+        private readonly SettingsManager _settingsManager;
+        private readonly CultureManager _cultureManager;
+        private readonly EventManager _eventManager = new EventManager(null);
+
+        public RuntimeBSManager() : this(null)
+        {
+        }
+
+        private RuntimeBSManager(NativeUserManager nativeUserManager) : base(null, null, nativeUserManager, null, null)
+        {
+            Directory.CreateDirectory(DataTempDir);
+            _configManager = new ConfigManager(ConfigDir, this);
+            _rdbManager = new RdbManager(this);
+            _dataStore = new DataStore(this, new RecordListProvider(_rdbManager));
+            _businessObjectManager = new BusinessObjectManager(this);
+            _userManager = new UserManager(this, _rdbManager);
+            _settingsManager = new SettingsManager(this);
+            _cultureManager = new CultureManager(ConfigDir + "/cultures.xml");
+        }
+
+        /// <summary>
+        /// One with a native user manager; that manager is built on a manager of its own, as it
+        /// needs one before this one exists.
+        /// </summary>
+        public static RuntimeBSManager WithNativeUsers()
+        {
+            return new RuntimeBSManager(new NativeUserManager(new RuntimeBSManager()));
+        }
+
+        /// <summary>runtime/data/temp (Config.xml's Tara.Temp.Dir), made at run time.</summary>
+        public static string DataTempDir => Path.Combine(RuntimeDir, "data/temp");
+
+        public override string ConfigDir => RuntimeDir + "/Config";
+        public override string GetConfig(string name) => _configManager.GetConfig(name);
+        public override string GetConfigOrDefault(string name, string defaultValue) => _configManager.GetConfigOrDefault(name, defaultValue);
+        public override bool IsInOfflineMode() => _configManager.IsInOfflineMode();
+        public override ConfigManager ConfigManager => _configManager;
+        public override RdbManager RdbManager => _rdbManager;
+        public override DataStore DataStore => _dataStore;
+        public override BusinessObjectManager BusinessObjectManager => _businessObjectManager;
+        public override UserManager UserManager => _userManager;
+        public override SettingsManager SettingsManager => _settingsManager;
+        public override void RaiseEvent(TaraEventArgs eventArgs) => _eventManager.RaiseEvent(this, eventArgs);
+        public override CultureDTO GetCulture() => _cultureManager.GetCulture(Thread.CurrentThread.CurrentCulture.Name);
+    }
+}
