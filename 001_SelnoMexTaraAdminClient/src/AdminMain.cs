@@ -221,11 +221,11 @@ namespace SelnoMex.Tara.AdminClient
             {
                 Program.Initialize();
                 _logpath = Program._appDir + "//data//log";
-                APP_CONFIG = Program._appDir + "/Config/config.xml";
+                APP_CONFIG = Program._appDir + "/Config/Config.xml";
                 LOG4NETSERVICE_CONFIG = Program._appDir + "/Config/taraservice.logging.config";
                 LOG4NETWEB_CONFIG = Program._appDir + "/Config/taraweb.logging.config";
                 WEB_CONFIG = Program._webDir + "/Web.config";
-                string APP_SETTING_CONFIG = Program._appDir + "/config/resources/AdminClient.xml";
+                string APP_SETTING_CONFIG = Program._appDir + "/Config/Resources/AdminClient.xml";
                 domAppSetting = new XmlDocument();
                 domAppSetting.Load(APP_SETTING_CONFIG);
                 domConfigXML = new XmlDocument();
@@ -457,9 +457,9 @@ namespace SelnoMex.Tara.AdminClient
                 {
                     txtObjectID.Text = selectdb.Reader["ObjectID"].ToString();
                     lblType.Text = selectdb.Reader["QueueEntryType"].ToString();
-                    dtNextRunTime.Text = selectdb.Reader["DueDate"].ToString();
-                    dtEndDate.Text = selectdb.Reader["EndDate"].ToString();
-                    dtStartDate.Text = selectdb.Reader["StartDate"].ToString();
+                    dtNextRunTime.Value = Convert.ToDateTime(selectdb.Reader["DueDate"]);
+                    dtEndDate.Value = Convert.ToDateTime(selectdb.Reader["EndDate"]);
+                    dtStartDate.Value = Convert.ToDateTime(selectdb.Reader["StartDate"]);
                     // The duration is EndDate minus StartDate; for example, 10:00:00 to 10:02:30
                     // shows as 00:02:30.
                     TimeSpan ts= Convert.ToDateTime(selectdb.Reader["EndDate"]) - Convert.ToDateTime(selectdb.Reader["StartDate"]);
@@ -625,11 +625,11 @@ namespace SelnoMex.Tara.AdminClient
         private void loadErrorLogValue(TreeNode tn)
         {
             txtDocLog.Clear();
-            System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(Program._appDir + "//Data//Log//");
+            System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(Program._appDir + "//data//log//");
             // The log folder path is fixed here and does not use _logpath; the node text is the
             // file name.
             System.IO.FileInfo[] fi = di.GetFiles(tn.Text);
-            viewLog(Program._appDir + "//Data//Log//" + tn.Text);    
+            viewLog(Program._appDir + "//data//log//" + tn.Text);    
 
         }
 
@@ -767,25 +767,25 @@ namespace SelnoMex.Tara.AdminClient
             int i;
 
             System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(_logpath);
-            // Every .TXT file in the log folder goes under Error Log, except names starting with
+            // Every .txt file in the log folder goes under Error Log, except names starting with
             // "prepare". Those are per-document preparation logs, read through loadDocLogValue.
             // Names shorter than 7 characters cannot start with "prepare" and are kept. The
             // comparison is case-sensitive.
-            FileInfo [] fi = di.GetFiles("*.TXT");
+            FileInfo [] fi = di.GetFiles("*.txt");
             fileExtensions = new ArrayList();
             for (i = 0; i < fi.Length; i++)
             {
 
-                if (fi[i].ToString().Length >= 7)
+                if (fi[i].Name.Length >= 7)
                 {
-                    if (fi[i].ToString().Substring(0, 7) != "prepare")
+                    if (fi[i].Name.Substring(0, 7) != "prepare")
                     {
-                        fileExtensions.Add(fi[i].ToString());
+                        fileExtensions.Add(fi[i].Name);
                     }
                 }
                 else
                 {
-                    fileExtensions.Add(fi[i].ToString());
+                    fileExtensions.Add(fi[i].Name);
 
                 }
             
@@ -806,14 +806,14 @@ namespace SelnoMex.Tara.AdminClient
                     tnLogError.Nodes.Add(tn);
                 }
             }
-            fi = di.GetFiles("Taraweb*.*");
+            fi = di.GetFiles("taraweb*.*");
             fileExtensions = new ArrayList();
             for (i = 0; i < fi.Length; i++)
             {
                 // The current taraweb.log is added first on its own, even when the file does not
                 // exist, and any other matching files follow in descending name order.
-                if (fi[i].ToString() != "taraweb.log")
-                    fileExtensions.Add(fi[i].ToString());
+                if (fi[i].Name != "taraweb.log")
+                    fileExtensions.Add(fi[i].Name);
             }
             fileExtensions.Sort();
             {
@@ -840,8 +840,8 @@ namespace SelnoMex.Tara.AdminClient
             {
                 // Same layout as the web logs: taraservice.log first, then the other files in
                 // descending name order.
-                if (fi[i].ToString() != "taraservice.log")
-                    fileExtensions.Add(fi[i].ToString());
+                if (fi[i].Name != "taraservice.log")
+                    fileExtensions.Add(fi[i].Name);
             }
             fileExtensions.Sort();
             {
@@ -958,7 +958,7 @@ namespace SelnoMex.Tara.AdminClient
                 case "tnQDoc":
                     // Document entries are listed newest first by StartDate. Each shows its file
                     // name, object id and status.
-                    sqlStr = "select status,t_document.objectid,t_document.FileName as tntext from t_queueentry ,t_document where t_queueentry.Documentid=t_document.Objectid and t_queueentry.QueueEntryType='Preparedocument' order by StartDate desc";
+                    sqlStr = "select status,t_document.objectid,t_document.FileName as tntext from t_queueentry ,t_document where t_queueentry.Documentid=t_document.Objectid and t_queueentry.QueueEntryType='PrepareDocument' order by StartDate desc";
                     tnQDoc.Nodes.Clear();
                     node = domAppSetting.SelectSingleNode("configuration/configurationTree/queue/add[@key='Document']");
                     caption = node.Attributes["caption"].Value;

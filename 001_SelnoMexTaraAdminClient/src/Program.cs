@@ -119,7 +119,7 @@ namespace SelnoMex.Tara.AdminClient
 			if( _appDir == null) _appDir = "..";
 			_appDir = Path.GetFullPath(_appDir);
 
-			String xmlFile = _appDir + "/config/resources/AdminClient.xml";
+			String xmlFile = _appDir + "/Config/Resources/AdminClient.xml";
 			XmlDocument doc = new XmlDocument();
 			doc.Load(xmlFile);
 
