@@ -1102,7 +1102,7 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
 
             // The JSON is quoted as a JavaScript string literal. _closeAndSubmit is set only here,
             // once the data is ready.
-            _JSONData = Utils.QuoteForJavascript(root.ToString(), Utils.EncodeContentType.StringLiteral);
+            _JSONData = Utils.QuoteForJavascript(root.ToString(), Utils.EncodeContentType.None);
 
             _closeAndSubmit = true;
         }

@@ -1,15 +1,11 @@
 using System;
 using System.Collections;
-using System.Linq;
 using System.Xml;
 using Selnomex.Tara.Common;
 using System.IO;
 using System.Reflection;
 using log4net;
 using System.Security.Cryptography.X509Certificates;
-using System.IdentityModel.Metadata;
-using System.ServiceModel.Security;
-using System.IdentityModel.Tokens;
 using Selnomex.Tara.SystemConnectorCommon;
 
 namespace Selnomex.Tara.Saml2Authenticator
@@ -57,59 +53,43 @@ namespace Selnomex.Tara.Saml2Authenticator
 
         }
 
+        /// <summary>
+        /// Reads the identity provider's entity id, HTTP-Redirect sign-on and logout addresses and
+        /// signing certificate (the first key when none is marked for signing) from its SAML 2.0
+        /// metadata. The metadata is read as XML, as Mono has no System.IdentityModel.Metadata.
+        /// </summary>
         private void ProcessSamlMetadata(string samlMetadataPath)
         {
-            using (FileStream fs = new FileStream(samlMetadataPath, FileMode.Open, FileAccess.Read, FileShare.Read))
+            XmlDocument metadata = new XmlDocument { XmlResolver = null };
+            metadata.Load(samlMetadataPath);
+            XmlNamespaceManager ns = new XmlNamespaceManager(metadata.NameTable);
+            ns.AddNamespace("md", "urn:oasis:names:tc:SAML:2.0:metadata");
+            ns.AddNamespace("ds", "http://www.w3.org/2000/09/xmldsig#");
+
+            XmlElement entity = metadata.SelectSingleNode("/md:EntityDescriptor", ns) as XmlElement;
+            if (entity == null)
+                return;
+
+            ResponseIssuer = entity.GetAttribute("entityID");
+            foreach (XmlNode idpDescriptor in entity.SelectNodes("md:IDPSSODescriptor", ns))
             {
-                MetadataSerializer metadataSerializer = new MetadataSerializer
+                foreach (XmlElement ssos in idpDescriptor.SelectNodes("md:SingleSignOnService", ns))
                 {
-                    CertificateValidationMode = X509CertificateValidationMode.None
-                };
-                EntityDescriptor metadata = metadataSerializer.ReadMetadata(fs) as EntityDescriptor;
-
-                if (metadata == null)
-                    return;
-
-                ResponseIssuer = metadata.EntityId.Id;
-                foreach (var role in metadata.RoleDescriptors)
-                {
-                    if (!(role is IdentityProviderSingleSignOnDescriptor))
-                        continue;
-
-                    IdentityProviderSingleSignOnDescriptor idpDescriptor =
-                        (IdentityProviderSingleSignOnDescriptor)role;
-
-                    if (idpDescriptor.SingleSignOnServices != null && idpDescriptor.SingleSignOnServices.Count > 0)
-                    {
-                        foreach (var ssos in idpDescriptor.SingleSignOnServices)
-                        {
-                            if (ssos.Binding.ToString() == Saml2RedirectBinding)
-                                IdentityProviderLoginUrl = ssos.Location.ToString();
-                        }
-                    }
-                    if (idpDescriptor.SingleLogoutServices != null && idpDescriptor.SingleLogoutServices.Count > 0)
-                    {
-                        foreach (var sls in idpDescriptor.SingleLogoutServices)
-                        {
-                            if (sls.Binding.ToString() == Saml2RedirectBinding)
-                                IdentityProviderLogoutUrl = sls.Location.ToString();
-                        }
-                    }
-
-                    if (idpDescriptor.Keys == null || !(idpDescriptor.Keys.Count > 0))
-                        continue;
-
-                    var keyDescriptor = idpDescriptor.Keys.FirstOrDefault(k => k.Use == KeyType.Signing)
-                                   ?? idpDescriptor.Keys.First();
-
-                    var securityIdentifier = keyDescriptor.KeyInfo.First();
-                    if (!(securityIdentifier is X509RawDataKeyIdentifierClause))
-                        continue;
-
-                    var cert = new X509Certificate2();
-                    cert.Import(((X509RawDataKeyIdentifierClause)securityIdentifier).GetX509RawData());
-                    IdentityProviderCertificate = cert;
+                    if (ssos.GetAttribute("Binding") == Saml2RedirectBinding)
+                        IdentityProviderLoginUrl = ssos.GetAttribute("Location");
                 }
+                foreach (XmlElement sls in idpDescriptor.SelectNodes("md:SingleLogoutService", ns))
+                {
+                    if (sls.GetAttribute("Binding") == Saml2RedirectBinding)
+                        IdentityProviderLogoutUrl = sls.GetAttribute("Location");
+                }
+
+                XmlNode certificate = idpDescriptor.SelectSingleNode("md:KeyDescriptor[@use='signing']/ds:KeyInfo/ds:X509Data/ds:X509Certificate", ns)
+                                      ?? idpDescriptor.SelectSingleNode("md:KeyDescriptor/ds:KeyInfo/ds:X509Data/ds:X509Certificate", ns);
+                if (certificate == null)
+                    continue;
+
+                IdentityProviderCertificate = new X509Certificate2(Convert.FromBase64String(certificate.InnerText.Trim()));
             }
         }
 

@@ -11,7 +11,6 @@ using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BSInterface;
 using System.Security.Cryptography;
 using Selnomex.Tara.SystemConnectorCommon;
-using Selnomex.Tara.TaraWeb.Code;
 
 namespace Selnomex.Tara.Saml2Authenticator
 {
@@ -45,7 +44,9 @@ namespace Selnomex.Tara.Saml2Authenticator
 
         public UserLoginDetails Authenticate(HttpContextBase context, LoginMethod loginMethod)
         {
-            AppManager appMgr = AppManager.GetInstance(context.ApplicationInstance.Application);
+            // The web site keeps its AppManager in application state under "AppManager"; its
+            // BSInterface is read by name, as this plug-in sits below the site's assembly.
+            object appMgr = context.ApplicationInstance.Application["AppManager"];
 
             var samlResponse = context.Request["SAMLResponse"];
             if (string.IsNullOrEmpty(samlResponse)) 
@@ -58,7 +59,8 @@ namespace Selnomex.Tara.Saml2Authenticator
                 return null;
 
             string nameId = response.GetNameId();
-            return HandleSamlResponse(samlResponse, _ssoConfig, nameId, loginMethod.ExtSource, appMgr.BSInterface);
+            return HandleSamlResponse(samlResponse, _ssoConfig, nameId, loginMethod.ExtSource,
+                (BSInterface.BSInterface)appMgr.GetType().GetProperty("BSInterface").GetValue(appMgr));
         }
 
         protected virtual UserLoginDetails HandleSamlResponse(string samlResponse, SSOConfig ssoConfig, string username, string extSource, BSInterface.BSInterface bsMgr)

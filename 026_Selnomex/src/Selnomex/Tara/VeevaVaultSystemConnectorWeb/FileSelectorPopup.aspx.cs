@@ -11,6 +11,7 @@ using Selnomex.Tara.VeevaVaultSystemConnector;
 using Selnomex.Tara.VeevaVaultSystemConnector.Context;
 using Selnomex.Tara.TaraWeb.Code;
 using Document = Selnomex.Tara.VeevaVaultSystemConnector.Context.Document;
+using Group = Selnomex.Tara.VeevaVaultSystemConnector.Context.Group;
 using System.Data;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
@@ -63,7 +64,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                 return;
             }
 
-            lblSearchView.Text = ddlView.SelectedValue == VaultContext.SearchViewFilter.all.ToString()
+            lblSearchView.Text = ddlView.SelectedValue == VaultContext.SearchViewFilter.AllDocuments.ToString()
                 ? "all documents"
                 : ddlView.SelectedItem.Text.ToLower();
     
@@ -88,7 +89,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             // Any other value, including an empty one, includes them.
             _includeBindersinSearch = _vault.SearchCriteria.ReturnBinders.ToLower() == "false" ? false : true;
 
-            if (ddlView.SelectedValue == VaultContext.SearchViewFilter.all.ToString() || ddlView.SelectedValue == VaultContext.SearchViewFilter.recents.ToString())
+            if (ddlView.SelectedValue == VaultContext.SearchViewFilter.AllDocuments.ToString() || ddlView.SelectedValue == VaultContext.SearchViewFilter.RecentDocuments.ToString())
             {
                 // The list holds only its single default entry until it is first populated.
                 // Checking the count stops the document types from being added again on every
@@ -290,7 +291,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
 
         protected void ddlView_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (ddlView.SelectedValue == VaultContext.SearchViewFilter.shared.ToString() || ddlView.SelectedValue == VaultContext.SearchViewFilter.favorites.ToString())
+            if (ddlView.SelectedValue == VaultContext.SearchViewFilter.MyDocuments.ToString() || ddlView.SelectedValue == VaultContext.SearchViewFilter.Favorites.ToString())
             {
                 // Shared and favorites searches take no text filter, so the box is cleared and
                 // turned off.
@@ -408,13 +409,13 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
 
             DocumentSet SearchTable;
 
-            if (ddlView.SelectedValue == VaultContext.SearchViewFilter.all.ToString() || ddlView.SelectedValue == VaultContext.SearchViewFilter.recents.ToString())
+            if (ddlView.SelectedValue == VaultContext.SearchViewFilter.AllDocuments.ToString() || ddlView.SelectedValue == VaultContext.SearchViewFilter.RecentDocuments.ToString())
             {
                 // The text filter is wrapped in asterisks so that it matches anywhere in the
                 // field. An empty box becomes "**".
                 SearchTable = _vaultCtx.RetrieveDocuments(
                     VaultContext.SearchViewFilterFromString(ddlView.SelectedValue), "*" + txtFilter.Text + "*", ddlDocumentType.SelectedValue,
-                    VaultContext.SearchStatusFilterFromString(ddlStatus.SelectedValue), _includeBindersinSearch, VaultContext.SearchSortBy.relevance, _CurrentDocOffset, _RowsDisplayedPerPage, CustomFilters);
+                    VaultContext.SearchStatusFilterFromString(ddlStatus.SelectedValue), _includeBindersinSearch, VaultContext.SearchSortBy.ModifiedDateNewestFirst, _CurrentDocOffset, _RowsDisplayedPerPage, CustomFilters);
             }
             else
             {
@@ -426,7 +427,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
 
                 //Documents shared with me
                 SearchTable = _vaultCtx.RetrieveDocuments(
-                    VaultContext.SearchViewFilterFromString(ddlView.SelectedValue), _includeBindersinSearch, VaultContext.SearchSortBy.relevance, _CurrentDocOffset, docsToRetrieve, CustomFilters);
+                    VaultContext.SearchViewFilterFromString(ddlView.SelectedValue), _includeBindersinSearch, VaultContext.SearchSortBy.ModifiedDateNewestFirst, _CurrentDocOffset, docsToRetrieve, CustomFilters);
             }
 
 
@@ -516,7 +517,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
 
             int totalRows = SearchTable.TotalRows;
 
-            if (ddlView.SelectedValue == VaultContext.SearchViewFilter.shared.ToString() || ddlView.SelectedValue == VaultContext.SearchViewFilter.favorites.ToString())
+            if (ddlView.SelectedValue == VaultContext.SearchViewFilter.MyDocuments.ToString() || ddlView.SelectedValue == VaultContext.SearchViewFilter.Favorites.ToString())
             {
                 if (_CurrentDocOffset == 0)
                 {
@@ -894,7 +895,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
 
             // Setting _closeAndSubmit along with the quoted JSON lets the page hand the selection
             // back to its opener.
-            _JSONData = Utils.QuoteForJavascript(body.ToString(), Utils.EncodeContentType.JSON);
+            _JSONData = Utils.QuoteForJavascript(body.ToString(), Utils.EncodeContentType.None);
             _closeAndSubmit = true;            
 
         }
@@ -956,7 +957,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
 
                 // The user counts as read-only if they belong to any of those groups. No such
                 // group means not read-only.
-                if (grpUsers.Any(groupMember => _vaultCtx.UserId == groupMember.id))
+                if (grpUsers.Any(groupMember => _vaultCtx.UserId == (ulong)groupMember.id))
                 {
                     return true;
                 }

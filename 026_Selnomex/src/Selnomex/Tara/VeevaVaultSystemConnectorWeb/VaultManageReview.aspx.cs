@@ -69,10 +69,10 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
         protected string _partRoleSuperContributor = Resources.VaultNewReview.PartRoleSuperContributor;
         protected string _partRoleViewer = Resources.VaultNewReview.PartRoleViewer;
 
-        protected string SEARCH_VIEW_FILTER_EVERYONE = VeevaVaultSystemConnector.VaultReviewWizard.searchPartViewFilter.EVERYONE.ToString();
-        protected string SEARCH_VIEW_FILTER_FIND_USER = VeevaVaultSystemConnector.VaultReviewWizard.searchPartViewFilter.FIND_USER.ToString();
-        protected string SEARCH_SORT_FILTER_PART_NAME_AZ = VeevaVaultSystemConnector.VaultReviewWizard.searchPartSortBy.NAME_A_TO_Z.ToString();
-        protected string SEARCH_SORT_FILTER_PART_NAME_ZA = VeevaVaultSystemConnector.VaultReviewWizard.searchPartSortBy.NAME_Z_TO_A.ToString();
+        protected string SEARCH_VIEW_FILTER_EVERYONE = VeevaVaultSystemConnector.VaultReviewWizard.searchPartViewFilter.Everyone.ToString();
+        protected string SEARCH_VIEW_FILTER_FIND_USER = VeevaVaultSystemConnector.VaultReviewWizard.searchPartViewFilter.FindUsers.ToString();
+        protected string SEARCH_SORT_FILTER_PART_NAME_AZ = VeevaVaultSystemConnector.VaultReviewWizard.searchPartSortBy.NameAtoZ.ToString();
+        protected string SEARCH_SORT_FILTER_PART_NAME_ZA = VeevaVaultSystemConnector.VaultReviewWizard.searchPartSortBy.NameZtoA.ToString();
         protected string _searchSortTextPartNameAtoZ = Resources.VaultNewReview.NameAtoZ;
         protected string _searchSortTextPartNameZtoA = Resources.VaultNewReview.NameZtoA;
 

@@ -223,7 +223,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                                 // The review type shown on the page comes from Vault metadata, not
                                 // from the "veevabinderid" query value.
                                 _reviewType = _vaultReviewMetadata.SelleTraType;
-                                Boolean isReviewMaster = _reviewType.Equals("advanced") || _reviewType.Equals(VaultWebMethods.MULTIPLE_WORKFLOW_REVIEW_TYPE);
+                                Boolean isReviewMaster = _reviewType.Equals("advanced") || _reviewType.Equals(VaultReviewTemplate.NEW_REVIEW_TYPE_MULTIPLE);
 
                                 // Editing is offered only when all four hold: the status is on
                                 // hold, new or started; the user owns the review; the review was
@@ -319,7 +319,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                         // Multiple-workflow reviews are torn down through a separate one-workflow
                         // path. Every other type uses DeleteReview, which also reverses the Vault
                         // workflow actions.
-                        if (_reviewType.Equals(MULTIPLE_WORKFLOW_REVIEW_TYPE))
+                        if (_reviewType.Equals(VaultReviewTemplate.NEW_REVIEW_TYPE_MULTIPLE))
                         {
                             DeleteOneWorkflowReview();
                         }
@@ -442,7 +442,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             lbl_DocNameValue.Text = _reviewDocName;
             lbl_DocNameValue.ToolTip = "Id: " + _veevaDocId;
             if (_reviewType.Equals("advanced")
-                || _reviewType.Equals(VaultWebMethods.MULTIPLE_WORKFLOW_REVIEW_TYPE))
+                || _reviewType.Equals(VaultReviewTemplate.NEW_REVIEW_TYPE_MULTIPLE))
             {
                 lbl_StatusValue.Text = _appMgr.StatusCodes.GetStatusCodeDesc(ReviewDTO.OBJECT_TYPE, _reviewStatus);
             }
@@ -528,7 +528,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             if (!supportCheck)
             {
                 _vaultReviewTemplate.AppendValidationStatus(
-                    VaultReviewTemplate.VALIDATIONSTATUS_FAILURE,
+                    VaultReviewTemplate.STATUS_FAILURE,
                     Selnomex.Tara.VeevaVaultSystemConnectorWeb.Resources.VaultNewReview.ErrorFileFormatMsg + "<br>" + string.Join("<br>", unsupportedFiles));
 
                 _validationPassed = false;
@@ -637,7 +637,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                             userMessage = "Licence exceeded error creating the review, please contact support.";
                             break;
                     }
-                    _vaultReviewTemplate.AppendValidationStatus(VaultReviewTemplate.VALIDATIONSTATUS_FAILURE, userMessage);
+                    _vaultReviewTemplate.AppendValidationStatus(VaultReviewTemplate.STATUS_FAILURE, userMessage);
                     log.Error("General error creating the review " + _reviewId + ": " + taraex.Message, taraex.InnerException);
 
                     // Roll back 'Create with SelleTra' - delete SelleTra review and Undo 'Create with SelleTra' in Veeva
@@ -685,7 +685,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
 
             // The review-edit selectors are enabled only when a review exists and the template did
             // not end in failure. Warnings still allow them.
-            if (_reviewId > 0 && _vaultReviewTemplate.ValidationStatus != VaultReviewTemplate.VALIDATIONSTATUS_FAILURE)
+            if (_reviewId > 0 && _vaultReviewTemplate.ValidationStatus != VaultReviewTemplate.STATUS_FAILURE)
             {
                 _selectorsEnabled = true;
             }
@@ -726,7 +726,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             if (!supportCheck)
             {
                 _vaultReviewTemplate.AppendValidationStatus(
-                    VaultReviewTemplate.VALIDATIONSTATUS_FAILURE,
+                    VaultReviewTemplate.STATUS_FAILURE,
                     Resources.VaultNewReview.ErrorFileFormatMsg + "<br>" +
                     String.Join("<br>", unsupportedFiles));
                 _validationPassed = false;
@@ -750,7 +750,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                     if (!workflowReviewCreated)
                     {
                         _vaultReviewTemplate.AppendValidationStatus(
-                            VaultReviewTemplate.VALIDATIONSTATUS_FAILURE, 
+                            VaultReviewTemplate.STATUS_FAILURE, 
                             string.Format(Resources.VaultNewReview.ErrorWorkflowActionFailed, _vault.VaultUISettings.ActionCreatePRLabel));
                     }
                     else
@@ -807,7 +807,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                     string userMessage = taraex.ExceptionCode == TaraUserExceptionCode.ConfigLicensesExceededError
                         ? "Licence exceeded error creating the review, please contact support."
                         : "General error creating the review, please contact support.";
-                    _vaultReviewTemplate.AppendValidationStatus(VaultReviewTemplate.VALIDATIONSTATUS_FAILURE, userMessage);
+                    _vaultReviewTemplate.AppendValidationStatus(VaultReviewTemplate.STATUS_FAILURE, userMessage);
                     log.Error($"General error creating the review {_reviewId}: {taraex.Message}", taraex.InnerException);
 
                     // Roll back 'Create with SelleTra' - delete SelleTra review and Undo 'Create with SelleTra' in Veeva
@@ -840,7 +840,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             lbl_vaultName.Text = _vaultCtx.VaultName;
             RefreshCreationInfo();
 
-            if (_reviewId > 0 && _vaultReviewTemplate.ValidationStatus != VaultReviewTemplate.VALIDATIONSTATUS_FAILURE)
+            if (_reviewId > 0 && _vaultReviewTemplate.ValidationStatus != VaultReviewTemplate.STATUS_FAILURE)
             {
                 _selectorsEnabled = true;
             }
@@ -917,7 +917,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             
             // Only multiple-workflow reviews with a non-empty SelleTraTitle use that title.
             // All others use the encoded name plus its version, such as "Spec (v1.2)".
-            _reviewTitle = !String.IsNullOrEmpty(HttpUtility.HtmlEncode(_vaultReviewMetadata.SelleTraTitle)) && _vaultReviewMetadata.SelleTraType == MULTIPLE_WORKFLOW_REVIEW_TYPE
+            _reviewTitle = !String.IsNullOrEmpty(HttpUtility.HtmlEncode(_vaultReviewMetadata.SelleTraTitle)) && _vaultReviewMetadata.SelleTraType == VaultReviewTemplate.NEW_REVIEW_TYPE_MULTIPLE
                 ? HttpUtility.HtmlEncode(_vaultReviewMetadata.SelleTraTitle)
                 : HttpUtility.HtmlEncode(_vaultReviewDocument.name) + " (v" + _vaultReviewDocument.majorversion + "." + _vaultReviewDocument.minorversion + ")";
             lbl_titleValue.Text = _reviewTitle;
@@ -943,7 +943,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             DisplayStatusMessage(Resources.VaultNewReview.CreatingReviewMessage, false);
             // The next postback is chosen from the Vault metadata type, so multiple-workflow
             // reviews take the one-workflow creation path.
-            if (_vaultReviewMetadata.SelleTraType != MULTIPLE_WORKFLOW_REVIEW_TYPE)
+            if (_vaultReviewMetadata.SelleTraType != VaultReviewTemplate.NEW_REVIEW_TYPE_MULTIPLE)
             {
                 ScriptManager.RegisterStartupScript(Page, Page.GetType(), "DoPostBack", "__doPostBack('"
                                                                                         + STEP_CREATEREVIEW + "', '')", true);
@@ -1057,7 +1057,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             chk_VaultEmailNotifications.Checked = false;
 
             if (_reviewType.Equals("advanced")
-                || _reviewType.Equals(VaultWebMethods.MULTIPLE_WORKFLOW_REVIEW_TYPE))
+                || _reviewType.Equals(VaultReviewTemplate.NEW_REVIEW_TYPE_MULTIPLE))
             {
                 // Email Options
                 pnl_EmailOptions.Enabled = true;
@@ -1313,7 +1313,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
 
                 // The invite workflow is not used for multiple-workflow reviews; they are started
                 // through their own Vault call. A failure there shows the service's message.
-                if (!_reviewType.Equals(MULTIPLE_WORKFLOW_REVIEW_TYPE))
+                if (!_reviewType.Equals(VaultReviewTemplate.NEW_REVIEW_TYPE_MULTIPLE))
                 {
                     ExecuteInviteToPR();
                 }
@@ -1358,7 +1358,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                 if (_vaultReviewTemplate != null)
                 {
                     _vaultReviewTemplate.AppendValidationStatus(
-                        VaultReviewTemplate.VALIDATIONSTATUS_WARNING,
+                        VaultReviewTemplate.STATUS_WARNING,
                         "Unable to execute workflow action '" + _vault.VaultUISettings.ActionCreatePRLabel + "'. Please do this manually.");
                 }
             }
@@ -1380,7 +1380,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                 if (_vaultReviewTemplate != null)
                 {
                     _vaultReviewTemplate.AppendValidationStatus(
-                        VaultReviewTemplate.VALIDATIONSTATUS_WARNING,
+                        VaultReviewTemplate.STATUS_WARNING,
                         "Unable to execute workflow action '" + _vault.VaultUISettings.ActionUndoCreatePRLabel + "'. Please do this manually.");
                 }
             }
@@ -1403,7 +1403,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                 if (_vaultReviewTemplate != null)
                 {
                     _vaultReviewTemplate.AppendValidationStatus(
-                        VaultReviewTemplate.VALIDATIONSTATUS_WARNING,
+                        VaultReviewTemplate.STATUS_WARNING,
                         "Unable to execute workflow action '" + _vault.VaultUISettings.ActionInviteToPRLabel + "'. Please do this manually.");
                 }
             }
@@ -1478,10 +1478,10 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                     Boolean success = VeevaVaultUtils.ExecuteWorkflow(_bsMgr, _loginContext, _vaultReviewTemplate.ReviewDocument.Id, _vaultReviewTemplate.ReviewDocument.MajorVersion, _vaultReviewTemplate.ReviewDocument.MinorVersion, _vault.VaultUISettings.ActionCancelPRLabel);
                     if (!success)
                     {
-                        _vaultReviewTemplate.AppendValidationStatus(VaultReviewTemplate.VALIDATIONSTATUS_WARNING, "Unable to execute workflow action '");
+                        _vaultReviewTemplate.AppendValidationStatus(VaultReviewTemplate.STATUS_WARNING, "Unable to execute workflow action '");
                         log.Error("Unable to execute workflow action '" + _vault.VaultUISettings.ActionCancelPRLabel + "'");
                         _vaultReviewTemplate.AppendValidationStatus(
-                            VaultReviewTemplate.VALIDATIONSTATUS_WARNING,
+                            VaultReviewTemplate.STATUS_WARNING,
                             "Unable to execute workflow action '" + _vault.VaultUISettings.ActionCancelPRLabel + ". Please do this manually.");
                     }
                 }
@@ -1571,10 +1571,10 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             {
                 switch (_vaultReviewTemplate.ValidationStatus)
                 {
-                    case VaultReviewTemplate.VALIDATIONSTATUS_PENDING:
+                    case VaultReviewTemplate.STATUS_PENDING:
                         SetPreparingStatusMessage();
                         break;
-                    case VaultReviewTemplate.VALIDATIONSTATUS_SUCCESS:
+                    case VaultReviewTemplate.STATUS_SUCCESS:
                         lbl_MessageText.Text = _vaultReviewTemplate.ValidationMessage;
                         pnl_IconSuccess.Visible = true;
                         pnl_IconWarning.Visible = false;
@@ -1590,7 +1590,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                             rep_ErrorList.DataBind();
                         }
                         break;
-                    case VaultReviewTemplate.VALIDATIONSTATUS_WARNING:
+                    case VaultReviewTemplate.STATUS_WARNING:
                         lbl_MessageText.Text = _vaultReviewTemplate.ValidationMessage;
                         pnl_IconSuccess.Visible = false;
                         pnl_IconWarning.Visible = true;
@@ -1601,7 +1601,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                         rep_ErrorList.DataSource = _vaultReviewTemplate.ValidationFailures;
                         rep_ErrorList.DataBind();
                         break;
-                    case VaultReviewTemplate.VALIDATIONSTATUS_FAILURE:
+                    case VaultReviewTemplate.STATUS_FAILURE:
                         lbl_MessageText.Text = _vaultReviewTemplate.ValidationMessage;
                         pnl_IconSuccess.Visible = false;
                         pnl_IconWarning.Visible = false;
@@ -1685,7 +1685,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
         /// </summary>
         private void RefreshHeaderActions()
         {
-            if ((_reviewType == "advanced" || _reviewType == MULTIPLE_WORKFLOW_REVIEW_TYPE)
+            if ((_reviewType == "advanced" || _reviewType == VaultReviewTemplate.NEW_REVIEW_TYPE_MULTIPLE)
                 && _validationPassed)
             {
                 pnl_ComplexHeaderActions.Visible = true;

@@ -78,7 +78,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                 selectedFilters.Add(new SelectedFilter(vaultType.SearchFilters[1].Catalog, vaultType.SearchFilters[1].SearchField, searchFilterCustom2));
             }
 
-            if (searchViewFilter == VaultContext.SearchViewFilter.AllDocumentAndBinders.ToString() || searchViewFilter == VaultContext.SearchViewFilter.Favorites.ToString())
+            if (searchViewFilter == VaultContext.SearchViewFilter.AllDocuments.ToString() || searchViewFilter == VaultContext.SearchViewFilter.Favorites.ToString())
             { 
                 results = vaultContext.RetrieveDocuments(VaultContext.SearchViewFilterFromString(searchViewFilter), 
                     "*" + searchText + "*", searchDocType, VaultContext.SearchStatusFilterFromString(searchStatus), returnBinders, VaultContext.SearchSortByFilterFromString(searchSortBy), session_firstRow, rowsDisplayedPerPage, selectedFilters);
@@ -336,7 +336,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             LoginContext loginContext = GetLoginContext(System.Web.HttpContext.Current.Session);
             DocumentDTO doc = _sBsMgr.GetDocument(loginContext, documentId, reviewId);
             doc.DocSequence--;
-            _sBsMgr.SaveDocument(loginContext, doc);
+            _sBsMgr.SaveDocument(loginContext, doc, null, null);
 
             log.Debug("VaultNewReview.sequenceUpReviewDocument finished");
         }
@@ -350,7 +350,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             LoginContext loginContext = GetLoginContext(System.Web.HttpContext.Current.Session);
             DocumentDTO doc = _sBsMgr.GetDocument(loginContext, documentId, reviewId);
             doc.DocSequence++;
-            _sBsMgr.SaveDocument(loginContext, doc);
+            _sBsMgr.SaveDocument(loginContext, doc, null, null);
 
             log.Debug("VaultNewReview.sequenceDownReviewDocument finished");
         }

@@ -36,7 +36,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb.Code
             FirstVeevaDocumentId = allVeevaDocs.Any() ? new VeevaExtRef(allVeevaDocs.First().DocumentDTO.ExtRef).DocId : 0;
         }
 
-        internal void InitWithVeevaData(VeevaVaultServer veevaVaultServer, VeevaVaultSystemConnector.Context.DocumentReview veevaDocument)
+        internal void InitWithVeevaData(VeevaVaultServer veevaVaultServer, Selnomex.Tara.VeevaVaultSystemConnector.Context.DocumentReview veevaDocument)
         {
             if (!IsVaultUiReview || FirstVeevaDocumentId == 0 || _isFinishStatus)
             {

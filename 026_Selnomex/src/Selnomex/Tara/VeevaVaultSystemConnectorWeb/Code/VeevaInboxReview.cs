@@ -16,7 +16,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb.Code
     /// </summary>
     public sealed class VeevaInboxReview
     {
-        private readonly BSInterface _bsMgr;
+        private readonly BSInterface.BSInterface _bsMgr;
         private readonly LoginContext _loginContext;
         private readonly bool _isAllDocumentsDonePrepare;
         private readonly ReviewDTOWrapper _reviewDtoWrapper;
@@ -45,7 +45,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb.Code
                 }
             }
         }
-        internal VeevaInboxReview(BSInterface bsMgr, LoginContext loginContext, ReviewDTOWrapper reviewDtoWrapper, bool isVaultUiReview)
+        internal VeevaInboxReview(BSInterface.BSInterface bsMgr, LoginContext loginContext, ReviewDTOWrapper reviewDtoWrapper, bool isVaultUiReview)
         {
             _bsMgr = bsMgr;
             _loginContext = loginContext;
@@ -97,7 +97,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb.Code
             // nothing here conflicts with it.
             if (!IsReviewStarted && docsReview.Any())
             {
-                var isDocFailedToImport = _bsMgr.Configurations.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.REVIEW, _reviewDtoWrapper.Dto.ObjectId, "ReviewFailedDocument");
+                var isDocFailedToImport = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.REVIEW, _reviewDtoWrapper.Dto.ObjectId, "ReviewFailedDocument");
                 // A failed first document counts as a failed prep only when the
                 // "ReviewFailedDocument" configuration does not permit failed documents.
                 IsFirstDocFailedPrep = docsReview.First().DocumentDTO.ConvertStatus.Equals("F") && !isDocFailedToImport;

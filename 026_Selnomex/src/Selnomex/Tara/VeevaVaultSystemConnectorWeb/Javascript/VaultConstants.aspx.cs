@@ -344,85 +344,85 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb.Javascript
         /// <summary>
         /// The SEARCH_VIEW_FILTE r_al l_doc s.
         /// </summary>
-        protected string SEARCH_VIEW_FILTER_ALL_DOCS = SearchViewFilter.AllDocs.ToString();
+        protected string SEARCH_VIEW_FILTER_ALL_DOCS = SearchViewFilter.AllDocuments.ToString();
 
         /// <summary>
         /// The SEARCH_VIEW_FILTE r_recen t_doc s.
         /// </summary>
-        protected string SEARCH_VIEW_FILTER_RECENT_DOCS = SearchViewFilter.RecentDocs.ToString();
+        protected string SEARCH_VIEW_FILTER_RECENT_DOCS = SearchViewFilter.RecentDocuments.ToString();
 
         /// <summary>
         /// The SEARCH_VIEW_FILTE r_m y_doc s.
         /// </summary>
-        protected string SEARCH_VIEW_FILTER_MY_DOCS = SearchViewFilter.MyDocs.ToString();
+        protected string SEARCH_VIEW_FILTER_MY_DOCS = SearchViewFilter.MyDocuments.ToString();
 
         /// <summary>
         /// The SEARCH_VIEW_FILTE r_FAVOURITES.
         /// </summary>
-        protected string SEARCH_VIEW_FILTER_FAVOURITES = SearchViewFilter.Favourites.ToString();
+        protected string SEARCH_VIEW_FILTER_FAVOURITES = SearchViewFilter.Favorites.ToString();
         // sort strings
 
         /// <summary>
         /// The SEARCH_SOR t_FILTE r_DO c_NAM e_AZ.
         /// </summary>
-        protected string SEARCH_SORT_FILTER_DOC_NAME_AZ = SearchSortBy.DocNameAZ.ToString();
+        protected string SEARCH_SORT_FILTER_DOC_NAME_AZ = SearchSortBy.DocNameAtoZ.ToString();
 
         /// <summary>
         /// The SEARCH_SOR t_FILTE r_DO c_NAM e_ZA.
         /// </summary>
-        protected string SEARCH_SORT_FILTER_DOC_NAME_ZA = SearchSortBy.DocNameZA.ToString();
+        protected string SEARCH_SORT_FILTER_DOC_NAME_ZA = SearchSortBy.DocNameZtoA.ToString();
 
         /// <summary>
         /// The SEARCH_SOR t_FILTE r_DO c_N o_AZ.
         /// </summary>
-        protected string SEARCH_SORT_FILTER_DOC_NO_AZ = SearchSortBy.DocNoAZ.ToString();
+        protected string SEARCH_SORT_FILTER_DOC_NO_AZ = SearchSortBy.DocNumberAtoZ.ToString();
 
         /// <summary>
         /// The SEARCH_SOR t_FILTE r_DO c_N o_ZA.
         /// </summary>
-        protected string SEARCH_SORT_FILTER_DOC_NO_ZA = SearchSortBy.DocNoZA.ToString();
+        protected string SEARCH_SORT_FILTER_DOC_NO_ZA = SearchSortBy.DocNumberZtoA.ToString();
 
         /// <summary>
         /// The SEARCH_SOR t_FILTE r_CREATE d_DESC.
         /// </summary>
-        protected string SEARCH_SORT_FILTER_CREATED_DESC = SearchSortBy.CreatedDesc.ToString();
+        protected string SEARCH_SORT_FILTER_CREATED_DESC = SearchSortBy.CreatedDateNewestFirst.ToString();
 
         /// <summary>
         /// The SEARCH_SOR t_FILTE r_CREATE d_ASC.
         /// </summary>
-        protected string SEARCH_SORT_FILTER_CREATED_ASC = SearchSortBy.CreatedAsc.ToString();
+        protected string SEARCH_SORT_FILTER_CREATED_ASC = SearchSortBy.CreatedDateOldestFirst.ToString();
 
         /// <summary>
         /// The SEARCH_SOR t_FILTE r_MODIFIE d_DESC.
         /// </summary>
-        protected string SEARCH_SORT_FILTER_MODIFIED_DESC = SearchSortBy.ModifiedDesc.ToString();
+        protected string SEARCH_SORT_FILTER_MODIFIED_DESC = SearchSortBy.ModifiedDateNewestFirst.ToString();
 
         /// <summary>
         /// The SEARCH_SOR t_FILTE r_MODIFIE d_ASC.
         /// </summary>
-        protected string SEARCH_SORT_FILTER_MODIFIED_ASC = SearchSortBy.ModifiedAsc.ToString();
+        protected string SEARCH_SORT_FILTER_MODIFIED_ASC = SearchSortBy.ModifiedDateOldestFirst.ToString();
 
         // filter strings for Add User/Groups dialog box (view & sort)
 
         /// <summary>
         /// The SEARCH_VIEW_FILTE r_EVERYONE.
         /// </summary>
-        protected string SEARCH_VIEW_FILTER_EVERYONE = VaultReviewWizard.searchPartViewFilter.GROUP.ToString();
+        protected string SEARCH_VIEW_FILTER_EVERYONE = VaultReviewWizard.searchPartViewFilter.Everyone.ToString();
 
         /// <summary>
         /// The SEARCH_VIEW_FILTE r_FIN d_USER.
         /// </summary>
-        protected string SEARCH_VIEW_FILTER_FIND_USER = VaultReviewWizard.searchPartViewFilter.USER.ToString();
+        protected string SEARCH_VIEW_FILTER_FIND_USER = VaultReviewWizard.searchPartViewFilter.FindUsers.ToString();
 
         /// <summary>
         /// The SEARCH_SOR t_FILTE r_PAR t_NAM e_AZ.
         /// </summary>
-        protected string SEARCH_SORT_FILTER_PART_NAME_AZ = VaultReviewWizard.searchPartSortBy.SortByNameAZ.ToString();
+        protected string SEARCH_SORT_FILTER_PART_NAME_AZ = VaultReviewWizard.searchPartSortBy.NameAtoZ.ToString();
 
         /// <summary>
         /// The SEARCH_SOR t_FILTE r_PAR t_NAM e_ZA.
         /// </summary>
-        protected string SEARCH_SORT_FILTER_PART_NAME_ZA = VaultReviewWizard.searchPartSortBy.SortByNameZA.ToString();
+        protected string SEARCH_SORT_FILTER_PART_NAME_ZA = VaultReviewWizard.searchPartSortBy.NameZtoA.ToString();
 
         /// <summary>
         /// Page_Load event. This way we merge the resources at server side into the javascript at the client side.
