@@ -352,9 +352,9 @@ namespace Selnomex.Tara.LivelinkSystemConnector
                     };
                     attachment.FileSize = attachment.Contents.Length;
 
-                    // Returns the ID the server assigns to the new version.
+                    // Returns the number of the new version, which the version part of an ext ref names.
                     var v = service.AddVersion(ref auth, objectId, null, attachment);
-                    return v.ID;
+                    return v.Number;
                 }
                 finally
                 {

@@ -182,7 +182,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.userName = userName;
             ImpersonateUserResponse retVal = ((Authentication)(this)).ImpersonateUser(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.ImpersonateUserResult;
         }
         
@@ -195,7 +195,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             RefreshTokenRequest inValue = new RefreshTokenRequest();
             inValue.OTAuthentication = OTAuthentication;
             RefreshTokenResponse retVal = ((Authentication)(this)).RefreshToken(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.RefreshTokenResult;
         }
     }

@@ -37,7 +37,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.collectionID = collectionID;
             request.collectionItems = collectionItems;
             RemoveFromCollectionResponse response = ((DocumentManagement)(this)).RemoveFromCollection(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -64,7 +64,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.nodeRight = nodeRight;
             RemoveNodeRightResponse response = ((DocumentManagement)(this)).RemoveNodeRight(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -91,7 +91,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.newName = newName;
             RenameNodeResponse response = ((DocumentManagement)(this)).RenameNode(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -118,7 +118,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.position = position;
             RepositionNodeResponse response = ((DocumentManagement)(this)).RepositionNode(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -146,7 +146,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.userID = userID;
             ReserveNodeResponse response = ((DocumentManagement)(this)).ReserveNode(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -174,7 +174,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.reportID = reportID;
             request.inputs = inputs;
             RunReportResponse response = ((DocumentManagement)(this)).RunReport(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.RunReportResult;
         }
         
@@ -202,7 +202,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.nodeID = nodeID;
             request.metadata = metadata;
             SetNodeMetadataResponse response = ((DocumentManagement)(this)).SetNodeMetadata(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -229,7 +229,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.rights = rights;
             SetNodeRightsResponse response = ((DocumentManagement)(this)).SetNodeRights(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -257,7 +257,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.major = major;
             request.minor = minor;
             UnlockReleaseResponse response = ((DocumentManagement)(this)).UnlockRelease(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -285,7 +285,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.versionNum = versionNum;
             UnlockVersionResponse response = ((DocumentManagement)(this)).UnlockVersion(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -312,7 +312,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.ID = ID;
             UnreserveNodeResponse response = ((DocumentManagement)(this)).UnreserveNode(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -339,7 +339,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.categoryID = categoryID;
             request.attributes = attributes;
             UpdateCategoryResponse response = ((DocumentManagement)(this)).UpdateCategory(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.UpdateCategoryResult;
         }
         
@@ -367,7 +367,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.nodeID = nodeID;
             request.metadata = metadata;
             UpdateMultilingualMetadataResponse response = ((DocumentManagement)(this)).UpdateMultilingualMetadata(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -393,7 +393,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.node = node;
             UpdateNodeResponse response = ((DocumentManagement)(this)).UpdateNode(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -419,7 +419,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.nodeRight = nodeRight;
             UpdateNodeRightResponse response = ((DocumentManagement)(this)).UpdateNodeRight(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -445,7 +445,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.context = context;
             UpdateNodeRightsResponse response = ((DocumentManagement)(this)).UpdateNodeRights(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.UpdateNodeRightsResult;
         }
         
@@ -474,7 +474,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.rights = rights;
             request.propagation = propagation;
             UpdateNodeRightsContextResponse response = ((DocumentManagement)(this)).UpdateNodeRightsContext(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.UpdateNodeRightsContextResult;
         }
         
@@ -504,7 +504,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.version = version;
             UpdateVersionResponse response = ((DocumentManagement)(this)).UpdateVersion(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -530,7 +530,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.context = context;
             UpgradeCategoryItemsResponse response = ((DocumentManagement)(this)).UpgradeCategoryItems(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.UpgradeCategoryItemsResult;
         }
         
@@ -558,7 +558,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.version = version;
             request.addVersion = addVersion;
             UpgradeCategoryItemsContextResponse response = ((DocumentManagement)(this)).UpgradeCategoryItemsContext(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.UpgradeCategoryItemsContextResult;
         }
         
@@ -587,7 +587,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.ID = ID;
             GetNodeResponse response = ((DocumentManagement)(this)).GetNode(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetNodeResult;
         }
         
@@ -614,7 +614,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.ID = ID;
             GetNodeAuditRecordsResponse response = ((DocumentManagement)(this)).GetNodeAuditRecords(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetNodeAuditRecordsResult;
         }
         
@@ -640,7 +640,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.guid = guid;
             GetNodeByGUIDResponse response = ((DocumentManagement)(this)).GetNodeByGUID(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetNodeByGUIDResult;
         }
         
@@ -667,7 +667,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.parentID = parentID;
             request.name = name;
             GetNodeByNameResponse response = ((DocumentManagement)(this)).GetNodeByName(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetNodeByNameResult;
         }
         
@@ -694,7 +694,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.nickname = nickname;
             GetNodeByNicknameResponse response = ((DocumentManagement)(this)).GetNodeByNickname(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetNodeByNicknameResult;
         }
         
@@ -721,7 +721,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.rootID = rootID;
             request.pathElements = pathElements;
             GetNodeByPathResponse response = ((DocumentManagement)(this)).GetNodeByPath(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetNodeByPathResult;
         }
         
@@ -748,7 +748,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.nodeID = nodeID;
             GetNodeGUIDResponse response = ((DocumentManagement)(this)).GetNodeGUID(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetNodeGUIDResult;
         }
         
@@ -774,7 +774,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.ID = ID;
             GetNodeRightsResponse response = ((DocumentManagement)(this)).GetNodeRights(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetNodeRightsResult;
         }
         
@@ -800,7 +800,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.IDs = IDs;
             GetNodesResponse response = ((DocumentManagement)(this)).GetNodes(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetNodesResult;
         }
         
@@ -826,7 +826,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.nicknames = nicknames;
             GetNodesByNicknameResponse response = ((DocumentManagement)(this)).GetNodesByNickname(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetNodesByNicknameResult;
         }
         
@@ -853,7 +853,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.containerID = containerID;
             request.options = options;
             GetNodesInContainerResponse response = ((DocumentManagement)(this)).GetNodesInContainer(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetNodesInContainerResult;
         }
         
@@ -881,7 +881,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.parentID = parentID;
             request.nodeType = nodeType;
             GetNodeTemplateResponse response = ((DocumentManagement)(this)).GetNodeTemplate(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetNodeTemplateResult;
         }
         
@@ -907,7 +907,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             GetNodeTypesRequest request = new GetNodeTypesRequest();
             request.OTAuthentication = OTAuthentication;
             GetNodeTypesResponse response = ((DocumentManagement)(this)).GetNodeTypes(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetNodeTypesResult;
         }
         
@@ -933,7 +933,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.pageHandle = pageHandle;
             GetPagedNodeAuditDataResponse response = ((DocumentManagement)(this)).GetPagedNodeAuditData(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetPagedNodeAuditDataResult;
         }
         
@@ -962,7 +962,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.major = major;
             request.minor = minor;
             GetReleaseResponse response = ((DocumentManagement)(this)).GetRelease(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetReleaseResult;
         }
         
@@ -993,7 +993,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.versionNum = versionNum;
             request.renditionType = renditionType;
             GetRenditionContentsResponse response = ((DocumentManagement)(this)).GetRenditionContents(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetRenditionContentsResult;
         }
         
@@ -1024,7 +1024,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.versionNum = versionNum;
             request.renditionType = renditionType;
             GetRenditionContentsContextResponse response = ((DocumentManagement)(this)).GetRenditionContentsContext(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetRenditionContentsContextResult;
         }
         
@@ -1053,7 +1053,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.rootType = rootType;
             GetRootNodeResponse response = ((DocumentManagement)(this)).GetRootNode(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetRootNodeResult;
         }
         
@@ -1079,7 +1079,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             GetRootNodeTypesRequest request = new GetRootNodeTypesRequest();
             request.OTAuthentication = OTAuthentication;
             GetRootNodeTypesResponse response = ((DocumentManagement)(this)).GetRootNodeTypes(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetRootNodeTypesResult;
         }
         
@@ -1106,7 +1106,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.versionNum = versionNum;
             GetVersionResponse response = ((DocumentManagement)(this)).GetVersion(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetVersionResult;
         }
         
@@ -1134,7 +1134,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.guid = guid;
             GetVersionByGUIDResponse response = ((DocumentManagement)(this)).GetVersionByGUID(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetVersionByGUIDResult;
         }
         
@@ -1162,7 +1162,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.versionNum = versionNum;
             GetVersionContentsResponse response = ((DocumentManagement)(this)).GetVersionContents(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetVersionContentsResult;
         }
         
@@ -1191,7 +1191,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.versionNum = versionNum;
             GetVersionContentsContextResponse response = ((DocumentManagement)(this)).GetVersionContentsContext(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetVersionContentsContextResult;
         }
         
@@ -1219,7 +1219,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.nodeID = nodeID;
             request.versionNumber = versionNumber;
             GetVersionGUIDResponse response = ((DocumentManagement)(this)).GetVersionGUID(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetVersionGUIDResult;
         }
         
@@ -1248,7 +1248,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.parentID = parentID;
             request.partialData = partialData;
             ListNodesResponse response = ((DocumentManagement)(this)).ListNodes(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.ListNodesResult;
         }
         
@@ -1277,7 +1277,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.parentID = parentID;
             request.pageSpec = pageSpec;
             ListNodesByPageResponse response = ((DocumentManagement)(this)).ListNodesByPage(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.ListNodesByPageResult;
         }
         
@@ -1304,7 +1304,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.ID = ID;
             ListReferencesResponse response = ((DocumentManagement)(this)).ListReferences(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.ListReferencesResult;
         }
         
@@ -1330,7 +1330,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.ID = ID;
             ListReleasesResponse response = ((DocumentManagement)(this)).ListReleases(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.ListReleasesResult;
         }
         
@@ -1358,7 +1358,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.nodeID = nodeID;
             request.versionNum = versionNum;
             ListRenditionsResponse response = ((DocumentManagement)(this)).ListRenditions(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.ListRenditionsResult;
         }
         
@@ -1388,7 +1388,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.major = major;
             request.minor = minor;
             LockReleaseResponse response = ((DocumentManagement)(this)).LockRelease(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -1416,7 +1416,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.versionNum = versionNum;
             LockVersionResponse response = ((DocumentManagement)(this)).LockVersion(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -1445,7 +1445,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.newName = newName;
             request.moveOptions = moveOptions;
             MoveNodeResponse response = ((DocumentManagement)(this)).MoveNode(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -1475,7 +1475,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.versionNum = versionNum;
             request.metadata = metadata;
             PromoteVersionResponse response = ((DocumentManagement)(this)).PromoteVersion(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.PromoteVersionResult;
         }
         
@@ -1504,7 +1504,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.numberToKeep = numberToKeep;
             PurgeVersionsResponse response = ((DocumentManagement)(this)).PurgeVersions(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -1531,7 +1531,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.positions = positions;
             RearrangeNodesResponse response = ((DocumentManagement)(this)).RearrangeNodes(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -1557,7 +1557,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.nodeID = nodeID;
             RemoveFavoriteResponse response = ((DocumentManagement)(this)).RemoveFavorite(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -1582,7 +1582,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.nodeID = nodeID;
             AddFavoriteResponse response = ((DocumentManagement)(this)).AddFavorite(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -1609,7 +1609,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.metadata = metadata;
             request.attach = attach;
             AddMajorVersionResponse response = ((DocumentManagement)(this)).AddMajorVersion(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.AddMajorVersionResult;
         }
         
@@ -1638,7 +1638,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.metadata = metadata;
             AddMajorVersionContextResponse response = ((DocumentManagement)(this)).AddMajorVersionContext(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.AddMajorVersionContextResult;
         }
         
@@ -1666,7 +1666,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.nodeRight = nodeRight;
             AddNodeRightResponse response = ((DocumentManagement)(this)).AddNodeRight(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -1693,7 +1693,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.collectionID = collectionID;
             request.collectionItems = collectionItems;
             AddToCollectionResponse response = ((DocumentManagement)(this)).AddToCollection(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -1722,7 +1722,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.metadata = metadata;
             request.attach = attach;
             AddVersionResponse response = ((DocumentManagement)(this)).AddVersion(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.AddVersionResult;
         }
         
@@ -1752,7 +1752,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.metadata = metadata;
             AddVersionContextResponse response = ((DocumentManagement)(this)).AddVersionContext(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.AddVersionContextResult;
         }
         
@@ -1782,7 +1782,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.newName = newName;
             request.copyOptions = copyOptions;
             CopyNodeResponse response = ((DocumentManagement)(this)).CopyNode(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CopyNodeResult;
         }
         
@@ -1815,7 +1815,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.attributes = attributes;
             request.metadata = metadata;
             CreateCategoryResponse response = ((DocumentManagement)(this)).CreateCategory(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateCategoryResult;
         }
         
@@ -1850,7 +1850,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.metadata = metadata;
             request.attach = attach;
             CreateDocumentResponse response = ((DocumentManagement)(this)).CreateDocument(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateDocumentResult;
         }
         
@@ -1885,7 +1885,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.advancedVersionControl = advancedVersionControl;
             request.metadata = metadata;
             CreateDocumentContextResponse response = ((DocumentManagement)(this)).CreateDocumentContext(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateDocumentContextResult;
         }
         
@@ -1918,7 +1918,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.comment = comment;
             request.metadata = metadata;
             CreateFolderResponse response = ((DocumentManagement)(this)).CreateFolder(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateFolderResult;
         }
         
@@ -1947,7 +1947,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.node = node;
             CreateNodeResponse response = ((DocumentManagement)(this)).CreateNode(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateNodeResult;
         }
         
@@ -1974,7 +1974,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.node = node;
             request.attach = attach;
             CreateNodeAndVersionResponse response = ((DocumentManagement)(this)).CreateNodeAndVersion(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateNodeAndVersionResult;
         }
         
@@ -2001,7 +2001,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.node = node;
             CreateNodeAndVersionContextResponse response = ((DocumentManagement)(this)).CreateNodeAndVersionContext(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateNodeAndVersionContextResult;
         }
         
@@ -2029,7 +2029,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.major = major;
             request.releaseName = releaseName;
             CreateReleaseResponse response = ((DocumentManagement)(this)).CreateRelease(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateReleaseResult;
         }
         
@@ -2060,7 +2060,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.renditionType = renditionType;
             request.attach = attach;
             CreateRenditionResponse response = ((DocumentManagement)(this)).CreateRendition(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateRenditionResult;
         }
         
@@ -2091,7 +2091,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.versionNum = versionNum;
             request.renditionType = renditionType;
             CreateRenditionContextResponse response = ((DocumentManagement)(this)).CreateRenditionContext(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateRenditionContextResult;
         }
         
@@ -2123,7 +2123,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.sourceID = sourceID;
             request.metadata = metadata;
             CreateShortcutResponse response = ((DocumentManagement)(this)).CreateShortcut(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateShortcutResult;
         }
         
@@ -2155,7 +2155,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.name = name;
             request.attach = attach;
             CreateSimpleDocumentResponse response = ((DocumentManagement)(this)).CreateSimpleDocument(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateSimpleDocumentResult;
         }
         
@@ -2184,7 +2184,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.parentID = parentID;
             request.name = name;
             CreateSimpleDocumentContextResponse response = ((DocumentManagement)(this)).CreateSimpleDocumentContext(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateSimpleDocumentContextResult;
         }
         
@@ -2212,7 +2212,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.parentID = parentID;
             request.name = name;
             CreateSimpleFolderResponse response = ((DocumentManagement)(this)).CreateSimpleFolder(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateSimpleFolderResult;
         }
         
@@ -2243,7 +2243,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.location = location;
             request.metadata = metadata;
             CreateURLResponse response = ((DocumentManagement)(this)).CreateURL(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.CreateURLResult;
         }
         
@@ -2273,7 +2273,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.ID = ID;
             DeleteNodeResponse response = ((DocumentManagement)(this)).DeleteNode(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -2300,7 +2300,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.major = major;
             request.minor = minor;
             DeleteReleaseResponse response = ((DocumentManagement)(this)).DeleteRelease(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -2329,7 +2329,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.versionNum = versionNum;
             request.renditionType = renditionType;
             DeleteRenditionResponse response = ((DocumentManagement)(this)).DeleteRendition(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -2357,7 +2357,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             request.versionNum = versionNum;
             DeleteVersionResponse response = ((DocumentManagement)(this)).DeleteVersion(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -2382,7 +2382,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             GetAllFavoritesRequest request = new GetAllFavoritesRequest();
             request.OTAuthentication = OTAuthentication;
             GetAllFavoritesResponse response = ((DocumentManagement)(this)).GetAllFavorites(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetAllFavoritesResult;
         }
         
@@ -2407,7 +2407,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.nodeID = nodeID;
             GetAllMultilingualMetadataResponse response = ((DocumentManagement)(this)).GetAllMultilingualMetadata(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetAllMultilingualMetadataResult;
         }
         
@@ -2434,7 +2434,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.type = type;
             request.key = key;
             GetAttributeGroupDefinitionResponse response = ((DocumentManagement)(this)).GetAttributeGroupDefinition(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetAttributeGroupDefinitionResult;
         }
         
@@ -2462,7 +2462,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.type = type;
             request.key = key;
             GetAttributeGroupTemplateResponse response = ((DocumentManagement)(this)).GetAttributeGroupTemplate(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetAttributeGroupTemplateResult;
         }
         
@@ -2489,7 +2489,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.categoryID = categoryID;
             GetCategoryDefinitionResponse response = ((DocumentManagement)(this)).GetCategoryDefinition(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetCategoryDefinitionResult;
         }
         
@@ -2515,7 +2515,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.categoryIDs = categoryIDs;
             GetCategoryDefinitionsResponse response = ((DocumentManagement)(this)).GetCategoryDefinitions(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetCategoryDefinitionsResult;
         }
         
@@ -2541,7 +2541,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             request.categoryID = categoryID;
             GetCategoryTemplateResponse response = ((DocumentManagement)(this)).GetCategoryTemplate(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetCategoryTemplateResult;
         }
         
@@ -2566,7 +2566,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             GetMetadataLanguagesRequest request = new GetMetadataLanguagesRequest();
             request.OTAuthentication = OTAuthentication;
             GetMetadataLanguagesResponse response = ((DocumentManagement)(this)).GetMetadataLanguages(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetMetadataLanguagesResult;
         }
         
@@ -2592,7 +2592,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.nodeID = nodeID;
             request.languageCodes = languageCodes;
             GetMultilingualMetadataResponse response = ((DocumentManagement)(this)).GetMultilingualMetadata(request);
-            OTAuthentication = response.OTAuthentication;
+            OTAuthentication = response.OTAuthentication ?? OTAuthentication;
             return response.GetMultilingualMetadataResult;
         }
         

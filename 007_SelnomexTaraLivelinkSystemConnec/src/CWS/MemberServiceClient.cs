@@ -35,7 +35,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.groupID = groupID;
             inValue.memberIDs = memberIDs;
             AddListOfMembersToGroupResponse retVal = ((MemberService)(this)).AddListOfMembersToGroup(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -62,7 +62,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.groupID = groupID;
             inValue.memberID = memberID;
             AddMemberToGroupResponse retVal = ((MemberService)(this)).AddMemberToGroup(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -88,7 +88,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.name = name;
             CreateDomainResponse retVal = ((MemberService)(this)).CreateDomain(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.CreateDomainResult;
         }
         
@@ -115,7 +115,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.name = name;
             inValue.leaderID = leaderID;
             CreateExternalGroupResponse retVal = ((MemberService)(this)).CreateExternalGroup(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.CreateExternalGroupResult;
         }
         
@@ -142,7 +142,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.user = user;
             CreateExternalUserResponse retVal = ((MemberService)(this)).CreateExternalUser(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.CreateExternalUserResult;
         }
         
@@ -169,7 +169,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.name = name;
             inValue.leaderID = leaderID;
             CreateGroupResponse retVal = ((MemberService)(this)).CreateGroup(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.CreateGroupResult;
         }
         
@@ -198,7 +198,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.leaderID = leaderID;
             inValue.domainID = domainID;
             CreateGroupInDomainResponse retVal = ((MemberService)(this)).CreateGroupInDomain(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.CreateGroupInDomainResult;
         }
         
@@ -226,7 +226,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.member = member;
             CreateMemberResponse retVal = ((MemberService)(this)).CreateMember(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.CreateMemberResult;
         }
         
@@ -252,7 +252,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.user = user;
             CreateUserResponse retVal = ((MemberService)(this)).CreateUser(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.CreateUserResult;
         }
         
@@ -279,7 +279,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.user = user;
             inValue.domainID = domainID;
             CreateUserInDomainResponse retVal = ((MemberService)(this)).CreateUserInDomain(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.CreateUserInDomainResult;
         }
         
@@ -306,7 +306,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.memberIDs = memberIDs;
             DeleteListOfMembersResponse retVal = ((MemberService)(this)).DeleteListOfMembers(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -331,7 +331,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.memberID = memberID;
             DeleteMemberResponse retVal = ((MemberService)(this)).DeleteMember(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -355,7 +355,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             GetAuthenticatedUserRequest inValue = new GetAuthenticatedUserRequest();
             inValue.OTAuthentication = OTAuthentication;
             GetAuthenticatedUserResponse retVal = ((MemberService)(this)).GetAuthenticatedUser(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.GetAuthenticatedUserResult;
         }
         
@@ -380,7 +380,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.name = name;
             GetGroupByNameResponse retVal = ((MemberService)(this)).GetGroupByName(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.GetGroupByNameResult;
         }
         
@@ -407,7 +407,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.name = name;
             inValue.domainID = domainID;
             GetGroupByNameInDomainResponse retVal = ((MemberService)(this)).GetGroupByNameInDomain(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.GetGroupByNameInDomainResult;
         }
         
@@ -435,7 +435,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.memberID = memberID;
             GetMemberByIdResponse retVal = ((MemberService)(this)).GetMemberById(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.GetMemberByIdResult;
         }
         
@@ -462,7 +462,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.loginName = loginName;
             GetMemberByLoginNameResponse retVal = ((MemberService)(this)).GetMemberByLoginName(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.GetMemberByLoginNameResult;
         }
         
@@ -488,7 +488,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.memberIDs = memberIDs;
             GetMembersByIDResponse retVal = ((MemberService)(this)).GetMembersByID(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.GetMembersByIDResult;
         }
         
@@ -513,7 +513,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             GetMetadataLanguageRequest inValue = new GetMetadataLanguageRequest();
             inValue.OTAuthentication = OTAuthentication;
             GetMetadataLanguageResponse retVal = ((MemberService)(this)).GetMetadataLanguage(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.GetMetadataLanguageResult;
         }
         
@@ -539,7 +539,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.pageHandle = pageHandle;
             GetSearchResultsResponse retVal = ((MemberService)(this)).GetSearchResults(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.GetSearchResultsResult;
         }
         
@@ -566,7 +566,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.loginName = loginName;
             GetUserByLoginNameResponse retVal = ((MemberService)(this)).GetUserByLoginName(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.GetUserByLoginNameResult;
         }
         
@@ -593,7 +593,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.loginName = loginName;
             inValue.domainID = domainID;
             GetUserByLoginNameInDomainResponse retVal = ((MemberService)(this)).GetUserByLoginNameInDomain(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.GetUserByLoginNameInDomainResult;
         }
         
@@ -620,7 +620,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.memberID = memberID;
             ListMemberOfResponse retVal = ((MemberService)(this)).ListMemberOf(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.ListMemberOfResult;
         }
         
@@ -647,7 +647,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.groupID = groupID;
             ListMembersResponse retVal = ((MemberService)(this)).ListMembers(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.ListMembersResult;
         }
         
@@ -674,7 +674,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.id = id;
             ListRightsByIDResponse retVal = ((MemberService)(this)).ListRightsByID(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.ListRightsByIDResult;
         }
         
@@ -701,7 +701,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.groupID = groupID;
             inValue.memberIDs = memberIDs;
             RemoveListOfMembersFromGroupResponse retVal = ((MemberService)(this)).RemoveListOfMembersFromGroup(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -728,7 +728,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.groupID = groupID;
             inValue.memberID = memberID;
             RemoveMemberFromGroupResponse retVal = ((MemberService)(this)).RemoveMemberFromGroup(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -755,7 +755,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.options = options;
             SearchForMembersResponse retVal = ((MemberService)(this)).SearchForMembers(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.SearchForMembersResult;
         }
         
@@ -782,7 +782,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.languageCode = languageCode;
             SetMetadataLanguageResponse retVal = ((MemberService)(this)).SetMetadataLanguage(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -807,7 +807,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             inValue.member = member;
             UpdateMemberResponse retVal = ((MemberService)(this)).UpdateMember(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
             return retVal.UpdateMemberResult;
         }
         
@@ -835,7 +835,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.newPassword = newPassword;
             inValue.oldPassword = oldPassword;
             UpdatePasswordResponse retVal = ((MemberService)(this)).UpdatePassword(inValue);
-            OTAuthentication = retVal.OTAuthentication;
+            OTAuthentication = retVal.OTAuthentication ?? OTAuthentication;
         }
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
