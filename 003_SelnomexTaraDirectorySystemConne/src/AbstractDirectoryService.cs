@@ -176,9 +176,10 @@ namespace Selnomex.Tara.DirectorySystemConnector
         /// <returns></returns>
         public String StripAdsPath(String path)
         {
-            int ldap = path.IndexOf(LdapPart, StringComparison.Ordinal);
+            // the scheme is matched in any case: some directory clients give the adspath as ldap://
+            int ldap = path.IndexOf(LdapPart, StringComparison.OrdinalIgnoreCase);
 
-            int gc = path.IndexOf(GcPart, StringComparison.Ordinal);
+            int gc = path.IndexOf(GcPart, StringComparison.OrdinalIgnoreCase);
             
             if (ldap == -1 && gc == -1) return path;
 
@@ -190,9 +191,9 @@ namespace Selnomex.Tara.DirectorySystemConnector
 
         public String GetLdapServer(String path)
         {
-            int ldap = path.IndexOf(LdapPart, StringComparison.Ordinal);
+            int ldap = path.IndexOf(LdapPart, StringComparison.OrdinalIgnoreCase);
 
-            int gc = path.IndexOf(GcPart, StringComparison.Ordinal);
+            int gc = path.IndexOf(GcPart, StringComparison.OrdinalIgnoreCase);
             
             if (ldap == -1 && gc == -1) return path;
 
@@ -518,11 +519,11 @@ namespace Selnomex.Tara.DirectorySystemConnector
 
             UserObject[] userObjects = GetDirectoryServer(extSource).Schema.UserObjects;
 
-            searchBuilder.Append("(");
-
+            // Several user objects are joined in an OR; a single one is the filter on its own, as
+            // "((&...))" is not a valid filter
             if (userObjects.Length > 1)
             {
-                searchBuilder.Append("|");
+                searchBuilder.Append("(|");
             }
 
             string searchValue = EscapeLdapFilterValue(emailAddress);
@@ -534,7 +535,10 @@ namespace Selnomex.Tara.DirectorySystemConnector
                 searchBuilder.Append(extractedSearchText);                        
             }
             
-            searchBuilder.Append(")");
+            if (userObjects.Length > 1)
+            {
+                searchBuilder.Append(")");
+            }
                     
             return ExecuteUserQuery(de, searchBuilder.ToString(), extSource, SearchScope.Subtree, showInactiveUsers);
         }

@@ -440,15 +440,17 @@ namespace Selnomex.Tara.DocumentumSystemConnector.Api {
         /// </summary>
         public string CheckinDocument(string sessionId, string extSource, string objectId, int checkinMode, FileContentDTO contents,  string extraInfo, string checkInDescription, string setCurrentIfNoLabel) 
         {
+            // The DTO's fields may not be null in the JSON, so missing values (a cancel check-out
+            // sends no contents) go as empty ones.
             CheckinDocumentDTO checkInDTO = new CheckinDocumentDTO
             {
-                CheckInDescription = checkInDescription,
+                CheckInDescription = checkInDescription ?? "",
                 CheckinMode = checkinMode,
-                Contents = contents,
-                ExtraInfo = extraInfo,
+                Contents = contents ?? new FileContentDTO(),
+                ExtraInfo = extraInfo ?? "",
                 ExtSource = extSource,
                 ObjectId = objectId,
-                SetCurrentIfNoLabel = setCurrentIfNoLabel
+                SetCurrentIfNoLabel = setCurrentIfNoLabel ?? ""
             };
             return this.CheckinDocumentAsync(sessionId, checkInDTO).Result;
         }
