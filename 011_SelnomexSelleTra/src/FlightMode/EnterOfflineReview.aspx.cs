@@ -8,21 +8,14 @@ using System.IO;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.Documents;
-using Selnomex.Tara.TaraBusinessServices.Configs;
-using Selnomex.Tara.BSInterface.LoginContexts;
-using Selnomex.Tara.BSInterface.PlugInMessages;
-using Selnomex.Tara.BSInterface.Participants;
-using Selnomex.Tara.BSInterface.Participants.DTOs;
-using Selnomex.Tara.BSInterface.Reviews.DTOs;
-using Selnomex.Tara.BSInterface.Tokens;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Participants;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.SelleTra.OfflineWeb.BusinessObjects;
 using System.Text.RegularExpressions;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.Findings;
-using Selnomex.Tara.BSInterface.Authorization;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Authorization;
 
 namespace Selnomex.SelleTra.FlightMode
 {
@@ -216,7 +209,7 @@ namespace Selnomex.SelleTra.FlightMode
                     this.lblDocumentType.Text = GetLocalResourceObject("lblReadOnlyDocumentType").ToString();
             }
 
-            List<ReviewDocumentDTO> reviewDocuments = _bsMgr.ListReviewDocumentsForDocument(this._loginContext, this._documentId);
+            ReviewDocumentDTO[] reviewDocuments = _bsMgr.ListReviewDocumentsForDocument(this._loginContext, this._documentId);
             foreach (ReviewDocumentDTO reviewDocument in reviewDocuments)
             {
                 if (reviewDocument.ReviewId == this._reviewId)

@@ -5,17 +5,11 @@ using System.Web.UI.WebControls;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Reviews.DTOs;
-using Selnomex.Tara.BSInterface.Documents;
-using Selnomex.Tara.BSInterface.Comments;
-using Selnomex.Tara.BSInterface.Subjects;
-using Selnomex.Tara.BSInterface.Subjects.DTOs;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.Documents.DTOs;
-using Selnomex.Tara.TaraBusinessServices.Tools;
-using Selnomex.Tara.TaraWeb.Code._ReviewIntegration;
+using static Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Comments;
+using static Selnomex.Tara.BSInterface.Subjects;
+using static Selnomex.Tara.BSInterface.Reviews;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.BSInterface.LoginContexts;
 using Selnomex.SelleTra.OfflineWeb.BusinessObjects;
 
 

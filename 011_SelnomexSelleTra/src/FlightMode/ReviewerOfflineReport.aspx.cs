@@ -4,24 +4,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Reviews;
-using Selnomex.Tara.BSInterface.Documents;
-using Selnomex.Tara.BSInterface.LoginContexts;
-using Selnomex.Tara.TaraBusinessServices.Configs;
-using Selnomex.Tara.BSInterface.Subjects;
-using Selnomex.Tara.BSInterface.Subjects.DTOs;
-using Selnomex.Tara.BSInterface.Comments.DTOs;
-using Selnomex.Tara.TaraBusinessServices.Tools;
-using Selnomex.Tara.BSInterface.Findings;
-using Selnomex.Tara.BSInterface.Reviews.DTOs;
-using Selnomex.Tara.BSInterface.PlugInMessages;
-using Selnomex.Tara.BSInterface.PlugInMessages.DTOs;
-using Selnomex.Tara.BSInterface.Participants.DTOs;
-using Selnomex.Tara.BSInterface.CommentCategories;
-using Selnomex.Tara.BSInterface.New.Methods;
+using static Selnomex.Tara.BSInterface.Reviews;
+using static Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Subjects;
 using Selnomex.Tara.TaraWeb.Code;
-using Selnomex.Tara.BSInterface.Chapters.DTOs;
-using Selnomex.Tara.BSInterface.Chapters;
 using Selnomex.SelleTra.OfflineWeb.BusinessObjects;
 
 namespace Selnomex.SelleTra.FlightMode

@@ -10,8 +10,8 @@ using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BSInterface.Configs;
-using Selnomex.Tara.BSInterface.Documents;
+using static Selnomex.Tara.BSInterface.Configs;
+using static Selnomex.Tara.BSInterface.Documents;
 using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using Selnomex.Tara.TaraWeb.CommonControls;
 using Selnomex.Tara.Shared;
@@ -36,7 +36,7 @@ namespace Selnomex.SelleTra.FlightMode
         protected int ReviewTypeId;
         protected string ReviewTypeName;
         protected string ReviewStatus;
-        protected List<ReviewSharedDataModels.ParticipantModel> ParticipantModels;
+        protected List<Tara.TaraWeb.ReviewMVC.Models.ReviewSharedDataModels.ParticipantModel> ParticipantModels;
 
         protected override void SetNoCacheHeaderIfAppropriate()
         {
@@ -145,7 +145,7 @@ namespace Selnomex.SelleTra.FlightMode
 
             switch (reviewFlow.ReconReport.DisplayReviewDocuments)
             {
-            case Tara.TaraWeb.Code.ReviewFlow.ReviewDocumentsPanelType.Details:
+            case Tara.TaraWeb.Code.ReviewFlow.ReviewDocumentsPanelType.Detail:
                 {
                     DisplayReviewDocumentsDetails(true);
                     DisplayReviewDocumentsAsList(false);

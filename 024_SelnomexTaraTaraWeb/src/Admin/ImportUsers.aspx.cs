@@ -65,7 +65,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
         }
 
         #region Event Handlers
-        private void cmd_Back_Click(object sender, EventArgs e)
+        protected void cmd_Back_Click(object sender, EventArgs e)
         {
             Response.Redirect("UserAdmin.aspx");
         }

@@ -447,7 +447,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
             WorkgroupDTO[] workgroupAncestors = BSInterface.GetWorkgroupAncestors(_loginContext, ReviewDto.WorkgroupId, true);
 
             //Select parent workgroup id from workgroup where isTaskgroup = false
-            int parentWkgrpId = workgroupAncestors.Reverse().Where(ancestor => !ancestor.IsTaskgroup).Select(ancestor => ancestor.ObjectId).FirstOrDefault();
+            int parentWkgrpId = workgroupAncestors.AsEnumerable().Reverse().Where(ancestor => !ancestor.IsTaskgroup).Select(ancestor => ancestor.ObjectId).FirstOrDefault();
             
             int id = -1;
 

@@ -7,6 +7,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.Linq;
 using Selnomex.Tara.BSInterface;
+using Selnomex.Tara.TaraWeb.Review.BusinessObjects;
 
 namespace Selnomex.SelleTra.OfflineWeb.BusinessObjects
 {

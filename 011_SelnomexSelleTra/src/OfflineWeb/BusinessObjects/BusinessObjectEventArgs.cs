@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using Selnomex.Tara.TaraWeb.Review.BusinessObjects;
 
 namespace Selnomex.SelleTra.OfflineWeb.BusinessObjects
 {

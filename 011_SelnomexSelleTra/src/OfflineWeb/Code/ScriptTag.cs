@@ -1,5 +1,4 @@
 using System.Web;
-using Selnomex.Tara.TaraWeb.TagBlocks;
 using log4net;
 namespace Selnomex.SelleTra.OfflineWeb.Code
     {

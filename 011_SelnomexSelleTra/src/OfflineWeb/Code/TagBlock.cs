@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Web;
-using Selnomex.Tara.TaraWeb.TagBlocks;
 using System.Web.UI;
 using System.IO;
 using log4net;

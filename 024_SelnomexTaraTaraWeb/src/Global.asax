@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Selnomex.Tara.TaraWeb.Global" Language="C#" %>
