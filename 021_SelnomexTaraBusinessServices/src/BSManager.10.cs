@@ -144,7 +144,7 @@ namespace Selnomex.Tara.BusinessServices
             {
                 return "";
             }
-            var culture = _cultureManager.GetCulture(Thread.CurrentThread.CurrentCulture.Name);
+            var culture = GetCulture();
             if (showTime)
             {
                 return date.ToString(culture.DisplayDateFormat + " " + culture.DisplayTimeFormat);

@@ -182,7 +182,7 @@ namespace Selnomex.Tara.BusinessServices
             }
         }
 
-        public string ResolvePathInConfig(string pathName)
+        public virtual string ResolvePathInConfig(string pathName)
         {
             // Relative config paths are joined to the application directory with '/'. For example,
             // with _appDir "C:\App", "Data\x" becomes "C:\App/Data\x", while a rooted "D:\x" is

@@ -785,7 +785,7 @@ namespace Selnomex.Tara.BusinessServices
         /// <value>
         /// The created file <see cref="FileFormatManager"/>
         /// </value>
-        public FileFormatManager FileFormatManager
+        public virtual FileFormatManager FileFormatManager
         {
             get
             {
@@ -825,7 +825,7 @@ namespace Selnomex.Tara.BusinessServices
         /// <value>
         /// The Created Clture Manager <see cref="CultureManager"/>
         /// </value>
-        public CultureManager CultureManager
+        public virtual CultureManager CultureManager
         {
             get
             {
@@ -1026,7 +1026,7 @@ namespace Selnomex.Tara.BusinessServices
         /// <returns>
         /// An ISystemConnector implementation
         /// </returns>
-        public ISystemConnector GetSystemConnector(
+        public virtual ISystemConnector GetSystemConnector(
             string name)
         {
             //In offline mode we always use the default internal connector

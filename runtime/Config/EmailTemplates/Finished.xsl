@@ -2,7 +2,7 @@
 <!-- Participant finished (EmailManager.SendEmail, type Finished, review category, sent by QueueProcessor.TryToSendEmail).
      Input: TaraEmailParams with Config[@RootUrl], Review[@ObjectId, @Title, @EndDate], Recipient[@FullName,
      @MailAddress], Sender[@FullName], Participant[@ObjectId] and EmailQueueEntry[@StringParam3 (subject line),
-     @TextParam1 (the sender's message)]. Output: email/header (to, subject) and email/body (plain text). -->
+     @TextParam1 (the sender's message)]. Output: email/header (to, from: the system address, subject) and email/body (plain text). -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
   <xsl:output method="xml" indent="no" />
   <xsl:param name="fromsystem" />
@@ -11,6 +11,7 @@
     <email>
       <header>
         <to><xsl:value-of select="Recipient/@MailAddress" /></to>
+        <from><xsl:value-of select="Config/@SystemMailAddress" /></from>
         <subject>
           <xsl:choose>
             <xsl:when test="normalize-space(EmailQueueEntry/@StringParam3)"><xsl:value-of select="EmailQueueEntry/@StringParam3" /></xsl:when>

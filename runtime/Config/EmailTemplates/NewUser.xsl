@@ -1,7 +1,7 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!-- New user mail (EmailManager.SendEmail, type NewUser, queued by QueueManager.QueueSendNewUserEmail when a
      user is added). Input: TaraEmailParams with Config[@RootUrl], Recipient[@FullName, @MailAddress]
-     and Parameters[@PasswordResetToken, @PasswordResetHour, @NoToken]. Output: email/header (to, subject) and
+     and Parameters[@PasswordResetToken, @PasswordResetHour, @NoToken]. Output: email/header (to, from: the system address, subject) and
      email/body (plain text). -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
   <xsl:output method="xml" indent="no" />
@@ -12,6 +12,7 @@
     <email>
       <header>
         <to><xsl:value-of select="Recipient/@MailAddress" /></to>
+        <from><xsl:value-of select="Config/@SystemMailAddress" /></from>
         <subject>Your new account</subject>
       </header>
       <body>

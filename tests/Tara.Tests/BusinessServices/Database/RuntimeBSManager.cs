@@ -6,8 +6,12 @@ using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.Events;
+using Selnomex.Tara.BusinessServices.FileFormats;
+using Selnomex.Tara.BusinessServices.FileStorage;
+using Selnomex.Tara.BusinessServices.Paragraphs;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BusinessServices.UserManagement;
+using Selnomex.Tara.Common;
 
 namespace Tara.Tests.BusinessServices.Database
 {
@@ -30,6 +34,12 @@ namespace Tara.Tests.BusinessServices.Database
         private readonly SettingsManager _settingsManager;
         private readonly CultureManager _cultureManager;
         private readonly EventManager _eventManager = new EventManager(null);
+        private readonly FileStore _fileStore;
+        private readonly CommentManager _commentManager;
+        private readonly ReviewManager _reviewManager;
+        private readonly ParagraphManager _paragraphManager;
+        private readonly AuthenticationManager _authenticationManager;
+        private readonly FileFormatManager _fileFormatManager;
 
         public RuntimeBSManager() : this(null)
         {
@@ -45,6 +55,13 @@ namespace Tara.Tests.BusinessServices.Database
             _userManager = new UserManager(this, _rdbManager);
             _settingsManager = new SettingsManager(this);
             _cultureManager = new CultureManager(ConfigDir + "/cultures.xml");
+            _fileStore = new FileStore(new FileSystemBlobStore(Path.Combine(RuntimeDir, GetConfig("Tara.Filestore.DataDir")), new IoHelper()));
+            _commentManager = new CommentManager(this);
+            _reviewManager = new ReviewManager(this);
+            _paragraphManager = new ParagraphManager(this);
+            _authenticationManager = new AuthenticationManager(this);
+            // Last: each format's adapter is made and given this manager as the file formats are read.
+            _fileFormatManager = new FileFormatManager(this);
         }
 
         /// <summary>
@@ -63,12 +80,20 @@ namespace Tara.Tests.BusinessServices.Database
         public override string GetConfig(string name) => _configManager.GetConfig(name);
         public override string GetConfigOrDefault(string name, string defaultValue) => _configManager.GetConfigOrDefault(name, defaultValue);
         public override bool IsInOfflineMode() => _configManager.IsInOfflineMode();
+        /// <summary>In runtime/data/temp, where BSManager would resolve Tara.Temp.Dir under its application folder.</summary>
+        public override string GetTempFilename(string prefix, string fileExtension) => Utils.GetTempFilename(DataTempDir, prefix, fileExtension);
         public override ConfigManager ConfigManager => _configManager;
         public override RdbManager RdbManager => _rdbManager;
         public override DataStore DataStore => _dataStore;
         public override BusinessObjectManager BusinessObjectManager => _businessObjectManager;
         public override UserManager UserManager => _userManager;
         public override SettingsManager SettingsManager => _settingsManager;
+        public override FileStore FileStore => _fileStore;
+        public override CommentManager CommentManager => _commentManager;
+        public override ReviewManager ReviewManager => _reviewManager;
+        public override ParagraphManager ParagraphManager => _paragraphManager;
+        public override AuthenticationManager AuthenticationManager => _authenticationManager;
+        public override FileFormatManager FileFormatManager => _fileFormatManager;
         public override void RaiseEvent(TaraEventArgs eventArgs) => _eventManager.RaiseEvent(this, eventArgs);
         public override CultureDTO GetCulture() => _cultureManager.GetCulture(Thread.CurrentThread.CurrentCulture.Name);
     }

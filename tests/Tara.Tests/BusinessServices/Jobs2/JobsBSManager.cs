@@ -1,0 +1,49 @@
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using Selnomex.Tara.BusinessServices;
+using Selnomex.Tara.BusinessServices.SystemConnectors;
+using Selnomex.Tara.SystemConnectorCommon.Interfaces;
+using Tara.Tests.BusinessServices.Database;
+
+namespace Tara.Tests.BusinessServices.Jobs2
+{
+    /// <summary>
+    /// A RuntimeBSManager with the managers of the mail and queue jobs, each built by its own
+    /// constructor. Mail goes to 127.0.0.1 at the port given here (a test's own sink) instead of the
+    /// one Config.xml names; every other key is Config.xml's.
+    /// </summary>
+    internal class JobsBSManager : RuntimeBSManager
+    {
+        private readonly CultureManager _cultureManager;
+        private readonly EmailManager _emailManager;
+        private readonly QueueManager _queueManager;
+        private readonly SelleTraConnector _selleTraConnector = new SelleTraConnector();
+
+        public JobsBSManager(int smtpPort)
+        {
+            // Laid over this instance's keys the way BSManager lays Config/overrides.xml over them.
+            ConfigManager.AddConfigKeys(new Hashtable { { "Tara.Email.SMTPPort", smtpPort.ToString() } });
+            _cultureManager = new CultureManager(ConfigDir + "/cultures.xml");
+            _emailManager = new EmailManager(this);
+            _queueManager = new QueueManager(this);
+            // The built-in connector, initialised as SysconManager does with its entry in systemconnectors.xml,
+            // on a manager with native users (its login tokens carry the native user's password hash).
+            using (var reader = new StreamReader(ConfigDir + "/systemconnectors.xml"))
+            {
+                var connectors = (Selnomex.Tara.SystemConnectorCommon.Config.SystemConnectors)new XmlSerializer(typeof(Selnomex.Tara.SystemConnectorCommon.Config.SystemConnectors)).Deserialize(reader);
+                _selleTraConnector.init(WithNativeUsers(), ConfigDir, DataTempDir, connectors.Connector.First(c => c.Type == typeof(SelleTraConnector).FullName));
+            }
+        }
+
+        /// <summary>The SelleTra connector for SelleTra and its login sources ("SelleTra:NativeUser").</summary>
+        public override ISystemConnector GetSystemConnector(string name) =>
+            string.IsNullOrEmpty(name) || name.Split(':')[0] == "SelleTra" ? _selleTraConnector : null;
+
+        public override string ResolvePathInConfig(string pathName) => Path.Combine(RuntimeDir, pathName);
+        public override CultureManager CultureManager => _cultureManager;
+        public override EmailManager EmailManager => _emailManager;
+        public override QueueManager QueueManager => _queueManager;
+    }
+}
