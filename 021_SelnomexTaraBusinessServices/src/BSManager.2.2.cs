@@ -444,7 +444,7 @@ namespace Selnomex.Tara.BusinessServices
         /// <param name="reviewId"></param>
         /// <param name="documentId"></param>
         /// <returns></returns>
-        public EditHistoryDTO[] ListEditHistory(LoginContext loginContext, int reviewId, int documentId)
+        public virtual EditHistoryDTO[] ListEditHistory(LoginContext loginContext, int reviewId, int documentId)
         {
             ValidateLoginContext(loginContext, true);
 

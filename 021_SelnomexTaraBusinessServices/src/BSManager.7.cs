@@ -724,12 +724,12 @@ namespace Selnomex.Tara.BusinessServices
             return _fileFormatMgr.GuessFormat(fileExtension, contentType);
         }
 
-        public bool IsMSWordBaseFileFormat(string fileFormatName)
+        public virtual bool IsMSWordBaseFileFormat(string fileFormatName)
         {
             return _fileFormatMgr.IsMSWordBaseFileFormat(fileFormatName);
         }
 
-        public bool IsMSExcelBaseFileFormat(string fileFormatName)
+        public virtual bool IsMSExcelBaseFileFormat(string fileFormatName)
         {
             return _fileFormatMgr.IsMSExcelBaseFileFormat(fileFormatName);
         }

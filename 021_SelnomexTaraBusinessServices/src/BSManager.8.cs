@@ -286,7 +286,7 @@ namespace Selnomex.Tara.BusinessServices
         }
         #endregion
         # region Review Type Methods
-        public string GetReviewTypeName(LoginContext loginContext, int objectId)
+        public virtual string GetReviewTypeName(LoginContext loginContext, int objectId)
         {
             ValidateLoginContext(loginContext, true);
             return _reviewTypeManager.GetReviewTypeName(objectId);
