@@ -1,7 +1,4 @@
 using log4net;
-using Selnomex.Tara.Authentication;
-using Selnomex.Tara.Common.Exceptions;
-using Selnomex.Tara.Common.Util;
 using Selnomex.Tara.SystemConnectorCommon.Config;
 using Selnomex.Tara.SystemConnectorCommon.DTOs;
 using Selnomex.Tara.SystemConnectorCommon.Interfaces;
