@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -31,8 +32,9 @@ namespace Selnomex.Tara.TaraWeb.Code
     /// One instance per web application, kept in the application state. It holds the business
     /// services interface, the caches built from it (status codes, file formats, permission sets,
     /// server config), the Web.config settings of the site and the login contexts of every
-    /// logged-in session. Init creates it on the first request; the business services start there,
-    /// so a start without a valid licence ends in the licence check's own error.
+    /// logged-in session. Init creates it on the first request; the business services start there.
+    /// When they fail to start (no valid licence) the manager is kept with that failure, and every
+    /// use of the business services ends in the licence check's own error.
     /// </summary>
     public class AppManager
     {
@@ -111,12 +113,26 @@ namespace Selnomex.Tara.TaraWeb.Code
                 Log.Info("Starting the web application at " + rootUrl);
 
                 AppManager appMgr = new AppManager(null, rootUrl);
-                appMgr.CreateBSInterface();
+                try
+                {
+                    appMgr.CreateBSInterface();
+                }
+                catch (Exception ex)
+                {
+                    // The manager is kept all the same, so the site's error handling and the
+                    // requests that need no business services still work; the business services
+                    // raise this failure whenever a request uses them.
+                    Log.Error("The business services did not start", ex);
+                    appMgr._startFailure = ExceptionDispatchInfo.Capture(ex);
+                }
                 context.Application[APPLICATION_KEY] = appMgr;
             }
         }
 
         private BSInterface.BSInterface _createdBsInterface;
+
+        /// <summary>Why the business services did not start in Init; null when they did.</summary>
+        private ExceptionDispatchInfo _startFailure;
 
         private void CreateBSInterface()
         {
@@ -150,11 +166,16 @@ namespace Selnomex.Tara.TaraWeb.Code
 
         public BSInterface.BSInterface BSInterface
         {
-            get { return _bsInterface ?? _createdBsInterface; }
+            get
+            {
+                _startFailure?.Throw();
+                return _bsInterface ?? _createdBsInterface;
+            }
         }
 
         /// <summary>
-        /// The in-process business services on the runtime folder, made on first use.
+        /// The in-process business services on the runtime folder, made on first use; after a
+        /// failed start in Init it raises that failure instead.
         /// </summary>
         public BSInterface.BSInterface LocalBSInterface
         {
@@ -164,6 +185,7 @@ namespace Selnomex.Tara.TaraWeb.Code
                 {
                     if (_localBsInterface == null)
                     {
+                        _startFailure?.Throw();
                         _localBsInterface = _bsInterface ?? BSFactory.BSFactory.GetBSManager(AppDir);
                     }
                     return _localBsInterface;

@@ -64,7 +64,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                 {
                     // Response.Redirect without a second argument ends the request, so the code
                     // below runs only when no redirect happens.
-                    Response.Redirect("inbox.aspx");
+                    Response.Redirect("Inbox.aspx");
                 }
             }
 

@@ -122,7 +122,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 					}
 					else if(Request["navigateMode"].ToLower(System.Globalization.CultureInfo.InvariantCulture) == "feedbacks")
 					{
-						strLocation = "FeedBackPanel.aspx?";
+						strLocation = "FeedbackPanel.aspx?";
 					}
 					else
 					{

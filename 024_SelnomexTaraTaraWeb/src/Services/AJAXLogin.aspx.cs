@@ -64,7 +64,7 @@ namespace Selnomex.Tara.TaraWeb.Services
 			}
 			else if (loginResult == LoginResult.FAILED) 
 			{
-				Response.Redirect("~/public/loginpage.aspx");
+				Response.Redirect("~/Public/LoginPage.aspx");
 			}
 		}
 

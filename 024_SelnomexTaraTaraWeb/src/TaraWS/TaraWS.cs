@@ -606,7 +606,7 @@ namespace Selnomex.Tara.TaraWeb.TaraWS {
         private bool useDefaultCredentialsSetExplicitly;
         
         public TaraWS() {
-            this.Url = "http://localhost/TaraWeb/services/taraws.asmx";
+            this.Url = "http://localhost/TaraWeb/Services/TaraWS.asmx";
             if ((this.IsLocalFileSystemWebService(this.Url) == true)) {
                 this.UseDefaultCredentials = true;
                 this.useDefaultCredentialsSetExplicitly = false;
