@@ -1,6 +1,8 @@
 <%@ Control Language="C#" AutoEventWireup="true" CodeBehind="AddDelegateCtrl.ascx.cs" Inherits="Selnomex.Tara.TaraWeb.CommonControls.AddDelegateCtrl" %>
     <asp:Label ID="lblSingleTitleHeading" runat="server" />
     <asp:Label ID="lblMultipleTitleHeading" runat="server" />
+    <asp:Label ID="lblSingleSelectedHeader" runat="server" />
+    <asp:Label ID="lblMultipleSelectedHeader" runat="server" />
     <asp:DropDownList ID="cbo_Lists" runat="server" OnSelectedIndexChanged="cbo_Lists_SelectedIndexChanged" AutoPostBack="True" />
     <div id="pnl_Search" runat="server">
         <asp:TextBox ID="txtSearchText" runat="server" />
