@@ -19,6 +19,9 @@ namespace Tara.Tests.TaraWeb.Services
         private static HttpContext NewRequest(string path)
         {
             var context = new HttpContext(new HttpRequest(path, "http://localhost/" + path, ""), new HttpResponse(new StringWriter()));
+            // Mono reads the diagnostics settings through the web configuration once a request is
+            // current, which a request without a site cannot give: read them before.
+            _ = System.Diagnostics.Trace.Listeners.Count;
             HttpContext.Current = context;
             return context;
         }
