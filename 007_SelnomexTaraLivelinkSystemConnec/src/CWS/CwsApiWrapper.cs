@@ -1,4 +1,3 @@
-// Types that nothing in the connector uses stand within #if CWS_FULL_PROXY (not defined): they are not held.
 using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
@@ -10,7 +9,6 @@ using Selnomex.Tara.LivelinkSystemConnector.CWS;
 
 namespace Selnomex.Tara.LivelinkSystemConnector.CWS
 {
-#if CWS_FULL_PROXY
 	[GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
 	[SerializableAttribute()]
 	[DebuggerStepThroughAttribute()]
@@ -53,14 +51,12 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS
 			}
 		}
 	}
-#endif
 
 	[GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
 	[SerializableAttribute()]
 	[DebuggerStepThroughAttribute()]
 	[DesignerCategoryAttribute("code")]
 	[XmlTypeAttribute(TypeName = "ServiceDataObject", Namespace = "urn:Core.service.livelink.opentext.com")]
-#if CWS_FULL_PROXY
 	[XmlIncludeAttribute(typeof(IntegerObject))]
 	[XmlIncludeAttribute(typeof(StringObject))]
 	[XmlIncludeAttribute(typeof(DataValue))]
@@ -72,13 +68,10 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS
 	[XmlIncludeAttribute(typeof(StringValue))]
 	[XmlIncludeAttribute(typeof(RowValue))]
 	[XmlIncludeAttribute(typeof(TableValue))]
-#endif
 	[XmlIncludeAttribute(typeof(PageHandle))]
-#if CWS_FULL_PROXY
 	[XmlIncludeAttribute(typeof(ChunkedOperationContext))]
 	[XmlIncludeAttribute(typeof(BooleanObject))]
 	[XmlIncludeAttribute(typeof(FileAtts))]
-#endif
 	public abstract class ServiceDataObject2 : INotifyPropertyChanged
 	{
 		public event PropertyChangedEventHandler PropertyChanged;

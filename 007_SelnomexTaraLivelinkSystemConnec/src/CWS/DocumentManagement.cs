@@ -11,6 +11,56 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
     [System.ServiceModel.ServiceContractAttribute(Namespace="urn:DocMan.service.livelink.opentext.com", ConfigurationName="CWS.DocumentManagement")]
     public interface DocumentManagement {
         
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/AddFavorite", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/AddFavoriteResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        AddFavoriteResponse AddFavorite(AddFavoriteRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/AddFavorite", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/AddFavoriteResponse")]
+        System.Threading.Tasks.Task<AddFavoriteResponse> AddFavoriteAsync(AddFavoriteRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/AddMajorVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/AddMajorVersionResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        AddMajorVersionResponse AddMajorVersion(AddMajorVersionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/AddMajorVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/AddMajorVersionResponse")]
+        System.Threading.Tasks.Task<AddMajorVersionResponse> AddMajorVersionAsync(AddMajorVersionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/AddMajorVersionContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/AddMajorVersionContextResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        AddMajorVersionContextResponse AddMajorVersionContext(AddMajorVersionContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/AddMajorVersionContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/AddMajorVersionContextResponse")]
+        System.Threading.Tasks.Task<AddMajorVersionContextResponse> AddMajorVersionContextAsync(AddMajorVersionContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/AddNodeRight", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/AddNodeRightResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        AddNodeRightResponse AddNodeRight(AddNodeRightRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/AddNodeRight", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/AddNodeRightResponse")]
+        System.Threading.Tasks.Task<AddNodeRightResponse> AddNodeRightAsync(AddNodeRightRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/AddToCollection", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/AddToCollectionResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        AddToCollectionResponse AddToCollection(AddToCollectionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/AddToCollection", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/AddToCollectionResponse")]
+        System.Threading.Tasks.Task<AddToCollectionResponse> AddToCollectionAsync(AddToCollectionRequest request);
+        
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/AddVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/AddVersionResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
@@ -20,6 +70,306 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/AddVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/AddVersionResponse")]
         System.Threading.Tasks.Task<AddVersionResponse> AddVersionAsync(AddVersionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/AddVersionContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/AddVersionContextResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        AddVersionContextResponse AddVersionContext(AddVersionContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/AddVersionContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/AddVersionContextResponse")]
+        System.Threading.Tasks.Task<AddVersionContextResponse> AddVersionContextAsync(AddVersionContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CopyNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CopyNodeResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CopyNodeResponse CopyNode(CopyNodeRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CopyNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CopyNodeResponse")]
+        System.Threading.Tasks.Task<CopyNodeResponse> CopyNodeAsync(CopyNodeRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateCategory", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateCategoryResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateCategoryResponse CreateCategory(CreateCategoryRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateCategory", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateCategoryResponse")]
+        System.Threading.Tasks.Task<CreateCategoryResponse> CreateCategoryAsync(CreateCategoryRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateDocument", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateDocumentResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateDocumentResponse CreateDocument(CreateDocumentRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateDocument", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateDocumentResponse")]
+        System.Threading.Tasks.Task<CreateDocumentResponse> CreateDocumentAsync(CreateDocumentRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateDocumentContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateDocumentContextResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateDocumentContextResponse CreateDocumentContext(CreateDocumentContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateDocumentContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateDocumentContextResponse")]
+        System.Threading.Tasks.Task<CreateDocumentContextResponse> CreateDocumentContextAsync(CreateDocumentContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateFolder", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateFolderResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateFolderResponse CreateFolder(CreateFolderRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateFolder", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateFolderResponse")]
+        System.Threading.Tasks.Task<CreateFolderResponse> CreateFolderAsync(CreateFolderRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateNodeResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateNodeResponse CreateNode(CreateNodeRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateNodeResponse")]
+        System.Threading.Tasks.Task<CreateNodeResponse> CreateNodeAsync(CreateNodeRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateNodeAndVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateNodeAndVersionResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateNodeAndVersionResponse CreateNodeAndVersion(CreateNodeAndVersionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateNodeAndVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateNodeAndVersionResponse")]
+        System.Threading.Tasks.Task<CreateNodeAndVersionResponse> CreateNodeAndVersionAsync(CreateNodeAndVersionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateNodeAndVersionContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateNodeAndVersionContextResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateNodeAndVersionContextResponse CreateNodeAndVersionContext(CreateNodeAndVersionContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateNodeAndVersionContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateNodeAndVersionContextResponse")]
+        System.Threading.Tasks.Task<CreateNodeAndVersionContextResponse> CreateNodeAndVersionContextAsync(CreateNodeAndVersionContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateRelease", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateReleaseResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateReleaseResponse CreateRelease(CreateReleaseRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateRelease", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateReleaseResponse")]
+        System.Threading.Tasks.Task<CreateReleaseResponse> CreateReleaseAsync(CreateReleaseRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateRendition", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateRenditionResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateRenditionResponse CreateRendition(CreateRenditionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateRendition", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateRenditionResponse")]
+        System.Threading.Tasks.Task<CreateRenditionResponse> CreateRenditionAsync(CreateRenditionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateRenditionContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateRenditionContextResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateRenditionContextResponse CreateRenditionContext(CreateRenditionContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateRenditionContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateRenditionContextResponse")]
+        System.Threading.Tasks.Task<CreateRenditionContextResponse> CreateRenditionContextAsync(CreateRenditionContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateShortcut", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateShortcutResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateShortcutResponse CreateShortcut(CreateShortcutRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateShortcut", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateShortcutResponse")]
+        System.Threading.Tasks.Task<CreateShortcutResponse> CreateShortcutAsync(CreateShortcutRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateSimpleDocument", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateSimpleDocumentResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateSimpleDocumentResponse CreateSimpleDocument(CreateSimpleDocumentRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateSimpleDocument", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateSimpleDocumentResponse")]
+        System.Threading.Tasks.Task<CreateSimpleDocumentResponse> CreateSimpleDocumentAsync(CreateSimpleDocumentRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateSimpleDocumentContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateSimpleDocumentContextResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateSimpleDocumentContextResponse CreateSimpleDocumentContext(CreateSimpleDocumentContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateSimpleDocumentContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateSimpleDocumentContextResponse")]
+        System.Threading.Tasks.Task<CreateSimpleDocumentContextResponse> CreateSimpleDocumentContextAsync(CreateSimpleDocumentContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateSimpleFolder", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateSimpleFolderResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateSimpleFolderResponse CreateSimpleFolder(CreateSimpleFolderRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateSimpleFolder", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateSimpleFolderResponse")]
+        System.Threading.Tasks.Task<CreateSimpleFolderResponse> CreateSimpleFolderAsync(CreateSimpleFolderRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateURL", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateURLResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateURLResponse CreateURL(CreateURLRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/CreateURL", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/CreateURLResponse")]
+        System.Threading.Tasks.Task<CreateURLResponse> CreateURLAsync(CreateURLRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/DeleteNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/DeleteNodeResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        DeleteNodeResponse DeleteNode(DeleteNodeRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/DeleteNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/DeleteNodeResponse")]
+        System.Threading.Tasks.Task<DeleteNodeResponse> DeleteNodeAsync(DeleteNodeRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/DeleteRelease", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/DeleteReleaseResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        DeleteReleaseResponse DeleteRelease(DeleteReleaseRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/DeleteRelease", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/DeleteReleaseResponse")]
+        System.Threading.Tasks.Task<DeleteReleaseResponse> DeleteReleaseAsync(DeleteReleaseRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/DeleteRendition", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/DeleteRenditionResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        DeleteRenditionResponse DeleteRendition(DeleteRenditionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/DeleteRendition", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/DeleteRenditionResponse")]
+        System.Threading.Tasks.Task<DeleteRenditionResponse> DeleteRenditionAsync(DeleteRenditionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/DeleteVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/DeleteVersionResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        DeleteVersionResponse DeleteVersion(DeleteVersionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/DeleteVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/DeleteVersionResponse")]
+        System.Threading.Tasks.Task<DeleteVersionResponse> DeleteVersionAsync(DeleteVersionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetAllFavorites", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetAllFavoritesResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetAllFavoritesResponse GetAllFavorites(GetAllFavoritesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetAllFavorites", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetAllFavoritesResponse")]
+        System.Threading.Tasks.Task<GetAllFavoritesResponse> GetAllFavoritesAsync(GetAllFavoritesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetAllMultilingualMetadata", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetAllMultilingualMetadataResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetAllMultilingualMetadataResponse GetAllMultilingualMetadata(GetAllMultilingualMetadataRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetAllMultilingualMetadata", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetAllMultilingualMetadataResponse")]
+        System.Threading.Tasks.Task<GetAllMultilingualMetadataResponse> GetAllMultilingualMetadataAsync(GetAllMultilingualMetadataRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetAttributeGroupDefinition", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetAttributeGroupDefinitionResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetAttributeGroupDefinitionResponse GetAttributeGroupDefinition(GetAttributeGroupDefinitionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetAttributeGroupDefinition", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetAttributeGroupDefinitionResponse")]
+        System.Threading.Tasks.Task<GetAttributeGroupDefinitionResponse> GetAttributeGroupDefinitionAsync(GetAttributeGroupDefinitionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetAttributeGroupTemplate", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetAttributeGroupTemplateResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetAttributeGroupTemplateResponse GetAttributeGroupTemplate(GetAttributeGroupTemplateRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetAttributeGroupTemplate", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetAttributeGroupTemplateResponse")]
+        System.Threading.Tasks.Task<GetAttributeGroupTemplateResponse> GetAttributeGroupTemplateAsync(GetAttributeGroupTemplateRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetCategoryDefinition", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetCategoryDefinitionResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetCategoryDefinitionResponse GetCategoryDefinition(GetCategoryDefinitionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetCategoryDefinition", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetCategoryDefinitionResponse")]
+        System.Threading.Tasks.Task<GetCategoryDefinitionResponse> GetCategoryDefinitionAsync(GetCategoryDefinitionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetCategoryDefinitions", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetCategoryDefinitionsResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetCategoryDefinitionsResponse GetCategoryDefinitions(GetCategoryDefinitionsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetCategoryDefinitions", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetCategoryDefinitionsResponse")]
+        System.Threading.Tasks.Task<GetCategoryDefinitionsResponse> GetCategoryDefinitionsAsync(GetCategoryDefinitionsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetCategoryTemplate", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetCategoryTemplateResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetCategoryTemplateResponse GetCategoryTemplate(GetCategoryTemplateRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetCategoryTemplate", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetCategoryTemplateResponse")]
+        System.Threading.Tasks.Task<GetCategoryTemplateResponse> GetCategoryTemplateAsync(GetCategoryTemplateRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetMetadataLanguages", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetMetadataLanguagesResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetMetadataLanguagesResponse GetMetadataLanguages(GetMetadataLanguagesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetMetadataLanguages", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetMetadataLanguagesResponse")]
+        System.Threading.Tasks.Task<GetMetadataLanguagesResponse> GetMetadataLanguagesAsync(GetMetadataLanguagesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetMultilingualMetadata", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetMultilingualMetadataResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetMultilingualMetadataResponse GetMultilingualMetadata(GetMultilingualMetadataRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetMultilingualMetadata", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetMultilingualMetadataResponse")]
+        System.Threading.Tasks.Task<GetMultilingualMetadataResponse> GetMultilingualMetadataAsync(GetMultilingualMetadataRequest request);
         
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
@@ -31,6 +381,146 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeResponse")]
         System.Threading.Tasks.Task<GetNodeResponse> GetNodeAsync(GetNodeRequest request);
         
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeAuditRecords", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeAuditRecordsResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetNodeAuditRecordsResponse GetNodeAuditRecords(GetNodeAuditRecordsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeAuditRecords", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeAuditRecordsResponse")]
+        System.Threading.Tasks.Task<GetNodeAuditRecordsResponse> GetNodeAuditRecordsAsync(GetNodeAuditRecordsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeByGUID", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeByGUIDResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetNodeByGUIDResponse GetNodeByGUID(GetNodeByGUIDRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeByGUID", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeByGUIDResponse")]
+        System.Threading.Tasks.Task<GetNodeByGUIDResponse> GetNodeByGUIDAsync(GetNodeByGUIDRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeByName", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeByNameResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetNodeByNameResponse GetNodeByName(GetNodeByNameRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeByName", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeByNameResponse")]
+        System.Threading.Tasks.Task<GetNodeByNameResponse> GetNodeByNameAsync(GetNodeByNameRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeByNickname", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeByNicknameResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetNodeByNicknameResponse GetNodeByNickname(GetNodeByNicknameRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeByNickname", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeByNicknameResponse")]
+        System.Threading.Tasks.Task<GetNodeByNicknameResponse> GetNodeByNicknameAsync(GetNodeByNicknameRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeByPath", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeByPathResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetNodeByPathResponse GetNodeByPath(GetNodeByPathRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeByPath", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeByPathResponse")]
+        System.Threading.Tasks.Task<GetNodeByPathResponse> GetNodeByPathAsync(GetNodeByPathRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeGUID", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeGUIDResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetNodeGUIDResponse GetNodeGUID(GetNodeGUIDRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeGUID", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeGUIDResponse")]
+        System.Threading.Tasks.Task<GetNodeGUIDResponse> GetNodeGUIDAsync(GetNodeGUIDRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeRights", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeRightsResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetNodeRightsResponse GetNodeRights(GetNodeRightsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeRights", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeRightsResponse")]
+        System.Threading.Tasks.Task<GetNodeRightsResponse> GetNodeRightsAsync(GetNodeRightsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeTemplate", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeTemplateResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetNodeTemplateResponse GetNodeTemplate(GetNodeTemplateRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeTemplate", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeTemplateResponse")]
+        System.Threading.Tasks.Task<GetNodeTemplateResponse> GetNodeTemplateAsync(GetNodeTemplateRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeTypes", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeTypesResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetNodeTypesResponse GetNodeTypes(GetNodeTypesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodeTypes", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodeTypesResponse")]
+        System.Threading.Tasks.Task<GetNodeTypesResponse> GetNodeTypesAsync(GetNodeTypesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodes", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodesResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetNodesResponse GetNodes(GetNodesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodes", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodesResponse")]
+        System.Threading.Tasks.Task<GetNodesResponse> GetNodesAsync(GetNodesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodesByNickname", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodesByNicknameResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetNodesByNicknameResponse GetNodesByNickname(GetNodesByNicknameRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodesByNickname", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodesByNicknameResponse")]
+        System.Threading.Tasks.Task<GetNodesByNicknameResponse> GetNodesByNicknameAsync(GetNodesByNicknameRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodesInContainer", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodesInContainerResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetNodesInContainerResponse GetNodesInContainer(GetNodesInContainerRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetNodesInContainer", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetNodesInContainerResponse")]
+        System.Threading.Tasks.Task<GetNodesInContainerResponse> GetNodesInContainerAsync(GetNodesInContainerRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetPagedNodeAuditData", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetPagedNodeAuditDataResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetPagedNodeAuditDataResponse GetPagedNodeAuditData(GetPagedNodeAuditDataRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetPagedNodeAuditData", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetPagedNodeAuditDataResponse")]
+        System.Threading.Tasks.Task<GetPagedNodeAuditDataResponse> GetPagedNodeAuditDataAsync(GetPagedNodeAuditDataRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetRelease", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetReleaseResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetReleaseResponse GetRelease(GetReleaseRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetRelease", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetReleaseResponse")]
+        System.Threading.Tasks.Task<GetReleaseResponse> GetReleaseAsync(GetReleaseRequest request);
+        
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetRenditionContents", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetRenditionContentsResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
@@ -40,6 +530,16 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetRenditionContents", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetRenditionContentsResponse")]
         System.Threading.Tasks.Task<GetRenditionContentsResponse> GetRenditionContentsAsync(GetRenditionContentsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetRenditionContentsContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetRenditionContentsContextResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetRenditionContentsContextResponse GetRenditionContentsContext(GetRenditionContentsContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetRenditionContentsContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetRenditionContentsContextResponse")]
+        System.Threading.Tasks.Task<GetRenditionContentsContextResponse> GetRenditionContentsContextAsync(GetRenditionContentsContextRequest request);
         
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetRootNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetRootNodeResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
@@ -51,6 +551,16 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetRootNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetRootNodeResponse")]
         System.Threading.Tasks.Task<GetRootNodeResponse> GetRootNodeAsync(GetRootNodeRequest request);
         
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetRootNodeTypes", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetRootNodeTypesResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetRootNodeTypesResponse GetRootNodeTypes(GetRootNodeTypesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetRootNodeTypes", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetRootNodeTypesResponse")]
+        System.Threading.Tasks.Task<GetRootNodeTypesResponse> GetRootNodeTypesAsync(GetRootNodeTypesRequest request);
+        
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetVersionResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
@@ -60,6 +570,16 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetVersionResponse")]
         System.Threading.Tasks.Task<GetVersionResponse> GetVersionAsync(GetVersionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetVersionByGUID", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetVersionByGUIDResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetVersionByGUIDResponse GetVersionByGUID(GetVersionByGUIDRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetVersionByGUID", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetVersionByGUIDResponse")]
+        System.Threading.Tasks.Task<GetVersionByGUIDResponse> GetVersionByGUIDAsync(GetVersionByGUIDRequest request);
         
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetVersionContents", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetVersionContentsResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
@@ -71,6 +591,26 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetVersionContents", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetVersionContentsResponse")]
         System.Threading.Tasks.Task<GetVersionContentsResponse> GetVersionContentsAsync(GetVersionContentsRequest request);
         
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetVersionContentsContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetVersionContentsContextResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetVersionContentsContextResponse GetVersionContentsContext(GetVersionContentsContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetVersionContentsContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetVersionContentsContextResponse")]
+        System.Threading.Tasks.Task<GetVersionContentsContextResponse> GetVersionContentsContextAsync(GetVersionContentsContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetVersionGUID", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetVersionGUIDResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetVersionGUIDResponse GetVersionGUID(GetVersionGUIDRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/GetVersionGUID", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/GetVersionGUIDResponse")]
+        System.Threading.Tasks.Task<GetVersionGUIDResponse> GetVersionGUIDAsync(GetVersionGUIDRequest request);
+        
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/ListNodes", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/ListNodesResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
@@ -80,6 +620,36 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/ListNodes", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/ListNodesResponse")]
         System.Threading.Tasks.Task<ListNodesResponse> ListNodesAsync(ListNodesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/ListNodesByPage", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/ListNodesByPageResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        ListNodesByPageResponse ListNodesByPage(ListNodesByPageRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/ListNodesByPage", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/ListNodesByPageResponse")]
+        System.Threading.Tasks.Task<ListNodesByPageResponse> ListNodesByPageAsync(ListNodesByPageRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/ListReferences", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/ListReferencesResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        ListReferencesResponse ListReferences(ListReferencesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/ListReferences", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/ListReferencesResponse")]
+        System.Threading.Tasks.Task<ListReferencesResponse> ListReferencesAsync(ListReferencesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/ListReleases", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/ListReleasesResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        ListReleasesResponse ListReleases(ListReleasesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/ListReleases", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/ListReleasesResponse")]
+        System.Threading.Tasks.Task<ListReleasesResponse> ListReleasesAsync(ListReleasesRequest request);
         
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/ListRenditions", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/ListRenditionsResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
@@ -91,6 +661,116 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/ListRenditions", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/ListRenditionsResponse")]
         System.Threading.Tasks.Task<ListRenditionsResponse> ListRenditionsAsync(ListRenditionsRequest request);
         
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/LockRelease", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/LockReleaseResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        LockReleaseResponse LockRelease(LockReleaseRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/LockRelease", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/LockReleaseResponse")]
+        System.Threading.Tasks.Task<LockReleaseResponse> LockReleaseAsync(LockReleaseRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/LockVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/LockVersionResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        LockVersionResponse LockVersion(LockVersionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/LockVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/LockVersionResponse")]
+        System.Threading.Tasks.Task<LockVersionResponse> LockVersionAsync(LockVersionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/MoveNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/MoveNodeResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        MoveNodeResponse MoveNode(MoveNodeRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/MoveNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/MoveNodeResponse")]
+        System.Threading.Tasks.Task<MoveNodeResponse> MoveNodeAsync(MoveNodeRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/PromoteVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/PromoteVersionResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        PromoteVersionResponse PromoteVersion(PromoteVersionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/PromoteVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/PromoteVersionResponse")]
+        System.Threading.Tasks.Task<PromoteVersionResponse> PromoteVersionAsync(PromoteVersionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/PurgeVersions", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/PurgeVersionsResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        PurgeVersionsResponse PurgeVersions(PurgeVersionsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/PurgeVersions", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/PurgeVersionsResponse")]
+        System.Threading.Tasks.Task<PurgeVersionsResponse> PurgeVersionsAsync(PurgeVersionsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/RearrangeNodes", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/RearrangeNodesResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        RearrangeNodesResponse RearrangeNodes(RearrangeNodesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/RearrangeNodes", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/RearrangeNodesResponse")]
+        System.Threading.Tasks.Task<RearrangeNodesResponse> RearrangeNodesAsync(RearrangeNodesRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/RemoveFavorite", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/RemoveFavoriteResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        RemoveFavoriteResponse RemoveFavorite(RemoveFavoriteRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/RemoveFavorite", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/RemoveFavoriteResponse")]
+        System.Threading.Tasks.Task<RemoveFavoriteResponse> RemoveFavoriteAsync(RemoveFavoriteRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/RemoveFromCollection", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/RemoveFromCollectionResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        RemoveFromCollectionResponse RemoveFromCollection(RemoveFromCollectionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/RemoveFromCollection", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/RemoveFromCollectionResponse")]
+        System.Threading.Tasks.Task<RemoveFromCollectionResponse> RemoveFromCollectionAsync(RemoveFromCollectionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/RemoveNodeRight", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/RemoveNodeRightResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        RemoveNodeRightResponse RemoveNodeRight(RemoveNodeRightRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/RemoveNodeRight", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/RemoveNodeRightResponse")]
+        System.Threading.Tasks.Task<RemoveNodeRightResponse> RemoveNodeRightAsync(RemoveNodeRightRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/RenameNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/RenameNodeResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        RenameNodeResponse RenameNode(RenameNodeRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/RenameNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/RenameNodeResponse")]
+        System.Threading.Tasks.Task<RenameNodeResponse> RenameNodeAsync(RenameNodeRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/RepositionNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/RepositionNodeResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        RepositionNodeResponse RepositionNode(RepositionNodeRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/RepositionNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/RepositionNodeResponse")]
+        System.Threading.Tasks.Task<RepositionNodeResponse> RepositionNodeAsync(RepositionNodeRequest request);
+        
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/ReserveNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/ReserveNodeResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
@@ -100,6 +780,56 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/ReserveNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/ReserveNodeResponse")]
         System.Threading.Tasks.Task<ReserveNodeResponse> ReserveNodeAsync(ReserveNodeRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/RunReport", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/RunReportResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        RunReportResponse RunReport(RunReportRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/RunReport", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/RunReportResponse")]
+        System.Threading.Tasks.Task<RunReportResponse> RunReportAsync(RunReportRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/SetNodeMetadata", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/SetNodeMetadataResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        SetNodeMetadataResponse SetNodeMetadata(SetNodeMetadataRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/SetNodeMetadata", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/SetNodeMetadataResponse")]
+        System.Threading.Tasks.Task<SetNodeMetadataResponse> SetNodeMetadataAsync(SetNodeMetadataRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/SetNodeRights", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/SetNodeRightsResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        SetNodeRightsResponse SetNodeRights(SetNodeRightsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/SetNodeRights", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/SetNodeRightsResponse")]
+        System.Threading.Tasks.Task<SetNodeRightsResponse> SetNodeRightsAsync(SetNodeRightsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UnlockRelease", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UnlockReleaseResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        UnlockReleaseResponse UnlockRelease(UnlockReleaseRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UnlockRelease", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UnlockReleaseResponse")]
+        System.Threading.Tasks.Task<UnlockReleaseResponse> UnlockReleaseAsync(UnlockReleaseRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UnlockVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UnlockVersionResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        UnlockVersionResponse UnlockVersion(UnlockVersionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UnlockVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UnlockVersionResponse")]
+        System.Threading.Tasks.Task<UnlockVersionResponse> UnlockVersionAsync(UnlockVersionRequest request);
         
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UnreserveNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UnreserveNodeResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
@@ -111,6 +841,66 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UnreserveNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UnreserveNodeResponse")]
         System.Threading.Tasks.Task<UnreserveNodeResponse> UnreserveNodeAsync(UnreserveNodeRequest request);
         
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpdateCategory", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpdateCategoryResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        UpdateCategoryResponse UpdateCategory(UpdateCategoryRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpdateCategory", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpdateCategoryResponse")]
+        System.Threading.Tasks.Task<UpdateCategoryResponse> UpdateCategoryAsync(UpdateCategoryRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpdateMultilingualMetadata", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpdateMultilingualMetadataResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        UpdateMultilingualMetadataResponse UpdateMultilingualMetadata(UpdateMultilingualMetadataRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpdateMultilingualMetadata", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpdateMultilingualMetadataResponse")]
+        System.Threading.Tasks.Task<UpdateMultilingualMetadataResponse> UpdateMultilingualMetadataAsync(UpdateMultilingualMetadataRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpdateNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpdateNodeResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        UpdateNodeResponse UpdateNode(UpdateNodeRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpdateNode", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpdateNodeResponse")]
+        System.Threading.Tasks.Task<UpdateNodeResponse> UpdateNodeAsync(UpdateNodeRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpdateNodeRight", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpdateNodeRightResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        UpdateNodeRightResponse UpdateNodeRight(UpdateNodeRightRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpdateNodeRight", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpdateNodeRightResponse")]
+        System.Threading.Tasks.Task<UpdateNodeRightResponse> UpdateNodeRightAsync(UpdateNodeRightRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpdateNodeRights", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpdateNodeRightsResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        UpdateNodeRightsResponse UpdateNodeRights(UpdateNodeRightsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpdateNodeRights", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpdateNodeRightsResponse")]
+        System.Threading.Tasks.Task<UpdateNodeRightsResponse> UpdateNodeRightsAsync(UpdateNodeRightsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpdateNodeRightsContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpdateNodeRightsContextResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        UpdateNodeRightsContextResponse UpdateNodeRightsContext(UpdateNodeRightsContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpdateNodeRightsContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpdateNodeRightsContextResponse")]
+        System.Threading.Tasks.Task<UpdateNodeRightsContextResponse> UpdateNodeRightsContextAsync(UpdateNodeRightsContextRequest request);
+        
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpdateVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpdateVersionResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
@@ -120,6 +910,26 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         
         [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpdateVersion", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpdateVersionResponse")]
         System.Threading.Tasks.Task<UpdateVersionResponse> UpdateVersionAsync(UpdateVersionRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpgradeCategoryItems", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpgradeCategoryItemsResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        UpgradeCategoryItemsResponse UpgradeCategoryItems(UpgradeCategoryItemsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpgradeCategoryItems", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpgradeCategoryItemsResponse")]
+        System.Threading.Tasks.Task<UpgradeCategoryItemsResponse> UpgradeCategoryItemsAsync(UpgradeCategoryItemsRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpgradeCategoryItemsContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpgradeCategoryItemsContextResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        UpgradeCategoryItemsContextResponse UpgradeCategoryItemsContext(UpgradeCategoryItemsContextRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:DocMan.service.livelink.opentext.com/UpgradeCategoryItemsContext", ReplyAction="urn:DocMan.service.livelink.opentext.com/DocumentManagement/UpgradeCategoryItemsContextResponse")]
+        System.Threading.Tasks.Task<UpgradeCategoryItemsContextResponse> UpgradeCategoryItemsContextAsync(UpgradeCategoryItemsContextRequest request);
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -570,6 +1380,26 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(NodeReservationInfo))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(NodeVersionInfo))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(Version))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Attribute))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(AttributeGroup))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(AttributeGroupDefinition))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(CategoryItemsUpgradeInfo))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(CollectionItem))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(CompoundDocRelease))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(CopyOptions))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(GetNodesInContainerOptions))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MetadataLanguage))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MoveOptions))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MultilingualMetadata))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(NodeAuditRecord))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(NodePageResult))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(NodePageSpecification))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(NodePosition))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(NodeRight))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(NodeRightUpdateInfo))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(NodeRights))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(PagedNodeAuditData))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportResult))]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

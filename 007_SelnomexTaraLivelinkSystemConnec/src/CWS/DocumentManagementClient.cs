@@ -1,4 +1,3 @@
-// Operations that nothing in the connector calls stand within #if CWS_FULL_PROXY (not defined): their message and data types are not held.
 namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
     
     
@@ -25,7 +24,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
                 base(binding, remoteAddress) {
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         RemoveFromCollectionResponse DocumentManagement.RemoveFromCollection(RemoveFromCollectionRequest request) {
             return base.Channel.RemoveFromCollection(request);
@@ -133,7 +131,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.position = position;
             return ((DocumentManagement)(this)).RepositionNodeAsync(request);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         ReserveNodeResponse DocumentManagement.ReserveNode(ReserveNodeRequest request) {
@@ -162,7 +159,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((DocumentManagement)(this)).ReserveNodeAsync(request);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         RunReportResponse DocumentManagement.RunReport(RunReportRequest request) {
             return base.Channel.RunReport(request);
@@ -300,7 +296,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.versionNum = versionNum;
             return ((DocumentManagement)(this)).UnlockVersionAsync(request);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         UnreserveNodeResponse DocumentManagement.UnreserveNode(UnreserveNodeRequest request) {
@@ -327,7 +322,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((DocumentManagement)(this)).UnreserveNodeAsync(request);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         UpdateCategoryResponse DocumentManagement.UpdateCategory(UpdateCategoryRequest request) {
             return base.Channel.UpdateCategory(request);
@@ -492,7 +486,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.propagation = propagation;
             return ((DocumentManagement)(this)).UpdateNodeRightsContextAsync(request);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         UpdateVersionResponse DocumentManagement.UpdateVersion(UpdateVersionRequest request) {
@@ -519,7 +512,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((DocumentManagement)(this)).UpdateVersionAsync(request);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         UpgradeCategoryItemsResponse DocumentManagement.UpgradeCategoryItems(UpgradeCategoryItemsRequest request) {
             return base.Channel.UpgradeCategoryItems(request);
@@ -575,7 +567,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.addVersion = addVersion;
             return ((DocumentManagement)(this)).UpgradeCategoryItemsContextAsync(request);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         GetNodeResponse DocumentManagement.GetNode(GetNodeRequest request) {
@@ -603,7 +594,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((DocumentManagement)(this)).GetNodeAsync(request);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         GetNodeAuditRecordsResponse DocumentManagement.GetNodeAuditRecords(GetNodeAuditRecordsRequest request) {
             return base.Channel.GetNodeAuditRecords(request);
@@ -979,7 +969,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.minor = minor;
             return ((DocumentManagement)(this)).GetReleaseAsync(request);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         GetRenditionContentsResponse DocumentManagement.GetRenditionContents(GetRenditionContentsRequest request) {
@@ -1011,7 +1000,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((DocumentManagement)(this)).GetRenditionContentsAsync(request);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         GetRenditionContentsContextResponse DocumentManagement.GetRenditionContentsContext(GetRenditionContentsContextRequest request) {
             return base.Channel.GetRenditionContentsContext(request);
@@ -1041,7 +1029,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.renditionType = renditionType;
             return ((DocumentManagement)(this)).GetRenditionContentsContextAsync(request);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         GetRootNodeResponse DocumentManagement.GetRootNode(GetRootNodeRequest request) {
@@ -1069,7 +1056,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((DocumentManagement)(this)).GetRootNodeAsync(request);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         GetRootNodeTypesResponse DocumentManagement.GetRootNodeTypes(GetRootNodeTypesRequest request) {
             return base.Channel.GetRootNodeTypes(request);
@@ -1093,7 +1079,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.OTAuthentication = OTAuthentication;
             return ((DocumentManagement)(this)).GetRootNodeTypesAsync(request);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         GetVersionResponse DocumentManagement.GetVersion(GetVersionRequest request) {
@@ -1123,7 +1108,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((DocumentManagement)(this)).GetVersionAsync(request);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         GetVersionByGUIDResponse DocumentManagement.GetVersionByGUID(GetVersionByGUIDRequest request) {
             return base.Channel.GetVersionByGUID(request);
@@ -1149,7 +1133,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.guid = guid;
             return ((DocumentManagement)(this)).GetVersionByGUIDAsync(request);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         GetVersionContentsResponse DocumentManagement.GetVersionContents(GetVersionContentsRequest request) {
@@ -1179,7 +1162,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((DocumentManagement)(this)).GetVersionContentsAsync(request);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         GetVersionContentsContextResponse DocumentManagement.GetVersionContentsContext(GetVersionContentsContextRequest request) {
             return base.Channel.GetVersionContentsContext(request);
@@ -1235,7 +1217,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.versionNumber = versionNumber;
             return ((DocumentManagement)(this)).GetVersionGUIDAsync(request);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         ListNodesResponse DocumentManagement.ListNodes(ListNodesRequest request) {
@@ -1265,7 +1246,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((DocumentManagement)(this)).ListNodesAsync(request);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         ListNodesByPageResponse DocumentManagement.ListNodesByPage(ListNodesByPageRequest request) {
             return base.Channel.ListNodesByPage(request);
@@ -1345,7 +1325,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.ID = ID;
             return ((DocumentManagement)(this)).ListReleasesAsync(request);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         ListRenditionsResponse DocumentManagement.ListRenditions(ListRenditionsRequest request) {
@@ -1375,7 +1354,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((DocumentManagement)(this)).ListRenditionsAsync(request);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         LockReleaseResponse DocumentManagement.LockRelease(LockReleaseRequest request) {
             return base.Channel.LockRelease(request);
@@ -1708,7 +1686,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.collectionItems = collectionItems;
             return ((DocumentManagement)(this)).AddToCollectionAsync(request);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         AddVersionResponse DocumentManagement.AddVersion(AddVersionRequest request) {
@@ -1740,7 +1717,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((DocumentManagement)(this)).AddVersionAsync(request);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         AddVersionContextResponse DocumentManagement.AddVersionContext(AddVersionContextRequest request) {
             return base.Channel.AddVersionContext(request);
@@ -2608,6 +2584,5 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             request.languageCodes = languageCodes;
             return ((DocumentManagement)(this)).GetMultilingualMetadataAsync(request);
         }
-#endif
     }
 }

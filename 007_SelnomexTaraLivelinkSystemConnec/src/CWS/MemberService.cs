@@ -11,6 +11,156 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
     [System.ServiceModel.ServiceContractAttribute(Namespace="urn:MemberService.service.livelink.opentext.com", ConfigurationName="CWS.MemberService")]
     public interface MemberService {
         
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/AddListOfMembersToGroup", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/AddListOfMembersToGroupResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        AddListOfMembersToGroupResponse AddListOfMembersToGroup(AddListOfMembersToGroupRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/AddListOfMembersToGroup", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/AddListOfMembersToGroupResponse")]
+        System.Threading.Tasks.Task<AddListOfMembersToGroupResponse> AddListOfMembersToGroupAsync(AddListOfMembersToGroupRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/AddMemberToGroup", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/AddMemberToGroupResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        AddMemberToGroupResponse AddMemberToGroup(AddMemberToGroupRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/AddMemberToGroup", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/AddMemberToGroupResponse")]
+        System.Threading.Tasks.Task<AddMemberToGroupResponse> AddMemberToGroupAsync(AddMemberToGroupRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateDomain", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateDomainResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateDomainResponse CreateDomain(CreateDomainRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateDomain", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateDomainResponse")]
+        System.Threading.Tasks.Task<CreateDomainResponse> CreateDomainAsync(CreateDomainRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateExternalGroup", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateExternalGroupResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateExternalGroupResponse CreateExternalGroup(CreateExternalGroupRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateExternalGroup", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateExternalGroupResponse")]
+        System.Threading.Tasks.Task<CreateExternalGroupResponse> CreateExternalGroupAsync(CreateExternalGroupRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateExternalUser", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateExternalUserResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateExternalUserResponse CreateExternalUser(CreateExternalUserRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateExternalUser", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateExternalUserResponse")]
+        System.Threading.Tasks.Task<CreateExternalUserResponse> CreateExternalUserAsync(CreateExternalUserRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateGroup", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateGroupResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateGroupResponse CreateGroup(CreateGroupRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateGroup", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateGroupResponse")]
+        System.Threading.Tasks.Task<CreateGroupResponse> CreateGroupAsync(CreateGroupRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateGroupInDomain", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateGroupInDomainResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateGroupInDomainResponse CreateGroupInDomain(CreateGroupInDomainRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateGroupInDomain", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateGroupInDomainResponse")]
+        System.Threading.Tasks.Task<CreateGroupInDomainResponse> CreateGroupInDomainAsync(CreateGroupInDomainRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateMember", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateMemberResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateMemberResponse CreateMember(CreateMemberRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateMember", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateMemberResponse")]
+        System.Threading.Tasks.Task<CreateMemberResponse> CreateMemberAsync(CreateMemberRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateUser", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateUserResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateUserResponse CreateUser(CreateUserRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateUser", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateUserResponse")]
+        System.Threading.Tasks.Task<CreateUserResponse> CreateUserAsync(CreateUserRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateUserInDomain", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateUserInDomainResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        CreateUserInDomainResponse CreateUserInDomain(CreateUserInDomainRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/CreateUserInDomain", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/CreateUserInDomainResponse")]
+        System.Threading.Tasks.Task<CreateUserInDomainResponse> CreateUserInDomainAsync(CreateUserInDomainRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/DeleteListOfMembers", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/DeleteListOfMembersResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        DeleteListOfMembersResponse DeleteListOfMembers(DeleteListOfMembersRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/DeleteListOfMembers", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/DeleteListOfMembersResponse")]
+        System.Threading.Tasks.Task<DeleteListOfMembersResponse> DeleteListOfMembersAsync(DeleteListOfMembersRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/DeleteMember", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/DeleteMemberResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        DeleteMemberResponse DeleteMember(DeleteMemberRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/DeleteMember", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/DeleteMemberResponse")]
+        System.Threading.Tasks.Task<DeleteMemberResponse> DeleteMemberAsync(DeleteMemberRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetAuthenticatedUser", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetAuthenticatedUserResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetAuthenticatedUserResponse GetAuthenticatedUser(GetAuthenticatedUserRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetAuthenticatedUser", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetAuthenticatedUserResponse")]
+        System.Threading.Tasks.Task<GetAuthenticatedUserResponse> GetAuthenticatedUserAsync(GetAuthenticatedUserRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetGroupByName", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetGroupByNameResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetGroupByNameResponse GetGroupByName(GetGroupByNameRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetGroupByName", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetGroupByNameResponse")]
+        System.Threading.Tasks.Task<GetGroupByNameResponse> GetGroupByNameAsync(GetGroupByNameRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetGroupByNameInDomain", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetGroupByNameInDomainResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetGroupByNameInDomainResponse GetGroupByNameInDomain(GetGroupByNameInDomainRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetGroupByNameInDomain", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetGroupByNameInDomainResponse")]
+        System.Threading.Tasks.Task<GetGroupByNameInDomainResponse> GetGroupByNameInDomainAsync(GetGroupByNameInDomainRequest request);
+        
         [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetMemberById", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetMemberByIdResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
@@ -20,6 +170,36 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         
         [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetMemberById", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetMemberByIdResponse")]
         System.Threading.Tasks.Task<GetMemberByIdResponse> GetMemberByIdAsync(GetMemberByIdRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetMemberByLoginName", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetMemberByLoginNameResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetMemberByLoginNameResponse GetMemberByLoginName(GetMemberByLoginNameRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetMemberByLoginName", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetMemberByLoginNameResponse")]
+        System.Threading.Tasks.Task<GetMemberByLoginNameResponse> GetMemberByLoginNameAsync(GetMemberByLoginNameRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetMembersByID", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetMembersByIDResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetMembersByIDResponse GetMembersByID(GetMembersByIDRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetMembersByID", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetMembersByIDResponse")]
+        System.Threading.Tasks.Task<GetMembersByIDResponse> GetMembersByIDAsync(GetMembersByIDRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetMetadataLanguage", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetMetadataLanguageResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetMetadataLanguageResponse GetMetadataLanguage(GetMetadataLanguageRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetMetadataLanguage", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetMetadataLanguageResponse")]
+        System.Threading.Tasks.Task<GetMetadataLanguageResponse> GetMetadataLanguageAsync(GetMetadataLanguageRequest request);
         
         [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetSearchResults", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetSearchResultsResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
@@ -31,6 +211,36 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetSearchResults", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetSearchResultsResponse")]
         System.Threading.Tasks.Task<GetSearchResultsResponse> GetSearchResultsAsync(GetSearchResultsRequest request);
         
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetUserByLoginName", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetUserByLoginNameResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetUserByLoginNameResponse GetUserByLoginName(GetUserByLoginNameRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetUserByLoginName", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetUserByLoginNameResponse")]
+        System.Threading.Tasks.Task<GetUserByLoginNameResponse> GetUserByLoginNameAsync(GetUserByLoginNameRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetUserByLoginNameInDomain", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetUserByLoginNameInDomainResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        GetUserByLoginNameInDomainResponse GetUserByLoginNameInDomain(GetUserByLoginNameInDomainRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/GetUserByLoginNameInDomain", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/GetUserByLoginNameInDomainResponse")]
+        System.Threading.Tasks.Task<GetUserByLoginNameInDomainResponse> GetUserByLoginNameInDomainAsync(GetUserByLoginNameInDomainRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/ListMemberOf", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/ListMemberOfResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        ListMemberOfResponse ListMemberOf(ListMemberOfRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/ListMemberOf", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/ListMemberOfResponse")]
+        System.Threading.Tasks.Task<ListMemberOfResponse> ListMemberOfAsync(ListMemberOfRequest request);
+        
         [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/ListMembers", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/ListMembersResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
@@ -41,6 +251,36 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/ListMembers", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/ListMembersResponse")]
         System.Threading.Tasks.Task<ListMembersResponse> ListMembersAsync(ListMembersRequest request);
         
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/ListRightsByID", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/ListRightsByIDResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        ListRightsByIDResponse ListRightsByID(ListRightsByIDRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/ListRightsByID", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/ListRightsByIDResponse")]
+        System.Threading.Tasks.Task<ListRightsByIDResponse> ListRightsByIDAsync(ListRightsByIDRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/RemoveListOfMembersFromGroup", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/RemoveListOfMembersFromGroupResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        RemoveListOfMembersFromGroupResponse RemoveListOfMembersFromGroup(RemoveListOfMembersFromGroupRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/RemoveListOfMembersFromGroup", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/RemoveListOfMembersFromGroupResponse")]
+        System.Threading.Tasks.Task<RemoveListOfMembersFromGroupResponse> RemoveListOfMembersFromGroupAsync(RemoveListOfMembersFromGroupRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/RemoveMemberFromGroup", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/RemoveMemberFromGroupResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        RemoveMemberFromGroupResponse RemoveMemberFromGroup(RemoveMemberFromGroupRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/RemoveMemberFromGroup", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/RemoveMemberFromGroupResponse")]
+        System.Threading.Tasks.Task<RemoveMemberFromGroupResponse> RemoveMemberFromGroupAsync(RemoveMemberFromGroupRequest request);
+        
         [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/SearchForMembers", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/SearchForMembersResponse")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
@@ -50,6 +290,36 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         
         [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/SearchForMembers", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/SearchForMembersResponse")]
         System.Threading.Tasks.Task<SearchForMembersResponse> SearchForMembersAsync(SearchForMembersRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/SetMetadataLanguage", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/SetMetadataLanguageResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        SetMetadataLanguageResponse SetMetadataLanguage(SetMetadataLanguageRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/SetMetadataLanguage", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/SetMetadataLanguageResponse")]
+        System.Threading.Tasks.Task<SetMetadataLanguageResponse> SetMetadataLanguageAsync(SetMetadataLanguageRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/UpdateMember", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/UpdateMemberResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        UpdateMemberResponse UpdateMember(UpdateMemberRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/UpdateMember", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/UpdateMemberResponse")]
+        System.Threading.Tasks.Task<UpdateMemberResponse> UpdateMemberAsync(UpdateMemberRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/UpdatePassword", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/UpdatePasswordResponse")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject1))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject2))]
+        [System.ServiceModel.ServiceKnownTypeAttribute(typeof(ServiceDataObject3))]
+        UpdatePasswordResponse UpdatePassword(UpdatePasswordRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="urn:MemberService.service.livelink.opentext.com/UpdatePassword", ReplyAction="urn:MemberService.service.livelink.opentext.com/MemberService/UpdatePasswordResponse")]
+        System.Threading.Tasks.Task<UpdatePasswordResponse> UpdatePasswordAsync(UpdatePasswordRequest request);
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -227,6 +497,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MemberPrivileges))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MemberSearchOptions))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MemberSearchResults))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MemberRight))]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -1,4 +1,3 @@
-// Operations that nothing in the connector calls stand within #if CWS_FULL_PROXY (not defined): their message and data types are not held.
 namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -23,7 +22,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
                 base(binding, remoteAddress) {
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         AddListOfMembersToGroupResponse MemberService.AddListOfMembersToGroup(AddListOfMembersToGroupRequest request) {
             return base.Channel.AddListOfMembersToGroup(request);
@@ -423,7 +421,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.domainID = domainID;
             return ((MemberService)(this)).GetGroupByNameInDomainAsync(inValue);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         GetMemberByIdResponse MemberService.GetMemberById(GetMemberByIdRequest request) {
@@ -451,7 +448,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((MemberService)(this)).GetMemberByIdAsync(inValue);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         GetMemberByLoginNameResponse MemberService.GetMemberByLoginName(GetMemberByLoginNameRequest request) {
             return base.Channel.GetMemberByLoginName(request);
@@ -527,7 +523,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.OTAuthentication = OTAuthentication;
             return ((MemberService)(this)).GetMetadataLanguageAsync(inValue);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         GetSearchResultsResponse MemberService.GetSearchResults(GetSearchResultsRequest request) {
@@ -555,7 +550,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((MemberService)(this)).GetSearchResultsAsync(inValue);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         GetUserByLoginNameResponse MemberService.GetUserByLoginName(GetUserByLoginNameRequest request) {
             return base.Channel.GetUserByLoginName(request);
@@ -635,7 +629,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.memberID = memberID;
             return ((MemberService)(this)).ListMemberOfAsync(inValue);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         ListMembersResponse MemberService.ListMembers(ListMembersRequest request) {
@@ -663,7 +656,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((MemberService)(this)).ListMembersAsync(inValue);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         ListRightsByIDResponse MemberService.ListRightsByID(ListRightsByIDRequest request) {
             return base.Channel.ListRightsByID(request);
@@ -743,7 +735,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.memberID = memberID;
             return ((MemberService)(this)).RemoveMemberFromGroupAsync(inValue);
         }
-#endif
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         SearchForMembersResponse MemberService.SearchForMembers(SearchForMembersRequest request) {
@@ -771,7 +762,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((MemberService)(this)).SearchForMembersAsync(inValue);
         }
         
-#if CWS_FULL_PROXY
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
         SetMetadataLanguageResponse MemberService.SetMetadataLanguage(SetMetadataLanguageRequest request) {
             return base.Channel.SetMetadataLanguage(request);
@@ -851,6 +841,5 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             inValue.oldPassword = oldPassword;
             return ((MemberService)(this)).UpdatePasswordAsync(inValue);
         }
-#endif
     }
 }

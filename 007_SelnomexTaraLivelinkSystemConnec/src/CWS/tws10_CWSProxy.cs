@@ -1,8 +1,6 @@
-// Operations that nothing in the connector calls stand within #if CWS_FULL_PROXY (not defined): their message and data types are not held.
 namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
 
 
-#if CWS_FULL_PROXY
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public class ContentServiceClient : System.ServiceModel.ClientBase<Selnomex.Tara.LivelinkSystemConnector.CWS.ContentService>, Selnomex.Tara.LivelinkSystemConnector.CWS.ContentService {
@@ -82,14 +80,12 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             return ((Selnomex.Tara.LivelinkSystemConnector.CWS.ContentService)(this)).UploadContentAsync(inValue);
         }
     }
-#endif
 
 
 }
 
 
 namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
-#if CWS_FULL_PROXY
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -140,7 +136,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             this.nodeRight = nodeRight;
         }
     }
-#endif
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
@@ -218,7 +213,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         }
     }
     
-#if CWS_FULL_PROXY
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -265,7 +259,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             this.RunReportResult = RunReportResult;
         }
     }
-#endif
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
@@ -292,7 +285,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         }
     }
     
-#if CWS_FULL_PROXY
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -317,7 +309,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             this.rights = rights;
         }
     }
-#endif
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
