@@ -3,10 +3,12 @@
 <head><title></title></head>
 <body>
 <form id="Form1" runat="server">
-    <asp:Panel ID="pnl_TitleLogged" runat="server"></asp:Panel>
+    <asp:Panel ID="pnl_TitleLogged" runat="server">
     <asp:Label ID="Label26" runat="server" />
     <asp:Label ID="lblOpsLogged" runat="server" />
     <asp:Label ID="lblMsgLogged" runat="server" />
+    <%= errorDetail.Name %>
+    </asp:Panel>
     <asp:Panel ID="pnl_TitleNotLogged" runat="server"></asp:Panel>
     <asp:Label ID="Label3" runat="server" />
     <asp:Label ID="lblOpsNotLogged" runat="server" />
@@ -54,16 +56,19 @@
     <asp:Label ID="Label22" runat="server" />
     <asp:Label ID="Label25" runat="server" />
     <asp:Button ID="btnBack" runat="server" Text="btn Back" />
-    <asp:Panel ID="pnl_ContactSupport" runat="server"></asp:Panel>
-    <div id="h3ErrorId" runat="server"></div>
+    <asp:Panel ID="pnl_ContactSupport" runat="server">
+    <h3 id="h3ErrorId" runat="server">
     <asp:Label ID="Label24" runat="server" />
     <asp:Literal ID="lit_ErrorId" runat="server" />
-    <asp:Panel ID="pnl_ShowCompleteLog" runat="server"></asp:Panel>
+    </h3>
+    <asp:Panel ID="pnl_ShowCompleteLog" runat="server">
     <asp:Label ID="Label27" runat="server" />
     <asp:LinkButton ID="HyperLink2" runat="server" Text="Hyper Link2" />
     <asp:Label ID="lblCompleteLog" runat="server" />
+    </asp:Panel>
     <asp:Label ID="Label23" runat="server" />
     <asp:HyperLink ID="HyperLink1" runat="server" Text="Hyper Link1" />
+    </asp:Panel>
 </form>
 </body>
 </html>

@@ -287,6 +287,17 @@ namespace Selnomex.Tara.TaraWeb.Public
             Server.ClearError();
         }
 
+        /// <summary>
+        /// A failed start of the business services (a missing licence, an unreachable database) is
+        /// shown on this page, so it loads without them: the base page would fetch them first and
+        /// raise that failure again before the page's own load.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            _appMgr = AppManager.GetInstance(Application);
+            PageLoadEvent(this, e);
+        }
+
         override protected void OnInit(EventArgs e)
         {
             //
