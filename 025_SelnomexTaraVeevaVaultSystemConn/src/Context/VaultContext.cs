@@ -3228,7 +3228,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
 
         public enum  NextActionStates
         {
-            Start, Create, Invite, Complete, Finish, Undo
+            Start, Create, Invite, Complete, Finish, Undo, Open, Close
         }
 
         public enum SearchSortBy

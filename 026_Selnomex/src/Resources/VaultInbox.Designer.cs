@@ -339,5 +339,14 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb.Resources {
                 return ResourceManager.GetString("UnableToRetrieveDocumentReviewMetadata", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Some Vault users of this document are not SelleTra users yet.
+        /// </summary>
+        public static string WorkgroupNeedToSync {
+            get {
+                return ResourceManager.GetString("WorkgroupNeedToSync", resourceCulture);
+            }
+        }
     }
 }

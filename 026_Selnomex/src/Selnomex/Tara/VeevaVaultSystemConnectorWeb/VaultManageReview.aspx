@@ -23,7 +23,7 @@
         </asp:Panel>
         <h1><asp:Label ID="lblManageReviewTitle" runat="server" /></h1>
         <asp:Panel ID="pnl_SimpleHeaderActions" runat="server">
-            <a href="../VaultInbox.aspx<%= _backURLParameters %>"><asp:Label ID="lbl_backToInbox" runat="server" Text="Back to inbox" /></a>
+            <a href="VaultInbox.aspx<%= _backURLParameters %>"><asp:Label ID="lbl_backToInbox" runat="server" Text="Back to inbox" /></a>
         </asp:Panel>
         <div>
             <asp:Label ID="Label1" runat="server" />

@@ -68,8 +68,8 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb.Code
                 // participantid=0 is sent when the current subject is not a participant of this
                 // review.
                 EnterReviewLinkUrl = participant == null
-                    ? $"../Main/Default.aspx?reviewid={_reviewDtoWrapper.ObjectId}&participantid=0&action=loaddocumentandquit"
-                    : $"../Main/Default.aspx?reviewid={_reviewDtoWrapper.ObjectId}&participantid={participant.ObjectId}&action=loaddocumentandquit";
+                    ? $"../../Main/Default.aspx?reviewid={_reviewDtoWrapper.ObjectId}&participantid=0&action=loaddocumentandquit"
+                    : $"../../Main/Default.aspx?reviewid={_reviewDtoWrapper.ObjectId}&participantid={participant.ObjectId}&action=loaddocumentandquit";
                 CanBtnControlPanelVisible = true;
                 CanEnterReview = true;
             }
