@@ -32,7 +32,7 @@ namespace Selnomex.Tara.Saml2Authenticator
 
             Hashtable configTable = Utils.LoadConfig(Path.Combine(configDir, "Config.xml"));
 
-            var siteParameters = configTable["Tara.Email.RootUrl"] + "/";
+            var siteParameters = Convert.ToString(configTable["Tara.Email.RootUrl"]).TrimEnd('/') + "/";
             var uri = new Uri(siteParameters);
             AssertionConsumerServiceUrl = new Uri(uri, "Public/LoginPage.aspx").ToString();
                                                   

@@ -1,10 +1,12 @@
-// Stands in for a SAML 2.0 identity provider as the SAML2 authenticator (016) uses it. At start it
-// makes an RSA key pair with a self-signed certificate and writes its metadata (EntityDescriptor /
-// IDPSSODescriptor with the signing certificate and the HTTP-Redirect sign-on and logout
-// addresses) to the file the authenticator reads. /sso takes the HTTP-Redirect AuthnRequest, signs
-// the user in (login form, then a session cookie) and answers with a form that posts the
-// SAMLResponse, its assertion signed RSA-SHA256, to the AssertionConsumerServiceURL; /slo takes
-// the LogoutRequest and ends the user's sessions.
+// Stands in for a SAML 2.0 identity provider as the SAML2 authenticator (016) uses it. It signs with
+// the RSA key and self-signed certificate of seed/signing.pfx (made once with openssl, password
+// "Saml2IdpServer"), so its metadata (EntityDescriptor / IDPSSODescriptor with the signing
+// certificate and the HTTP-Redirect sign-on and logout addresses), which it writes at start to the
+// file given, stays the same from one start to the next: on port 8716 it is the committed
+// runtime/Config/Saml2IdpMetadata.xml that the authenticator reads. /sso takes the HTTP-Redirect
+// AuthnRequest, signs the user in (login form, then a session cookie) and answers with a form that
+// posts the SAMLResponse, its assertion signed RSA-SHA256, to the AssertionConsumerServiceURL; /slo
+// takes the LogoutRequest and ends the user's sessions.
 // Usage: mono Saml2IdpServer.exe <port> <metadataFile> [users.json]
 using System;
 using System.Collections.Generic;
@@ -56,8 +58,8 @@ namespace Saml2IdpServer
             string usersFile = args.Length > 2 ? args[2] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed", "users.json");
             _users = JsonConvert.DeserializeObject<List<IdpUser>>(File.ReadAllText(usersFile));
 
-            _key = new RSACryptoServiceProvider(2048);
-            _certificate = SelfSignedCertificate.Create(_key, "Saml2IdpServer 127.0.0.1", DateTime.UtcNow.AddDays(-1), DateTime.UtcNow.AddYears(1));
+            _certificate = new X509Certificate2(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed", "signing.pfx"), "Saml2IdpServer");
+            _key = (RSA)_certificate.PrivateKey;
             File.WriteAllText(args[1], MetadataXml());
             Console.WriteLine("SAML 2.0 IdP stand-in on " + _baseUrl + ", metadata written to " + args[1]);
             MiniHttp.Serve(int.Parse(args[0]), Handle);
