@@ -17,6 +17,7 @@ namespace Selnomex.Tara.TaraWeb
 			routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
 			routes.IgnoreRoute("{*allaspx}", new { allaspx = @".*\.aspx(/.*)?" });
 			routes.IgnoreRoute("{*allasmx}", new { allasmx = @".*\.asmx(/.*)?" });
+			routes.MapMvcAttributeRoutes();
 
 			// document management
 
