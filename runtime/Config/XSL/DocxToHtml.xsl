@@ -6,7 +6,10 @@
      line by line, so every tara: marker below starts its own line.
      A paragraph's id is the paragraphId of its taraParaMarker customXml where it has one, else
      its number among the body paragraphs outside text boxes, in document order, six digits wide;
-     DocxDocumentMap.xsl and DocxDocumentEditMap.xsl number them the same way. -->
+     DocxDocumentMap.xsl and DocxDocumentEditMap.xsl number them the same way.
+     Word comments are written as WordCommentsImporter reads them: commentstart/commentend at their
+     range marks, an empty msocomanchor at the reference, and one msocomtxt div per comment after
+     the body; the importer takes them out when the review imports Word comments. -->
 <xsl:stylesheet version="1.0"
   xmlns:xsl="http://www.w3.org/1999/XSL/Transform"
   xmlns:pkg="http://schemas.microsoft.com/office/2006/xmlPackage"
@@ -59,6 +62,12 @@
           <xsl:apply-templates select="$document/w:body/*"/>
         </tara:body>
         <xsl:value-of select="$nl"/>
+        <xsl:for-each select="/pkg:package/pkg:part[@pkg:name='/word/comments.xml']/pkg:xmlData/w:comments/w:comment">
+          <div class="msocomtxt" id="_com_{@w:id}"><a class="msocomoff" data-nativecommentid="{@w:id}" data-parentnativecommentid="" data-author="{@w:author}" data-datetime="{@w:date}"/>
+          <xsl:for-each select="w:p"><p><xsl:for-each select=".//w:t"><span><tara:text><xsl:value-of select="."/></tara:text></span></xsl:for-each></p></xsl:for-each>
+          </div>
+          <xsl:value-of select="$nl"/>
+        </xsl:for-each>
       </body>
       <xsl:value-of select="$nl"/>
     </html>
@@ -90,7 +99,7 @@
           <xsl:value-of select="$nl"/>
           <xsl:variable name="self" select="generate-id()"/>
           <xsl:variable name="runs" select=".//w:r[generate-id(ancestor::w:p[1]) = $self][not(ancestor::w:del or ancestor::w:moveFrom)]"/>
-          <xsl:apply-templates select="$runs"/>
+          <xsl:apply-templates select="$runs | .//w:commentRangeStart[generate-id(ancestor::w:p[1]) = $self] | .//w:commentRangeEnd[generate-id(ancestor::w:p[1]) = $self]"/>
           <xsl:if test="not($runs//w:t[string(.) != ''] or $runs//w:drawing)">
             <span><tara:text>&#160;</tara:text></span>
           </xsl:if>
@@ -134,8 +143,11 @@
     <xsl:variable name="style">
       <xsl:call-template name="runStyle"/>
     </xsl:variable>
-    <xsl:for-each select="w:t | w:tab | w:br | w:cr | w:noBreakHyphen | w:drawing">
+    <xsl:for-each select="w:t | w:tab | w:br | w:cr | w:noBreakHyphen | w:drawing | w:commentReference">
       <xsl:choose>
+        <xsl:when test="self::w:commentReference">
+          <a class="msocomanchor" id="_anchor_{@w:id}" data-nativecommentid="{@w:id}"/>
+        </xsl:when>
         <xsl:when test="self::w:t">
           <span style="{$style}"><tara:text><xsl:value-of select="."/></tara:text></span>
         </xsl:when>
@@ -165,6 +177,8 @@
     </xsl:if>
   </xsl:template>
 
+  <xsl:template match="w:commentRangeStart"><commentstart id="{@w:id}" data-nativecommentid="{@w:id}"/></xsl:template>
+  <xsl:template match="w:commentRangeEnd"><commentend id="{@w:id}" data-nativecommentid="{@w:id}"/></xsl:template>
   <xsl:template match="*"/>
 
   <xsl:template name="paragraphId">

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
 using Selnomex.Tara.BSInterface;
@@ -9,6 +10,8 @@ using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsWord;
+using Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import;
+using Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import.Extractors;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
@@ -95,7 +98,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
         /// and is stored as flat WordML "wordml" "1"; older documents are stored as Word 2003 XML.
         /// From the WordML come the paragraph map ("map" "1"), the edit map ("map" "2"), for
         /// .docx the non-editable contents ("map" "3"), and the HTML for viewing ("html" "1") and
-        /// for rich-text editing ("html" "2"). A failure removes what was stored and is thrown on.
+        /// for rich-text editing ("html" "2"); before them a review with ImportWordComment on takes
+        /// in the .docx's Word comments. A failure removes what was stored and is thrown on.
         /// </summary>
         public override void PrepareDocument(LoginContext loginContext, IFileLogger flog, int documentId)
         {
@@ -116,6 +120,13 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                 flog.Log("MSWordAdapter.PrepareDocument-GetFile-End");
 
                 string wordMLFilePath = isDocx ? PrepareDocx(flog, tempDir, origFileName) : PrepareWordML(flog, tempDir, origFileName);
+                // The prerendered page comes first: a review that imports Word comments has them
+                // stripped from it and from the WordML, and all below is made from the stripped files.
+                string htmlFilePath = isDocx ? ToHtml.PreRenderWordDocx(flog, wordMLFilePath, documentId, modificationCount) : null;
+                if (isDocx)
+                {
+                    ImportWordComments(loginContext, flog, document, wordMLFilePath, htmlFilePath);
+                }
                 using (Stream wordMLStream = new FileStream(wordMLFilePath, FileMode.Open))
                 {
                     _bsMgr.FileStore.StoreFile(documentId, "wordml", "1", ".xml", modificationCount, wordMLStream);
@@ -134,7 +145,6 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                 flog.Log("MSWordAdapter.PrepareDocument-Html-Begin");
                 if (isDocx)
                 {
-                    string htmlFilePath = ToHtml.PreRenderWordDocx(flog, wordMLFilePath, documentId, modificationCount);
                     ToHtml.PrepareTinyMCEFormattedXHTML(documentId, modificationCount, htmlFilePath);
                     // The last step: it deletes the prerendered page.
                     ToHtml.PostProcessHTML1(documentId, modificationCount, htmlFilePath);
@@ -174,6 +184,36 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Where the document's review has ImportWordComment on, its Word comments, replies and
+        /// tracked changes become review comments of the review's owner and leave both files.
+        /// </summary>
+        private void ImportWordComments(LoginContext loginContext, IFileLogger flog, Document document, string wordMLFilePath, string htmlFilePath)
+        {
+            if (!_bsMgr.ConfigManager.GetConfiguration(null, Configs.ObjectType.REVIEW, document.ReviewId, Configs.ConfigImportWordComment).IsIntParam1True)
+            {
+                return;
+            }
+            flog.Log("MSWordAdapter.PrepareDocument-ImportWordComments-Begin");
+            Review review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, document.ReviewId);
+            int count = new WordCommentsImporter(_bsMgr.CommentManager, _bsMgr.RdbManager, _bsMgr, _bsMgr.ConfigDir, _bsMgr.SelfHostedWebInstance, loginContext, flog, ToHtml)
+                .ExtractAndImportComments(new WordCommentImportContext
+                {
+                    LoginContext = loginContext,
+                    ReviewId = review.ObjectId,
+                    DocumentId = document.ObjectId,
+                    ExtractFilter = WordExtractFilter.NoFilter,
+                    OwnerSubject = _bsMgr.UserManager.GetSubject(loginContext, review.OwnerId, false),
+                    PermissibleSubjectIds = _bsMgr.ReviewManager.ListPermissibleMentionSubjectIds(review.OwnerId, review.ObjectId).ToArray(),
+                    WordMlFilePath = wordMLFilePath,
+                    Html1FilePath = htmlFilePath,
+                    ToHtml = ToHtml,
+                    NbspReplacementEntity = _bsMgr.GetNBSPReplacementEntity(loginContext, (DocumentDTO)document.GetDto())
+                });
+            log.Info($"PrepareDocument: {count} Word comments and tracked changes of document {document.ObjectId} imported into review {review.ObjectId}");
+            flog.Log("MSWordAdapter.PrepareDocument-ImportWordComments-End:" + count);
         }
 
         /// <summary>
