@@ -35,7 +35,7 @@
                                 <td nowrap="nowrap">
 									<asp:PlaceHolder ID="plc_custom_reviewTopBanner" runat="server" Visible="False" />
 									<div id="AdminUserSettings" runat="server">
-										<a id="lnk_UserSetting" runat="server" style="cursor: pointer" onclick="window.open('../admin/EditUser.aspx?mode=self&caller=OpenWindow',null,'resizable=yes,width=910,height=600,left=80,top=40,scrollbars=yes');">
+										<a id="lnk_UserSetting" runat="server" style="cursor: pointer" onclick="window.open('../Admin/EditUser.aspx?mode=self&caller=OpenWindow',null,'resizable=yes,width=910,height=600,left=80,top=40,scrollbars=yes');">
 											<b>
                                                 <asp:HyperLink ID="SupportButton" runat="server" Text="User Settings" CssClass="linkpaddingtop" Visible="False"></asp:HyperLink>
                                                 <label>⋮</label>
@@ -49,19 +49,19 @@
 								<td nowrap="nowrap"> <b> <asp:LinkButton ID="Logout" OnClick="Logout_Click" runat="server" CssClass="linkpaddingtop">Sign Out&nbsp;&nbsp;</asp:LinkButton>  </b> 
 								</td>
 
-								<td id="adminTab" runat="server" style="display: none" nowrap="nowrap">
-									<a  id="A3" runat="server" href="../admin/WorkgroupManagement.aspx?" target="mainFrame">
+								<td id="adminTab" runat="server" nowrap="nowrap">
+									<a  id="A3" runat="server" href="TopBanner.aspx?action=adminmenu" target="_self">
 										<asp:Label ID="Label5" runat="server" CssClass="linkpaddingtop">Admin</asp:Label>
 									</a>
 								</td>
-								<td id="adminTabSeparator" runat="server" nowrap="nowrap" style="display: none"> 
+								<td id="adminTabSeparator" runat="server" nowrap="nowrap"> 
                                        <asp:Label ID="Label2" runat="server" CssClass="linkpaddingtop">⋮</asp:Label> 
 								</td>
 								<td id="authorTab" runat="server" nowrap="nowrap">
 									<asp:Label ID="lblAuthor" runat="server" CssClass="linkpaddingtop">Author</asp:Label>  
 								</td>
 								<td id="reviewTab" runat="server" nowrap="nowrap">
-									<asp:Label ID="lblReview" runat="server" CssClass="linkpaddingtop">Review</asp:Label>
+									<a href="TopBanner.aspx" target="_self"><asp:Label ID="lblReview" runat="server" CssClass="linkpaddingtop">Review</asp:Label></a>
 								</td>
 								<td nowrap="nowrap">
 									<span id="loggedinas" runat="server">&nbsp; 
@@ -105,5 +105,8 @@
 	</table>
 <script type="text/jscript">
 	_isloadASCX = '<%=_isReloadASCX %>';
-</script>
+	// The banner decides what the shell's menu and main frames show; a null location leaves that frame as it is.
+<% if (_menuLocation != null) { %>	parent.frames['menu'].location.href = <%= Selnomex.Tara.Common.Utils.QuoteForJavascript(_menuLocation, Selnomex.Tara.Common.Utils.EncodeContentType.CDATA) %>;
+<% } %><% if (_mainLocation != null) { %>	parent.frames['main'].location.href = <%= Selnomex.Tara.Common.Utils.QuoteForJavascript(_mainLocation, Selnomex.Tara.Common.Utils.EncodeContentType.CDATA) %>;
+<% } %></script>
 </form>
