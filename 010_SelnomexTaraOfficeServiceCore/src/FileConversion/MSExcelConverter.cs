@@ -112,9 +112,9 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
         protected override void CreateServerApp()
         {
             MSExcelConverter.AllowOnlineTemplates();
-            // The Excel.Application CLSID; creating it through COM starts a new Excel process for
-            // StartServerApp to detect.
-            Application excelApp = (Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            // Excel.Application (CLSID 00024500-0000-0000-C000-000000000046); creating it through COM
+            // starts a new Excel process for StartServerApp to detect.
+            Application excelApp = new Application();
             // Keeps the hidden server from blocking on dialogs, installs, events or macros that no
             // one can answer.
             excelApp.DisplayAlerts = false;

@@ -63,8 +63,8 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 
 			try
 			{
-				var appType = Marshal.GetTypeFromCLSID(new Guid("91493441-5A91-11CF-8700-00AA0060263B"));
-				_app = (Application)Activator.CreateInstance(appType);
+				// PowerPoint.Application, CLSID 91493441-5A91-11CF-8700-00AA0060263B.
+				_app = new Application();
 				_app.DisplayAlerts = PpAlertLevel.ppAlertsNone;
 				_app.FeatureInstall = MsoFeatureInstall.msoFeatureInstallNone;
 				_app.AutomationSecurity = MsoAutomationSecurity.msoAutomationSecurityForceDisable;

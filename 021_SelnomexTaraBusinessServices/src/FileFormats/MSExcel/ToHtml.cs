@@ -75,9 +75,10 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
                     sheetEl.SetAttribute("name", sheet.Name);
                     mapRoot.AppendChild(sheetEl);
 
+                    // No hidden column list (null) where the worksheet has no column settings.
                     var hiddenColumns = ExcelUtils.PrePopulateHiddenColumns(worksheetPart);
                     var hiddenRows = ExcelUtils.PrePopulateHiddenRows(worksheetPart);
-                    AppendHiddenIndices(sheetEl, hiddenColumns.Select(c => c.Column), hiddenRows.Select(r => r.Row));
+                    AppendHiddenIndices(sheetEl, hiddenColumns?.Select(c => c.Column) ?? Enumerable.Empty<int>(), hiddenRows.Select(r => r.Row));
 
                     var showGridLines = ExcelUtils.GetWorksheetShowGridLine(worksheetPart);
                     var rows = worksheetPart.Worksheet.Descendants<Row>().Where(r => r.RowIndex != null).ToList();

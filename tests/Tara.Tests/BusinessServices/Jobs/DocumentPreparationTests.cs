@@ -3,12 +3,15 @@ using System.Text;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices;
+using Selnomex.Tara.BusinessServices.FileConversion;
 using Selnomex.Tara.BusinessServices.FileFormats;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.TaraServiceIntf;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
+using Spreadsheet = DocumentFormat.OpenXml.Spreadsheet;
+using Pdf = iTextSharp.text;
 using Tara.Tests.BusinessServices.Database;
 using Xunit;
 
@@ -22,7 +25,27 @@ namespace Tara.Tests.BusinessServices.Jobs
     /// </summary>
     public class DocumentPreparationTests
     {
-        private readonly RuntimeBSManager _bsMgr = new RuntimeBSManager();
+        private readonly PreparationBSManager _bsMgr = new PreparationBSManager();
+
+        /// <summary>
+        /// A RuntimeBSManager with BSManager's culture manager (Excel formats cell values in its default
+        /// culture) and file conversion manager on FileFormats.xml, its conversions run in this process
+        /// (the switch BSManager.PerformFileConversionsInProcess sets) instead of through the Tara service.
+        /// </summary>
+        private class PreparationBSManager : RuntimeBSManager
+        {
+            private readonly CultureManager _cultureManager;
+            private readonly FileConversionManager _fileConversionManager;
+
+            public PreparationBSManager()
+            {
+                _cultureManager = new CultureManager(ConfigDir + "/cultures.xml");
+                _fileConversionManager = new FileConversionManager(this) { PerformFileConversionsInProcess = true };
+            }
+
+            public override CultureManager CultureManager => _cultureManager;
+            public override IFileConversionManager FileConversionManager => _fileConversionManager;
+        }
 
         private int SaveAndPrepare(string fileName, byte[] data)
         {
@@ -118,6 +141,100 @@ namespace Tara.Tests.BusinessServices.Jobs
             Assert.True(_bsMgr.FileStore.FileExists(documentId, DefaultAdapter.FILE_TYPE_ORIGINAL_FORMAT, "1", 0));
             Assert.False(_bsMgr.FileStore.FileExists(documentId, "wordml", "1", 0));
             Assert.False(_bsMgr.FileStore.FileExists(documentId, DefaultAdapter.FILE_TYPE_DOCUMENT_MAP, "1", 0));
+        }
+
+        private string ReadStored(int documentId, string fileType, string fileId)
+        {
+            using (var reader = new StreamReader(_bsMgr.FileStore.GetFile(documentId, fileType, fileId, 0)))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
+        /// <summary>An .xlsx of one worksheet whose rows hold the given texts, with shared strings and a default style as Excel saves them.</summary>
+        internal static byte[] MakeXlsx(params string[][] rows)
+        {
+            using (var stream = new MemoryStream())
+            {
+                using (var package = SpreadsheetDocument.Create(stream, SpreadsheetDocumentType.Workbook))
+                {
+                    var workbookPart = package.AddWorkbookPart();
+                    var strings = new Spreadsheet.SharedStringTable();
+                    var sheetData = new Spreadsheet.SheetData();
+                    for (int r = 0; r < rows.Length; r++)
+                    {
+                        var row = new Spreadsheet.Row { RowIndex = (uint)(r + 1) };
+                        for (int c = 0; c < rows[r].Length; c++)
+                        {
+                            strings.AppendChild(new Spreadsheet.SharedStringItem(new Spreadsheet.Text(rows[r][c])));
+                            row.AppendChild(new Spreadsheet.Cell
+                            {
+                                CellReference = (char)('A' + c) + (r + 1).ToString(),
+                                DataType = Spreadsheet.CellValues.SharedString,
+                                CellValue = new Spreadsheet.CellValue((strings.ChildElements.Count - 1).ToString())
+                            });
+                        }
+                        sheetData.AppendChild(row);
+                    }
+                    workbookPart.AddNewPart<SharedStringTablePart>().SharedStringTable = strings;
+                    workbookPart.AddNewPart<WorkbookStylesPart>().Stylesheet = new Spreadsheet.Stylesheet(
+                        new Spreadsheet.Fonts(new Spreadsheet.Font(new Spreadsheet.FontSize { Val = 11 }, new Spreadsheet.FontName { Val = "Calibri" })),
+                        new Spreadsheet.Fills(new Spreadsheet.Fill(new Spreadsheet.PatternFill { PatternType = Spreadsheet.PatternValues.None })),
+                        new Spreadsheet.Borders(new Spreadsheet.Border()),
+                        new Spreadsheet.CellFormats(new Spreadsheet.CellFormat { FontId = 0, FillId = 0, BorderId = 0 }));
+                    var worksheetPart = workbookPart.AddNewPart<WorksheetPart>("rId1");
+                    worksheetPart.Worksheet = new Spreadsheet.Worksheet(sheetData);
+                    workbookPart.Workbook = new Spreadsheet.Workbook(new Spreadsheet.Sheets(
+                        new Spreadsheet.Sheet { Id = "rId1", SheetId = 1, Name = "Budget" }));
+                }
+                return stream.ToArray();
+            }
+        }
+
+        [Fact]
+        public void ExcelXlsxIsPreparedIntoACellMapAndHtmlTables()
+        {
+            int documentId = SaveAndPrepare("budget.xlsx", MakeXlsx(new[] { "Item", "Cost" }, new[] { "Paper", "Twelve" }));
+
+            // One table per worksheet, one cell per td whose id is the cell's paragraph id (sheet;row;column).
+            string html = ReadStored(documentId, "html", "1");
+            Assert.Contains("<caption>Budget</caption>", html);
+            Assert.Matches("<td id=\"S1;R2;C2\"[^>]*>\\s*Twelve\\s*</td>", html);
+            Assert.Equal("Paper", _bsMgr.FileFormatManager.GetFileFormatAdapter("MSExcelXlsx").GetParagraphText(documentId, "S1;R2;C1"));
+        }
+
+        /// <summary>A PDF of the given pages, one line of text each.</summary>
+        internal static byte[] MakePdf(params string[] pages)
+        {
+            using (var stream = new MemoryStream())
+            {
+                var document = new Pdf.Document(Pdf.PageSize.A4);
+                iTextSharp.text.pdf.PdfWriter.GetInstance(document, stream);
+                document.Open();
+                for (int i = 0; i < pages.Length; i++)
+                {
+                    if (i > 0)
+                    {
+                        document.NewPage();
+                    }
+                    document.Add(new Pdf.Paragraph(pages[i]));
+                }
+                document.Close();
+                return stream.ToArray();
+            }
+        }
+
+        [Fact]
+        public void PdfIsPreparedIntoPageImagesAndAPageMap()
+        {
+            int documentId = SaveAndPrepare("manual.pdf", MakePdf("Front page text", "Second page text"));
+
+            // Without the review's AllowPdfReview "default" the PDF is reviewed as page images: one
+            // page element per page (0-based ids, the image's size at FileFormats.xml's 96 dpi) and one image each.
+            string map = ReadStored(documentId, DefaultAdapter.FILE_TYPE_DOCUMENT_MAP, "1");
+            Assert.Contains("<page pageId=\"1\" width=\"794\" height=\"1123\" />", map);
+            Assert.DoesNotContain("pageId=\"2\"", map);
+            Assert.True(_bsMgr.FileStore.FileExists(documentId, DefaultAdapter.FILE_TYPE_EMBEDDED_IMAGE, "1", 0));
         }
     }
 }
