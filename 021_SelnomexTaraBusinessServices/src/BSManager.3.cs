@@ -222,7 +222,7 @@ namespace Selnomex.Tara.BusinessServices
             if (contextData.Contains("Poke"))
             {
                 log.Debug("RdbPostCommit poke");
-                _queueMgr.Poke();
+                QueueManager.Poke();
             }
 
             RaiseEvents(contextData);

@@ -1,0 +1,224 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Selnomex.Tara.BSInterface;
+using Selnomex.Tara.BSInterface.DTOs;
+using Selnomex.Tara.BusinessServices.BusinessObjects;
+using Selnomex.Tara.BusinessServices.DataAccess;
+using Selnomex.Tara.BusinessServices.Rdb;
+using Selnomex.Tara.Common;
+using Selnomex.Tara.TaraServiceIntf;
+using Tara.Tests.BusinessServices.Database;
+using Xunit;
+
+namespace Tara.Tests.BusinessServices.ReviewJobs
+{
+    /// <summary>
+    /// The review jobs of the site (A5 create, A6 delegate, A7 manage, A8 close out, A14 finish my
+    /// review) from their business-services end: each page's BSInterface call made on the manager the
+    /// facade hands it to. A new review and a new participant read the subject's licence, so the
+    /// review and its first participants are written as those steps leave them.
+    /// </summary>
+    public class ReviewJobsTests
+    {
+        private readonly ReviewJobsBSManager _bsMgr = new ReviewJobsBSManager();
+        private readonly int _ownerId;
+        private readonly MemberContext _owner;
+
+        public ReviewJobsTests()
+        {
+            _ownerId = SaveSubject("Olga Owner");
+            _owner = new MemberContext(_ownerId, "Author");
+        }
+
+        private DataRecord Save(string recordType, params object[] nameValues)
+        {
+            DataRecord record = _bsMgr.DataStore.CreateRecord(recordType);
+            for (int i = 0; i < nameValues.Length; i += 2)
+            {
+                record.SetProperty((string)nameValues[i], nameValues[i + 1]);
+            }
+            _bsMgr.DataStore.UpdateInDb(null, record);
+            return record;
+        }
+
+        private int SaveSubject(string fullName) =>
+            Save("Subject", "WorkgroupId", 1, "HomeWorkgroupId", 1, "FullName", fullName, "UserType", "Standard", "Active", true).ObjectId;
+
+        /// <summary>A review as the wizard's first step leaves it, with its default email options.</summary>
+        private int SaveNewReview(string title)
+        {
+            int reviewId = Save("Review", "OwnerId", _ownerId, "WorkgroupId", 1, "FolderId", -1, "ParentReviewId", -1, "Title", title,
+                "Duration", 7 * 86400, "Status", "N", "ReviewType", Reviews.REVIEWTYPE_REVIEW, "ReviewTypeId", 1, "ReviewFlow", "Standard",
+                "CreateDate", DateTime.Now, "Deleted", 0).ObjectId;
+            _bsMgr.SettingsManager.CreateDefaultEmailOptions(null, _bsMgr.ReviewManager.GetReview((RdbTransaction)null, reviewId));
+            return reviewId;
+        }
+
+        private int AddParticipant(int reviewId, int subjectId, string role, string status) =>
+            Save("Participant", "ReviewId", reviewId, "SubjectId", subjectId, "Role", role, "Status", status,
+                "ReviewZoneRole", "Reviewer", "UpdateDate", DateTime.Now).ObjectId;
+
+        /// <summary>
+        /// DocumentUploadController's upload: the document and its review document saved by the owner. (Made before
+        /// the participants are written: after the commit the upload runs each participant's get-document exit point
+        /// through the validated facade.)
+        /// </summary>
+        private int Upload(int reviewId, string fileName, string text)
+        {
+            var dto = new DocumentDTO { FileName = fileName, ReviewId = reviewId, WorkgroupId = 1, DocumentType = "RD", ServerVersion = "7.2.0" };
+            return _bsMgr.ReviewManager.SaveDocument(_owner, dto, new ReviewDocumentDTO { ReviewId = reviewId },
+                new[] { new FileContentDTO { FileName = fileName, Data = Encoding.UTF8.GetBytes(text) } });
+        }
+
+        /// <summary>The queue's preparation of a document: prepared by the review flow's preparer, then marked converted.</summary>
+        private void Prepare(int documentId)
+        {
+            string tempDir = Path.Combine(RuntimeBSManager.DataTempDir, "doc" + documentId);
+            Directory.CreateDirectory(tempDir);
+            _bsMgr.GetReviewFlow(null).GetReviewDocumentPreparer("PlainText")
+                .PrepareDocument(null, new FileLogger(tempDir, documentId + "_Log", tempDir), 0, documentId);
+            Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
+            document.ConvertStatus = "C";
+            document.UpdateInDb(null);
+        }
+
+        /// <summary>WebUtils.StartReview, as ManageReview, EditReview and the wizard's last step call it.</summary>
+        private void StartReview(int reviewId)
+        {
+            ReviewDTO reviewDto = _bsMgr.ReviewManager.GetReview(_owner, reviewId);
+            reviewDto.Status = "S";
+            _bsMgr.ReviewManager.SaveReview(_owner, reviewDto);
+        }
+
+        /// <summary>The review's mail queue as EmailStatus.aspx lists it: the types queued for one recipient.</summary>
+        private string[] QueuedMails(int reviewId, int recipientId) =>
+            _bsMgr.BusinessObjectManager.ListReviewEmailQueue(reviewId).Where(e => e.RecipientId == recipientId).Select(e => e.EmailType).ToArray();
+
+        private string ReviewStatus(int reviewId) => _bsMgr.ReviewManager.GetReview((RdbTransaction)null, reviewId).Status;
+
+        [Fact]
+        public void A5_UploadedDocumentSubteamsAndStartPutTheReviewInProgressAndInviteItsReviewers()
+        {
+            int reviewerId = SaveSubject("Rolf Reviewer");
+            int reviewId = SaveNewReview("Policy review");
+            int documentId = Upload(reviewId, "policy.txt", "Purpose\nScope\n");
+            AddParticipant(reviewId, _ownerId, "Owner", StatusCodes.STATUS_PARTICIPANT_OWNER);
+            int reviewerPartId = AddParticipant(reviewId, reviewerId, "Reviewer", StatusCodes.STATUS_PARTICIPANT_NOT_STARTED);
+
+            _bsMgr.ReviewManager.SaveSubteams(_owner, reviewId, new[]
+            {
+                new SubteamDTO { ReviewId = reviewId, SubteamName = "Legal", Participants = new List<ParticipantDTO> { new ParticipantDTO { ObjectId = reviewerPartId } } }
+            });
+            Prepare(documentId);
+            StartReview(reviewId);
+
+            Assert.Equal(documentId, _bsMgr.ReviewManager.ListReviewDocuments((RdbTransaction)null, reviewId, true, true).Single().DocumentId);
+            Assert.Equal(new[] { "Legal" }, _bsMgr.ReviewManager.GetParticipant(_owner, reviewId, reviewerId, false).SubteamList);
+            Assert.Equal("P", ReviewStatus(reviewId));
+            Assert.Contains("Invitation", QueuedMails(reviewId, reviewerId));
+        }
+
+        [Fact]
+        public void A5_StartWaitsInStartingForAQueuedDocumentAndRefusesAFailedOne()
+        {
+            int waiting = SaveNewReview("Waiting review");
+            Upload(waiting, "queued.txt", "Queued\n");
+            int failed = SaveNewReview("Failed review");
+            Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, Upload(failed, "failed.txt", "Failed\n"));
+            document.ConvertStatus = "F";
+            document.UpdateInDb(null);
+
+            StartReview(waiting);
+
+            Assert.Equal("S", ReviewStatus(waiting));
+            Assert.Empty(QueuedMails(waiting, _ownerId));
+            Assert.Throws<TaraUserException>(() => StartReview(failed));
+            Assert.Equal("N", ReviewStatus(failed));
+        }
+
+        [Fact]
+        public void A6_SimpleDelegationIsOneTransactionAndANewDelegateStopsAtTheLicenceCheck()
+        {
+            int reviewerId = SaveSubject("Dora Delegator");
+            int delegateId = SaveSubject("Dan Delegate");
+            int reviewId = SaveNewReview("Delegated review");
+            AddParticipant(reviewId, _ownerId, "Owner", StatusCodes.STATUS_PARTICIPANT_OWNER);
+            AddParticipant(reviewId, reviewerId, "Reviewer", StatusCodes.STATUS_PARTICIPANT_IN_PROGRESS);
+
+            // SimpleDelegate.aspx: the reviewer hands the task on; the delegate is a new participant, whose licence is read.
+            var error = Assert.Throws<TaraUserException>(() =>
+                _bsMgr.DelegationManager.ProcessSimpleDelegation(new MemberContext(reviewerId), reviewId, reviewerId, delegateId, "Please review"));
+
+            Assert.Equal(TaraUserExceptionCode.Json_Error, error.ExceptionCode);
+            ParticipantDTO delegator = _bsMgr.ReviewManager.GetParticipant(_owner, reviewId, reviewerId, false);
+            Assert.Equal("Reviewer", delegator.Role);
+            Assert.Equal(StatusCodes.STATUS_PARTICIPANT_IN_PROGRESS, delegator.Status);
+            Assert.Null(_bsMgr.ReviewManager.GetParticipant(_owner, reviewId, delegateId, false));
+        }
+
+        [Fact]
+        public void A7_NotifyQueuesTheOwnersMailAndDeleteSendsTheReviewToTheRecycleBin()
+        {
+            int reviewerId = SaveSubject("Nina Notified");
+            int reviewId = SaveNewReview("Managed review");
+            AddParticipant(reviewId, _ownerId, "Owner", StatusCodes.STATUS_PARTICIPANT_OWNER);
+            AddParticipant(reviewId, reviewerId, "Reviewer", StatusCodes.STATUS_PARTICIPANT_NOT_STARTED);
+
+            // ManageReview's notify panel, then its delete button.
+            _bsMgr.QueueManager.SendReviewEmail(_owner, reviewId, new[] { reviewerId }, "Deadline", "Please finish by Friday");
+            _bsMgr.ReviewManager.DeleteReview(_owner, reviewId);
+
+            EmailQueueEntry mail = _bsMgr.BusinessObjectManager.ListReviewEmailQueue(reviewId).Single(e => e.EmailType == "ReviewNotify");
+            Assert.Equal(reviewerId, mail.RecipientId);
+            Assert.Equal(_ownerId, mail.SenderId);
+            Review review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, reviewId);
+            Assert.NotNull(review);
+            Assert.Equal(1, review.Deleted);
+        }
+
+        [Fact]
+        public void A8_ReconciliationMailsGoToEveryParticipantAndOnlyTheOwnerMaySendThem()
+        {
+            int reviewerId = SaveSubject("Rene Reconciler");
+            int reviewId = SaveNewReview("Closed review");
+            AddParticipant(reviewId, _ownerId, "Owner", StatusCodes.STATUS_PARTICIPANT_OWNER);
+            AddParticipant(reviewId, reviewerId, "Reviewer", StatusCodes.STATUS_PARTICIPANT_COMPLETED);
+
+            // Closeout.aspx's "send reconciliation emails".
+            _bsMgr.ReviewManager.SendReconciliationEmails(_owner, reviewId);
+
+            Assert.Contains("Reconcile", QueuedMails(reviewId, reviewerId));
+            Assert.Contains("Reconcile", QueuedMails(reviewId, _ownerId));
+            Assert.Throws<TaraUserException>(() => _bsMgr.ReviewManager.SendReconciliationEmails(new MemberContext(reviewerId), reviewId));
+        }
+
+        [Fact]
+        public void A14_FinishingMyReviewCompletesMeAndTheLastReviewerToFinishTellsTheOwner()
+        {
+            int firstId = SaveSubject("Fay First");
+            int lastId = SaveSubject("Lee Last");
+            int reviewId = SaveNewReview("Finished review");
+            AddParticipant(reviewId, _ownerId, "Owner", StatusCodes.STATUS_PARTICIPANT_OWNER);
+            AddParticipant(reviewId, firstId, "Reviewer", StatusCodes.STATUS_PARTICIPANT_IN_PROGRESS);
+            AddParticipant(reviewId, lastId, "Reviewer", StatusCodes.STATUS_PARTICIPANT_IN_PROGRESS);
+            Review review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, reviewId);
+            review.Status = "P";
+            review.UpdateInDb(null);
+
+            // EndReview.aspx: the participant's own record saved with the finished status.
+            foreach (int subjectId in new[] { firstId, lastId })
+            {
+                var reviewer = new MemberContext(subjectId);
+                ParticipantDTO participant = _bsMgr.ReviewManager.GetParticipant(reviewer, reviewId, subjectId, false);
+                participant.Status = StatusCodes.STATUS_PARTICIPANT_COMPLETED;
+                _bsMgr.ReviewManager.SaveParticipant(reviewer, participant);
+                Assert.Equal(subjectId == lastId, QueuedMails(reviewId, _ownerId).Contains("Finished"));
+            }
+
+            Assert.Equal(StatusCodes.STATUS_PARTICIPANT_COMPLETED, _bsMgr.ReviewManager.GetParticipant(_owner, reviewId, firstId, false).Status);
+        }
+    }
+}
