@@ -183,7 +183,7 @@ namespace Selnomex.Tara.BusinessServices.Zones
             StringBuilder sqlStr = new StringBuilder();
 
             sqlStr.Append(
-                "select T_Edit.ObjectId as EditId, ReviewId, DocumentId, StartParagraphId, EndParagraphId, EditInWordStatus, IsEditInWordEnabled, SubjectId, ReviewZoneRole, Title, Description, DefaultRoleForZone, T_EditRole.ObjectId  as EditRoleId, IsContributor, CheckOut");
+                "select T_Edit.ObjectId as EditId, ReviewId, DocumentId, StartParagraphId, EndParagraphId, EditInWordStatus, IsEditInWordEnabled, T_EditRole.SubjectId, ReviewZoneRole, Title, Description, DefaultRoleForZone, T_EditRole.ObjectId  as EditRoleId, IsContributor, CheckOut");
             sqlStr.Append(" from T_Edit ");
 
             var hasUpdateDate = listExtendedEditRoleParams.UpdateDate > DateTime.MinValue;

@@ -94,6 +94,8 @@ namespace Tara.Tests.BusinessServices.Jobs
                     {
                         body.AppendChild(new Paragraph(new Run(new Text(text))));
                     }
+                    // The closing section properties Word always writes; the document map closes each section there.
+                    body.AppendChild(new SectionProperties());
                     package.AddMainDocumentPart().Document = new Document(body);
                 }
                 return stream.ToArray();
