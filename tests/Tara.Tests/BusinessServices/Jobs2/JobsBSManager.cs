@@ -45,5 +45,18 @@ namespace Tara.Tests.BusinessServices.Jobs2
         public override CultureManager CultureManager => _cultureManager;
         public override EmailManager EmailManager => _emailManager;
         public override QueueManager QueueManager => _queueManager;
+
+        /// <summary>
+        /// Takes a document's queued preparation off the queue, for tests that prepare the document themselves as the
+        /// queue would: the queue runs of other tests (mail, the Tara service) share the database and would pick it up.
+        /// </summary>
+        public void TakePreparationOffQueue(int documentId)
+        {
+            string where = "QueueEntryType = '" + QueueManager.ENTRY_TYPE_PREPARE_DOCUMENT + "' AND DocumentId = " + documentId;
+            for (var entry = DataStore.GetRecord(null, "QueueEntry", where); entry != null; entry = DataStore.GetRecord(null, "QueueEntry", where))
+            {
+                DataStore.DeleteFromDb(null, entry);
+            }
+        }
     }
 }

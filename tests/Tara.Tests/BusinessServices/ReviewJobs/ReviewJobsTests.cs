@@ -15,15 +15,23 @@ using Xunit;
 
 namespace Tara.Tests.BusinessServices.ReviewJobs
 {
+    /// <summary>Runs alone: starting a review queues its documents' preparation, which another test's queue run would take.</summary>
+    [CollectionDefinition(nameof(ReviewJobsTests), DisableParallelization = true)]
+    public class ReviewJobsCollection
+    {
+    }
+
     /// <summary>
     /// The review jobs of the site (A5 create, A6 delegate, A7 manage, A8 close out, A14 finish my
     /// review) from their business-services end: each page's BSInterface call made on the manager the
     /// facade hands it to. A new review and a new participant read the subject's licence, so the
     /// review and its first participants are written as those steps leave them.
     /// </summary>
-    public class ReviewJobsTests
+    [Collection(nameof(ReviewJobsTests))]
+    public class ReviewJobsTests : IDisposable
     {
         private readonly ReviewJobsBSManager _bsMgr = new ReviewJobsBSManager();
+        private readonly List<int> _documentIds = new List<int>();
         private readonly int _ownerId;
         private readonly MemberContext _owner;
 
@@ -31,6 +39,15 @@ namespace Tara.Tests.BusinessServices.ReviewJobs
         {
             _ownerId = SaveSubject("Olga Owner");
             _owner = new MemberContext(_ownerId, "Author");
+        }
+
+        /// <summary>The uploads' preparations this test does itself, or leaves waiting, come off the queue.</summary>
+        public void Dispose()
+        {
+            foreach (int documentId in _documentIds)
+            {
+                _bsMgr.TakePreparationOffQueue(documentId);
+            }
         }
 
         private DataRecord Save(string recordType, params object[] nameValues)
@@ -69,8 +86,10 @@ namespace Tara.Tests.BusinessServices.ReviewJobs
         private int Upload(int reviewId, string fileName, string text)
         {
             var dto = new DocumentDTO { FileName = fileName, ReviewId = reviewId, WorkgroupId = 1, DocumentType = "RD", ServerVersion = "7.2.0" };
-            return _bsMgr.ReviewManager.SaveDocument(_owner, dto, new ReviewDocumentDTO { ReviewId = reviewId },
+            int documentId = _bsMgr.ReviewManager.SaveDocument(_owner, dto, new ReviewDocumentDTO { ReviewId = reviewId },
                 new[] { new FileContentDTO { FileName = fileName, Data = Encoding.UTF8.GetBytes(text) } });
+            _documentIds.Add(documentId);
+            return documentId;
         }
 
         /// <summary>The queue's preparation of a document: prepared by the review flow's preparer, then marked converted.</summary>
