@@ -110,3 +110,43 @@ INSERT INTO T_Config (ObjectId, RefObjectType, RefObjectId, EntryName, StringPar
 INSERT INTO T_Config (ObjectId, RefObjectType, RefObjectId, EntryName, IntParam1, AllowOverride) VALUES
   (12, 'WORKGROUP', 1, 'PasswordAttemptsBeforeLockout', 0, 0),
   (13, 'WORKGROUP', 1, 'PasswordLockoutDuration', 0, 0);
+
+-- One sequencer row per record type of Config/Resources/RecordTypes.xml, at 99 so that the first id
+-- DataStore.NewObjectId gives is 100 as on first use, and two first uses at once do not both insert it.
+INSERT INTO T_Sequencer (RecordType, NextId) VALUES
+  ('NativeUser', 99),
+  ('PreviousPassword', 99),
+  ('Subject', 99),
+  ('Review', 99),
+  ('Document', 99),
+  ('ReviewDocument', 99),
+  ('Participant', 99),
+  ('Paragraph', 99),
+  ('Comment', 99),
+  ('CommentHistory', 99),
+  ('Edit', 99),
+  ('DistList', 99),
+  ('DistEntry', 99),
+  ('StatusCode', 99),
+  ('PermissionSet', 99),
+  ('EditRole', 99),
+  ('WorkgroupMember', 99),
+  ('Workgroup', 99),
+  ('QueueEntry', 99),
+  ('License', 99),
+  ('Settings', 99),
+  ('Config', 99),
+  ('System', 99),
+  ('Folder', 99),
+  ('TrustedClient', 99),
+  ('EditVersion', 99),
+  ('Bookmark', 99),
+  ('GenDocAudit', 99),
+  ('GenDocFragmentAudit', 99),
+  ('UserType', 99),
+  ('ReviewType', 99),
+  ('SubjectExtSource', 99),
+  ('CommentLike', 99),
+  ('LicenseFile', 99),
+  ('ReviewMetrics', 99),
+  ('ReviewMetricsValue', 99);

@@ -18,12 +18,6 @@ namespace Tara.Tests.BusinessServices.AdminJobs
     {
         private readonly AdminBSManager _bsMgr = new AdminBSManager();
 
-        public WorkgroupAdminJobTests()
-        {
-            // As an online start does: the root workgroup's defaults, AutoRefresh among them.
-            _bsMgr.ConfigManager.PopulateMissingDefaultConfiguration();
-        }
-
         private DataRecord Save(string recordType, params object[] nameValues)
         {
             DataRecord record = _bsMgr.DataStore.CreateRecord(recordType);

@@ -41,6 +41,9 @@ namespace Tara.Tests.BusinessServices.Database
         private readonly AuthenticationManager _authenticationManager;
         private readonly FileFormatManager _fileFormatManager;
 
+        private static readonly object DefaultsLock = new object();
+        private static bool _defaultsWritten;
+
         public RuntimeBSManager() : this(null)
         {
         }
@@ -62,6 +65,16 @@ namespace Tara.Tests.BusinessServices.Database
             _authenticationManager = new AuthenticationManager(this);
             // Last: each format's adapter is made and given this manager as the file formats are read.
             _fileFormatManager = new FileFormatManager(this);
+            // Once a run, as the start does before the licence step: the root workgroup's default settings, written
+            // before any test reads them (the test classes run side by side on one database).
+            lock (DefaultsLock)
+            {
+                if (!_defaultsWritten)
+                {
+                    _configManager.PopulateMissingDefaultConfiguration();
+                    _defaultsWritten = true;
+                }
+            }
         }
 
         /// <summary>

@@ -46,8 +46,6 @@ namespace Tara.Tests.BusinessServices.FileFormats
 
         public WordCommentImportTests()
         {
-            // As the start does before the licence step: the root workgroup gets its default settings (NBSPReplacementEntity).
-            _bsMgr.ConfigManager.PopulateMissingDefaultConfiguration();
             _host = new SelfHostInstance(_bsMgr.ConfigDir + "/JavaScript/Copied");
             _host.Start();
             // BSManager takes its self host only in the constructor that starts it behind the licence.

@@ -20,8 +20,6 @@ namespace Tara.Tests.BusinessServices.Jobs2
         public EmailQueueTests()
         {
             _bsMgr = new JobsBSManager(_sink.Port);
-            // As an online start does: the root workgroup's defaults, SendSystemEmails among them.
-            _bsMgr.ConfigManager.PopulateMissingDefaultConfiguration();
         }
 
         public void Dispose() => _sink.Dispose();

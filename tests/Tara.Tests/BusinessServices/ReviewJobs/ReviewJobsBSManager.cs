@@ -18,8 +18,6 @@ namespace Tara.Tests.BusinessServices.ReviewJobs
     {
         public ReviewJobsBSManager()
         {
-            // As an online start does: the root workgroup's defaults (emails, recycle bin) are written.
-            ConfigManager.PopulateMissingDefaultConfiguration();
             _delegationManager = new DelegationManager(this);
             _workgroupManager = new WorkgroupManager(this, RdbManager, BusinessObjectManager, DataStore);
         }
