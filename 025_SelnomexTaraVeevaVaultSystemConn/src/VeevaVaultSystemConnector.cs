@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Web;
 using log4net;
 using Selnomex.Tara.BSInterface;
@@ -11,6 +12,7 @@ using Selnomex.Tara.Common;
 using Selnomex.Tara.Shared;
 using Selnomex.Tara.SystemConnectorCommon;
 using Selnomex.Tara.SystemConnectorCommon.Config;
+using Selnomex.Tara.SystemConnectorCommon.DTOs;
 using Selnomex.Tara.SystemConnectorCommon.Interfaces;
 using Selnomex.Tara.VeevaVaultSystemConnector.Context;
 
@@ -21,10 +23,11 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
     /// password, or arrive from Vault with a live Vault session (VVInbox). Documents are read from
     /// and written back to Vault through the user's VaultContext, which is the external session.
     /// The server list is held statically, because the review template and the web pages look a
-    /// vault up by its ext source without holding the connector.
+    /// vault up by its ext source without holding the connector. Vault users and groups are synced
+    /// into Tara so the Vault review roles (which name Vault user ids) find their participants.
     /// </summary>
     public class VeevaVaultSystemConnector : AbstractSystemConnector, IAuthenticator, IPasswordLogin,
-        IExternalContent, IExternalContentCheckin, IKeepAliveExternalSession
+        IExternalContent, IExternalContentCheckin, IKeepAliveExternalSession, IExternalGroupSync
     {
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
@@ -35,6 +38,8 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
         private const string PopupUrl = "../SysCon/VeevaVault/FileSelectorPopup.aspx";
 
         private const string CheckoutMode = "CHECKOUT";
+
+        private const string DomainAdminPasswordKey = "DOMAIN_ADMIN_PASSWORD_KEY";
 
         private static readonly object ConfigLock = new object();
         private static Dictionary<string, VeevaVaultServer> _servers;
@@ -338,6 +343,138 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
         public void SessionKeepAlive(LoginContext loginContext)
         {
             (loginContext.ExternalSession as VaultContext)?.KeepAlive();
+        }
+
+        #endregion
+
+        #region IExternalGroupSync
+
+        /// <summary>
+        /// Members of this vault that the server's MapUsersSecurityPolicy admits and that match any
+        /// of the terms (* as wildcard). The ext ref is the Vault user id that the review roles name,
+        /// the subject ref the Vault user name.
+        /// </summary>
+        public ExternalUserDTO[] FindExternalUsers(LoginContext loginContext, string extSource, string emailAddress, string userName, string fullName, bool showInactiveUsers)
+        {
+            var email = emailAddress == null ? null : SysconUtils.RegexFromSearchTerm(emailAddress, RegexOptions.IgnoreCase);
+            var user = userName == null ? null : SysconUtils.RegexFromSearchTerm(userName, RegexOptions.IgnoreCase);
+            var full = fullName == null ? null : SysconUtils.RegexFromSearchTerm(fullName, RegexOptions.IgnoreCase);
+
+            var vaultContext = GetSyncContext(loginContext, extSource);
+            return vaultContext.RetrieveUsers(GetUserSecurityPolicy(extSource))
+                .Where(u => u.vaultmembership.Contains(vaultContext.VaultId) && (showInactiveUsers || u.active))
+                .Where(u => (email != null && SysconUtils.SearchValueMatchesRegex(email, u.email)) ||
+                            (user != null && SysconUtils.SearchValueMatchesRegex(user, u.username)) ||
+                            (full != null && SysconUtils.SearchValueMatchesRegex(full, u.fullname)))
+                .Select(u => MapVaultUser(extSource, u))
+                .ToArray();
+        }
+
+        public ExternalUserDTO GetExternalUser(LoginContext loginContext, string extSource, string extRef)
+        {
+            var user = GetSyncContext(loginContext, extSource).RetrieveUser(extRef);
+            return user == null ? null : MapVaultUser(extSource, user);
+        }
+
+        public ExternalGroupDTO GetExternalGroupFromExtRef(LoginContext loginContext, string extSource, string extRef)
+        {
+            var group = GetSyncContext(loginContext, extSource).RetrieveGroup(extRef);
+            return group == null ? null : new ExternalGroupDTO { Name = group.name, WorkgroupExtRef = group.id };
+        }
+
+        /// <summary>
+        /// Active Vault groups whose label matches the name (* as wildcard); the group id is the
+        /// workgroup ext ref.
+        /// </summary>
+        public ExternalGroupDTO[] FindExternalGroups(LoginContext loginContext, string extSource, string groupName)
+        {
+            var name = SysconUtils.RegexFromSearchTerm(groupName ?? "*", RegexOptions.IgnoreCase);
+            return GetSyncContext(loginContext, extSource).RetrieveAllGroups()?
+                .Where(g => g.active && SysconUtils.SearchValueMatchesRegex(name, g.name))
+                .Select(g => new ExternalGroupDTO { Name = g.name, WorkgroupExtRef = g.id })
+                .ToArray() ?? new ExternalGroupDTO[0];
+        }
+
+        /// <summary>
+        /// Active members of the group that belong to this vault and that the security policy admits.
+        /// </summary>
+        public ExternalGroupMemberDTO[] GetExternalGroupMembers(LoginContext loginContext, string extSource, string extRef)
+        {
+            return GetSyncContext(loginContext, extSource).RetrieveGroupMembers(extRef, GetUserSecurityPolicy(extSource))
+                .Select(u => new ExternalGroupMemberDTO { ExtSource = extSource, ExtRef = u.id.ToString() })
+                .ToArray();
+        }
+
+        public string GetDefaultWorkgroupRole(LoginContext loginContext, string extSource)
+        {
+            return GetServerInfo(extSource).DefaultRole;
+        }
+
+        private static ExternalUserDTO MapVaultUser(string extSource, User user)
+        {
+            return new ExternalUserDTO
+            {
+                ExtSource = extSource,
+                ExtRef = user.id.ToString(),
+                SubjectRef = user.username,
+                MailAddress = user.email,
+                FullName = user.fullname,
+                Active = user.active
+            };
+        }
+
+        /// <summary>
+        /// MapUsersSecurityPolicy names the policy ("All", "Basic", "Sso") or gives its label
+        /// ("SAML SSO"); all users when it is not set.
+        /// </summary>
+        private static VaultContext.MapUserSecurityPolicy GetUserSecurityPolicy(string extSource)
+        {
+            var setting = GetServerInfo(extSource).MapUsersSecurityPolicy;
+            if (string.IsNullOrWhiteSpace(setting))
+            {
+                return VaultContext.MapUserSecurityPolicy.All;
+            }
+
+            if (Enum.TryParse(setting, true, out VaultContext.MapUserSecurityPolicy policy) && Enum.IsDefined(typeof(VaultContext.MapUserSecurityPolicy), policy))
+            {
+                return policy;
+            }
+
+            if (string.Equals(setting, "SAML SSO", StringComparison.InvariantCultureIgnoreCase))
+            {
+                return VaultContext.MapUserSecurityPolicy.Sso;
+            }
+
+            throw new TaraUserException(TaraUserExceptionCode.GenericUserError, "Unknown MapUsersSecurityPolicy", "ExtSource:" + extSource + ";" + setting);
+        }
+
+        /// <summary>
+        /// The signed-in user's Vault session for this vault; otherwise (a scheduled sync, or an
+        /// admin signed in elsewhere) a session of the vault's domain admin.
+        /// </summary>
+        private static VaultContext GetSyncContext(LoginContext loginContext, string extSource)
+        {
+            if (loginContext?.ExternalSession is VaultContext own && own.ExtSource == extSource)
+            {
+                return own;
+            }
+
+            var server = GetServerInfo(extSource);
+            if (server.DomainAdmin == null)
+            {
+                throw new TaraUserException(TaraUserExceptionCode.DVAuthenticationCredentialMissing,
+                    "No Veeva Vault session and no DomainAdmin configured", "ExtSource:" + extSource);
+            }
+
+            var admin = new VaultContext(extSource, server, server.DomainAdmin.UserName,
+                Utils.SymDecrypt(server.DomainAdmin.Password, DomainAdminPasswordKey));
+            if (!string.IsNullOrEmpty(admin.ErrorType))
+            {
+                throw new TaraUserException(TaraUserExceptionCode.DVAuthenticationCredentialMissing,
+                    "Vault domain admin login failed: " + admin.ErrorType + " - " + admin.ErrorMessage, "ExtSource:" + extSource);
+            }
+
+            return admin;
         }
 
         #endregion
