@@ -8,7 +8,9 @@ using System.Xml.Serialization;
 using log4net;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
+using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.ExitPoints;
+using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.DocumentumSystemConnector.Api;
 using Selnomex.Tara.DocumentumSystemConnector.DTO;
@@ -16,6 +18,8 @@ using Selnomex.Tara.SystemConnectorCommon;
 using Selnomex.Tara.SystemConnectorCommon.Config;
 using Selnomex.Tara.SystemConnectorCommon.DTOs;
 using Selnomex.Tara.SystemConnectorCommon.Interfaces;
+using Newtonsoft.Json;
+using AuditTrailObjectMode = Selnomex.Tara.BSInterface.SystemConnector.AuditTrailObjectMode;
 
 namespace Selnomex.Tara.DocumentumSystemConnector
 {
@@ -28,7 +32,7 @@ namespace Selnomex.Tara.DocumentumSystemConnector
     /// </summary>
     public class DocumentumSystemConnector : AbstractSystemConnector, IAuthenticator, IPasswordLogin,
         IImpersonateLogin, ISysadminSessionControl, IExternalGroupSync, IExternalContent, IExternalContentCheckin,
-        IExitPoints
+        IExitPoints, IExternalInbox, IExternalContentAnnotations, IExternalAuditTrail
     {
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
@@ -39,6 +43,10 @@ namespace Selnomex.Tara.DocumentumSystemConnector
         private const string EmailField = "user_address";
         private const string FullNameField = "user_name";
         private const string ObjectIdField = "r_object_id";
+        private const string AnnotationContentType = "application/json";
+        private const string AnnotationObjectName = "SelleTra annotation {0}";
+        private const string Yes = "Y";
+        private const string No = "N";
 
         /// <summary>
         /// Shared by every instance (the exit points reach the servers through the static
@@ -457,6 +465,204 @@ namespace Selnomex.Tara.DocumentumSystemConnector
                 Type type = typeof(DocumentumSystemConnector).Assembly.GetType(typeName) ?? Type.GetType(typeName, true);
                 yield return (T)Activator.CreateInstance(type);
             }
+        }
+
+        #endregion
+
+        #region IExternalInbox
+
+        /// <summary>
+        /// The docbase's inbox takes copies of the Tara reviews when its ExportReviewInboxEnabled is set.
+        /// </summary>
+        public bool IsNotifyExternalInboxEnabled(string extSource)
+        {
+            return GetServerInfo(extSource).ExportReviewInboxEnabled;
+        }
+
+        /// <summary>
+        /// Queues the review's inbox update in the caller's transaction (the queue keeps one entry per
+        /// review), so Documentum is told once the change is committed; the queue processor then calls
+        /// HandleExternalInboxChange.
+        /// </summary>
+        public void NotifyExternalInboxChange(LoginContext loginContext, IRdbTransaction trans, string extSource, int reviewId)
+        {
+            if (IsNotifyExternalInboxEnabled(extSource))
+            {
+                ((BSManager)_bsMgr).QueueManager.QueueExternalInboxUpdate((RdbTransaction)trans, reviewId);
+                Log.Debug("External inbox update of review " + reviewId + " queued for " + extSource);
+            }
+        }
+
+        /// <summary>
+        /// Writes the review's inbox items (title, status, due date, owner, workgroup and, with
+        /// ExportReviewIncludeParticipants, each participant's name, role and status) into the
+        /// docbase; a review no longer in Tara has its items deleted.
+        /// </summary>
+        public void HandleExternalInboxChange(LoginContext loginContext, string extSource, int reviewid)
+        {
+            if (!IsNotifyExternalInboxEnabled(extSource))
+            {
+                return;
+            }
+            DocumentumServer server = GetServerInfo(extSource);
+            ReviewDTO review = _bsMgr.GetReview(loginContext, reviewid);
+            if (review == null)
+            {
+                Log.Info("Deleting the external inbox items of review " + reviewid + " in " + extSource);
+                WithSession(loginContext, extSource, (client, sessionId) =>
+                {
+                    client.DeleteExternalInboxReviewItems(sessionId, extSource, reviewid);
+                    return true;
+                });
+                return;
+            }
+            ParticipantDTO[] participants = server.ExportReviewIncludeParticipants
+                ? _bsMgr.ListParticipants(loginContext, reviewid, true) : new ParticipantDTO[0];
+            string owner = _bsMgr.GetSubject(loginContext, review.OwnerId, false).FullName;
+            string workgroup = _bsMgr.GetWorkgroup(loginContext, review.WorkgroupId).WorkgroupName;
+            Log.Info("Updating the external inbox items of review " + reviewid + " in " + extSource);
+            WithSession(loginContext, extSource, (client, sessionId) =>
+            {
+                client.UpdateExternalInboxReviewItems(sessionId, extSource, review.ObjectId, review.Title, review.Status, review.EndDate,
+                    owner, review.WorkgroupId, workgroup, server.ExportReviewExcludeDescription ? "" : review.Description ?? "",
+                    participants.Select(p => p.SubjectId).ToArray(), participants.Select(p => p.SubjectDTO.FullName).ToArray(),
+                    participants.Select(p => p.Role).ToArray(), participants.Select(p => p.Status).ToArray(),
+                    review.Deleted != 0 ? Yes : No, server.ExportReviewIncludeParticipants, review.SubReviewParentId, review.IsCompound ? Yes : No);
+                return true;
+            });
+        }
+
+        #endregion
+
+        #region IExternalContentAnnotations
+
+        /// <summary>
+        /// With AddAnnotationObject set, the Documentum document gets a note naming the Tara document
+        /// and its review (a SelleTraAnnotation as JSON), so Documentum users see it is under review.
+        /// </summary>
+        public void AddAnnotation(LoginContext loginContext, string extSource, string extRef, int documentid)
+        {
+            if (!GetServerInfo(extSource).AddAnnotationObject)
+            {
+                return;
+            }
+            DocumentDTO document = _bsMgr.GetDocument(loginContext, documentid);
+            SelleTraAnnotation annotation = new SelleTraAnnotation { documentid = documentid, reviewtitle = _bsMgr.GetReview(loginContext, document.ReviewId).Title };
+            byte[] data = System.Text.Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(annotation));
+            Log.Debug("Adding the annotation of document " + documentid + " to " + extRef);
+            WithSession(loginContext, extSource, (client, sessionId) =>
+            {
+                client.AddNoteToObject(sessionId, GetObjectId(extRef), data, AnnotationContentType, string.Format(AnnotationObjectName, documentid));
+                return true;
+            });
+        }
+
+        public void RemoveAnnotation(LoginContext loginContext, string extSource, string extRef, int documentid)
+        {
+            if (!GetServerInfo(extSource).AddAnnotationObject)
+            {
+                return;
+            }
+            bool removed = WithSession(loginContext, extSource, (client, sessionId) =>
+                client.RemoveNoteFromObject(sessionId, GetObjectId(extRef), string.Format(AnnotationObjectName, documentid)));
+            Log.Debug("Annotation of document " + documentid + (removed ? " removed from " : " not found on ") + extRef);
+        }
+
+        #endregion
+
+        #region IExternalAuditTrail
+
+        /// <summary>
+        /// The docbase's Meanings; null when it has none, which leaves the audit trail unused.
+        /// </summary>
+        public string[] ListMeanings(LoginContext loginContext, string extSource, bool isAuthor, bool isSystemCaller)
+        {
+            return GetServerInfo(extSource).Meanings;
+        }
+
+        /// <summary>
+        /// WriteAuditTrailAndAddAnnotationObjectMode names the mode (CHECKOUTMAINDOCUMENT or
+        /// CHECKINREVIEWEDDOCUMENT, without regard to case); NONE when unset or unknown.
+        /// </summary>
+        public AuditTrailObjectMode GetAuditTrailObjectMode(string extSource)
+        {
+            AuditTrailObjectMode mode;
+            return Enum.TryParse(GetServerInfo(extSource).WriteAuditTrailAndAddAnnotationObjectMode, true, out mode) ? mode : AuditTrailObjectMode.NONE;
+        }
+
+        /// <summary>
+        /// Writes one audit trail entry on the document per participant who is a user of the docbase
+        /// (and, with IncludeExternalParticipant, per other participant too). Each attribute of the
+        /// entry is the AuditEntryMapping's text with {Meaning}, {Outcome}, {UserName}, {FullName},
+        /// {Role}, {Status}, {ReviewId}, {ReviewTitle} and {DocumentTitle} filled in. A participant
+        /// without a chosen meaning gets the owner's default, or the one for never starting or never
+        /// completing. Answers each participant's meaning setting with the meaning and, in
+        /// StringParam2, the id of the entry written.
+        /// </summary>
+        public SettingsDTO[] CreateAuditEntriesForDocument(LoginContext loginContext, string extSource, ReviewDTO review,
+            ParticipantDTO[] participants, SettingsDTO[] meanings, DocumentDTO document, bool isSystemCaller)
+        {
+            AuditEntryMapping mapping = GetServerInfo(extSource).AuditEntryMapping;
+            if (mapping == null)
+            {
+                throw new TaraException("Documentum server " + extSource + " has no AuditEntryMapping configured");
+            }
+            string objectId = GetObjectId(document.ExtRef);
+            List<SettingsDTO> settings = new List<SettingsDTO>();
+            WithSession(loginContext, extSource, (client, sessionId) =>
+            {
+                foreach (ParticipantDTO participant in participants)
+                {
+                    SubjectDTO subject = _bsMgr.GetSubject(loginContext, participant.SubjectId, true);
+                    SubjectExtSourceDTO login = (subject.LoginSources ?? new SubjectExtSourceDTO[0]).FirstOrDefault(s => s.ExtSource == extSource);
+                    if (login == null && !mapping.IncludeExternalParticipant)
+                    {
+                        continue;
+                    }
+                    SettingsDTO setting = (meanings ?? new SettingsDTO[0]).FirstOrDefault(m => m.RefObjectId == participant.ObjectId)
+                        ?? new SettingsDTO { RefObjectType = "Participant", RefObjectId = participant.ObjectId, EntryName = "ParticipantMeaning", IntParam1 = document.ObjectId };
+                    string meaning = setting.StringParam1;
+                    string outcome = participant.Status;
+                    if (participant.SubjectId == review.OwnerId)
+                    {
+                        meaning = string.IsNullOrEmpty(meaning) ? mapping.ReviewOwnerDefaultMeaning : meaning;
+                    }
+                    else if (participant.Status == StatusCodes.STATUS_PARTICIPANT_NOT_STARTED)
+                    {
+                        meaning = string.IsNullOrEmpty(meaning) ? mapping.MeaningIfUserNeverStarted : meaning;
+                        outcome = mapping.OutcomeIfUserNeverStarted;
+                    }
+                    else if (participant.Status != StatusCodes.STATUS_PARTICIPANT_COMPLETED)
+                    {
+                        meaning = string.IsNullOrEmpty(meaning) ? mapping.MeaningIfUserNeverCompleted : meaning;
+                        outcome = mapping.OutcomeIfUserNeverCompleted;
+                    }
+                    Dictionary<string, string> values = new Dictionary<string, string>
+                    {
+                        { "Meaning", meaning }, { "Outcome", outcome }, { "UserName", login == null ? subject.FullName : login.SubjectRef },
+                        { "FullName", subject.FullName }, { "Role", participant.Role }, { "Status", participant.Status },
+                        { "ReviewId", review.ObjectId.ToString() }, { "ReviewTitle", review.Title }, { "DocumentTitle", document.Title }
+                    };
+                    setting.StringParam1 = meaning;
+                    setting.StringParam2 = client.CreateAuditTrailEntry(sessionId, objectId, FillAuditValue(mapping.event_name, values),
+                        FillAuditValue(mapping.event_source, values), FillAuditValue(mapping.string_1, values), FillAuditValue(mapping.string_2, values),
+                        FillAuditValue(mapping.string_3, values), FillAuditValue(mapping.string_4, values), FillAuditValue(mapping.string_5, values),
+                        FillAuditValue(string.IsNullOrEmpty(mapping.user_name) ? "{UserName}" : mapping.user_name, values));
+                    Log.Debug("Audit trail entry " + setting.StringParam2 + " written on " + objectId + " for participant " + participant.ObjectId);
+                    settings.Add(setting);
+                }
+                return true;
+            });
+            return settings.ToArray();
+        }
+
+        private static string FillAuditValue(string mapping, Dictionary<string, string> values)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(mapping ?? "", @"\{(\w+)\}", m =>
+            {
+                string value;
+                return values.TryGetValue(m.Groups[1].Value, out value) ? value ?? "" : m.Value;
+            });
         }
 
         #endregion

@@ -1,6 +1,7 @@
 // Stands in for the Documentum REST middle tier (Web API) that the Documentum connector (004, Api/DocumentumClient)
 // calls: sign-in, impersonation and sign-out, user and group look-ups, document content with check-out,
-// cancel check-out, check-in, PDF rendition queue, file info and permission checks. The session id travels
+// cancel check-out, check-in, PDF rendition queue, file info and permission checks, the external inbox
+// items of Tara reviews, notes (annotations) on documents and audit trail entries. The session id travels
 // in the "sessionId" request header. Usage: mono DocumentumServer.exe <port> <data folder> [seed file]
 using System;
 using System.Collections.Generic;
@@ -135,6 +136,29 @@ namespace DocumentumServer
                     return "";
                 case "GET /Cabinets/FileInfo":
                     return FileInfo(user, q["objectId"], q["requiredLabel"]);
+                case "PUT /Documents/ExternalInboxReviewItems":
+                    return UpdateInbox(JObject.Parse(body));
+                case "DELETE /Documents/ExternalInboxReviewItems":
+                    _store.DeleteInboxItems(int.Parse(q["reviewId"]));
+                    return "";
+                case "POST /Documents/NoteToObject":
+                    JObject note = JObject.Parse(body);
+                    DmDocument annotated = _store.Document((string)note["objectId"]);
+                    _store.Demand(annotated, user, Store.Read);
+                    _store.AddNote(annotated, user, (string)note["objectName"], (string)note["contentType"], Convert.FromBase64String((string)note["fileData"]));
+                    return "";
+                case "DELETE /Documents/NoteFromObject":
+                    DmDocument noted = _store.Document(q["objectId"]);
+                    _store.Demand(noted, user, Store.Read);
+                    return _store.RemoveNotes(noted, q["objectName"]);
+                case "POST /Documents/AuditTrailEntry":
+                    DmDocument audited = _store.Document(q["objectId"]);
+                    _store.Demand(audited, user, Store.Read);
+                    return _store.AddAuditTrail(new DmAuditTrail
+                    {
+                        audited_obj_id = audited.r_object_id, event_name = q["eventName"], event_source = q["eventSource"], string_1 = q["string1"],
+                        string_2 = q["string2"], string_3 = q["string3"], string_4 = q["string4"], string_5 = q["string5"], user_name = q["userName"]
+                    });
                 case "GET /Documents/HasUserRequiredPermissionOnDocument":
                     return PermissionCheck(_store.Document(q["objectId"]), q["userName"], int.Parse(q["requiredPermission"]));
             }
@@ -283,6 +307,33 @@ namespace DocumentumServer
                 versionLabels = doc.r_version_label,
                 versionObjectId = version.r_object_id
             };
+        }
+
+        // ---- external inbox ----
+
+        private static string UpdateInbox(JObject dto)
+        {
+            var review = new DmInboxItem
+            {
+                review_id = (int)dto["reviewId"],
+                task_name = (string)dto["reviewTitle"],
+                task_state = (string)dto["reviewStatus"],
+                due_date = (DateTime?)dto["dueDate"],
+                sent_by = (string)dto["reviewOwner"],
+                workgroup_id = (int?)dto["workgroupId"] ?? 0,
+                workgroup = (string)dto["workgroup"],
+                message = (string)dto["description"],
+                deleted = (string)dto["deletedReview"] == "Y",
+                parent_review_id = (int?)dto["parentReviewId"] ?? 0,
+                compound = (string)dto["compoundReview"] == "Y"
+            };
+            bool participants = (bool?)dto["includeParticipants"] ?? false;
+            _store.ReplaceInboxItems(review,
+                participants ? dto["participantSubjectIds"].ToObject<int[]>() : new int[0],
+                participants ? dto["participantFullNames"].ToObject<string[]>() : new string[0],
+                participants ? dto["participantRoles"].ToObject<string[]>() : new string[0],
+                participants ? dto["participantStatuses"].ToObject<string[]>() : new string[0]);
+            return "";
         }
 
         /// <summary>Empty when the user (by user_name, as the exit points send it) holds the permit, else the refusal.</summary>

@@ -71,6 +71,50 @@ namespace DocumentumServer
         public DateTime queued = DateTime.UtcNow;
     }
 
+    /// <summary>A dmi_queue_item of a Tara review in a user's inbox: one per participant, or one for the review.</summary>
+    public class DmInboxItem
+    {
+        public string r_object_id;
+        public int review_id;
+        public string task_name;
+        public string task_state;
+        public DateTime? date_sent;
+        public DateTime? due_date;
+        public string sent_by;
+        public int workgroup_id;
+        public string workgroup;
+        public string message;
+        public int participant_id;
+        public string name;
+        public string role;
+        public string participant_status;
+        public bool deleted;
+        public int parent_review_id;
+        public bool compound;
+    }
+
+    /// <summary>A dm_note annotating a document (its content in content/<r_object_id>.note).</summary>
+    public class DmNote
+    {
+        public string r_object_id;
+        public string parent_id;
+        public string object_name;
+        public string a_content_type;
+        public string r_creator_name;
+    }
+
+    /// <summary>A dm_audittrail entry of a document.</summary>
+    public class DmAuditTrail
+    {
+        public string r_object_id;
+        public string audited_obj_id;
+        public string event_name;
+        public string event_source;
+        public string string_1, string_2, string_3, string_4, string_5;
+        public string user_name;
+        public DateTime time_stamp;
+    }
+
     public class Seed
     {
         public string docbase;
@@ -85,6 +129,9 @@ namespace DocumentumServer
         public int nextId = 1;
         public List<DmDocument> documents = new List<DmDocument>();
         public List<RenderRequest> renderQueue = new List<RenderRequest>();
+        public List<DmInboxItem> inboxItems = new List<DmInboxItem>();
+        public List<DmNote> notes = new List<DmNote>();
+        public List<DmAuditTrail> auditTrail = new List<DmAuditTrail>();
     }
 
     public class Store
@@ -365,6 +412,70 @@ namespace DocumentumServer
                 Save();
             }
             Console.WriteLine("Rendition of " + doc.r_object_id + ": " + status);
+        }
+
+        // ---- external inbox, notes, audit trail ----
+
+        /// <summary>
+        /// Replaces the review's inbox items: one per participant (the parallel arrays, which must be of
+        /// equal length) when participants are included, else one for the review.
+        /// </summary>
+        public void ReplaceInboxItems(DmInboxItem review, int[] subjectIds, string[] names, string[] roles, string[] statuses)
+        {
+            if (names.Length != subjectIds.Length || roles.Length != subjectIds.Length || statuses.Length != subjectIds.Length)
+                throw new HttpError(400, "The participant lists of review " + review.review_id + " differ in length");
+            _state.inboxItems.RemoveAll(i => i.review_id == review.review_id);
+            for (int p = 0; p < Math.Max(1, subjectIds.Length); p++)
+            {
+                DmInboxItem item = JsonConvert.DeserializeObject<DmInboxItem>(JsonConvert.SerializeObject(review));
+                item.r_object_id = NewId("1b");
+                item.date_sent = DateTime.UtcNow;
+                if (subjectIds.Length > 0)
+                {
+                    item.participant_id = subjectIds[p];
+                    item.name = names[p];
+                    item.role = roles[p];
+                    item.participant_status = statuses[p];
+                }
+                _state.inboxItems.Add(item);
+            }
+            Save();
+        }
+
+        public void DeleteInboxItems(int reviewId)
+        {
+            _state.inboxItems.RemoveAll(i => i.review_id == reviewId);
+            Save();
+        }
+
+        public void AddNote(DmDocument doc, DmUser user, string objectName, string contentType, byte[] data)
+        {
+            var note = new DmNote { r_object_id = NewId("09"), parent_id = doc.r_object_id, object_name = objectName, a_content_type = contentType, r_creator_name = user.user_name };
+            File.WriteAllBytes(Path.Combine(_contentDir, note.r_object_id + ".note"), data);
+            _state.notes.Add(note);
+            Save();
+        }
+
+        /// <summary>Removes the document's notes of that name; false when it had none.</summary>
+        public bool RemoveNotes(DmDocument doc, string objectName)
+        {
+            List<DmNote> notes = _state.notes.Where(n => n.parent_id == doc.r_object_id && n.object_name == objectName).ToList();
+            foreach (DmNote note in notes)
+            {
+                File.Delete(Path.Combine(_contentDir, note.r_object_id + ".note"));
+                _state.notes.Remove(note);
+            }
+            Save();
+            return notes.Count > 0;
+        }
+
+        public string AddAuditTrail(DmAuditTrail entry)
+        {
+            entry.r_object_id = NewId("5f");
+            entry.time_stamp = DateTime.UtcNow;
+            _state.auditTrail.Add(entry);
+            Save();
+            return entry.r_object_id;
         }
 
         public string RenditionPath(DmDocument doc, string format)

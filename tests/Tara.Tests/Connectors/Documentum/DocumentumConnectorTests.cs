@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -12,7 +13,10 @@ using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.DocumentumSystemConnector;
 using Selnomex.Tara.DocumentumSystemConnector.ExitPoints;
+using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.SystemConnectorCommon;
+using Tara.Tests.BusinessServices.Database;
+using Tara.Tests.BusinessServices.ReviewJobs;
 using Xunit;
 
 namespace Tara.Tests.Connectors.Documentum
@@ -201,6 +205,175 @@ namespace Tara.Tests.Connectors.Documentum
             int asked = Server.Requests.Count;
             new CheckNewParticipantPermissions().Action(new Context(), false, gina, documents);
             Assert.Equal(asked, Server.Requests.Count);
+        }
+    }
+
+    /// <summary>
+    /// The external inbox, annotations and audit trail through the connector against the middle tier
+    /// stand-in (stubs/DocumentumServer, on a seed copy of its own docbase), with the review data read
+    /// behind the licence check on the review jobs' manager.
+    /// </summary>
+    public class DocumentumStandInTests
+    {
+        private const string ExtSource = "DCTM:STANDIN";
+        /// <summary>The stand-in's first seed document, "Design Specification".</summary>
+        private const string SpecId = "0900000180000001";
+        private static readonly string DataDir = Path.Combine(Path.GetTempPath(), "tara-dctm-standin-" + Guid.NewGuid().ToString("N"));
+        private static readonly InboxBSManager BsMgr = new InboxBSManager();
+        private static readonly DocumentumSystemConnector Connector = StartStandIn();
+
+        /// <summary>The review jobs' manager with the further facade reads the connector makes, straight to their managers.</summary>
+        private sealed class InboxBSManager : ReviewJobsBSManager
+        {
+            public override ParticipantDTO[] ListParticipants(LoginContext loginContext, int reviewId, bool includeSubjectDto) =>
+                ReviewManager.ListParticipants(loginContext.SubjectId, reviewId, includeSubjectDto);
+            public override WorkgroupDTO GetWorkgroup(LoginContext loginContext, int workgroupid) => WorkgroupManager.GetWorkgroup(loginContext, workgroupid);
+            public override DocumentDTO GetDocument(LoginContext loginContext, int documentId) =>
+                (DocumentDTO)ReviewManager.GetDocument((Selnomex.Tara.BusinessServices.Rdb.RdbTransaction)null, documentId).GetDto();
+        }
+
+        private static DocumentumSystemConnector StartStandIn()
+        {
+            string standIn = Path.GetFullPath(RuntimeBSManager.RuntimeDir + "/../stubs/DocumentumServer/bin/Debug");
+            Directory.CreateDirectory(DataDir);
+            foreach (string file in Directory.GetFiles(standIn + "/seed"))
+            {
+                File.Copy(file, Path.Combine(DataDir, Path.GetFileName(file)));
+            }
+            File.WriteAllText(DataDir + "/seed.json", File.ReadAllText(DataDir + "/seed.json").Replace("\"TARADOCS\"", "\"STANDIN\""));
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Process server = Process.Start(new ProcessStartInfo("mono", "\"" + standIn + "/DocumentumServer.exe\" " + port + " \"" + DataDir + "/data\" \"" + DataDir + "/seed.json\"")
+                { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+            server.BeginOutputReadLine();
+            server.BeginErrorReadLine();
+            // The runner unloads the tests' domain at the end (and the process ends with it where there is none).
+            EventHandler stop = (sender, e) =>
+            {
+                if (!server.HasExited) { server.Kill(); server.WaitForExit(); }
+                Directory.Delete(DataDir, true);
+            };
+            AppDomain.CurrentDomain.DomainUnload += stop;
+            AppDomain.CurrentDomain.ProcessExit += stop;
+            for (int tries = 0; ; tries++)
+            {
+                try { using (new TcpClient("127.0.0.1", port)) break; }
+                catch (SocketException) when (tries < 100) { System.Threading.Thread.Sleep(100); }
+            }
+            File.WriteAllText(DataDir + "/DocumentumLogin.xml", @"<DocumentumServerList><Servers><DocumentumServer>
+  <ServerAdmin><LoginName>dmadmin</LoginName><Password>" + Utils.SymEncrypt("dmadmin-pw", "SERVER_ADMIN_PASSWORD_KEY") + @"</Password></ServerAdmin>
+  <Name>STANDIN</Name><DocumentumWebApiUrl>http://127.0.0.1:" + port + @"/</DocumentumWebApiUrl>
+  <ExportReviewInboxEnabled>true</ExportReviewInboxEnabled><ExportReviewIncludeParticipants>true</ExportReviewIncludeParticipants>
+  <AddAnnotationObject>true</AddAnnotationObject>
+  <Meanings><string>Approved</string><string>Rejected</string></Meanings>
+  <AuditEntryMapping><string_1>{Meaning}</string_1><string_2>{Outcome}</string_2><string_3>Tara review {ReviewId}: {ReviewTitle}</string_3>
+    <event_name>tara_signoff</event_name><event_source>Tara</event_source>
+    <MeaningIfUserNeverStarted>Not reviewed</MeaningIfUserNeverStarted><OutcomeIfUserNeverStarted>Never started</OutcomeIfUserNeverStarted>
+  </AuditEntryMapping>
+  <WriteAuditTrailAndAddAnnotationObjectMode>CheckinReviewedDocument</WriteAuditTrailAndAddAnnotationObjectMode>
+</DocumentumServer></Servers></DocumentumServerList>");
+            var connector = new DocumentumSystemConnector();
+            connector.init(BsMgr, DataDir, DataDir, null);
+            return connector;
+        }
+
+        /// <summary>The stand-in's docbase as it keeps it in its data folder.</summary>
+        private static JObject DocbaseState() => JObject.Parse(File.ReadAllText(DataDir + "/data/state.json"));
+
+        private static int Save(string recordType, params object[] nameValues)
+        {
+            DataRecord record = BsMgr.DataStore.CreateRecord(recordType);
+            for (int i = 0; i < nameValues.Length; i += 2)
+            {
+                record.SetProperty((string)nameValues[i], nameValues[i + 1]);
+            }
+            BsMgr.DataStore.UpdateInDb(null, record);
+            return record.ObjectId;
+        }
+
+        /// <summary>A Tara user signed in through the stand-in's docbase as the given login.</summary>
+        private static int SaveDocbaseUser(string fullName, string login)
+        {
+            int subjectId = Save("Subject", "WorkgroupId", 1, "HomeWorkgroupId", 1, "FullName", fullName, "UserType", "Standard", "Active", true);
+            Save("SubjectExtSource", "SubjectId", subjectId, "ExtSource", ExtSource, "SubjectRef", login, "Active", true);
+            return subjectId;
+        }
+
+        /// <summary>An owner's review, with the owner and a reviewer who has not started.</summary>
+        private static (int ReviewId, int OwnerId, int ReviewerId) SaveReview(string title)
+        {
+            int ownerId = SaveDocbaseUser("Dave Dunn", "dave");
+            int reviewerId = SaveDocbaseUser("Erin Evans", "erin");
+            int reviewId = Save("Review", "OwnerId", ownerId, "WorkgroupId", 1, "FolderId", -1, "ParentReviewId", -1, "Title", title,
+                "Duration", 7 * 86400, "Status", "P", "ReviewType", Reviews.REVIEWTYPE_REVIEW, "ReviewTypeId", 1, "ReviewFlow", "Standard",
+                "CreateDate", DateTime.Now, "EndDate", DateTime.Today.AddDays(7), "Deleted", 0);
+            Save("Participant", "ReviewId", reviewId, "SubjectId", ownerId, "Role", "Author", "Status", "O", "ReviewZoneRole", "Reviewer", "UpdateDate", DateTime.Now);
+            Save("Participant", "ReviewId", reviewId, "SubjectId", reviewerId, "Role", "Reviewer", "Status", "N", "ReviewZoneRole", "Reviewer", "UpdateDate", DateTime.Now);
+            return (reviewId, ownerId, reviewerId);
+        }
+
+        [Fact]
+        public void AReviewsInboxItemsAreWrittenForEachParticipantAndDeletedOnceTheReviewIsGone()
+        {
+            var review = SaveReview("Inbox review");
+            var owner = new MemberContext(review.OwnerId, "Author");
+            Assert.True(Connector.IsNotifyExternalInboxEnabled(ExtSource));
+
+            Connector.HandleExternalInboxChange(owner, ExtSource, review.ReviewId);
+            JToken[] items = DocbaseState()["inboxItems"].Where(i => (int)i["review_id"] == review.ReviewId).ToArray();
+            Assert.Equal(new[] { "Dave Dunn:Author:O", "Erin Evans:Reviewer:N" }, items.Select(i => i["name"] + ":" + i["role"] + ":" + i["participant_status"]).OrderBy(x => x));
+            Assert.All(items, i => Assert.Equal(new[] { "Inbox review", "P", "Dave Dunn" }, new[] { (string)i["task_name"], (string)i["task_state"], (string)i["sent_by"] }));
+
+            // A purged review has its items taken out of the docbase's inbox.
+            BsMgr.DataStore.DeleteFromDb(null, BsMgr.DataStore.GetRecord(null, "Review", review.ReviewId));
+            Connector.HandleExternalInboxChange(owner, ExtSource, review.ReviewId);
+            Assert.DoesNotContain(DocbaseState()["inboxItems"], i => (int)i["review_id"] == review.ReviewId);
+        }
+
+        [Fact]
+        public void ADocumentUnderReviewCarriesANoteNamingItUntilItIsRemoved()
+        {
+            var review = SaveReview("Annotated review");
+            var owner = new MemberContext(review.OwnerId, "Author");
+            int documentId = Save("Document", "ReviewId", review.ReviewId, "WorkgroupId", 1, "FileName", "spec.txt", "Title", "Spec",
+                "DocumentType", "RD", "ExtSource", ExtSource, "ExtRef", SpecId + ":CHECKOUT", "CreateDate", DateTime.Now);
+
+            Connector.AddAnnotation(owner, ExtSource, SpecId + ":CHECKOUT", documentId);
+            JToken note = DocbaseState()["notes"].Single(n => (string)n["object_name"] == "SelleTra annotation " + documentId);
+            Assert.Equal(SpecId, (string)note["parent_id"]);
+            JObject annotation = JObject.Parse(File.ReadAllText(DataDir + "/data/content/" + note["r_object_id"] + ".note"));
+            Assert.Equal(new[] { documentId.ToString(), "Annotated review" }, new[] { (string)annotation["documentid"], (string)annotation["reviewtitle"] });
+
+            Connector.RemoveAnnotation(owner, ExtSource, SpecId + ":CHECKOUT", documentId);
+            Assert.DoesNotContain(DocbaseState()["notes"], n => (string)n["object_name"] == "SelleTra annotation " + documentId);
+        }
+
+        [Fact]
+        public void CompletingAReviewWritesAnAuditEntryPerParticipantWithTheChosenOrDefaultMeaning()
+        {
+            var review = SaveReview("Audited review");
+            var owner = new MemberContext(review.OwnerId, "Author");
+            ReviewDTO reviewDto = BsMgr.GetReview(owner, review.ReviewId);
+            ParticipantDTO[] participants = BsMgr.ListParticipants(owner, review.ReviewId, false);
+            int ownerParticipant = participants.Single(p => p.SubjectId == review.OwnerId).ObjectId;
+            var document = new DocumentDTO { ObjectId = 77, Title = "Spec", ExtSource = ExtSource, ExtRef = SpecId + ":CHECKOUT" };
+            Assert.Equal(new[] { "Approved", "Rejected" }, Connector.ListMeanings(owner, ExtSource, true, false));
+            Assert.Equal(SystemConnector.AuditTrailObjectMode.CHECKINREVIEWEDDOCUMENT, Connector.GetAuditTrailObjectMode(ExtSource));
+
+            SettingsDTO[] settings = Connector.CreateAuditEntriesForDocument(owner, ExtSource, reviewDto, participants,
+                new[] { new SettingsDTO { RefObjectType = "Participant", RefObjectId = ownerParticipant, EntryName = "ParticipantMeaning", IntParam1 = 77, StringParam1 = "Approved" } },
+                document, false);
+
+            Dictionary<string, JToken> entries = DocbaseState()["auditTrail"].Where(e => (string)e["string_3"] == "Tara review " + review.ReviewId + ": Audited review")
+                .ToDictionary(e => (string)e["user_name"]);
+            Assert.Equal(new[] { "Approved", "O" }, new[] { (string)entries["dave"]["string_1"], (string)entries["dave"]["string_2"] });
+            Assert.Equal(new[] { "Not reviewed", "Never started" }, new[] { (string)entries["erin"]["string_1"], (string)entries["erin"]["string_2"] });
+            Assert.All(entries.Values, e => Assert.Equal(new[] { SpecId, "tara_signoff", "Tara" }, new[] { (string)e["audited_obj_id"], (string)e["event_name"], (string)e["event_source"] }));
+            // The meanings come back with the entries' ids, for the review's settings.
+            Assert.Equal(new[] { "Approved", "Not reviewed" }, settings.Select(s => s.StringParam1).OrderBy(m => m));
+            Assert.Equal(entries.Values.Select(e => (string)e["r_object_id"]).OrderBy(i => i), settings.Select(s => s.StringParam2).OrderBy(i => i));
         }
     }
 }
