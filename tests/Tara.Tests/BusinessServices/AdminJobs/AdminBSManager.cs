@@ -1,7 +1,6 @@
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Tara.Tests.BusinessServices.Jobs3;
 using ReviewerContext = Tara.Tests.BusinessServices.Jobs3.ReconcileReportTests.ReviewerContext;
@@ -50,17 +49,6 @@ namespace Tara.Tests.BusinessServices.AdminJobs
 
         private string RoleOf(LoginContext loginContext, int workgroupId) => _workgroupManager.GetWorkgroupRoleForSubject(loginContext.SubjectId, workgroupId);
 
-        /// <summary>A record of the given type with the given property values (name, value, ...), written to the database.</summary>
-        public DataRecord Save(string recordType, params object[] nameValues)
-        {
-            DataRecord record = DataStore.CreateRecord(recordType);
-            for (int i = 0; i < nameValues.Length; i += 2)
-            {
-                record.SetProperty((string)nameValues[i], nameValues[i + 1]);
-            }
-            DataStore.UpdateInDb(null, record);
-            return record;
-        }
 
         /// <summary>A new active subject of the root workgroup, member of the given workgroup with the given role.</summary>
         public ReviewerContext SaveMember(int workgroupId, string workgroupRole)

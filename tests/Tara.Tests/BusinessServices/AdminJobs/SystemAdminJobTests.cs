@@ -6,7 +6,6 @@ using System.Text;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices;
-using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.FileSystem;
 using Selnomex.Tara.BusinessServices.LogFileManagement;
 using Selnomex.Tara.BusinessServices.Rdb;
@@ -70,7 +69,7 @@ namespace Tara.Tests.BusinessServices.AdminJobs
             dto.IPAddress = "10.0.0.500";
             Assert.Equal(TaraUserExceptionCode.ParameterMissingOrInvalid,
                 Assert.Throws<TaraUserException>(() => manager.SaveTrustedClient(_sysAdmin, dto)).ExceptionCode);
-            int userId = Save("Subject", "FullName", "Plain User", "HomeWorkgroupId", 1);
+            int userId = _bsMgr.Save("Subject", "FullName", "Plain User", "HomeWorkgroupId", 1).ObjectId;
             Assert.Equal(TaraUserExceptionCode.OperationNotPermitted,
                 Assert.Throws<TaraUserException>(() => manager.SaveTrustedClient(new ReviewerContext(userId), dto)).ExceptionCode);
         }
@@ -80,11 +79,11 @@ namespace Tara.Tests.BusinessServices.AdminJobs
         {
             // A workgroup of its own without reviews (review rows name their status through BSManager's status code cache).
             string workgroupName = "Usage " + Guid.NewGuid().ToString("N").Substring(0, 6);
-            int workgroupId = Save("Workgroup", "WorkgroupName", workgroupName, "LicenseId", 0, "IsTaskgroup", false, "ParentWorkgroupId", 1);
-            int memberId = Save("Subject", "FullName", "Ursula Usage", "HomeWorkgroupId", workgroupId, "UserType", "Standard", "Active", true);
-            Save("WorkgroupMember", "SubjectId", memberId, "WorkgroupId", workgroupId, "WorkgroupName", workgroupName, "WorkgroupRole", "Author");
-            int inactiveId = Save("Subject", "FullName", "Ingo Inactive", "HomeWorkgroupId", workgroupId, "UserType", "Standard", "Active", false);
-            Save("WorkgroupMember", "SubjectId", inactiveId, "WorkgroupId", workgroupId, "WorkgroupName", workgroupName, "WorkgroupRole", "Author");
+            int workgroupId = _bsMgr.Save("Workgroup", "WorkgroupName", workgroupName, "LicenseId", 0, "IsTaskgroup", false, "ParentWorkgroupId", 1).ObjectId;
+            int memberId = _bsMgr.Save("Subject", "FullName", "Ursula Usage", "HomeWorkgroupId", workgroupId, "UserType", "Standard", "Active", true).ObjectId;
+            _bsMgr.Save("WorkgroupMember", "SubjectId", memberId, "WorkgroupId", workgroupId, "WorkgroupName", workgroupName, "WorkgroupRole", "Author");
+            int inactiveId = _bsMgr.Save("Subject", "FullName", "Ingo Inactive", "HomeWorkgroupId", workgroupId, "UserType", "Standard", "Active", false).ObjectId;
+            _bsMgr.Save("WorkgroupMember", "SubjectId", inactiveId, "WorkgroupId", workgroupId, "WorkgroupName", workgroupName, "WorkgroupRole", "Author");
             var reportParams = new ReportParamsDTO { Param5 = new ArrayList { _bsMgr.WorkgroupManager.GetWorkgroup(_sysAdmin, workgroupId) } };
             reportParams.Param1.Value = "3";
             reportParams.Param2.Value = "Title";
@@ -98,15 +97,5 @@ namespace Tara.Tests.BusinessServices.AdminJobs
             Assert.DoesNotContain("Ingo Inactive", html);
         }
 
-        private int Save(string recordType, params object[] nameValues)
-        {
-            DataRecord record = _bsMgr.DataStore.CreateRecord(recordType);
-            for (int i = 0; i < nameValues.Length; i += 2)
-            {
-                record.SetProperty((string)nameValues[i], nameValues[i + 1]);
-            }
-            _bsMgr.DataStore.UpdateInDb(null, record);
-            return record.ObjectId;
-        }
     }
 }

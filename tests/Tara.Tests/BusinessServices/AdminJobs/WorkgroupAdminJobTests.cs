@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices;
-using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.Common;
 using Xunit;
 using ObjectType = Selnomex.Tara.BSInterface.Configs.ObjectType;
@@ -18,23 +17,12 @@ namespace Tara.Tests.BusinessServices.AdminJobs
     {
         private readonly AdminBSManager _bsMgr = new AdminBSManager();
 
-        private DataRecord Save(string recordType, params object[] nameValues)
-        {
-            DataRecord record = _bsMgr.DataStore.CreateRecord(recordType);
-            for (int i = 0; i < nameValues.Length; i += 2)
-            {
-                record.SetProperty((string)nameValues[i], nameValues[i + 1]);
-            }
-            _bsMgr.DataStore.UpdateInDb(null, record);
-            return record;
-        }
-
         /// <summary>A member of the root workgroup with the given workgroup role.</summary>
         private ReviewerContext SaveMember(string workgroupRole)
         {
-            int subjectId = Save("Subject", "WorkgroupId", 1, "HomeWorkgroupId", 1, "FullName", workgroupRole + " Member",
+            int subjectId = _bsMgr.Save("Subject", "WorkgroupId", 1, "HomeWorkgroupId", 1, "FullName", workgroupRole + " Member",
                 "UserType", "Standard", "Active", true).ObjectId;
-            Save("WorkgroupMember", "SubjectId", subjectId, "WorkgroupId", 1, "WorkgroupName", "Root", "WorkgroupRole", workgroupRole);
+            _bsMgr.Save("WorkgroupMember", "SubjectId", subjectId, "WorkgroupId", 1, "WorkgroupName", "Root", "WorkgroupRole", workgroupRole);
             return new ReviewerContext(subjectId);
         }
 
@@ -73,8 +61,8 @@ namespace Tara.Tests.BusinessServices.AdminJobs
         {
             ReviewerContext user = SaveMember("Author");
             ReviewerContext other = SaveMember("Author");
-            int own = Save("DistList", "OwnerWorkgroupId", 1, "OwnerSubjectId", user.SubjectId, "Title", "My team").ObjectId;
-            Save("DistList", "OwnerWorkgroupId", 1, "OwnerSubjectId", other.SubjectId, "Title", "Their team");
+            int own = _bsMgr.Save("DistList", "OwnerWorkgroupId", 1, "OwnerSubjectId", user.SubjectId, "Title", "My team").ObjectId;
+            _bsMgr.Save("DistList", "OwnerWorkgroupId", 1, "OwnerSubjectId", other.SubjectId, "Title", "Their team");
             var manager = new DistListManager(_bsMgr);
 
             DistListDTO[] lists = manager.ListDistLists(user, 1, user.SubjectId);
@@ -88,7 +76,7 @@ namespace Tara.Tests.BusinessServices.AdminJobs
         [Fact]
         public void ReviewMetricsSavedForAWorkgroupAreListedInSequenceWithTheirDefinitions()
         {
-            int workgroupId = Save("Workgroup", "WorkgroupName", "Metrics " + Guid.NewGuid().ToString("N").Substring(0, 6),
+            int workgroupId = _bsMgr.Save("Workgroup", "WorkgroupName", "Metrics " + Guid.NewGuid().ToString("N").Substring(0, 6),
                 "LicenseId", 0, "IsTaskgroup", false, "ParentWorkgroupId", 1).ObjectId;
             ReviewerContext admin = new ReviewerContext(1);
             var manager = new ReviewMetricsManager(_bsMgr.BusinessObjectManager, _bsMgr.RdbManager, _bsMgr.ConfigManager,

@@ -77,6 +77,18 @@ namespace Tara.Tests.BusinessServices.Database
             }
         }
 
+        /// <summary>A record of the given type with the given property values (name, value, ...), written to the database.</summary>
+        public DataRecord Save(string recordType, params object[] nameValues)
+        {
+            DataRecord record = DataStore.CreateRecord(recordType);
+            for (int i = 0; i < nameValues.Length; i += 2)
+            {
+                record.SetProperty((string)nameValues[i], nameValues[i + 1]);
+            }
+            DataStore.UpdateInDb(null, record);
+            return record;
+        }
+
         /// <summary>
         /// One with a native user manager; that manager is built on a manager of its own, as it
         /// needs one before this one exists.

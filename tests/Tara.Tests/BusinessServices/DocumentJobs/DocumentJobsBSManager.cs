@@ -5,7 +5,6 @@ using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.DocumentRendering.Cache;
 using Selnomex.Tara.BusinessServices.Permissions;
 using Selnomex.Tara.BusinessServices.Rdb;
@@ -78,17 +77,6 @@ namespace Tara.Tests.BusinessServices.DocumentJobs
             ? ReviewManager.CanEnterTemplate(loginContext, review)
             : ReviewManager.HasParticipantRight(loginContext, review, loginContext.SubjectId, participantId, "DOREVIEW");
 
-        /// <summary>A record of the given type with the given properties, stored.</summary>
-        public DataRecord Save(string recordType, params object[] nameValues)
-        {
-            DataRecord record = DataStore.CreateRecord(recordType);
-            for (int i = 0; i < nameValues.Length; i += 2)
-            {
-                record.SetProperty((string)nameValues[i], nameValues[i + 1]);
-            }
-            DataStore.UpdateInDb(null, record);
-            return record;
-        }
 
         /// <summary>
         /// A started review owned by a new reviewer (its participant in the seed's Owner-Contributor role), holding the document saved and prepared

@@ -7,7 +7,6 @@ using DocumentFormat.OpenXml.Wordprocessing;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices;
-using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.ServerJsRunner.SelfHost;
 using Selnomex.Tara.TaraServiceIntf;
@@ -54,17 +53,6 @@ namespace Tara.Tests.BusinessServices.FileFormats
 
         public void Dispose() => _host.Dispose();
 
-        private DataRecord Save(string recordType, params object[] nameValues)
-        {
-            DataRecord record = _bsMgr.DataStore.CreateRecord(recordType);
-            for (int i = 0; i < nameValues.Length; i += 2)
-            {
-                record.SetProperty((string)nameValues[i], nameValues[i + 1]);
-            }
-            _bsMgr.DataStore.UpdateInDb(null, record);
-            return record;
-        }
-
         [Fact]
         public void AWordCommentBecomesAReviewCommentOnItsParagraphAndLeavesTheHtml()
         {
@@ -83,15 +71,15 @@ namespace Tara.Tests.BusinessServices.FileFormats
                 }
                 docx = stream.ToArray();
             }
-            int ownerId = Save("Subject", "WorkgroupId", 1, "HomeWorkgroupId", 1, "FullName", "Rita Reviewer",
+            int ownerId = _bsMgr.Save("Subject", "WorkgroupId", 1, "HomeWorkgroupId", 1, "FullName", "Rita Reviewer",
                 "UserType", "Standard", "Active", true).ObjectId;
-            int reviewId = Save("Review", "OwnerId", ownerId, "WorkgroupId", 1, "Title", "Spec review", "Status", "N",
+            int reviewId = _bsMgr.Save("Review", "OwnerId", ownerId, "WorkgroupId", 1, "Title", "Spec review", "Status", "N",
                 "ReviewTypeId", 0, "CreateDate", DateTime.Now, "Deleted", 0).ObjectId;
-            Save("Participant", "ReviewId", reviewId, "SubjectId", ownerId, "Role", "R", "Status", "P");
-            Save("Config", "RefObjectType", "REVIEW", "RefObjectId", reviewId, "EntryName", Configs.ConfigImportWordComment, "IntParam1", 1, "AllowOverride", true);
+            _bsMgr.Save("Participant", "ReviewId", reviewId, "SubjectId", ownerId, "Role", "R", "Status", "P");
+            _bsMgr.Save("Config", "RefObjectType", "REVIEW", "RefObjectId", reviewId, "EntryName", Configs.ConfigImportWordComment, "IntParam1", 1, "AllowOverride", true);
             int documentId = _bsMgr.ReviewManager.SaveDocument(null, new DocumentDTO { FileName = "spec.docx", ReviewId = reviewId, WorkgroupId = 1, DocumentType = "RD", ServerVersion = "7.2.0" },
                 false, new[] { new FileContentDTO { FileName = "spec.docx", Data = docx } });
-            Save("ReviewDocument", "ReviewId", reviewId, "DocumentId", documentId, "ReferenceOnly", false);
+            _bsMgr.Save("ReviewDocument", "ReviewId", reviewId, "DocumentId", documentId, "ReferenceOnly", false);
 
             string tempDir = Path.Combine(RuntimeBSManager.DataTempDir, "doc" + documentId);
             Directory.CreateDirectory(tempDir);

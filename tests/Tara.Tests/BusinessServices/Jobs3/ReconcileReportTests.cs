@@ -55,21 +55,10 @@ namespace Tara.Tests.BusinessServices.Jobs3
             public object OfflineWebCacheTime { get; set; }
         }
 
-        private DataRecord Save(string recordType, params object[] nameValues)
-        {
-            DataRecord record = _bsMgr.DataStore.CreateRecord(recordType);
-            for (int i = 0; i < nameValues.Length; i += 2)
-            {
-                record.SetProperty((string)nameValues[i], nameValues[i + 1]);
-            }
-            _bsMgr.DataStore.UpdateInDb(null, record);
-            return record;
-        }
-
         [Fact]
         public void ReportOfAPlainTextReviewShowsTheCommentedParagraphAndItsCommentInHtml()
         {
-            int reviewerId = Save("Subject", "WorkgroupId", 1, "HomeWorkgroupId", 1, "FullName", "Rita Reviewer",
+            int reviewerId = _bsMgr.Save("Subject", "WorkgroupId", 1, "HomeWorkgroupId", 1, "FullName", "Rita Reviewer",
                 "UserType", "Standard", "Active", true).ObjectId;
             var dto = new DocumentDTO { FileName = "plan.txt", WorkgroupId = 1, DocumentType = "RD", ServerVersion = "7.2.0" };
             int documentId = _bsMgr.ReviewManager.SaveDocument(null, dto, false,
@@ -78,11 +67,11 @@ namespace Tara.Tests.BusinessServices.Jobs3
             Directory.CreateDirectory(tempDir);
             _bsMgr.GetReviewFlow(null).GetReviewDocumentPreparer("PlainText")
                 .PrepareDocument(null, new FileLogger(tempDir, documentId + "_Log", tempDir), 0, documentId);
-            int reviewId = Save("Review", "OwnerId", reviewerId, "WorkgroupId", 1, "Title", "Plan review", "Status", "P",
+            int reviewId = _bsMgr.Save("Review", "OwnerId", reviewerId, "WorkgroupId", 1, "Title", "Plan review", "Status", "P",
                 "ReviewTypeId", 0, "StartDate", DateTime.Now, "CreateDate", DateTime.Now, "Deleted", 0).ObjectId;
-            Save("ReviewDocument", "ReviewId", reviewId, "DocumentId", documentId, "ReferenceOnly", false);
-            Save("Participant", "ReviewId", reviewId, "SubjectId", reviewerId, "Role", "R", "Status", "P");
-            DataRecord comment = Save("Comment", "DocumentId", documentId, "ReviewId", reviewId, "ParagraphId", "2",
+            _bsMgr.Save("ReviewDocument", "ReviewId", reviewId, "DocumentId", documentId, "ReferenceOnly", false);
+            _bsMgr.Save("Participant", "ReviewId", reviewId, "SubjectId", reviewerId, "Role", "R", "Status", "P");
+            DataRecord comment = _bsMgr.Save("Comment", "DocumentId", documentId, "ReviewId", reviewId, "ParagraphId", "2",
                 "SubjectId", reviewerId, "Status", "O", "CommentType", "C", "CommentText", "Budget is too low",
                 "OriginalText", "Budget line", "ParagraphText", "Budget line", "CommentNumber", 1, "CommentSequence", 1,
                 "CreateDate", DateTime.Now, "UpdateDate", DateTime.Now);

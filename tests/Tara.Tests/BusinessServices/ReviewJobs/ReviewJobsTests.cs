@@ -6,7 +6,6 @@ using System.Text;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
-using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraServiceIntf;
@@ -50,24 +49,13 @@ namespace Tara.Tests.BusinessServices.ReviewJobs
             }
         }
 
-        private DataRecord Save(string recordType, params object[] nameValues)
-        {
-            DataRecord record = _bsMgr.DataStore.CreateRecord(recordType);
-            for (int i = 0; i < nameValues.Length; i += 2)
-            {
-                record.SetProperty((string)nameValues[i], nameValues[i + 1]);
-            }
-            _bsMgr.DataStore.UpdateInDb(null, record);
-            return record;
-        }
-
         private int SaveSubject(string fullName) =>
-            Save("Subject", "WorkgroupId", 1, "HomeWorkgroupId", 1, "FullName", fullName, "UserType", "Standard", "Active", true).ObjectId;
+            _bsMgr.Save("Subject", "WorkgroupId", 1, "HomeWorkgroupId", 1, "FullName", fullName, "UserType", "Standard", "Active", true).ObjectId;
 
         /// <summary>A review as the wizard's first step leaves it, with its default email options.</summary>
         private int SaveNewReview(string title)
         {
-            int reviewId = Save("Review", "OwnerId", _ownerId, "WorkgroupId", 1, "FolderId", -1, "ParentReviewId", -1, "Title", title,
+            int reviewId = _bsMgr.Save("Review", "OwnerId", _ownerId, "WorkgroupId", 1, "FolderId", -1, "ParentReviewId", -1, "Title", title,
                 "Duration", 7 * 86400, "Status", "N", "ReviewType", Reviews.REVIEWTYPE_REVIEW, "ReviewTypeId", 1, "ReviewFlow", "Standard",
                 "CreateDate", DateTime.Now, "Deleted", 0).ObjectId;
             _bsMgr.SettingsManager.CreateDefaultEmailOptions(null, _bsMgr.ReviewManager.GetReview((RdbTransaction)null, reviewId));
@@ -75,7 +63,7 @@ namespace Tara.Tests.BusinessServices.ReviewJobs
         }
 
         private int AddParticipant(int reviewId, int subjectId, string role, string status) =>
-            Save("Participant", "ReviewId", reviewId, "SubjectId", subjectId, "Role", role, "Status", status,
+            _bsMgr.Save("Participant", "ReviewId", reviewId, "SubjectId", subjectId, "Role", role, "Status", status,
                 "ReviewZoneRole", "Reviewer", "UpdateDate", DateTime.Now).ObjectId;
 
         /// <summary>
