@@ -13,6 +13,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Xml;
 using log4net;
+using log4net.Config;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BSInterface.Events;
@@ -110,20 +111,27 @@ namespace Selnomex.Tara.TaraWeb.Code
                 }
                 HttpRequest request = context.Request;
                 string rootUrl = request.Url.GetLeftPart(UriPartial.Authority) + request.ApplicationPath.TrimEnd('/');
-                Log.Info("Starting the web application at " + rootUrl);
 
                 AppManager appMgr = new AppManager(null, rootUrl);
                 try
                 {
+                    appMgr.ConfigureLogging();
+                    Log.Info("Starting the web application at " + rootUrl);
                     appMgr.CreateBSInterface();
                 }
                 catch (Exception ex)
                 {
                     // The manager is kept all the same, so the site's error handling and the
                     // requests that need no business services still work; the business services
-                    // raise this failure whenever a request uses them.
-                    Log.Error("The business services did not start", ex);
+                    // raise this failure whenever a request uses them. It is logged and reported
+                    // once, here, and HandleError sends every request that meets it to this report.
+                    Log.Error("The business services did not start: " + ex.Message);
                     appMgr._startFailure = ExceptionDispatchInfo.Capture(ex);
+                    appMgr._startError = appMgr.Logging.HandleException(ex, context);
+                    if (appMgr._startError != null)
+                    {
+                        appMgr._startError.ErrorType = Logging.ErrorType.SERVER_INIT_FAIL;
+                    }
                 }
                 context.Application[APPLICATION_KEY] = appMgr;
             }
@@ -133,6 +141,21 @@ namespace Selnomex.Tara.TaraWeb.Code
 
         /// <summary>Why the business services did not start in Init; null when they did.</summary>
         private ExceptionDispatchInfo _startFailure;
+
+        /// <summary>The error report of that failure, shown by the error page; null without one.</summary>
+        private Logging.ErrorInfo _startError;
+
+        /// <summary>
+        /// log4net writes the site's log (data/log/taraweb.log) as the runtime folder's
+        /// Config/taraweb.logging.config says, at the level the admin client sets there; the folder
+        /// of the error reports is made here too.
+        /// </summary>
+        private void ConfigureLogging()
+        {
+            GlobalContext.Properties["AppDir"] = AppDir;
+            XmlConfigurator.ConfigureAndWatch(new FileInfo(AppDir + "/Config/taraweb.logging.config"));
+            Directory.CreateDirectory(AppDir + "/" + GetWebConfig("Tara.Error.LogDir"));
+        }
 
         private void CreateBSInterface()
         {
@@ -728,6 +751,12 @@ namespace Selnomex.Tara.TaraWeb.Code
         /// </summary>
         public void SetCulture(HttpContext context)
         {
+            if (_startFailure != null)
+            {
+                // Without the business services there are no culture settings; the request goes
+                // on to the error page in the default culture.
+                return;
+            }
             string cultureName = null;
             LoginContext loginContext = context.Session == null ? null : SessionUtils.GetLoginContext(context.Session);
             if (loginContext != null)
@@ -761,7 +790,8 @@ namespace Selnomex.Tara.TaraWeb.Code
 
         /// <summary>
         /// The application's last error is logged; when the logging asks for an error page the
-        /// error is cleared and the browser sent there.
+        /// error is cleared and the browser sent there. The failed start, raised again by every
+        /// use of the business services, goes to the report Init made of it.
         /// </summary>
         public void HandleError(HttpContext context)
         {
@@ -770,7 +800,9 @@ namespace Selnomex.Tara.TaraWeb.Code
             {
                 return;
             }
-            Logging.ErrorInfo errInfo = Logging.HandleException(ex, context);
+            Logging.ErrorInfo errInfo = _startError != null && ex.GetBaseException() == _startFailure.SourceException.GetBaseException()
+                ? _startError
+                : Logging.HandleException(ex, context);
             if (errInfo != null)
             {
                 context.Server.ClearError();

@@ -21,8 +21,8 @@ namespace Selnomex.Tara.TaraWeb.Code
     }
 
     /// <summary>
-    /// The login of one browser session: kept in the session under SESSION_KEY and, while logged
-    /// in, in the application's WebLoginContexts under the login context id. It runs the automatic
+    /// The login of one browser session: once logged in, kept in the session under SESSION_KEY and
+    /// in the application's WebLoginContexts under the login context id. It runs the automatic
     /// and manual logins of the login page and the logout.
     /// </summary>
     public class UserLoginSession
@@ -57,7 +57,8 @@ namespace Selnomex.Tara.TaraWeb.Code
         }
 
         /// <summary>
-        /// The session's login, made (not logged in) on first use.
+        /// The session's login; a session without one gets a new one (not logged in), which goes
+        /// into the session when its login completes.
         /// </summary>
         public static UserLoginSession Get(HttpSessionStateBase session)
         {
@@ -67,7 +68,6 @@ namespace Selnomex.Tara.TaraWeb.Code
                 HttpContext context = HttpContext.Current;
                 uls = new UserLoginSession(context == null ? null : AppManager.GetInstance(context.Application), session,
                     context == null ? null : new HttpRequestWrapper(context.Request));
-                session[SESSION_KEY] = uls;
             }
             return uls;
         }
@@ -177,6 +177,10 @@ namespace Selnomex.Tara.TaraWeb.Code
             if (OriginalHttpSession == null)
             {
                 OriginalHttpSession = context.Session;
+            }
+            if (OriginalHttpSession != null)
+            {
+                OriginalHttpSession[SESSION_KEY] = this;
             }
             SetLoginContext(loginContext, loginMethod);
             _appMgr.AddSession(this);
