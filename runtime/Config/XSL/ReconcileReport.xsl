@@ -1,8 +1,11 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!-- Reconciliation report of one document (ReconReportGenerator.GetReconcileReport, file format property
      reconcileReportTemplate). Input: reconcile with comments/paragraph[@FormattedTextPara, @originalText] holding
-     thread/comment elements (comment record attributes, @Depth, @color, @CommentNumber where shown, and an xmldiff
-     child with the rendered change), subjects/subject[@ObjectId, @FullName] and editHistories/editHistory.
+     thread/comment elements (comment record attributes, among them @CommentNumber, 0 on a reply, @ReconcileText
+     and @ReconcileSubjectId; @Depth, @color, and an xmldiff child with the rendered change), the comment authors
+     subjects/subject[@ObjectId, @FullName], the reconcilers reconcileSubjects/reconcileSubject[@ObjectId,
+     @FullName] and editHistories/editHistory. Comment numbers are shown when the review's CommentNumber setting
+     is on (parameter showCommentNumber).
      The result is one element; Reports/ReviewerReconcileReport.aspx writes its OuterXml with the escapes of
      &lt; &gt; &amp; undone, so the HTML carried as text in the input (paragraph text, comment text, changes)
      becomes markup there. With no comment the report holds the element with id NoCommentData. -->
@@ -10,6 +13,7 @@
   exclude-result-prefixes="rmgr">
   <xsl:output method="xml" omit-xml-declaration="yes" indent="no" />
   <xsl:param name="documentId" />
+  <xsl:param name="showCommentNumber" select="false()" />
 
   <xsl:template match="/reconcile">
     <div class="reconcileReport documentStyles{$documentId}">
@@ -61,12 +65,17 @@
     <div class="thread"><xsl:apply-templates select="comment" /></div>
   </xsl:template>
 
-  <!-- Replies are indented by their depth; the bar shows the author's colour. -->
+  <!-- Replies are indented by their depth; the bar shows the author's colour. A reply has no number of its own.
+       The reconciliation (the reconcile text and who reconciled) follows the comment text; an open comment's
+       reconciler is only its last editor, so it is named only once the comment has a reconcile text or is
+       no longer open. -->
   <xsl:template match="comment">
     <xsl:variable name="subjectId" select="@SubjectId" />
+    <xsl:variable name="reconcileSubjectId" select="@ReconcileSubjectId" />
+    <xsl:variable name="reconciler" select="/reconcile/reconcileSubjects/reconcileSubject[@ObjectId = $reconcileSubjectId]/@FullName" />
     <div class="comment" style="margin-left:{number(concat('0', @Depth)) * 20}px;border-left:4px solid {@color};padding-left:4px">
       <div class="commentHeader">
-        <xsl:if test="@CommentNumber"><xsl:value-of select="concat('#', @CommentNumber, ' ')" /></xsl:if>
+        <xsl:if test="$showCommentNumber = true() and number(@CommentNumber) &gt; 0"><xsl:value-of select="concat('#', @CommentNumber, ' ')" /></xsl:if>
         <b><xsl:value-of select="/reconcile/subjects/subject[@ObjectId = $subjectId]/@FullName" /></b>
         <xsl:value-of select="concat(' ', @CreateDate, ' - ')" />
         <xsl:call-template name="status" />
@@ -75,6 +84,12 @@
         <div class="change"><xsl:value-of select="xmldiff" /></div>
       </xsl:if>
       <div class="commentText"><xsl:value-of select="@CommentText" /></div>
+      <xsl:if test="normalize-space(@ReconcileText) or ($reconciler and @Status != 'O')">
+        <div class="reconcile">
+          <xsl:if test="$reconciler">Reconciled by <b><xsl:value-of select="$reconciler" /></b><xsl:if test="normalize-space(@ReconcileText)">: </xsl:if></xsl:if>
+          <xsl:value-of select="@ReconcileText" />
+        </div>
+      </xsl:if>
     </div>
   </xsl:template>
 

@@ -1,26 +1,22 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text;
 using System.Xml;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
-using Selnomex.Tara.BusinessServices.DataAccess;
-using Selnomex.Tara.BusinessServices.FileStorage;
-using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.TaraServiceIntf;
-using Tara.Tests.BusinessServices.Database;
+using Tara.Tests.BusinessServices.DocumentJobs;
 using Xunit;
 
 namespace Tara.Tests.BusinessServices.Jobs3
 {
     /// <summary>
-    /// A8 reconciliation report: a review of a prepared plain-text document with one comment,
-    /// reported through the format's ReconcileReport.xsl into HTML.
+    /// A8 reconciliation report: a review of a prepared plain-text document with a comment and its reply,
+    /// accepted by the owner with a reconcile text, reported through the format's ReconcileReport.xsl into HTML.
     /// </summary>
     public class ReconcileReportTests
     {
-        private readonly ReportBSManager _bsMgr = new ReportBSManager();
+        private readonly DocumentJobsBSManager _bsMgr = new DocumentJobsBSManager();
 
         /// <summary>The reviewer the report is asked for; only its subject id is read.</summary>
         internal class ReviewerContext : LoginContext
@@ -55,36 +51,46 @@ namespace Tara.Tests.BusinessServices.Jobs3
             public object OfflineWebCacheTime { get; set; }
         }
 
-        [Fact]
-        public void ReportOfAPlainTextReviewShowsTheCommentedParagraphAndItsCommentInHtml()
+        /// <summary>A signed-in subject in the root workgroup, whose CommentHistory setting a comment's save reads.</summary>
+        private class CommentContext : ReviewerContext, LoginContext
         {
-            int reviewerId = _bsMgr.Save("Subject", "WorkgroupId", 1, "HomeWorkgroupId", 1, "FullName", "Rita Reviewer",
-                "UserType", "Standard", "Active", true).ObjectId;
-            var dto = new DocumentDTO { FileName = "plan.txt", WorkgroupId = 1, DocumentType = "RD", ServerVersion = "7.2.0" };
-            int documentId = _bsMgr.ReviewManager.SaveDocument(null, dto, false,
-                new[] { new FileContentDTO { FileName = "plan.txt", Data = Encoding.UTF8.GetBytes("Scope line\nBudget line\n") } });
-            string tempDir = Path.Combine(RuntimeBSManager.DataTempDir, "doc" + documentId);
-            Directory.CreateDirectory(tempDir);
-            _bsMgr.GetReviewFlow(null).GetReviewDocumentPreparer("PlainText")
-                .PrepareDocument(null, new FileLogger(tempDir, documentId + "_Log", tempDir), 0, documentId);
-            int reviewId = _bsMgr.Save("Review", "OwnerId", reviewerId, "WorkgroupId", 1, "Title", "Plan review", "Status", "P",
-                "ReviewTypeId", 0, "StartDate", DateTime.Now, "CreateDate", DateTime.Now, "Deleted", 0).ObjectId;
-            _bsMgr.Save("ReviewDocument", "ReviewId", reviewId, "DocumentId", documentId, "ReferenceOnly", false);
-            _bsMgr.Save("Participant", "ReviewId", reviewId, "SubjectId", reviewerId, "Role", "R", "Status", "P");
-            DataRecord comment = _bsMgr.Save("Comment", "DocumentId", documentId, "ReviewId", reviewId, "ParagraphId", "2",
-                "SubjectId", reviewerId, "Status", "O", "CommentType", "C", "CommentText", "Budget is too low",
-                "OriginalText", "Budget line", "ParagraphText", "Budget line", "CommentNumber", 1, "CommentSequence", 1,
-                "CreateDate", DateTime.Now, "UpdateDate", DateTime.Now);
-            comment.SetProperty("ThreadCommentId", comment.ObjectId);
-            _bsMgr.DataStore.UpdateInDb(null, comment);
+            public CommentContext(int subjectId) : base(subjectId) { }
+            WorkgroupDTO LoginContext.WorkgroupDTO => new WorkgroupDTO { ObjectId = 1 };
+        }
 
-            XmlElement html = _bsMgr.ReconReportGenerator.GetReconcileReport(new ReviewerContext(reviewerId),
+        [Fact]
+        public void ReportOfAPlainTextReviewShowsTheCommentedParagraphItsThreadAndItsReconciliationInHtml()
+        {
+            var (ownerId, reviewId, documentId) = _bsMgr.MakeReview("plan.txt", Encoding.UTF8.GetBytes("Scope line\nBudget line\n"));
+            int reviewerId = _bsMgr.Save("Subject", "WorkgroupId", 1, "HomeWorkgroupId", 1, "FullName", "Cora Commenter",
+                "UserType", "Standard", "Active", true).ObjectId;
+            _bsMgr.Save("Participant", "ReviewId", reviewId, "SubjectId", reviewerId, "Role", "Reviewer", "Status", "P");
+            var reviewer = new CommentContext(reviewerId);
+            int commentId = _bsMgr.CommentManager.SaveComment(reviewer, new CommentDTO
+            {
+                ReviewId = reviewId, DocumentId = documentId, ParagraphId = "2", SubjectId = reviewerId,
+                CommentType = "C", CommentText = "Budget is too low", OriginalText = "Budget line", CategoryText = ""
+            }, true, false);
+            _bsMgr.CommentManager.SaveComment(reviewer, new CommentDTO
+            {
+                ReviewId = reviewId, DocumentId = documentId, ParagraphId = "2", SubjectId = reviewerId, ParentCommentId = commentId,
+                CommentType = "C", CommentText = "Raise it by a tenth", OriginalText = "Budget line", CategoryText = ""
+            }, true, false);
+            // The owner accepts the open comments of the document with the reconcile text.
+            var owner = new CommentContext(ownerId);
+            _bsMgr.CommentManager.AcceptCloseAll(owner, new DocumentHtmlRenderingParamsDTO { ReviewId = reviewId, DocumentId = documentId, RootUrl = "/" },
+                new CommentDTO { Status = "A", ReconcileText = "Budget raised by a tenth." });
+
+            XmlElement html = _bsMgr.ReconReportGenerator.GetReconcileReport(owner,
                 new ListCommentParamsDTO { ReviewId = reviewId, DocumentId = documentId, RootUrl = "/" }, false, false);
 
             Assert.Contains("Budget line", html.OuterXml);
             Assert.Contains("Budget is too low", html.OuterXml);
-            Assert.Contains("Rita Reviewer", html.OuterXml);
+            Assert.Contains("Raise it by a tenth", html.OuterXml);
+            Assert.Contains("Cora Commenter", html.OuterXml);
             Assert.DoesNotContain("Scope line", html.OuterXml);
+            Assert.Equal("Reconciled by Rita Reviewer: Budget raised by a tenth.", html.SelectSingleNode("//div[@class='reconcile']").InnerText);
+            Assert.DoesNotContain("#0", html.OuterXml);
         }
     }
 }
