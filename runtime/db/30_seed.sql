@@ -89,10 +89,9 @@ INSERT INTO T_NativeUser (ObjectId, Username, Password, PasswordChangeDate) VALU
 INSERT INTO T_WorkgroupMember (ObjectId, SubjectId, WorkgroupId, WorkgroupName, WorkgroupRole, ComposeRole) VALUES
   (1, 1, 1, 'Root', 'Admin', NULL);
 
--- Root-workgroup settings EmailManager reads: the sender and support addresses, and the template of each
--- mail type (EmailTemplate<Type>, a file name under Config/EmailTemplates without .xsl).
+-- Root-workgroup settings EmailManager reads: the support address and the template of each mail type
+-- (EmailTemplate<Type>, a file name under Config/EmailTemplates without .xsl); the sender address is below.
 INSERT INTO T_Config (ObjectId, RefObjectType, RefObjectId, EntryName, StringParam1, AllowOverride) VALUES
-  (1, 'WORKGROUP', 1, 'SystemMailAddress', 'tara@localhost', 1),
   (2, 'WORKGROUP', 1, 'SupportMailAddress', 'support@localhost', 1),
   (3, 'WORKGROUP', 1, 'EmailTemplateInvitation', 'Invitation', 1),
   (4, 'WORKGROUP', 1, 'EmailTemplateReminder', 'Reminder', 1),
@@ -110,6 +109,15 @@ INSERT INTO T_Config (ObjectId, RefObjectType, RefObjectId, EntryName, StringPar
 INSERT INTO T_Config (ObjectId, RefObjectType, RefObjectId, EntryName, IntParam1, AllowOverride) VALUES
   (12, 'WORKGROUP', 1, 'PasswordAttemptsBeforeLockout', 0, 0),
   (13, 'WORKGROUP', 1, 'PasswordLockoutDuration', 0, 0);
+
+-- The server-wide settings v7.2 moved from Config.xml into T_Config, at the ObjectIds the configuration
+-- migration tool (014, Migration/MigrationSettings.xml) replaces them by, so an Upgrade rewrites these rows
+-- rather than adding a second row of the same name. Values as runtime/Config/Config.xml gives them,
+-- AllowOverride 0 for a global setting of Resources/NewAdminClient.xml, otherwise 1.
+INSERT INTO T_Config (ObjectId, RefObjectType, RefObjectId, EntryName, StringParam1, IntParam1, AllowOverride) VALUES
+  (7210001, 'WORKGROUP', 1, 'SystemMailAddress', 'tara@localhost', NULL, 0),
+  (7210002, 'WORKGROUP', 1, 'RecyclePurgeDays', NULL, 30, 1),
+  (7210003, 'WORKGROUP', 1, 'AllowDownload', NULL, 1, 1);
 
 -- One sequencer row per record type of Config/Resources/RecordTypes.xml, at 99 so that the first id
 -- DataStore.NewObjectId gives is 100 as on first use, and two first uses at once do not both insert it.

@@ -114,7 +114,7 @@ namespace Tara.Tests.ConfigurationMigrationTool
                 "DELETE FROM T_Config WHERE ObjectId = 7210001;",
                 "INSERT INTO T_Config(ObjectId, RefObjectType, RefObjectId, EntryName, AllowOverride, StringParam1) VALUES (7210001, 'WORKGROUP', 1, 'SystemMailAddress', 0, 'o''brien@example.org');",
                 "DELETE FROM T_Config WHERE ObjectId = 7210002;",
-                "INSERT INTO T_Config(ObjectId, RefObjectType, RefObjectId, EntryName, AllowOverride, IntParam1) VALUES (7210002, 'WORKGROUP', 1, 'RecyclePurgeDays', 0, 30);",
+                "INSERT INTO T_Config(ObjectId, RefObjectType, RefObjectId, EntryName, AllowOverride, IntParam1) VALUES (7210002, 'WORKGROUP', 1, 'RecyclePurgeDays', 1, 30);",
                 "DELETE FROM T_Config WHERE ObjectId = 7210003;",
                 "INSERT INTO T_Config(ObjectId, RefObjectType, RefObjectId, EntryName, AllowOverride, IntParam1) VALUES (7210003, 'WORKGROUP', 1, 'AllowDownload', 1, 1);",
             }, lines);
