@@ -173,7 +173,9 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
             {
                 throw new LoginFailedException("authenticator does not support password login");
             }
-            var subjectExtSourceDto = new SubjectExtSourceDTO { ExtSource = RequestedExtSource, SubjectRef = Username };
+            // The user's external source as stored (its ExtRef is what e.g. LDAP binds as); as typed when there is none.
+            SubjectExtSource stored = string.IsNullOrEmpty(Username) ? null : _bsMgr.UserManager.GetSubjectExtSourceBySubjectRef(null, Username, RequestedExtSource);
+            var subjectExtSourceDto = stored != null ? (SubjectExtSourceDTO)stored.GetDto() : new SubjectExtSourceDTO { ExtSource = RequestedExtSource, SubjectRef = Username };
             if (!passwordLogin.Login(subjectExtSourceDto, _password, UserArg1, UserArg2, out ExternalSession))
             {
                 throw new LoginFailedException("password refused");
