@@ -1,8 +1,12 @@
 // Stand-in for Microsoft.Office.Interop.Excel (Excel COM interop): Application, Workbooks, Workbook
-// and the enumerations MSExcelConverter uses. A workbook stands for its file; SaveAs hands the
-// conversion on to LibreOffice headless.
+// and the enumerations MSExcelConverter uses. Like Excel's COM server process, a LibreOffice process
+// (soffice.bin) runs from the Application's creation to Quit. A workbook stands for its file; SaveAs
+// hands the conversion on to that process (the other Excel XML formats are an .xlsx under another
+// content type, through DocumentFormat.OpenXml).
 using System;
 using System.IO;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Excel
@@ -33,9 +37,12 @@ namespace Microsoft.Office.Interop.Excel
 
     public class Application
     {
+        private readonly LibreOfficeServer _office;
+
         public Application()
         {
-            Workbooks = new Workbooks();
+            _office = new LibreOfficeServer();
+            Workbooks = new Workbooks(_office);
         }
 
         public bool DisplayAlerts { get; set; }
@@ -46,14 +53,22 @@ namespace Microsoft.Office.Interop.Excel
         public MsoAutomationSecurity AutomationSecurity { get; set; }
         public Workbooks Workbooks { get; }
 
-        /// <summary>No process stays behind a workbook, so there is nothing left to end.</summary>
+        /// <summary>Ends the LibreOffice process.</summary>
         public void Quit()
         {
+            _office.Quit();
         }
     }
 
     public class Workbooks
     {
+        private readonly LibreOfficeServer _office;
+
+        internal Workbooks(LibreOfficeServer office)
+        {
+            _office = office;
+        }
+
         /// <summary>
         /// Opens Filename. Passwords are not supported: an encrypted workbook fails in SaveAs, as it
         /// does in Excel when the given password is wrong. The other options only steer Excel.
@@ -66,17 +81,19 @@ namespace Microsoft.Office.Interop.Excel
             {
                 throw new FileNotFoundException("Workbook not found.", Filename);
             }
-            return new Workbook(Filename);
+            return new Workbook(Filename, _office);
         }
     }
 
     public class Workbook
     {
+        private readonly LibreOfficeServer _office;
         private string _path;
 
-        internal Workbook(string path)
+        internal Workbook(string path, LibreOfficeServer office)
         {
             _path = path;
+            _office = office;
         }
 
         /// <summary>
@@ -88,8 +105,27 @@ namespace Microsoft.Office.Interop.Excel
             object AddToMru, object TextCodepage, object TextVisualLayout, object Local)
         {
             var target = (string)Filename;
-            ExternalTools.ConvertWithLibreOffice(_path, target,
-                Path.GetExtension(target).TrimStart('.') + ":" + ExportFilter((XlFileFormat)FileFormat));
+            var format = (XlFileFormat)FileFormat;
+            var type = XmlDocumentType(format);
+            if (type == null)
+            {
+                _office.Convert(_path, target, "spreadsheet", UnoconvFormat(format));
+            }
+            else
+            {
+                if (IsPackage(_path))
+                {
+                    File.Copy(_path, target, true);
+                }
+                else
+                {
+                    _office.Convert(_path, target, "spreadsheet", "xlsx");
+                }
+                using (var package = SpreadsheetDocument.Open(target, true))
+                {
+                    package.ChangeDocumentType(type.Value);
+                }
+            }
             _path = target;
         }
 
@@ -104,18 +140,38 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        private static string ExportFilter(XlFileFormat format)
+        /// <summary>unoconv's name of the spreadsheet format LibreOffice writes for format.</summary>
+        private static string UnoconvFormat(XlFileFormat format)
         {
             switch (format)
             {
-                case XlFileFormat.xlOpenXMLWorkbook: return "Calc MS Excel 2007 XML";
-                case XlFileFormat.xlOpenXMLWorkbookMacroEnabled: return "Calc MS Excel 2007 VBA XML";
-                case XlFileFormat.xlOpenXMLTemplate:
-                case XlFileFormat.xlOpenXMLTemplateMacroEnabled: return "Calc MS Excel 2007 XML Template";
-                case XlFileFormat.xlExcel8: return "MS Excel 97";
-                case XlFileFormat.xlTemplate: return "MS Excel 97 Vorlage/Template";
+                case XlFileFormat.xlOpenXMLWorkbook: return "xlsx";
+                case XlFileFormat.xlExcel8: return "xls";
+                case XlFileFormat.xlTemplate: return "xlt";
                 default: throw new NotSupportedException("LibreOffice has no export filter for " + format + ".");
             }
+        }
+
+        /// <summary>The package type of the Excel XML formats other than the plain workbook, else null.</summary>
+        private static SpreadsheetDocumentType? XmlDocumentType(XlFileFormat format)
+        {
+            switch (format)
+            {
+                case XlFileFormat.xlOpenXMLWorkbookMacroEnabled: return SpreadsheetDocumentType.MacroEnabledWorkbook;
+                case XlFileFormat.xlOpenXMLTemplate: return SpreadsheetDocumentType.Template;
+                case XlFileFormat.xlOpenXMLTemplateMacroEnabled: return SpreadsheetDocumentType.MacroEnabledTemplate;
+                default: return null;
+            }
+        }
+
+        private static bool IsPackage(string path)
+        {
+            var head = new byte[2];
+            using (var stream = File.OpenRead(path))
+            {
+                if (stream.Read(head, 0, 2) < 2) return false;
+            }
+            return head[0] == 'P' && head[1] == 'K';
         }
     }
 }

@@ -1,5 +1,7 @@
 // Stand-in for Microsoft.Office.Interop.PowerPoint.Application, Presentations and the enumerations
-// PowerPointConverter uses (PowerPoint COM interop).
+// PowerPointConverter uses (PowerPoint COM interop). Like PowerPoint's COM server process, a
+// LibreOffice process (soffice.bin) runs from the Application's creation to Quit, and the
+// presentations are converted through it.
 using System.IO;
 using Microsoft.Office.Core;
 
@@ -23,9 +25,12 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public class Application
     {
+        private readonly LibreOfficeServer _office;
+
         public Application()
         {
-            Presentations = new Presentations();
+            _office = new LibreOfficeServer();
+            Presentations = new Presentations(_office);
         }
 
         public PpAlertLevel DisplayAlerts { get; set; }
@@ -33,14 +38,22 @@ namespace Microsoft.Office.Interop.PowerPoint
         public MsoAutomationSecurity AutomationSecurity { get; set; }
         public Presentations Presentations { get; }
 
-        /// <summary>No process stays behind a presentation, so there is nothing left to end.</summary>
+        /// <summary>Ends the LibreOffice process.</summary>
         public void Quit()
         {
+            _office.Quit();
         }
     }
 
     public class Presentations
     {
+        private readonly LibreOfficeServer _office;
+
+        internal Presentations(LibreOfficeServer office)
+        {
+            _office = office;
+        }
+
         /// <summary>Opens FileName (read only in any case; the window options do not apply).</summary>
         public Presentation Open(string FileName, MsoTriState ReadOnly, MsoTriState Untitled, MsoTriState WithWindow)
         {
@@ -48,7 +61,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             {
                 throw new FileNotFoundException("Presentation not found.", FileName);
             }
-            return new Presentation(FileName);
+            return new Presentation(FileName, _office);
         }
     }
 }

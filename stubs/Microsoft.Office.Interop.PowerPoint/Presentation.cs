@@ -1,6 +1,7 @@
 // Stand-in for Microsoft.Office.Interop.PowerPoint.Presentation, PageSetup and Slides (PowerPoint COM
 // interop). The slides, their shapes and notes are read once from the .pptx (a .ppt is converted to
-// .pptx by LibreOffice first); Export renders the slides through LibreOffice (PDF) and pdftoppm.
+// .pptx by the application's LibreOffice process first); Export renders the slides through that
+// process (PDF) and pdftoppm.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,10 +20,12 @@ namespace Microsoft.Office.Interop.PowerPoint
         private const float EmuPerPoint = 12700f;
 
         private readonly string _path;
+        private readonly LibreOfficeServer _office;
 
-        internal Presentation(string path)
+        internal Presentation(string path, LibreOfficeServer office)
         {
             _path = path;
+            _office = office;
             var workDir = Path.Combine(Path.GetTempPath(), "ppt-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(workDir);
             try
@@ -31,7 +34,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                 if (!IsPackage(path))
                 {
                     pptx = Path.Combine(workDir, "presentation.pptx");
-                    ExternalTools.ConvertWithLibreOffice(path, pptx, "pptx:Impress MS PowerPoint 2007 XML");
+                    office.Convert(path, pptx, "presentation", "pptx");
                 }
                 using (var package = PresentationDocument.Open(pptx, false))
                 {
@@ -80,7 +83,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             try
             {
                 var pdf = System.IO.Path.Combine(workDir, "slides.pdf");
-                ExternalTools.ConvertWithLibreOffice(_path, pdf, "pdf:impress_pdf_Export");
+                _office.Convert(_path, pdf, "presentation", "pdf");
                 ExternalTools.Run("pdftoppm", $"{device} -scale-to-x {ScaleWidth} -scale-to-y {ScaleHeight} \"{pdf}\" \"{System.IO.Path.Combine(workDir, "page")}\"");
 
                 // pdftoppm numbers its pages from 1 (zero-padded), in slide order.

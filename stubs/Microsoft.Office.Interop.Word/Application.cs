@@ -1,5 +1,7 @@
 // Stand-in for Microsoft.Office.Interop.Word.Application / _Application (Word COM interop): the
-// application settings the converter sets, and the Documents collection that opens files.
+// application settings the converter sets, and the Documents collection that opens files. Like Word's
+// COM server process, a LibreOffice process (soffice.bin) runs from its creation to Quit, and the
+// documents are converted through it.
 using System;
 using Microsoft.Office.Core;
 
@@ -12,9 +14,12 @@ namespace Microsoft.Office.Interop.Word
 
     public class Application : _Application
     {
+        private readonly LibreOfficeServer _office;
+
         public Application()
         {
-            Documents = new Documents();
+            _office = new LibreOfficeServer();
+            Documents = new Documents(_office);
         }
 
         public WdAlertLevel DisplayAlerts { get; set; }
@@ -40,10 +45,20 @@ namespace Microsoft.Office.Interop.Word
             throw new NotSupportedException("Comparing documents is not supported by the Word stand-in.");
         }
 
-        /// <summary>Closes the documents still open; with SaveChanges true they are saved first.</summary>
+        /// <summary>
+        /// Closes the documents still open (with SaveChanges true they are saved first) and ends the
+        /// LibreOffice process.
+        /// </summary>
         public void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
         {
-            Documents.CloseAll(SaveChanges is bool save && save);
+            try
+            {
+                Documents.CloseAll(SaveChanges is bool save && save);
+            }
+            finally
+            {
+                _office.Quit();
+            }
         }
     }
 }

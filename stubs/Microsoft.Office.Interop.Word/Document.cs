@@ -1,7 +1,8 @@
 // Stand-in for Microsoft.Office.Interop.Word.Document / _Document (Word COM interop). The document is
 // worked on as a .docx copy in a folder of its own: structure (bookmarks, fields, protection, hidden
-// text) through DocumentFormat.OpenXml, and SaveAs/Save through LibreOffice headless, which converts
-// the copy into the asked format.
+// text) through DocumentFormat.OpenXml, and SaveAs/Save through the application's LibreOffice process,
+// which converts the copy into the asked format (the other Word XML formats are the copy under
+// another content type).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -68,7 +69,7 @@ namespace Microsoft.Office.Interop.Word
                 }
                 else
                 {
-                    ExternalTools.ConvertWithLibreOffice(path, document._workingCopy, "docx:MS Word 2007 XML");
+                    owner.Office.Convert(path, document._workingCopy, "document", "docx7");
                 }
                 // Fails here for a file that is no Word document (or is encrypted).
                 document.Read(package => package.MainDocumentPart.Document.Body);
@@ -166,9 +167,17 @@ namespace Microsoft.Office.Interop.Word
             {
                 File.Copy(_workingCopy, target, true);
             }
+            else if (XmlDocumentType(format) is WordprocessingDocumentType type)
+            {
+                File.Copy(_workingCopy, target, true);
+                using (var package = WordprocessingDocument.Open(target, true))
+                {
+                    package.ChangeDocumentType(type);
+                }
+            }
             else
             {
-                ExternalTools.ConvertWithLibreOffice(_workingCopy, target, Extension(target) + ":" + ExportFilter(format));
+                _owner.Office.Convert(_workingCopy, target, "document", UnoconvFormat(format));
             }
             _path = target;
         }
@@ -186,7 +195,8 @@ namespace Microsoft.Office.Interop.Word
             }
             else
             {
-                ExternalTools.ConvertWithLibreOffice(_workingCopy, _path, Extension(_path));
+                // unoconv names its formats after their extensions (doc, rtf, odt, html ...).
+                _owner.Office.Convert(_workingCopy, _path, "document", Extension(_path).ToLowerInvariant());
             }
         }
 
@@ -401,20 +411,30 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
-        private static string ExportFilter(WdSaveFormat format)
+        /// <summary>unoconv's name of the document format LibreOffice writes for format.</summary>
+        private static string UnoconvFormat(WdSaveFormat format)
         {
             switch (format)
             {
-                case WdSaveFormat.wdFormatDocument: return "MS Word 97";
-                case WdSaveFormat.wdFormatTemplate: return "MS Word 97 Vorlage";
-                case WdSaveFormat.wdFormatRTF: return "Rich Text Format";
-                case WdSaveFormat.wdFormatFilteredHTML: return "HTML (StarWriter)";
-                case WdSaveFormat.wdFormatXML: return "MS Word 2003 XML";
-                case WdSaveFormat.wdFormatXMLDocumentMacroEnabled: return "MS Word 2007 XML VBA";
-                case WdSaveFormat.wdFormatXMLTemplate:
-                case WdSaveFormat.wdFormatXMLTemplateMacroEnabled: return "MS Word 2007 XML Template";
-                case WdSaveFormat.wdFormatPDF: return "writer_pdf_Export";
+                case WdSaveFormat.wdFormatDocument: return "doc";
+                case WdSaveFormat.wdFormatRTF: return "rtf";
+                case WdSaveFormat.wdFormatFilteredHTML: return "html";
+                case WdSaveFormat.wdFormatXML: return "ooxml";
+                case WdSaveFormat.wdFormatPDF: return "pdf";
+                // unoconv knows no Word 97 template format.
                 default: throw new NotSupportedException("Save format " + format + " is not supported.");
+            }
+        }
+
+        /// <summary>The package type of the Word XML formats other than the plain document, else null.</summary>
+        private static WordprocessingDocumentType? XmlDocumentType(WdSaveFormat format)
+        {
+            switch (format)
+            {
+                case WdSaveFormat.wdFormatXMLDocumentMacroEnabled: return WordprocessingDocumentType.MacroEnabledDocument;
+                case WdSaveFormat.wdFormatXMLTemplate: return WordprocessingDocumentType.Template;
+                case WdSaveFormat.wdFormatXMLTemplateMacroEnabled: return WordprocessingDocumentType.MacroEnabledTemplate;
+                default: return null;
             }
         }
 

@@ -1,12 +1,21 @@
 // Stand-in for Microsoft.Office.Interop.Word.Documents (Word COM interop): opens a file, or adds a
 // blank document, as a Document worked on through a .docx copy.
 using System.Collections.Generic;
+using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Word
 {
     public class Documents
     {
         private readonly List<Document> _open = new List<Document>();
+
+        internal Documents(LibreOfficeServer office)
+        {
+            Office = office;
+        }
+
+        /// <summary>The application's LibreOffice process, which the documents are converted through.</summary>
+        internal LibreOfficeServer Office { get; }
 
         /// <summary>
         /// Opens FileName. Passwords are not supported: an encrypted file fails to open, as it does
