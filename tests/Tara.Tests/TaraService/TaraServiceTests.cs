@@ -39,7 +39,7 @@ namespace Tara.Tests.TaraService
             File.WriteAllText(_dir + "/Config/Resources/FileFormats.xml",
                 "<fileFormats><fileConversions>" +
                 "<adapter class='Selnomex.Tara.OfficeServiceCore.FileConversion.MSWordConverter, Selnomex.Tara.OfficeServiceCore'>" +
-                "<conversion type='MSWord.Prepare' /><customProperties><oleServer exeName='soffice' conversionTimeout='300' /></customProperties>" +
+                "<conversion type='MSWord.Prepare' /><customProperties><oleServer exeName='soffice.bin' conversionTimeout='300' /></customProperties>" +
                 "</adapter></fileConversions></fileFormats>");
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
