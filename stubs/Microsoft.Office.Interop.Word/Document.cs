@@ -195,8 +195,10 @@ namespace Microsoft.Office.Interop.Word
             }
             else
             {
-                // unoconv names its formats after their extensions (doc, rtf, odt, html ...).
-                _owner.Office.Convert(_workingCopy, _path, "document", Extension(_path).ToLowerInvariant());
+                // unoconv names its formats after their extensions (doc, rtf, odt, html ...); a .dot is
+                // written in the Word 97 format, as SaveAs writes it.
+                var extension = Extension(_path).ToLowerInvariant();
+                _owner.Office.Convert(_workingCopy, _path, "document", extension == "dot" ? "doc" : extension);
             }
         }
 
@@ -416,12 +418,14 @@ namespace Microsoft.Office.Interop.Word
         {
             switch (format)
             {
-                case WdSaveFormat.wdFormatDocument: return "doc";
+                // A Word 97 template is written in the Word 97 binary format: unoconv has no template
+                // variant of it.
+                case WdSaveFormat.wdFormatDocument:
+                case WdSaveFormat.wdFormatTemplate: return "doc";
                 case WdSaveFormat.wdFormatRTF: return "rtf";
                 case WdSaveFormat.wdFormatFilteredHTML: return "html";
                 case WdSaveFormat.wdFormatXML: return "ooxml";
                 case WdSaveFormat.wdFormatPDF: return "pdf";
-                // unoconv knows no Word 97 template format.
                 default: throw new NotSupportedException("Save format " + format + " is not supported.");
             }
         }
