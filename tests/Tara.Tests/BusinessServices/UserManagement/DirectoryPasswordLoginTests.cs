@@ -7,6 +7,7 @@ using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.SystemConnectorCommon.Interfaces;
 using Tara.Tests.BusinessServices.Database;
+using Tara.Tests.Connectors.LdapDirectory;
 using Xunit;
 
 namespace Tara.Tests.BusinessServices.UserManagement
@@ -39,13 +40,7 @@ namespace Tara.Tests.BusinessServices.UserManagement
 
         private void Slapd(string argument)
         {
-            var start = new ProcessStartInfo("bash", "\"" + RuntimeBSManager.RuntimeDir + "/ldap/start.sh\" " + argument) { UseShellExecute = false };
-            start.EnvironmentVariables["TARA_LDAP_DIR"] = _folder;
-            using (Process process = Process.Start(start))
-            {
-                process.WaitForExit();
-                Assert.Equal(0, process.ExitCode);
-            }
+            DirectoryConnectorOnSlapdTests.Slapd(_folder, argument);
         }
 
         [Fact]

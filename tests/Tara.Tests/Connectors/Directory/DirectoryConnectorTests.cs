@@ -92,8 +92,14 @@ namespace Tara.Tests.Connectors.LdapDirectory
 
         private void Slapd(string argument)
         {
+            Slapd(_folder, argument);
+        }
+
+        /// <summary>Runs runtime/ldap/start.sh with its folder (a port starts the server, "stop" stops it).</summary>
+        internal static void Slapd(string folder, string argument)
+        {
             var start = new ProcessStartInfo("bash", "\"" + DirectoryConnectorTests.RuntimeDir + "/ldap/start.sh\" " + argument) { UseShellExecute = false };
-            start.EnvironmentVariables["TARA_LDAP_DIR"] = _folder;
+            start.EnvironmentVariables["TARA_LDAP_DIR"] = folder;
             using (Process process = Process.Start(start))
             {
                 process.WaitForExit();
