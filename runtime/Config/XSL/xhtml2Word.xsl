@@ -3,8 +3,9 @@
      documents from server version 4.2.0 on; also loaded by TaraExcelReportManager). Input: the combined
      reconcile document: summary/summaryInfo[@title, @description, @startDate, @endDate, @status],
      comments/paragraph[@FormattedTextPara, @originalText] holding
-     thread/comment elements (@SubjectId, @CreateDate, @Status, @CommentText, and an xmldiff child with the
-     rendered change, whose span class xdf-ins / xdf-del marks inserted and deleted text), subjects/subject.
+     thread/comment elements (@SubjectId, @CreateDate, @Status, @CommentText, @ReconcileText, @ReconcileSubjectId,
+     and an xmldiff child with the rendered change, whose span class xdf-ins / xdf-del marks inserted and deleted
+     text), subjects/subject and the reconcilers reconcileSubjects/reconcileSubject[@ObjectId, @FullName].
      Output: markup/w:body with the report's paragraphs and table; the report template (ReconcileReportAsDocx.xsl)
      reads it through its markUpFilename parameter. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform"
@@ -67,6 +68,24 @@
     <xsl:call-template name="line">
       <xsl:with-param name="text"><xsl:call-template name="untag"><xsl:with-param name="s" select="@CommentText" /></xsl:call-template></xsl:with-param>
     </xsl:call-template>
+    <!-- The reconciliation follows the comment text: who reconciled and the reconcile text. An open comment's
+         reconciler is only its last editor, so it is named only once the comment has a reconcile text or is
+         no longer open. -->
+    <xsl:variable name="reconcileSubjectId" select="@ReconcileSubjectId" />
+    <xsl:variable name="reconciler" select="/reconcile/reconcileSubjects/reconcileSubject[@ObjectId = $reconcileSubjectId]/@FullName" />
+    <xsl:if test="normalize-space(@ReconcileText) or ($reconciler and @Status != 'O')">
+      <w:p>
+        <xsl:if test="$reconciler">
+          <w:r><w:t xml:space="preserve">Reconciled by </w:t></w:r>
+          <w:r><w:rPr><w:b /></w:rPr><w:t><xsl:value-of select="$reconciler" /></w:t></w:r>
+        </xsl:if>
+        <xsl:if test="normalize-space(@ReconcileText)">
+          <w:r>
+            <w:t xml:space="preserve"><xsl:if test="$reconciler">: </xsl:if><xsl:call-template name="untag"><xsl:with-param name="s" select="@ReconcileText" /></xsl:call-template></w:t>
+          </w:r>
+        </xsl:if>
+      </w:p>
+    </xsl:if>
   </xsl:template>
 
   <!-- The rendered change as runs: inserted text underlined, deleted text struck through. -->
