@@ -113,7 +113,7 @@ namespace Microsoft.Office.Interop.Excel
             }
             else
             {
-                if (IsPackage(_path))
+                if (ExternalTools.IsPackage(_path))
                 {
                     File.Copy(_path, target, true);
                 }
@@ -162,16 +162,6 @@ namespace Microsoft.Office.Interop.Excel
                 case XlFileFormat.xlOpenXMLTemplateMacroEnabled: return SpreadsheetDocumentType.MacroEnabledTemplate;
                 default: return null;
             }
-        }
-
-        private static bool IsPackage(string path)
-        {
-            var head = new byte[2];
-            using (var stream = File.OpenRead(path))
-            {
-                if (stream.Read(head, 0, 2) < 2) return false;
-            }
-            return head[0] == 'P' && head[1] == 'K';
         }
     }
 }

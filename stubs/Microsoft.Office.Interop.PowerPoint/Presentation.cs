@@ -31,7 +31,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             try
             {
                 var pptx = path;
-                if (!IsPackage(path))
+                if (!ExternalTools.IsPackage(path))
                 {
                     pptx = Path.Combine(workDir, "presentation.pptx");
                     office.Convert(path, pptx, "presentation", "pptx");
@@ -109,16 +109,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         /// <summary>Nothing stays open behind the presentation.</summary>
         public void Close()
         {
-        }
-
-        private static bool IsPackage(string path)
-        {
-            var head = new byte[2];
-            using (var stream = File.OpenRead(path))
-            {
-                if (stream.Read(head, 0, 2) < 2) return false;
-            }
-            return head[0] == 'P' && head[1] == 'K';
         }
     }
 

@@ -24,16 +24,14 @@ namespace Tara.Tests.ConfigurationMigrationTool
     {
         private static readonly string ToolDir = System.IO.Path.Combine(RuntimeBSManager.RuntimeDir, "../014_SelleTraConfigurationMigrationTo/bin/Debug");
 
+        private static readonly Action<string, Color> Log = (text, color) => { };
+
         private readonly MigrationManager _manager = new MigrationManager();
         private readonly MigrationSettings _settings;
 
         public UpgradeRuntimeTests()
         {
             _settings = _manager.CreateMigrationSettings(_manager.GetMigrationSettingsXml("MigrationSettings.xml", ToolDir, Log));
-        }
-
-        private static void Log(string text, Color color)
-        {
         }
 
         /// <summary>Start (config files, database type and connection, installed version), then Upgrade from that version to itself.</summary>
