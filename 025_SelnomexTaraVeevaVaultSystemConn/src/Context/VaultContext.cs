@@ -69,7 +69,19 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
             _vaultUiSettings = server.VaultUISettings;
             if (setuserid)
             {
-                User user = RetrieveUser("me");
+                User user = null;
+                try
+                {
+                    user = RetrieveUser("me");
+                }
+                catch (VeevaResponseException vre)
+                {
+                    // Vault refused the session (e.g. INVALID_SESSION_ID); kept as the password sign-in keeps its error
+                    _errorType = vre.VeevaErrorType;
+                    _errorMessage = vre.VeevaErrorMessage;
+                    _errorMethod = MethodBase.GetCurrentMethod().DeclaringType.ToString();
+                }
+
                 if (user != null && user.active && string.Equals(user.username, username,
                                               StringComparison.InvariantCultureIgnoreCase) &&
                                           user.vaultmembership.Contains(vaultid))
