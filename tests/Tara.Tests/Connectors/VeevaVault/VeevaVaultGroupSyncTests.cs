@@ -15,11 +15,10 @@ namespace Tara.Tests.Connectors.VeevaVault
     public class VeevaVaultGroupSyncTests
     {
         /// <summary>
-        /// A sync without a Vault session signs in as the domain admin; the Basic policy leaves out
-        /// the SSO user (carol, 63) and Vault leaves out the inactive one (dave, 64).
+        /// Runs <paramref name="test"/> on a connector whose VeevaVaultLogin.xml names one vault, QV (ext source
+        /// VeevaVault:QV), with <paramref name="serverSettings"/>, served by the Vault stand-in on a free port.
         /// </summary>
-        [Fact]
-        public void GroupSyncReadsVaultUsersAndGroupsThroughTheDomainAdmin()
+        internal static void WithVault(string serverSettings, Action<VeevaVaultSystemConnector, int> test)
         {
             string dir = Path.Combine(Path.GetTempPath(), "tara-vault-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -27,12 +26,9 @@ namespace Tara.Tests.Connectors.VeevaVault
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            string key = (string)typeof(VeevaVaultSystemConnector).GetField("DomainAdminPasswordKey", BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue();
             File.WriteAllText(Path.Combine(dir, "VeevaVaultLogin.xml"), @"<VeevaVaultServerList><Servers><VeevaVaultServer>
   <Name>QV</Name><VaultDNS>http://127.0.0.1:" + port + @"</VaultDNS><Version>v18.3</Version><DisplayName>Quality Vault</DisplayName>
-  <MapUsersSecurityPolicy>Basic</MapUsersSecurityPolicy>
-  <DomainAdmin><UserName>alice@vault.local</UserName><Password>" + Utils.SymEncrypt("alice-pw", key) + @"</Password></DomainAdmin>
-  <VaultUISettings><MappedWorkgroup>Quality Vault</MappedWorkgroup></VaultUISettings><DefaultRole>Reviewer</DefaultRole>
+  <VaultUISettings><MappedWorkgroup>Quality Vault</MappedWorkgroup></VaultUISettings>" + serverSettings + @"
 </VeevaVaultServer></Servers></VeevaVaultServerList>");
             FieldInfo servers = typeof(VeevaVaultSystemConnector).GetField("_servers", BindingFlags.NonPublic | BindingFlags.Static);
             servers.SetValue(null, null);
@@ -49,18 +45,7 @@ namespace Tara.Tests.Connectors.VeevaVault
                     }
                     var connector = new VeevaVaultSystemConnector();
                     connector.Init(null, dir);
-                    const string extSource = "VeevaVault:QV";
-
-                    var users = connector.FindExternalUsers(null, extSource, null, "*@vault.local", null, false);
-                    Assert.Equal(new[] { "61", "62" }, users.Select(u => u.ExtRef).OrderBy(r => r));
-                    Assert.Equal("bob@vault.local", users.Single(u => u.ExtRef == "62").SubjectRef);
-                    Assert.Equal("carol@vault.local", connector.GetExternalUser(null, extSource, "63").MailAddress);
-
-                    Assert.Equal(new[] { "701", "703" }, connector.FindExternalGroups(null, extSource, "*Reviewers").Select(g => g.WorkgroupExtRef).OrderBy(r => r));
-                    Assert.Equal("Tara Reviewers", connector.GetExternalGroupFromExtRef(null, extSource, "701").Name);
-                    Assert.Null(connector.GetExternalGroupFromExtRef(null, extSource, "799"));
-                    Assert.Equal(new[] { "62" }, connector.GetExternalGroupMembers(null, extSource, "701").Select(m => m.ExtRef));
-                    Assert.Equal("Reviewer", connector.GetDefaultWorkgroupRole(null, extSource));
+                    test(connector, port);
                 }
                 finally
                 {
@@ -69,6 +54,32 @@ namespace Tara.Tests.Connectors.VeevaVault
                     Directory.Delete(dir, true);
                 }
             }
+        }
+
+        /// <summary>
+        /// A sync without a Vault session signs in as the domain admin; the Basic policy leaves out
+        /// the SSO user (carol, 63) and Vault leaves out the inactive one (dave, 64).
+        /// </summary>
+        [Fact]
+        public void GroupSyncReadsVaultUsersAndGroupsThroughTheDomainAdmin()
+        {
+            string key = (string)typeof(VeevaVaultSystemConnector).GetField("DomainAdminPasswordKey", BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue();
+            WithVault(@"<MapUsersSecurityPolicy>Basic</MapUsersSecurityPolicy>
+  <DomainAdmin><UserName>alice@vault.local</UserName><Password>" + Utils.SymEncrypt("alice-pw", key) + @"</Password></DomainAdmin><DefaultRole>Reviewer</DefaultRole>", (connector, port) =>
+            {
+                const string extSource = "VeevaVault:QV";
+
+                var users = connector.FindExternalUsers(null, extSource, null, "*@vault.local", null, false);
+                Assert.Equal(new[] { "61", "62" }, users.Select(u => u.ExtRef).OrderBy(r => r));
+                Assert.Equal("bob@vault.local", users.Single(u => u.ExtRef == "62").SubjectRef);
+                Assert.Equal("carol@vault.local", connector.GetExternalUser(null, extSource, "63").MailAddress);
+
+                Assert.Equal(new[] { "701", "703" }, connector.FindExternalGroups(null, extSource, "*Reviewers").Select(g => g.WorkgroupExtRef).OrderBy(r => r));
+                Assert.Equal("Tara Reviewers", connector.GetExternalGroupFromExtRef(null, extSource, "701").Name);
+                Assert.Null(connector.GetExternalGroupFromExtRef(null, extSource, "799"));
+                Assert.Equal(new[] { "62" }, connector.GetExternalGroupMembers(null, extSource, "701").Select(m => m.ExtRef));
+                Assert.Equal("Reviewer", connector.GetDefaultWorkgroupRole(null, extSource));
+            });
         }
     }
 }
