@@ -3,7 +3,7 @@
     <asp:Literal ID="lit_SubteamNote" runat="server" />
     <asp:Label ID="lbl_SubteamName" runat="server" />
     <asp:Label ID="lbl_SubteamMembers" runat="server" />
-    <asp:HyperLink ID="lnk_AddAdditionalSubteam" runat="server" />
+    <asp:HyperLink ID="lnk_AddAdditionalSubteam" runat="server" Text="Add another subteam" />
     <asp:Literal ID="lit_ParticipantsAllSubteams" runat="server" />
     <asp:DataGrid ID="grd_Participants" runat="server" AutoGenerateColumns="False"><Columns><asp:BoundColumn DataField="FullName" /><asp:BoundColumn DataField="MailAddress" /><asp:BoundColumn DataField="Capacity" /></Columns></asp:DataGrid>
     <asp:HiddenField ID="hdnSubteamUnique" runat="server" />

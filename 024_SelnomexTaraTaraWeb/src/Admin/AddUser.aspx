@@ -9,7 +9,7 @@
         <asp:DropDownList ID="cbo_LoginSource" runat="server" OnSelectedIndexChanged="cbo_LoginSource_SelectedIndexChanged" AutoPostBack="True" />
     </td></tr></table>
     <asp:Label ID="lb_Search" runat="server" />
-    <asp:Label ID="Label3" runat="server" />
+    <asp:Label ID="Label3" runat="server" Text="Name or email address:" />
     <asp:TextBox ID="txt_Searchtext" runat="server" />
     <asp:Button ID="cmd_FindByEmailAddress" runat="server" Text="Find By Email Address" OnClick="cmd_FindByEmailAddress_Click" />
     <asp:CheckBox ID="chk_ShowInactive" runat="server" Text="Show Inactive" />
@@ -23,7 +23,7 @@
         </asp:GridView>
     </div>
     <asp:Label ID="lbl_Message" runat="server" />
-    <asp:Literal ID="lit_SearchInstructions" runat="server" />
+    <asp:Literal ID="lit_SearchInstructions" runat="server" Text="Search user by entering few characters of first name, last name or email address." />
     <li id="li_adduser" runat="server">
         <asp:LinkButton ID="cmd_AddUser" runat="server" Text="Add User" OnClick="cmd_AddUser_Click" />
     </li>

@@ -10,11 +10,11 @@
     <asp:Label ID="lblConfigurationSettingsTest" runat="server" />
     <asp:Panel ID="pnConfigurationSettingsTest" runat="server"></asp:Panel>
     <asp:Label ID="lblConfigurationSettingsTestInstruction" runat="server" />
-    <asp:Label ID="lblObjectType" runat="server" />
+    <asp:Label ID="lblObjectType" runat="server" Text="Object type:" />
     <asp:TextBox ID="txtBoxObjectType" runat="server" />
-    <asp:Label ID="lblObjectId" runat="server" />
+    <asp:Label ID="lblObjectId" runat="server" Text="Object id:" />
     <asp:TextBox ID="txtBoxObjectId" runat="server" />
-    <asp:Label ID="lblEntryName" runat="server" />
+    <asp:Label ID="lblEntryName" runat="server" Text="Entry name:" />
     <asp:TextBox ID="txtBoxEntryName" runat="server" />
     <asp:LinkButton ID="btnGo" runat="server" Text="btn Go" OnClick="btnGo_OnClick" />
     <asp:Panel ID="pnResult" runat="server"></asp:Panel>

@@ -9,7 +9,7 @@
     </td></tr></table>
     <asp:Label ID="lbl_AccountLockoutResult" runat="server" />
     <asp:LinkButton ID="lnk_ClearLockout" runat="server" Text="Clear Lockout" OnClick="cmd_ClearLockout_Click" CausesValidation="False" />
-    <asp:Label ID="Label2" runat="server" />
+    <asp:Label ID="Label2" runat="server" Text="Email address:" />
     <asp:TextBox ID="txt_MailAddress" runat="server" />
     <asp:Label ID="lbl_MailAddress" runat="server" />
     <asp:HyperLink ID="lnk_EditExtSourcesSubs" runat="server" Text="Edit Ext Sources Subs" />
@@ -23,7 +23,7 @@
     <asp:Label ID="lbl_SysconCount" runat="server" />
     <asp:HyperLink ID="lnk_EditExtSources" runat="server" Text="Edit Ext Sources" />
     <table><tr id="tr_ExtIdentifier" runat="server"><td>
-        <asp:Label ID="lbl_ExtIdentifier" runat="server" />
+        <asp:Label ID="lbl_ExtIdentifier" runat="server" Text="External identifier:" />
         <asp:TextBox ID="txt_ExtIdentifier" runat="server" />
         <asp:RequiredFieldValidator ID="reqval_ExtIdentifier" runat="server" ControlToValidate="txt_ExtIdentifier" />
     </td></tr></table>
@@ -32,11 +32,11 @@
         <asp:Label ID="lbl_Active" runat="server" />
     </td></tr></table>
     <asp:Label ID="Label4" runat="server" />
-    <asp:Label ID="Label5" runat="server" />
+    <asp:Label ID="Label5" runat="server" Text="Full name:" />
     <asp:TextBox ID="txt_Fullname" runat="server" />
     <asp:Label ID="lbl_FullName" runat="server" />
     <table><tr id="tr_HomeWorkgroup" runat="server"><td></td></tr></table>
-    <asp:Label ID="Label13" runat="server" />
+    <asp:Label ID="Label13" runat="server" Text="Home workgroup:" />
     <asp:DropDownList ID="cbo_HomeWorkgroups" runat="server" OnSelectedIndexChanged="cbo_HomeWorkgroups_SelectedIndexChanged" AutoPostBack="True" />
     <table><tr id="tr_UserRole" runat="server"><td></td></tr></table>
     <asp:Label ID="Label6" runat="server" />
@@ -47,13 +47,13 @@
     <table><tr id="tr_Workgroup" runat="server"><td></td></tr></table>
     <asp:Label ID="Label7" runat="server" />
     <table><tr id="tr_WorkgroupRole" runat="server"><td>
-        <asp:Label ID="lbl_WorkgroupRole" runat="server" />
+        <asp:Label ID="lbl_WorkgroupRole" runat="server" Text="Workgroup role:" />
     </td></tr></table>
     <asp:DropDownList ID="cbo_DefaultWGRole" runat="server" />
     <asp:CheckBox ID="chk_Monitor2" runat="server" Text="Monitor2" />
     <asp:CheckBox ID="chk_Delegator2" runat="server" Text="Delegator2" />
     <table><tr id="tr_PleaseComposeRole" runat="server"><td></td></tr></table>
-    <asp:Label ID="lblComposeRole" runat="server" />
+    <asp:Label ID="lblComposeRole" runat="server" Text="Compose role:" />
     <asp:DropDownList ID="ddlPleaseComposeRole" runat="server" />
     <table><tr id="tr_Culture" runat="server"><td>
         <asp:DropDownList ID="cbo_Culture" runat="server" />
@@ -61,7 +61,7 @@
     <asp:Label ID="Label12" runat="server" />
     <asp:Label ID="lbl_CultureData" runat="server" />
     <table><tr id="tr_UserType" runat="server"><td>
-        <asp:Label ID="lbl_UserType" runat="server" />
+        <asp:Label ID="lbl_UserType" runat="server" Text="User type:" />
         <asp:DropDownList ID="ddl_UserType" runat="server" />
     </td></tr></table>
     <asp:Label ID="lbl_UserTypeData" runat="server" />
@@ -71,7 +71,7 @@
     <asp:Label ID="Label15" runat="server" />
     <asp:Label ID="lbl_MaximumRoleNote" runat="server" />
     <table><tr id="tr_DescNote" runat="server"><td></td></tr></table>
-    <asp:Label ID="lbl_Note" runat="server" />
+    <asp:Label ID="lbl_Note" runat="server" Text="Notes:" />
     <asp:TextBox ID="txt_Notes" runat="server" />
     <table><tr id="tr_DailyDigest" runat="server"><td>
         <asp:Label ID="lbl_DailyDigest" runat="server" />
@@ -81,11 +81,11 @@
     <table><tr id="tr_OldPassword" runat="server"><td>
         <asp:TextBox ID="txt_OldPassword" runat="server" />
     </td></tr></table>
-    <asp:Label ID="Label9" runat="server" />
+    <asp:Label ID="Label9" runat="server" Text="New password:" />
     <table><tr id="tr_NewPassword1" runat="server"><td>
         <asp:TextBox ID="txt_NewPassword1" runat="server" />
     </td></tr></table>
-    <asp:Label ID="Label10" runat="server" />
+    <asp:Label ID="Label10" runat="server" Text="Confirm new password:" />
     <table><tr id="tr_NewPassword2" runat="server"><td>
         <asp:TextBox ID="txt_NewPassword2" runat="server" />
     </td></tr></table>
@@ -112,7 +112,7 @@
         <asp:LinkButton ID="cmd_Cancel" runat="server" Text="Cancel" OnClick="cmd_Cancel_Click" />
     </li>
     <li id="li_Close" runat="server">
-        <asp:HyperLink ID="cmd_Close" runat="server" Text="Close" />
+        <asp:HyperLink ID="cmd_Close" runat="server" NavigateUrl="javascript:window.close();" Text="Close" />
     </li>
     <li id="li_PermanentDelete" runat="server">
         <asp:LinkButton ID="cmd_PermanentDelete" runat="server" Text="Permanent Delete" OnClick="cmd_PermanentDelete_Click" />

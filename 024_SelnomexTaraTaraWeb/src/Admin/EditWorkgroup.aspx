@@ -19,7 +19,7 @@
     <asp:TextBox ID="txt_WorkgroupName" runat="server" />
     <asp:Button ID="cmd_FindByGroupName" runat="server" Text="Find By Group Name" OnClick="cmd_FindByGroupName_Click" />
     <table><tr id="tr_DescNote" runat="server"><td></td></tr></table>
-    <asp:Label ID="lbl_Note" runat="server" />
+    <asp:Label ID="lbl_Note" runat="server" Text="Notes:" />
     <asp:TextBox ID="txt_Notes" runat="server" />
     <table><tr id="tr_Locked" runat="server"><td>
         <asp:CheckBox ID="chk_Locked" runat="server" Text="Locked" />
@@ -36,7 +36,7 @@
         <asp:Label ID="lbl_UseQueue" runat="server" />
         <asp:CheckBox ID="chk_UseQueue" runat="server" Text="Use Queue" />
     </td></tr></table>
-    <asp:Literal ID="lit_SearchInstructions" runat="server" />
+    <asp:Literal ID="lit_SearchInstructions" runat="server" Text="Search for a group by entering the first few characters of its name." />
     <asp:Label ID="lbl_WillUseQueue" runat="server" />
     <asp:Label ID="lbl_NoHits" runat="server" />
     <div id="div_Groups" runat="server">
@@ -54,7 +54,7 @@
             <ItemTemplate></ItemTemplate>
         </asp:Repeater>
     </div>
-    <asp:Label ID="lbl_NoMembersFound" runat="server" />
+    <asp:Label ID="lbl_NoMembersFound" runat="server" Text="There are no users in this group." />
     <li id="li_Save" runat="server">
         <asp:LinkButton ID="cmd_Save" runat="server" Text="Save" OnClick="cmd_Save_Click" />
     </li>

@@ -14,7 +14,7 @@
     <asp:Label ID="lblAddNewEditMasterLicenseFile" runat="server" />
     <asp:Label ID="lblWorkgroupName" runat="server" />
     <asp:Label ID="lblWorkgroupNameValue" runat="server" />
-    <asp:Label ID="Label1" runat="server" />
+    <asp:Label ID="Label1" runat="server" Text="License file:" />
     <asp:RadioButtonList ID="rblOption" runat="server" OnSelectedIndexChanged="rblOption_OnSelectedIndexChanged" AutoPostBack="True" />
     <asp:Panel ID="pnlFileUpload" runat="server"></asp:Panel>
     <asp:FileUpload ID="fileUpload" runat="server" />

@@ -11,25 +11,25 @@
     <asp:Literal ID="litNavigationBreadcrumb" runat="server" />
     <asp:Label ID="lbl_Success" runat="server" />
     <asp:Label ID="lblError" runat="server" />
-    <asp:Label ID="lbl_CustomerName" runat="server" />
+    <asp:Label ID="lbl_CustomerName" runat="server" Text="Customer name:" />
     <asp:TextBox ID="txt_CustomerName" runat="server" />
     <asp:Label ID="lbl_Workgroup" runat="server" />
     <asp:Literal ID="lit_Workgroup" runat="server" />
     <asp:Label ID="lbl_EndDate" runat="server" />
-    <asp:Label ID="lbl_EndDateExpiryMessage" runat="server" />
-    <asp:Label ID="lbl_Date" runat="server" />
+    <asp:Label ID="lbl_EndDateExpiryMessage" runat="server" Text="The sublicense stays valid until the end of the selected date." />
+    <asp:Label ID="lbl_Date" runat="server" Text="Selected date:" />
     <asp:Literal ID="lit_EndDate" runat="server" />
     <uc:DateTimeSelector ID="ctl_DateTimeSelector" runat="server" />
     <asp:CheckBox ID="chkNoEndDate" runat="server" Text="chk No End Date" OnCheckedChanged="chkNoEndDate_OnCheckedChanged" AutoPostBack="True" />
     <asp:Label ID="lbl_ExpiryPurgePeriod" runat="server" />
-    <asp:Label ID="lbl_ExpiryPurgePeriodToolTip" runat="server" />
+    <asp:Label ID="lbl_ExpiryPurgePeriodToolTip" runat="server" Text="Days after the end date before purging (0 to 365):" />
     <asp:TextBox ID="txt_ExpiryPurgePeriod" runat="server" />
     <asp:CheckBox ID="chk_NoExpiryPurgePeriod" runat="server" Text="No Expiry Purge Period" OnCheckedChanged="chk_NoExpiryPurgePeriod_CheckedChanged" AutoPostBack="True" />
-    <asp:Label ID="lbl_Evaluation" runat="server" />
+    <asp:Label ID="lbl_Evaluation" runat="server" Text="Evaluation:" />
     <asp:DropDownList ID="cbo_Evaluation" runat="server" OnSelectedIndexChanged="cbo_Evaluation_SelectedIndexChanged" AutoPostBack="True" />
     <asp:TextBox ID="txt_CustomEvaluationMessage" runat="server" />
     <asp:Label ID="lbl_Limits" runat="server" />
-    <asp:Label ID="lbl_AvailableExplanation" runat="server" />
+    <asp:Label ID="lbl_AvailableExplanation" runat="server" Text="Available shows the licenses the parent license has not yet assigned." />
     <asp:Label ID="lbl_SelleTra" runat="server" />
     <asp:Label ID="lbl_LicenseType" runat="server" />
     <asp:Literal ID="lit_LicenseType" runat="server" />
@@ -46,7 +46,7 @@
     <asp:Label ID="lbl_TotalAvailable" runat="server" />
     <asp:Literal ID="lit_TotalAvailable" runat="server" />
     <asp:Panel ID="pn_Compose" runat="server"></asp:Panel>
-    <asp:Label ID="lbl_LimitsRule2" runat="server" />
+    <asp:Label ID="lbl_LimitsRule2" runat="server" Text="The number of document initiators cannot exceed the number available." />
     <asp:Label ID="lbl_PleaseCompose" runat="server" />
     <asp:Label ID="lbl_LicenseType2" runat="server" />
     <asp:Label ID="lbl_Named" runat="server" />

@@ -20,7 +20,7 @@
     </asp:DataGrid>
     <asp:Panel ID="pnSublicenseManagementTest" runat="server"></asp:Panel>
     <asp:Label ID="lblSublicenseManagementTestInstruction" runat="server" />
-    <asp:Label ID="lblObjectId" runat="server" />
+    <asp:Label ID="lblObjectId" runat="server" Text="License file id:" />
     <asp:TextBox ID="txtBoxObjectId" runat="server" />
     <asp:LinkButton ID="btnGo" runat="server" Text="btn Go" OnClick="btnGo_OnClick" />
     <asp:Panel ID="pnResult" runat="server"></asp:Panel>

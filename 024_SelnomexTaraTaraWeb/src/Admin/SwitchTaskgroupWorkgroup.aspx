@@ -10,7 +10,7 @@
     <div id="div_HelpText" runat="server"></div>
     <asp:Literal ID="lit_Information" runat="server" />
     <asp:RadioButton ID="rdo_WorkgroupUserIn" runat="server" Text="Workgroup User In" />
-    <asp:Label ID="lbl_ChangeWorkgroup" runat="server" />
+    <asp:Label ID="lbl_ChangeWorkgroup" runat="server" Text="Move the review to this workgroup:" />
     <asp:DropDownList ID="cbo_Workgroup" runat="server" />
     <table><tr id="tr_NewTaskgroup" runat="server"><td>
         <asp:RadioButton ID="rdo_NewTaskgroup" runat="server" Text="New Taskgroup" />

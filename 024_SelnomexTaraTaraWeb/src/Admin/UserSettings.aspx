@@ -3,15 +3,15 @@
     <asp:Label ID="Label1" runat="server" />
     <asp:Label ID="Label2" runat="server" />
     <asp:Literal ID="lit_FullName" runat="server" />
-    <asp:Label ID="lbl_Message" runat="server" />
+    <asp:Label ID="lbl_Message" runat="server" Text="Settings saved." />
     <div id="div_reviewpreference" runat="server"></div>
     <asp:Label ID="Label5" runat="server" />
     <table><tr id="td_AutoRefresh" runat="server"><td>
         <asp:CheckBox ID="chk_AutoRefresh" runat="server" Text="Auto Refresh" OnCheckedChanged="chk_AutoRefresh_CheckedChanged" AutoPostBack="True" />
     </td></tr></table>
-    <asp:Label ID="Label6" runat="server" />
+    <asp:Label ID="Label6" runat="server" Text="Refresh interval:" />
     <asp:TextBox ID="txt_AutoRefreshInterval" runat="server" />
-    <asp:Label ID="LabelInterval" runat="server" />
+    <asp:Label ID="LabelInterval" runat="server" Text="seconds" />
     <asp:Label ID="lbl_RefreshIntervalMsg" runat="server" />
     <table><tr id="td_QuickAccept" runat="server"><td>
         <asp:DropDownList ID="cbo_QuickAccept" runat="server" />
@@ -20,33 +20,33 @@
     <table><tr id="tr_HighlightParagraph" runat="server"><td>
         <asp:CheckBox ID="chk_HighlightParagraph" runat="server" Text="Highlight Paragraph" />
     </td></tr></table>
-    <asp:Label ID="Label9" runat="server" />
+    <asp:Label ID="Label9" runat="server" Text="Comment panel location:" />
     <table><tr id="tr_CommentLocation" runat="server"><td>
         <asp:DropDownList ID="ddl_commentlocation" runat="server" />
     </td></tr></table>
     <asp:Label ID="Label10" runat="server" />
-    <asp:Label ID="lbl_TabletNotice_CommentPanel" runat="server" />
+    <asp:Label ID="lbl_TabletNotice_CommentPanel" runat="server" Text="On a tablet, comments always open in a popup." />
     <table><tr id="tr_DefaultView" runat="server"><td>
         <asp:DropDownList ID="ddl_defaultView" runat="server" />
     </td></tr></table>
-    <asp:Label ID="Label11" runat="server" />
+    <asp:Label ID="Label11" runat="server" Text="Default track changes:" />
     <table><tr id="tr_DefaultTrack" runat="server"><td>
         <asp:DropDownList ID="ddl_defaultTrack" runat="server" />
     </td></tr></table>
-    <asp:Label ID="Label12" runat="server" />
+    <asp:Label ID="Label12" runat="server" Text="Default navigation:" />
     <table><tr id="tr_DefaultNavigation" runat="server"><td>
         <asp:DropDownList ID="ddl_defaultNavigation" runat="server" />
     </td></tr></table>
     <asp:Label ID="Label13" runat="server" />
     <table><tr id="tr_pdfReview" runat="server"><td></td></tr></table>
-    <asp:Label ID="Label14" runat="server" />
+    <asp:Label ID="Label14" runat="server" Text="PDF review:" />
     <asp:DropDownList ID="ddl_AcrobatePlugin" runat="server" />
-    <asp:Label ID="lbl_TabletNotice_PdfViewer" runat="server" />
+    <asp:Label ID="lbl_TabletNotice_PdfViewer" runat="server" Text="On a tablet, PDF documents are always reviewed as images." />
     <table><tr id="tr_inlineEditing" runat="server"><td>
         <asp:DropDownList ID="ddl_InlineEditing" runat="server" />
     </td></tr></table>
     <asp:Label ID="Label7" runat="server" />
-    <asp:Label ID="lbl_TabletNotice_InlineEditing" runat="server" />
+    <asp:Label ID="lbl_TabletNotice_InlineEditing" runat="server" Text="On a tablet, this setting may not take effect." />
     <table><tr id="tr_embedreview" runat="server"><td>
         <asp:RadioButton ID="rdo_EmbedReview" runat="server" Text="Embed Review" />
     </td></tr></table>
@@ -63,6 +63,6 @@
         <asp:LinkButton ID="lnk_Apply" runat="server" Text="Apply" OnClick="lnk_Apply_Click" />
     </li>
     <li id="li_Close" runat="server">
-        <asp:HyperLink ID="cmd_Close" runat="server" Text="Close" />
+        <asp:HyperLink ID="cmd_Close" runat="server" NavigateUrl="javascript:window.close();" Text="Close" />
     </li>
 </asp:Content>

@@ -50,7 +50,7 @@
     <asp:CheckBox ID="chk_CMP_TINYMCE_BUTTON" runat="server" Text="CMP TINYMCE BUTTON" />
     <asp:Literal ID="lit_UserSettings" runat="server" />
     <asp:CheckBox ID="chk_US_CHANGE_OWN_USER_TYPE" runat="server" Text="US CHANGE OWN USER TYPE" />
-    <asp:Literal ID="lit_HelpURL" runat="server" />
+    <asp:Literal ID="lit_HelpURL" runat="server" Text="Help URL:" />
     <asp:TextBox ID="txt_edit_helpUrl" runat="server" />
     <asp:Label ID="lbl_SelectAll" runat="server" />
     <asp:Label ID="lbl_SelectNone" runat="server" />
@@ -69,7 +69,7 @@
         <asp:LinkButton ID="cmd_AddNew" runat="server" Text="Add New" OnClick="cmd_AddNew_Click" />
     </asp:Panel>
     <asp:Label ID="lblAddNewUserType" runat="server" />
-    <asp:Label ID="lbl_EnterUserTypeName" runat="server" />
+    <asp:Label ID="lbl_EnterUserTypeName" runat="server" Text="User type name:" />
     <asp:TextBox ID="txt_New_UserType" runat="server" />
     <li id="li_Add_Save" runat="server">
         <asp:LinkButton ID="cmd_Add_Save" runat="server" Text="Add Save" OnClick="cmd_Add_Save_Click" />

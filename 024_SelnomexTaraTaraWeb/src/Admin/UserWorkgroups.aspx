@@ -19,7 +19,7 @@
         </Columns>
     </asp:DataGrid>
     <asp:LinkButton ID="cmd_Save" runat="server" Text="Save" OnClick="cmd_Save_Click" />
-    <asp:HyperLink ID="lnk_Close" runat="server" Text="Close" />
+    <asp:HyperLink ID="lnk_Close" runat="server" NavigateUrl="javascript:window.close();" Text="Close" />
 </form>
 </body>
 </html>

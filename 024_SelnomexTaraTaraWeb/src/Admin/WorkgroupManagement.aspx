@@ -12,8 +12,8 @@
     <asp:Label ID="Label1" runat="server" />
     <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
     <asp:Literal ID="litBreadcrumbTrail" runat="server" />
-    <asp:Label ID="lbl_Success" runat="server" />
-    <asp:Label ID="lbl_NoAdminPermission" runat="server" />
+    <asp:Label ID="lbl_Success" runat="server" Text="The workgroup has been deleted." />
+    <asp:Label ID="lbl_NoAdminPermission" runat="server" Text="You do not have permission to manage this workgroup." />
     <asp:Label ID="Label2" runat="server" />
     <asp:DataGrid ID="grd_workgroups" runat="server" AutoGenerateColumns="False" DataKeyField="ObjectId">
         <Columns>

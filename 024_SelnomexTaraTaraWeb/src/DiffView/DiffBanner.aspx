@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form id="Form1" runat="server">
-    <asp:HyperLink ID="lnk_Close" runat="server" Text="Close" />
+    <asp:HyperLink ID="lnk_Close" runat="server" NavigateUrl="javascript:top.close();" Text="Close" />
     <asp:Label ID="lbl_Title" runat="server" />
 </form>
 </body>

@@ -9,7 +9,7 @@
     <uc:DistListCtrl ID="ctl_PersonalLists" runat="server" />
     <uc:DistListCtrl ID="ctl_SharedLists" runat="server" />
     <asp:Label ID="Label1" runat="server" />
-    <asp:Label ID="Label2" runat="server" />
+    <asp:Label ID="Label2" runat="server" Text="Workgroup:" />
     <asp:DropDownList ID="cbo_Workgroups" runat="server" OnSelectedIndexChanged="cbo_Workgroups_SelectedIndexChanged" AutoPostBack="True" />
 </form>
 </body>

@@ -37,7 +37,7 @@
     <input type="hidden" id="hdnClosed" runat="server" />
     <input type="hidden" id="hdnOpen" runat="server" />
     <input type="hidden" id="hdnWithdrawn" runat="server" />
-    <asp:LinkButton ID="btnClose" runat="server" />
+    <asp:LinkButton ID="btnClose" runat="server" Text="Close" />
 </form>
 </body>
 </html>

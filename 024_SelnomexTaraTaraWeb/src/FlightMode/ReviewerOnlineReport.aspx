@@ -5,7 +5,7 @@
 <head runat="server"><title id="title" runat="server"></title></head>
 <body>
 <form id="form1" runat="server">
-    <asp:LinkButton ID="btnClose" runat="server" />
+    <asp:LinkButton ID="btnClose" runat="server" Text="Close" />
     <asp:Label ID="lbl_ReportTitle" runat="server" />
     <asp:Label ID="lbl_ReviewTitle" runat="server" />
     <asp:Label ID="lbl_ReportGeneratedFor" runat="server" />

@@ -16,17 +16,17 @@
         <asp:Label ID="lbl_MailAddress" runat="server" />
         <asp:Label ID="Label5" runat="server" />
         <asp:Label ID="lbl_ParticipantRole" runat="server" />
-        <asp:Label ID="Label6" runat="server" />
+        <asp:Label ID="Label6" runat="server" Text="Notes:" />
         <asp:TextBox ID="txt_Description" runat="server" />
-        <asp:Button ID="cmd_Update" runat="server" OnClick="cmd_Update_Click" />
-        <asp:Button ID="cmd_Cancel" runat="server" OnClick="cmd_Cancel_Click" />
+        <asp:Button ID="cmd_Update" runat="server" OnClick="cmd_Update_Click" Text="Update" />
+        <asp:Button ID="cmd_Cancel" runat="server" OnClick="cmd_Cancel_Click" Text="Cancel" />
     </asp:Panel>
     <uc:AddDelegateCtrl ID="AddDelegateCtrl" runat="server" />
     <div id="pnl_OK" runat="server">
-        <asp:LinkButton ID="cmd_OK" runat="server" OnClick="cmd_OK_Click" />
+        <asp:LinkButton ID="cmd_OK" runat="server" OnClick="cmd_OK_Click" Text="OK" />
     </div>
     <li id="li_Back" runat="server">
-        <asp:LinkButton ID="cmd_Back" runat="server" OnClick="cmd_Back_Click" />
+        <asp:LinkButton ID="cmd_Back" runat="server" OnClick="cmd_Back_Click" Text="Back" />
     </li>
 </form>
 </body>

@@ -4,9 +4,9 @@
 <body>
 <form id="form1" runat="server">
     <asp:TextBox ID="txtReviewTitle" runat="server" />
-    <asp:CheckBox ID="chkIncludeParticipant" runat="server" />
-    <asp:CheckBox ID="chkIncludeComments" runat="server" />
-    <asp:Button ID="btnCloneReview" runat="server" OnClick="btnCloneReview_OnClick" />
+    <asp:CheckBox ID="chkIncludeParticipant" runat="server" Text="Include participants" />
+    <asp:CheckBox ID="chkIncludeComments" runat="server" Text="Include comments" />
+    <asp:Button ID="btnCloneReview" runat="server" OnClick="btnCloneReview_OnClick" Text="Clone Review" />
     <asp:Label ID="lblMessage" runat="server" />
 </form>
 </body>

@@ -16,39 +16,39 @@
     </asp:Panel>
     <asp:Panel ID="pnl_ParticipantReviews" runat="server">
         <asp:Label ID="Label1" runat="server" />
-        <asp:CheckBox ID="chk_ParticipantNotStarted" runat="server" />
-        <asp:CheckBox ID="chk_ParticipantInProgress" runat="server" />
-        <asp:CheckBox ID="chk_ParticipantCompleted" runat="server" />
+        <asp:CheckBox ID="chk_ParticipantNotStarted" runat="server" Text="Not started" />
+        <asp:CheckBox ID="chk_ParticipantInProgress" runat="server" Text="In progress" />
+        <asp:CheckBox ID="chk_ParticipantCompleted" runat="server" Text="Completed" />
         <asp:Label ID="Label3" runat="server" />
-        <asp:CheckBox ID="chk_ClosedReviews" runat="server" />
-        <asp:CheckBox ID="chk_ParticipantAllWorkgroups" runat="server" />
+        <asp:CheckBox ID="chk_ClosedReviews" runat="server" Text="Closed and completed reviews" />
+        <asp:CheckBox ID="chk_ParticipantAllWorkgroups" runat="server" Text="All workgroups" />
     </asp:Panel>
     <asp:Panel ID="pnl_OwnerReviews" runat="server">
         <asp:Label ID="lbl_TitleOwner" runat="server" />
-        <asp:CheckBox ID="chk_ReviewNotStarted" runat="server" />
-        <asp:CheckBox ID="chk_ReviewInProgress" runat="server" />
-        <asp:CheckBox ID="chk_ReviewClosed" runat="server" />
-        <asp:CheckBox ID="chk_ReviewCompleted" runat="server" />
+        <asp:CheckBox ID="chk_ReviewNotStarted" runat="server" Text="Not started" />
+        <asp:CheckBox ID="chk_ReviewInProgress" runat="server" Text="In progress" />
+        <asp:CheckBox ID="chk_ReviewClosed" runat="server" Text="Closed" />
+        <asp:CheckBox ID="chk_ReviewCompleted" runat="server" Text="Completed" />
         <asp:Label ID="lbl_TitleInclude" runat="server" />
-        <asp:CheckBox ID="chk_OwnerAllWorkgroups" runat="server" />
+        <asp:CheckBox ID="chk_OwnerAllWorkgroups" runat="server" Text="All workgroups" />
     </asp:Panel>
     <asp:Panel ID="pnl_SearchReviews" runat="server">
-        <asp:Label ID="lbl_Display" runat="server" />
+        <asp:Label ID="lbl_Display" runat="server" Text="Review title or number:" />
         <asp:TextBox ID="txtSearch" runat="server" />
-        <asp:Button ID="btnGo" runat="server" OnClick="btnGo_Click" />
+        <asp:Button ID="btnGo" runat="server" OnClick="btnGo_Click" Text="Search" />
         <asp:Label ID="lbl_SearchInclude" runat="server" />
-        <asp:CheckBox ID="chk_SearchDeleted" runat="server" OnCheckedChanged="chk_SearchDeleted_CheckedChanged" AutoPostBack="True" />
-        <asp:CheckBox ID="chk_SearchAllWorkgroups" runat="server" OnCheckedChanged="chk_SearchAllWorkgroups_CheckedChanged" AutoPostBack="True" />
+        <asp:CheckBox ID="chk_SearchDeleted" runat="server" OnCheckedChanged="chk_SearchDeleted_CheckedChanged" AutoPostBack="True" Text="Deleted reviews" />
+        <asp:CheckBox ID="chk_SearchAllWorkgroups" runat="server" OnCheckedChanged="chk_SearchAllWorkgroups_CheckedChanged" AutoPostBack="True" Text="All workgroups" />
     </asp:Panel>
     <asp:Panel ID="pnl_RecycleBin" runat="server">
         <asp:Label ID="Label30" runat="server" />
-        <asp:CheckBox ID="chk_RecycleBinAllWorkgroups" runat="server" />
+        <asp:CheckBox ID="chk_RecycleBinAllWorkgroups" runat="server" Text="All workgroups" />
     </asp:Panel>
     <asp:Panel ID="pnl_Template" runat="server">
         <asp:Label ID="Label35" runat="server" />
-        <asp:CheckBox ID="chk_TemplateAllWorkgroups" runat="server" />
+        <asp:CheckBox ID="chk_TemplateAllWorkgroups" runat="server" Text="All workgroups" />
     </asp:Panel>
-    <asp:LinkButton ID="lnk_Refresh" runat="server" />
+    <asp:LinkButton ID="lnk_Refresh" runat="server" Text="Refresh" />
     <table id="tbl_noPartReview" runat="server"><tr><td>
         <asp:Label ID="Label4" runat="server" />
         <asp:Label ID="Label5" runat="server" />
@@ -89,9 +89,9 @@
     <tara:PaginatedGridView ID="gv_RecycleBin" runat="server" OnSorting="gv_RecycleBin_OnSorting" OnRowDataBound="gv_RecycleBin_OnRowDataBound" OnRowCreated="gv_RecycleBin_OnRowCreated" OnPageIndexChanging="gv_RecycleBin_OnPageIndexChanging" AutoGenerateColumns="False" AllowSorting="True"><Columns><asp:TemplateField><ItemTemplate><asp:Image ID="ImgRecycleBinReviewFormatName" runat="server" /></ItemTemplate></asp:TemplateField><asp:BoundField DataField="Title" SortExpression="Title" /><asp:BoundField DataField="ObjectId" SortExpression="ObjectId" /><asp:BoundField DataField="OwnerFullName" SortExpression="OwnerFullName" /><asp:BoundField DataField="UpdateDate" SortExpression="UpdateDate" /><asp:HyperLinkField Text="Open" /></Columns></tara:PaginatedGridView>
     <tara:PaginatedGridView ID="gv_Template" runat="server" OnRowDataBound="gv_Template_OnRowDataBound" OnSorting="gv_Template_OnSorting" OnRowCreated="gv_Template_OnRowCreated" OnPageIndexChanging="gv_Template_OnPageIndexChanging" AutoGenerateColumns="False" AllowSorting="True"><Columns><asp:TemplateField><ItemTemplate><asp:Image ID="ImgSearchReviewFormatName" runat="server" /></ItemTemplate></asp:TemplateField><asp:BoundField DataField="Title" SortExpression="Title" /><asp:BoundField DataField="ObjectId" SortExpression="ObjectId" /><asp:BoundField DataField="OwnerFullName" SortExpression="OwnerFullName" /><asp:BoundField DataField="IsShared" SortExpression="IsShared" /><asp:BoundField DataField="CreateDate" SortExpression="CreateDate" /><asp:BoundField DataField="UpdateDate" SortExpression="UpdateDate" /><asp:TemplateField><ItemTemplate><asp:HyperLink ID="lnk_Enter" runat="server" /></ItemTemplate></asp:TemplateField><asp:HyperLinkField Text="Open" /></Columns></tara:PaginatedGridView>
     <asp:Panel ID="pnl_BottomSection" runat="server" />
-    <asp:HyperLink ID="lnk_Printable" runat="server" />
+    <asp:HyperLink ID="lnk_Printable" runat="server" Text="Printable Version" />
     <uc:UserWarnings ID="UserWarnings1" runat="server" />
-    <asp:Literal ID="lit_SearchInstructions" runat="server" />
+    <asp:Literal ID="lit_SearchInstructions" runat="server" Text="Enter a review number or the start of a review title, and use * as a wildcard." />
 </form>
 </body>
 </html>

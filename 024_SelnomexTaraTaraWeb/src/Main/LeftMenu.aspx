@@ -91,7 +91,7 @@
         <asp:Label ID="lbl_LicenseText" runat="server" />
         <asp:Literal ID="lit_Version" runat="server" />
     </asp:Panel>
-    <asp:HyperLink ID="lnk_Help" runat="server" />
+    <asp:HyperLink ID="lnk_Help" runat="server" Text="Help" />
 </div>
 </form>
 </body>

@@ -21,8 +21,8 @@
     <asp:Label ID="Label3" runat="server" />
     <table><tr id="tr_ReviewStatus" runat="server"><td>
         <asp:Literal ID="lbl_Status" runat="server" />
-        <asp:LinkButton ID="lnk_StartReview" runat="server" OnClick="lnk_StartReview_Click" />
-        <asp:LinkButton ID="lnk_ExtendDeadline" runat="server" OnClick="lnk_ExtendDeadline_Click" />
+        <asp:LinkButton ID="lnk_StartReview" runat="server" OnClick="lnk_StartReview_Click" Text="Start Review" />
+        <asp:LinkButton ID="lnk_ExtendDeadline" runat="server" OnClick="lnk_ExtendDeadline_Click" Text="Extend Deadline" />
     </td></tr></table>
     <asp:Label ID="Label4" runat="server" />
     <table><tr id="tr_StartDate" runat="server"><td>
@@ -35,20 +35,20 @@
     <asp:Label ID="Label6" runat="server" />
     <asp:Label ID="Label7" runat="server" />
     <table><tr id="tr_Linking" runat="server"><td>
-        <asp:Literal ID="lit_LinkedDocs" runat="server" />
-        <asp:Literal ID="lit_LinkedReviews" runat="server" />
+        <asp:Literal ID="lit_LinkedDocs" runat="server" Text="The documents of this review are linked for comparison." />
+        <asp:Literal ID="lit_LinkedReviews" runat="server" Text="The documents of this review are compared with those of the review:" />
         <asp:Literal ID="lit_LinkedReviewName" runat="server" />
     </td></tr></table>
     <asp:Label ID="Label8" runat="server" />
     <div id="pnl_AuthorOnly" runat="server"></div>
     <table><tr id="tr_EmailStatus" runat="server"><td>
         <asp:Label ID="lbl_EmailStatus" runat="server" />
-        <asp:HyperLink ID="lnk_ShowEmail" runat="server" />
+        <asp:HyperLink ID="lnk_ShowEmail" runat="server" Text="Show Emails" />
     </td></tr></table>
     <asp:Label ID="Label9" runat="server" />
     <table><tr id="tr_DocStatus" runat="server"><td>
         <asp:Label ID="lbl_DocStatus" runat="server" />
-        <asp:HyperLink ID="lnk_EditDocs" runat="server" />
+        <asp:HyperLink ID="lnk_EditDocs" runat="server" Text="Edit Documents" />
     </td></tr></table>
     <asp:Label ID="Label10" runat="server" />
     <div id="pnl_ReviewerOnly" runat="server">
@@ -61,35 +61,35 @@
     <asp:Label ID="Label12" runat="server" />
     <asp:Panel ID="pnl_Buttons" runat="server" />
     <asp:Panel ID="pnl_AuthorLinks" runat="server">
-        <asp:HyperLink ID="lnk_Printable" runat="server" />
-        <asp:HyperLink ID="lnk_ShowUrls" runat="server" />
-        <asp:HyperLink ID="lnk_EmailStatus" runat="server" />
-        <asp:HyperLink ID="lnk_EditReview" runat="server" />
+        <asp:HyperLink ID="lnk_Printable" runat="server" Text="Printable Version" />
+        <asp:HyperLink ID="lnk_ShowUrls" runat="server" Text="Show Review URLs" />
+        <asp:HyperLink ID="lnk_EmailStatus" runat="server" Text="Email Status" />
+        <asp:HyperLink ID="lnk_EditReview" runat="server" Text="Edit Review" />
         <asp:LinkButton ID="lnk_DeleteReview" runat="server" OnClick="lnk_DeleteReview_Click" />
-        <asp:LinkButton ID="lnk_CreateSubReview" runat="server" OnClick="lnk_CreateSubReview_Click" />
+        <asp:LinkButton ID="lnk_CreateSubReview" runat="server" OnClick="lnk_CreateSubReview_Click" Text="Create Sub-Review" />
         <asp:LinkButton ID="lnk_CloneAsReview" runat="server" OnClick="lnk_CloneAsReview_Click" />
     </asp:Panel>
     <asp:Panel ID="pnl_ReviewerLinks" runat="server">
-        <asp:HyperLink ID="lnk_Status" runat="server" />
-        <asp:HyperLink ID="lnk_Download" runat="server" />
-        <asp:HyperLink ID="lnk_Notify" runat="server" />
-        <asp:HyperLink ID="lnk_ViewEditHistory" runat="server" />
-        <asp:HyperLink ID="lnk_Delegate" runat="server" />
-        <asp:HyperLink ID="lnk_DelegatorAddParticipants" runat="server" />
-        <asp:HyperLink ID="lnk_CopyEmail" runat="server" />
-        <asp:HyperLink ID="lnk_ImportAnnotation" runat="server" />
+        <asp:HyperLink ID="lnk_Status" runat="server" Text="Set Status" />
+        <asp:HyperLink ID="lnk_Download" runat="server" Text="Download Copy" />
+        <asp:HyperLink ID="lnk_Notify" runat="server" Text="Notify Participants" />
+        <asp:HyperLink ID="lnk_ViewEditHistory" runat="server" Text="View Edit History" />
+        <asp:HyperLink ID="lnk_Delegate" runat="server" Text="Delegate Review" />
+        <asp:HyperLink ID="lnk_DelegatorAddParticipants" runat="server" Text="Add Participants" />
+        <asp:HyperLink ID="lnk_CopyEmail" runat="server" Text="Copy E-mail Addresses" />
+        <asp:HyperLink ID="lnk_ImportAnnotation" runat="server" Text="Import Annotations" />
     </asp:Panel>
     <ul id="ul_Buttons" runat="server"></ul>
     <span id="plc_ViewReport" runat="server">
-        <asp:HyperLink ID="lnk_ViewReport" runat="server" />
-        <asp:LinkButton ID="lnk_DownloadExcelReport" runat="server" OnClick="lnk_DownloadExcelReport_Click" />
-        <asp:LinkButton ID="lnk_DownloadWordReport" runat="server" />
+        <asp:HyperLink ID="lnk_ViewReport" runat="server" Text="View Reconciliation Report" />
+        <asp:LinkButton ID="lnk_DownloadExcelReport" runat="server" OnClick="lnk_DownloadExcelReport_Click" Text="Download Report as Excel" />
+        <asp:LinkButton ID="lnk_DownloadWordReport" runat="server" Text="Download Report as Word" />
     </span>
     <span id="plc_EnterButton" runat="server">
-        <asp:HyperLink ID="lnk_EnterReview" runat="server" />
+        <asp:HyperLink ID="lnk_EnterReview" runat="server" Text="Enter Review" />
     </span>
     <span id="plc_EnterTemplateButton" runat="server">
-        <asp:HyperLink ID="lnk_EnterTemplate" runat="server" />
+        <asp:HyperLink ID="lnk_EnterTemplate" runat="server" Text="Enter Template" />
     </span>
     <span id="plc_CloseoutButton" runat="server">
         <asp:HyperLink ID="lnk_Closeout" runat="server" />
@@ -98,16 +98,16 @@
         <asp:HyperLink ID="hplCustomControlLink" runat="server" />
     </span>
     <span id="plc_BackButton" runat="server">
-        <asp:HyperLink ID="lnk_Back" runat="server" />
+        <asp:HyperLink ID="lnk_Back" runat="server" Text="Back" />
     </span>
     <span id="plc_DoneButton" runat="server">
-        <asp:LinkButton ID="lnk_Done" runat="server" OnClick="lnk_Done_Click" />
+        <asp:LinkButton ID="lnk_Done" runat="server" OnClick="lnk_Done_Click" Text="Done" />
     </span>
     <span id="plc_Restore" runat="server">
-        <asp:LinkButton ID="lnk_Restore" runat="server" OnClick="lnk_Restore_Click" />
+        <asp:LinkButton ID="lnk_Restore" runat="server" OnClick="lnk_Restore_Click" Text="Restore Review" />
     </span>
     <span id="plc_Purge" runat="server">
-        <asp:LinkButton ID="lnk_Purge" runat="server" OnClick="lnk_Purge_Click" />
+        <asp:LinkButton ID="lnk_Purge" runat="server" OnClick="lnk_Purge_Click" Text="Purge Review" />
     </span>
 </form>
 </body>

@@ -14,10 +14,10 @@
             <asp:HyperLink ID="lnk_EnterReview" runat="server" />
         </li>
         <li id="LI2" runat="server">
-            <asp:HyperLink ID="lnk_ControlPanel" runat="server" />
+            <asp:HyperLink ID="lnk_ControlPanel" runat="server" Text="Control Panel" />
         </li>
     </ul>
-    <asp:HyperLink ID="lnk_BackToMyReview" runat="server" />
+    <asp:HyperLink ID="lnk_BackToMyReview" runat="server" Text="Back to My Reviews" NavigateUrl="~/Main/Inbox.aspx" />
 </form>
 </body>
 </html>

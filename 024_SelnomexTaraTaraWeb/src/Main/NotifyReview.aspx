@@ -15,15 +15,15 @@
         <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txt_Subject" />
         <asp:TextBox ID="txt_Description" runat="server" />
         <asp:CustomValidator ID="CustomValidator1" runat="server" />
-        <asp:LinkButton ID="lnk_Send" runat="server" OnClick="lnk_Send_Click" />
-        <asp:HyperLink ID="lnk_Cancel" runat="server" />
+        <asp:LinkButton ID="lnk_Send" runat="server" OnClick="lnk_Send_Click" Text="Send" />
+        <asp:HyperLink ID="lnk_Cancel" runat="server" Text="Cancel" />
     </asp:Panel>
     <asp:Label ID="Label2" runat="server" />
     <asp:Label ID="Label3" runat="server" />
     <asp:Label ID="Label4" runat="server" />
     <asp:Label ID="Label5" runat="server" />
     <div id="pnl_Done" runat="server">
-        <asp:HyperLink ID="lnk_Close" runat="server" />
+        <asp:HyperLink ID="lnk_Close" runat="server" Text="Close" />
     </div>
     <asp:Label ID="Label6" runat="server" />
 </form>

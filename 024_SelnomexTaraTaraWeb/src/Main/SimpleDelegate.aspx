@@ -16,18 +16,18 @@
         <asp:HiddenField ID="hid_TransferTo" runat="server" />
         <asp:Label ID="lbl_Email" runat="server" />
         <asp:Label ID="lbl_MailAddress" runat="server" />
-        <asp:Label ID="lbl_SpecialInstruction" runat="server" />
+        <asp:Label ID="lbl_SpecialInstruction" runat="server" Text="Special instructions:" />
         <asp:TextBox ID="txt_Description" runat="server" />
         <asp:Label ID="lbl_WarningDelegate" runat="server" />
         <li id="li_Update" runat="server">
-            <asp:LinkButton ID="cmd_Update" runat="server" OnClick="cmd_Update_Click" />
+            <asp:LinkButton ID="cmd_Update" runat="server" OnClick="cmd_Update_Click" Text="Delegate" />
         </li>
         <li id="li_Cancel" runat="server">
-            <asp:LinkButton ID="cmd_Cancel" runat="server" OnClick="cmd_Cancel_Click" />
+            <asp:LinkButton ID="cmd_Cancel" runat="server" OnClick="cmd_Cancel_Click" Text="Cancel" />
         </li>
     </asp:Panel>
     <li id="li_Back" runat="server">
-        <asp:LinkButton ID="cmd_Back" runat="server" OnClick="cmd_Back_Click" />
+        <asp:LinkButton ID="cmd_Back" runat="server" OnClick="cmd_Back_Click" Text="Back" />
     </li>
 </form>
 </body>

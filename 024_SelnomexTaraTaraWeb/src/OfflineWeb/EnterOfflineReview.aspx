@@ -46,13 +46,13 @@
     <asp:Label ID="lblCommentEmptyError" runat="server" />
     <asp:Label ID="lblProposedChangesNoChangesError" runat="server" />
     <asp:Label ID="lblNoPermissionMsg" runat="server" />
-    <asp:Label ID="lblCategory" runat="server" />
+    <asp:Label ID="lblCategory" runat="server" Text="Category:" />
     <asp:DropDownList ID="cbo_commentCategoryText" runat="server" />
-    <asp:LinkButton ID="btnOk" runat="server" />
-    <asp:LinkButton ID="btnClose" runat="server" />
-    <asp:LinkButton ID="btnApply" runat="server" />
-    <asp:LinkButton ID="btnOkEdit" runat="server" />
-    <asp:LinkButton ID="btnCancelEdit" runat="server" />
+    <asp:LinkButton ID="btnOk" runat="server" Text="OK" />
+    <asp:LinkButton ID="btnClose" runat="server" Text="Close" />
+    <asp:LinkButton ID="btnApply" runat="server" Text="Apply" />
+    <asp:LinkButton ID="btnOkEdit" runat="server" Text="OK" />
+    <asp:LinkButton ID="btnCancelEdit" runat="server" Text="Cancel" />
     <asp:Label ID="lblMyCommentTitle" runat="server" />
     <asp:Label ID="lblOtherCommentTitle" runat="server" />
     <asp:Label ID="lblFinishReview" runat="server" />
@@ -64,7 +64,7 @@
     <asp:Label ID="lblOffline" runat="server" />
     <div id="divSummaryComment" runat="server"><asp:Label ID="lblEnterAnOptionalSummary" runat="server" /></div>
     <div id="divWatchSetting" runat="server"><asp:Label ID="lblSendMeAnEmail" runat="server" /> <asp:Label ID="lblAnyParagraph" runat="server" /> <asp:Label ID="lblParagraphsWhereICommented" runat="server" /> <asp:Label ID="lblDontSendEmail" runat="server" /></div>
-    <asp:LinkButton ID="btnStatusOk" runat="server" />
+    <asp:LinkButton ID="btnStatusOk" runat="server" Text="OK" />
 </form>
 </body>
 </html>

@@ -6,10 +6,10 @@
     <asp:Literal ID="lit_Heading" runat="server" />
     <asp:Panel ID="pnl_Email" runat="server"></asp:Panel>
     <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-    <asp:Label ID="Label1" runat="server" />
+    <asp:Label ID="Label1" runat="server" Text="Name:" />
     <asp:TextBox ID="txt_Fullname" runat="server" />
     <asp:Literal ID="lit_Name" runat="server" />
-    <asp:Label ID="Label2" runat="server" />
+    <asp:Label ID="Label2" runat="server" Text="Email address:" />
     <asp:TextBox ID="txt_MailAddress" runat="server" />
     <asp:Literal ID="lit_EmailAddress" runat="server" />
     <table><tr id="pnl_ErrorId" runat="server"><td>

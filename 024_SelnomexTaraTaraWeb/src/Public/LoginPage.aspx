@@ -34,7 +34,7 @@
     </div>
     </div>
     <div id="divForgottenPassword" runat="server">
-    <asp:HyperLink ID="lnk_ForgottenPassword" runat="server" Text="Forgotten password" />
+    <asp:HyperLink ID="lnk_ForgottenPassword" runat="server" Text="Forgotten password" NavigateUrl="~/Public/ForgottenPassword.aspx" />
     </div>
     </div>
     <asp:Button ID="Button1" runat="server" Text="Sign in" OnClick="Button1_Click" />

@@ -11,7 +11,7 @@
         <asp:Label ID="lbl_windowsauth" runat="server" />
     </div>
     <asp:LinkButton ID="lnk_ForgetMe" runat="server" Text="Forget Me" OnClick="lnk_ForgetMe_Click" />
-    <asp:HyperLink ID="lnk_Return" runat="server" Text="Return" />
+    <asp:HyperLink ID="lnk_Return" runat="server" Text="Return" NavigateUrl="~/Public/LoginPage.aspx" />
     <asp:LinkButton ID="lnk_LoginSources" runat="server" Text="Login Sources" OnClick="lnk_LoginSources_Click" />
 </form>
 </body>

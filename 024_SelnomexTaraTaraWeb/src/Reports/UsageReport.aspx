@@ -38,7 +38,7 @@
     <asp:CheckBox ID="chkUsers" runat="server" Text="chk Users" />
     <asp:CheckBox ID="chkReviews" runat="server" Text="chk Reviews" />
     <table><tr id="dbfilter" runat="server"><td></td></tr></table>
-    <asp:Label ID="Label3" runat="server" />
+    <asp:Label ID="Label3" runat="server" Text="Review filter:" />
     <asp:DropDownList ID="cbo_Filter" runat="server" />
     <table><tr id="trOutputAsCSV" runat="server"><td></td></tr></table>
     <asp:Label ID="Label2" runat="server" />

@@ -15,7 +15,7 @@
   </asp:Repeater>
   <asp:CustomValidator ID="val_CheckDocMeaning" runat="server" OnServerValidate="val_CheckDocMeaning_OnServerValidate" />
 </asp:Panel>
-<asp:LinkButton ID="lnk_EndReview" runat="server" OnClick="lnk_EndReview_Click" />
+<asp:LinkButton ID="lnk_EndReview" runat="server" Text="End review" OnClick="lnk_EndReview_Click" />
 </form>
 </body>
 </html>

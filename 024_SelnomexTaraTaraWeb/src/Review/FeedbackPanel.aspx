@@ -15,13 +15,13 @@
     </Columns>
   </asp:GridView>
   <asp:Panel ID="pnlRatingEdit" runat="server">
-    <asp:Label ID="lblEditNote" runat="server" />
+    <asp:Label ID="lblEditNote" runat="server" Text="Select a rating and click OK or Apply to save it." />
     <asp:Button ID="btnOKRatingSelection" runat="server" Text="OK" OnClick="btnOKRatingSelection_Click" />
     <asp:Button ID="btnCloseRatingSelection" runat="server" Text="Close" OnClick="btnCloseRatingSelection_Click" />
     <asp:Button ID="btnApplyRatingSelection" runat="server" Text="Apply" OnClick="btnApplyRatingSelection_Click" />
   </asp:Panel>
   <asp:Panel ID="pnlRatingDisplay" runat="server">
-    <asp:Label ID="lblClearNote" runat="server" />
+    <asp:Label ID="lblClearNote" runat="server" Text="To choose a different rating, click Clear to remove your current one." />
     <asp:Button ID="btnCloseRatingSelectionDup" runat="server" Text="Close" OnClick="btnCloseRatingSelection_Click" />
     <asp:Button ID="btnClearRatingSelection" runat="server" Text="Clear" OnClick="btnClearRatingSelection_Click" />
   </asp:Panel>

@@ -10,7 +10,7 @@
 <asp:Panel ID="pnl_CommentCategoryText" runat="server" />
 <asp:DropDownList ID="cbo_commentCategoryText" runat="server" />
 <asp:PlaceHolder ID="plc_CommentWindowEdit" runat="server" />
-<asp:LinkButton ID="lnk_RefreshResult" runat="server" OnClick="lnk_RefreshResult_Click" />
+<asp:LinkButton ID="lnk_RefreshResult" runat="server" Text="Refresh merge result" OnClick="lnk_RefreshResult_Click" />
 <asp:Literal ID="lit_MergeResult" runat="server" />
 <asp:Panel ID="Pnl_Buttons" runat="server" />
 <asp:Repeater ID="rep_Threads" runat="server">
@@ -19,9 +19,9 @@
     <div><%# Eval("ParagraphTextMarkup") %></div>
   </ItemTemplate>
 </asp:Repeater>
-<asp:LinkButton ID="lnk_ApplyAccept" runat="server" OnClick="lnk_ApplyAccept_Click" />
-<asp:LinkButton ID="lnk_Ok" runat="server" OnClick="lnk_Ok_Click" />
-<asp:LinkButton ID="lnk_Cancel" runat="server" OnClick="lnk_Cancel_Click" />
+<asp:LinkButton ID="lnk_ApplyAccept" runat="server" Text="Merge and accept" OnClick="lnk_ApplyAccept_Click" />
+<asp:LinkButton ID="lnk_Ok" runat="server" Text="OK" OnClick="lnk_Ok_Click" />
+<asp:LinkButton ID="lnk_Cancel" runat="server" Text="Cancel" OnClick="lnk_Cancel_Click" />
 <asp:Panel ID="pnl_Accept" runat="server" />
 <asp:Label ID="lbl_ErrMesgComment" runat="server" />
 <asp:TextBox ID="txt_CommentText" runat="server" TextMode="MultiLine" />
@@ -29,9 +29,9 @@
 <asp:DropDownList ID="cbo_Reason" runat="server" />
 <asp:TextBox ID="txt_ReconcileText" runat="server" TextMode="MultiLine" />
 <asp:PlaceHolder ID="plc_CommentWindowEditMergeResult" runat="server" />
-<asp:LinkButton ID="lnk_Accept" runat="server" OnClick="lnk_Accept_Click" />
-<asp:LinkButton ID="lnk_ApplyCancel" runat="server" OnClick="lnk_ApplyCancel_Click" />
-<asp:LinkButton ID="lnk_ForceOk" runat="server" OnClick="lnk_ForceOk_Click" />
+<asp:LinkButton ID="lnk_Accept" runat="server" Text="Accept" OnClick="lnk_Accept_Click" />
+<asp:LinkButton ID="lnk_ApplyCancel" runat="server" Text="Undo merge" OnClick="lnk_ApplyCancel_Click" />
+<asp:LinkButton ID="lnk_ForceOk" runat="server" Text="Merge anyway" OnClick="lnk_ForceOk_Click" />
 <asp:TextBox ID="txt_ParaHidden" runat="server" />
 </form>
 </body>

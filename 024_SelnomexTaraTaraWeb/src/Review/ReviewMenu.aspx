@@ -20,8 +20,8 @@
   <InactiveSectionTemplate><asp:LinkButton ID="lnk_SelectSection" runat="server" CommandName="SelectSection" CommandArgument='<%# Container.SectionId %>' Text='<%# Container.Label %>' /></InactiveSectionTemplate>
   <CommentTemplate><asp:PlaceHolder ID="pnl_navComments" runat="server" /></CommentTemplate>
 </taracode:ReviewNavigatorCtrl>
-<asp:Button ID="btn_forcepostback" runat="server" OnClick="btn_forcepostback_Click" style="display:none" />
-<asp:Button ID="btn_UpdateNavigation" runat="server" OnClick="btn_UpdateNavigation_Click" style="display:none" />
+<asp:Button ID="btn_forcepostback" runat="server" Text="Reload" OnClick="btn_forcepostback_Click" style="display:none" />
+<asp:Button ID="btn_UpdateNavigation" runat="server" Text="Update navigation" OnClick="btn_UpdateNavigation_Click" style="display:none" />
 </ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lbl_LicenseText" runat="server" />
 <table><tr id="tr_LegalNotices" runat="server"><td><asp:Literal ID="lit_Version" runat="server" /></td></tr></table>

@@ -40,11 +40,11 @@
 <button type="button" id="btn_HideComments" runat="server"></button>
 <asp:PlaceHolder ID="plc_custom_toolbarButton" runat="server" />
 <asp:Repeater ID="rep_ViewModes" runat="server"><ItemTemplate><div><%# Eval("Description") %></div></ItemTemplate></asp:Repeater>
-<asp:LinkButton ID="lnk_CancelViewMode" runat="server" />
+<asp:LinkButton ID="lnk_CancelViewMode" runat="server" Text="Cancel" />
 <button type="button" id="btn_TrackNone" runat="server"></button>
 <button type="button" id="btn_TrackOpen" runat="server"></button>
 <button type="button" id="btn_TrackAccepted" runat="server"></button>
-<asp:LinkButton ID="lnk_CancelTrackChange" runat="server" />
+<asp:LinkButton ID="lnk_CancelTrackChange" runat="server" Text="Cancel" />
 <button type="button" id="btn_NewInterface" runat="server"></button>
 <button type="button" id="btn_Settings" runat="server"></button>
 <button type="button" id="btn_Help" runat="server"></button>

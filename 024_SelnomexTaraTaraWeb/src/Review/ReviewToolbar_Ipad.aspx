@@ -36,7 +36,7 @@
 <button type="button" id="btn_TrackNone" runat="server"></button>
 <button type="button" id="btn_TrackOpen" runat="server"></button>
 <button type="button" id="btn_TrackAccepted" runat="server"></button>
-<asp:LinkButton ID="lnk_CancelTrackChange" runat="server" />
+<asp:LinkButton ID="lnk_CancelTrackChange" runat="server" Text="Cancel" />
 </form>
 </body>
 </html>

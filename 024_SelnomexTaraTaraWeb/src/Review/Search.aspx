@@ -12,21 +12,21 @@
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate>
 <asp:Label ID="lblError" runat="server" CssClass="errorlabel" />
 <table id="tblSearchOption" runat="server">
-<tr><td><asp:Label ID="lblDocument" runat="server" /></td><td><asp:CheckBoxList ID="cbl_Document" runat="server" /></td></tr>
-<tr><td><asp:Label ID="lblKeyword" runat="server" /></td><td><asp:TextBox ID="txtKeyword" runat="server" />
+<tr><td><asp:Label ID="lblDocument" runat="server" Text="Documents:" /></td><td><asp:CheckBoxList ID="cbl_Document" runat="server" /></td></tr>
+<tr><td><asp:Label ID="lblKeyword" runat="server" Text="Keyword:" /></td><td><asp:TextBox ID="txtKeyword" runat="server" />
   <asp:Panel ID="pnlSimpleHelpText" runat="server"><asp:Label ID="lblSimpleHelpText" runat="server" /></asp:Panel></td></tr>
-<tr><td></td><td><asp:CheckBox ID="chkIncludeCommentOpenChanges" runat="server" />
-  <asp:Panel ID="pnlAdvancedSearchLink" runat="server"><asp:LinkButton ID="lnkAdvancedSearch" runat="server" OnClick="lnkAdvancedSearch_OnClick" /></asp:Panel>
+<tr><td></td><td><asp:CheckBox ID="chkIncludeCommentOpenChanges" runat="server" Text="Include comments and open changes" />
+  <asp:Panel ID="pnlAdvancedSearchLink" runat="server"><asp:LinkButton ID="lnkAdvancedSearch" runat="server" Text="Advanced search" OnClick="lnkAdvancedSearch_OnClick" /></asp:Panel>
   <asp:Panel ID="pnlAdvancedSearchOption" runat="server">
-    <asp:CheckBox ID="chkCaseSensitive" runat="server" />
-    <asp:CheckBox ID="chkAccentSensitive" runat="server" />
-    <asp:CheckBox ID="chkRegularExpression" runat="server" AutoPostBack="true" OnCheckedChanged="chkRegularExpression_OnCheckedChanged" />
+    <asp:CheckBox ID="chkCaseSensitive" runat="server" Text="Case sensitive" />
+    <asp:CheckBox ID="chkAccentSensitive" runat="server" Text="Accent sensitive" />
+    <asp:CheckBox ID="chkRegularExpression" runat="server" Text="Regular expression" AutoPostBack="true" OnCheckedChanged="chkRegularExpression_OnCheckedChanged" />
     <asp:Panel ID="pnlMoreOptionsHelpText" runat="server"><asp:Label ID="lblMoreOptionsHelpText" runat="server" /></asp:Panel>
-    <asp:LinkButton ID="btnReturnToDefault" runat="server" OnClick="btnReturnToDefault_OnClick" />
+    <asp:LinkButton ID="btnReturnToDefault" runat="server" Text="Return to defaults" OnClick="btnReturnToDefault_OnClick" />
   </asp:Panel></td></tr>
 </table>
 <asp:UpdateProgress ID="updateProgress" runat="server"><ProgressTemplate>...</ProgressTemplate></asp:UpdateProgress>
-<div id="Tbl_Buttons" runat="server"><asp:LinkButton ID="btnSearch" runat="server" OnClick="btnSearch_OnClick" /></div>
+<div id="Tbl_Buttons" runat="server"><asp:LinkButton ID="btnSearch" runat="server" Text="Search" OnClick="btnSearch_OnClick" /></div>
 <asp:Repeater ID="rptDocument" runat="server" OnItemDataBound="rptDocument_OnItemDataBound">
   <ItemTemplate>
     <asp:Label ID="lblDocumentTitle" runat="server" />

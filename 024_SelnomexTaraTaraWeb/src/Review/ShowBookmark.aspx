@@ -10,7 +10,7 @@
 <asp:Literal ID="lit_DocumentName" runat="server" />
 <asp:Literal ID="lit_paragraphId" runat="server" />
 <asp:HiddenField ID="txt_Tabbed" runat="server" />
-<asp:LinkButton ID="lnk_Refresh" runat="server" OnClick="lnk_Refresh_Click" />
+<asp:LinkButton ID="lnk_Refresh" runat="server" Text="Refresh" OnClick="lnk_Refresh_Click" />
 <asp:Panel ID="pnl_Bookmark" runat="server" />
 <asp:Literal ID="lit_Title" runat="server" />
 <asp:Label ID="lbl_ErrMesgTitle" runat="server" />
@@ -21,25 +21,25 @@
 <asp:Label ID="lbl_ErrMesgText" runat="server" />
 <div id="divTabletButtonLocation" runat="server"></div>
 <li id="li_NewOk_Tablet" runat="server"></li>
-<asp:LinkButton ID="lnk_NewOk_Tablet" runat="server" OnClick="lnk_NewOk_Click" />
-<asp:LinkButton ID="lnk_NewCancel_Tablet" runat="server" OnClick="lnk_NewCancel_Click" />
+<asp:LinkButton ID="lnk_NewOk_Tablet" runat="server" Text="OK" OnClick="lnk_NewOk_Click" />
+<asp:LinkButton ID="lnk_NewCancel_Tablet" runat="server" Text="Cancel" OnClick="lnk_NewCancel_Click" />
 <li id="li_NewApply_Tablet" runat="server"></li>
-<asp:LinkButton ID="lnk_NewApply_Tablet" runat="server" OnClick="lnk_NewApply_Click" />
+<asp:LinkButton ID="lnk_NewApply_Tablet" runat="server" Text="Apply" OnClick="lnk_NewApply_Click" />
 <li id="li_Cancel_Tablet" runat="server"></li>
-<asp:LinkButton ID="lnk_Cancel_Tablet" runat="server" />
+<asp:LinkButton ID="lnk_Cancel_Tablet" runat="server" Text="Cancel" />
 <asp:TextBox ID="txt_Text" runat="server" />
 <li id="li_NewOk" runat="server"></li>
-<asp:LinkButton ID="lnk_NewOk" runat="server" OnClick="lnk_NewOk_Click" />
+<asp:LinkButton ID="lnk_NewOk" runat="server" Text="OK" OnClick="lnk_NewOk_Click" />
 <li id="li_NewCancel" runat="server"></li>
-<asp:LinkButton ID="lnk_NewCancel" runat="server" OnClick="lnk_NewCancel_Click" />
+<asp:LinkButton ID="lnk_NewCancel" runat="server" Text="Cancel" OnClick="lnk_NewCancel_Click" />
 <li id="li_NewApply" runat="server"></li>
-<asp:LinkButton ID="lnk_NewApply" runat="server" OnClick="lnk_NewApply_Click" />
+<asp:LinkButton ID="lnk_NewApply" runat="server" Text="Apply" OnClick="lnk_NewApply_Click" />
 <li id="li_Cancel" runat="server"></li>
-<asp:LinkButton ID="lnk_Cancel" runat="server" />
+<asp:LinkButton ID="lnk_Cancel" runat="server" Text="Cancel" />
 <asp:Panel ID="pnl_PopupCloseButton" runat="server" />
-<asp:LinkButton ID="lnk_PrevBookmark" runat="server" OnClick="lnk_PrevBookmark_Click" />
+<asp:LinkButton ID="lnk_PrevBookmark" runat="server" Text="Previous bookmark" OnClick="lnk_PrevBookmark_Click" />
 <asp:Label ID="lbl_NavByBookmark" runat="server" />
-<asp:LinkButton ID="lnk_NextBookmark" runat="server" OnClick="lnk_NextBookmark_Click" />
+<asp:LinkButton ID="lnk_NextBookmark" runat="server" Text="Next bookmark" OnClick="lnk_NextBookmark_Click" />
 <asp:Literal ID="lit_OtherBookmarks" runat="server" />
 <asp:Repeater ID="rep_Bookmarks" runat="server">
   <ItemTemplate>

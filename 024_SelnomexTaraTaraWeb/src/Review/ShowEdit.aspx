@@ -9,7 +9,7 @@
 <asp:Label ID="lbl_ErrMesg" runat="server" />
 <asp:TextBox ID="txt_Title" runat="server" />
 <asp:TextBox ID="txt_Description" runat="server" TextMode="MultiLine" />
-<asp:LinkButton ID="lnk_Save" runat="server" OnClick="lnk_Save_Click" />
+<asp:LinkButton ID="lnk_Save" runat="server" Text="Save" OnClick="lnk_Save_Click" />
 </form>
 </body>
 </html>

@@ -11,11 +11,11 @@
 <asp:Literal ID="lit_DocumentName" runat="server" />
 <asp:Literal ID="lit_paragraphId" runat="server" />
 <asp:HiddenField ID="txt_Tabbed" runat="server" />
-<asp:LinkButton ID="lnk_Refresh" runat="server" OnClick="lnk_Refresh_Click" />
+<asp:LinkButton ID="lnk_Refresh" runat="server" Text="Refresh" OnClick="lnk_Refresh_Click" />
 <asp:Panel ID="pnl_NewComment" runat="server" />
 <asp:Panel ID="pnl_NewComment_Display" runat="server" />
 <asp:Literal ID="lit_CommentTitle" runat="server" />
-<asp:HyperLink ID="lnk_AttachFile" runat="server" />
+<asp:HyperLink ID="lnk_AttachFile" runat="server" Text="Attach file" />
 <asp:Label ID="lbl_ErrMesgComment" runat="server" />
 <asp:TextBox ID="txt_CommentText" runat="server" TextMode="MultiLine" />
 <table><tr id="tr_paraHeader" runat="server"><td></td></tr></table>
@@ -23,17 +23,17 @@
 <asp:Label ID="lbl_ErrMesgPara" runat="server" />
 <div id="divTabletButtonLocation" runat="server"></div>
 <li id="li_NewOk_Tablet" runat="server"></li>
-<asp:LinkButton ID="lnk_NewOK_Tablet" runat="server" OnClick="lnk_NewOk_Click" />
-<asp:LinkButton ID="lnk_NewCancel_Tablet" runat="server" OnClick="lnk_NewCancel_Click" />
+<asp:LinkButton ID="lnk_NewOK_Tablet" runat="server" Text="OK" OnClick="lnk_NewOk_Click" />
+<asp:LinkButton ID="lnk_NewCancel_Tablet" runat="server" Text="Cancel" OnClick="lnk_NewCancel_Click" />
 <li id="li_NewApply_Tablet" runat="server"></li>
-<asp:LinkButton ID="lnk_NewApply_Tablet" runat="server" OnClick="lnk_NewApply_Click" />
-<asp:LinkButton ID="lnk_NewApplyAccept_Tablet" runat="server" OnClick="lnk_NewApplyAccept_Click" />
+<asp:LinkButton ID="lnk_NewApply_Tablet" runat="server" Text="Apply" OnClick="lnk_NewApply_Click" />
+<asp:LinkButton ID="lnk_NewApplyAccept_Tablet" runat="server" Text="Apply and accept" OnClick="lnk_NewApplyAccept_Click" />
 <li id="li_Cancel_Tablet" runat="server"></li>
-<asp:LinkButton ID="lnk_Cancel_Tablet" runat="server" OnClick="lnk_Cancel_Click" />
-<asp:LinkButton ID="lnk_HideCommentFrame_Tablet" runat="server" />
+<asp:LinkButton ID="lnk_Cancel_Tablet" runat="server" Text="Cancel" OnClick="lnk_Cancel_Click" />
+<asp:LinkButton ID="lnk_HideCommentFrame_Tablet" runat="server" Text="Hide comments" />
 <asp:Panel ID="pnl_ShrinkButtons" runat="server" />
-<asp:LinkButton ID="lnk_ShrinkEdit" runat="server" OnClick="lnk_ShrinkEdit_Click" />
-<asp:LinkButton ID="lnk_ExpandEdit" runat="server" OnClick="lnk_ExpandEdit_Click" />
+<asp:LinkButton ID="lnk_ShrinkEdit" runat="server" Text="Shrink edit area" OnClick="lnk_ShrinkEdit_Click" />
+<asp:LinkButton ID="lnk_ExpandEdit" runat="server" Text="Expand edit area" OnClick="lnk_ExpandEdit_Click" />
 <asp:Panel ID="pnl_ParaText" runat="server" />
 <asp:Literal ID="lit_ParaText" runat="server" />
 <asp:Panel ID="pnl_txt_ParaText" runat="server" />
@@ -46,24 +46,24 @@
 <asp:DropDownList ID="cbo_commentCategoryText" runat="server" />
 <div id="Tbl_Buttons" runat="server"></div>
 <li id="li_NewOk" runat="server"></li>
-<asp:LinkButton ID="lnk_NewOk" runat="server" OnClick="lnk_NewOk_Click" />
-<asp:LinkButton ID="lnk_NewCancel" runat="server" OnClick="lnk_NewCancel_Click" />
+<asp:LinkButton ID="lnk_NewOk" runat="server" Text="OK" OnClick="lnk_NewOk_Click" />
+<asp:LinkButton ID="lnk_NewCancel" runat="server" Text="Cancel" OnClick="lnk_NewCancel_Click" />
 <li id="li_NewApply" runat="server"></li>
-<asp:LinkButton ID="lnk_NewApply" runat="server" OnClick="lnk_NewApply_Click" />
+<asp:LinkButton ID="lnk_NewApply" runat="server" Text="Apply" OnClick="lnk_NewApply_Click" />
 <li id="li_NewApplyAccept" runat="server"></li>
-<asp:LinkButton ID="lnk_NewApplyAccept" runat="server" OnClick="lnk_NewApplyAccept_Click" />
+<asp:LinkButton ID="lnk_NewApplyAccept" runat="server" Text="Apply and accept" OnClick="lnk_NewApplyAccept_Click" />
 <li id="li_Cancel" runat="server"></li>
-<asp:LinkButton ID="lnk_Cancel" runat="server" OnClick="lnk_Cancel_Click" />
-<asp:LinkButton ID="lnk_HideCommentFrame" runat="server" />
+<asp:LinkButton ID="lnk_Cancel" runat="server" Text="Cancel" OnClick="lnk_Cancel_Click" />
+<asp:LinkButton ID="lnk_HideCommentFrame" runat="server" Text="Hide comments" />
 <span id="span_NavByComments" runat="server"></span>
-<asp:LinkButton ID="lnk_PrevComment" runat="server" OnClick="lnk_PrevComment_Click" />
+<asp:LinkButton ID="lnk_PrevComment" runat="server" Text="Previous comment" OnClick="lnk_PrevComment_Click" />
 <asp:Label ID="lbl_NavByDesc" runat="server" />
-<asp:LinkButton ID="lnk_NextComment" runat="server" OnClick="lnk_NextComment_Click" />
-<asp:LinkButton ID="lnk_AcceptCloseAll" runat="server" />
+<asp:LinkButton ID="lnk_NextComment" runat="server" Text="Next comment" OnClick="lnk_NextComment_Click" />
+<asp:LinkButton ID="lnk_AcceptCloseAll" runat="server" Text="Accept or close all" />
 <asp:Literal ID="lit_OtherComments" runat="server" />
-<asp:Label ID="lbl_QuickAccept" runat="server" />
+<asp:Label ID="lbl_QuickAccept" runat="server" Text="Quick accept:" />
 <asp:DropDownList ID="cbo_QuickAccept" runat="server" AutoPostBack="true" OnSelectedIndexChanged="cbo_QuickAccept_SelectedIndexChanged" />
-<asp:CheckBox ID="chk_TrackChanges" runat="server" AutoPostBack="true" OnCheckedChanged="chk_TrackChanges_CheckedChanged" />
+<asp:CheckBox ID="chk_TrackChanges" runat="server" Text="Show track changes" AutoPostBack="true" OnCheckedChanged="chk_TrackChanges_CheckedChanged" />
 <asp:Repeater ID="rep_Paragraphs" runat="server">
   <ItemTemplate>
     <asp:Repeater ID="rep_Threads" runat="server">

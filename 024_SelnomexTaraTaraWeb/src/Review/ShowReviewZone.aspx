@@ -9,7 +9,7 @@
 <asp:TextBox ID="txt_Description" runat="server" TextMode="MultiLine" />
 <asp:TextBox ID="txt_StartParagraphId" runat="server" />
 <asp:TextBox ID="txt_EndParagraphId" runat="server" />
-<asp:LinkButton ID="lnk_Save" runat="server" OnClick="lnk_Save_Click" />
+<asp:LinkButton ID="lnk_Save" runat="server" Text="Save" OnClick="lnk_Save_Click" />
 </form>
 </body>
 </html>

@@ -8,8 +8,8 @@
 <asp:Literal ID="lit_SameAs" runat="server" />
 <asp:Panel ID="pnl_HFType" runat="server" />
 <asp:HyperLink ID="lnk_Odd" runat="server" />
-<asp:HyperLink ID="lnk_Even" runat="server" />
-<asp:HyperLink ID="lnk_First" runat="server" />
+<asp:HyperLink ID="lnk_Even" runat="server" Text="Even page" />
+<asp:HyperLink ID="lnk_First" runat="server" Text="First page" />
 <asp:Literal ID="lit_Desc2" runat="server" />
 </form>
 </body>

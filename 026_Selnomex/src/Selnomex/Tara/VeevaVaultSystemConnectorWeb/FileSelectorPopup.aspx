@@ -130,7 +130,7 @@
             <asp:RadioButton ID="rdo_AllToc" runat="server" GroupName="toc" Text="All levels" />
             <asp:RadioButton ID="rdo_LimitToc" runat="server" GroupName="toc" Text="Levels up to" />
             <asp:TextBox ID="txt_TocLimit" runat="server" Columns="2" />
-            <asp:Literal ID="lblreferencedocument" runat="server" />
+            <asp:Literal ID="lblreferencedocument" runat="server" Text="Document type:" />
             <asp:DropDownList ID="ddl_UploadDocType" runat="server" />
             <ul id="ul_selecteddoccontrols" runat="server">
                 <li><asp:LinkButton ID="cmd_OK" runat="server" Text="OK" OnClick="cmd_OK_Click" /></li>

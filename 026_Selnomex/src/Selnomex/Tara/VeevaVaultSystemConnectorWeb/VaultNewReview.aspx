@@ -48,7 +48,7 @@
                 </asp:Panel>
                 <asp:Panel ID="pnl_ViewSummarySelected" runat="server">
                     <asp:LinkButton ID="lnk_ReviewSummary2" runat="server" OnClick="reviewSummary_OnClick">
-                        <asp:Label ID="lbl_ReviewSummary2" runat="server" />
+                        <asp:Label ID="lbl_ReviewSummary2" runat="server" Text="Summary" />
                     </asp:LinkButton>
                 </asp:Panel>
                 <asp:Panel ID="pnl_ViewAdvanced" runat="server">
@@ -58,7 +58,7 @@
                 </asp:Panel>
                 <asp:Panel ID="pnl_ViewAdvancedSelected" runat="server">
                     <asp:LinkButton ID="lnk_ReviewAdvanced2" runat="server" OnClick="reviewAdvanced_OnClick">
-                        <asp:Label ID="lbl_ReviewAdvanced2" runat="server" />
+                        <asp:Label ID="lbl_ReviewAdvanced2" runat="server" Text="Advanced" />
                     </asp:LinkButton>
                 </asp:Panel>
             </div>

@@ -15,7 +15,7 @@
         <asp:Label ID="lbl_Views" runat="server" />
         <asp:Panel ID="pnl_ViewReviewIn" runat="server">
             <asp:LinkButton ID="lnk_ReviewsImIn" runat="server">
-                <asp:Label ID="lbl_ReviewsImIn" runat="server" />
+                <asp:Label ID="lbl_ReviewsImIn" runat="server" Text="Reviews I'm in" />
             </asp:LinkButton>
         </asp:Panel>
         <asp:Label ID="lbl_InboxTitle" runat="server" />
