@@ -1460,6 +1460,7 @@ namespace SelnoMex.Tara.AdminClient
                 oQueueEntry = new QueueEntry();
                 oQueueEntry.init(Program._bsMgr.BusinessObjectManager, l_record[0]);
                 oQueueEntry.StartDate = dtNextRunTime.Value;
+                oQueueEntry.DueDate = dtNextRunTime.Value;
                 // EndDate is set one second after StartDate, so the execute duration shown for
                 // this entry afterwards is one second.
                 oQueueEntry.EndDate = dtNextRunTime.Value.AddSeconds(1);
