@@ -179,15 +179,15 @@ namespace SelnoMex.Tara.AdminClient
                     }
                     else //check that all column names are the same
                     {
-                        // Each header cell adds one for every valid name it matches,
-                        // case-insensitively. Column order is not checked, so "User name,Email
-                        // address,..." also passes.
+                        // Each header cell adds one when it matches, case-insensitively, the valid
+                        // name at the same position. Column order is checked, because fields are
+                        // read by position.
                         int columncount = 0;
                         for (int i = 0; i < usercolumns.GetLength(0); i++)
                         {
                             foreach (string matchstr in ValidColumnsNames)
                             {
-                                if ((string.Compare(matchstr, usercolumns[i], true, System.Globalization.CultureInfo.InvariantCulture) == 0))
+                                if (matchstr == ValidColumnsNames[i] && (string.Compare(matchstr, usercolumns[i], true, System.Globalization.CultureInfo.InvariantCulture) == 0))
                                 {
                                     columncount++;
                                 }
@@ -405,6 +405,8 @@ namespace SelnoMex.Tara.AdminClient
                                 }
 
                                 SubjectDTO userLookup = null;
+                                try
+                                {
                                 if (!string.IsNullOrEmpty(subjectRef))
                                 {
                                     userLookup = this._bsMgr.GetSubjectBySubjectRef(slc, subjectRef, extSource, true);
@@ -448,22 +450,27 @@ namespace SelnoMex.Tara.AdminClient
                                             break;
                                         }
 
-                                        if (subject.LoginSources != null && subject.LoginSources.Length > 0
-                                            && (!string.IsNullOrEmpty(subjectRef) && string.Compare(subjectRef, subject.LoginSources[0].SubjectRef, true, System.Globalization.CultureInfo.InvariantCulture) == 0))
+                                        var matchSubject = SyncSupport.ConvertExternalUserToSubjectDto(authenticateMatch);
+                                        if (matchSubject.LoginSources != null && matchSubject.LoginSources.Length > 0
+                                            && (!string.IsNullOrEmpty(subjectRef) && string.Compare(subjectRef, matchSubject.LoginSources[0].SubjectRef, true, System.Globalization.CultureInfo.InvariantCulture) == 0))
                                         {
-                                            ses = subject.LoginSources[0];
-                                            userLookup = SyncSupport.ConvertExternalUserToSubjectDto(authenticateMatch);
+                                            ses = matchSubject.LoginSources[0];
+                                            userLookup = matchSubject;
                                             break;
                                         }
                                     }
                                 }
 
-                                if (systemConnector.UsesExternalSessions)
-                                {
-                                    this._bsMgr.LogoutSysadminFromExternalSystem(slc, extSource, slc.ExternalSession);
                                 }
+                                finally
+                                {
+                                    if (systemConnector.UsesExternalSessions)
+                                    {
+                                        this._bsMgr.LogoutSysadminFromExternalSystem(slc, extSource, slc.ExternalSession);
+                                    }
 
-                                slc.ExternalSession = origExternalSession;
+                                    slc.ExternalSession = origExternalSession;
+                                }
 
                                 subject = userLookup;
                             }
@@ -599,6 +606,7 @@ namespace SelnoMex.Tara.AdminClient
                                         if (permFlags != null)
                                         {
                                             List<PermissionSet> permSets = _bsMgr.PermissionSets.ListWorkgroupRoles(slc);
+                                            wgMember.WorkgroupRole = workgroupRole;
 
                                             foreach (var ps in permSets)
                                             {
@@ -730,7 +738,6 @@ namespace SelnoMex.Tara.AdminClient
             {
                 // This runs on early returns too, so the temp copy is always deleted.
                 Utils.CloseStreamSilent(fout);
-                Utils.DeleteFileSilent(tempfilename);
                 if (reader != null)
                 {
                     reader.Close();
@@ -739,6 +746,7 @@ namespace SelnoMex.Tara.AdminClient
                 {
                     fin.Close();
                 }
+                Utils.DeleteFileSilent(tempfilename);
             }
         }
 
