@@ -127,7 +127,7 @@ namespace SelnoMex.Tara.AdminClient
 			XmlNode node = doc.SelectSingleNode(xpath);
 			// Attributes[1] is the attribute after "key". If it is absent, the field keeps its
 			// earlier value.
-			if( node.Attributes.Count > 1 )
+			if( node != null && node.Attributes.Count > 1 )
 			{
 				_webDir = node.Attributes[1].Value;
 				// Relative web paths are resolved against the runtime folder.
@@ -136,7 +136,7 @@ namespace SelnoMex.Tara.AdminClient
 
 			xpath = "/" + doc.DocumentElement.Name + "/adminAppConfiguration/add[@key = 'ASP.NET.Compiler']";
 			node = doc.SelectSingleNode(xpath);
-			if( node.Attributes.Count > 1 )
+			if( node != null && node.Attributes.Count > 1 )
 			{
 				if (node.Attributes[1].Value != "")
 					_aspCompiler = Path.GetFullPath( node.Attributes[1].Value );
@@ -146,7 +146,7 @@ namespace SelnoMex.Tara.AdminClient
 
 			xpath = "/" + doc.DocumentElement.Name + "/adminAppConfiguration/add[@key = 'ASP.NET.Compiler.Argument']";
 			node = doc.SelectSingleNode(xpath);
-			if( node.Attributes.Count > 1 )
+			if( node != null && node.Attributes.Count > 1 )
 			{
 				if (node.Attributes[1].Value != "")
 					_aspCompilerArg = node.Attributes[1].Value;
@@ -156,7 +156,7 @@ namespace SelnoMex.Tara.AdminClient
 
 			xpath = "/" + doc.DocumentElement.Name + "/adminAppConfiguration/add[@key = 'MaxEmailLogSize']";
 			node = doc.SelectSingleNode(xpath);
-			if( node.Attributes.Count > 1 )
+			if( node != null && node.Attributes.Count > 1 )
 			{
 				_MaxEmailLogSize = node.Attributes[1].Value;
 			}
