@@ -16,6 +16,8 @@ namespace AuthLib
     public class AuthorizationAttribute : AuthorizationFilterAttribute
     {
         private static IExpiringCache<LoginContextDTO> _loginContextCache;
+
+        private static readonly object LoginContextCacheLock = new object();
         
 
         private static IExpiringCache<LoginContextDTO> LoginContextCache
@@ -143,7 +145,11 @@ namespace AuthLib
             // Stored on the returned object so callers can reuse the impersonated session id.
             prContext.ContextId = contextId;
 
-            LoginContextCache.Add(accessKey, prContext, AuthConfig.AccessTokenLifetime);
+            lock (LoginContextCacheLock)
+            {
+                if (!LoginContextCache.ContainsKey(accessKey))
+                    LoginContextCache.Add(accessKey, prContext, AuthConfig.AccessTokenLifetime);
+            }
 
             return prContext;
             
