@@ -58,20 +58,20 @@ namespace AuthLib.Cache
 
         public void Remove(string key)
         {
-            Log("Removal of " + key + " - " + (_objectCache.ContainsKey(key) ? _objectCache[key].Expires.ToLongTimeString() : "Key doesn't exist"));
+            Log("Removal of " + key + " - " + (_objectCache.TryGetValue(key, out var lEntry) ? lEntry.Expires.ToLongTimeString() : "Key doesn't exist"));
 
             _objectCache.TryRemove(key, out _);
         }
 
         public T Get(string key)
         {
-            // An entry expiring between these lookups can be removed by the timer, so the indexer
-            // may throw KeyNotFoundException.
-            if (_objectCache.ContainsKey(key) && _objectCache[key].Expires > DateTime.UtcNow)
+            // The entry is read once, so the timer removing it meanwhile cannot make the lookup
+            // throw.
+            if (_objectCache.TryGetValue(key, out var lEntry) && lEntry.Expires > DateTime.UtcNow)
             {
-                Log("Get of " + key + " - " + _objectCache[key].Expires.ToLongTimeString());
+                Log("Get of " + key + " - " + lEntry.Expires.ToLongTimeString());
 
-                return _objectCache[key].Object;
+                return lEntry.Object;
             }
 
             // Missing or expired keys return default(T); null and a stored default value look the
@@ -84,11 +84,11 @@ namespace AuthLib.Cache
         {
             // Entries with Expires exactly equal to now survive this pass but are already hidden
             // by Get.
-            var lExpiredKeys = _objectCache.Keys.Where(key => _objectCache[key].Expires < DateTime.UtcNow).ToList();
+            var lExpiredKeys = _objectCache.Where(kv => kv.Value.Expires < DateTime.UtcNow).Select(kv => kv.Key).ToList();
 
             foreach (var lKey in lExpiredKeys)
             {
-                Log("Auto purge of " + lKey + " - " + _objectCache[lKey].Expires.ToLongTimeString());
+                Log("Auto purge of " + lKey + " - " + (_objectCache.TryGetValue(lKey, out var lEntry) ? lEntry.Expires.ToLongTimeString() : "Key doesn't exist"));
 
                 if (!_objectCache.TryRemove(lKey, out _))
                 {
@@ -110,7 +110,7 @@ namespace AuthLib.Cache
         public bool ContainsKey(string key)
         {
             // Expired entries are dropped here so the result agrees with Get.
-            if (_objectCache.ContainsKey(key) && _objectCache[key].Expires < DateTime.UtcNow) Remove(key);
+            if (_objectCache.TryGetValue(key, out var lEntry) && lEntry.Expires < DateTime.UtcNow) Remove(key);
 
             return _objectCache?.ContainsKey(key) ?? false;
         }
