@@ -10,7 +10,7 @@ namespace AuthLib.OAuth
 {
     public class OAuthParams
     {
-        public SortedList<string, string> AllParameters { get; } = new SortedList<string, string>();
+        public SortedList<string, string> AllParameters { get; } = new SortedList<string, string>(StringComparer.Ordinal);
 
         public string Realm { get; set; } = string.Empty;
 
@@ -19,7 +19,7 @@ namespace AuthLib.OAuth
         public OAuthParams(HttpRequestMessage request)
         {
             HttpMethod = request.Method.ToString();
-            RequestUrl = request.RequestUri.Scheme + "://" + request.RequestUri.Host + request.RequestUri.AbsolutePath;
+            RequestUrl = request.RequestUri.Scheme + "://" + request.RequestUri.Authority + request.RequestUri.AbsolutePath;
 
             AddToParams(request.RequestUri.Query.Substring(1), '&');
         }
@@ -91,7 +91,7 @@ namespace AuthLib.OAuth
                 if (splitPair.Length != 2)
                     continue;
 
-                AllParameters.Add(splitPair[0].ToLowerInvariant(), Uri.UnescapeDataString(splitPair[1]));
+                AllParameters[splitPair[0]] = Uri.UnescapeDataString(splitPair[1]);
             }
         }
 
