@@ -42,6 +42,9 @@ namespace Selnomex.Tara.DirectorySystemConnector
 
         private int ADS_GROUP_TYPE_DOMAIN_LOCAL_GROUP = 4;
 
+        [ThreadStatic]
+        private static HashSet<string> GroupsBeingExpanded;
+
         protected OrderedDictionary LdapServers;
 
         protected string[] LdapRoots;
@@ -229,8 +232,8 @@ namespace Selnomex.Tara.DirectorySystemConnector
 
                 
             Log.Debug("ExecuteUserQuery: Running filter [" + searchFilter + "] for extsource " + extSource + " with a scope of " + scope);
-            SearchResultCollection entries = ds.FindAll();
-
+            using (SearchResultCollection entries = ds.FindAll())
+            {
             Log.Debug("ExecuteUserQuery: " + entries.Count + " entries found");
 
             foreach (SearchResult result in entries)
@@ -248,6 +251,7 @@ namespace Selnomex.Tara.DirectorySystemConnector
                 } else {
                     Log.Debug("ExecuteUserQuery: User mapping failed ");
                 }
+            }
             }
             return retVal.ToArray();
         }
@@ -638,11 +642,13 @@ namespace Selnomex.Tara.DirectorySystemConnector
             ds.PropertiesToLoad.Add(GetIdentityPropertyName);
             ds.PropertiesToLoad.Add(gobj.NameAttribute);
 
-            SearchResultCollection entries = ds.FindAll();
+            using (SearchResultCollection entries = ds.FindAll())
+            {
             Log.Debug(entries.Count + " groups found using " + gobj.Name + " and filter " + searchBuilder);
 
             return entries.Cast<SearchResult>()
                 .Select(o => MakeExternalGroupDto(gobj, o)).ToArray();
+            }
         }
 
         private ExternalGroupDTO MakeExternalGroupDto(GroupObject gobj, SearchResult sr)
@@ -811,7 +817,18 @@ namespace Selnomex.Tara.DirectorySystemConnector
                                 if (user != null && IsGroupObject(extSource,user))
                                 {
                                     Log.Debug("Current object is group - start getting sub-group members ");
-                                    retVal.AddRange(GetExternalGroupMembers(loginContext, extSource, subjectDn));
+                                    HashSet<string> expanding = GroupsBeingExpanded ?? (GroupsBeingExpanded = new HashSet<string>(StringComparer.OrdinalIgnoreCase));
+                                    if (expanding.Add(subjectDn))
+                                    {
+                                        try
+                                        {
+                                            retVal.AddRange(GetExternalGroupMembers(loginContext, extSource, subjectDn));
+                                        }
+                                        finally
+                                        {
+                                            expanding.Remove(subjectDn);
+                                        }
+                                    }
                                     Log.Debug("Current object is group - done getting sub-group members ");
                                 }
                                 else
@@ -863,7 +880,7 @@ namespace Selnomex.Tara.DirectorySystemConnector
                     DirectoryEntry de = GetContext(extSource);
 
                     //this search string looks for something like (&(objectclass=account)(dn=5))
-                    retVal.AddRange(ExecuteUserQuery(de, string.Format("(&(objectclass={0})({1}={2}))", gm.MembershipObject, gm.MembershipObjectAttribute, workgroupExtRef), extSource, SearchScope.Subtree,false).Select(externalUser => new ExternalGroupMemberDTO
+                    retVal.AddRange(ExecuteUserQuery(de, string.Format("(&(objectclass={0})({1}={2}))", gm.MembershipObject, gm.MembershipObjectAttribute, EscapeLdapFilterValue(workgroupExtRef).Replace("*", "\\2a")), extSource, SearchScope.Subtree,false).Select(externalUser => new ExternalGroupMemberDTO
                     {
                         ExtSource = externalUser.ExtSource,
                         ExtRef = externalUser.ExtRef
