@@ -69,8 +69,8 @@ namespace Selnomex.Tara.Common
         }
         private static DateTime Trim(this DateTime dateTime, long roundTicks)
         {
-            // The DateTime is rebuilt from ticks, so Kind is reset to Unspecified.
-            return new DateTime(dateTime.Ticks - dateTime.Ticks % roundTicks);
+            // The DateTime is rebuilt from ticks, keeping the original Kind.
+            return new DateTime(dateTime.Ticks - dateTime.Ticks % roundTicks, dateTime.Kind);
         }
 
         /// <summary>
