@@ -98,8 +98,9 @@ namespace Selnomex.Tara.LivelinkSystemConnector
                             }
                         }
 
-                        // The handle's page number is advanced here and the same handle is sent
-                        // again to fetch the next page.
+                        // The handle returned with the results is taken over, so its FinalPage ends
+                        // the paging, and its page number is advanced to fetch the next page.
+                        page = searchResults.PageHandle;
                         page.PageNumber++;
                     }
                 }
@@ -187,6 +188,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector
                             }
                         }
 
+                        page = searchResults.PageHandle;
                         page.PageNumber++;
                     }
                 }
@@ -635,6 +637,12 @@ namespace Selnomex.Tara.LivelinkSystemConnector
         private ExternalGroupMemberDTO[] GetGroupMembers(MemberServiceClient memberService,
             AbstractLivelinkInteropSession session, string extSource, long id)
         {
+            return GetGroupMembers(memberService, session, extSource, id, new HashSet<long> { id });
+        }
+
+        private ExternalGroupMemberDTO[] GetGroupMembers(MemberServiceClient memberService,
+            AbstractLivelinkInteropSession session, string extSource, long id, HashSet<long> visited)
+        {
             List<ExternalGroupMemberDTO> result = new List<ExternalGroupMemberDTO>();
             var auth = WebServicesInteropSession.GetOTAuthentication(session);
             Member[] members = memberService.ListMembers(ref auth, id);
@@ -661,9 +669,14 @@ namespace Selnomex.Tara.LivelinkSystemConnector
 
                 if (member is Group)
                 {
-                    // The recursion does not track groups already visited, so groups that contain
-                    // each other never terminate.
-                    result.AddRange(GetGroupMembers(memberService, session, extSource, (member as Group).ID));
+                    // The recursion skips groups already on the current path, so groups that
+                    // contain each other terminate.
+                    long groupId = (member as Group).ID;
+                    if (visited.Add(groupId))
+                    {
+                        result.AddRange(GetGroupMembers(memberService, session, extSource, groupId, visited));
+                        visited.Remove(groupId);
+                    }
                 }
             }
 

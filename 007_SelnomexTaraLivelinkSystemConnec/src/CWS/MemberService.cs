@@ -696,6 +696,8 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
         
         private Member[] membersField;
         
+        private PageHandle pageHandleField;
+        
         [System.Xml.Serialization.XmlElementAttribute("Members", IsNullable=true, Order=0)]
         public Member[] Members {
             get {
@@ -704,6 +706,17 @@ namespace Selnomex.Tara.LivelinkSystemConnector.CWS {
             set {
                 this.membersField = value;
                 this.RaisePropertyChanged("Members");
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)]
+        public PageHandle PageHandle {
+            get {
+                return this.pageHandleField;
+            }
+            set {
+                this.pageHandleField = value;
+                this.RaisePropertyChanged("PageHandle");
             }
         }
     }
