@@ -289,7 +289,7 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
             {
                 var workSpace = new TreeNode()
                 {
-                    Text = liveLinkWorkspace.Name,
+                    Text = HttpUtility.HtmlEncode(liveLinkWorkspace.Name),
                     Value = TreeViewHelper.MakeNodeValue(liveLinkWorkspace.NodeId, "workspace"),
                     ImageUrl = TreeViewHelper.GetIconByType(_bsMgr, Context.Request, "workspace"),
                     ShowCheckBox = false
@@ -379,9 +379,9 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
                             folderNode.ShowCheckBox = false;
                         }
                         else
-                            return;
+                            continue;
 
-                        folderNode.Text = doc.Name;
+                        folderNode.Text = HttpUtility.HtmlEncode(doc.Name);
                         folderNode.ImageUrl = TreeViewHelper.GetIconByType(_bsMgr, Context.Request, doc.FileType);
 
                         if (doc.SubType == SubTypeDocument)
@@ -857,12 +857,19 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
             switch (tocLevel)
             {
                 case -1:
+                    rdo_NoToc.Checked = false;
+                    rdo_LimitToc.Checked = false;
                     rdo_AllToc.Checked = true;
                     break;
                 case 0:
+                    rdo_AllToc.Checked = false;
+                    rdo_LimitToc.Checked = false;
                     rdo_NoToc.Checked = true;
                     break;
                 default:
+                    rdo_AllToc.Checked = false;
+                    rdo_NoToc.Checked = false;
+                    rdo_LimitToc.Checked = true;
                     txt_TocLimit.Text = tocLevel.ToString();
                     break;
             }
