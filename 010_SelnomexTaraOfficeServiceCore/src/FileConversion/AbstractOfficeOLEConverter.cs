@@ -80,10 +80,9 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 				{
 					AbstractOfficeOLEConverter.Log.Debug("starting worker thread");
 					thread.Start();
-					// Timeout is in seconds; Init defaults it to int.MaxValue, and 1000 times that
-					// overflows to a negative value, so a conversionTimeout is needed for a usable
-					// limit.
-					flag = thread.Join(1000 * this._conversionTimeout);
+					// Timeout is in seconds; Init defaults it to int.MaxValue, so the value in
+					// milliseconds is capped at int.MaxValue.
+					flag = thread.Join((int)Math.Min(1000L * this._conversionTimeout, int.MaxValue));
 					AbstractOfficeOLEConverter.Log.Debug(string.Concat("worker thread joined=", flag.ToString()));
 				}
 				catch (ThreadAbortException)
