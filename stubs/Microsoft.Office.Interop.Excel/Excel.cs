@@ -22,7 +22,8 @@ namespace Microsoft.Office.Interop.Excel
         xlOpenXMLWorkbookMacroEnabled,
         xlOpenXMLTemplate,
         xlOpenXMLTemplateMacroEnabled,
-        xlOpenXMLAddIn
+        xlOpenXMLAddIn,
+        xlAddIn8
     }
 
     public enum XlPlatform

@@ -85,7 +85,7 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
             }
             if (flag4)
             {
-                return this.SaveAsExcel(workingDir, inputFiles, ".xla", XlFileFormat.xlExcel8);
+                return this.SaveAsExcel(workingDir, inputFiles, ".xla", XlFileFormat.xlAddIn8);
             }
             if (flag5)
             {
