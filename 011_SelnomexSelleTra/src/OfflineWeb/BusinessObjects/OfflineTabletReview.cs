@@ -300,7 +300,7 @@ namespace Selnomex.SelleTra.OfflineWeb.BusinessObjects
         public byte[] GetHTML2Content(LoginContext loginContext, int reviewId, int documentId, int modificationCount)
         {
             MemoryStream ms = new MemoryStream();
-            byte[] buffer = null;
+            byte[] buffer = new byte[0];
 
             if (documentId > 0)
             {
@@ -331,8 +331,8 @@ namespace Selnomex.SelleTra.OfflineWeb.BusinessObjects
                 }
             }
 
-            // When documentId is zero or less, buffer stays null. Everything below then depends on
-            // the stream accepting a null array.
+            // When documentId is zero or less, buffer stays empty, so the stream below yields no
+            // lines.
             MemoryStream disposable = new MemoryStream(buffer);
             disposable.Seek(0, SeekOrigin.Begin);
 
@@ -345,7 +345,7 @@ namespace Selnomex.SelleTra.OfflineWeb.BusinessObjects
 
             EditDTO[] editDtoList = ((EditMethods)_bsMgr).ListEdits(loginContext, listEditParams);
             // Each entry has the form "rangeItem|EditInWordStatus". One entry is added per item of
-            // the range, so a paragraph can be found by looking for its id inside the entry text.
+            // the range, so a paragraph can be found by comparing its id with the part before "|".
             ArrayList editRangeCollection = new ArrayList();
             foreach (EditDTO editDto in editDtoList)
             {
@@ -418,9 +418,9 @@ namespace Selnomex.SelleTra.OfflineWeb.BusinessObjects
                             string editZoneRole = string.Empty;
                             foreach (string item in editRangeCollection)
                             {
-                                // The first collected entry whose text contains the id decides the
-                                // role. Split index 1 is the status or role after the "|".
-                                if (item.Contains(id))
+                                // The first collected entry whose range item equals the id decides
+                                // the role. Split index 1 is the status or role after the "|".
+                                if (item.Split('|')[0] == id)
                                 {
                                     string[] items = item.Split('|');
                                     editZoneRole = items[1];
@@ -432,7 +432,7 @@ namespace Selnomex.SelleTra.OfflineWeb.BusinessObjects
                             bool isModified = false;
                             foreach (string item in reviewZoneRoleRangeCollection)
                             {
-                                if (item.Contains(id))
+                                if (item.Split('|')[0] == id)
                                 {
                                     string[] items = item.Split('|');
                                     reviewZoneRole = items[1];
@@ -744,7 +744,7 @@ namespace Selnomex.SelleTra.OfflineWeb.BusinessObjects
 
                 foreach (ExtendedEditRoleDTO dto in reviewZoneRoleDTOs)
                 {
-                    if (dto.SubjectId == loginContext.SubjectId && !dto.ReviewZoneRole.ToLower(CultureInfo.InvariantCulture).Contains("hidden"))
+                    if (dto.SubjectId == loginContext.SubjectId && (dto.ReviewZoneRole == null || !dto.ReviewZoneRole.ToLower(CultureInfo.InvariantCulture).Contains("hidden")))
                     {
                         i++;
                         string role = "ROLE_VIEWER";
