@@ -1827,6 +1827,10 @@ namespace Selnomex.Tara.OracleDOCSSystemConnector
                 // Passing -1 for both offset and limit leaves the paging parameters out of the
                 // request, so the store's default paging applies.
                 DOCSContext.FolderItems parentFolder = this.RetrieveFolderItems(useFolderId, "modifiedTime:desc", "", -1, -1);
+                if (parentFolder == null)
+                {
+                    return breadcrumbTrailList;
+                }
                 breadcrumbTrailList.Add(new DOCSContext.DisplayBreadcrumbList(parentFolder.id, parentFolder.parentid, parentFolder.name));
                 if (!string.IsNullOrEmpty(parentFolder.parentid))
                 {
