@@ -484,13 +484,15 @@ namespace SelleTraConfigurationMigrationTool
             }
 
             string script = "";
+            bool scriptFailed = false;
 
             // Run the migration scripts
             foreach (KeyValuePair<string, string> keyAndPath in scriptKeyAndPath)
             {
                 // Database and configuration errors are logged and the loop goes on to the next
-                // script. Any other exception is rethrown, which stops the remaining scripts and
-                // skips deleting the original settings.
+                // script, but the original settings are then kept. Any other exception is
+                // rethrown, which stops the remaining scripts and skips deleting the original
+                // settings.
                 try
                 {
                     script = keyAndPath.Key;
@@ -508,6 +510,7 @@ namespace SelleTraConfigurationMigrationTool
                     // The failing script's key is attached to the exception before it is logged,
                     // so the logged text can name the script.
                     dbEx.ScriptVersionAndType = script;
+                    scriptFailed = true;
 
                     AppendLog(string.Format(Properties.Resources.RunningScriptError, keyAndPath.Key),
                          Color.Red);
@@ -516,6 +519,7 @@ namespace SelleTraConfigurationMigrationTool
                 }
                 catch (ConfigurationMigrationException cmEx)
                 {
+                    scriptFailed = true;
                     AppendLog(string.Format(Properties.Resources.RunningScriptError, keyAndPath.Key),
                         Color.Red);
 
@@ -533,7 +537,7 @@ namespace SelleTraConfigurationMigrationTool
             }
 
             // Delete the original settings
-            if (migrationSettings.DeleteOriginalSettings)
+            if (migrationSettings.DeleteOriginalSettings && !scriptFailed)
             {
                 AppendLog(Properties.Resources.DeletingOriginalSettings, Color.Black);
 
