@@ -11,7 +11,7 @@ namespace Selnomex.Tara.QPulseSystemConnector
         private readonly ISyncPolicy _policy;
 
         public QPulseCoreClient(string endpointBaseAddress, ISyncPolicy policy, HttpBindingBase binding = null)
-            : base(binding, new EndpointAddress($"{endpointBaseAddress.TrimEnd('/')}/Core.svc"))
+            : base(binding ?? new System.ServiceModel.BasicHttpBinding(endpointBaseAddress.StartsWith("https", StringComparison.OrdinalIgnoreCase) ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None), new EndpointAddress($"{endpointBaseAddress.TrimEnd('/')}/Core.svc"))
         {
             _policy = policy;
         }

@@ -9,7 +9,7 @@ namespace Selnomex.Tara.QPulseSystemConnector
     public class QPulseDocumentClient : DocumentClient, IQPulseDocument
     {
         public QPulseDocumentClient(string endpointBaseAddress, ISyncPolicy policy, HttpBindingBase binding = null)
-            : base(binding, new EndpointAddress($"{endpointBaseAddress.TrimEnd('/')}/Document.svc"))
+            : base(binding ?? new System.ServiceModel.BasicHttpBinding(endpointBaseAddress.StartsWith("https", StringComparison.OrdinalIgnoreCase) ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None), new EndpointAddress($"{endpointBaseAddress.TrimEnd('/')}/Document.svc"))
         {
         }
     }
