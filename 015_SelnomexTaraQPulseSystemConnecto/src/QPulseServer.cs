@@ -81,8 +81,8 @@ namespace Selnomex.Tara.QPulseSystemConnector
         public BasicHttpSecurityMode SecurityMode { get; set; } = BasicHttpSecurityMode.None;
 
         /// <summary>
-        /// Any text TimeSpan.TryParse rejects, including an empty element, sets the timeout to zero
-        /// instead of failing.
+        /// Accepts TimeSpan text or XML duration form; empty or unreadable text keeps the current
+        /// timeout.
         /// </summary>
         [System.ComponentModel.Browsable(false)]
         [XmlElement(DataType = "duration", ElementName = "ReceiveTimeout")]
@@ -96,7 +96,7 @@ namespace Selnomex.Tara.QPulseSystemConnector
             }
             set
             {
-                ReceiveTimeout = System.TimeSpan.TryParse(value, out var result) ? result : System.TimeSpan.Zero;
+                ReceiveTimeout = ParseTimeout(value, ReceiveTimeout);
             }
         }
 
@@ -110,7 +110,7 @@ namespace Selnomex.Tara.QPulseSystemConnector
             }
             set
             {
-                SendTimeout = System.TimeSpan.TryParse(value, out var result) ? result : System.TimeSpan.Zero;
+                SendTimeout = ParseTimeout(value, SendTimeout);
             }
         }
 
@@ -124,7 +124,7 @@ namespace Selnomex.Tara.QPulseSystemConnector
             }
             set
             {
-                OpenTimeout = System.TimeSpan.TryParse(value, out var result) ? result : System.TimeSpan.Zero;
+                OpenTimeout = ParseTimeout(value, OpenTimeout);
             }
         }
 
@@ -138,7 +138,27 @@ namespace Selnomex.Tara.QPulseSystemConnector
             }
             set
             {
-                CloseTimeout = System.TimeSpan.TryParse(value, out var result) ? result : System.TimeSpan.Zero;
+                CloseTimeout = ParseTimeout(value, CloseTimeout);
+            }
+        }
+
+        private static System.TimeSpan ParseTimeout(string value, System.TimeSpan fallback)
+        {
+            if (string.IsNullOrWhiteSpace(value))
+                return fallback;
+            if (System.TimeSpan.TryParse(value, out var result))
+                return result;
+            try
+            {
+                return System.Xml.XmlConvert.ToTimeSpan(value.Trim());
+            }
+            catch (System.FormatException)
+            {
+                return fallback;
+            }
+            catch (System.OverflowException)
+            {
+                return fallback;
             }
         }
     }
