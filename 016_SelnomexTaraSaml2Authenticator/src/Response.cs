@@ -128,7 +128,7 @@ namespace Selnomex.Tara.Saml2Authenticator
                 var lifeTimeNode = _xmlDoc.SelectSingleNode("/saml2p:Response/saml:Assertion/saml:Conditions", xmlNsmgr);
                 if (lifeTimeNode != null && lifeTimeNode.Attributes != null)
                 {
-                    DateTime notBefore = DateTime.Parse(lifeTimeNode.Attributes["NotBefore"].Value).ToUniversalTime();
+                    DateTime notBefore = lifeTimeNode.Attributes["NotBefore"] == null ? DateTime.MinValue : DateTime.Parse(lifeTimeNode.Attributes["NotBefore"].Value).ToUniversalTime();
                     DateTime notOnOrAfter = DateTime.Parse(lifeTimeNode.Attributes["NotOnOrAfter"].Value).ToUniversalTime();
 
                     long nowTime = DateTime.UtcNow.Ticks;
