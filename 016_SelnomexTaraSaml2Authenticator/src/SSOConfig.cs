@@ -25,7 +25,7 @@ namespace Selnomex.Tara.Saml2Authenticator
             PostLogoutUrl = Utils.ParseOptionalString(GetExtraParameter("Tara.TaraSSO.SAML2.PostLogoutUrl"), "").Trim();
 
             ValidateSignature = Utils.ParseOptionalBool(GetExtraParameter("Tara.TaraSSO.SAML2.ValidateSignature"), true);
-            ValidateTokenLifetime = Utils.ParseOptionalBool(GetExtraParameter("Tara.TaraSSO.SAML2.ValidateTokenLifetime"),false);
+            ValidateTokenLifetime = Utils.ParseOptionalBool(GetExtraParameter("Tara.TaraSSO.SAML2.ValidateTokenLifetime"),true);
             ValidateSamlStatus = Utils.ParseOptionalBool(GetExtraParameter("Tara.TaraSSO.SAML2.ValidateSamlStatus"), false);
             ValidateAudience = Utils.ParseOptionalBool(GetExtraParameter("Tara.TaraSSO.SAML2.ValidateAudience"), false);
             ValidateIssuer = Utils.ParseOptionalBool(GetExtraParameter("Tara.TaraSSO.SAML2.ValidateIssuer"), false);
