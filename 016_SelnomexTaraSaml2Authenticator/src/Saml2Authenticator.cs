@@ -180,7 +180,22 @@ namespace Selnomex.Tara.Saml2Authenticator
 
         public string GetPostLoginRedirectUrl(HttpContextBase context, LoginMethod loginMethod)
         {
-            return context.Request["RelayState"];
+            string relayState = context.Request["RelayState"];
+            return IsLocalRedirect(context, relayState) ? relayState : null;
+        }
+
+        private static bool IsLocalRedirect(HttpContextBase context, string url)
+        {
+            if (string.IsNullOrEmpty(url))
+                return false;
+            if ((url[0] == '/' && (url.Length == 1 || (url[1] != '/' && url[1] != '\\'))) ||
+                (url.Length > 1 && url[0] == '~' && url[1] == '/'))
+                return true;
+            Uri abs;
+            Uri current = context.Request.Url;
+            return current != null && Uri.TryCreate(url, UriKind.Absolute, out abs) &&
+                (abs.Scheme == Uri.UriSchemeHttp || abs.Scheme == Uri.UriSchemeHttps) &&
+                string.Equals(abs.Authority, current.Authority, StringComparison.OrdinalIgnoreCase);
         }
 
         private static Uri CreateRelayState(HttpContextBase context, string loginUrl)
