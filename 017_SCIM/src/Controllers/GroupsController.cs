@@ -63,9 +63,10 @@ namespace SCIM.Controllers
 					switch (scimFilter.Field)
 					{
 						case "displayname":
-							// A missing name may add a null entry to the list, which the
-							// projection below then receives.
-							taraGroups.Add(ws.GetWorkgroupByName(LoginContextId, scimFilter.Value));
+							// A missing name adds nothing to the list.
+							WorkgroupDTO namedGroup = ws.GetWorkgroupByName(LoginContextId, scimFilter.Value);
+							if (namedGroup != null)
+								taraGroups.Add(namedGroup);
 							break;
 					}
 					break;
@@ -169,6 +170,10 @@ namespace SCIM.Controllers
 				taraGroup = ws.GetWorkgroup(LoginContext.ContextId, GetId(id));
 			}
 			catch (Exception)
+			{
+				return NotFound();
+			}
+			if (taraGroup == null)
 			{
 				return NotFound();
 			}
