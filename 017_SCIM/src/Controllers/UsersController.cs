@@ -82,7 +82,7 @@ namespace SCIM.Controllers
 
 			var subjects = new List<SubjectDTO>();
 
-			// The operator is lower-cased, but under "co" the field is matched exactly as sent. A
+			// The operator is lower-cased here; ScimFilter has already lower-cased the field. A
 			// field outside the four listed cases gives an empty result rather than an error.
 			switch (scimFilter.Operator.ToLowerInvariant())
 			{
@@ -314,7 +314,7 @@ namespace SCIM.Controllers
 				return NotFound();
 			}
 
-			ProcessGroups(resId, userData.Groups);
+			ProcessGroups(subject.ObjectId, userData.Groups);
 
 			return Ok(new ScimUserDto(subject));
 		}
