@@ -109,21 +109,24 @@ namespace SCIM
         /// </summary>
         private static IEnumerable<GetSetMethodInfo> GetTypeMethods(Type type)
         {
-            if (methodInfoCache.ContainsKey(type))
+            lock (methodInfoCache)
             {
+                if (methodInfoCache.ContainsKey(type))
+                {
+                    return methodInfoCache[type];
+                }
+
+                var properties = type.GetProperties();
+
+                // Exempt names are removed before caching, so they are never seen by CopyData.
+                var infos = properties
+                    .Where(pi => !exemptProperties.Contains(pi.Name))
+                    .Select(pi => new GetSetMethodInfo(pi.CanRead ? pi.GetGetMethod() : null,
+                        pi.CanWrite ? pi.GetSetMethod() : null)).ToList();
+
+                methodInfoCache.Add(type, infos);
                 return methodInfoCache[type];
             }
-
-            var properties = type.GetProperties();
-
-            // Exempt names are removed before caching, so they are never seen by CopyData.
-            var infos = properties
-                .Where(pi => !exemptProperties.Contains(pi.Name))
-                .Select(pi => new GetSetMethodInfo(pi.CanRead ? pi.GetGetMethod() : null,
-                    pi.CanWrite ? pi.GetSetMethod() : null)).ToList();
-
-            methodInfoCache.Add(type, infos);
-            return methodInfoCache[type];
         }
 
         private class GetSetMethodInfo
