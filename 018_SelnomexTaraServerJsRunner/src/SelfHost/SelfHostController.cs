@@ -18,6 +18,7 @@ namespace Selnomex.Tara.ServerJsRunner.SelfHost
             string fullPath = null;
             try
             {
+                root = (string)Request.GetRouteData().Values["root"];
                 fullPath = GetPhysicalPath(root, Request.RequestUri.AbsolutePath);
                 var response = new HttpResponseMessage
                 {
