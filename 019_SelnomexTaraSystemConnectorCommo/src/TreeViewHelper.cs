@@ -87,9 +87,9 @@ namespace Selnomex.Tara.SystemConnectorCommon
         public static string GetDisplayTitle(BSInterface.BSInterface bsMgr, HttpRequest request, string objectName, bool isLocked, bool isOwner)
         {
             var formattedNode = new StringBuilder();
-            // objectName is appended without HTML encoding.
+            // objectName is HTML encoded before it is appended.
             formattedNode.Append("<span>")
-                .Append(objectName)
+                .Append(HttpUtility.HtmlEncode(objectName))
                 .Append(" ");
 
             if (isLocked)
