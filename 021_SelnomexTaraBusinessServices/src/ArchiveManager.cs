@@ -717,10 +717,10 @@ namespace Selnomex.Tara.BusinessServices {
                         // CheckArchiveFileExists both build paths with '\\'.
                         archiveName = archiveName.Replace('/', '\\');
                         // Relative paths, and paths rooted only at "\\", are placed under
-                        // "<AppDir>/data/Archive". For example, "team\\12.zip" becomes
-                        // "<AppDir>/data/Archive/team\\12.zip".
+                        // "<AppDir>\\data\\Archive". For example, "team\\12.zip" becomes
+                        // "<AppDir>\\data\\Archive\\team\\12.zip".
                         if (!Path.IsPathRooted(archiveName) || Path.GetPathRoot(archiveName) == "\\") {
-                            archiveName = string.Format("{0}/data/Archive/{1}", _bsMgr.AppDir, archiveName);
+                            archiveName = string.Format("{0}\\data\\Archive\\{1}", _bsMgr.AppDir, archiveName);
                         }
 
                         // ".zip" is appended when the last four characters are not ".zip" in any
