@@ -44,7 +44,7 @@ namespace Selnomex.Tara.BusinessServices
                             matchStr.Add( configMatchStr.Attribute( "match" ).Value );
                         }
                         // With no text or field elements the lists stay null, and
-                        // MatchingArchiveSets would throw on that set.
+                        // MatchingArchiveSets treats missing fields as none.
                         if (matchStr.Count > 0) {
                             archiveSet.Matches = matchStr;
                         }
@@ -66,9 +66,11 @@ namespace Selnomex.Tara.BusinessServices
                             Type[] types = assembly.GetTypes();
                             foreach (Type objType in types) {
                                 // Every type in the assembly is created with its public
-                                // parameterless constructor; a type without one throws, which
-                                // aborts the loop for the remaining types of that assembly and
-                                // leaves the set without an instance.
+                                // parameterless constructor; a type without one, or one that is
+                                // abstract or an interface, is skipped.
+                                if (objType.IsAbstract || objType.IsInterface || (!objType.IsValueType && objType.GetConstructor(Type.EmptyTypes) == null)) {
+                                    continue;
+                                }
                                 Object classInstance = objType.InvokeMember(string.Empty, BindingFlags.CreateInstance, null, null, null);
                                 MethodInfo[] mis = objType.GetMethods();
                                 foreach (MethodInfo mi in mis) {
@@ -122,7 +124,7 @@ namespace Selnomex.Tara.BusinessServices
                         // Fields are tried in configured order, and the first field that matches
                         // adds the directory once and stops. Unknown field names are skipped
                         // silently.
-                        foreach (String field in archiveSet.Fields) {
+                        foreach (String field in archiveSet.Fields ?? new List<String>()) {
                             switch (field) {
                                 case MATCH_FEILD_REVIEW_TITLE:
                                     foreach (String match in archiveSet.Matches) {
