@@ -114,7 +114,7 @@ namespace Selnomex.Tara.BusinessServices
                     newNode.Attributes.Append(nameAttribute);
                     newNode.Attributes.Append(locationAttribute);
 
-                    foreach (XmlNode xmlNode in nodeList)
+                    foreach (XmlNode xmlNode in nodeList.Cast<XmlNode>().ToList())
                     {
                         newNode.AppendChild(xmlNode);
                     }
@@ -616,10 +616,12 @@ namespace Selnomex.Tara.BusinessServices
         {
             ValidateLoginContext(loginContext, true);
 
-            var reviewId = reviewMetricsValues.FirstOrDefault()?.ReviewId;
-            if (reviewId != null && !IsReviewOwner(loginContext, reviewId.Value, loginContext.SubjectId))
+            foreach (var reviewId in reviewMetricsValues.Select(v => v?.ReviewId).Distinct())
             {
-                throw new TaraUserException(TaraUserExceptionCode.InsufficientPrivilege, "User Not Review Owner", BSResource.BSResource108 + loginContext.SubjectId + "reviewId:" + reviewId.Value);
+                if (reviewId != null && !IsReviewOwner(loginContext, reviewId.Value, loginContext.SubjectId))
+                {
+                    throw new TaraUserException(TaraUserExceptionCode.InsufficientPrivilege, "User Not Review Owner", BSResource.BSResource108 + loginContext.SubjectId + "reviewId:" + reviewId.Value);
+                }
             }
             _reviewMetricsManager.SaveReviewMetricsValues(reviewMetricsValues);
         }
