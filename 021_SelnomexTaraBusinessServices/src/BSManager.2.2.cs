@@ -311,11 +311,15 @@ namespace Selnomex.Tara.BusinessServices
 
         public virtual EditDTO[] ListEdits(LoginContext loginContext, ListEditDTO listEditDto)
         {            
+            ValidateLoginContext(loginContext, true);
+
             return ZoneManager.ListZones(null, listEditDto).ToArray();
         }
 
         public virtual ExtendedEditRoleDTO[] ListExtendedEditRoles(LoginContext loginContext, ListExtendedEditRoleDTO listEditDto)
         {
+            ValidateLoginContext(loginContext, true);
+
             return ZoneManager.ListExtendedEditRoles(null, listEditDto).ToArray();
         }
 
