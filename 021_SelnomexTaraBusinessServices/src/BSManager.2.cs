@@ -357,10 +357,9 @@ namespace Selnomex.Tara.BusinessServices
         {
             ValidateLoginContext(loginContext, true);
 
-            // The capability check uses the connector of the user's own login source, but the call
-            // goes to the connector named by extSource. If the two differ and the extSource
-            // connector is not IEmbedReview, the "as" cast yields null and the call throws.
-            if (GetSystemConnector(loginContext.SubjectExtSourceDTO.ExtSource) is IEmbedReview)
+            // The capability check and the call both use the connector named by extSource; a
+            // connector that is not IEmbedReview cannot be overridden.
+            if (GetSystemConnector(extSource) is IEmbedReview)
             {
                 return (GetSystemConnector(extSource) as IEmbedReview).EmbedReviewCanBeOverridden(loginContext, extSource);
             }
