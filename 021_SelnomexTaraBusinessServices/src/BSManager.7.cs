@@ -1,5 +1,6 @@
 using Selnomex.Tara.BusinessServices.UserManagement;
 using Selnomex.Tara.BusinessServices.Zones;
+using Selnomex.Tara.BusinessServices.App_GlobalResources;
 using Selnomex.Tara.BSInterface;
 using static Selnomex.Tara.BSInterface.Authentication;
 using static Selnomex.Tara.BSInterface.Bookmarks;
@@ -304,6 +305,15 @@ namespace Selnomex.Tara.BusinessServices
         public void ClearAccountLockout(LoginContext loginContext, int subjectId)
         {
             ValidateLoginContext(loginContext, true, true);
+            // Only a user who may edit the subject may clear its lockout: a sysadmin, an owner of
+            // its home workgroup, or a workgroup admin when EditAllUsers is on.
+            if (!IsSysAdmin(loginContext)
+                && !IsUserOwner(loginContext, _userMgr.GetSubject((RdbTransaction)null, subjectId, false).HomeWorkgroupId)
+                && !(IsWorkgroupAdmin(loginContext) && _configMgr.IsPermittedByConfiguration(null, loginContext, BSI.Configs.ObjectType.WORKGROUP, 1, "EditAllUsers")))
+            {
+                throw new TaraUserException(TaraUserExceptionCode.NotAuthorized, BSResource.BSResource61, BSResource.BSResource52 + loginContext.SubjectId +
+                    BSResource.BSResource62 + subjectId);
+            }
             // Clearing a lockout removes the stored password-lockout entries for the subject, so
             // the failure count restarts.
             _userMgr.RemovePasswordLockoutEntries(null, subjectId);
