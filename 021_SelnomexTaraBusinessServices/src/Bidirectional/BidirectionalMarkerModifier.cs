@@ -57,9 +57,9 @@ namespace Selnomex.Tara.BusinessServices.Bidirectional
         {
             string textUntilSelectionStart = diffMergeResult;
             int indexOfSelection = diffMergeResult.ToLower().IndexOf("<selectionstart", System.StringComparison.Ordinal);
-            // An index of 0 or -1 leaves the whole string, so with no tag every marker in the text
+            // An index of -1 leaves the whole string, so with no tag every marker in the text
             // counts toward the start.
-            if (indexOfSelection > 0)
+            if (indexOfSelection >= 0)
             {
                 textUntilSelectionStart = textUntilSelectionStart.Substring(0, indexOfSelection);
             }
