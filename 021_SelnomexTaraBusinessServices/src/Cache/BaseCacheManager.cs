@@ -97,7 +97,10 @@ namespace Selnomex.Tara.BusinessServices.Cache
             var item = Cache.Get(key);
             if (item is CacheReaderWriterWrapper<T> existingValue)
             {
-                return existingValue.Update(update(existingValue.Value));
+                lock (existingValue)
+                {
+                    return existingValue.Update(update(existingValue.Value));
+                }
             }
             return default(T);
         }
