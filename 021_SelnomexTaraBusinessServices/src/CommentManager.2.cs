@@ -220,7 +220,7 @@ namespace Selnomex.Tara.BusinessServices
                 {
                     // The first requested subject takes priority over the signed-in subject; an
                     // empty or missing list falls back to the login.
-                    int subjectId = listBookmarkParamsDto.SubjectIds?.FirstOrDefault() ?? loginContext.SubjectId;
+                    int subjectId = listBookmarkParamsDto.SubjectIds?.Select(id => (int?)id).FirstOrDefault() ?? loginContext.SubjectId;
                     Participant participant = _bsMgr.ParticipantManager.GetParticipant(null, review.ObjectId, subjectId);
                     bool isRestricted = PermissionUtils.RestrictParticipantsBySubteam(_bsMgr, participant, review);
                     listBookmarkParamsDto.IndependentReviewOrSubteams = isRestricted;
