@@ -112,7 +112,7 @@ namespace Selnomex.Tara.BusinessServices
                         }
                         if (param.GroupByCommentType)
                         {
-                            whereClause = whereClause + " and cRet.CommentType=" + stat.CommentType;
+                            whereClause = whereClause + " and cRet.CommentType=" + _bsMgr.RdbManager.AddQuotes(stat.CommentType);
                         }
                         StringBuilder sql = new StringBuilder();
                         sql.Append("SELECT count(paragraphid),paragraphid ")
