@@ -381,9 +381,8 @@ namespace Selnomex.Tara.BusinessServices
                 string editRestriction = string.Empty;
                 foreach (string currStr in arrLstParaId)
                 {
-                    // Contains matches a substring, so an id such as "1" also matches an entry for
-                    // "12"; the first match in list order wins.
-                    if (currStr.Contains(curParaId))
+                    // The id before the bar must match exactly; the first match in list order wins.
+                    if (currStr.StartsWith(curParaId + "|", StringComparison.Ordinal))
                     {
                         string[] tempArr = currStr.Split('|');
                         // Any edit entry found for the paragraph locks it, whatever its status
@@ -397,7 +396,7 @@ namespace Selnomex.Tara.BusinessServices
                 bool recordExists = false;
                 foreach (string currStr in lst)
                 {
-                    if (currStr.Contains(curParaId))
+                    if (currStr.StartsWith(curParaId + "|", StringComparison.Ordinal))
                     {
                         string[] tempArr = currStr.Split('|');
                         zoneRestriction = tempArr[1];
