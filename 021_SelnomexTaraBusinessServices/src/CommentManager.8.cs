@@ -502,7 +502,7 @@ namespace Selnomex.Tara.BusinessServices
                 else if (bookmark.PublicView == 1)
                 {
                     // public
-                    if (bookmark.SubjectId == param.SubjectIds[0])
+                    if (param.SubjectIds != null && param.SubjectIds.Any() && bookmark.SubjectId == param.SubjectIds[0])
                         bookmarkIcon = "BPublic";
                     else
                         bookmarkIcon = "BG";
