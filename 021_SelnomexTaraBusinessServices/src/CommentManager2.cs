@@ -366,13 +366,15 @@ namespace Selnomex.Tara.BusinessServices
 
 
                                     // Top-level comments are always published. Replies are
-                                    // published only when the configuration allows it and the head
-                                    // of their thread is not a proposed change. Everything else is
+                                    // published only when the configuration allows it, the head
+                                    // of their thread is not a proposed change, and their parent and
+                                    // thread head were published in this run. Everything else is
                                     // marked 2 and skipped.
                                     bool isAComment = cmt.ParentCommentId == 0;
                                     bool isHeadCommentAProposedChange =  HeadCommentIsAProposedChange(trans, cmt)  ;
 
-                                    bool canPublishReplyComment = publishReplyToSubReviewComment && (isHeadCommentAProposedChange == false) && (cmt.ParentCommentId != 0);
+                                    bool canPublishReplyComment = publishReplyToSubReviewComment && (isHeadCommentAProposedChange == false) && (cmt.ParentCommentId != 0)
+                                        && commentIdMap.ContainsKey(cmt.ParentCommentId) && commentIdMap.ContainsKey(cmt.ThreadCommentId);
 
                                     log.Debug(String.Format("Sub-review::    isAComment: {0}, canPublishReplyComment: {1}", isAComment, canPublishReplyComment));
 
