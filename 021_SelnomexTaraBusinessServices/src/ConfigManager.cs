@@ -542,6 +542,11 @@ namespace Selnomex.Tara.BusinessServices
                 ReviewTypeDTO reviewTypeDto = _bsMgr.GetReviewType(loginContext, refObjectId);
                 workgroupId = reviewTypeDto.WorkgroupId;
             }
+            else if (Equals(ObjectType.REVIEW, objectType))
+            {
+                ReviewDTO reviewDto = _bsMgr.GetReview(loginContext, refObjectId);
+                workgroupId = reviewDto.WorkgroupId;
+            }
 
             if (!_bsMgr.IsSysAdmin(loginContext) && !_bsMgr.IsWorkgroupAdmin(loginContext, workgroupId))
             {
@@ -594,9 +599,9 @@ namespace Selnomex.Tara.BusinessServices
             if (!_bsMgr.IsSysAdmin(loginContext))
             {
                 if (!_bsMgr.IsWorkgroupAdmin(loginContext, workgroupId) &&
-                !_bsMgr.IsReviewOwner(loginContext, refObjectId, loginContext.SubjectId))
+                !(objectType == ObjectType.REVIEW && _bsMgr.IsReviewOwner(loginContext, refObjectId, loginContext.SubjectId)))
                 {
-                    if (_bsMgr.AllowDoCloneReview(loginContext, refObjectId))
+                    if (objectType == ObjectType.REVIEW && _bsMgr.AllowDoCloneReview(loginContext, refObjectId))
                     {
                         /*pass*/
                     }
