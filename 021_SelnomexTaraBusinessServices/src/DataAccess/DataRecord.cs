@@ -73,7 +73,8 @@ namespace Selnomex.Tara.BusinessServices.DataAccess {
 		}
 
 		public T GetEnumProperty<T>(string name) {
-			return (T) GetEnumProperty(name, typeof(T));
+			var val = GetEnumProperty(name, typeof(T));
+			return val == null ? default(T) : (T) val;
 		}
 
 		/// <summary>
