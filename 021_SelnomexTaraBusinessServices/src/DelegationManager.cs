@@ -259,6 +259,11 @@ namespace Selnomex.Tara.BusinessServices
 
         public virtual EditRoleDTO[] TransferEditZoneOwnership(LoginContext loginContext, int reviewId, int newSubjectId)
         {
+            return TransferEditZoneOwnership(loginContext, reviewId, loginContext.SubjectId, newSubjectId);
+        }
+
+        private EditRoleDTO[] TransferEditZoneOwnership(LoginContext loginContext, int reviewId, int oldSubjectId, int newSubjectId)
+        {
             ParticipantDTO newParticipantDto = _bsMgr.GetParticipant(loginContext, reviewId, newSubjectId, false);
             // The new subject must already be a participant, so ProcessSimpleDelegation saves them
             // before calling here.
@@ -269,11 +274,11 @@ namespace Selnomex.Tara.BusinessServices
 
             ListExtendedEditRoleDTO searchExtendedEditRoleCriteria = new ListExtendedEditRoleDTO();
             searchExtendedEditRoleCriteria.ReviewId = reviewId;
-            searchExtendedEditRoleCriteria.SubjectId = loginContext.SubjectId;
+            searchExtendedEditRoleCriteria.SubjectId = oldSubjectId;
             searchExtendedEditRoleCriteria.IsContributor = true;
             searchExtendedEditRoleCriteria.NotIncludeCompletedEdit = true;
             searchExtendedEditRoleCriteria.IsEditInWordEnabled = true;
-            // Only the caller's contributor roles on edits that are not yet completed and have
+            // Only the old subject's contributor roles on edits that are not yet completed and have
             // edit-in-Word enabled move to the new subject.
             ExtendedEditRoleDTO[] editList = _bsMgr.ListExtendedEditRoles(loginContext, searchExtendedEditRoleCriteria);
 
@@ -352,8 +357,8 @@ namespace Selnomex.Tara.BusinessServices
             }
             // Edit ownership and zone roles are moved after the commit and outside the
             // transaction, so a failure here leaves the participant records already changed.
-            TransferEditZoneOwnership(loginContext, reviewId, newParticipantSubjectId);
-            PropagateReviewZoneAssignment(loginContext, newParticipantSubjectId, reviewId, DelegationType.Simple);
+            TransferEditZoneOwnership(loginContext, reviewId, oldParticipantSubjectId, newParticipantSubjectId);
+            PropagateReviewZoneAssignment(loginContext, oldParticipantSubjectId, newParticipantSubjectId, reviewId, DelegationType.Simple);
 
             bool isEmailEnabled = _bsMgr.ConfigManager.CanSendEmailsForReview(null, loginContext, reviewId);
             if (isEmailEnabled)
@@ -406,6 +411,11 @@ namespace Selnomex.Tara.BusinessServices
 
         public virtual List<EditRoleDTO> PropagateReviewZoneAssignment(LoginContext loginContext, int newParticipantSubjectId, int reviewId, DelegationType delegationType)
         {
+            return PropagateReviewZoneAssignment(loginContext, loginContext.SubjectId, newParticipantSubjectId, reviewId, delegationType);
+        }
+
+        private List<EditRoleDTO> PropagateReviewZoneAssignment(LoginContext loginContext, int delegatorSubjectId, int newParticipantSubjectId, int reviewId, DelegationType delegationType)
+        {
             ParticipantDTO newParticipantDto = _bsMgr.GetParticipant(loginContext, reviewId, newParticipantSubjectId, false);
             if (newParticipantDto == null)
             {
@@ -419,12 +429,12 @@ namespace Selnomex.Tara.BusinessServices
 
             foreach (EditDTO editDto in reviewEdits)
             {
-                // SingleOrDefault throws if the caller has more than one role on the same edit;
-                // edits where the caller has no role are skipped.
+                // SingleOrDefault throws if the delegator has more than one role on the same edit;
+                // edits where the delegator has no role are skipped.
                 EditRoleDTO delegatorEditRoleDto = _bsMgr.ListParticipantEditRole(loginContext, new ListEditRoleDTO
                     {
                         EditId = editDto.ObjectId,
-                        SubjectId = loginContext.SubjectId
+                        SubjectId = delegatorSubjectId
                     })
                 .ToList()
                 .SingleOrDefault();
