@@ -110,6 +110,14 @@ namespace Selnomex.Tara.BusinessServices
 
         public DistListDTO[] ListAllDistLists(LoginContext loginContext, int workgroupId)
         {
+            if (!_bsMgr.WorkgroupManager.SubjectInWorkgroup(null, loginContext.SubjectId, workgroupId) &&
+                !_bsMgr.IsWorkgroupAdmin(loginContext, workgroupId) &&
+                !_bsMgr.IsSysAdmin(loginContext))
+            {
+                throw new TaraUserException(TaraUserExceptionCode.LackingWorkgroupMembership, BSResource.BSResource126,
+                    BSResource.BSResource70 + loginContext.SubjectId + BSResource.BSResource127 + workgroupId);
+            }
+
             IList<DistList> redList = ListDistLists(workgroupId);
             IList<DistList> subjectRedList = ListDistLists((RdbTransaction)null, workgroupId, loginContext.SubjectId);
 
@@ -281,7 +289,24 @@ namespace Selnomex.Tara.BusinessServices
         /// <param name="distlistid">Object ID</param>
         public DistListDTO GetDistList(LoginContext loginContext, int distlistid)
         {
-            return (DistListDTO)GetDistList((RdbTransaction)null, distlistid).GetDto();
+            DistList distList = GetDistList((RdbTransaction)null, distlistid);
+
+            if (!_bsMgr.WorkgroupManager.SubjectInWorkgroup(null, loginContext.SubjectId, distList.OwnerWorkgroupId) &&
+                !_bsMgr.IsWorkgroupAdmin(loginContext, distList.OwnerWorkgroupId) &&
+                !_bsMgr.IsSysAdmin(loginContext))
+            {
+                throw new TaraUserException(TaraUserExceptionCode.LackingWorkgroupMembership, BSResource.BSResource130,
+                    BSResource.BSResource70 + loginContext.SubjectId + BSResource.BSResource131 + distlistid);
+            }
+
+            if (distList.OwnerSubjectId != 0
+                && distList.OwnerSubjectId != loginContext.SubjectId)
+            {
+                throw new TaraUserException(TaraUserExceptionCode.NotCurrentSubject, BSResource.BSResource132,
+                    BSResource.BSResource52 + loginContext.SubjectId + BSResource.BSResource129 + distList.OwnerSubjectId);
+            }
+
+            return (DistListDTO)distList.GetDto();
 
         }
 
@@ -334,6 +359,17 @@ namespace Selnomex.Tara.BusinessServices
             else
             {
                 distList = (DistList)_bsMgr.BusinessObjectManager.GetBusinessObject(null, typeof(DistList), dto.ObjectId);
+
+                String storedRole = _bsMgr.GetWorkgroupRoleForSubject(loginContext, loginContext.SubjectId, distList.OwnerWorkgroupId);
+
+                if (!_bsMgr.IsSysAdmin(loginContext) && !_bsMgr.IsWorkgroupAdmin(loginContext, distList.OwnerWorkgroupId)
+                && !_bsMgr.HasRequiredPermission(loginContext, "Workgroup", storedRole, "CREATEREVIEW")
+                && !_bsMgr.HasRequiredPermission(loginContext, "Workgroup", storedRole, "DELEGATOR"))
+                {
+                    throw new TaraUserException(TaraUserExceptionCode.NotWorkgroupAdmin, BSResource.BSResource133,
+                        BSResource.BSResource52 + loginContext.SubjectId + BSResource.BSResource134 +
+                        "CREATEREVIEW");
+                }
             }
 
             distList.OwnerWorkgroupId = dto.OwnerWorkgroupId;
@@ -378,6 +414,12 @@ namespace Selnomex.Tara.BusinessServices
                     {
                         distEntry = (DistEntry)_bsMgr.BusinessObjectManager.GetBusinessObject(null, typeof(DistEntry),
                                                                                              le.ObjectId);
+                        if (distEntry.DistListId != distListId &&
+                            ((DistList)_bsMgr.BusinessObjectManager.GetBusinessObject(null, typeof(DistList), distEntry.DistListId)).OwnerWorkgroupId != distList.OwnerWorkgroupId)
+                        {
+                            throw new TaraUserException(TaraUserExceptionCode.NotWorkgroupAdmin, BSResource.BSResource136,
+                                BSResource.BSResource52 + loginContext.SubjectId + BSResource.BSResource134 + "CREATEREVIEW");
+                        }
                     }
                     distEntry.DistListId = le.DistListId;
                     distEntry.SubjectId = le.SubjectId;
