@@ -33,12 +33,14 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.Cache
                 {
                     if (_instance == null)
                     {
-                        _instance = new DocumentCacheManager();
+                        var instance = new DocumentCacheManager();
 
-                        _instance.PhysicalMemoryLimitPercentage = physicalMemoryLimitPercentage ?? 30;
-                        _instance.SlidingExpiration = slidingExpiration ?? TimeSpan.FromHours(1);
+                        instance.PhysicalMemoryLimitPercentage = physicalMemoryLimitPercentage ?? 30;
+                        instance.SlidingExpiration = slidingExpiration ?? TimeSpan.FromHours(1);
 
-                        _instance.InitializeMemoryCache("DocumentCacheManager");
+                        instance.InitializeMemoryCache("DocumentCacheManager");
+
+                        _instance = instance;
                     }
                 }
             }
