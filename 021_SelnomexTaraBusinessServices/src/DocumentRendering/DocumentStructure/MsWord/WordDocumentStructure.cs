@@ -209,7 +209,7 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsW
             // Hyperlinks is set by PostProcess. It is null until Init has run.
             foreach (var item in this.Hyperlinks)
             {
-                sb.Append(string.Format("{0}    <{1} Type=\"{2}\" UniqueId=\"{3}\" ParagraphId=\"{4}\" Url=\"{5}\"></{6}>", indentation, "hyperlink", item.HyperlinkType, item.UniqueId, item.ParagraphId, item.HyperlinkUrl, "hyperlink"));
+                sb.Append(string.Format("{0}    <{1} Type=\"{2}\" UniqueId=\"{3}\" ParagraphId=\"{4}\" Url=\"{5}\"></{6}>", indentation, "hyperlink", item.HyperlinkType, item.UniqueId, item.ParagraphId, System.Security.SecurityElement.Escape(item.HyperlinkUrl), "hyperlink"));
                 sb.AppendLine();
             }
 
