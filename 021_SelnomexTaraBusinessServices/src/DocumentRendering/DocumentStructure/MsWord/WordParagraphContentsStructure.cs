@@ -210,6 +210,11 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsW
             // Only when the position is within the bound
             // Locate the correct position
             bool increment = position < 0;
+            // Position 0 starts the backward walk at the parent itself.
+            if (position == 0)
+            {
+                siblingPosition++;
+            }
             bool siblingLocated;
             do
             {
