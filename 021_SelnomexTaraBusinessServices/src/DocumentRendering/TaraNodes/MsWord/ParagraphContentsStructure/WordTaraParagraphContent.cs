@@ -116,14 +116,14 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.MsWord.Para
             var div = htmlXDocument.Descendants("div").FirstOrDefault();
 
             // try remove comments part
-            var divContents = div.Elements();
+            var divContents = div?.Elements() ?? Enumerable.Empty<XElement>();
             var divContentCleared = HtmlUtils.RemoveExcludedElements(divContents);
 
             // Excluded elements such as the comments part are stripped first, so the span found
             // here is the first content span.
             var span = divContentCleared?.Where(x => x.Name.LocalName.Equals("span", StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
 
-            myNewContent.AppendLine($"<div {String.Join(" ", div.Attributes())}>");
+            myNewContent.AppendLine($"<div {String.Join(" ", div?.Attributes() ?? Enumerable.Empty<XAttribute>())}>");
             if (span != null)
             {
                 span.Nodes().Remove();
