@@ -187,7 +187,7 @@ namespace Selnomex.Tara.BusinessServices
                     if (sel.Reader.GetValue(11) != null && Utils.IsNumber(sel.Reader.GetValue(11).ToString()) && Convert.ToInt32(sel.Reader.GetValue(11)) != 0)
                     {
                         Subject subject = _bsMgr.UserManager.GetSubject((RdbTransaction)null, Convert.ToInt32(sel.Reader.GetValue(11)), false);
-                        dto.SubjectDTO = (SubjectDTO)subject.GetDto();
+                        dto.SubjectDTO = subject != null ? (SubjectDTO)subject.GetDto() : new SubjectDTO() { FullName = "", ObjectId = 0 };
                     }
                     else
                     {
@@ -427,6 +427,7 @@ namespace Selnomex.Tara.BusinessServices
                         }
                         else if (saveVersion.Status == "R")
                         {
+                            editVersionType = versionType.REPLACE_VERSION;
                             candidateStatus = "PF";
                             zoneStatus = "F";
                         }
