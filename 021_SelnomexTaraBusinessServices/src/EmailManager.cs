@@ -276,7 +276,7 @@ namespace Selnomex.Tara.BusinessServices {
 						
 						if (smtpHtmlBody != null) {
 							mail.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(smtpBody));
-							mail.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(smtpHtmlBody));							
+							mail.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(smtpHtmlBody, new System.Net.Mime.ContentType(System.Net.Mime.MediaTypeNames.Text.Html)));							
 						} else {
 							mail.Body = smtpBody;
 						}
