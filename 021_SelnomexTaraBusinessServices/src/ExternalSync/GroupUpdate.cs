@@ -122,7 +122,7 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
 
             Workgroup workgroup = _workgroupManager.GetWorkgroup((RdbTransaction)null, newWorkgroupMember.WorkgroupId);
             _workgroupManager.SaveWorkgroupMember(
-                null, workgroup, newWorkgroupMember, null);
+                null, workgroup, newWorkgroupMember, _loginContext);
         }
 
         private void UpdateWorkgroupMember(IGrouping<WorkgroupMemberKey, MatchedMember> matchedMembersGroup)
