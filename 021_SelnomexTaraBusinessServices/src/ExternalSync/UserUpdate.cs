@@ -245,7 +245,7 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
 
             // New users that share an e-mail address are grouped, and a group counts only when it
             // has two or more members, so each group becomes one subject instead of several.
-            return _matchedUsers.Where(o => o.Status == MatchedUserStatus.NotInPr).GroupBy(o => o.ExternalUser.MailAddress).Where(o => o.Count() > 1).ToList();
+            return _matchedUsers.Where(o => o.Status == MatchedUserStatus.NotInPr && !string.IsNullOrEmpty(o.ExternalUser.MailAddress)).GroupBy(o => o.ExternalUser.MailAddress).Where(o => o.Count() > 1).ToList();
         }
 
         private ICollection<UpdatedUser> InsertDuplicateEmailNewUser(ICollection<MatchedUser> matchedUsersByEmail)
