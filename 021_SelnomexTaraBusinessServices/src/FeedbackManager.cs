@@ -740,13 +740,13 @@ namespace Selnomex.Tara.BusinessServices
 
             //array that contains contains the last occurance of the style
             List<string> cleanStyleArray = new List<string>();
+            string styleText = stringvalue.TrimEnd().EndsWith(";") ? stringvalue : stringvalue + ";";
             foreach (string keyValue in keysArray) { 
-                // The style key is used unescaped as a regex pattern, and the match runs over the
-                // whole style attribute text, so the last occurrence of each key wins. For
-                // example, "color:red;color:blue;" keeps only "color:blue;". A declaration with no
-                // trailing semicolon, usually the last one, is not matched and is dropped.
-                getQuotedString = new Regex(keyValue + ".?:(.)+?.?;");
-                MatchCollection styleOccurances = getQuotedString.Matches(style.ToString());
+                // The style key is matched literally, and the match runs over the style value
+                // with a closing semicolon added when missing, so the last occurrence of each key
+                // wins. For example, "color:red;color:blue;" keeps only "color:blue;".
+                getQuotedString = new Regex(Regex.Escape(keyValue) + ".?:(.)+?.?;");
+                MatchCollection styleOccurances = getQuotedString.Matches(styleText);
                 if (styleOccurances.Count > 0)
                 {                    
                     cleanStyleArray.Add(styleOccurances[styleOccurances.Count - 1].ToString());
