@@ -200,13 +200,16 @@ namespace Selnomex.Tara.BusinessServices.FileFormats
 						// are not copied by it. The parent array is then restored and the child
 						// gets its own array holding the same elements, so appending to the child
 						// leaves the parent's array unchanged. A parent with no customProperties
-						// has a null array here, and cp.Length throws.
+						// leaves the child's array null.
 						XmlElement[] cp = inheritsFormat.CustomProperties;
 						inheritsFormat.CustomProperties = null;
 						format = (FileFormatDTO) SharedUtils.Clone(inheritsFormat);
 						inheritsFormat.CustomProperties = cp;
-						format.CustomProperties = new XmlElement[cp.Length];
-						cp.CopyTo(format.CustomProperties, 0);
+						if (cp != null)
+						{
+							format.CustomProperties = new XmlElement[cp.Length];
+							cp.CopyTo(format.CustomProperties, 0);
+						}
 					}
 					format.FormatName = formatName;
 					// Extensions and content types are never inherited; each format lists its own,
