@@ -287,12 +287,18 @@ namespace Selnomex.Tara.BusinessServices.FileFormats
         }
 
         /// <summary>
-        /// Reads the first stored version, modification count 0, of image "1". The stream is closed
+        /// Reads the stored version of image "1" at the given modification count, or the first
+        /// version, modification count 0, when none is given. The stream is closed
         /// even when the bitmap cannot be decoded.
         /// </summary>
         private System.Drawing.Size GetImageSize(int documentId)
         {
-            Stream stream = _bsMgr.FileStore.GetFile(documentId, FILE_TYPE_ORIGINAL_FORMAT, "1", 0);
+            return GetImageSize(documentId, 0);
+        }
+
+        private System.Drawing.Size GetImageSize(int documentId, int modificationCount)
+        {
+            Stream stream = _bsMgr.FileStore.GetFile(documentId, FILE_TYPE_ORIGINAL_FORMAT, "1", modificationCount);
             try
             {
                 using (Image fullImage = new System.Drawing.Bitmap(stream))
@@ -311,7 +317,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats
         {
             // The width and height come from decoding the stored original, so a file that is not a
             // readable image throws here.
-            System.Drawing.Size size = GetImageSize(documentId);
+            System.Drawing.Size size = GetImageSize(documentId, modificationCount);
             XmlDocument doc = rootEl.OwnerDocument;
             XmlElement imageEl = doc.CreateElement(FILE_TYPE_EMBEDDED_IMAGE);
             rootEl.AppendChild(imageEl);
