@@ -85,9 +85,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats
                 imageEl.SetAttribute("imageId", imageId);
                 imageEl.SetAttribute("title", fileContent.FileName);
 
-                // The size is read back from modification count 0, not from the count just stored,
-                // so only the first version's dimensions are measured.
-                System.Drawing.Size size = GetImageSize(documentId, imageId);
+                // The size is read back from the modification count just stored.
+                System.Drawing.Size size = GetImageSize(documentId, imageId, modificationCount);
                 imageEl.SetAttribute("width", size.Width.ToString());
                 imageEl.SetAttribute("height", size.Height.ToString());
             }
@@ -111,7 +110,16 @@ namespace Selnomex.Tara.BusinessServices.FileFormats
         /// </summary>
         private System.Drawing.Size GetImageSize(int documentId, string imageId)
         {
-            Stream stream = _bsMgr.FileStore.GetFile(documentId, FILE_TYPE_ORIGINAL_FORMAT, imageId, 0);
+            return GetImageSize(documentId, imageId, 0);
+        }
+
+        /// <summary>
+        /// Decodes the stored original of this image at the given modification count; the stream
+        /// is closed even when decoding fails.
+        /// </summary>
+        private System.Drawing.Size GetImageSize(int documentId, string imageId, int modificationCount)
+        {
+            Stream stream = _bsMgr.FileStore.GetFile(documentId, FILE_TYPE_ORIGINAL_FORMAT, imageId, modificationCount);
             try
             {
                 using (Image fullImage = new System.Drawing.Bitmap(stream))
@@ -331,9 +339,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats
         #region FileFormatHandler member
         public override void AppendExtraReconcileInfo(int documentId, int modificationCount, XmlElement rootEl)
         {
-            // The table of contents is always read from modification count 0, whatever count is
-            // passed in.
-            XmlElement tocEl = GetTableOfContents(documentId, 0);
+            // The table of contents is read at the modification count passed in.
+            XmlElement tocEl = GetTableOfContents(documentId, modificationCount);
             rootEl.AppendChild(rootEl.OwnerDocument.ImportNode(tocEl, true));  //7.0:ImportNode
         }
 
