@@ -367,13 +367,13 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
         public override FileMoniker[] ListDocumentFilesRequiredForOlc(int documentId)
         {
             var list = new List<FileMoniker>();
-            foreach (var item in _filesToDownload)
+            foreach (var template in _filesToDownload)
             {
+                var item = new FileMoniker(documentId, template.FileType, template.FileId);
                 try
                 {
-                    // This writes the document id into the shared _filesToDownload entries, so the
-                    // returned monikers are the same instances each call rewrites.
-                    item.DocumentId = documentId;
+                    // Each call builds its own monikers from the _filesToDownload entries, so the
+                    // returned monikers are not shared between calls.
                     _bsMgr.FileStore.GetFileName(item.DocumentId, item.FileType, item.FileId, 0);
                     list.Add(item);
                     log.Debug("Added file to download list " + item.DocumentId + "," + item.FileId + "," + item.FileType);
