@@ -145,7 +145,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
             // DisableFormatting keeps the whitespace kept by PreserveWhitespace from being
             // re-indented.
             return string.Concat(
-                ((IEnumerable<XNode>)root.Nodes()).Select<XNode, string>((Func<XNode, string>)(x =>
+                ((IEnumerable<XNode>)root.Root.Nodes()).Select<XNode, string>((Func<XNode, string>)(x =>
                     x.ToString(SaveOptions.DisableFormatting))).ToArray<string>());
         }
 
