@@ -97,13 +97,19 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 			expr.SetContext(nsMgr);
 
 			XPathNodeIterator it = nav.Select(expr);
-			it.MoveNext();
+			// If no binData matches, the image cannot be extracted.
+			if (!it.MoveNext())
+				throw new InvalidOperationException("No binData found for image " + im.ImageId);
 			string imageDataBase64 = it.Current.Value;
 
 			byte[] imageData = Convert.FromBase64String(imageDataBase64);
 			if (im.ImageExtension == ".wmz" || im.ImageExtension == ".emz")
 			{
 				UncompressAndRasterizeMetafile(imageData, outputStream, true);
+			}
+			else if (im.ImageExtension == ".wmf" || im.ImageExtension == ".emf")
+			{
+				UncompressAndRasterizeMetafile(imageData, outputStream, false);
 			}
 			else
 			{
