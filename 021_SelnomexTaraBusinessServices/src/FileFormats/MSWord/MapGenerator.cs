@@ -134,8 +134,9 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
             {
                 fin = _fileStore.GetFile(document.ObjectId, "wordml", "1", modificationCount);
 
-                // Unlike the edit map, this input is read without disabling the XML resolver.
-                XPathDocument doc = new XPathDocument(fin);
+                // As for the edit map, this input is read with the XML resolver disabled.
+                XmlReader reader = new XmlTextReader(fin) { XmlResolver = null };
+                XPathDocument doc = new XPathDocument(reader);
                 fin.Close();
                 fin = null;
 
@@ -550,10 +551,12 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                     foreach (EditDTO editDto in editsDto)
                     {
                         // A fresh stream is opened for every existing edit because each range
-                        // lookup reads the map from the start; only the last stream held in
-                        // hFileStream is closed in finally.
+                        // lookup reads the map from the start; each stream is closed once its
+                        // lookup is done.
                         hFileStream = _fileStore.GetFile(documentId, "map", "1", document.ModificationCount);
                         IList objList = HtmlUtils.GetParagraphInRange(hFileStream, editDto);
+                        Utils.CloseStreamSilent(hFileStream);
+                        hFileStream = null;
 
                         if (objList != null)
                         {
@@ -631,11 +634,11 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                                 if ((reader.Name.Equals("table") || reader.Name.Equals("control") || reader.Name.Equals("textbox")
                                     || reader.Name.Equals("footnote") || reader.Name.Equals("endnote") || reader.Name.Equals("headerfooter")) | returnSection)
                                 {
-                                    // Ids are compared as strings with CompareTo, so the range
-                                    // test is ordinal-culture string order, not numeric. The
+                                    // Ids are compared numerically when both parse as numbers,
+                                    // otherwise as strings with CompareTo. The
                                     // single | evaluates both sides; returnSection lets
                                     // subsections take this range path too.
-                                    if (((paragraphId.CompareTo(startAttribute) >= 0) && (paragraphId.CompareTo(endAttribute) <= 0)))
+                                    if (((CompareParagraphIds(paragraphId, startAttribute) >= 0) && (CompareParagraphIds(paragraphId, endAttribute) <= 0)))
                                     {
                                         EditDTO editDto = new EditDTO();
                                         editDto.DocumentId = documentId;
@@ -674,11 +677,11 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                 }
 
                 // Among all ranges that contain the paragraph, the one with the greatest Start id
-                // in string order is returned, which picks the innermost range when ranges nest. A
-                // repeated Start id keeps the last range read under that key.
+                // in the order of CompareParagraphIds is returned, which picks the innermost range
+                // when ranges nest. A repeated Start id keeps the last range read under that key.
                 if (_sortingIndex.Count > 0 && dictArray.Count > 0)
                 {
-                    _sortingIndex.Sort();
+                    _sortingIndex.Sort(Comparer<string>.Create(CompareParagraphIds));
                     _sortingIndex.Reverse();
                     if (dictArray.ContainsKey((string)_sortingIndex[0]))
                     {
@@ -699,6 +702,15 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 
                 Utils.CloseStreamSilent(hFileStream);
             }
+        }
+
+        private static int CompareParagraphIds(string a, string b)
+        {
+            long x, y;
+            if (long.TryParse(a, NumberStyles.Integer, CultureInfo.InvariantCulture, out x) &&
+                long.TryParse(b, NumberStyles.Integer, CultureInfo.InvariantCulture, out y))
+                return x.CompareTo(y);
+            return a.CompareTo(b);
         }
 
         public string GetHTMLParagraphText(int documentId, string paragraphId, int modificationCount)
@@ -860,20 +872,23 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                             // from the input, such blocks are skipped.
                             if (paragraphHashSet.Contains(paragraphMatch))
                             {
-                                int startBlockCount = 1; // number of nested blocks
+                                int startBlockCount = (ParagraphContentEndRegex.IsMatch(line) ||
+                                    ContentEndRegex.IsMatch(line)) ? 0 : 1; // number of nested blocks
                                 // The loop also runs while startBlockCount is above zero, so a
                                 // matching start line that has no end tag on the same line keeps
                                 // reading; nested start tags raise the count and each end tag
                                 // lowers it, and the break happens only when the outermost block
                                 // closes. Example: start, nested start, end, end reads four lines
                                 // and stops on the last.
-                                while (!(ParagraphContentEndRegex.IsMatch(line) ||
-                                       ContentEndRegex.IsMatch(line)) || startBlockCount > 0)
+                                while ((!(ParagraphContentEndRegex.IsMatch(line) ||
+                                       ContentEndRegex.IsMatch(line)) || startBlockCount > 0) && !reader.EndOfStream)
                                 {
                                     line = (reader.ReadLine() ?? string.Empty).Trim();
                                     startMatchText += line;
+                                    // The generic start pattern also matches the paraContentEnd tag,
+                                    // so that tag is left out before testing it.
                                     if (ParagraphContentStartRegex.IsMatch(line) ||
-                                        ContentStartRegex.IsMatch(line))
+                                        ContentStartRegex.IsMatch(ParagraphContentEndRegex.Replace(line, string.Empty)))
                                     {
                                         startBlockCount++;
                                     }
