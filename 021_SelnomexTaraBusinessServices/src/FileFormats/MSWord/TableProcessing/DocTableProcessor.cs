@@ -70,6 +70,13 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.TableProcessing
               }
             }
           }
+          else if (tableElement is W.SdtCell || tableElement is W.CustomXmlCell)
+          {
+            foreach (W.TableCell wrappedCell in GetWrappedTableCells(tableElement))
+            {
+              cellIndex += GetColSpanByUpdatingTableBuilder(wrappedCell, tableBuilder, rowIndex, cellIndex);
+            }
+          }
         }
         rowIndex++;
       }
@@ -110,8 +117,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.TableProcessing
     {
       IEnumerable<W.TableRow> tableRows = this.GetTableRows(table);
       // Width is the widest row measured in grid columns; a table without rows gets width 1 and
-      // height 0. Cells inside wrappers are not counted here, so they can fall outside the grid
-      // and be skipped.
+      // height 0. Cells wrapped in content controls or custom XML cells count as well, so they
+      // stay inside the grid.
       int colCount = tableRows.Select(row => this.GetTableCells(row).Sum(this.GetColSpan)).DefaultIfEmpty(1).Max();
       int rowCount = tableRows.Count();
       return (rowCount, colCount);
@@ -123,7 +130,19 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.TableProcessing
     /// </summary>
     private IEnumerable<W.TableRow> GetTableRows(W.Table table) => table.Elements<W.TableRow>().Any() ? table.Elements<W.TableRow>() : table.Descendants<W.TableRow>();
 
-    private IEnumerable<W.TableCell> GetTableCells(W.TableRow row) => row.Elements<W.TableCell>();
+    private IEnumerable<W.TableCell> GetTableCells(W.TableRow row) => GetWrappedTableCells(row);
+
+    private IEnumerable<W.TableCell> GetWrappedTableCells(OpenXmlElement wrapper)
+    {
+      foreach (OpenXmlElement child in wrapper.Elements())
+      {
+        if (child is W.TableCell cell)
+          yield return cell;
+        else if (child is W.SdtContentCell || child is W.SdtCell || child is W.CustomXmlCell)
+          foreach (W.TableCell inner in GetWrappedTableCells(child))
+            yield return inner;
+      }
+    }
 
     private IEnumerable<OpenXmlCompositeElement> GetTableCompositeElements(W.TableRow row) => row.Elements<OpenXmlCompositeElement>();
 
