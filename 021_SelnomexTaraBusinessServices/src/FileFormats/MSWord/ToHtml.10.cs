@@ -155,10 +155,13 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                 if (feedback != null && feedback.GroupType != FeedbackTypeList.None)
                 {
                     // The "-1" pseudo paragraph never carries feedback in this call path, so its
-                    // tag was already closed at line 80. For other paragraphs the span tag stays
-                    // open when no valid feedback exists, which the tag-closing rule above does
-                    // not cover.
+                    // tag was already closed at line 80. For other paragraphs the span tag is
+                    // closed below when no valid feedback exists.
                     dsw.Append(" style='text-decoration:none;cursor :pointer;' onclick=\"event.cancelBubble = true; ShowFeedback('" + paragraphId + "');\">");
+                }
+                else if (!docMarkupParamDto.XmlMode && paragraphId != "-1")
+                {
+                    dsw.Append(">");
                 }
             }
             else if (docMarkupParamDto.ShowMarkup || docMarkupParamDto.ShowBookmark || docMarkupParamDto.ShowEdit)
@@ -176,6 +179,9 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                     if (newParagraphFormat.author || newParagraphFormat.reviewer || newParagraphFormat.monitor || newParagraphFormat.viewer)
                     {
                         bool enableToolbarEdit = true;
+                        // Every branch below closes the tag itself, so the "-1" tag is reopened.
+                        if (paragraphId == "-1")
+                            dsw.Length--;
                         // The title attribute is put before the style so the tooltip text sits
                         // ahead of the other attributes.
                         if (newParagraphFormat.paragraphStyle.title != null && newParagraphFormat.paragraphStyle.title.ToString() != "")
@@ -225,9 +231,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                             bool isEbookmark = true;
 
                             // Offline, any paragraph in an edit zone shows a disabled cursor and
-                            // has no click handler. iListEdit must not be null in this case, since
-                            // it is not checked here.
-                            if (_bsMgr.IsInOfflineMode() && iListEdit.ContainsKey(paragraphId))
+                            // has no click handler. A null iListEdit counts as empty.
+                            if (_bsMgr.IsInOfflineMode() && iListEdit != null && iListEdit.ContainsKey(paragraphId))
                             {
                                 //For Mobile/Tablet devices show the disabled cursor denoting no edit on the zone present for offline.
                                 dsw.Append(" onmouseover=\"hidetoolbar(); this.style.cursor='not-allowed';\" >");
