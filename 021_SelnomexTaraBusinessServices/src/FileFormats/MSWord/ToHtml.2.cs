@@ -258,7 +258,7 @@ public partial class ToHtml
 
 							hyperlinkstylevalue = HtmlUtils.RetrieveSpecificStyleValue(hyperlink, "<font", "style");
 							temp = HtmlUtils.CleanWhiteSpace(hyperlinkstylevalue);
-							if (temp.Substring(temp.Length - 1, 1) == ";")
+							if (temp.Length > 0 && temp.Substring(temp.Length - 1, 1) == ";")
 							{
 								temp = temp.Substring(0, temp.Length - 1);
 							} 
@@ -297,6 +297,7 @@ public partial class ToHtml
 						
 							if (currentstylenamehtml != null || span1stylevalue.Trim() != "")
 							{
+								currentstylenamehtml = currentstylenamehtml ?? "";
 								if ( currentstylenamehtml.Contains("font-family:") || currentstylenamehtml.Contains("font-size:") || span1stylevalue.Contains("font-size:"))
 								{
 									hyperlink = "<font {1} {2}>";
@@ -334,7 +335,7 @@ public partial class ToHtml
 
 									hyperlinkstylevalue = HtmlUtils.RetrieveSpecificStyleValue(hyperlink, "<font", "style");
 									temp = HtmlUtils.CleanWhiteSpace(hyperlinkstylevalue);
-									if (temp.Substring(temp.Length - 1, 1) == ";")
+									if (temp.Length > 0 && temp.Substring(temp.Length - 1, 1) == ";")
 									{
 										temp = temp.Substring(0, temp.Length - 1);
 									} 
@@ -513,7 +514,7 @@ public partial class ToHtml
 							newtagspoststring.Insert(0, concat1);
 						}
 					}
-					if (paraStyle.Trim() != "")
+					if (paraStyle != null && paraStyle.Trim() != "")
 					{
 						newtagsprestring = newtagsprestring.Replace("{3}", paraStyle);
 					}
@@ -805,7 +806,7 @@ public partial class ToHtml
 							reader.Read();
 							if (reader.NodeType == System.Xml.XmlNodeType.Element)
 							{
-								concat1 = reader.ReadString() + "</a>";
+								concat1 = HttpUtility.HtmlEncode(reader.ReadString()) + "</a>";
 							}
 							else if (reader.NodeType == System.Xml.XmlNodeType.Text || reader.NodeType == System.Xml.XmlNodeType.Whitespace)
 							{
@@ -887,6 +888,7 @@ public partial class ToHtml
 						}			
 						if (currentstylenamehtml != null || span1stylevalue.Trim() != "")
 						{
+							currentstylenamehtml = currentstylenamehtml ?? "";
 							if (currentstylenamehtml.Contains("font-family:") || currentstylenamehtml.Contains("font-size:") || span1stylevalue.Contains("font-size:") 
 								|| classstylevalue.Contains("font-size:"))
 							{
@@ -926,7 +928,7 @@ public partial class ToHtml
 
 								hyperlinkstylevalue = HtmlUtils.RetrieveSpecificStyleValue(hyperlink, "<font", "style");
 								temp = HtmlUtils.CleanWhiteSpace(hyperlinkstylevalue);
-								if (temp.Substring(temp.Length - 1, 1) == ";")
+								if (temp.Length > 0 && temp.Substring(temp.Length - 1, 1) == ";")
 								{
 									temp = temp.Substring(0, temp.Length - 1);
 								} 
