@@ -421,9 +421,9 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 								paragraphFormat = CheckReviewZonePermission(param, reviewZones, tmpParagraphId, subjectId, participantDictionary, paragraphFormat);
 							}
 
-							// wdoc is created only when ShowMarkup is set, so this call needs
-							// ShowMarkup to be true.
-							WordDocumentMap.HFResults hf = wdoc.FindHF(tmpParagraphId);
+							// wdoc is created only when ShowMarkup is set; without it the
+							// paragraph is treated as body text.
+							WordDocumentMap.HFResults hf = wdoc != null ? wdoc.FindHF(tmpParagraphId) : null;
 
 							if (hf != null)
 								beginSectionType = hf.HeaderFooterDTO.HFPosition;
@@ -850,6 +850,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 						// Only this request's own bookmarks are reported back. The list is
 						// replaced only when there is at least one.
 						param.BookmarkParaIds = bookmarkIds;
+						bookmarkParaIds = new ArrayList(bookmarkIds);
 					}
 				}
 
