@@ -64,10 +64,12 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
             {
                 while (!reader.EOF)
                 {
+                    // ReadOuterXml moves past the node it reads, and past any node that is not an
+                    // element; only a reader that has not started yet stays where it is, so Read is
+                    // needed only then to keep the loop advancing.
+                    if (reader.ReadState == ReadState.Initial)
+                        reader.Read();
                     readerText += reader.ReadOuterXml();
-                    // ReadOuterXml returns an empty string without moving when the reader is not
-                    // on an element, so Read is needed to keep the loop advancing.
-                    reader.Read();
                 }
             }
             return readerText;
