@@ -101,7 +101,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                         var allPartIdsNotUsedInDocBody = xml.Descendants()
                             .Where(d => d.Name == VML.imagedata || d.Name == A.blip || d.Name == C.chart ||
                                     d.Name == O.OLEObject).Select(d =>
-                                    d.Attribute(R.id) != null ? d.Attribute(R.id).Value : d.Attribute(R.embed).Value)
+                                    d.Attribute(R.id) != null ? d.Attribute(R.id).Value : (string)d.Attribute(R.embed))
                             .Distinct().ToList();
 
                         //Remove Editzone range
@@ -117,7 +117,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                         var allPartIdsUsedInDocBody = xml.Descendants()
                             .Where(d => d.Name == VML.imagedata || d.Name == A.blip || d.Name == C.chart ||
                                     d.Name == O.OLEObject).Select(d =>
-                                    d.Attribute(R.id) != null ? d.Attribute(R.id).Value : d.Attribute(R.embed).Value)
+                                    d.Attribute(R.id) != null ? d.Attribute(R.id).Value : (string)d.Attribute(R.embed))
                             .Distinct().ToList();
 
 
