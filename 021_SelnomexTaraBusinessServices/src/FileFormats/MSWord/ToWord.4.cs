@@ -220,14 +220,19 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                 // as one XML value.
                 var generateBulletWordMlNode = XElement.Parse("<div>" + generateBulletWordMlStyle + "</div>");
                 numbering.AddFirst(generateBulletWordMlNode.Nodes());
-                // The elements are regrouped as all abstractNum first, then all num; the generated
-                // ones are added first, so they come before the existing ones in each group.
+                // The elements are regrouped as all numPicBullet first, then all abstractNum, then
+                // all num, then any other children; the generated ones are added first, so they
+                // come before the existing ones in each group.
+                var picBullets = numbering.Elements(w + "numPicBullet").ToList();
                 var abstractNums = numbering.Elements(w + "abstractNum").ToList();
                 var num = numbering.Elements(w + "num").ToList();
+                var others = numbering.Elements().Where(e => e.Name != w + "numPicBullet" && e.Name != w + "abstractNum" && e.Name != w + "num").ToList();
 
                 var replacedNumbering = XElement.Parse("<div></div>");
+                replacedNumbering.Add(picBullets);
                 replacedNumbering.Add(abstractNums);
                 replacedNumbering.Add(num);
+                replacedNumbering.Add(others);
 
                 var documentNumbering = xdoc.Descendants(w + "numbering").First();
                 documentNumbering.ReplaceNodes(replacedNumbering.Nodes());
