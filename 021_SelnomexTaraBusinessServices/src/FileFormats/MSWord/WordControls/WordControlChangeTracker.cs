@@ -282,7 +282,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.WordControls
             //     </span>
             // </div>.
             // ~~~
-            var paragraphId = control.ParagraphIds.First();
+            foreach (var paragraphId in control.ParagraphIds)
             if (proposeChanges.TryGetValue(paragraphId, out CommentDTO[] cs))
             {
                 foreach (var c in cs.Where(x => x.CommentType == "P" && IsProposeChangeAndCommentModified(x.Status)))
