@@ -514,8 +514,9 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 
             // Each customXml wrapper is unwrapped: its children, except customXmlPr, take its
             // place. Wrappers rejected by the predicate and placeholder wrappers marked for later
-            // removal keep their wrapper.
-            foreach (var xElement in xElements.Where(x => excludeElement?.Invoke(x) != true))
+            // removal keep their wrapper. Inner wrappers come first, so an outer wrapper takes
+            // children that are already unwrapped.
+            foreach (var xElement in xElements.AsEnumerable().Reverse().Where(x => excludeElement?.Invoke(x) != true))
             {
                 if (xElement.Attribute(W.element)?.Value == "SdtShowingPlcHdrForPostProcessRemoval")
                     continue;
