@@ -32,8 +32,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
         private void UpdateAnnotationRectSizeForArrow(float sx, float sy, float ex, float ey)
         {
 
-            // A missing W or H becomes -1, so it falls through to the fallbacks below.
-            float width = ParagraphId.W ?? -1;
+            // A missing W becomes 0 and a missing H -1, so both fall through to the fallbacks below.
+            float width = ParagraphId.W ?? 0;
             float height = ParagraphId.H ?? -1;
             if (width < 0)
             {
