@@ -83,10 +83,10 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 		}
 
 		/// <summary>
-		/// Only absolute M, L and C commands are recognised. The values class is a character set of
-		/// digits, '+', '.', '?' and '*', so a minus sign ends the number there.
+		/// Only absolute M, L and C commands are recognised. Each value is a decimal number with an
+		/// optional sign.
 		/// </summary>
-		private static readonly Regex PathRegex = new Regex(@"(?<type>[MLC])(?:(?<values>[\d+\.?\d*]+),?)+", RegexOptions.Compiled);
+		private static readonly Regex PathRegex = new Regex(@"(?<type>[MLC])(?:(?<values>[-+]?(?:\d+\.?\d*|\.\d+)),?)+", RegexOptions.Compiled);
 
 		private static bool ParseNumbers(System.Text.RegularExpressions.Group group, int count, out float[] values)
 		{
@@ -115,7 +115,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 			var inkList = new PdfArray();
 			PdfArray current = null;
 
-			foreach (var commandMatch in PathRegex.Matches(CommentData.path).OfType<Match>().Where(x => x.Success))
+			foreach (var commandMatch in PathRegex.Matches(CommentData.path ?? string.Empty).OfType<Match>().Where(x => x.Success))
 			{
 				switch (commandMatch.Groups["type"].Value)
 				{
@@ -153,9 +153,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 		{
 			switch (rotate)
 			{
-				// At rotation 90, every point collapses to the origin and the x and y values are
-				// ignored.
-				case 90: return new[] {xOrigin, yOrigin};
+				// At rotation 90, the path's x and y values are swapped onto the page axes.
+				case 90: return new[] {y + xOrigin, x + yOrigin};
 				case 180: return new[] {pageWidth - (x + xOrigin), pageHeight - ((height - y) + yOrigin)};
 				case 270: return new[] {pageWidth - (y + xOrigin), pageHeight - (x + yOrigin)};
 				// Rotation 0 and any value not listed above use the unrotated mapping.
