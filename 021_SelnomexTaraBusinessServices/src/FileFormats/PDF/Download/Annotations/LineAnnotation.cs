@@ -77,7 +77,13 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 			CreateAppearanceGState(appearance, CommentData.opacity);
 
 			// Points are moved into appearance space by subtracting the rect's lower-left corner.
-			// Both points have to be present here, otherwise this throws.
+			// Without both points, the appearance is left without a line.
+			if (CommentData.startPoint == null || CommentData.endPoint == null)
+			{
+				pdfAnnotation.SetAppearance(PdfAnnotation.AppearanceNormal, appearance);
+				return;
+			}
+
 			var startX = CommentData.startPoint.x - Rect.Left;
 			var startY = CommentData.startPoint.y - Rect.Bottom;
 			var endX = CommentData.endPoint.x - Rect.Left;
