@@ -303,7 +303,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 
         private static string GetDefaultAppearance(global::Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Configurations.OverlayText overlayText)
         {
-            return $"{overlayText.GetFontColor()} RG 0 g 0 Tc 0 Tw 100 Tz 0 TL 0 Ts 0 Tr /{overlayText.GetFontAbbreviation()} {overlayText.GetFontSize()} Tf";
+            return $"{overlayText.GetFontColor()} RG 0 g 0 Tc 0 Tw 100 Tz 0 TL 0 Ts 0 Tr /{overlayText.GetFontAbbreviation()} {overlayText.GetFontSize().ToString(System.Globalization.CultureInfo.InvariantCulture)} Tf";
         }
         
         private static void SetOverlayTextAlignment(PdfDictionary pdfAnnotation, string alignment)

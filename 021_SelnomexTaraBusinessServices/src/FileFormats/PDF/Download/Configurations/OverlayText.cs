@@ -39,10 +39,9 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Configurations
         public string FontSizeAsText
         {
             get => FontSize.ToString(CultureInfo.InvariantCulture);
-            // An empty or unparsable size falls back to 10. The parse uses the current culture,
-            // while the getter writes invariant text, so "10.5" can fail to parse under a culture
-            // that uses a decimal comma.
-            set => FontSize = (!string.IsNullOrEmpty(value) && float.TryParse(value, out var result)) ? result : 10;
+            // An empty or unparsable size falls back to 10. The parse uses the invariant culture,
+            // matching the text the getter writes.
+            set => FontSize = (!string.IsNullOrEmpty(value) && float.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result)) ? result : 10;
         }
 
         [XmlIgnore]
@@ -101,7 +100,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Configurations
             {
                 colorString = FontColor == null
                     ? "0 0 0"
-                    : string.Join(" ", FontColor.HexToArray().Select(x => System.Math.Round(x, 4)));
+                    : string.Join(" ", FontColor.HexToArray().Select(x => System.Math.Round(x, 4).ToString(CultureInfo.InvariantCulture)));
             }
             catch
             {
