@@ -62,7 +62,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.MarkupBurners
       _flog.Log($"Burning redactions '{sourcePath}' -> '{outputPath}");
       using (var inputStream = _ioHelper.OpenFile(sourcePath, FileMode.Open, FileAccess.Read))
       {
-        using (var outputStream = _ioHelper.OpenFile(outputPath, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+        using (var outputStream = _ioHelper.OpenFile(outputPath, FileMode.Create, FileAccess.ReadWrite))
         {
           _redactionTool.Redact(inputStream, outputStream, locations);
         }
