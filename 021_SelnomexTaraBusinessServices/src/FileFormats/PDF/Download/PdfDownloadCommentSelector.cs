@@ -34,11 +34,13 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download
         private static ListCommentParamsDTO SetDownloadParameters(DocMarkUpParamsDTO docMarkUpParamsDto, int[] callerSubjectIds)
         {
             ListCommentParamsDTO paramsDto;
-            // When no list parameters are supplied, defaults are used and the caller subject ids
-            // are not applied.
+            // When no list parameters are supplied, defaults are used together with the caller
+            // subject ids.
             if (docMarkUpParamsDto.ListCommentParamsDTO == null)
             {
                 paramsDto = new ListCommentParamsDTO();
+                paramsDto.IncludeSubjectDto = true;
+                paramsDto.SubjectIds = callerSubjectIds;
             }
             else
             {
