@@ -29,7 +29,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Import.Converter
 				// Shifts points into rectangle-local coordinates, offset by half the stroke
 				// thickness so the stroke stays inside.
 				var offsetX = -pdfCommentData.rectangle.x + pdfCommentData.thickness / 2;
-				var offsetY = -pdfCommentData.rectangle.y - pdfCommentData.thickness / 2;
+				var offsetY = -pdfCommentData.rectangle.y + pdfCommentData.thickness / 2;
 				var pageHeight = pdfCommentData.pageData.height;
 				pdfCommentData.path = GetPathFromPdfInkList(inkList, offsetX, offsetY, pageHeight);
 			}
