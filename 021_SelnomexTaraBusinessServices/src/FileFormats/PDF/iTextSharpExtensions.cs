@@ -121,8 +121,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF
             {
                 // PDF dates look like "D:20240101120000+01'00'": Substring(2) drops the "D:"
                 // prefix and removing apostrophes leaves an offset that "zzz" can read. Dates
-                // without an offset, or with "Z", fail the exact parse and yield the default.
-                return DateTime.TryParseExact(dict.GetString(key)?.Substring(2).Replace("'", ""), "yyyyMMddHHmmsszzz", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime result) ? result : defaultValue;
+                // without an offset, with "Z", or without seconds are also accepted.
+                return DateTime.TryParseExact(dict.GetString(key)?.Substring(2).Replace("'", ""), new[] { "yyyyMMddHHmmsszzz", "yyyyMMddHHmmssK", "yyyyMMddHHmmzzz", "yyyyMMddHHmmK" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime result) ? result : defaultValue;
             }
             catch (Exception exception) when (exception is FormatException || exception is ArgumentNullException)
             {
