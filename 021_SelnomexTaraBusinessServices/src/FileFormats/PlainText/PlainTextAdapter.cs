@@ -809,8 +809,9 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PlainText
         {
             String outLinesValue;
             ArrayList lines = new ArrayList();
-            // Reads the stored original with modification count 0.
-            using (Stream stm = _bsMgr.FileStore.GetFile(documentId, FILE_TYPE_ORIGINAL_FORMAT, "1", 0)) 
+            // Reads the stored original with the document's current modification count.
+            Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
+            using (Stream stm = _bsMgr.FileStore.GetFile(documentId, FILE_TYPE_ORIGINAL_FORMAT, "1", document.ModificationCount)) 
             {
                 using (StreamReader sr = new StreamReader(stm)) 
                 {
@@ -829,7 +830,10 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PlainText
         /// </summary>
         private string GetNewlineChars(int documentId) 
         {
-            using (Stream stm = _bsMgr.FileStore.GetFile(documentId, FILE_TYPE_ORIGINAL_FORMAT, "1", 0)) 
+            // Reads the same stored original as GetLines, at the document's current modification
+            // count.
+            Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
+            using (Stream stm = _bsMgr.FileStore.GetFile(documentId, FILE_TYPE_ORIGINAL_FORMAT, "1", document.ModificationCount)) 
             {
                 using (StreamReader sr = new StreamReader(stm)) 
                 {
