@@ -65,9 +65,9 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PlainText
                 // lines.
                 if (ch == '\r')
                 {
-                    // True only when the break falls strictly inside the occurrence; a break at
-                    // its first index is already inside the "occ" opened above.
-                    var ins = res.Start != -1 && i > res.Start && i < res.Start + res.Length;
+                    // True when the break falls inside the occurrence, including a break at its
+                    // first index, which is already inside the "occ" opened above.
+                    var ins = res.Start != -1 && i >= res.Start && i < res.Start + res.Length;
                     if (ins) 
                         xw.WriteEndElement();                    
                     
