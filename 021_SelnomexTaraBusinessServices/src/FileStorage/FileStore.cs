@@ -335,9 +335,9 @@ namespace Selnomex.Tara.BusinessServices.FileStorage
         /// <returns>Returns an open write stream to the desired datafile.</returns>
         public Stream WriteFile(int documentId, string fileType, string fileId, int modificationCount)
         {
-            // Opens the file that already exists without truncating it, so writing fewer bytes
-            // than before leaves the old tail in place.
-            Stream myFile = new FileStream(GetFilePath(documentId, fileType, fileId, modificationCount), FileMode.Open, FileAccess.Write);
+            // Opens the file that already exists and truncates it, so the new content replaces
+            // the old content entirely.
+            Stream myFile = new FileStream(GetFilePath(documentId, fileType, fileId, modificationCount), FileMode.Truncate, FileAccess.Write);
             return myFile;
         }
 
