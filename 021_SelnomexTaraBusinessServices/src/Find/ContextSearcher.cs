@@ -472,12 +472,11 @@ namespace Selnomex.Tara.BusinessServices.Find
 
             foreach (var paragraph in searchParams.ReviewZoneParagraphIds)
             {
-                // Entries are "id|status" strings and the test is a substring match, so a
-                // paragraph id contained in another entry's text also matches; the first hit wins
-                // and index 1 of the split is taken as the status.
-                if (paragraph.Contains(commentDTO.ParagraphId))
+                // Entries are "id|status" strings and the id part must equal the paragraph id;
+                // the first hit wins and index 1 of the split is taken as the status.
+                var arrParaSplit = paragraph.Split('|');
+                if (arrParaSplit[0] == commentDTO.ParagraphId)
                 {
-                    var arrParaSplit = paragraph.Split('|');
                     // An entry without a '|' would throw here, since the split yields one element.
                     strStatus = arrParaSplit[1];
                     isFoundParaStatus = true;
