@@ -27,8 +27,9 @@ namespace Selnomex.Tara.BusinessServices.GetDocumentChecker
                 bool canEnterReview = BSManager.CanEnterReview(LoginContext, reviewId, 0);
                 if(canEnterReview)
                 {
-                    NewReviewId = Document.ReviewId;
+                    NewReviewId = reviewId;
                     HasSpecialPermission = true;
+                    break;
                 }
             }
         }
