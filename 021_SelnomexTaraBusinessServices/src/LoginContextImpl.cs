@@ -364,9 +364,8 @@ namespace Selnomex.Tara.BusinessServices
           }
           // refresh the permission flags for the new workgroup
           String[] taskGroupPermissions = _bsMgr.AuthorizationManager.GetTaskGroupPermissions( this, _subject.ObjectId, null );
-          // Flags are rebuilt only when the count of permissions changes; a new workgroup granting
-          // the same number of different permissions keeps the old set.
-          if ( taskGroupPermissions.Length != _permissionFlags.Count )
+          // Flags are rebuilt only when the set of permissions differs from the current one.
+          if ( !_permissionFlags.SetEquals( taskGroupPermissions ) )
           {
             // GeneratePermissionFlags builds a new set only while _permissionFlags is null, so it
             // has to be cleared first or the old set would come back unchanged.
