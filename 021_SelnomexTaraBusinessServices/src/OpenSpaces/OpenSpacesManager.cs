@@ -48,13 +48,13 @@ namespace Selnomex.Tara.BusinessServices.OpenSpaces
             }
         }
 
-        public OpenSpacesManager(BSManager bsMgr, Stream configFileStream) : this(bsMgr, configFileStream, null)
+        public OpenSpacesManager(BSManager bsMgr, Stream configFileStream) : this(bsMgr, configFileStream, new SharePointOpenSpacesHandler())
         {
         }
 
         /// <summary>
         /// Unlike the file-name constructor, this one does not create a default handler, so passing
-        /// null leaves every handler call failing; the two-argument overload does exactly that.
+        /// null leaves every handler call failing; the two-argument overload passes the default handler.
         /// </summary>
         public OpenSpacesManager(BSManager bsMgr, Stream configFileStream, IExternalOpenSpacesHandler externalOpenSpacesHandler)
         {
