@@ -91,7 +91,8 @@ namespace Selnomex.Tara.BusinessServices.OpenSpaces
                 usersToRemove.Add(u);
             }
 
-            RemoveUsersFromFolder(context, reviewFolder, usersToRemove);
+            if (!RemoveUsersFromFolder(context, reviewFolder, usersToRemove))
+                Log.Warn($"Not all participants could be removed from the open space of review {reviewId}");
         }
 
         public string GetReviewFolder(OpenSpaceLocationDTO location, int reviewId)
@@ -102,8 +103,8 @@ namespace Selnomex.Tara.BusinessServices.OpenSpaces
 
             Folder reviewFolder = EnsureReviewFolder(context, web, reviewId, location.Folder);
 
-            // Returns the result of ToString on the client object, not the folder URL.
-            return reviewFolder.ToString();
+            // Returns the absolute URL of the review folder.
+            return new Uri(new Uri(web.Url), reviewFolder.ServerRelativeUrl).ToString();
         }
 
         /// <summary>
@@ -334,6 +335,7 @@ namespace Selnomex.Tara.BusinessServices.OpenSpaces
 
         private bool RemoveUsersFromFolder(ClientContext context, Folder reviewFolder, List<Principal> spUsersToRemove)
         {
+            bool success = true;
             foreach (var p in spUsersToRemove)
             {
                 try
@@ -355,13 +357,12 @@ namespace Selnomex.Tara.BusinessServices.OpenSpaces
                 catch (Exception ex)
                 {
                     Log.Debug($"{p.LoginName} could not be removed from the site", ex);
-                    // Stops at the first failure, leaving later users in place; the caller only
-                    // sees false.
-                    return false;
+                    // Continues with the remaining users; the caller sees false.
+                    success = false;
                 }
             }
 
-            return true;
+            return success;
         }
 
         internal static Web GetWeb(ClientContext context)
