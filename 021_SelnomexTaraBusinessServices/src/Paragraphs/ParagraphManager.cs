@@ -116,7 +116,7 @@ namespace Selnomex.Tara.BusinessServices.Paragraphs
             }
 
             Paragraph paragraph;
-            var utcDateTimeNow = DateTime.Now; // This way we can re-use the same in both create/update dates below.
+            var utcDateTimeNow = DateTime.UtcNow; // This way we can re-use the same in both create/update dates below.
 
             if (dto.ObjectId == 0)
             {
