@@ -60,7 +60,7 @@ namespace Selnomex.Tara.BusinessServices.Paragraphs
                     }
                     else
                     {
-                        newIndex = (!isAddBefore && _paragraphList.Count != 0) ? (_paragraphList.Count - 1) : 0;
+                        newIndex = (!isAddBefore && _paragraphList.Count != 0) ? _paragraphList.Count : 0;
                     }
                 }
 
