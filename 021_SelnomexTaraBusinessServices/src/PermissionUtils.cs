@@ -121,6 +121,9 @@ namespace Selnomex.Tara.BusinessServices
                 {
                     Review review = bsMgr.ReviewManager.GetReview(trans, document.ReviewId);
                     if (review.OwnerId == loginContext.SubjectId)    return;
+                    throw new TaraUserException(TaraUserExceptionCode.LackPermission,
+                        App_GlobalResources.BSResource.BSResource260,
+                        App_GlobalResources.BSResource.BSResource261 + loginContext.SubjectId + App_GlobalResources.BSResource.BSResource262 + document.ReviewId);
                 }
                 // Check that the user can enter at least one review for the document.
                 foreach (ReviewDocument reviewDocument in bsMgr.ReviewManager.ListReviewDocumentsForDocument(trans, documentId))
