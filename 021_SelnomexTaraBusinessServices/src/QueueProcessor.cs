@@ -583,11 +583,12 @@ namespace Selnomex.Tara.BusinessServices
 			int documentId = queueEntry.DocumentId;
 			Document document = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, documentId);
 
-			// When the document is gone, only its stored files are cleared and the queue entry is
-			// left untouched.
+			// When the document is gone, its stored files are cleared and the queue entry is
+			// removed.
 			if (document == null)
 			{
 				_bsMgr.FileStore.DeleteAllFiles(documentId);
+				queueEntry.DeleteFromDb(null, null);
 			}
 			else
 			{
