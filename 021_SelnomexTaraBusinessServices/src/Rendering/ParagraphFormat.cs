@@ -123,7 +123,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
                     commentTag = commentTag + "<img src='"+commentIcon.src+"'";
 
                     if (commentIcon.onclick != null && commentIcon.onclick!="")
-                        commentTag = commentTag + commentIcon.onclick + "\"";
+                        commentTag = commentTag + " onClick=\"" + commentIcon.onclick + "\"";
 
                     // Tooltips are only added for inline editing with the toolbar off.
                     if (inlineEditing == "ToolbarOff")
