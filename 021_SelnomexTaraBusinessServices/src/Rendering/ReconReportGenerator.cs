@@ -136,8 +136,19 @@ namespace Selnomex.Tara.BusinessServices.Rendering
                 param.CommentCategories = null;
 
                 // new paragraphs comments introduce by agree/disagree
-                paragraphsComments.AddRange(_bsMgr.CommentManager.GetParagraphCommentDetailsAsList(
-                    param, null, null));
+                foreach (var extraPara in _bsMgr.CommentManager.GetParagraphCommentDetailsAsList(param, null, null))
+                {
+                    var existingPara = paragraphsComments.FirstOrDefault(p => p.ParagraphId == extraPara.ParagraphId);
+                    if (existingPara == null)
+                    {
+                        paragraphsComments.Add(extraPara);
+                    }
+                    else
+                    {
+                        existingPara.Comments.AddRange(extraPara.Comments.Where(t => !t.Any() ||
+                            !existingPara.Comments.Any(e => e.Any() && e.First().ObjectId == t.First().ObjectId)).ToList());
+                    }
+                }
 
                 // The event is raised again so handlers see the combined list, including the added
                 // agree/disagree paragraphs. The highlight ids from this second raise replace
