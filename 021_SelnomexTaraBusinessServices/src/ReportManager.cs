@@ -247,6 +247,8 @@ namespace Selnomex.Tara.BusinessServices
                   .Append( string.Format( "ORDER BY GDA.GenerateDate DESC " ) );
 
         RdbSelect sel = _rdbMgr.GetSelect( sbAuditSQL.ToString() );
+        try
+        {
         while ( sel.Reader.Read() )
         {
           // Create report entry
@@ -256,6 +258,11 @@ namespace Selnomex.Tara.BusinessServices
               itemElm.SetAttribute( sel.Reader.GetName( i ).ToLower( CultureInfo.InvariantCulture ), sel.Reader.GetValue( i ).ToString() );
           }
           auditElm.AppendChild( itemElm );
+        }
+        }
+        finally
+        {
+          _rdbMgr.CloseSelect( sel );
         }
       }
       return xmlDoc;
@@ -287,6 +294,8 @@ namespace Selnomex.Tara.BusinessServices
                   .Append( "ORDER BY TemplateDocumentId, GenerateDate DESC" );
 
         RdbSelect sel = _rdbMgr.GetSelect( sbAuditSQL.ToString() );
+        try
+        {
         while ( sel.Reader.Read() )
         {
           // Create report entry
@@ -296,6 +305,11 @@ namespace Selnomex.Tara.BusinessServices
               itemElm.SetAttribute( sel.Reader.GetName( i ).ToLower( CultureInfo.InvariantCulture ), sel.Reader.GetValue( i ).ToString() );
           }
           auditElm.AppendChild( itemElm );
+        }
+        }
+        finally
+        {
+          _rdbMgr.CloseSelect( sel );
         }
       }
       return xmlDoc;
@@ -328,6 +342,8 @@ namespace Selnomex.Tara.BusinessServices
       strBuild.Append( string.Format( "ORDER BY GDA.GenerateDate DESC " ) );
 
       RdbSelect sel = _rdbMgr.GetSelect( strBuild.ToString() );
+      try
+      {
       while ( sel.Reader.Read() )
       {
           // Create report entry
@@ -337,6 +353,11 @@ namespace Selnomex.Tara.BusinessServices
                   itemElm.SetAttribute( sel.Reader.GetName( i ).ToLower( CultureInfo.InvariantCulture ), sel.Reader.GetValue( i ).ToString() );
           }
           auditElm.AppendChild( itemElm );
+      }
+      }
+      finally
+      {
+        _rdbMgr.CloseSelect( sel );
       }
       return xmlDoc;
     }
@@ -366,6 +387,8 @@ namespace Selnomex.Tara.BusinessServices
               .Append( "FROM T_Folder F INNER JOIN T_WORKGROUP WG ON F.WorkgroupId = WG.ObjectId " )
               .Append( string.Format( "WHERE WG.IsPublic = {0} OR F.WorkgroupId = {1}", "1", workgroupId ) );
           RdbSelect selFolder = _rdbMgr.GetSelect( Folderonly.ToString() );
+          try
+          {
           while ( selFolder.Reader.Read() )
           {
               int folderid = Utils.ParseOptionalInt( selFolder.Reader.GetValue( 2 ).ToString(), 0 );
@@ -386,6 +409,11 @@ namespace Selnomex.Tara.BusinessServices
               folderDtls.Add( selFolder.Reader.GetValue( 0 ).ToString(), mFolder );
 
           }
+          }
+          finally
+          {
+            _rdbMgr.CloseSelect( selFolder );
+          }
 
         //Constructing Document Details
 
@@ -400,6 +428,8 @@ namespace Selnomex.Tara.BusinessServices
               .Append( string.Format( "AND CF.WorkgroupId = {0} AND CF.DocumentType = 'CF' ", workgroupId ) )
               .Append( "ORDER BY CFOrder, DOrder " );
           RdbSelect sel = _rdbMgr.GetSelect( sbAuditSQL.ToString() );
+          try
+          {
           while ( sel.Reader.Read() )
           {
               // Create report entry
@@ -440,6 +470,11 @@ namespace Selnomex.Tara.BusinessServices
               }
 
               auditElm.AppendChild( itemElm );
+          }
+          }
+          finally
+          {
+            _rdbMgr.CloseSelect( sel );
           }
       }
 
