@@ -496,6 +496,14 @@ namespace Selnomex.Tara.BusinessServices
                 Review review = GetReview((RdbTransaction)null, reviewId);
                 IReviewFlow reviewFlow = _bsMgr.GetReviewFlow(review.ReviewFlow);
 
+                // if user is not owner and it does not have createreview right
+                if (!HasParticipantRight(loginContext, review, loginContext.SubjectId, Participant.NO_REVIEW_ZONE, Authorization.PERMISSION_FLAG_CREATEREVIEW) &&
+                    !_bsMgr.AuthorizationManager.IsSysAdmin(loginContext) &&
+                    !_bsMgr.AuthorizationManager.IsWorkgroupAdmin(loginContext, loginContext.WorkgroupRole)) // or the user is a workgroup admin
+                {
+                    throw new TaraUserException(TaraUserExceptionCode.InsufficientAccessRights, BSResource.BSResource194, BSResource.BSResource195 + loginContext.SubjectId + BSResource.BSResource196 + reviewId);
+                }
+
                 string commandString = "UPDATE T_Review SET UpdateDate = " + _rdbMgr.AddQuotes(DateTime.Now, true)
                             + ", Deleted = 0 WHERE ObjectId = " + reviewId;
                 _rdbMgr.UpdateRows(trans, commandString);
