@@ -124,6 +124,10 @@ namespace Selnomex.Tara.BusinessServices
 
             _rdbMgr.CommitTransaction(trans);
           }
+          else
+          {
+            doc.DeleteFromDb(null, loginContext);
+          }
         }
       }
       finally
@@ -304,6 +308,7 @@ namespace Selnomex.Tara.BusinessServices
 
       bool bSendInvite = false;
       bool bDefaultWatch = false;
+      string newInvitationType = null;
 
       if (dto.ObjectId == 0)
       {
@@ -385,10 +390,7 @@ namespace Selnomex.Tara.BusinessServices
             bool isContributor = _bsMgr.AuthorizationManager.HasRequiredPermission("Review", dto.Role, "CONTRIBUTE");
             string invitationType = CheckInvitationType(trans, review.ObjectId, dto.SubjectId, isContributor);
 
-            _bsMgr.QueueManager.QueueSendReviewEmail(trans,
-              review.ObjectId, 0, null, loginContext.SubjectId,
-              participant.ObjectId, participant.SubjectId,
-              invitationType, 0, null, null);
+            newInvitationType = invitationType;
           }
         }
       }
@@ -432,6 +434,14 @@ namespace Selnomex.Tara.BusinessServices
       }
 
       participant.UpdateInDb(trans);
+
+      if (newInvitationType != null)
+      {
+        _bsMgr.QueueManager.QueueSendReviewEmail(trans,
+          review.ObjectId, 0, null, loginContext.SubjectId,
+          participant.ObjectId, participant.SubjectId,
+          newInvitationType, 0, null, null);
+      }
 
       if (capChanged)
       {
@@ -584,17 +594,6 @@ namespace Selnomex.Tara.BusinessServices
             + loginContext.SubjectId + App_GlobalResources.BSResource.BSResource219 + participantId));
       }
 
-      ListEditDTO ledto = new ListEditDTO();
-      ledto.ReviewId = participant.ReviewId;
-
-      foreach (EditDTO editDTO in _bsMgr.ListEdits(loginContext, ledto))
-      {
-        ListEditRoleDTO dto = new ListEditRoleDTO();
-        dto.SubjectId = participant.SubjectId;
-        dto.EditId = editDTO.ObjectId;
-        this.ZoneMgr.DeleteEditRoles(null, dto);
-      }
-
       Review review = GetReview((Rdb.RdbTransaction)null, participant.ReviewId);
       CheckReviewNotComplete(review, BSResource.CannotDeleteParticipantsAsReviewCompleted);
 
@@ -614,6 +613,17 @@ namespace Selnomex.Tara.BusinessServices
             (App_GlobalResources.BSResource.BSResource218
             + loginContext.SubjectId + App_GlobalResources.BSResource.BSResource219 + participantId));
         }
+      }
+
+      ListEditDTO ledto = new ListEditDTO();
+      ledto.ReviewId = participant.ReviewId;
+
+      foreach (EditDTO editDTO in _bsMgr.ListEdits(loginContext, ledto))
+      {
+        ListEditRoleDTO dto = new ListEditRoleDTO();
+        dto.SubjectId = participant.SubjectId;
+        dto.EditId = editDTO.ObjectId;
+        this.ZoneMgr.DeleteEditRoles(null, dto);
       }
       participant.DeleteFromDb(null, loginContext);
 
