@@ -208,7 +208,7 @@ namespace Selnomex.Tara.BusinessServices
                                             loginContext.SubjectId + App_GlobalResources.BSResource.BSResource223 + reviewId);
             }
 
-            if (!HasParticipantRight(loginContext, reviewId, loginContext.SubjectId, 0, "DOREVIEW") && !HasTakeControlOfReviewRight(loginContext, reviewId))
+            if (review.ReviewType != "Template" && !HasParticipantRight(loginContext, reviewId, loginContext.SubjectId, 0, "DOREVIEW") && !HasTakeControlOfReviewRight(loginContext, reviewId))
             {
                 throw new TaraUserException(TaraUserExceptionCode.NoPermissionToListDocumentsForThisManual,
                                             App_GlobalResources.BSResource.BSResource221,
