@@ -317,9 +317,9 @@ namespace Selnomex.Tara.BusinessServices
 					IList participantEditRoles = _bsMgr.ListParticipantEditRole(loginContext, participantEditDto);
 					foreach (EditRoleDTO editRole in participantEditRoles)
 					{
-						// Edit roles are read and saved with a null transaction, outside the one
-						// that is committed below.
-						EditRoleDTO dto = ZoneMgr.GetEditRole(null, editRole.ObjectId);
+						// Edit roles are read and saved in the same transaction that is committed
+						// below.
+						EditRoleDTO dto = ZoneMgr.GetEditRole(trans, editRole.ObjectId);
 						if(dto != null)
 						{
 							var isRolechanged = false;
@@ -328,7 +328,7 @@ namespace Selnomex.Tara.BusinessServices
 								dto.ReviewZoneRole = "Author";
 								isRolechanged = true;
 							}
-							else if(currentOwner.SubjectId == dto.SubjectId)
+							else if(currentOwner != null && currentOwner.SubjectId == dto.SubjectId)
 							{
 								// currentOwner.Role was already changed by
 								// ReviewDemoteAndPromoteOwner, so this uses the demoted role, not
@@ -348,7 +348,7 @@ namespace Selnomex.Tara.BusinessServices
 							}
 							if(isRolechanged)
 							{
-								ZoneMgr.SaveEditRole(null, dto);
+								ZoneMgr.SaveEditRole(trans, dto);
 							}
 						}
 					}
