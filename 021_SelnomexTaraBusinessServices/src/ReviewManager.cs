@@ -529,7 +529,7 @@ namespace Selnomex.Tara.BusinessServices
                 {
                     Document linkedDocument = GetDocument((RdbTransaction)null, setting.IntParam1);
                     // Links back into the same review are skipped.
-                    if (linkedDocument.ReviewId == document.ReviewId)
+                    if (linkedDocument == null || linkedDocument.ReviewId == document.ReviewId)
                     {
                         continue;
                     }
