@@ -328,10 +328,15 @@ namespace Selnomex.Tara.BusinessServices
             // Normalise Integer value "002" to "2".
             if (dto.Type == ReviewMetricsType.Integer)
             {
-                // int.Parse throws on text that is not a whole number within Int32 range, so such
-                // input fails here rather than reaching IsValidByDefinition. Example: "007"
+                // Text that is not a whole number within Int32 range is refused here with a
+                // validation message rather than reaching IsValidByDefinition. Example: "007"
                 // becomes "7" and "-0" becomes "0".
-                dto.MetricsValue = int.Parse(dto.MetricsValue).ToString();
+                if (!int.TryParse(dto.MetricsValue, out var intValue))
+                {
+                    throw new TaraUserException(TaraUserExceptionCode.ObjectWrongType,
+                        "Metrics value failed definition rules", BSResource.InvalidInput);
+                }
+                dto.MetricsValue = intValue.ToString();
             }
             // Trim String value, remove leading and trailing white spaces.
             else if (dto.Type == ReviewMetricsType.String)
