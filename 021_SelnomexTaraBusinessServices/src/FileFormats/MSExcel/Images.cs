@@ -122,9 +122,9 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
 			expr.SetContext(nsmgr);
 
 			XPathNodeIterator iter = nav.Select(expr);
-			// The result of MoveNext is ignored. If no binData matches, Current is still the
-			// context node, and its value would be decoded instead.
-			iter.MoveNext();
+			// If no binData matches, the image cannot be extracted.
+			if (!iter.MoveNext())
+				throw new InvalidOperationException("No binData found for image " + im.ImageId);
 			string base64Data = iter.Current.Value;
 
 			byte[] bytes = Convert.FromBase64String(base64Data);
