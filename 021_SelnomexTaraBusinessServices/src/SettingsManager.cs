@@ -76,9 +76,13 @@ namespace Selnomex.Tara.BusinessServices
 
 		public SettingsDTO FindSetting( LoginContext loginContext, string refObjectType, int refObjectId, string entryName, string stringParam1, bool returnNewIfNone )
 		{
+			if( refObjectType != null && refObjectId != 0 )
+				PermissionUtils.CheckSettingsPermission( _bsMgr, null, loginContext, refObjectType, refObjectId, false, null );
 			BusinessObjects.Settings bo = FindSetting( ( RdbTransaction ) null, refObjectType, refObjectId, entryName, stringParam1, returnNewIfNone );
 			if( bo == null )
 				return null;
+			if( bo.ObjectId != 0 )
+				PermissionUtils.CheckSettingsPermission( _bsMgr, null, loginContext, bo.RefObjectType, bo.RefObjectId, false, null );
 			return ( SettingsDTO ) bo.GetDto();
 		}
 
@@ -335,6 +339,9 @@ namespace Selnomex.Tara.BusinessServices
                 {
                     int rows;
 
+                    PermissionUtils.CheckSettingsPermission(_bsMgr, trans, loginContext, BusinessObjects.Subject.TABLE_NAME,
+                                                            dto.RefObjectId, true, null);
+
                     // Get a new Object id
                     int objectId = NextSettingsObjectId();
                     string quotedtRefObjectType = _bsMgr.RdbManager.AddQuotes(BusinessObjects.Subject.TABLE_NAME);
@@ -478,6 +485,12 @@ namespace Selnomex.Tara.BusinessServices
         {
             if (objectId == null || objectId.Length == 0)
                 return 0;
+            foreach (int id in objectId)
+            {
+                BusinessObjects.Settings settings = (BusinessObjects.Settings)_bsMgr.BusinessObjectManager.GetBusinessObject(null, typeof(BusinessObjects.Settings), id);
+                if (settings != null)
+                    PermissionUtils.CheckSettingsPermission(_bsMgr, null, loginContext, settings.RefObjectType, settings.RefObjectId, true, null);
+            }
             string whereSql = "DELETE FROM T_Settings WHERE ObjectId IN (" + string.Join(",", objectId) + ")";
             return _rdbMgr.UpdateRows(null, whereSql);
         }
