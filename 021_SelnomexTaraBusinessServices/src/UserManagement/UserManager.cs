@@ -134,7 +134,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
             // Extension sources are loaded only on request. Otherwise SubjectExtSources keeps
             // whatever the loaded object holds.
             Subject subject = (Subject)_bsMgr.BusinessObjectManager.GetBusinessObject(trans, typeof(Subject), subjectId);
-            if (populateSubjectExtSources) 
+            if (subject != null && populateSubjectExtSources) 
             {
                 subject.SubjectExtSources = ListSubjectExtSources(trans, subjectId);
             }
@@ -255,7 +255,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
                 while (sel.Reader.Read())
                 {
                     DistinctUserTypeHomeWorkgroup distinctUserTypeHomeWorkgroup = new DistinctUserTypeHomeWorkgroup();
-                    distinctUserTypeHomeWorkgroup.UserType = sel.Reader.GetString(0);
+                    distinctUserTypeHomeWorkgroup.UserType = _bsMgr.RdbManager.FetchStringValue(sel.Reader, 0);
                     distinctUserTypeHomeWorkgroup.HomeWorkgroupId = sel.Reader.GetInt32(1);
                     distinctUserTypeHomeWorkgroup.FirstSubjectId = sel.Reader.GetInt32(2);
                     results.Add(distinctUserTypeHomeWorkgroup);
@@ -515,9 +515,9 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
 
             bool isSubscriptionMode = _bsMgr.IsSubscriptionMode();
             // New subjects need only some workgroup admin role. Existing ones need sysadmin rights
-            // or ownership of the target home workgroup.
+            // or ownership of the subject's stored home workgroup.
             bool isPermitted = isNew ? isAWorkgroupAdmin :
-                                        isSysAdmin || _bsMgr.IsUserOwner(loginContext, dto.HomeWorkgroupId);
+                                        isSysAdmin || _bsMgr.IsUserOwner(loginContext, GetSubject(trans, dto.ObjectId, false).HomeWorkgroupId);
             Subject existingSub;
 
             // if new dto, check security on saving a new subject
@@ -799,7 +799,8 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
                     SubjectExtSource ses = GetSubjectExtSource(trans, dto.ObjectId);
                     nativeUser = _bsMgr.NativeUserManager.GetNativeUser(ses.SubjectRef);
                     //only set password if one was given
-                    if (password.Length > 0)
+                    if (password.Length > 0 && (isSysAdmin || (isAWorkgroupAdmin && editAllUsersConfigOn) || isPermitted
+                            || loginContext.SubjectId == subjectId))
                     {
                         //Create a new password object, as we have just obtained a new one.
                         prevPassword = (PreviousPassword)_bsMgr.BusinessObjectManager.CreateBusinessObject(typeof(PreviousPassword));
@@ -1013,19 +1014,18 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
             }
             if (emailAddress != null)
             {
-                // The e-mail clause is the only one appended without a leading OR. If the e-mail
-                // is null but a user name or full name is given, the clause starts "( OR".
+                // Each clause gets a leading OR only when an earlier clause was appended.
                 wherePart.Append(" ")
                     .Append(_bsMgr.RdbManager.MakeIgnoreCaseClause("s.mailaddress", "LIKE", AddLikeOperators(emailAddress)));
             }
             if (userName != null)
             {
-                wherePart.Append(" OR ")
+                wherePart.Append(emailAddress != null ? " OR " : " ")
                     .Append(_bsMgr.RdbManager.MakeIgnoreCaseClause("se.subjectref", "LIKE", AddLikeOperators(userName)));
             }
             if (fullName != null)
             {
-                wherePart.Append(" OR ")
+                wherePart.Append(emailAddress != null || userName != null ? " OR " : " ")
                     .Append(_bsMgr.RdbManager.MakeIgnoreCaseClause("s.fullname", "LIKE", AddLikeOperators(fullName)));
             }
             if (parameterized)
