@@ -844,6 +844,8 @@ namespace Selnomex.Tara.BusinessServices
 
             // this was done where user does not have permission to create object outside of the workgroup.
             var trans = this._bsMgr.RdbManager.GetTransaction(loginContext);
+            try
+            {
             bool forceMakeAdmin = false;
             int parentWorkgroupId = ddto.ParentWorkgroupId;
             if (ddto.ObjectId == 0
@@ -876,6 +878,11 @@ namespace Selnomex.Tara.BusinessServices
             _bsMgr.RdbManager.CommitTransaction(trans);
 
             return objId;
+            }
+            finally
+            {
+                this._bsMgr.RdbManager.CloseTransaction(trans);
+            }
         }
 
         void ValidateMoveWorkgroup(LoginContext loginContext, WorkgroupDTO ddto, Lazy<WorkgroupDTO[]> lazyAllWorkgroups)
