@@ -1158,11 +1158,11 @@ namespace Selnomex.Tara.BusinessServices.Zones
                                        SubjectId = subjectId,
                                        IsContributor = true
                                    };
-                    // The row is saved first so that the e-mail can carry the new role ID. The
-                    // other allocation paths pass the zone ID.
+                    // The row is saved first, and the e-mail then carries the zone ID, as on the
+                    // other allocation paths.
                     role.ObjectId = ZoneDataAccess.SaveEditRole(transaction, role);
                     SendEditZoneAllocatedEmail(transaction, allocatorSubjectId, role.SubjectId, zone.ReviewId,
-                                               role.ObjectId);
+                                               editId);
                 }
 
                 // 2) mark subjects in the new list who are already in the DB but not yet contributors as contributors
@@ -1179,7 +1179,7 @@ namespace Selnomex.Tara.BusinessServices.Zones
                     editRole.IsContributor = true;
                     ZoneDataAccess.SaveEditRole(transaction, editRole);
                     SendEditZoneAllocatedEmail(transaction, allocatorSubjectId, editRole.SubjectId, zone.ReviewId,
-                                               editRole.ObjectId);
+                                               editId);
                 }
 
                 // This runs on the list loaded before the additions, so newly added subjects are
