@@ -95,7 +95,8 @@ namespace Selnomex.Tara.Shared.ExpressionBuilders
 
         public JQuery HasText(string text)
         {
-            return new JQuery { Query = Query + @":contains('" + text + "')" };
+            var escaped = (text ?? string.Empty).Replace(@"\", @"\\").Replace(@"'", @"\'");
+            return new JQuery { Query = Query + @":contains('" + escaped + "')" };
         }
 
         public JQuery IsVisible()
