@@ -88,12 +88,15 @@ namespace Selnomex.Tara.Shared.ExpressionBuilders
 
         public XPath HasClass(string className)
         {
-            return new XPath { Expression = Expression + @"[contains(@class, '" + className + @"')]" };
+            return new XPath { Expression = Expression + @"[contains(concat(' ', normalize-space(@class), ' '), ' " + className + @" ')]" };
         }
 
         public XPath HasText(string text)
         {
-            return new XPath { Expression = Expression + @"[contains(text(), '" + text + @"')]" };
+            // XPath has no escape inside a literal, so text with an apostrophe is quoted with
+            // double quotes instead.
+            var quote = text != null && text.Contains("'") ? "\"" : "'";
+            return new XPath { Expression = Expression + @"[contains(text(), " + quote + text + quote + @")]" };
         }
 
         public XPath First()
