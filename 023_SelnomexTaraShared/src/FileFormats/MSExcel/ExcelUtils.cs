@@ -292,7 +292,7 @@ namespace Selnomex.Tara.Shared.FileFormats.MSExcel
         public static int GetRowHeight(Worksheet worksheet, int RowIndex)
         {
             IEnumerable<Row> rows = worksheet.GetFirstChild<SheetData>().
-                  Elements<Row>().Where(r => r.RowIndex == RowIndex && r.CustomHeight != null && r.Height != null);
+                  Elements<Row>().Where(r => r.RowIndex == RowIndex && r.CustomHeight != null && r.CustomHeight && r.Height != null);
 
 
             int RowCounter = rows.Count();
@@ -751,7 +751,7 @@ namespace Selnomex.Tara.Shared.FileFormats.MSExcel
                 value = HttpUtility.HtmlEncode(Convert.ToBoolean(Convert.ToInt32(cell.CellValue.Text)).ToString().ToUpper(CultureInfo.InvariantCulture)); //Boolean Data Type can only be 0 or 1. 0=False , 1=True
             }
             //CHECK IF CELL HAS DATETIME OR NUMBER DATA TYPE
-            else if (cell.StyleIndex != null)
+            else if (cell.StyleIndex != null && cell.CellValue != null)
             {
                 string strValue = string.Empty;
 
@@ -901,7 +901,7 @@ namespace Selnomex.Tara.Shared.FileFormats.MSExcel
             }
             else
             {
-                if (cell.StyleIndex == null)
+                if (cell.StyleIndex == null && cell.CellValue != null)
                 {
                     if (Common.Utils.IsNumber(cell.CellValue.Text))
                     {
