@@ -846,7 +846,7 @@ namespace Selnomex.Tara.Shared
             // be kept as a character.
             strHTML = FixNestedParagraph(strHTML.Replace(nbspEntityNumbered, " "), nbspReplacementEntity);
 
-            strHTML = Regex.Replace(strHTML, @"<script.*?</script>", "", RegexOptions.Multiline | RegexOptions.IgnoreCase);
+            strHTML = Regex.Replace(strHTML, @"<script.*?</script>", "", RegexOptions.Multiline | RegexOptions.Singleline | RegexOptions.IgnoreCase);
 
             return strHTML;
         }
@@ -2845,6 +2845,10 @@ namespace Selnomex.Tara.Shared
                 if (startPara[i].CompareTo(endPara[i]) > 0)
                 {
                     return false;
+                }
+                if (startPara[i].CompareTo(endPara[i]) < 0)
+                {
+                    return true;
                 }
             }
             return true;
