@@ -757,7 +757,7 @@ namespace Selnomex.Tara.Shared
         {
             // Inserts each group of texts in front of the character at its key. Keys equal to the
             // string length, or otherwise never reached by a segment, are appended at the end in
-            // dictionary order.
+            // ascending key order.
             if (string.IsNullOrEmpty(str) || textsGroupedByIndex == null || !textsGroupedByIndex.Any())
             {
                 // Nothing to work with.
@@ -766,9 +766,8 @@ namespace Selnomex.Tara.Shared
 
             var strBuilder = new StringBuilder();
 
-            var remainingIndices = textsGroupedByIndex.Keys.ToList();
-            // SplitAt expects the indices in ascending order. The dictionary's key order is used
-            // as it is.
+            var remainingIndices = textsGroupedByIndex.Keys.OrderBy(k => k).ToList();
+            // SplitAt expects the indices in ascending order, so the keys are sorted first.
             var splitStrs = str.SplitAt(remainingIndices.ToArray());
             foreach (var strPart in splitStrs)
             {
