@@ -48,7 +48,7 @@ namespace Selnomex.Tara.Shared
                 // Tokens are appended with no separator, so any spaces must come from the word
                 // breaker's own tokens.
                 for (int i = begin; i < index; i++)
-                    sb.Append(splited[i]);
+                    sb.Append(splited[i].Replace(delimiter, highlightText));
                     
                 string match = splited[index].Replace(delimiter, highlightText);
                 sb.Append(match);
