@@ -378,7 +378,7 @@ namespace Selnomex.Tara.Shared.XmlDiff
 
             if (parent.NewChildNodes == null) throw new Exception("Child nodes haven't been cached yet.");
 
-            if (parent.NewChildNodes[index] != null && parent.NewChildNodes[index].Count > 0)
+            if (parent.NewChildNodes[index] != null && parent.NewChildNodes[index].Count > 0 && parent.NewChildNodes[index][0].UpdateId != updateId)
             {
                 return parent.NewChildNodes[index][0].UpdateId;
             }
