@@ -166,9 +166,8 @@ namespace Selnomex.Tara.TaraWeb.Admin
 		    {
 		        if(restoreExtSession)
 		        {
-		            // Uses extSource, which may have been switched to the native value above, not
-		            // the connector that was logged into.
-		            _bsMgr.SystemConnector.LogoutSysadminFromExternalSystem(_loginContext, extSource, _loginContext.ExternalSession);
+		            // Uses the selected connector, which is the one that was logged into.
+		            _bsMgr.SystemConnector.LogoutSysadminFromExternalSystem(_loginContext, cbo_LoginSource.SelectedValue, _loginContext.ExternalSession);
 		            _loginContext.ExternalSession = origExtSession;
 		        }
 		    }
@@ -349,10 +348,11 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
 			Session.Remove("_users");
             string lastSearchedExternalSource = (string)Session["_lastSearchedExtSource"];
-            if (!String.IsNullOrEmpty(lastSearchedExternalSource))
+            if (!String.IsNullOrEmpty(lastSearchedExternalSource)
+                && cbo_LoginSource.Items.FindByValue(lastSearchedExternalSource) != null)
             {
                 // Runs after the list is filled so the remembered value can be selected. A value
-                // not in the list makes the assignment throw.
+                // not in the list is skipped.
                 cbo_LoginSource.SelectedValue = lastSearchedExternalSource;
             }
 		}
