@@ -99,6 +99,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                     // e-mail can be sent to the signed-in user.
                     return
                         _getMode.Invoke() == Mode.SELF &&
+                        _config != null &&
                         _config.AllowChange &&
                         _bsManager.CanSendEmailsForUser(_loginContext, _loginContext.SubjectId);
                 }
@@ -3087,11 +3088,10 @@ namespace Selnomex.Tara.TaraWeb.Admin
                         List<SubjectExtSourceDTO> lgs = new List<SubjectExtSourceDTO>(existedSubject.LoginSources);
                         // The login source from the lookup is merged into the existing subject's
                         // sources unless a source with the same SubjectRef and ExtSource is
-                        // already there. The null check comes after the Any call, so a null source
-                        // would already have been dereferenced inside the lambda when there are
-                        // existing sources.
-                        if (!(existedSubject.LoginSources.Any(subj => subj.SubjectRef == subjectExtSourceDto.SubjectRef && subj.ExtSource == subjectExtSourceDto.ExtSource))
-                            && subjectExtSourceDto != null)
+                        // already there. The null check comes before the Any call, so a null source
+                        // is skipped without being dereferenced inside the lambda.
+                        if (subjectExtSourceDto != null
+                            && !(existedSubject.LoginSources.Any(subj => subj.SubjectRef == subjectExtSourceDto.SubjectRef && subj.ExtSource == subjectExtSourceDto.ExtSource)))
                         {
                             lgs.Add(subjectExtSourceDto);
                         }
