@@ -177,6 +177,11 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 // cannot change parent of top level workgroup
                 cbo_ParentWorkgroups.Visible = false;
                 lbl_ParentWorkgroupName.Visible = false;
+
+                if (!EditMode)
+                {
+                    ValidateIsSysadminOrIsWorkgroupAdmin(LoginContext, _parentWorkgroupId);
+                }
             }
             else
             {
@@ -785,10 +790,13 @@ namespace Selnomex.Tara.TaraWeb.Admin
                     _parentWorkgroupId, "NeverSendWelcomeEmailForSyscon");
 
                 // With queued syncing ticked, the member preview is skipped. The page mode is then
-                // not moved to NEWLOCKEDSELECTGROUP and Save is not shown again.
+                // moved to NEWLOCKEDSELECTGROUP and Save is shown again.
                 if (chk_UseQueue.Checked)
                 {
                     div_Members.Visible = false;
+                    CurrentPageMode = PageMode.NEWLOCKEDSELECTGROUP;
+                    li_Save.Visible = true;
+                    cmd_Save.OnClientClick = "systemIsBusy(); return true;";
                     return;
                 }
 
