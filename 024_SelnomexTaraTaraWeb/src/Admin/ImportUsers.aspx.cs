@@ -51,9 +51,8 @@ namespace Selnomex.Tara.TaraWeb.Admin
 		protected Repeater repeater_badUsers;
 
 		/// <summary>
-		/// The header must contain exactly these ten names in any order, compared
-		/// case-insensitively. Data is still read by position in UserData field order, so a
-		/// reordered header passes the check but fills the wrong fields.
+		/// The header must contain exactly these ten names in this order, compared
+		/// case-insensitively. Data is read by position in UserData field order.
 		/// </summary>
 		protected string[] ValidColumnsNames = { "Email address", "Full name", "User name", "Workgroup Id", "Workgroup Role", "Password", "ExtSource", "UserType", "Home Workgroup Id", "ExtRef" };
 
@@ -123,16 +122,12 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 }
                 int Count = 0;
 
-                // Counts header cells that match any valid name. A duplicated name counts twice,
-                // so the total can still reach ten while another column is missing.
+                // Counts header cells that match the valid name at the same position.
                 for (int i = 0; i < firstLi.GetLength(0); i++)
                 {
-                    foreach (var ValidColumnsName in ValidColumnsNames)
+                    if ((string.Compare(ValidColumnsNames[i], firstLi[i], true, System.Globalization.CultureInfo.InvariantCulture) == 0))
                     {
-                        if ((string.Compare(ValidColumnsName, firstLi[i], true, System.Globalization.CultureInfo.InvariantCulture) == 0))
-                        {
-                            Count++;
-                        }
+                        Count++;
                     }
                 }
                 if (Count != ValidColumnsNames.GetLength(0))
@@ -343,6 +338,8 @@ namespace Selnomex.Tara.TaraWeb.Admin
                                     }
 
                                     SubjectDTO externalUser = null;
+                                    try
+                                    {
 
                                     if (!String.IsNullOrEmpty(subjectRef))
                                     {
@@ -385,7 +382,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                                                 es = externalUser.LoginSources[0];
                                                 break;
                                             }
-                                            else if (s.LoginSources != null && s.LoginSources.Length > 0 && !String.IsNullOrEmpty(subjectRef) && String.Compare(subjectRef, s.LoginSources[0].SubjectRef, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
+                                            else if (!String.IsNullOrEmpty(subjectRef) && String.Compare(subjectRef, extU.SubjectRef, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
                                             {
                                                 externalUser = SyncSupport.ConvertExternalUserToSubjectDto(extU);
                                                 es = externalUser.LoginSources[0];
@@ -394,7 +391,10 @@ namespace Selnomex.Tara.TaraWeb.Admin
                                         }
                                     }
 
-                                    // The sysadmin logout and the session restore are skipped if a
+                                    }
+                                    finally
+                                    {
+                                    // The sysadmin logout and the session restore run even if a
                                     // lookup above throws.
                                     if (sc.UsesExternalSessions)
                                     {
@@ -402,6 +402,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                                     }
 
                                     _loginContext.ExternalSession = externalSession;
+                                    }
 
                                     s = externalUser;
                                 }
@@ -522,8 +523,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
                                     // Monitor-all workgroups need the role plus MONITOR, so the
                                     // code looks for a defined role with exactly that flag set. If
-                                    // none matches, the role stays whatever the previous id in
-                                    // this row set.
+                                    // none matches, the role from the CSV is kept.
                                     if (wg.IsAllMonitor && !w.Contains("Monitor"))
                                     {
                                         PermissionSet wgRole = _appMgr.PermissionSets.GetWorkgroupRole(w);
@@ -532,6 +532,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                                         if (hash != null)
                                         {
                                             List<PermissionSet> allselfPermissions = _appMgr.PermissionSets.ListWorkgroupRoles(_loginContext);
+                                            wgm.WorkgroupRole = w;
 
                                             foreach (PermissionSet ps in allselfPermissions)
                                             {
@@ -649,12 +650,13 @@ namespace Selnomex.Tara.TaraWeb.Admin
             finally
             {
                 Utils.CloseStreamSilent(outputFs);
-                Utils.DeleteFileSilent(rawFilePath);
 
                 if (sr != null)
                 {
                     sr.Close();
                 }
+
+                Utils.DeleteFileSilent(rawFilePath);
             }
 
         }
