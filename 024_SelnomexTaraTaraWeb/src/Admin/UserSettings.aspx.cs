@@ -178,7 +178,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 			tr_DefaultTrack.Visible = _configDtoHelper.DefaultTrack.Value.AllowChange;
 			tr_CommentLocation.Visible = _configDtoHelper.CommentLocation.Value.AllowChange;
 			tr_HighlightParagraph.Visible = _configDtoHelper.HighlightParagraph.Value.AllowChange;
-			tr_ShowPageBorder.Visible = _configDtoHelper.ShowPageBorders.Value.AllowChange;
+			tr_ShowPageBorder.Visible = _configDtoHelper.ShowPageBorders.Value != null && _configDtoHelper.ShowPageBorders.Value.AllowChange;
 
 			String callerType = Request["caller"];
 			if (callerType == null)
@@ -519,7 +519,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
 			// Default Track ("Open" or "Closed")
 			ConfigDTO configDefaultTrack = _configDtoHelper.DefaultTrack.Value;
-			if (configDefaultTrack.AllowChange && ddl_defaultTrack.SelectedValue.ToLower(CultureInfo.InvariantCulture) != configDefaultTrack.StringParam1.ToLower(CultureInfo.InvariantCulture))
+			if (configDefaultTrack.AllowChange && ddl_defaultTrack.SelectedValue.ToLower(CultureInfo.InvariantCulture) != (configDefaultTrack.StringParam1 ?? string.Empty).ToLower(CultureInfo.InvariantCulture))
 			{
 				configDefaultTrack.StringParam1 = ddl_defaultTrack.SelectedValue;
 				_bsMgr.SetSingleConfiguration(_loginContext, configDefaultTrack);
@@ -585,7 +585,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
 			// Show page borders
 			ConfigDTO configShowPageBorders = _configDtoHelper.ShowPageBorders.Value;
-			if (configShowPageBorders.AllowChange && configShowPageBorders.IntParam1 != (chk_ShowPageBorders.Checked ? 1 : 0))
+			if (configShowPageBorders != null && configShowPageBorders.AllowChange && configShowPageBorders.IntParam1 != (chk_ShowPageBorders.Checked ? 1 : 0))
 			{
 				configShowPageBorders.IntParam1 = chk_ShowPageBorders.Checked ? 1 : 0;
 				_bsMgr.SetSingleConfiguration(_loginContext, configShowPageBorders);
