@@ -16,7 +16,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 {
     public partial class UserTypes : TaraPage
     {
-        protected static UserTypeDTO _usertype;
+        protected UserTypeDTO _usertype;
 
         protected void GetAndPopulateData()
         {
@@ -426,6 +426,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
         protected void cmd_UserTypesSettings_Click(object sender, EventArgs e)
         {
+            _usertype = _bsMgr.GetUserType(_loginContext, Convert.ToInt32(hid_EditingId.Value));
             string url = GenerateUrlWithReturnPath("ConfigurationSettings.aspx", String.Format("mode=list&obj=usertype&refobjectid={0}", _usertype.ObjectId));
             Response.Redirect(url);
         }
