@@ -234,11 +234,11 @@ namespace Selnomex.Tara.TaraWeb.Admin
 					    string newRole = cbo_SelleTraRoles.SelectedValue;
                         if (chk_Monitor.Checked)
                         {
-                            // Monitor checked with a blank role keeps the role blank. Only
+                            // Monitor checked with a blank role becomes "Monitor Only". Only
                             // "Monitor Only" and named roles get a monitor form.
                             if (newRole.Length == 0)
                             {
-                                newRole = String.Empty;
+                                newRole = "Monitor Only";
                             }
                             else
                             {
@@ -403,7 +403,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 				_allRoles = new List<PermissionSet>();
 				_allRoles.Add(_appMgr.PermissionSets.AdminOnlyRole);
 				_allRoles.Add(_appMgr.PermissionSets.BlankRole);
-				_selleTraRealRoles = _allRoles;
+				_selleTraRealRoles = new List<PermissionSet> { _appMgr.PermissionSets.AdminOnlyRole };
 			}
 		}
 
