@@ -133,7 +133,7 @@ $(function() {{
         height: 'auto',
         width: 400,
         modal: true,
-        title: '{0}',
+        title: {0},
         closeText: '',
         buttons: [
             {{
@@ -693,7 +693,7 @@ $(function() {{
 
                         // using javascript instead of server-side validator up above, because the other error handling is all
                         // based on this same approach. It works faster this way, too.
-                        ClientScript.RegisterClientScriptBlock(GetType(), "error", "<script language=\"javascript\">if (PRModalDialog != null) { PRModalDialog.ShowInformationDialog(" + Utils.QuoteForJavascript(tuex.Message) + "); }</script> ");
+                        ClientScript.RegisterClientScriptBlock(GetType(), "error", "<script language=\"javascript\">if (PRModalDialog != null) { PRModalDialog.ShowInformationDialog(" + Utils.QuoteForJavascript(tuex.Message, Utils.EncodeContentType.CDATA) + "); }</script> ");
                         break;
 
                     case TaraUserExceptionCode.AssociatedReviewsExist:                  
@@ -702,7 +702,7 @@ $(function() {{
                         if (_isSysAdmin)
                         {
                             ClientScript.RegisterClientScriptBlock(GetType(), "ConfirmDelete", "<div id=\"ConfirmDelete\" style=\"display:none\"><div id=\"ConfirmDeleteMessage\">" + tuex.AdditionalInfo + "</div><div id=\"progressbar\"></div></div>");
-                            ClientScript.RegisterClientScriptBlock(GetType(), "ConfirmDeleteJs", string.Format(jqConfirm, tuex.UserMessage, Session.SessionID, workgroupid, "WorkgroupManagement.aspx?WorkgroupId="));
+                            ClientScript.RegisterClientScriptBlock(GetType(), "ConfirmDeleteJs", string.Format(jqConfirm, Utils.QuoteForJavascript(tuex.UserMessage, Utils.EncodeContentType.CDATA), Session.SessionID, workgroupid, "WorkgroupManagement.aspx?WorkgroupId="));
                         }
                         break;
 
