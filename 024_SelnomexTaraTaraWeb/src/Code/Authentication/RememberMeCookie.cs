@@ -56,6 +56,7 @@ namespace Selnomex.Tara.TaraWeb.Code.Authentication
             string data = rmt.TokenStr;
             HttpCookie cookie = new HttpCookie(REMEMBER_ME_COOKIE, data);
             cookie.Expires = DateTime.Now.Add(timeout);
+            cookie.HttpOnly = true;
             // Shares the forms-authentication cookie path so the cookie is sent wherever the login
             // cookie is sent.
             cookie.Path = System.Web.Security.FormsAuthentication.FormsCookiePath;
