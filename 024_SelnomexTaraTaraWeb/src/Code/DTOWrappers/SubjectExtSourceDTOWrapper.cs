@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Web;
 using Selnomex.Tara.BSInterface.DTOs;
 
@@ -82,11 +83,32 @@ namespace Selnomex.Tara.TaraWeb.Code.DTOWrappers
         public string Password { get; set; }
 
         /// <summary>
-        /// Sorting is done by SubjectDTOWrapper's comparer, not by a comparer of this class.
+        /// Sorting is done by the comparer of this class, by the property named in the sort expression.
         /// </summary>
         public IComparer GetComparer(string sortExpr, bool descending)
         {
-            return new SubjectDTOWrapper.MyComparer(sortExpr, descending);
+            return new MyComparer(sortExpr, descending);
+        }
+
+        private class MyComparer : IComparer
+        {
+            private readonly string _sortExpr;
+            private readonly bool _descending;
+
+            public MyComparer(string sortExpr, bool descending)
+            {
+                _sortExpr = sortExpr;
+                _descending = descending;
+            }
+
+            public int Compare(object x, object y)
+            {
+                PropertyInfo prop = typeof(SubjectExtSourceDTOWrapper).GetProperty(_sortExpr);
+                if (prop == null)
+                    return 0;
+                int result = Comparer.Default.Compare(prop.GetValue(x, null), prop.GetValue(y, null));
+                return _descending ? -result : result;
+            }
         }
 
     }
