@@ -35,21 +35,21 @@ namespace Selnomex.Tara.TaraWeb.Code
 		}
 
 		/// <summary>
-		/// Request properties skipped in the property dump; several hold cookies, form data or
-		/// whole collections that are dumped, masked, in their own sections.
+		/// Request properties skipped in the property dump; several hold cookies, form data, the
+		/// query string or whole collections that are dumped, masked, in their own sections.
 		/// </summary>
 		private static readonly string[] _excludePropertyNames = new string[] {
 			"AcceptTypes", "Browser", "ClientCertificate", "Cookies", "Files", "Filter",
-			"Form", "Headers", "InputStream", "LogonUserIdentity", "Params",
-			"ServerVariables", "UserLanguages"
+			"Form", "Headers", "InputStream", "LogonUserIdentity", "Params", "QueryString",
+			"RawUrl", "ServerVariables", "Url", "UserLanguages"
 		};
 
 		/// <summary>
-		/// Skipped in the parameter dump: raw header blocks would bypass header masking, and view
-		/// state gets its own section.
+		/// Skipped in the parameter dump: raw header blocks would bypass header masking, the raw
+		/// query string would bypass parameter masking, and view state gets its own section.
 		/// </summary>
 		private static readonly string[] _excludeParamNames = new string[] {
-			"ALL_HTTP", "ALL_RAW",
+			"ALL_HTTP", "ALL_RAW", "QUERY_STRING",
 			"__VIEWSTATE", "__EVENTVALIDATION"
 		};
 
