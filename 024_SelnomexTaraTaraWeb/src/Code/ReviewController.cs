@@ -256,6 +256,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
 
             // Review zones are loaded first, so the comment filter below can see the current
             // subject's zone roles.
+            _reviewZoneEnabled = CheckForReviewZoneEnable();
             LoadReviewZoneList();
             LoadCommentList(true);
             LoadBookmarkList(true);
@@ -327,8 +328,8 @@ namespace Selnomex.Tara.TaraWeb.Code {
             listDTO.IsEditInWordEnabled = true;
 
             EditDTO[] edits = BsManager.Edits().ListEdits(_loginContext, listDTO);
-            // The version suffix is removed, so "15.V2" is matched as "15". The match is by
-            // substring, so the range entry "15.V3" also contains "15".
+            // The version suffix is removed, so "15.V2" is matched as "15". Range entries are
+            // stripped the same way, so the range entry "15.V3" also matches "15".
             string restructuredParaId = RestructParagraphId(paraId);
 
             // check if paraId presents in any edit
@@ -336,7 +337,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
                 string[] paras = BsManager.Edits().GetExistingRange(_loginContext, DocumentId, edit);
                 if (paras != null) {
                     foreach (string p in paras) {
-                        if (p.Contains(restructuredParaId)) {
+                        if (RestructParagraphId(p) == restructuredParaId) {
                             isCommentInEdit = true;
                             break;
                         }
