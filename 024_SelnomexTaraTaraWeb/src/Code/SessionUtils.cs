@@ -67,11 +67,10 @@ namespace Selnomex.Tara.TaraWeb.Code
                     session.RedirectAfterLogout(contextWrapper);
                     return null;
                 }
-                // A session context is required here, because sessionContext.SubjectId is read
-                // without a null check.
-                if (loginContext.SubjectId != sessionContext.SubjectId)
+                // When the session holds no context, the session is switched to the found context.
+                if (sessionContext == null || loginContext.SubjectId != sessionContext.SubjectId)
                 {
-                    log.Info("VerifyCorrectLoginContext: was logged in as subject id " + sessionContext.SubjectId +
+                    log.Info("VerifyCorrectLoginContext: was logged in as subject id " + sessionContext?.SubjectId +
                         "; switching to " + loginContext.SubjectId);
                     // A duplicate of the found context is installed in the session rather than the
                     // found instance itself.
