@@ -38,7 +38,7 @@ namespace Selnomex.Tara.TaraWeb.Code.TagBlock
             List<string> cssReferences = new List<string>();
             List<string> scriptReferences = new List<string>();
 
-            string scriptsDir = WebUtils.GetPageRelativePath(Page.Request, "/Javascript");
+            string scriptsDir = WebUtils.GetPageRelativePath(Page.Request, "/ReviewMVC/Scripts/Libraries");
 
             // jQuery and its migrate shim are added first so page scripts that depend on them load
             // after them.
@@ -94,8 +94,8 @@ namespace Selnomex.Tara.TaraWeb.Code.TagBlock
 
         private List<string> getJquery(List<string> scriptTags, string jsPath)
         {
-            scriptTags.Add("../ReviewMVC/Scripts/Libraries/jquery.js");
-            scriptTags.Add("../ReviewMVC/Scripts/Libraries/jquery-migrate.js");
+            scriptTags.Add(jsPath + "/jquery.js");
+            scriptTags.Add(jsPath + "/jquery-migrate.js");
 
             return scriptTags;
         }
