@@ -195,16 +195,16 @@ namespace Selnomex.Tara.TaraWeb.Code.TagBlock
                                             // with the source file's directory so images still
                                             // resolve from the merged file's location.
                                             if (fi.FileExtension.ToLower(CultureInfo.InvariantCulture).Equals(".css") &&
-                                                Regex.IsMatch(line, /*example url('../images/icons/browser/foo.png')"*/ "url\\s?\\(\\.?\\.?\\/.*\\)"))
+                                                Regex.IsMatch(line, /*example url('../images/icons/browser/foo.png')"*/ "url\\s?\\(['\"]?\\.\\.?\\/[^)]*\\)"))
                                             {
                                                 foreach (Match match in
-                                                    Regex.Matches(line, "url\\s?\\(\\.?\\.?\\/.*\\)"))
+                                                    Regex.Matches(line, "url\\s?\\(['\"]?\\.\\.?\\/[^)]*\\)"))
                                                 {
                                                     string url = match.Value;
                                                     
                                                     // E.g. url('../img/a.png') from "/app/styles"
-                                                    // becomes url(/app/styles/'../img/a.png').
-                                                    string fixedUrl = url.Insert(url.IndexOfAny("(".ToCharArray()) + 1,
+                                                    // becomes url('/app/styles/../img/a.png').
+                                                    string fixedUrl = url.Insert(url.IndexOf('.'),
                                                                                  string.Format("{0}/", fi.ClientRelativeDir));
 
                                                     line = line.Replace(url, fixedUrl);
