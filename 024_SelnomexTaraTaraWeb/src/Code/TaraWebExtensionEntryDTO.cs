@@ -1,6 +1,7 @@
 using System;
 using Selnomex.Tara.Common;
 using System.Xml;
+using System.Runtime.Serialization;
 
 namespace Selnomex.Tara.TaraWeb.Code
 {
@@ -18,9 +19,28 @@ namespace Selnomex.Tara.TaraWeb.Code
         public string               buttonCaption;
         public string               tooltip;
         public string               screenTitle;
+        [NonSerialized]
         public XmlElement           controlElement;
+        private string              controlElementXml;
         public string               authorEdit;
         public string               rebrandLogo;
         public string               rebrandLoginPage;
+
+        [OnSerializing]
+        private void OnSerializing(StreamingContext context)
+        {
+            controlElementXml = controlElement != null ? controlElement.OuterXml : null;
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            if (controlElementXml != null)
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(controlElementXml);
+                controlElement = doc.DocumentElement;
+            }
+        }
     }
 }
