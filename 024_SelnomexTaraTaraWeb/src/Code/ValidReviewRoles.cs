@@ -132,7 +132,7 @@ namespace Selnomex.Tara.TaraWeb.Code
                         if (actualValidRoles.Any())
                         {
                             validRoles = actualValidRoles.Where(a => a.value.ContainsKey(isOwner)).Select(a => a.value.FirstOrDefault(m => m.Key == isOwner)).LastOrDefault().Value;
-                            if (contributorOnly)
+                            if (contributorOnly && validRoles != null)
                             {
                                 validRoles = validRoles.FindAll(ps => ps.ContainsFlag("CONTRIBUTE"));
                             }
@@ -263,7 +263,8 @@ namespace Selnomex.Tara.TaraWeb.Code
         {
             cbo_DefaultZoneRole.DataSource = ListReviewZoneValidRoles(participantDto.SubjectId, participantDto.Role);
             cbo_DefaultZoneRole.DataBind();
-            cbo_DefaultZoneRole.Attributes.Add("data-defaultValue", cbo_DefaultZoneRole.Items[cbo_DefaultZoneRole.Items.Count - 1].Text);
+            if (cbo_DefaultZoneRole.Items.Count > 0)
+                cbo_DefaultZoneRole.Attributes.Add("data-defaultValue", cbo_DefaultZoneRole.Items[cbo_DefaultZoneRole.Items.Count - 1].Text);
             try
             {
                 if (!string.IsNullOrWhiteSpace(participantDto.ReviewZoneRole))
