@@ -650,9 +650,9 @@ namespace Selnomex.Tara.TaraWeb.Code.WSClient
             
             try 
             {
-                // GetWS().GetSubjectBySubjectRef is called with the context and extSource only;
-                // subjectRef is not passed.
-                return (BSInterface.DTOs.SubjectDTO)_tc.Out(GetWS().GetSubjectBySubjectRef(loginContext.ContextId, extSource));
+                // The overload with suffix 2 takes subjectRef and extSource; ext sources are not
+                // populated.
+                return (BSInterface.DTOs.SubjectDTO)_tc.Out(GetWS().GetSubjectBySubjectRef2(loginContext.ContextId, subjectRef, extSource, false));
             }
             catch (SoapException ex)
             {
