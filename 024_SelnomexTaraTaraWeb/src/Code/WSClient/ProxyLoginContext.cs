@@ -127,10 +127,10 @@ namespace Selnomex.Tara.TaraWeb.Code.WSClient
         public string ContextId => _contextId;
 
         /// <summary>
-        /// Reads the field, not the property, so it does not fetch; before any other property has
-        /// loaded the DTO, or after ClearCachedDTO, this throws NullReferenceException.
+        /// Reads through the LoginContextDTO property, so it fetches the context data if it has
+        /// not been loaded yet or was cleared by ClearCachedDTO.
         /// </summary>
-        public string CultureName => _loginContextDTO.CultureName;
+        public string CultureName => LoginContextDTO.CultureName;
 
         public LoginContext[] ClonedLoginContexts
         {
