@@ -528,11 +528,15 @@ namespace Selnomex.Tara.TaraWeb.Code
         {
             TcpClientChannel channel = new TcpClientChannel();
             ChannelServices.RegisterChannel(channel, false);
-
-            OfflineClientAction oc = (OfflineClientAction)Activator.GetObject(typeof(OfflineClientAction), callbackURL);
-            oc.BrowserFinished(closeBrowser);
-
-            ChannelServices.UnregisterChannel(channel);
+            try
+            {
+                OfflineClientAction oc = (OfflineClientAction)Activator.GetObject(typeof(OfflineClientAction), callbackURL);
+                oc.BrowserFinished(closeBrowser);
+            }
+            finally
+            {
+                ChannelServices.UnregisterChannel(channel);
+            }
         }
 
         #endregion
@@ -603,7 +607,7 @@ namespace Selnomex.Tara.TaraWeb.Code
             {
                 return BrowserType.iPhone;
             }
-            else if (Request.UserAgent.ToLower(CultureInfo.InvariantCulture).Contains("android 3") && Request.UserAgent.ToLower(CultureInfo.InvariantCulture).Contains("android 4"))
+            else if (Request.UserAgent.ToLower(CultureInfo.InvariantCulture).Contains("android 3") || Request.UserAgent.ToLower(CultureInfo.InvariantCulture).Contains("android 4"))
             {
                 return BrowserType.AndroidTablet;
             }
