@@ -689,10 +689,13 @@ namespace Selnomex.Tara.TaraWeb.CommonControls {
 
             for (int i = 0; i < smallerComments.Length; i++) {
                 CommentDTO comment2 = smallerComments[i][0];
-                // Only the last merge result is kept in failedMerge, so an earlier failure can be
-                // hidden by a later success. The category check below can also set it to the
+                // A failed merge result is kept in failedMerge and a later success does not clear
+                // it. The category check below can also set it to the
                 // comment's ObjectId.
-                failedMerge = MergeModule.MergeChanges(mergeModule, comment2.ParagraphText, comment2.ObjectId, supportRichText);
+                int mergeResult = MergeModule.MergeChanges(mergeModule, comment2.ParagraphText, comment2.ObjectId, supportRichText);
+                if (mergeResult != 0) {
+                    failedMerge = mergeResult;
+                }
 
                 if (!changeCategory) {
                     //Check for conflicts in category text for P comments
@@ -957,6 +960,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls {
                                     }
                                 }
                                 catch (Exception e) {
+                                    throw;
                                 }
                             }
                             //Close all comment but PC.
