@@ -128,9 +128,11 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
 
 			if (commentSelection.CleanComments)
 			{
-				// The author is copied even when empty; the author checkbox is not read here, so
-				// an empty text box means no author.
-				commentSelection.CommentAuthor = txt_AuthorName.Text;
+				// The author is taken only when its box is checked; an empty text box means no author.
+				if (chk_CleanAuthor.Checked)
+				{
+					commentSelection.CommentAuthor = txt_AuthorName.Text;
+				}
 
 				if (chk_CleanDate.Checked)
 				{
