@@ -202,7 +202,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
                     txt_ParagraphText.Text =
                         HtmlUtils.FixParagraphsStructure(_ParaHiddenText, _controller.CurrentNBSPReplacementEntity);
 
-                    return HtmlUtils.ConvertToTinyMCEFormat(_ParagraphText);
+                    return HtmlUtils.ConvertToTinyMCEFormat(txt_ParagraphText.Text);
                 }
                 else
                 {

@@ -233,8 +233,8 @@ namespace Selnomex.Tara.TaraWeb.Review
 
         /// <summary>
         /// _ParagraphText and _ParaHiddenText are filled only by the OK and Accept handlers, so
-        /// read this after a click. In rich-text mode it also rewrites the text box from the hidden
-        /// field, but it returns the converted _ParagraphText.
+        /// read this after a click. In rich-text mode it rewrites the text box from the hidden
+        /// field and returns that fixed text, converted.
         /// </summary>
         public string ParagraphText
         {
@@ -245,7 +245,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                     //Fixes missing empty '<p>' tags during the onblur javascript activity to capture content from client
                     txt_ParagraphText.Text = HtmlUtils.FixParagraphsStructure(this._ParaHiddenText, _controller.CurrentNBSPReplacementEntity);
 
-                    return HtmlUtils.ConvertToTinyMCEFormat(_ParagraphText);
+                    return HtmlUtils.ConvertToTinyMCEFormat(txt_ParagraphText.Text);
                 }
                 else
                     return _ParagraphText;
