@@ -132,8 +132,11 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
                 selection.CleanComments = chk_CleanComments.Checked;
                 if (selection.CleanComments)
                 {
-                    selection.CommentAuthor = txt_AuthorName.Text;
-                    selection.CommentInitials = txt_Initials.Text;
+                    if (chk_CleanAuthor.Checked)
+                    {
+                        selection.CommentAuthor = txt_AuthorName.Text;
+                        selection.CommentInitials = txt_Initials.Text;
+                    }
                     if (chk_CleanDate.Checked)
                     {
                         selection.CommentDate = ctl_DateTimeSelector.SelectedDate;
