@@ -95,7 +95,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
             {
                 var subject = (SubjectDTO)e.Item.DataItem;
 
-                ((Literal)e.Item.FindControl("ltrEmailEntry")).Text = string.Format("\"{0}\" &lt;{1}&gt;", subject.FullName, subject.MailAddress);
+                ((Literal)e.Item.FindControl("ltrEmailEntry")).Text = string.Format("\"{0}\" &lt;{1}&gt;", global::System.Web.HttpUtility.HtmlEncode(subject.FullName), global::System.Web.HttpUtility.HtmlEncode(subject.MailAddress));
             }
         }
     }
