@@ -123,8 +123,14 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
 			}
 			else if (inTimeMin > 45)
 			{
-				// Moves to the next hour item and wraps from the last item to the first; the date
-				// itself is not advanced, so 23:50 becomes 00:00 of the same day.
+				// Moves to the next hour item and wraps from the last item to the first; on a wrap
+				// the date is advanced too, so 23:50 becomes 00:00 of the next day.
+				if (cbo_EndTimeHours.SelectedIndex >= cbo_EndTimeHours.Items.Count - 1)
+				{
+					cal_EndDate.SelectedDate = cal_EndDate.SelectedDate.AddDays(1);
+					cal_EndDate.VisibleDate = cal_EndDate.SelectedDate;
+					lbl_EndDate.Text = Owner.AppManager.FormatDateForDisplay(Owner.LoginContext, cal_EndDate.SelectedDate, false);
+				}
 				cbo_EndTimeHours.SelectedIndex = (cbo_EndTimeHours.SelectedIndex >= cbo_EndTimeHours.Items.Count - 1) ? cbo_EndTimeHours.SelectedIndex = 0 : cbo_EndTimeHours.SelectedIndex + 1;
 				outTimeMin = "00"; 
 			}
