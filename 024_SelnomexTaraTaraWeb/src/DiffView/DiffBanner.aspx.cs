@@ -37,12 +37,12 @@ namespace Selnomex.Tara.TaraWeb.DiffView {
             // shows both review titles.
             if (oldDocumentDTO.ReviewId == newDocumentDTO.ReviewId) {
                 lbl_Title.Text = string.Format(GetLocalResourceObject("lbl_Title1").ToString(),
-                    newDocumentDTO.Title, oldDocumentDTO.Title, oldTitle);
+                    HttpUtility.HtmlEncode(newDocumentDTO.Title), HttpUtility.HtmlEncode(oldDocumentDTO.Title), HttpUtility.HtmlEncode(oldTitle));
             }
             else {
                 string newTitle = GetReviewTitle(newDocumentDTO);
                 lbl_Title.Text = string.Format(GetLocalResourceObject("lbl_Title2").ToString(),
-                    newDocumentDTO.Title, newTitle, oldTitle);
+                    HttpUtility.HtmlEncode(newDocumentDTO.Title), HttpUtility.HtmlEncode(newTitle), HttpUtility.HtmlEncode(oldTitle));
             }
         }
 
