@@ -38,6 +38,7 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
     protected System.Web.UI.WebControls.LinkButton cmd_Back;
     private bool _anyNotes = false;
     private bool _anyAU = false;
+    private bool _hasAccess = false;
     protected Selnomex.Tara.BSInterface.DTOs.ReviewDTO _review;
     private bool _isCapacityEnabled;
 
@@ -64,21 +65,23 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
         if (!IsPostBack)
         {
             DisallowOEM();
+        }
 
-            // The access check runs only on the first request; postbacks are not checked again
-            // here.
-            if (!IsUserHasAccessToThisPage())
-            {
-                DisplayNoAccessMessage();
-                return;
-            }
+        // The access check runs on every request, including postbacks.
+        _hasAccess = IsUserHasAccessToThisPage();
+        if (!_hasAccess)
+        {
+            DisplayNoAccessMessage();
+            return;
+        }
 
+        if (!IsPostBack)
+        {
             InitializeDelegateControl(_reviewId);
         }
 
 
-        // The grid is bound on every request, including after an access refusal, because the
-        // refusal path does not return before this point.
+        // The grid is bound on every request that passes the access check.
         RefreshParticipantList();
     }
     private void InitializeDataGridEventHandlers()
@@ -109,6 +112,8 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
     #region AddParticipants
     private void AddParticipants()
     {
+        if (!_hasAccess)
+            return;
         try
         {
             // The selected participant comes from the add control. Any failure is shown in
@@ -261,7 +266,7 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
     {
         // This does nothing unless an edit is open, which lets the OK button call it
         // unconditionally.
-        if (this.pnl_Edit.Visible)
+        if (this.pnl_Edit.Visible && _hasAccess)
         {
             try
             {
@@ -404,6 +409,8 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
     #region grd_Participants_DeleteCommand
     private void grd_Participants_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
     {
+        if (!_hasAccess)
+            return;
         Selnomex.Tara.BSInterface.DTOs.ParticipantDTO participantDTO;
         // DataKeys holds the participant id as a string.
         int participantId = int.Parse((String)grd_Participants.DataKeys[e.Item.ItemIndex]);
@@ -435,6 +442,8 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
     #region grd_Participants_EditCommand
     private void grd_Participants_EditCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
     {
+        if (!_hasAccess)
+            return;
         Selnomex.Tara.BSInterface.DTOs.ParticipantDTO participantDTO;
         int participantId = int.Parse((String)grd_Participants.DataKeys[e.Item.ItemIndex]);
 
