@@ -564,7 +564,14 @@ namespace Selnomex.Tara.TaraWeb.Main
 
         internal static DocumentUploadModel UploadExternalDocument(UserContext context, string extRef, string extSource, string title, string referenceDoc, int tocLevel, int reviewId, string guid, bool isChkAdvancedDocumentPreparation)
         {
-            var uploadInfos = new DocumentUploadInfoDTO() { ReviewId = reviewId };
+            var review = context.BsMgr.GetReview(context.LoginContext, reviewId);
+            var uploadInfos = new DocumentUploadInfoDTO()
+            {
+                ReviewId = reviewId,
+                WorkgroupId = review.WorkgroupId,
+                IsSubReview = review.SubReviewParentId != 0,
+                ReviewTypeId = review.ReviewTypeId
+            };
 
             var lstReviewDocumentDto = new List<ReviewDocumentDTO>();
 
