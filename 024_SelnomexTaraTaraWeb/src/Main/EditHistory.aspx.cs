@@ -60,6 +60,10 @@ namespace Selnomex.Tara.TaraWeb.Main
                 {
                     _documentId = Utils.ParseOptionalInt(cbo_DocumentId.SelectedValue.ToString(), 0);
                 }
+                else if (cbo_DocumentId.Items.FindByValue(_documentId.ToString()) != null)
+                {
+                    cbo_DocumentId.SelectedValue = _documentId.ToString();
+                }
 
                 reloadEditHistory();
             }
