@@ -137,10 +137,10 @@ namespace Selnomex.Tara.TaraWeb.Main
 
             //Get ReviewId
             ReviewId = int.Parse(Request["reviewid"]);
-            // A missing or unknown mode falls back to EDIT, which the next line turns into NEW.
+            // A missing or unknown mode falls back to EDIT.
             Mode = WizardMode.Parse(Request["mode"], WizardMode.Mode.EDIT);
-            //Edit and template modes are shown as the new review wizard step.
-            if (Mode == WizardMode.Mode.EDIT || Mode == WizardMode.Mode.TEMPLATE) { Mode = WizardMode.Mode.NEW; }
+            //Template mode is shown as the new review wizard step.
+            if (Mode == WizardMode.Mode.TEMPLATE) { Mode = WizardMode.Mode.NEW; }
 
             StatusWarnings.ResetDocPreparationWarning(Context);
 
@@ -190,8 +190,8 @@ namespace Selnomex.Tara.TaraWeb.Main
         }
 
         /// <summary>
-        /// Mode is already rewritten to NEW by the page load, so outside the new wizard this always
-        /// goes to the start page, never to the inbox.
+        /// Outside the new wizard this goes to the inbox in edit mode and to the start page
+        /// otherwise.
         /// </summary>
         protected void lnk_DeleteReview_Click(object sender, EventArgs e)
         {
