@@ -862,7 +862,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                 bool hasAlternateWorkgroup = allowedWorkgroups?.Any() == true;
                 // A user who may author in the current workgroup gets that workgroup as the
                 // sub-review default. Only otherwise is the first allowed workgroup used.
-                bool isAllowedToSubReviewInCurrentWorkgroup = allowedWorkgroups.Any(w => w.ObjectId == _loginContext.WorkgroupId);
+                bool isAllowedToSubReviewInCurrentWorkgroup = allowedWorkgroups?.Any(w => w.ObjectId == _loginContext.WorkgroupId) == true;
                 if (isAllowedToSubReviewInCurrentWorkgroup)
                 {
                     // set default workgroup id for sub review workgroup dropdown control
