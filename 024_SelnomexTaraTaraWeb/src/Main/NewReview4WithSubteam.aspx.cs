@@ -493,14 +493,18 @@ namespace Selnomex.Tara.TaraWeb.Main
         }
 
         /// <summary>
-        /// This is the page the Previous button's confirmation script goes to. Edit mode returns to
-        /// EditReview. The wizard goes back to document upload for multiphase flows and to
-        /// participants otherwise.
+        /// This is the page the Previous button's confirmation script goes to. Phase mode returns to
+        /// the review and mode given in returnreviewid and returnmode, edit mode to EditReview. The
+        /// wizard goes back to document upload for multiphase flows and to participants otherwise.
         /// </summary>
         private String GetJavascriptNextPage(ReviewDTO reviewDto)
         {
             String nextPage;
-            if (_mode == Mode.EDIT)
+            if (_mode == Mode.PHASE)
+            {
+                nextPage = "NewReview5.aspx?reviewid=" + HttpUtility.UrlEncode(Request["returnreviewid"]) + "&mode=" + HttpUtility.UrlEncode(Request["returnmode"]);
+            }
+            else if (_mode == Mode.EDIT)
             {
                 nextPage = "EditReview.aspx?reviewid=" + _reviewId + "&mode=" + WizardMode.ToString(_mode);
             }
@@ -2083,6 +2087,7 @@ namespace Selnomex.Tara.TaraWeb.Main
         /// </summary>
         private void SaveSubteams()
         {
+            CheckUserIsReviewOwner();
             string modelData = Request.Form[hdnSubteams.ClientID];
             if (string.IsNullOrWhiteSpace(modelData))
                 return;
@@ -2112,6 +2117,7 @@ namespace Selnomex.Tara.TaraWeb.Main
         /// </summary>
         private void SaveReviewMetrics()
         {
+            CheckUserIsReviewOwner();
             foreach (RepeaterItem item in Rep_ReviewMetrics.Items)
             {
                 ReviewMetricsValueCtrl reviewMetricsValueCtrl = item.FindControl("ReviewMetricsValueCtrl") as ReviewMetricsValueCtrl;
