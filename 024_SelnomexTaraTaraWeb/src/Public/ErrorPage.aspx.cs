@@ -107,8 +107,8 @@ namespace Selnomex.Tara.TaraWeb.Public
                 errorDetail.Name = "";
                 errorDetail.Value = "";
 
-                // The id is HTML-encoded before going into the support link and the heading.
-                HyperLink1.NavigateUrl = "javascript:openSupportWindow('errorcode=" + HttpUtility.HtmlEncode(errorId) + "');";
+                // The id is script- and URL-encoded for the support link and HTML-encoded for the heading.
+                HyperLink1.NavigateUrl = "javascript:openSupportWindow('errorcode=" + Uri.EscapeDataString(HttpUtility.JavaScriptStringEncode(errorId)) + "');";
 
                 lit_ErrorId.Text = HttpUtility.HtmlEncode(errorId);
                 h3ErrorId.Visible = true;
