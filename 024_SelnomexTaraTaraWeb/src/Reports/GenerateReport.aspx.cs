@@ -36,6 +36,8 @@ namespace Selnomex.Tara.TaraWeb.Reports
                         // Usage report parameters come from session instead of the query,
                         // including the CSV flag in Param3.
                         reportParam = (ReportParamsDTO)Session["ReportParam"];
+                        if (reportParam == null)
+                            break;
                         outputHtml = _bsMgr.Reports.GenerateReport(_loginContext, reportType, reportParam);
                         saveAsCSV = reportParam.Param3.Value;
                         break;
