@@ -321,6 +321,7 @@ namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects
 
                 // Save the comment.
                 _objectId = _bsMgr.SaveComment(_loginContext, comment, true);
+                _sequenceNumber = comment.CommentSequence;
 
                 // Set the Status
                 _status = BusinessObjectStatus.Exist;
@@ -532,6 +533,7 @@ namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects
                 }
 
                 _objectId = _bsMgr.SaveComment(_loginContext, comment, true);
+                _sequenceNumber = comment.CommentSequence;
                 _reconcileSubjectDTO = null;
                 _reconcileStatus = comment.Status;
                 this._status = BusinessObjectStatus.Exist;
@@ -580,6 +582,7 @@ namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects
                 }
 
                 _objectId = _bsMgr.SaveComment(_loginContext, comment, true);
+                _sequenceNumber = comment.CommentSequence;
                 _reconcileSubjectDTO = null;
                 _reconcileStatus = comment.Status;
                 this._status = BusinessObjectStatus.Exist;
