@@ -60,6 +60,16 @@ namespace Tara.Tests.Scim
         }
 
         [Fact]
+        public void OAuth1_SignatureBaseKeepsThePortAndTheParameterNamesAsSent()
+        {
+            var oAuth = new AuthLib.OAuth.OAuthParams(new HttpRequestMessage(HttpMethod.Get,
+                "http://localhost:8080/Users?oauth_consumer_key=key&oauth_nonce=n&Zeta=1&alpha=2&alpha=3"));
+
+            Assert.Equal("GET&http%3A%2F%2Flocalhost%3A8080%2FUsers&Zeta%3D1%26alpha%3D3%26oauth_consumer_key%3Dkey%26oauth_nonce%3Dn",
+                oAuth.SignatureBaseString);
+        }
+
+        [Fact]
         public void TrustedClient_ImpersonatesOnceForTheConfiguredKeyThenUsesTheCache()
         {
             AuthConfig.BearerTokenMode = AuthConfig.BearerTokenModeEnum.TrustedClient;

@@ -7,6 +7,7 @@ using AuthLib.TaraWS;
 using SCIM.Controllers;
 using SCIM.DTOs;
 using SCIM.Misc;
+using System.Collections.Generic;
 using Xunit;
 
 namespace Tara.Tests.Scim
@@ -109,6 +110,33 @@ namespace Tara.Tests.Scim
             var saves = _tara.Calls.Count(c => c.Key == "SaveSubject");
             Assert.IsType<BadRequestResult>(Patch(new ScimOperationDto {Op = "replace", Path = "nickName", Value = "JJ"}));
             Assert.Equal(saves, _tara.Calls.Count(c => c.Key == "SaveSubject"));
+        }
+
+        [Fact]
+        public void Put_ChangingOnlyTheLoginSource_AddsTheGroupsToTheUpdatedUser()
+        {
+            _tara.Answers["GetSubjectBySubjectExtSourceId"] = "<GetSubjectBySubjectExtSourceIdResult>" +
+                "<ObjectId>42</ObjectId><FullName>Jan van Dijk</FullName><MailAddress>jan@example.org</MailAddress><CultureName>nl-NL</CultureName><UserType>Default</UserType>" +
+                "<LoginSources><SubjectExtSourceDTO><ObjectId>5</ObjectId><SubjectId>42</SubjectId><SubjectRef>jvd</SubjectRef><ExtRef>ext-5</ExtRef><ExtSource>SCIM</ExtSource><Active>true</Active></SubjectExtSourceDTO></LoginSources>" +
+                "<Active>true</Active><HomeWorkgroupId>1</HomeWorkgroupId></GetSubjectBySubjectExtSourceIdResult>";
+            _tara.Answers["SaveSubjectExtSource"] = "<SaveSubjectExtSourceResult>5</SaveSubjectExtSourceResult>";
+            var user = new ScimUserDto
+            {
+                Id = "5", Username = "jvd", ExternalId = "ext-6", DisplayName = "Jan van Dijk", Active = true, Locale = "nl-NL",
+                Groups = new List<ScimValue> {new ScimValue {Value = "9"}}
+            };
+            user.Emails.Add(new ScimEmail {Value = "jan@example.org", Primary = true});
+            var controller = new UsersController
+            {
+                Request = new HttpRequestMessage(HttpMethod.Put, "http://localhost/Users/5"),
+                Configuration = new HttpConfiguration()
+            };
+            controller.Request.Properties["LoginContext"] = new LoginContextDTO {ContextId = "ctx-1"};
+
+            Assert.IsType<OkNegotiatedContentResult<ScimUserDto>>(controller.Update(5, user));
+            var member = LastCall("SaveWorkgroupMember");
+            Assert.Contains("<WorkgroupId>9</WorkgroupId>", member);
+            Assert.Contains("<SubjectId>42</SubjectId>", member);
         }
 
         private IHttpActionResult Patch(params ScimOperationDto[] operations)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
@@ -6,6 +7,7 @@ using System.Xml;
 using Selnomex.Tara.Shared.FileFormats.MSExcel;
 using Selnomex.Tara.Shared.FileFormats.MSWord;
 using Xunit;
+using Spreadsheet = DocumentFormat.OpenXml.Spreadsheet;
 
 namespace Tara.Tests.Shared
 {
@@ -127,6 +129,36 @@ namespace Tara.Tests.Shared
             finally
             {
                 Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void ExtractValue_GivesTheTextOfInlineStringCellsWithoutACellValue()
+        {
+            foreach (bool styled in new[] { false, true })
+            {
+                var cell = new Spreadsheet.Cell(new Spreadsheet.InlineString(new Spreadsheet.Text("Total")))
+                {
+                    CellReference = "B3",
+                    DataType = Spreadsheet.CellValues.InlineString
+                };
+                if (styled)
+                    cell.StyleIndex = 0U;
+                var map = new XmlDocument();
+                XmlAttribute formula = map.CreateAttribute("formula"), dateTime = map.CreateAttribute("datetime"),
+                    number = map.CreateAttribute("number"), hidden = map.CreateAttribute("hidden");
+                bool isFormula = false, isDateTime = false, isNumber = false, isHidden = false;
+                var formulaType = ExcelUtils.ExcelFormulaType.NONE;
+                string formulaValue = string.Empty, referenceCell = string.Empty, masterCell = string.Empty;
+                var references = new List<ExcelUtils.ExcelFormulaReferenceCell>();
+                var hiddenColumns = new List<ExcelUtils.ExcelHiddenColumn>();
+                var hiddenRows = new List<ExcelUtils.ExcelHiddenRow>();
+
+                string value = ExcelUtils.ExtractValue("en-US", cell, null, null, ref formula, ref isFormula, ref formulaType,
+                    ref formulaValue, ref references, ref referenceCell, ref masterCell, ref dateTime, ref isDateTime,
+                    ref number, ref isNumber, ref hidden, ref hiddenColumns, ref hiddenRows, ref isHidden);
+
+                Assert.Equal("Total", value);
             }
         }
     }

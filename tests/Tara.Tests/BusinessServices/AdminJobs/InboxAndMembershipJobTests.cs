@@ -8,6 +8,7 @@ using Selnomex.Tara.BusinessServices.SystemConnectors;
 using Selnomex.Tara.BusinessServices.UserManagement;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.SystemConnectorCommon;
+using Tara.Tests.BusinessServices.ReviewJobs;
 using Xunit;
 using ObjectType = Selnomex.Tara.BSInterface.Configs.ObjectType;
 using ReviewerContext = Tara.Tests.BusinessServices.Jobs3.ReconcileReportTests.ReviewerContext;
@@ -129,6 +130,19 @@ namespace Tara.Tests.BusinessServices.AdminJobs
             Assert.Equal(new[] { publicOne }, inAuthorWorkgroup.Select(t => t.ObjectId).Where(ours.Contains));
             Assert.Equal("Author Member", inAuthorWorkgroup.Single(t => t.ObjectId == publicOne).OwnerSubjectDTO.FullName);
         }
+
+        [Fact]
+        public void RecycledReviewIsNotRestoredForAReviewerWithoutTheOwnersRights()
+        {
+            int ownerId = _bsMgr.SaveMember(1, "Author").SubjectId;
+            int reviewerId = _bsMgr.SaveMember(1, "Reviewer").SubjectId;
+            int recycled = SaveReview(ownerId, 1, StatusCodes.STATUS_REVIEW_IN_PROGRESS, deleted: 1);
+            AddParticipant(recycled, reviewerId, StatusCodes.STATUS_REVIEW_IN_PROGRESS);
+
+            Assert.Equal(TaraUserExceptionCode.InsufficientAccessRights, Assert.Throws<TaraUserException>(() =>
+                _bsMgr.ReviewManager.RestoreReview(new MemberContext(reviewerId, "Reviewer"), recycled)).ExceptionCode);
+            Assert.Equal(1, _bsMgr.ReviewManager.GetReview((RdbTransaction)null, recycled).Deleted);
+        }
     }
 
     /// <summary>
@@ -224,6 +238,17 @@ namespace Tara.Tests.BusinessServices.AdminJobs
             Assert.Equal(TaraUserExceptionCode.DuplicateWorkgroupName,
                 Assert.Throws<TaraUserException>(() => _bsMgr.WorkgroupManager.SaveWorkgroup(_sysAdmin, sameName)).ExceptionCode);
             Assert.Equal(1, _bsMgr.WorkgroupManager.GetWorkgroup(_sysAdmin, edited).ParentWorkgroupId);
+        }
+
+        [Fact]
+        public void UserSearchWithOnlyAFullNameFindsTheUser()
+        {
+            string fullName = "Findable " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int subjectId = _bsMgr.Save("Subject", "WorkgroupId", 1, "HomeWorkgroupId", 1, "FullName", fullName,
+                "UserType", "Standard", "Active", true).ObjectId;
+
+            // AddUser.aspx's search with only the name given.
+            Assert.Equal(subjectId, _bsMgr.UserManager.FindSubjects(_sysAdmin, null, null, fullName, false).Single().ObjectId);
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
+using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.UserManagement;
@@ -101,6 +102,29 @@ namespace Tara.Tests.BusinessServices.Jobs2
             Assert.Contains("tara@localhost", mail.From);
             Assert.Contains("tara@localhost", mail.To);
             Assert.Contains("Subject: Test Email Sent:", mail.Data);
+        }
+
+        [Fact]
+        public void PrepareEntryOfADeletedDocumentIsRemovedInsteadOfBeingTakenAgainForever()
+        {
+            DataRecord document = _bsMgr.DataStore.CreateRecord("Document");
+            document.SetProperty("FileName", "gone.txt");
+            _bsMgr.DataStore.UpdateInDb(null, document);
+            _bsMgr.DataStore.DeleteFromDb(null, document);
+            DataRecord entry = _bsMgr.DataStore.CreateRecord("QueueEntry");
+            entry.SetProperty("QueueEntryType", QueueManager.ENTRY_TYPE_PREPARE_DOCUMENT);
+            entry.SetProperty("DocumentId", document.ObjectId);
+            entry.SetProperty("Status", "Q");
+            entry.SetProperty("DueDate", DateTime.Now.AddMinutes(-1));
+            _bsMgr.DataStore.UpdateInDb(null, entry);
+
+            var run = System.Threading.Tasks.Task.Run(() => _bsMgr.QueueManager.ProcessQueue("jobs2-" + Guid.NewGuid().ToString("N")));
+            bool ended = run.Wait(TimeSpan.FromSeconds(60));
+            _bsMgr.ShuttingDown = true; // ends a run that keeps taking the entry again
+            run.Wait(TimeSpan.FromSeconds(60));
+
+            Assert.True(ended, "ProcessQueue kept taking the prepare entry of the deleted document");
+            Assert.Null(_bsMgr.DataStore.GetRecord(null, "QueueEntry", entry.ObjectId));
         }
     }
 }
