@@ -634,8 +634,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                                 if ((reader.Name.Equals("table") || reader.Name.Equals("control") || reader.Name.Equals("textbox")
                                     || reader.Name.Equals("footnote") || reader.Name.Equals("endnote") || reader.Name.Equals("headerfooter")) | returnSection)
                                 {
-                                    // Ids are compared numerically when both parse as numbers,
-                                    // otherwise as strings with CompareTo. The
+                                    // Ids are compared part by part as numbers
+                                    // (CompareParagraphIds). The
                                     // single | evaluates both sides; returnSection lets
                                     // subsections take this range path too.
                                     if (((CompareParagraphIds(paragraphId, startAttribute) >= 0) && (CompareParagraphIds(paragraphId, endAttribute) <= 0)))
@@ -704,13 +704,19 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
             }
         }
 
+        /// <summary>
+        /// Paragraph ids are compared part by part as numbers (HtmlUtils), so "9" &lt; "10". Where
+        /// one id starts with the other, the longer one, the inner paragraph, comes after, so
+        /// "3" &lt; "3.1" &lt; "4". A missing id is compared as a string.
+        /// </summary>
         private static int CompareParagraphIds(string a, string b)
         {
-            long x, y;
-            if (long.TryParse(a, NumberStyles.Integer, CultureInfo.InvariantCulture, out x) &&
-                long.TryParse(b, NumberStyles.Integer, CultureInfo.InvariantCulture, out y))
-                return x.CompareTo(y);
-            return a.CompareTo(b);
+            string[] aParts = HtmlUtils.ParseParagraphId(a);
+            string[] bParts = HtmlUtils.ParseParagraphId(b);
+            if (aParts == null || bParts == null)
+                return string.CompareOrdinal(a, b);
+            int result = HtmlUtils.CompareParagraphIdParts(aParts, bParts);
+            return result != 0 ? result : aParts.Length.CompareTo(bParts.Length);
         }
 
         public string GetHTMLParagraphText(int documentId, string paragraphId, int modificationCount)
