@@ -189,7 +189,7 @@ namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects {
 		/// <param name="objectId"></param>
 		public FeedbackReply(LoginContext loginContext, int objectId) : this() {
 			// This lookup runs before _loginContext is set. If the store throws, the exception
-			// leaves the constructor and reaches the caller of Populate.
+			// leaves the constructor and Populate catches it.
 			CommentDTO comment = ((CommentMethods)_bsMgr).GetComment(loginContext, objectId);
 			if (comment.ParentCommentId > 0) {
 				_objectId = comment.ObjectId;
@@ -221,10 +221,11 @@ namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects {
 				return reply;
 			} catch (Exception e) {
 				_log.Error(String.Format("The Bullet Feedback with objectId {0} is not exists.", objectId), e);
-				// The fallback builds reply 0, so it passes through the same store lookup again.
+				// The fallback builds an empty reply with ObjectId 0, without a store lookup.
 				// Delete on an object with ObjectId 0 only sets the Error status, so the caller
 				// gets an Error object instead of an exception.
-				FeedbackReply error = new FeedbackReply(loginContext, 0);
+				FeedbackReply error = new FeedbackReply();
+				error._loginContext = loginContext;
 				error.Delete();
 				return error;
 			}
