@@ -114,15 +114,13 @@ namespace Selnomex.Tara.TaraWeb.Review
 
 			bool isEndReviewNewInterface = Utils.ParseOptionalBool(Request["exitNewInterface"], false);
 			string exitStatus = Request["exitStatus"] ?? string.Empty;
-			EndReviewFlag = new EndReviewFlags(_loginContext, _bsMgr, Controller, ReviewId,
-													ParticipantId, exitStatus,
-													isEndReviewNewInterface, ExitMode);
-
-
 			if (Controller == null && !isEndReviewNewInterface)
 			{
 				Response.Redirect(_appMgr.Logging.GetErrorRedirectUrl(Logging.ErrorType.NO_REVIEW_CONTROLLER));
 			}
+			EndReviewFlag = new EndReviewFlags(_loginContext, _bsMgr, Controller, ReviewId,
+													ParticipantId, exitStatus,
+													isEndReviewNewInterface, ExitMode);
 
 			ParticipantDTO eachPdto = _bsMgr.Participants.GetParticipant(_loginContext,ReviewId, _loginContext.SubjectId, false);
 			if (eachPdto != null && eachPdto.Role == "Delegated")
@@ -300,7 +298,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 				DocumentDTOWrapper doc = (DocumentDTOWrapper)e.Item.DataItem;
 
 				System.Web.UI.WebControls.Label lbl = (System.Web.UI.WebControls.Label)e.Item.FindControl("lblFileName");
-				lbl.Text = doc.FileName;
+				lbl.Text = System.Web.HttpUtility.HtmlEncode(doc.FileName);
 				lbl.Text = _bsMgr.SystemConnector.DisplayIcons("document", lbl.Text, doc.ExtSource, doc.ExtRef, _loginContext.SubjectExtSourceDTO.ExtRef);
 
 				System.Web.UI.WebControls.Image img = (System.Web.UI.WebControls.Image)e.Item.FindControl("ImgFormatName");
