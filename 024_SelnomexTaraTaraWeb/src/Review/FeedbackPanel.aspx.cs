@@ -621,7 +621,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                 }
                 if (q.ReconcileText.Length > 0)
                 {
-                    lblReconcileMessage.Text = string.Format("{0}<br />{1}", lblReconcileMessage.Text, q.ReconcileText);
+                    lblReconcileMessage.Text = string.Format("{0}<br />{1}", lblReconcileMessage.Text, HttpUtility.HtmlEncode(q.ReconcileText));
                 }
                 if (this.hdnBulletFeedbackId.Value.Length > 0)
                 {
@@ -835,8 +835,10 @@ namespace Selnomex.Tara.TaraWeb.Review
         }
         protected void btnOKBulletFeedback_Click(object sender, EventArgs e)
         {
+            lblErrorMessage.Text = string.Empty;
             btnApplyBulletFeedback_Click(sender, e);
-            btnCloseBulletFeedback_Click(sender, e);
+            if (lblErrorMessage.Text.Length == 0)
+                btnCloseBulletFeedback_Click(sender, e);
         }
         protected void rptReplies_ItemDataBound(object sender, RepeaterItemEventArgs e)
         {
