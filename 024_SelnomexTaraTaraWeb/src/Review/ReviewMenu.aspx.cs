@@ -647,20 +647,20 @@ namespace Selnomex.Tara.TaraWeb.Review
       // If the format is a spreadsheet format e.g. MS Excel, default view mode to Layout
       // excel is better viwed as layout as layout addresses columns more intuitively
       // The user can change it back to normal however by clicking the layout tab
-      if ((_controller.FileFormatDTO.FormatName == "MSExcel") ||
+      if (!IsPostBack && ((_controller.FileFormatDTO.FormatName == "MSExcel") ||
           (_controller.FileFormatDTO.FormatName == "MSExcelXlsx") ||
           (_controller.FileFormatDTO.FormatName == "MSExcelXlsm") ||
           (_controller.FileFormatDTO.FormatName == "MSExcelXltm") ||
           (_controller.FileFormatDTO.FormatName == "MSExcelXltx") ||
           (_controller.FileFormatDTO.FormatName == "MSExcelXlam") ||
           (_controller.FileFormatDTO.FormatName == "MSExcelXlsb") ||
-          (_controller.FileFormatDTO.FormatName == "MSExcelXlt"))
+          (_controller.FileFormatDTO.FormatName == "MSExcelXlt")))
       {
         _controller.ViewModeName = "layout";
       }
 
       // Runs after the layout default, so in tablet mode Excel formats end up in normal view.
-      if (_isTabletModeAllowed)
+      if (_isTabletModeAllowed && !IsPostBack)
       {
         //Issue # 11666: If tablet mode is allowed and if the file format is Excel make the default viewmode as "Normal".
         //Try to use every text as it is, avoiding creating columns automatically.
