@@ -246,7 +246,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                 {
                     _allowDownloadOrig = false;
                 }
-                if (_controller.DocumentDTO.DocumentType == "FB")
+                if (_controller.DocumentDTO != null && _controller.DocumentDTO.DocumentType == "FB")
                 {
                     _allowDownloadOrig = false;
                 }
