@@ -230,7 +230,7 @@ namespace Selnomex.Tara.TaraWeb.Review
             var lblDocumentTitle = (Label)e.Item.FindControl("lblDocumentTitle");
             var lblNoResult = (Label)e.Item.FindControl("lblNoResult");
 
-            lblDocumentTitle.Text = GetLocalResourceObject("SearchResultsFor").ToString() + " " + documentDTO.Title + " (" + documentDTO.FileName + ")";
+            lblDocumentTitle.Text = GetLocalResourceObject("SearchResultsFor").ToString() + " " + HttpUtility.HtmlEncode(documentDTO.Title) + " (" + HttpUtility.HtmlEncode(documentDTO.FileName) + ")";
 
             
             DocMarkUpParamsDTO paramDto = new DocMarkUpParamsDTO()
@@ -434,7 +434,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                     cbl_Document.Items.Add(
                         new ListItem
                         {
-                            Text = documentDTO.Title,
+                            Text = HttpUtility.HtmlEncode(documentDTO.Title),
                             Value = documentDTO.ObjectId.ToString()
                         });
                 }
@@ -450,7 +450,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                         cbl_Document.Items.Add(
                             new ListItem
                             {
-                                Text = dto.Title,
+                                Text = HttpUtility.HtmlEncode(dto.Title),
                                 Value = dto.ObjectId.ToString()
                             });
                     }
