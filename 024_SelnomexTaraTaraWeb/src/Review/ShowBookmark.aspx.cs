@@ -315,7 +315,7 @@ namespace Selnomex.Tara.TaraWeb.Review
             GetBookmarks();
             BindRepeaterData();
 
-            lit_DocumentName.Text = _controller.DocumentDTO.Title;
+            lit_DocumentName.Text = HttpUtility.HtmlEncode(_controller.DocumentDTO.Title);
             lit_DocumentName2.Text = lit_DocumentName.Text;
         }
 
@@ -630,7 +630,7 @@ namespace Selnomex.Tara.TaraWeb.Review
             if (lbl_ErrMesgTitle.Text == "" && lbl_ErrMesgText.Text == "")
             {
                 // Bookmark tables!
-                if (_paragraphId.Equals("-1"))
+                if (_paragraphId == null || _paragraphId.Equals("-1"))
                 {
                     this.lit_OtherBookmarks.Text = Resources.ShowBookmark.CustomResource11;
                 }
@@ -836,7 +836,12 @@ namespace Selnomex.Tara.TaraWeb.Review
         private void DisplayParagraphInformation()
         {
             
-            // _paragraphId must not be null here, or this throws.
+            // A null _paragraphId shows no paragraph label.
+            if (this._paragraphId == null)
+            {
+                this.lit_paragraphId.Text = "";
+                return;
+            }
             if (this._paragraphId.ToString() != "-1")
             {
                 if (_formatName == "MSExcel" || _formatName == "MSExcelXlsx" || _formatName == "MSExcelXlsm" ||
