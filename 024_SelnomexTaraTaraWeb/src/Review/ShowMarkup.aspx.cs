@@ -658,7 +658,7 @@ namespace Selnomex.Tara.TaraWeb.Review
             BindRepeaterData();
             BindMasterCustomControl();
 
-            lit_DocumentName.Text = _controller.DocumentDTO.Title;
+            lit_DocumentName.Text = HttpUtility.HtmlEncode(_controller.DocumentDTO.Title);
             lit_DocumentName2.Text = lit_DocumentName.Text;
             _referenceOnly = _controller.ReferenceOnly;
             ViewState["referenceOnly"] = _referenceOnly;
@@ -2248,7 +2248,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                                 Value.Remove(0,
                                 firstNode.Attributes["style"].Value.
                                 LastIndexOf("background-color"));
-                            if (bgColor.Length > bgColor.IndexOf(";"))
+                            if (bgColor.IndexOf(";") >= 0)
                             {
                                 bgColor = bgColor.Remove(bgColor.IndexOf(";"));
                             }
@@ -2708,14 +2708,17 @@ namespace Selnomex.Tara.TaraWeb.Review
                     int commentId;
                     if (sender._mode == CommentCtrl.CommentMode.EDIT)
                     {
+                        string priorMessage = _formLoadMessage;
                         SaveEdit(sender.CommentText, sender.ParagraphText, sender.CategoryText, sender);
-                        commentId = _editPosition;
+                        commentId = _formLoadMessage == priorMessage ? _editPosition : 0;
                     }
                     else
                         commentId = Revise(sender.CommentText, sender.ParagraphText, sender.CategoryText, sender);
                     // -1 means the extension vetoed. Returning at once keeps the editor open
                     // without rebinding.
                     if (commentId == -1) return;
+                    // 0 means a check failed with a message, so the editor is kept open.
+                    if (commentId == 0) throw new SaveFailure(_formLoadMessage);
 
                     // With quick accept the accept runs at once. Otherwise the editor reopens on
                     // the new or edited comment in ACCEPT mode so a reason can be entered.
