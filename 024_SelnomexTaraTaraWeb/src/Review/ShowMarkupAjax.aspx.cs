@@ -231,7 +231,7 @@ namespace Selnomex.Tara.TaraWeb.Review
  
 						listBookmarksParameters.ReviewId = _controller.ReviewId;
 						listBookmarksParameters.DocumentId = _documentId;
-						listBookmarksParameters.ParagraphId = Request["paragraphid"].ToString();
+						listBookmarksParameters.ParagraphId = _paragraphId;
 						listBookmarksParameters.IncludeSubjectDto = false; 
 						listBookmarksParameters.SubjectIds	= new int[] {_loginContext.SubjectId}; 
 
@@ -367,9 +367,9 @@ namespace Selnomex.Tara.TaraWeb.Review
 					_proposedChange = Shared.HtmlUtils.FixBookmarks(_proposedChange, _originalParagraphText); 
 					_proposedChange = Shared.HtmlUtils.ConvertToTinyMCEFormat(_proposedChange);
 
-					Shared.HtmlUtils.FixParagraphsStructure(_originalParagraphText, _controller.CurrentNBSPReplacementEntity);
-					Shared.HtmlUtils.RemoveComment(_originalParagraphText);
-					originaltext = Shared.HtmlUtils.ConvertToTinyMCEFormat(_originalParagraphText);
+					originaltext = Shared.HtmlUtils.FixParagraphsStructure(_originalParagraphText, _controller.CurrentNBSPReplacementEntity);
+					originaltext = Shared.HtmlUtils.RemoveComment(originaltext);
+					originaltext = Shared.HtmlUtils.ConvertToTinyMCEFormat(originaltext);
 				}
 
 				// The post only counts as a proposed change when the edited text differs from the
