@@ -96,7 +96,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 			if(IsPostBack)
 			{
 				this._paragraphId = (string) ViewState["paragraphId"];
-				this._documentId = (int) ViewState["documentId"];
+				this._documentId = (ViewState["documentId"] as int?) ?? _controller.DocumentId;
 				this._formatName = (string) ViewState["formatName"];
 
 				//if tab click
@@ -147,7 +147,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 				}
 				this.DisplayParagraphInformation();
 			}
-			if (_controller.IsEditInProgress(_paragraphId))
+			if (_paragraphId != null && _controller.IsEditInProgress(_paragraphId))
 			{
 				SetUrl("ShowEdit");
 			}
@@ -207,7 +207,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 			this._formatName = _controller.DocumentDTO.FormatName;
 			ViewState["formatName"] = this._formatName;
 			GetReviewDetails();
-			lit_DocumentName.Text = _controller.DocumentDTO.Title;
+			lit_DocumentName.Text = HttpUtility.HtmlEncode(_controller.DocumentDTO.Title);
 			lit_DocumentName2.Text = lit_DocumentName.Text;
 		}
 
