@@ -88,7 +88,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                     sb.Append("<font face=\"arial\" size=\"1pt\">");
                     sb.Append(_appMgr.FormatDateForDisplay(_loginContext, bookmarkDto.UpdateDate, true).ToString());
                     if (bookmarkDto.Title != null && bookmarkDto.Title.Trim() != "") sb.Append(", ");
-                    sb.Append(bookmarkDto.Title);
+                    sb.Append(Server.HtmlEncode(bookmarkDto.Title));
                     sb.Append("</font></td></tr>");
                     findings++;
                 }
@@ -177,6 +177,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                         if (zCommentDTO.CommentText != null && zCommentDTO.CommentText.Trim() != "")
                         {
                             sb.Append(", ");
+                            zCommentDTO.CommentText = Server.HtmlEncode(zCommentDTO.CommentText);
                             if (zCommentDTO.CommentText.Contains("\r\n"))
                             {
                                 zCommentDTO.CommentText = zCommentDTO.CommentText.Replace("\r\n", "<br />");
