@@ -5,6 +5,7 @@ using System.Collections;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using System.Web;
 using static Selnomex.Tara.BSInterface.Bookmarks;
 using static Selnomex.Tara.BSInterface.Comments;
 using Selnomex.Tara.BSInterface.DTOs;
@@ -117,7 +118,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 	                sb.Append("<font face=\"arial\" size=\"1pt\">");
 	                sb.Append(_appMgr.FormatDateForDisplay(_loginContext, bookmarkDto.UpdateDate, true));
 	                if (bookmarkDto.Title != null && bookmarkDto.Title.Trim() != "") sb.Append(", ");
-	                sb.Append(bookmarkDto.Title);
+	                sb.Append(HttpUtility.HtmlEncode(bookmarkDto.Title));
 	                sb.Append("</font></td></tr>");
 	                findings++;
 	            }
@@ -167,6 +168,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                     if (zCommentDTO.CommentText != null && zCommentDTO.CommentText.Trim() != "")
                     {
                         sb.Append(", ");
+                        zCommentDTO.CommentText = HttpUtility.HtmlEncode(zCommentDTO.CommentText);
                         if (zCommentDTO.CommentText.Contains("\r\n"))
                         {
                             zCommentDTO.CommentText = zCommentDTO.CommentText.Replace("\r\n", "<br />");
