@@ -862,7 +862,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                 lit_PreparationFailed.Visible = isFailedPreparation;
                 lit_ClickToDownload.Visible = isFailedPreparation;
                 lnk_Download.Visible = isFailedPreparation;
-                lnk_Download.Text = _document.FileName;
+                lnk_Download.Text = HttpUtility.HtmlEncode(_document.FileName);
 
                 lit_Preparing.Visible = !isFailedPreparation;
                 lit_UnsupportedFormat1.Visible = false;
@@ -874,7 +874,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                 lit_PreparationFailed.Visible = false;
                 lit_ClickToDownload.Visible = true;
                 lnk_Download.Visible = true;
-                lnk_Download.Text = _document.FileName;
+                lnk_Download.Text = HttpUtility.HtmlEncode(_document.FileName);
 
                 lit_Preparing.Visible = false;
                 lit_UnsupportedFormat1.Visible = true;
