@@ -111,13 +111,13 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
             var configNavigation = BSManager.GetConfiguration(LoginContext, ObjectType.SUBJECT, LoginContext.SubjectId, "ReviewDefaultNavigation");
             // When the stored value matches no option, or the configuration is null, the first
             // option is selected instead.
-            this.SetUserSettingsSelectedValue(configNavigation, userSettings.DefaultNavigationMode, (i, c) => i.Value == c.StringParam1);
+            this.SetUserSettingsSelectedValue(configNavigation, userSettings.DefaultNavigationMode, (i, c) => c != null && i.Value == c.StringParam1);
             userSettings.IsDefaultNavigationModeAllowChange = this.GetIsNavigationModeEnabled(configNavigation);
 
             //quickAccept
             userSettings.QuickAcceptMode = this.GetQuickAcceptModeOptions().ToList();
             var configQuickAcceptMode = BSManager.GetConfiguration(LoginContext, ObjectType.SUBJECT, LoginContext.SubjectId, "QuickAccept");
-            this.SetUserSettingsSelectedValue(configQuickAcceptMode, userSettings.QuickAcceptMode, (i, c) => i.Value == c.StringParam1);
+            this.SetUserSettingsSelectedValue(configQuickAcceptMode, userSettings.QuickAcceptMode, (i, c) => c != null && i.Value == c.StringParam1);
             userSettings.IsQuickAcceptModeAllowChange = this.GetIsQuickAcceptModeEnabled(configQuickAcceptMode);
 
             //displayActiveHeaderFooter
@@ -142,8 +142,8 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
             }
 
             // The match delegate receives configDTO even when it is null. The lambdas used here
-            // read StringParam1, so a null configuration makes them throw before the fallback to
-            // the first item applies.
+            // check for null before reading StringParam1, so a null configuration falls back to
+            // the first item.
             var selectedItem = selections.FirstOrDefault(x => match(x, configDTO)) ?? selections.First();
             selectedItem.IsSelected = true;
         }
