@@ -406,6 +406,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             reviewModel.CloseOnExit = StringUtils.EqualsForInvariantCulture(exitMode, "quit");
             reviewModel.SwitchToNewUI = switchToNewUI;
             reviewModel.IsReferenceMode = StringUtils.EqualsForInvariantCulture(mode, "reference");
+            reviewModel.IsOwner = participantPermissionDTO.IsOwner;
             // This is Lazy so the configuration and sub-review lookups run only when the earlier
             // checks in the read-only expression are false. The value is read again below without
             // repeating the calls.
@@ -491,7 +492,6 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             applyPermission.AllowCommmentsZones = allowZoneActions & isReviewFinalised && participantPermissionDTO.AllowCommmentsZones;
             applyPermission.AllowResetZones = allowZoneActions & isReviewFinalised && participantPermissionDTO.AllowResetZones;
             reviewModel.AppliedPermissions = applyPermission;
-            reviewModel.IsOwner = participantPermissionDTO.IsOwner;
             reviewModel.IsAuthor = participantPermissionDTO.IsAuthor;
 
             // Only one read-only notice is added. In that case the participant's own permission
@@ -657,9 +657,8 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
 
         private static bool IsSubReviewOwnerReadOnlyMode(LoginContext loginContext, BSInterface.BSInterface bsManager, ReviewModel reviewModel)
         {
-            // IsOwner is still unset at this point, because it is assigned later in
-            // CreateReviewModel. This check therefore sees the default value when it runs through
-            // the Lazy above.
+            // IsOwner is assigned in CreateReviewModel before the Lazy above is read, so this
+            // check sees the participant's owner flag.
             if (reviewModel.IsOwner) return false;
             if (!bsManager.Configs().IsPermittedByConfiguration(loginContext, BSInterface.Configs.ObjectType.REVIEW, reviewModel.ReviewId, "SubReviewOwnerReadOnlyInMasterReview")) return false;
             if (bsManager.Participants().GetParticipantsSubReviewCountByReviewId(loginContext, loginContext.SubjectId, reviewModel.ReviewId, true) == 0) return false;
