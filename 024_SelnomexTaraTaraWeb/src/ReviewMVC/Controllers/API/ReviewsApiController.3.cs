@@ -139,13 +139,10 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 
                 HttpPostedFile attachment = request.Files[0];
 
-                if (isCommentAttachment)
+                bool isFileFormatEnabledForUpload = BSManager.Configs.IsFileFormatEnabledForUpload(FindLoginContext(null), attachment.FileName);
+                if (!isFileFormatEnabledForUpload)
                 {
-                    bool isFileFormatEnabledForUpload = BSManager.Configs.IsFileFormatEnabledForUpload(FindLoginContext(null), attachment.FileName);
-                    if (!isFileFormatEnabledForUpload)
-                    {
-                        return Json(new CommentAttachmentModel(false, null, Resources.ReviewMVC.AttachmentFileFormatDeclined));
-                    }
+                    return Json(new CommentAttachmentModel(false, null, Resources.ReviewMVC.AttachmentFileFormatDeclined));
                 }
 
                 string attachmentDir = PrepareAttachmentTempDirectory();
