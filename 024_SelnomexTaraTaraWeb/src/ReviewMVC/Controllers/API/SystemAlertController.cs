@@ -216,6 +216,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             };
 
             appMgr.AlertManager.SaveAlertMessage(bsMgr, loginContext, systemAlertDto);
+            systemAlert.ObjectId = systemAlertDto.ObjectId;
         }
     }
 }
