@@ -409,7 +409,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers
 			{
 				// A role change matters for content only when a hidden role is involved, either
 				// hidden by default or hidden through the role the client last held.
-				if (isDefaultZoneRoleHidden || IsHiddenZoneRole(GetZoneRoleBySubjectId(LoginContext.SubjectId, autoRefreshModel.ZoneRoles)))
+				if (isDefaultZoneRoleHidden || (autoRefreshModel.ZoneRoles != null && IsHiddenZoneRole(GetZoneRoleBySubjectId(LoginContext.SubjectId, autoRefreshModel.ZoneRoles))))
 				{
 					return true;
 				}
