@@ -60,7 +60,7 @@ namespace Selnomex.Tara.TaraWeb.Services
 		{
 			if (loginResult == LoginResult.OK) 
 			{
-				Response.Redirect(returnUrl);
+				Response.Redirect(_uls.GetPostLoginRedirectUrl(ContextBase));
 			}
 			else if (loginResult == LoginResult.FAILED) 
 			{
