@@ -150,10 +150,10 @@ namespace Selnomex.Tara.TaraWeb.Services
                     commentDTO.ReviewId = ReviewId;
                     commentDTO.SubjectId = loginContext.SubjectId;
                     commentDTO.DocumentId = DocumentId;
-                    commentDTO.ParagraphId = ParagraphId.ToString();
-                    commentDTO.Status = Status.ToString();
-                    commentDTO.CategoryText = CategoryText.ToString();
-                    commentDTO.CommentText = CommentText.ToString().Replace("\n", "\r\n");
+                    commentDTO.ParagraphId = ParagraphId?.ToString();
+                    commentDTO.Status = Status?.ToString();
+                    commentDTO.CategoryText = CategoryText?.ToString();
+                    commentDTO.CommentText = CommentText?.ToString()?.Replace("\n", "\r\n");
 
                     if (ChangeText == null)
                     {
