@@ -69,7 +69,7 @@ namespace Selnomex.Tara.TaraWeb.Services
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(xmlRequest);
             XmlNode methodName = null;
-            foreach (XmlNode node in doc.ChildNodes.Item(0).ChildNodes)
+            foreach (XmlNode node in doc.DocumentElement.ChildNodes)
             {
                 System.Diagnostics.Trace.WriteLine("Node '" + node.Name + "'='" + node.InnerText + "'");
                 if (node.Name == "accesskey")
@@ -420,9 +420,9 @@ namespace Selnomex.Tara.TaraWeb.Services
             bool allWorkgroups = bool.Parse(parameters["chk_RecyclebinAllWorkgroups"]);
             ReviewDTO[] reviews = Main.Inbox.ListOwnerReviews(loginContext, GetBsInterface(), false, false, false, false, allWorkgroups, true, true);
             ParticipantDTO[] participants = reviews.Select(review => GetBsInterface().GetParticipant(loginContext, review.ObjectId, loginContext.SubjectId, true)).Where(parti => parti != null).ToArray();
-            for (int i = 0; i < reviews.Length; i++)
+            for (int i = 0; i < participants.Length; i++)
             {
-                participants[i].ReviewDTO.OwnerSubjectDTO = reviews[i].OwnerSubjectDTO;
+                participants[i].ReviewDTO.OwnerSubjectDTO = reviews.First(r => r.ObjectId == participants[i].ReviewDTO.ObjectId).OwnerSubjectDTO;
             }
             this.ProcessParticpants(loginContext, participants, conv, retdata, true, true, this.ListMonitorWorkgroups(loginContext));
         }
@@ -586,10 +586,14 @@ namespace Selnomex.Tara.TaraWeb.Services
 
             if (Utils.IsNumeric(filterValue))
             {
-                ReviewDTO[] reviews = Main.Inbox.SearchForReviewId(loginContext, GetBsInterface(), filterValue, allWorkgroups, showDeleted, true, null);
+                ReviewDTO[] reviews = Main.Inbox.SearchForReviewId(loginContext, GetBsInterface(), filterValue, allWorkgroups, showDeleted, true, null) ?? new ReviewDTO[0];
 
                 participants = reviews.Select(review => GetBsInterface().GetParticipant(loginContext, review.ObjectId, loginContext.SubjectId, true)).Where(parti => parti != null).ToArray();
-                if (participants.Length == 0)
+                if (reviews.Length == 0)
+                {
+                    participants = new ParticipantDTO[0];
+                }
+                else if (participants.Length == 0)
                 {
                     participants = new ParticipantDTO[1];
                     participants[0] = GetBsInterface().GetParticipant(loginContext, reviews[0].ObjectId, reviews[0].OwnerId, true);
