@@ -2359,7 +2359,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
                 {
                     foreach (var entryReq in actionParameters)
                     {
-                        data = data + entryReq.name + @"=" + entryReq.value + @"&";
+                        data = data + entryReq.name + @"=" + WebUtility.UrlEncode(entryReq.value) + @"&";
                     }
 
                     data = data.TrimEnd("&".ToCharArray());
@@ -2458,7 +2458,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
 
             try
             {
-                string data = updateField + "=" + newValue;
+                string data = updateField + "=" + WebUtility.UrlEncode(newValue);
 
                 Log.Debug(@"updateDocumentField - Data = " + data);
 
@@ -2874,7 +2874,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
                 VaultUrl + "/" + VaultVersion + "/objects/documents/actions/" + workflowName,
                 "POST", "application/x-www-form-urlencoded",
                 "documents__sys=" + documentIds.Join(",") + "&description__sys=" + WebUtility.UrlEncode(description) +
-                actionParameters?.Join(x => "&" + x.name + "=" + x.value, ""),
+                actionParameters?.Join(x => "&" + x.name + "=" + WebUtility.UrlEncode(x.value), ""),
                 (req, met, mime, dat) =>
                 {
                     using (var webResponse = GetWebResponse(req, met, mime, dat, webRequestTimeOut))
