@@ -408,6 +408,10 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
         private void CheckForDuplicateReview(bool checkAllDocument)
         {
             log.Debug($"Start checking for duplicate reviews. CheckAllDocument={checkAllDocument}");
+            if (_WorkgroupDTO == null)
+            {
+                return;
+            }
             // Only reviews in the all-users workgroup owned by this owner are searched, and
             // deleted reviews are excluded.
             ListReviewDTO listReview = new ListReviewDTO
@@ -477,6 +481,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                 AppendValidationStatus(STATUS_FAILURE, App_GlobalResources.VaultReviewTemplate.TemplateResource1 +
                     VeevaVaultSystemConnector.GetVaultWorkgroupName(vault.VaultUISettings.MappedWorkgroup, vault.DisplayName) +
                     App_GlobalResources.VaultReviewTemplate.TemplateResource20);
+                return;
             }
 
             /* ***** Check owner has permission to create the review ***** */
@@ -1001,7 +1006,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
 
                         var anotherVeevaRole = participantInWorkflow.Any(x => x.name != veevaPrRole.name
                             && x.assignedusers.Contains(assignedUser)
-                            && IsRoleVeeva(vault, x.name, participant.Role));
+                            && IsRoleVeeva(vault, FindParticipantRoleByDocumentTaskRole(vault, x.name), participant.Role));
                         if (anotherVeevaRole)
                             continue;
 
@@ -1120,6 +1125,8 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                             var currentVeevaRoles = allVeevaRoles;
                             foreach (var role in allPrRoles)
                             {
+                                if (!currentVeevaRoles.ContainsKey(role))
+                                    continue;
                                 // Group members are appended after the directly assigned users. A
                                 // user who is both assigned and in a group appears twice here, and
                                 // the per-user Count checks below add them only once.
