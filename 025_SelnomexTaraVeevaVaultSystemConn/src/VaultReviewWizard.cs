@@ -337,8 +337,8 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
             // The content fetched for the external reference is passed to the upload in full as an
             // in-memory stream.
             UploadSingleDocument(dto, new MemoryStream(contentDTO.Data), reviewId, isReference);
-            // Runs after the upload even when SaveDocument threw TaraUserException, since the
-            // inner upload catches that and only logs it.
+            // Runs only after a successful upload; a TaraUserException from SaveDocument is
+            // logged by the inner upload and passed on to the caller.
             RemoveAutoLink(reviewId);
             log.Debug("Finishing UploadExternalDocument");
         }
@@ -424,13 +424,14 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                 };
             try
             {
-                // Only TaraUserException is caught and logged at debug level, so the caller is not
-                // told of that failure. Other exceptions propagate.
+                // Only TaraUserException is caught and logged at debug level, then rethrown so the
+                // caller is told of that failure. Other exceptions propagate.
                 _bsMgr.SaveDocument(_loginContext, dto, reviewDocumentDTO, new FileContentDTO[] { contDto });
             }
             catch (TaraUserException tex)
             {
                 log.Debug($"Upload failed for file {dto.FileName}", tex);
+                throw;
             }
         }
 
