@@ -815,7 +815,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                 ViewState["_fileName"] = fileName + fmt.DefaultFileExtension;
                 // The action is stored in upper case, but _extRef below keeps the action exactly
                 // as the mapping returned it.
-                ViewState["_docAction"] = _docAction.ToUpper();
+                ViewState["_docAction"] = _docAction == null ? null : _docAction.ToUpper();
                 ViewState["_docid"] = docId.ToString();
 
                 // ExtRef has the form "id:major:minor:action". For example, document 42 at version
