@@ -48,7 +48,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb.Public
                 }
                 else
                 {
-                    ReviewUrl = "../VaultNewReview.aspx%3Fveevadocid%3D" + documentId;
+                    ReviewUrl = "../VaultNewReview.aspx?veevadocid=" + HttpUtility.UrlEncode(documentId);
                 }
 
                 // Close expiring web session and logout
