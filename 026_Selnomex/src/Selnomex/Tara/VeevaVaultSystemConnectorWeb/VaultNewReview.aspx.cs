@@ -96,9 +96,8 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
         /// </summary>
         protected override void PageLoadEvent(object sender, EventArgs e)
         {
-            // Copies the instance manager into the static _sBsMgr that CancelBinderReview later
-            // receives. Each request overwrites it, so it always holds the manager of the latest
-            // request in the process.
+            // Copies the instance manager into the static _sBsMgr. Each request overwrites it, so
+            // it always holds the manager of the latest request in the process.
             _sBsMgr = _bsMgr;
             _metaDataChange = true;
             if (!IsPostBack)   // Page refreshed
@@ -675,7 +674,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             // review now runs on the document.
             if (_validationPassed && _veevaBinderId != string.Empty)
             {
-                _vaultReviewTemplate.CancelBinderReview(VaultWebMethods._sBsMgr, _loginContext, int.Parse(_veevaBinderId));
+                _vaultReviewTemplate.CancelBinderReview(_bsMgr, _loginContext, int.Parse(_veevaBinderId));
             }
 
             lbl_titleValue.Text = _reviewTitle;
