@@ -181,13 +181,14 @@ namespace x86DataAccess
             string last = null;
             foreach (var arg in args)
             {
-                // A limit of 3 keeps any later ":" or "=" inside the value, so "-AppDir=C:\x"
-                // gives the value "C:\x".
-                var items = re.Split(arg, 3);
+                // An argument without a prefix is kept whole when a switch is waiting, so
+                // "/AppDir C:\x" gives "C:\x". Otherwise a limit of 3 keeps any later ":" or "="
+                // inside the value, so "-AppDir=C:\x" gives the value "C:\x".
+                var items = (last != null && !Regex.IsMatch(arg, @"^(-{1,2}|/)")) ? new[] { arg } : re.Split(arg, 3);
                 switch (items.Length)
                 {
-                    // A single piece means the argument had no prefix or separator, so it is the
-                    // value for the switch waiting in last.
+                    // A single piece means the argument had no prefix, and no separator unless a
+                    // switch is waiting, so it is the value for the switch waiting in last.
                     case 1:
                         // Found a value (for the last parameter 
                         // found (space separator))
