@@ -461,6 +461,8 @@ namespace Selnomex.Tara.BusinessServices
 				PermissionUtils.CheckSettingsPermission( _bsMgr, trans, loginContext, settings.RefObjectType, 
                     settings.RefObjectId, true, permissionCheckedTypes);
 				settings.UpdateInDb( trans );
+				// A new setting's id is handed back to the caller's DTO.
+				dto.ObjectId = settings.ObjectId;
 			}
 
 			if( replaceAll )
