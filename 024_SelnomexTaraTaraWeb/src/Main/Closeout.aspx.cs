@@ -889,7 +889,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                 // Get the label control
                 var lblFileName = (Label)e.Item.FindControl("lblFileName");
                 // Replace the File Name with info about the source
-                lblFileName.Text = docDTOWrapper.FileName;
+                lblFileName.Text = HttpUtility.HtmlEncode(docDTOWrapper.FileName);
                 lblFileName.Text = _bsMgr.DisplayIcons("document", lblFileName.Text, docDTOWrapper.ExtSource, docDTOWrapper.ExtRef, _loginContext.SubjectExtSourceDTO.ExtRef);
 
                 var imgLogo = (Image)e.Item.FindControl("ImgFormatName");

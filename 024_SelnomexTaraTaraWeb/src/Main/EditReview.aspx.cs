@@ -249,8 +249,8 @@ namespace Selnomex.Tara.TaraWeb.Main
             string documentId = e.Item.Cells[5].Text;
             //Get the current file name
             Label lblFileName = (Label)e.Item.FindControl("lblFileName");
-            lblFileName.Text = reviewDocumentWrapper.FileName;
-            // The plain file name is passed to DisplayIcons and the label then shows the markup it
+            lblFileName.Text = System.Web.HttpUtility.HtmlEncode(reviewDocumentWrapper.FileName);
+            // The encoded file name is passed to DisplayIcons and the label then shows the markup it
             // returns instead.
             string ds = _bsMgr.DisplayIcons("document", lblFileName.Text, reviewDocumentWrapper.ExtSource, reviewDocumentWrapper.ExtRef, _loginContext.SubjectExtSourceDTO.ExtRef);
             lblFileName.Text = ds;

@@ -130,7 +130,7 @@ namespace Selnomex.Tara.TaraWeb.Main {
 				// column order.
 				string documentId = e.Item.Cells[5].Text;
 				System.Web.UI.WebControls.Label lbl1 = (System.Web.UI.WebControls.Label)e.Item.FindControl("lblFileName");
-				lbl1.Text = wr.FileName;
+				lbl1.Text = System.Web.HttpUtility.HtmlEncode(wr.FileName);
                 lbl1.Text = _bsMgr.DisplayIcons("document",
                     lbl1.Text, wr.ExtSource, wr.ExtRef, _loginContext.SubjectExtSourceDTO.ExtRef);
 				System.Web.UI.WebControls.Image imgFormat = (System.Web.UI.WebControls.Image)e.Item.FindControl("ImgFormatName");

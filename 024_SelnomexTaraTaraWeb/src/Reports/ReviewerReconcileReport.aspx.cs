@@ -274,9 +274,9 @@ namespace Selnomex.Tara.TaraWeb.Reports
                         // Titles are joined with "; ". A document ID that resolves to null would
                         // throw here.
                         if (LblDocumentParam.Text == "")
-                            LblDocumentParam.Text = doc.Title;
+                            LblDocumentParam.Text = HttpUtility.HtmlEncode(doc.Title);
                         else
-                            LblDocumentParam.Text = LblDocumentParam.Text + "; " + doc.Title;
+                            LblDocumentParam.Text = LblDocumentParam.Text + "; " + HttpUtility.HtmlEncode(doc.Title);
                     }
                 }
                 else

@@ -55,8 +55,8 @@ namespace Selnomex.Tara.TaraWeb.Review
 		{
 			// Both resource strings are format strings that take the document title as their first
 			// argument.
-			litPageTitle.Text = string.Format(GetLocalResourceObject("litPageTitle_Feedback").ToString(), controller.DocumentDTO.Title);
-			litPanelTitle.Text = string.Format(GetLocalResourceObject("litPanelTitle_Feedback").ToString(), controller.DocumentDTO.Title);
+			litPageTitle.Text = string.Format(GetLocalResourceObject("litPageTitle_Feedback").ToString(), System.Web.HttpUtility.HtmlEncode(controller.DocumentDTO.Title));
+			litPanelTitle.Text = string.Format(GetLocalResourceObject("litPanelTitle_Feedback").ToString(), System.Web.HttpUtility.HtmlEncode(controller.DocumentDTO.Title));
 			hplTabFeeback.CssClass = "tabselected";
 		}
 
