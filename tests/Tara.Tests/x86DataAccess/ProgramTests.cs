@@ -48,6 +48,15 @@ namespace Tara.Tests.x86DataAccess
         }
 
         [Fact]
+        public void ParseArgumentKeepsAValueGivenAfterASpaceWhole()
+        {
+            Dictionary<string, string> dic = Parse("/AppDir", "C:\\tara", "-TargetDbConStr", "Data Source=db:1521/TARA");
+
+            Assert.Equal("C:\\tara", dic["AppDir"]);
+            Assert.Equal("Data Source=db:1521/TARA", dic["TargetDbConStr"]);
+        }
+
+        [Fact]
         public void MainReturnsZeroWhenASwitchIsMissingOrTheCommandIsUnknown()
         {
             Assert.Equal(0, Run());

@@ -75,6 +75,21 @@ namespace Tara.Tests.BusinessServices.AdminJobs
         }
 
         [Fact]
+        public void NewSystemAlertIsHandedBackTheIdItIsStoredUnder()
+        {
+            var alert = new SettingsDTO { RefObjectType = "System", RefObjectId = 9999, EntryName = "AlertMessage",
+                TextParam1 = "Maintenance " + Guid.NewGuid().ToString("N") };
+
+            var manager = new SettingsManager(_bsMgr);
+            manager.SaveSettings(_sysAdmin, alert);
+
+            Assert.NotEqual(0, alert.ObjectId);
+            SettingsDTO stored = manager.ListSettings(_sysAdmin, new SettingsDTO { RefObjectType = "System", RefObjectId = 9999, EntryName = "AlertMessage" }, 0, -1)
+                .Single(s => s.ObjectId == alert.ObjectId);
+            Assert.Equal(alert.TextParam1, stored.TextParam1);
+        }
+
+        [Fact]
         public void UsageReportOfAWorkgroupListsItsActiveMembersWithTheirRoleThroughTheXsl()
         {
             // A workgroup of its own without reviews (review rows name their status through BSManager's status code cache).

@@ -80,6 +80,18 @@ namespace Tara.Tests.TaraWeb.Services
         }
 
         [Fact]
+        public void XmlRpcReadsTheMethodOfARequestThatBeginsWithAnXmlDeclaration()
+        {
+            HttpContext context = NewRequest("Services/XmlRpcHandler.ashx");
+
+            XmlElement answer = Answer(new XmlRpc().Decode(context,
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?><request><logincontext key=\"ctx\"/><method execute=\"Frobnicate\"/></request>"));
+
+            Assert.Equal("-3", answer.GetAttribute("code"));
+            Assert.Equal("Method not implemented Frobnicate", answer.GetAttribute("comment"));
+        }
+
+        [Fact]
         public void RestSessionIdMapsBackToItsLoginContext()
         {
             var ids = new SessionIds(NewRequest("Services/v1_0.svc"));
