@@ -199,26 +199,8 @@ namespace Selnomex.Tara.BusinessServices
         {
             if (distListId != -1 && distListId != -2 && distListId != -3)
             {
-                // Load the distribution list
-                DistList distList = GetDistList((RdbTransaction)null, distListId);
-                // Check for subject in workgroup
-
-                if (!_bsMgr.WorkgroupManager.SubjectInWorkgroup(null, loginContext.SubjectId, distList.OwnerWorkgroupId) &&
-                    !_bsMgr.IsWorkgroupAdmin(loginContext, distList.OwnerWorkgroupId) &&
-                    !_bsMgr.IsSysAdmin(loginContext))
-                {
-                    throw new TaraUserException(TaraUserExceptionCode.LackingWorkgroupMembership, BSResource.BSResource130,
-                        BSResource.BSResource70 + loginContext.SubjectId + BSResource.BSResource131 + distListId);
-                }
-
-                // ..and owner
-                if (distList.OwnerSubjectId != 0
-                    && distList.OwnerSubjectId != loginContext.SubjectId)
-                {
-                    throw new TaraUserException(TaraUserExceptionCode.NotCurrentSubject, BSResource.BSResource132,
-                        BSResource.BSResource52 + loginContext.SubjectId + BSResource.BSResource129 + distList.OwnerSubjectId);
-                }
-
+                // Load the distribution list; GetDistList checks the subject is in its workgroup and owns it
+                GetDistList(loginContext, distListId);
 
                 IList<DistEntry> redList = _businessObjectMgr.ListDistEntries(loginContext, null, distListId, showInactiveUsers, refObjectType, refObjectId, requiredRight);
                 return BusinessObjectManager.BusinessObjectsToDtos<DistEntryDTO>(redList).ToArray();
