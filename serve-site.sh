@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Serves an ASP.NET site folder on 127.0.0.1 under Mono: fastcgi-mono-server4 runs the application and
 # nginx hands it the HTTP requests (Debian's xsp4 does not start on Mono 6.8).
-# Usage: ./serve-site.sh <site root> <http port>      e.g. ./serve-site.sh 024_SelnomexTaraTaraWeb/src 9080
+# Usage: ./serve-site.sh <site root> <http port>      e.g. ./serve-site.sh Selnomex.Tara.TaraWeb/src 9080
 # Stops with Ctrl-C (or when killed); its nginx and FastCGI server stop with it.
 set -euo pipefail
 site=$(cd "$1" && pwd); port=$2; fcgi=$((port + 10000))

@@ -11,11 +11,11 @@ namespace Tara.Tests.AdminClient
 {
     /// <summary>
     /// The admin client's non-minimal start (ImportUsers, the converter's sign-in) loads every plug-in
-    /// runtime/Config/systemconnectors.xml names, by name, from its own folder 001_SelnoMexTaraAdminClient/bin/Debug.
+    /// runtime/Config/systemconnectors.xml names, by name, from its own folder SelnoMex.Tara.AdminClient/bin/Debug.
     /// </summary>
     public class AdminClientConnectorsTests
     {
-        private static readonly string AdminClientDir = Path.GetFullPath(RuntimeBSManager.RuntimeDir + "/../001_SelnoMexTaraAdminClient/bin/Debug");
+        private static readonly string AdminClientDir = Path.GetFullPath(RuntimeBSManager.RuntimeDir + "/../SelnoMex.Tara.AdminClient/bin/Debug");
 
         /// <summary>Runs in the admin client's domain: SysconManager as BSManager makes it at start, on a manager behind the licence check.</summary>
         public class AdminClientCalls : MarshalByRefObject

@@ -22,7 +22,7 @@ namespace Tara.Tests.ConfigurationMigrationTool
     [Collection(nameof(UpgradeRuntimeTests))]
     public class UpgradeRuntimeTests
     {
-        private static readonly string ToolDir = System.IO.Path.Combine(RuntimeBSManager.RuntimeDir, "../014_SelleTraConfigurationMigrationTo/bin/Debug");
+        private static readonly string ToolDir = System.IO.Path.Combine(RuntimeBSManager.RuntimeDir, "../SelleTraConfigurationMigrationTool/bin/Debug");
 
         private static readonly Action<string, Color> Log = (text, color) => { };
 

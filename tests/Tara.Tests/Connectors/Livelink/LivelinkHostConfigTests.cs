@@ -39,8 +39,8 @@ namespace Tara.Tests.Connectors.Livelink
         }
 
         [Theory]
-        [InlineData("024_SelnomexTaraTaraWeb/src/Web.config")]
-        [InlineData("028_SelnomexTaraTaraService/bin/Debug/Selnomex.Tara.TaraService.exe.config")]
+        [InlineData("Selnomex.Tara.TaraWeb/src/Web.config")]
+        [InlineData("Selnomex.Tara.TaraService/bin/Debug/Selnomex.Tara.TaraService.exe.config")]
         public void HostConfigReachesTheStandInForSignInMembersAndDocuments(string hostConfig)
         {
             string data = Path.Combine(Path.GetTempPath(), "tara-livelink-" + Guid.NewGuid().ToString("N"));
