@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ManageReview.2.aspx.cs" Inherits="Selnomex.Tara.TaraWeb.Main.NotifyReview" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="NotifyReview.aspx.cs" Inherits="Selnomex.Tara.TaraWeb.Main.NotifyReview" %>
 <html>
 <head><title></title></head>
 <body>
