@@ -15,8 +15,8 @@ namespace Tara.Tests.ConfigurationMigrationTool
     }
 
     /// <summary>
-    /// C4 on the shipped runtime: Start and Upgrade as the tool's buttons run them, on the tool's own folder
-    /// (014's bin/Debug, from which MigrationSettings.xml finds runtime/Config/Config.xml) and the database
+    /// On the shipped runtime: Start and Upgrade as the tool's buttons run them, on the tool's own folder
+    /// (SelleTraConfigurationMigrationTool's bin/Debug, from which MigrationSettings.xml finds runtime/Config/Config.xml) and the database
     /// Config.xml names; the settings are then read as the server reads them.
     /// </summary>
     [Collection(nameof(UpgradeRuntimeTests))]

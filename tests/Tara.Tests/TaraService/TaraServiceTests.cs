@@ -20,7 +20,7 @@ using ITaraService = Selnomex.Tara.TaraServiceIntf.TaraService;
 namespace Tara.Tests.TaraService
 {
     /// <summary>
-    /// The Tara service published on a free port of 127.0.0.1 and called as 021 calls it: file
+    /// The Tara service published on a free port of 127.0.0.1 and called as the business services call it: file
     /// conversions and working folders through FileConversionManager, pokes through QueueManager,
     /// both on a BSManager made with its protected constructor, behind the licence check.
     /// </summary>

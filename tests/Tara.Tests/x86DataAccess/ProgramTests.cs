@@ -7,7 +7,7 @@ using Xunit;
 namespace Tara.Tests.x86DataAccess
 {
     /// <summary>
-    /// The console's switches (027 Program is internal, so it is reached by reflection): the forms
+    /// The console's switches (x86DataAccess's Program is internal, so it is reached by reflection): the forms
     /// ParseArgument accepts, and the 0 Main returns when a switch is missing or the command is
     /// unknown.
     /// </summary>

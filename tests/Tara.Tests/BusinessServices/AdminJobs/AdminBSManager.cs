@@ -2,8 +2,8 @@ using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Tara.Tests.BusinessServices.Jobs3;
-using ReviewerContext = Tara.Tests.BusinessServices.Jobs3.ReconcileReportTests.ReviewerContext;
+using Tara.Tests.BusinessServices.ReviewJobs;
+using ReviewerContext = Tara.Tests.BusinessServices.ReviewJobs.ReconcileReportTests.ReviewerContext;
 
 namespace Tara.Tests.BusinessServices.AdminJobs
 {

@@ -11,12 +11,12 @@ using Selnomex.Tara.SystemConnectorCommon;
 using Tara.Tests.BusinessServices.ReviewJobs;
 using Xunit;
 using ObjectType = Selnomex.Tara.BSInterface.Configs.ObjectType;
-using ReviewerContext = Tara.Tests.BusinessServices.Jobs3.ReconcileReportTests.ReviewerContext;
+using ReviewerContext = Tara.Tests.BusinessServices.ReviewJobs.ReconcileReportTests.ReviewerContext;
 
 namespace Tara.Tests.BusinessServices.AdminJobs
 {
     /// <summary>
-    /// A3 inbox tabs: the lists Main/Inbox.aspx asks for (owner, recycle bin, participant, search,
+    /// The inbox tabs: the lists Main/Inbox.aspx asks for (owner, recycle bin, participant, search,
     /// templates), through the review manager the facade hands them to.
     /// </summary>
     public class InboxJobTests
@@ -146,7 +146,7 @@ namespace Tara.Tests.BusinessServices.AdminJobs
     }
 
     /// <summary>
-    /// A17 a user's workgroups (Admin/UserWorkgroups) and A18 a workgroup's details (Admin/EditWorkgroup),
+    /// A user's workgroups (Admin/UserWorkgroups) and a workgroup's details (Admin/EditWorkgroup),
     /// through the workgroup manager the facade hands them to. Subject 1 is the seeded system administrator.
     /// </summary>
     public class WorkgroupMembershipJobTests
@@ -259,7 +259,7 @@ namespace Tara.Tests.BusinessServices.AdminJobs
     }
 
     /// <summary>
-    /// A17 lockout: the root workgroup's PasswordAttemptsBeforeLockout and PasswordLockoutDuration set as the
+    /// Lockout: the root workgroup's PasswordAttemptsBeforeLockout and PasswordLockoutDuration set as the
     /// admin client sets them, then native sign-ins through the SelleTra connector.
     /// </summary>
     [Collection(nameof(AccountLockoutJobTests))]

@@ -5,18 +5,18 @@ using Selnomex.Tara.BusinessServices.DataAccess;
 using Selnomex.Tara.BusinessServices.SystemConnectors;
 using Selnomex.Tara.BusinessServices.UserManagement;
 using Selnomex.Tara.Common;
-using Tara.Tests.BusinessServices.Jobs2;
+using Tara.Tests.BusinessServices.EmailQueue;
 using Xunit;
 
 namespace Tara.Tests.BusinessServices.AdminJobs
 {
     /// <summary>
-    /// A2 reset password: the link's token is checked as ResetPassword.aspx does on load
+    /// Reset password: the link's token is checked as ResetPassword.aspx does on load
     /// (VerifyPasswordResetToken) and then sets the new password (ChangePassword).
     /// </summary>
     public class PasswordResetJobTests
     {
-        private readonly JobsBSManager _bsMgr = new JobsBSManager(0);
+        private readonly EmailQueueBSManager _bsMgr = new EmailQueueBSManager(0);
 
         private SelleTraConnector Connector => (SelleTraConnector)_bsMgr.GetSystemConnector("SelleTra");
 

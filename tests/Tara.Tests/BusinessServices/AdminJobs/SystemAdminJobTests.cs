@@ -12,12 +12,12 @@ using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
 using Tara.Tests.BusinessServices.Database;
 using Xunit;
-using ReviewerContext = Tara.Tests.BusinessServices.Jobs3.ReconcileReportTests.ReviewerContext;
+using ReviewerContext = Tara.Tests.BusinessServices.ReviewJobs.ReconcileReportTests.ReviewerContext;
 
 namespace Tara.Tests.BusinessServices.AdminJobs
 {
     /// <summary>
-    /// The system administrator's pages (A20 system info, log files, trusted clients; A21 usage
+    /// The system administrator's pages (system info, log files, trusted clients; usage
     /// report), through the managers the facade hands them to. Subject 1 is the seeded system
     /// administrator.
     /// </summary>

@@ -5,13 +5,13 @@ using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.Common;
 using Xunit;
 using ObjectType = Selnomex.Tara.BSInterface.Configs.ObjectType;
-using ReviewerContext = Tara.Tests.BusinessServices.Jobs3.ReconcileReportTests.ReviewerContext;
+using ReviewerContext = Tara.Tests.BusinessServices.ReviewJobs.ReconcileReportTests.ReviewerContext;
 
 namespace Tara.Tests.BusinessServices.AdminJobs
 {
     /// <summary>
-    /// Jobs of a user in the root workgroup and of its administrator: personal settings (A4),
-    /// distribution lists (A16) and review types (A18), through the managers the facade hands them to.
+    /// Jobs of a user in the root workgroup and of its administrator: personal settings,
+    /// distribution lists and review types, through the managers the facade hands them to.
     /// </summary>
     public class WorkgroupAdminJobTests
     {

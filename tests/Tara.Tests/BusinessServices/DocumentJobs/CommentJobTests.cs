@@ -2,12 +2,12 @@ using System.Linq;
 using System.Text;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.Rdb;
-using Tara.Tests.BusinessServices.Jobs3;
+using Tara.Tests.BusinessServices.ReviewJobs;
 using Xunit;
 
 namespace Tara.Tests.BusinessServices.DocumentJobs
 {
-    /// <summary>A10: a comment on a line of a plain-text review, its reply and rating, then closed with the rest (the calls ReviewsApi makes).</summary>
+    /// <summary>A comment on a line of a plain-text review, its reply and rating, then closed with the rest (the calls ReviewsApi makes).</summary>
     public class CommentJobTests
     {
         private readonly DocumentJobsBSManager _bsMgr = new DocumentJobsBSManager();

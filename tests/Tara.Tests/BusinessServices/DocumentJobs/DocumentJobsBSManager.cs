@@ -14,8 +14,8 @@ using Selnomex.Tara.BusinessServices.Zones;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraServiceIntf;
 using Tara.Tests.BusinessServices.Database;
-using Tara.Tests.BusinessServices.Jobs;
-using Tara.Tests.BusinessServices.Jobs3;
+using Tara.Tests.BusinessServices.DocumentPreparation;
+using Tara.Tests.BusinessServices.ReviewJobs;
 
 namespace Tara.Tests.BusinessServices.DocumentJobs
 {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tara.Tests.BusinessServices.DocumentJobs
 {
-    /// <summary>A13: the diff view of a proposed change (ReviewsApi GetDiffMerge: the merged change set rendered by TransformMarkUpText).</summary>
+    /// <summary>The diff view of a proposed change (ReviewsApi GetDiffMerge: the merged change set rendered by TransformMarkUpText).</summary>
     public class MergeDiffTests
     {
         private readonly DocumentJobsBSManager _bsMgr = new DocumentJobsBSManager();

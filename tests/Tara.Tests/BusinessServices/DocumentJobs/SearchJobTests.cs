@@ -2,13 +2,13 @@ using System;
 using System.Linq;
 using System.Text;
 using Selnomex.Tara.BSInterface.DTOs;
-using Tara.Tests.BusinessServices.Jobs;
-using Tara.Tests.BusinessServices.Jobs3;
+using Tara.Tests.BusinessServices.DocumentPreparation;
+using Tara.Tests.BusinessServices.ReviewJobs;
 using Xunit;
 
 namespace Tara.Tests.BusinessServices.DocumentJobs
 {
-    /// <summary>A12: the review's Find (ReviewsApi Find*, Review/Search.aspx) over a Word document's paragraphs and comments.</summary>
+    /// <summary>The review's Find (ReviewsApi Find*, Review/Search.aspx) over a Word document's paragraphs and comments.</summary>
     public class SearchJobTests
     {
         private readonly DocumentJobsBSManager _bsMgr = new DocumentJobsBSManager();

@@ -3,13 +3,13 @@ using System.IO;
 using System.Text;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
-using Tara.Tests.BusinessServices.Jobs;
-using Tara.Tests.BusinessServices.Jobs3;
+using Tara.Tests.BusinessServices.DocumentPreparation;
+using Tara.Tests.BusinessServices.ReviewJobs;
 using Xunit;
 
 namespace Tara.Tests.BusinessServices.DocumentJobs
 {
-    /// <summary>A9: entering a review's document (the MVC interface's rendering) and downloading it with its comments.</summary>
+    /// <summary>Entering a review's document (the MVC interface's rendering) and downloading it with its comments.</summary>
     public class ViewDocumentTests
     {
         private readonly DocumentJobsBSManager _bsMgr = new DocumentJobsBSManager();

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
-using Tara.Tests.BusinessServices.Jobs;
-using Tara.Tests.BusinessServices.Jobs3;
+using Tara.Tests.BusinessServices.DocumentPreparation;
+using Tara.Tests.BusinessServices.ReviewJobs;
 using Xunit;
 
 namespace Tara.Tests.BusinessServices.DocumentJobs
 {
-    /// <summary>A11: an edit zone over paragraphs of a Word review (ReviewsApi SaveZone) and a bookmark on a paragraph (ShowBookmark).</summary>
+    /// <summary>An edit zone over paragraphs of a Word review (ReviewsApi SaveZone) and a bookmark on a paragraph (ShowBookmark).</summary>
     public class ZoneAndBookmarkTests
     {
         private readonly DocumentJobsBSManager _bsMgr = new DocumentJobsBSManager();

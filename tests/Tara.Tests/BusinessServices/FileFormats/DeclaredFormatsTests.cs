@@ -15,8 +15,8 @@ using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.TaraWeb.Reports;
 using Tara.Tests.BusinessServices.Database;
 using Tara.Tests.BusinessServices.DocumentJobs;
-using Tara.Tests.BusinessServices.Jobs;
-using Tara.Tests.BusinessServices.Jobs3;
+using Tara.Tests.BusinessServices.DocumentPreparation;
+using Tara.Tests.BusinessServices.ReviewJobs;
 using Xunit;
 
 namespace Tara.Tests.BusinessServices.FileFormats

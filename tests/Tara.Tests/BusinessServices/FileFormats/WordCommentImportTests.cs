@@ -11,14 +11,14 @@ using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.ServerJsRunner.SelfHost;
 using Selnomex.Tara.TaraServiceIntf;
 using Tara.Tests.BusinessServices.Database;
-using Tara.Tests.BusinessServices.Jobs;
-using Tara.Tests.BusinessServices.Jobs3;
+using Tara.Tests.BusinessServices.DocumentPreparation;
+using Tara.Tests.BusinessServices.ReviewJobs;
 using Xunit;
 
 namespace Tara.Tests.BusinessServices.FileFormats
 {
     /// <summary>
-    /// A15/C7: a .docx prepared for a review with ImportWordComment on has its Word comment taken in
+    /// A .docx prepared for a review with ImportWordComment on has its Word comment taken in
     /// as a review comment (the round trip runs TinyMCE in Node.js from runtime/Config/JavaScript).
     /// </summary>
     public class WordCommentImportTests : IDisposable

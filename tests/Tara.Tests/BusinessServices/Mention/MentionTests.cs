@@ -7,7 +7,7 @@ namespace Tara.Tests.BusinessServices.Mention
 {
     public class MentionTests
     {
-        // A10: "@{id}" marks a mentioned user; ids too large for an int are dropped, and the same
+        // "@{id}" marks a mentioned user; ids too large for an int are dropped, and the same
         // mention in several comments is given once, so the renderer's cache never sees it twice.
         [Fact]
         public void PlaceholdersAreParsedAndMadeDistinctAcrossComments()

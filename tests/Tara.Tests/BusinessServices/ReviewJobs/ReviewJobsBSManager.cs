@@ -5,7 +5,6 @@ using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
 using Selnomex.Tara.SystemConnectorCommon;
-using Tara.Tests.BusinessServices.Jobs3;
 
 namespace Tara.Tests.BusinessServices.ReviewJobs
 {

@@ -21,7 +21,7 @@ namespace Tara.Tests.BusinessServices.ReviewJobs
     }
 
     /// <summary>
-    /// The review jobs of the site (A5 create, A6 delegate, A7 manage, A8 close out, A14 finish my
+    /// The review jobs of the site (create, delegate, manage, close out, finish my
     /// review) from their business-services end: each page's BSInterface call made on the manager the
     /// facade hands it to. A new review and a new participant read the subject's licence, so the
     /// review and its first participants are written as those steps leave them.

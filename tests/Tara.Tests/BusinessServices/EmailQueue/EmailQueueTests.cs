@@ -7,7 +7,7 @@ using Selnomex.Tara.BusinessServices.UserManagement;
 using Selnomex.Tara.SystemConnectorCommon.Interfaces;
 using Xunit;
 
-namespace Tara.Tests.BusinessServices.Jobs2
+namespace Tara.Tests.BusinessServices.EmailQueue
 {
     /// <summary>
     /// The email queue: an admin mail queued by QueueManager, taken by the queue processor and sent by
@@ -16,11 +16,11 @@ namespace Tara.Tests.BusinessServices.Jobs2
     public class EmailQueueTests : IDisposable
     {
         private readonly SmtpSink _sink = new SmtpSink();
-        private readonly JobsBSManager _bsMgr;
+        private readonly EmailQueueBSManager _bsMgr;
 
         public EmailQueueTests()
         {
-            _bsMgr = new JobsBSManager(_sink.Port);
+            _bsMgr = new EmailQueueBSManager(_sink.Port);
         }
 
         public void Dispose() => _sink.Dispose();

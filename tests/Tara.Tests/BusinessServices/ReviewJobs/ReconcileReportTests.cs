@@ -12,13 +12,13 @@ using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices.Rendering;
 using Selnomex.Tara.TaraServiceIntf;
 using Tara.Tests.BusinessServices.DocumentJobs;
-using Tara.Tests.BusinessServices.Jobs;
+using Tara.Tests.BusinessServices.DocumentPreparation;
 using Xunit;
 
-namespace Tara.Tests.BusinessServices.Jobs3
+namespace Tara.Tests.BusinessServices.ReviewJobs
 {
     /// <summary>
-    /// A8 reconciliation report: a review of a prepared document with a comment and its reply, accepted by the
+    /// The reconciliation report: a review of a prepared document with a comment and its reply, accepted by the
     /// owner with a reconcile text, reported through the format's ReconcileReport.xsl into HTML (a plain-text
     /// document) and into Word (a .docx: xhtml2Word.xsl and ReconcileReportAsDocx.xsl).
     /// </summary>

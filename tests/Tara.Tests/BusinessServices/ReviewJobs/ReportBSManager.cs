@@ -7,17 +7,17 @@ using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.Managers.Participants;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.BusinessServices.Rendering;
-using Tara.Tests.BusinessServices.Jobs2;
+using Tara.Tests.BusinessServices.EmailQueue;
 
-namespace Tara.Tests.BusinessServices.Jobs3
+namespace Tara.Tests.BusinessServices.ReviewJobs
 {
     /// <summary>
-    /// A JobsBSManager with the reconcile report generator built by its own constructor on this
+    /// An EmailQueueBSManager with the reconcile report generator built by its own constructor on this
     /// manager and a render manager of its own. The facade calls the generator makes go straight to
     /// their managers, as the tests' other managers do (no login context is validated here, so the
     /// licence check is neither run nor passed).
     /// </summary>
-    internal class ReportBSManager : JobsBSManager
+    internal class ReportBSManager : EmailQueueBSManager
     {
         private readonly ReviewTypeManager _reviewTypeManager;
         private readonly EditManager _editManager;

@@ -8,7 +8,7 @@ using Selnomex.Tara.BusinessServices.Rdb;
 using Tara.Tests.BusinessServices.Database;
 using Xunit;
 
-namespace Tara.Tests.BusinessServices.Jobs3
+namespace Tara.Tests.BusinessServices.ReviewJobs
 {
     /// <summary>
     /// The archive job's choice of where a review goes. (Archiving itself renders the Word reconcile

@@ -15,7 +15,7 @@ using Pdf = iTextSharp.text;
 using Tara.Tests.BusinessServices.Database;
 using Xunit;
 
-namespace Tara.Tests.BusinessServices.Jobs
+namespace Tara.Tests.BusinessServices.DocumentPreparation
 {
     /// <summary>
     /// Document preparation as the queue's DocumentPreparer runs it for a document outside a
@@ -58,9 +58,8 @@ namespace Tara.Tests.BusinessServices.Jobs
         {
             // The server version the document is stamped with picks its preparation (flat WordML from 4.2.0 on).
             var dto = new DocumentDTO { FileName = fileName, WorkgroupId = 1, DocumentType = "RD", ServerVersion = "7.2.0" };
-            int documentId = _bsMgr.ReviewManager.SaveDocument(null, dto, false,
+            return _bsMgr.ReviewManager.SaveDocument(null, dto, false,
                 new[] { new FileContentDTO { FileName = fileName, Data = data } });
-            return documentId;
         }
 
         private void Prepare(int documentId)

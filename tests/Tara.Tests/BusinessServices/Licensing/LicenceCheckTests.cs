@@ -3,9 +3,10 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.Xml;
 using System.Xml;
 using Selnomex.Tara.BusinessServices.Licensing;
+using Tara.Tests.BusinessServices.EmailQueue;
 using Xunit;
 
-namespace Tara.Tests.BusinessServices.Jobs2
+namespace Tara.Tests.BusinessServices.Licensing
 {
     /// <summary>
     /// The licence check stays in force: no licence file, and licence XML whose signature does not
@@ -14,7 +15,7 @@ namespace Tara.Tests.BusinessServices.Jobs2
     public class LicenceCheckTests
     {
         private const string LicenceXml = "<LicenseDetails LicenseVersion=\"1\"><UserLimits /><Features /></LicenseDetails>";
-        private readonly JobsBSManager _bsMgr = new JobsBSManager(0);
+        private readonly EmailQueueBSManager _bsMgr = new EmailQueueBSManager(0);
 
         /// <summary>The licence XML signed (enveloped) with a key made here, not the product's.</summary>
         private static string SignedWithAnotherKey()

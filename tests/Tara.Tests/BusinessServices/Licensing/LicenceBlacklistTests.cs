@@ -5,7 +5,7 @@ using Selnomex.Tara.Common;
 using Tara.Tests.BusinessServices.Database;
 using Xunit;
 
-namespace Tara.Tests.BusinessServices.Jobs3
+namespace Tara.Tests.BusinessServices.Licensing
 {
     /// <summary>
     /// The licence count check every validated call makes (CheckLicenseBlacklist): a master licence row

@@ -6,7 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
-namespace Tara.Tests.BusinessServices.Jobs2
+namespace Tara.Tests.BusinessServices.EmailQueue
 {
     /// <summary>
     /// A minimal SMTP server on a free loopback port that takes every mail and keeps its envelope

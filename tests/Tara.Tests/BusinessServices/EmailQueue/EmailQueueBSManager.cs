@@ -7,21 +7,21 @@ using Selnomex.Tara.BusinessServices.SystemConnectors;
 using Selnomex.Tara.SystemConnectorCommon.Interfaces;
 using Tara.Tests.BusinessServices.Database;
 
-namespace Tara.Tests.BusinessServices.Jobs2
+namespace Tara.Tests.BusinessServices.EmailQueue
 {
     /// <summary>
     /// A RuntimeBSManager with the managers of the mail and queue jobs, each built by its own
     /// constructor. Mail goes to 127.0.0.1 at the port given here (a test's own sink) instead of the
     /// one Config.xml names; every other key is Config.xml's.
     /// </summary>
-    internal class JobsBSManager : RuntimeBSManager
+    internal class EmailQueueBSManager : RuntimeBSManager
     {
         private readonly CultureManager _cultureManager;
         private readonly EmailManager _emailManager;
         private readonly QueueManager _queueManager;
         private readonly SelleTraConnector _selleTraConnector = new SelleTraConnector();
 
-        public JobsBSManager(int smtpPort)
+        public EmailQueueBSManager(int smtpPort)
         {
             // Laid over this instance's keys the way BSManager lays Config/overrides.xml over them.
             ConfigManager.AddConfigKeys(new Hashtable { { "Tara.Email.SMTPPort", smtpPort.ToString() } });
