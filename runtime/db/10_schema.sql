@@ -1,4 +1,4 @@
--- The Tara schema for PostgreSQL, as the business services (021) read and write it through ODPAdapter and the
+-- The Tara schema for PostgreSQL, as the business services read and write it through ODPAdapter and the
 -- Oracle.ManagedDataAccess stand-in. Unquoted names: PostgreSQL folds them to lower case, as it does the
 -- code's unquoted SQL. Loaded by create.sh after oracle_compat.sql and before 30_seed.sql.
 

@@ -5,7 +5,7 @@
 
 INSERT INTO T_SchemaInfo (SchemaVersion) VALUES ('7.2.0');
 
--- Status codes. StatusCodeCache names each one's text by the resource SC_<ObjectId> (023 Shared.resx), so
+-- Status codes. StatusCodeCache names each one's text by the resource SC_<ObjectId> (Selnomex.Tara.Shared's Shared.resx), so
 -- the ids follow those resources. Types: R review, P participant, C comment, Q queue, E edit.
 INSERT INTO T_StatusCode (ObjectId, StatusType, Status, BasicStatus, Description) VALUES
   (1,  'R', 'N', 'N', 'Not started'),
@@ -111,7 +111,7 @@ INSERT INTO T_Config (ObjectId, RefObjectType, RefObjectId, EntryName, IntParam1
   (13, 'WORKGROUP', 1, 'PasswordLockoutDuration', 0, 0);
 
 -- The server-wide settings v7.2 moved from Config.xml into T_Config, at the ObjectIds the configuration
--- migration tool (014, Migration/MigrationSettings.xml) replaces them by, so an Upgrade rewrites these rows
+-- migration tool (its Migration/MigrationSettings.xml) replaces them by, so an Upgrade rewrites these rows
 -- rather than adding a second row of the same name. Values as runtime/Config/Config.xml gives them,
 -- AllowOverride 0 for a global setting of Resources/NewAdminClient.xml, otherwise 1.
 INSERT INTO T_Config (ObjectId, RefObjectType, RefObjectId, EntryName, StringParam1, IntParam1, AllowOverride) VALUES

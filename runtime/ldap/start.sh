@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts a throwaway OpenLDAP server (Debian slapd) for the LDAP connector (003): a config of its own in a
+# Starts a throwaway OpenLDAP server (Debian slapd) for the LDAP connector: a config of its own in a
 # temp folder, the seed.ldif beside this script loaded with slapadd, listening on ldap://127.0.0.1:<port>.
 # Re-runnable: a server this script started before (same folder) is stopped and its data made afresh.
 #   bash runtime/ldap/start.sh [port]     (default 3389; folder TARA_LDAP_DIR, default /tmp/tara-slapd)

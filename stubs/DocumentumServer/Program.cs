@@ -1,4 +1,4 @@
-// Stands in for the Documentum REST middle tier (Web API) that the Documentum connector (004, Api/DocumentumClient)
+// Stands in for the Documentum REST middle tier (Web API) that the Documentum connector (Api/DocumentumClient)
 // calls: sign-in, impersonation and sign-out, user and group look-ups, document content with check-out,
 // cancel check-out, check-in, PDF rendition queue, file info and permission checks, the external inbox
 // items of Tara reviews, notes (annotations) on documents and audit trail entries. The session id travels

@@ -1,4 +1,4 @@
-// Stands in for a SAML 2.0 identity provider as the SAML2 authenticator (016) uses it. It signs with
+// Stands in for a SAML 2.0 identity provider as the SAML2 authenticator uses it. It signs with
 // the RSA key and self-signed certificate of seed/signing.pfx (made once with openssl, password
 // "Saml2IdpServer"), so its metadata (EntityDescriptor / IDPSSODescriptor with the signing
 // certificate and the HTTP-Redirect sign-on and logout addresses), which it writes at start to the

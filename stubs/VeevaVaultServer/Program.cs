@@ -1,5 +1,5 @@
-// Stands in for the Veeva Vault REST API (/api/<version>) as the Veeva Vault connector (025) and
-// its pages (026) call it: /auth sign-in and session ids, users, groups, document types, document
+// Stands in for the Veeva Vault REST API (/api/<version>) as the Veeva Vault connector and
+// its pages call it: /auth sign-in and session ids, users, groups, document types, document
 // and binder metadata, file download with lock, check-in of a new version, locks, field updates,
 // roles, attachments, lifecycle actions with their entry requirements, document workflows,
 // object records, keep-alive and POST /query with a VQL subset (Vql.cs). Every answer carries

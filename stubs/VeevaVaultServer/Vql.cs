@@ -1,4 +1,4 @@
-// Part of the Veeva Vault stand-in: the subset of VQL that the Vault connector (025) sends to
+// Part of the Veeva Vault stand-in: the subset of VQL that the Vault connector sends to
 // POST /api/<version>/query, parsed and run over the server's tables:
 //   SELECT f, f.g, (SELECT ... FROM relationship__sysr [WHERE ...]) FROM table [FIND 'text']
 //   [WHERE cond] [ORDER BY f [ASC|DESC], ...] [PAGESIZE n] [PAGEOFFSET n] [MAXROWS n]
