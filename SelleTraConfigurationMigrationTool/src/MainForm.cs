@@ -292,14 +292,14 @@ namespace SelleTraConfigurationMigrationTool
                         _manager.GetStandardMigrationFileInfo(updateSettings.DirectoryLocation,
                         updateSettings.DatabaseType);
                     versionsDetected = standardMigrationFileInfoDict.Count > 0;
-                    versionList = (object)standardMigrationFileInfoDict.Keys;
+                    versionList = standardMigrationFileInfoDict.Keys;
                 }
                 else if (migrationSettings.PerformDataMigration)
                 {
                     SortedDictionary<String, List<Path>> dataMigrationVersionInfoDict =
                         _manager.GetPathForDataMigrationVersions(migrationSettings.Xml);
                     versionsDetected = dataMigrationVersionInfoDict.Count > 0;
-                    versionList = (object)dataMigrationVersionInfoDict.Keys;
+                    versionList = dataMigrationVersionInfoDict.Keys;
                 }
 
                 versionGroupBox.Enabled = versionsDetected;

@@ -30,7 +30,7 @@ namespace Selnomex.Tara.BSInterface
                                              Subscription.Methods,
                                              SystemConnector.Methods,
                                              Reports.Methods,
-                                             CommentsHistory.Methods,//SCR#60829 v7.0 - Efficient CommentsHistory
+                                             CommentsHistory.Methods,//v7.0 - Efficient CommentsHistory
                                              CommentsLike.Methods,
                                              Edits.Methods,
                                              EditVersions.Methods,

@@ -14,7 +14,7 @@ namespace Selnomex.Tara.BSInterface
         string WorkgroupRole { get; }
         string ComposeRole { get; }
         int HomeWorkgroupId { get; }
-        WorkgroupDTO HomeWorkgroupDTO { get; } // moved from Subject.HomeWorkgroupDTO per SCR#31576
+        WorkgroupDTO HomeWorkgroupDTO { get; } // moved from Subject.HomeWorkgroupDTO
         string HomeWorkgroupRole { get; }
         int MasterLicenseWorkgroupId { get; }
         WorkgroupDTO MasterLicenseWorkgroupDTO { get; } // This is the current Workgroup (ex. Master Workgroup) which contains Master License
@@ -29,7 +29,6 @@ namespace Selnomex.Tara.BSInterface
         /// Settable so that the external session data can be attached after login.
         /// </summary>
         AbstractExternalSessionData ExternalSession { get; set; }
-        // scr#63838
         string UserArg1 { get; }
         string UserArg2 { get; }
 

@@ -233,8 +233,7 @@ namespace Selnomex.Tara.Common
 		{
 			char[] arr = str.ToCharArray();
 			Array.Reverse(arr);
-			string retVal = new string(arr);
-			return retVal;
+			return new string(arr);
 		}
 	
 		public static String[] SplitString(String s, params char[] separator)
@@ -284,8 +283,7 @@ namespace Selnomex.Tara.Common
 		public static String CreatePasswordHash(String salt, String password)
 		{
 			string saltyPassword = Utils.SHA256HashString(salt + password);
-			string hashedPassword = salt + saltyPassword;
-			return hashedPassword;
+			return salt + saltyPassword;
 		}
 
 		public static string GetInnermostMessage(Exception ex)
@@ -886,8 +884,7 @@ namespace Selnomex.Tara.Common
 
 				if (IsNumber(paragraphIdWithoutV))
 				{
-					var paragraphIdConvertedToDouble = Convert.ToDouble(paragraphIdWithoutV);
-					return paragraphIdConvertedToDouble;
+					return Convert.ToDouble(paragraphIdWithoutV);
 				}
 				return null;
 			}
@@ -903,17 +900,14 @@ namespace Selnomex.Tara.Common
 
 				if (IsNumeric(subParagraph))
 				{
-					var paragraphIdConvertedToDouble = Convert.ToDouble(subParagraph);
-					return paragraphIdConvertedToDouble;
+					return Convert.ToDouble(subParagraph);
 				}
 				return null;
 			}
 
 			if (IsNumeric(paragraphId))
 			{
-				string subParagraph = paragraphId;
-				var paragraphIdConvertedToDouble = Convert.ToInt32(subParagraph);
-				return paragraphIdConvertedToDouble;
+				return Convert.ToInt32(paragraphId);
 			}
 
 			return null;

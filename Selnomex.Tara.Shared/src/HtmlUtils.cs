@@ -1644,9 +1644,7 @@ namespace Selnomex.Tara.Shared
 
                     FixDefaultValueBug(mixedNode);
 
-                    var newText = string.Concat(mixedNode.Nodes().Select(n => n.ToString(SaveOptions.DisableFormatting)));
-
-                    return newText;
+                    return string.Concat(mixedNode.Nodes().Select(n => n.ToString(SaveOptions.DisableFormatting)));
                 }
             }
             catch

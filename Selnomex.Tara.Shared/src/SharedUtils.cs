@@ -43,8 +43,7 @@ namespace Selnomex.Tara.Shared
             if (File.Exists(path))
             {
                 doc.Load(path);
-                XmlNodeList tempList = doc.SelectNodes(nodeName);
-                return tempList;
+                return doc.SelectNodes(nodeName);
             }
             else
                 return null;

@@ -19,8 +19,7 @@ namespace Selnomex.Tara.OfficeServiceCore.Configuration
         {
             get
             {
-                var appDir = Path.GetDirectoryName(typeof(OfficeServiceConfigurations).Assembly.Location);
-                return appDir;
+                return Path.GetDirectoryName(typeof(OfficeServiceConfigurations).Assembly.Location);
             }
         }
 

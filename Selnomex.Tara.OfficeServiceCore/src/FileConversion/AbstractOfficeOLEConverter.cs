@@ -62,7 +62,7 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 		[MethodImplAttribute(MethodImplOptions.Synchronized)]
 		protected virtual OfficeServiceFileParameter[] AttemptConversion(string conversionType, string workingDir, OfficeServiceFileParameter[] inputFiles, XmlElement conversionOptions)
 		{
-			OfficeServiceFileParameter[] str;
+			OfficeServiceFileParameter[] outputFiles;
 			AbstractOfficeOLEConverter.Log.Debug(string.Concat("AttemptConversion - workingDir=", workingDir));
 			this._conversionType = conversionType;
 			this._workingDir = workingDir;
@@ -73,7 +73,7 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 			this._failure = null;
 			this._outputFiles = null;
 			Thread thread = new Thread(new ThreadStart(this.ConverterThread));
-			bool flag = false;
+			bool joined = false;
 			try
 			{
 				try
@@ -82,8 +82,8 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 					thread.Start();
 					// Timeout is in seconds; Init defaults it to int.MaxValue, so the value in
 					// milliseconds is capped at int.MaxValue.
-					flag = thread.Join((int)Math.Min(1000L * this._conversionTimeout, int.MaxValue));
-					AbstractOfficeOLEConverter.Log.Debug(string.Concat("worker thread joined=", flag.ToString()));
+					joined = thread.Join((int)Math.Min(1000L * this._conversionTimeout, int.MaxValue));
+					AbstractOfficeOLEConverter.Log.Debug(string.Concat("worker thread joined=", joined.ToString()));
 				}
 				catch (ThreadAbortException)
 				{
@@ -94,7 +94,7 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 			{
 				// Runs on timeout and also when the calling thread is aborted, so the worker is
 				// never left running while the caller returns.
-				if (!flag)
+				if (!joined)
 				{
 					try
 					{
@@ -136,9 +136,9 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 			}
 			else
 			{
-				str = this._outputFiles;
+				outputFiles = this._outputFiles;
 			}
-			return str;
+			return outputFiles;
 		}
 
 		protected virtual void CloseServerApp()
@@ -160,7 +160,7 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 		private void ConverterThread()
 		{
 			AbstractOfficeOLEConverter.Log.Debug("ConverterThread started");
-			bool flag = false;
+			bool succeeded = false;
 			try
 			{
 				if (this.OleServerObject == null)
@@ -170,7 +170,7 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 				AbstractOfficeOLEConverter.Log.Debug("invoking OLE server now...");
 				this._outputFiles = this.InvokeServerApp(this._conversionType, this._workingDir, this._inputFiles, this._conversionOptions);
 				AbstractOfficeOLEConverter.Log.Debug("conversion complete");
-				flag = true;
+				succeeded = true;
 			}
 			catch (Exception exception)
 			{
@@ -182,7 +182,7 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 				// Closes the server after any failure, and after every recycleCount successful
 				// uses; a recycleCount of 0 never recycles. For example, with recycleCount 5 the
 				// fifth success closes it and resets the count.
-				if (!flag || (this._recycleCount != 0 && Interlocked.Increment(ref this._usageCount) >= this._recycleCount))
+				if (!succeeded || (this._recycleCount != 0 && Interlocked.Increment(ref this._usageCount) >= this._recycleCount))
 				{
 					this._usageCount = 0;
 					this.CloseServerApp();
@@ -205,37 +205,37 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 					AbstractOfficeOLEConverter.Log.Debug(string.Concat("  input file name=", officeServiceFileParameter.FileName, "; id=", officeServiceFileParameter.FileId));
 				}
 			}
-			bool flag = false;
-			OfficeServiceFileParameter[] strArrays = null;
+			bool retry = false;
+			OfficeServiceFileParameter[] outputFiles = null;
 			try
 			{
 				fileLogger("AbstractOfficeOLEConverter-AttemptConversion Begin");
-				strArrays = this.AttemptConversion(conversionType, workingDir, inputFiles, conversionOptions);
+				outputFiles = this.AttemptConversion(conversionType, workingDir, inputFiles, conversionOptions);
 				fileLogger("AbstractOfficeOLEConverter-AttemptConversion End");
 			}
 			catch (Exception exception)
 			{
 				AbstractOfficeOLEConverter.Log.Warn("initial conversion attempt failed, trying again", exception);
-				flag = true;
+				retry = true;
 			}
-			if (flag)
+			if (retry)
 			{
 				fileLogger("AbstractOfficeOLEConverter-AttemptConversion2 Begin");
-				strArrays = this.AttemptConversion(conversionType, workingDir, inputFiles, conversionOptions);
+				outputFiles = this.AttemptConversion(conversionType, workingDir, inputFiles, conversionOptions);
 				fileLogger("AbstractOfficeOLEConverter-AttemptConversion2 End");
 			}
 			if (AbstractOfficeOLEConverter.Log.IsDebugEnabled)
 			{
 				AbstractOfficeOLEConverter.Log.Debug("ExecFileconversion completed");
-				// strArrays holds whatever the conversion returned; a null here throws while debug
+				// outputFiles holds whatever the conversion returned; a null here throws while debug
 				// logging is on.
-				foreach (OfficeServiceFileParameter outputFile in strArrays)
+				foreach (OfficeServiceFileParameter outputFile in outputFiles)
 				{
 					AbstractOfficeOLEConverter.Log.Debug(string.Concat("  output file name=", outputFile.FileName, "; id=", outputFile.FileId));
 				}
 			}
 			fileLogger("AbstractOfficeOLEConverter-AttemptConversion Complete");
-			return strArrays;
+			return outputFiles;
 		}
 
 		public virtual void Init(OfficeServiceConversionManager conversionManager, XmlNode customProperties)
@@ -257,7 +257,7 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 				this._recycleCount = Utils.ParseOptionalInt(xmlElement.GetAttribute("recycleCount"), 0);
 				this._serverExeName = xmlElement.GetAttribute("exeName");
 				// An absent timeout becomes int.MaxValue seconds.
-				this._conversionTimeout = Utils.ParseOptionalInt(xmlElement.GetAttribute("conversionTimeout"), 2147483647);
+				this._conversionTimeout = Utils.ParseOptionalInt(xmlElement.GetAttribute("conversionTimeout"), int.MaxValue);
 			}
 			this._serverPids = new ArrayList();
 		}
@@ -279,15 +279,15 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 			}
 			else
 			{
-				ArrayList arrayLists = ProcessUtils.ListProcessesIdsByName(this._serverExeName);
-				foreach (int num in arrayLists)
+				ArrayList runningPids = ProcessUtils.ListProcessesIdsByName(this._serverExeName);
+				foreach (int pid in runningPids)
 				{
-					if (!this._serverPids.Contains(num))
+					if (!this._serverPids.Contains(pid))
 					{
 						continue;
 					}
-					AbstractOfficeOLEConverter.Log.Debug(string.Concat("killing pid=", num));
-					ProcessUtils.KillProcess(num);
+					AbstractOfficeOLEConverter.Log.Debug(string.Concat("killing pid=", pid));
+					ProcessUtils.KillProcess(pid);
 				}
 			}
 			this.OleServerObject = null;
@@ -310,40 +310,40 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 		private void StartServerApp()
 		{
 			AbstractOfficeOLEConverter.Log.Debug("StartServerApp");
-			int num = 0;
+			int attempt = 0;
 			while (true)
 			{
 				this._serverPids.Clear();
-				num++;
-				ArrayList arrayLists = ProcessUtils.ListProcessesIdsByName(this._serverExeName);
+				attempt++;
+				ArrayList pidsBefore = ProcessUtils.ListProcessesIdsByName(this._serverExeName);
 				AbstractOfficeOLEConverter.Log.Debug("attempting to create ole server");
 				this.CreateServerApp();
 				AbstractOfficeOLEConverter.Log.Debug("ole server created");
-				ArrayList arrayLists1 = ProcessUtils.ListProcessesIdsByName(this._serverExeName);
+				ArrayList pidsAfter = ProcessUtils.ListProcessesIdsByName(this._serverExeName);
 				// A single process with this exe name after creation must be the one just created.
-				if (arrayLists1.Count == 1) {
-					this._serverPids = arrayLists1;
+				if (pidsAfter.Count == 1) {
+					this._serverPids = pidsAfter;
 					AbstractOfficeOLEConverter.Log.Debug(string.Concat("connected to server pid=", this._serverPids[0]));
 					break;
 				}
-				ArrayList arrayLists2 = new ArrayList();
-				foreach (int num1 in arrayLists1)
+				ArrayList newPids = new ArrayList();
+				foreach (int pid in pidsAfter)
 				{
-					if (arrayLists.Contains(num1))
+					if (pidsBefore.Contains(pid))
 					{
 						continue;
 					}
-					arrayLists2.Add(num1);
+					newPids.Add(pid);
 				}
-				if (arrayLists2.Count == 1) {
-					this._serverPids = arrayLists2;
+				if (newPids.Count == 1) {
+					this._serverPids = newPids;
 					AbstractOfficeOLEConverter.Log.Debug(string.Concat("created new server pid=", this._serverPids[0]));
 					break;
 				}
 				// After 10 tries, every matching pid is kept, so an abort may also kill other
 				// copies of the exe.
-				if (num >= 10) {
-					this._serverPids = arrayLists1;
+				if (attempt >= 10) {
+					this._serverPids = pidsAfter;
 					EventLogger.LogEvent(string.Concat("Warning. could not determine process ID of ole server ", this._serverExeName, ". If the process needs to be aborted, other copies of the same executable may be killed too."), System.Diagnostics.EventLogEntryType.Warning);
 					break;
 				}
@@ -380,21 +380,21 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 		/// </summary>
 		private void WaitForServerToQuit()
 		{
-			int num = 0;
-			while (num < 10)
+			int attempt = 0;
+			while (attempt < 10)
 			{
 				AbstractOfficeOLEConverter.Log.Debug("waiting for server to quit");
-				ArrayList arrayLists = ProcessUtils.ListProcessesIdsByName(this._serverExeName);
+				ArrayList runningPids = ProcessUtils.ListProcessesIdsByName(this._serverExeName);
 				IEnumerator enumerator = this._serverPids.GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					if (!arrayLists.Contains(enumerator.Current))
+					if (!runningPids.Contains(enumerator.Current))
 					{
 						return;
 					}
 				}
 				Thread.Sleep(1000);
-				num++;
+				attempt++;
 			}
 			AbstractOfficeOLEConverter.Log.Warn("server did not quit after 10 seconds");
 		}

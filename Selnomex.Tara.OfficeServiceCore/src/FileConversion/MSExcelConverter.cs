@@ -57,46 +57,46 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 
         private OfficeServiceFileParameter[] GenerateReconcileDocument(string workingDir, IReadOnlyList<OfficeServiceFileParameter> inputFiles, XmlElement conversionOptions)
         {
-            bool flag = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXlsx"), false));
-            bool flag1 = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXlsm"), false));
-            bool flag2 = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXltx"), false));
-            bool flag3 = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXltm"), false));
-            bool flag4 = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXla"), false));
-            bool flag5 = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXlam"), false));
-            bool flag6 = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXlsb"), false));
-            bool flag7 = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXlt"), false));
+            bool saveAsXlsx = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXlsx"), false));
+            bool saveAsXlsm = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXlsm"), false));
+            bool saveAsXltx = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXltx"), false));
+            bool saveAsXltm = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXltm"), false));
+            bool saveAsXla = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXla"), false));
+            bool saveAsXlam = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXlam"), false));
+            bool saveAsXlsb = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXlsb"), false));
+            bool saveAsXlt = (conversionOptions == null ? false : Utils.ParseOptionalBool(conversionOptions.GetAttribute("saveAsXlt"), false));
             // The options are checked in this fixed order and the first true one wins; with none
             // set, or no options, the output is .xls.
-            if (flag)
+            if (saveAsXlsx)
             {
                 return this.SaveAsExcel(workingDir, inputFiles, ".xlsx", XlFileFormat.xlOpenXMLWorkbook);
             }
-            if (flag1)
+            if (saveAsXlsm)
             {
                 return this.SaveAsExcel(workingDir, inputFiles, ".xlsm", XlFileFormat.xlOpenXMLWorkbookMacroEnabled);
             }
-            if (flag2)
+            if (saveAsXltx)
             {
                 return this.SaveAsExcel(workingDir, inputFiles, ".xltx", XlFileFormat.xlOpenXMLTemplate);
             }
-            if (flag3)
+            if (saveAsXltm)
             {
                 return this.SaveAsExcel(workingDir, inputFiles, ".xltm", XlFileFormat.xlOpenXMLTemplateMacroEnabled);
             }
-            if (flag4)
+            if (saveAsXla)
             {
                 return this.SaveAsExcel(workingDir, inputFiles, ".xla", XlFileFormat.xlAddIn8);
             }
-            if (flag5)
+            if (saveAsXlam)
             {
                 return this.SaveAsExcel(workingDir, inputFiles, ".xlam", XlFileFormat.xlOpenXMLAddIn);
             }
             // The .xlsb extension is written with the xlExcel12 format.
-            if (flag6)
+            if (saveAsXlsb)
             {
                 return this.SaveAsExcel(workingDir, inputFiles, ".xlsb", XlFileFormat.xlExcel12);
             }
-            if (flag7)
+            if (saveAsXlt)
             {
                 return this.SaveAsExcel(workingDir, inputFiles, ".xlt", XlFileFormat.xlTemplate);
             }
@@ -133,12 +133,11 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 
         protected override OfficeServiceFileParameter[] InvokeServerApp(string conversionType, string workingDir, OfficeServiceFileParameter[] inputFiles, XmlElement conversionOptions)
         {
-            string str = conversionType;
-            if (str == MSExcelConverter.ConversionTypePrepare)
+            if (conversionType == MSExcelConverter.ConversionTypePrepare)
             {
                 return this.PrepareDocument(workingDir, inputFiles);
             }
-            if (str == MSExcelConverter.ConversionTypeReconcile)
+            if (conversionType == MSExcelConverter.ConversionTypeReconcile)
             {
                 return this.GenerateReconcileDocument(workingDir, inputFiles, conversionOptions);
             }
@@ -153,23 +152,22 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
         private OfficeServiceFileParameter[] SaveAsExcel(string workingDir, IReadOnlyList<OfficeServiceFileParameter> inputFiles, string newExtension, object saveFormat)
         {
             // Only the first input file is converted; the others are ignored.
-            string str = MSExcelConverter.PathInWorkingDir(workingDir, inputFiles[0].FileName);
-            Microsoft.Office.Interop.Excel.Workbook workbook = this.OpenWorkbook(str, this._objTrue);
+            string inputPath = MSExcelConverter.PathInWorkingDir(workingDir, inputFiles[0].FileName);
+            Microsoft.Office.Interop.Excel.Workbook workbook = this.OpenWorkbook(inputPath, this._objTrue);
             // The new extension is appended to the full input name, so "a.xls" becomes
             // "a.xls.xlsx".
-            var outputFiles = new OfficeServiceFileParameter(null, string.Concat(inputFiles[0].FileName, newExtension));
-            string str1 = MSExcelConverter.PathInWorkingDir(workingDir, outputFiles.FileName);
-            object obj = str1;
-            workbook.SaveAs(obj, saveFormat, this._dummyPassword, this._dummyPassword, this._missing, this._missing, XlSaveAsAccessMode.xlNoChange, this._missing, this._missing, this._missing, this._missing, this._missing);
+            var outputFile = new OfficeServiceFileParameter(null, string.Concat(inputFiles[0].FileName, newExtension));
+            string outputPath = MSExcelConverter.PathInWorkingDir(workingDir, outputFile.FileName);
+            workbook.SaveAs(outputPath, saveFormat, this._dummyPassword, this._dummyPassword, this._missing, this._missing, XlSaveAsAccessMode.xlNoChange, this._missing, this._missing, this._missing, this._missing, this._missing);
             // Runs finalizers of released COM wrappers before the workbook is closed.
             GC.Collect();
             GC.WaitForPendingFinalizers();
-            workbook.Close(this._objTrue, obj, this._objFalse);
+            workbook.Close(this._objTrue, outputPath, this._objFalse);
             // Quits Excel after every save and clears the field, so the next conversion starts a
             // new server; the base class then sees no server to close.
             this._excelApp.Quit();
             this._excelApp = null;
-            return new OfficeServiceFileParameter[] { outputFiles };
+            return new OfficeServiceFileParameter[] { outputFile };
         }
 
         /// <summary>
@@ -197,32 +195,32 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
         private static void AllowOnlineTemplates()
         {
             MSExcelConverter.Log.Debug("checking for online template reg key setting");
-            bool flag;
+            bool office2003Found;
             try
             {
                 RegistryKey registryKey = Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\Office\\11.0\\Excel\\InstallRoot");
-                flag = registryKey != null;
+                office2003Found = registryKey != null;
             }
             catch (Exception)
             {
-                flag = false;
+                office2003Found = false;
             }
-            MSExcelConverter.Log.Debug(string.Concat("office 2003 found = ", flag.ToString()));
-            if (!flag)
+            MSExcelConverter.Log.Debug(string.Concat("office 2003 found = ", office2003Found.ToString()));
+            if (!office2003Found)
             {
                 return;
             }
             try
             {
-                string str = "Software\\Microsoft\\Office\\11.0\\Common\\General";
-                RegistryKey registryKey1 = Registry.CurrentUser.CreateSubKey(str);
-                if (registryKey1 == null)
+                string keyPath = "Software\\Microsoft\\Office\\11.0\\Common\\General";
+                RegistryKey generalKey = Registry.CurrentUser.CreateSubKey(keyPath);
+                if (generalKey == null)
                 {
-                    MSExcelConverter.Log.Warn(string.Concat("open registry key returned null: ", str));
+                    MSExcelConverter.Log.Warn(string.Concat("open registry key returned null: ", keyPath));
                 }
-                else if (registryKey1.GetValue("AutoTTPPrompted") == null)
+                else if (generalKey.GetValue("AutoTTPPrompted") == null)
                 {
-                    registryKey1.SetValue("AutoTTPPrompted", 1, RegistryValueKind.DWord);
+                    generalKey.SetValue("AutoTTPPrompted", 1, RegistryValueKind.DWord);
                     MSExcelConverter.Log.Debug("value AutoTTPPrompted value set");
                 }
                 else
@@ -231,9 +229,9 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
                     return;
                 }
             }
-            catch (Exception exception1)
+            catch (Exception exception)
             {
-                MSExcelConverter.Log.Warn("could not open registry", exception1);
+                MSExcelConverter.Log.Warn("could not open registry", exception);
             }
         }
 

@@ -68,8 +68,7 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
             // lock across them.
             lock (converter)
             {
-                var conversionResult = converter.ExecFileConversion(fileLogger, conversionType, workingDir, inputFiles, conversionOptions);
-                return conversionResult;
+                return converter.ExecFileConversion(fileLogger, conversionType, workingDir, inputFiles, conversionOptions);
             }
         }
 

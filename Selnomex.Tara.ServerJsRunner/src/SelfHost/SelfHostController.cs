@@ -20,12 +20,10 @@ namespace Selnomex.Tara.ServerJsRunner.SelfHost
             {
                 root = (string)Request.GetRouteData().Values["root"];
                 fullPath = GetPhysicalPath(root, Request.RequestUri.AbsolutePath);
-                var response = new HttpResponseMessage
+                return new HttpResponseMessage
                 {
                     Content = new StreamContent(File.Open(fullPath, FileMode.Open, FileAccess.Read, FileShare.Read))
                 };
-
-                return response;
             }
             catch (Exception ex)
             {

@@ -95,15 +95,13 @@ namespace Selnomex.Tara.Shared.XmlDiff
 
             XmlNode newMod = StringToXmlNode(str, supportRichText);
 
-            int isConflicting = MergeMod.Apply(newMod, Id);
-            return isConflicting;
+            return MergeMod.Apply(newMod, Id);
         }
 
         public static int IsConflictingWith(MergeModule mergeMod, string str, int id, bool supportRichText)
         {
             XmlNode newMod = StringToXmlNode(str, supportRichText);
-            int isConflicting = mergeMod.IsConflictingWith(newMod, id);
-            return isConflicting;
+            return mergeMod.IsConflictingWith(newMod, id);
         }
 
         public static XmlNode StringToXmlNode(string str, bool supportRichText)
@@ -151,8 +149,7 @@ namespace Selnomex.Tara.Shared.XmlDiff
             // Wrapping in <xmldiff> lets fragments with several top-level nodes load.
             // PreserveWhitespace keeps spacing, which affects the diff.
             newXmlDocument.LoadXml("<xmldiff>" + newStr + "</xmldiff>");
-            var node = newXmlDocument.DocumentElement;
-            return node;
+            return newXmlDocument.DocumentElement;
         }
 
         /// <summary>

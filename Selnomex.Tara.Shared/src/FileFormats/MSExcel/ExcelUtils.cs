@@ -300,8 +300,7 @@ namespace Selnomex.Tara.Shared.FileFormats.MSExcel
             if (RowCounter > 0)
             {
                 Double HeightInPoint = rows.Where(r => r.CustomHeight && r.Height.HasValue).First().Height.Value;
-                int HeightInPixel = GetHeightPixelFromHeightPoint(HeightInPoint);
-                return HeightInPixel;
+                return GetHeightPixelFromHeightPoint(HeightInPoint);
             }
             else
             {
@@ -455,8 +454,7 @@ namespace Selnomex.Tara.Shared.FileFormats.MSExcel
             if (ColumnCounter > 0)
             {
                 Double WidthInPoint = columns.First().Width.Value;
-                int WidthInPixel = GetColumnPixelFromColumnPoint(WidthInPoint);
-                return WidthInPixel;
+                return GetColumnPixelFromColumnPoint(WidthInPoint);
             }
             else
             {
@@ -1491,9 +1489,7 @@ namespace Selnomex.Tara.Shared.FileFormats.MSExcel
         public static Font GetCellFont(Stylesheet styleSheet, CellFormat cellFormat)
         {
             Fonts fonts = styleSheet.Fonts;
-            Font font = (Font)fonts.ChildElements[int.Parse(cellFormat.FontId.ToString())];
-
-            return font;
+            return (Font)fonts.ChildElements[int.Parse(cellFormat.FontId.ToString())];
         }
 
         public static MergeCells GetMergeCells(WorksheetPart worksheetPart)
@@ -3243,8 +3239,7 @@ namespace Selnomex.Tara.Shared.FileFormats.MSExcel
 
             if (ParagraphIdArray.Length == 3)
             {
-                string SheetRelationshipId = "rId" + Convert.ToInt32(ParagraphIdArray[0].ToString().Trim().Replace("S", string.Empty)).ToString();
-                return SheetRelationshipId;
+                return "rId" + Convert.ToInt32(ParagraphIdArray[0].ToString().Trim().Replace("S", string.Empty)).ToString();
             }
 
             return string.Empty;

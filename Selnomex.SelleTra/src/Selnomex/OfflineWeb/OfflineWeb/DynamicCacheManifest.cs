@@ -68,9 +68,9 @@ namespace Selnomex.OfflineWeb.OfflineWeb
 			manifestsb.AppendLine("# version " + _loginContext.OfflineWebCacheTime);
 			log.Debug("OfflineCacheManifest Version " + _loginContext.OfflineWebCacheTime);
 
-		    // The double cast through object throws if OfflineWebReviewIds is not actually a
+		    // The cast throws if OfflineWebReviewIds is not actually a
 		    // List<string> at run time.
-		    var reviewIds = (List<String>)(object)_loginContext.OfflineWebReviewIds;
+		    var reviewIds = (List<String>)_loginContext.OfflineWebReviewIds;
 
 		    // The error page and the fixed image and TinyMCE lists are only written when at least
 		    // one review is kept offline; with a null or empty list the manifest has just the
