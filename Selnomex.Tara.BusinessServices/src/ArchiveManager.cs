@@ -567,22 +567,22 @@ namespace Selnomex.Tara.BusinessServices {
                         log.Debug("Archive::EditZoneHistory tempFileName:" + tempFileName);
 
                         string postfix;
-                        string terfix;
+                        string oriFilePostfix;
                         // Version 0 gives "<id> - <name> - recon original.docx" and "<name> -
                         // original<ext>". Version 3 gives " - recon ver3" and " - ver3".
                         if (history.ModificationCount == 0) {
                             postfix = " - recon original";
-                            terfix = " - original";
+                            oriFilePostfix = " - original";
                         } else {
                             postfix = " - recon ver" + history.ModificationCount;
-                            terfix = " - ver" + history.ModificationCount;
+                            oriFilePostfix = " - ver" + history.ModificationCount;
                         }
                         var reconFileName = string.Format("{0} - {1}{2}{3}", document.ObjectId, FileUtils.SanitizeFileName(Path.GetFileNameWithoutExtension(document.FileName)), postfix, EXTENTION_DOCX);
                         log.Debug("Archive::EditZoneHistory reconFileName:" + reconFileName);
 
                         // Original Document Name in history folder
                         var fileExtension = Path.GetExtension(document.FileName);
-                        var oriFileName = Path.GetFileNameWithoutExtension(document.FileName) + terfix + fileExtension;
+                        var oriFileName = Path.GetFileNameWithoutExtension(document.FileName) + oriFilePostfix + fileExtension;
                         log.Debug("Archive::EditZoneHistory oriFileName:" + oriFileName);
 
                         var tempFinalDocxFile = string.Format("{0}/{1}", tempEditDir, reconFileName);
@@ -936,7 +936,7 @@ namespace Selnomex.Tara.BusinessServices {
             var subReviews = _bsMgr.ReviewManager.ListSubReviews(null, review.ObjectId);
             var array = subReviews.Cast<Review>().ToArray();
             if (array.Any()) {
-                var subreviews = new XElement("Subreviews",
+                return new XElement("Subreviews",
                     array.Select(s => new XElement("Subreview",
                         new XAttribute("ReviewId", s.ObjectId.ToString()),
                         new XAttribute("Title", s.Title),
@@ -947,8 +947,6 @@ namespace Selnomex.Tara.BusinessServices {
                         new XAttribute("Status", CheckReviewStatus(s.Status)),
                         new XAttribute("WorkgroupId", s.WorkgroupId.ToString()),
                         new XAttribute("WorkgroupName", GetWorkgroupName(s.WorkgroupId)))));
-
-                return subreviews;
             } else {
                 return null;
             }
@@ -1041,11 +1039,10 @@ namespace Selnomex.Tara.BusinessServices {
             log.Debug("Archive:: RenderMetrics()");
 
             if (Metrics != null && Metrics.Count > 0) {
-                var metricsList = new XElement("Metrics",
+                return new XElement("Metrics",
                     Metrics.Select(m => new XElement("Metric",
                         new XAttribute("Name", m.Key),
                         new XAttribute("Value", m.Value))));
-                return metricsList;
             }
             return null;
         }

@@ -189,8 +189,8 @@ namespace Selnomex.Tara.BusinessServices
         public virtual bool IsSysAdmin(LoginContext loginContext)
         {
             // Throws InvalidCastException if the context is not a LoginContextImpl.
-            LoginContextImpl wpl = ((LoginContextImpl)loginContext);
-            return IsSysAdmin(wpl.Subject);  
+            LoginContextImpl loginContextImpl = ((LoginContextImpl)loginContext);
+            return IsSysAdmin(loginContextImpl.Subject);  
         }
        
         #endregion

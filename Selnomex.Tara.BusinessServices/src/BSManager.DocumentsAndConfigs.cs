@@ -268,15 +268,13 @@ namespace Selnomex.Tara.BusinessServices
         {
             ValidateLoginContext(loginContext, true, true);
             // Only the first key set for the object type is returned; null if there is none.
-            ConfigObjectTypes configObjectList = _configMgr.GetConfigKeys(Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP).FirstOrDefault();
-            return configObjectList;
+            return _configMgr.GetConfigKeys(Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP).FirstOrDefault();
         }
 
         public Selnomex.Tara.BSInterface.ConfigObjectTypes GetConfigKeysForUserType(LoginContext loginContext)
         {
             ValidateLoginContext(loginContext, true, true);
-            ConfigObjectTypes configObjectList = _configMgr.GetConfigKeys(Selnomex.Tara.BSInterface.Configs.ObjectType.USERTYPE).FirstOrDefault();
-            return configObjectList;
+            return _configMgr.GetConfigKeys(Selnomex.Tara.BSInterface.Configs.ObjectType.USERTYPE).FirstOrDefault();
         }
 
         public Selnomex.Tara.BSInterface.ConfigObjectTypes GetConfigKeysForReviewType(LoginContext loginContext, int reviewTypeId)
@@ -284,8 +282,7 @@ namespace Selnomex.Tara.BusinessServices
             ValidateLoginContext(loginContext, true, true);
             Selnomex.Tara.BSInterface.DTOs.ReviewTypeDTO reviewType = GetReviewType(loginContext, reviewTypeId);
             // The keys depend on the review type's ReviewFlow, not on the review type id itself.
-            ConfigObjectTypes configObjectList = _configMgr.GetConfigKeysForReviewType(reviewType.ReviewFlow).FirstOrDefault();
-            return configObjectList;
+            return _configMgr.GetConfigKeysForReviewType(reviewType.ReviewFlow).FirstOrDefault();
         }
 
         public Selnomex.Tara.BSInterface.DTOs.ConfigDTO GetSingleConfiguration(LoginContext loginContext, int objectId)

@@ -356,7 +356,7 @@ namespace Selnomex.Tara.BusinessServices
 		/// </summary>
 		/// <param name="loginContext">A LoginContext object.</param>
 		/// <param name="commentDto">A CommentDTO object to be saved.</param>
-		/// <param name="closeConflictingChanges">true - close conflicting changes (TG7-3451-P10), false - do not close (IT44309: Inconsistency with comment count in review)</param>
+		/// <param name="closeConflictingChanges">true - close conflicting changes, false - do not close (Inconsistency with comment count in review)</param>
 		/// <returns>CommentID if added, otherwise 0 if updated or removed</returns>
 		public virtual int SaveComment(LoginContext loginContext, CommentDTO commentDto, bool closeConflictingChanges = true)
 		{
@@ -1049,11 +1049,11 @@ namespace Selnomex.Tara.BusinessServices
 		/// <param name="reviewId">A Review ID.</param>
 		public void DeleteAllReviewZonesAndRole(LoginContext loginContext, int reviewId)
 		{
-			var reviewFlowDetail = new ListEditDTO
+			var listEditDto = new ListEditDTO
 			{
 				ReviewId = reviewId
 			};
-			ZoneManager.RemoveReviewZones(null, reviewFlowDetail);
+			ZoneManager.RemoveReviewZones(null, listEditDto);
 		}
 	}
 }

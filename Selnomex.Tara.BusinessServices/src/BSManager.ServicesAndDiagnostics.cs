@@ -426,15 +426,11 @@ namespace Selnomex.Tara.BusinessServices
 
                 TimeSpan timeSpanDirectToDB = DateTime.Now.Subtract(timeStart);
 
-                string returnMessage;
-
-                returnMessage = String.Format("Configuration: {0}<br>"
+                return String.Format("Configuration: {0}<br>"
                     + "Time Span for calling StoredProcedure (1000 times): {1}<br>"
                     + "Time Span for direct Select from database (1000 times): {2}<br>"
                     + "End.",
                     configEntryName, timeSpanViaProcedure.ToString(), timeSpanDirectToDB.ToString());
-
-                return returnMessage;
             }
 
             #endregion Try Measuring Performance of Database

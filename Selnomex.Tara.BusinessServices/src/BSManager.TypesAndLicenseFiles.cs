@@ -302,7 +302,7 @@ namespace Selnomex.Tara.BusinessServices
         {
             ValidateLoginContext(loginContext, true);
             // A workgroup id of 0 is passed when the caller gives none.
-            return _reviewTypeManager.GetReviewType(loginContext, objectId, 0);
+            return _reviewTypeManager.GetReviewType(loginContext, objectId, Workgroups.WORKGROUP_ID_NONE);
         }
 
         public ReviewTypeDTO GetReviewType(LoginContext loginContext, int objectId, int workgroupId)

@@ -309,7 +309,7 @@ namespace Selnomex.Tara.BusinessServices
             // its home workgroup, or a workgroup admin when EditAllUsers is on.
             if (!IsSysAdmin(loginContext)
                 && !IsUserOwner(loginContext, _userMgr.GetSubject((RdbTransaction)null, subjectId, false).HomeWorkgroupId)
-                && !(IsWorkgroupAdmin(loginContext) && _configMgr.IsPermittedByConfiguration(null, loginContext, BSI.Configs.ObjectType.WORKGROUP, 1, "EditAllUsers")))
+                && !(IsWorkgroupAdmin(loginContext) && _configMgr.IsPermittedByConfiguration(null, loginContext, BSI.Configs.ObjectType.WORKGROUP, BSI.Workgroups.ROOT_WORKGROUP_ID, "EditAllUsers")))
             {
                 throw new TaraUserException(TaraUserExceptionCode.NotAuthorized, BSResource.BSResource61, BSResource.BSResource52 + loginContext.SubjectId +
                     BSResource.BSResource62 + subjectId);
@@ -701,7 +701,7 @@ namespace Selnomex.Tara.BusinessServices
             var formats = new List<string>();
             // The list is always read from the License configuration with id 1, whatever the
             // caller's workgroup or review, so every caller sees the same list.
-            var cfg = this.ConfigManager.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.WORKGROUP, 1, "EnableFileFormatsForUpload");
+            var cfg = this.ConfigManager.GetConfiguration(null, loginContext, BSI.Configs.ObjectType.WORKGROUP, BSI.Workgroups.ROOT_WORKGROUP_ID, "EnableFileFormatsForUpload");
             // The null-conditional covers a missing configuration entry as well as a blank value;
             // both give an empty array, which callers treat as "all formats allowed".
             if (!string.IsNullOrWhiteSpace(cfg?.StringParam1))

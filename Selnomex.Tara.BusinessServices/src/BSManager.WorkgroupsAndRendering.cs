@@ -104,11 +104,9 @@ namespace Selnomex.Tara.BusinessServices
             }
             // The subject is loaded with its external sources populated (true), unlike the
             // two-argument GetSubject overload, which passes false.
-            SubjectDTO subject = _userMgr.GetSubject(loginContext,
+            return _userMgr.GetSubject(loginContext,
                                                      subjectExtSource.SubjectId,
                                                      true);
-
-            return subject;
         }
 
 

@@ -191,9 +191,9 @@ namespace Selnomex.Tara.BusinessServices
         {
             ValidateLoginContext(loginContext, true);
 
-            bool isWorkgroupMonitfunc = IsWorkgroupMonitor(loginContext);
+            bool isWorkgroupMonitor = IsWorkgroupMonitor(loginContext);
 
-            return ZoneManager.AllowShowZone(null, loginContext.SubjectId, reviewId, documentId, isWorkgroupMonitfunc);
+            return ZoneManager.AllowShowZone(null, loginContext.SubjectId, reviewId, documentId, isWorkgroupMonitor);
         }
 
         public virtual bool IsReviewWithObsoleteDocumentServerVersion(LoginContext loginContext, int reviewId)

@@ -281,7 +281,7 @@ namespace Selnomex.Tara.BusinessServices
             ArrayList arrLstParaId = new ArrayList();
             foreach (EditDTO dto in edtDTO)
             {
-                string[] res = _bsMgr.GetExistingRange(loginContext, (int)documentId, dto);
+                string[] res = _bsMgr.GetExistingRange(loginContext, documentId, dto);
                 if (res != null)
                 {
                     for (int counter = 0; counter < res.Length; counter++)
@@ -307,7 +307,7 @@ namespace Selnomex.Tara.BusinessServices
             ArrayList lst = new ArrayList();
             foreach (ExtendedEditRoleDTO dto in elDto)
             {
-                string[] res = _bsMgr.GetExistingRange(loginContext, (int)documentId, dto.StartParagraphId, dto.EndParagraphId);
+                string[] res = _bsMgr.GetExistingRange(loginContext, documentId, dto.StartParagraphId, dto.EndParagraphId);
                 if (res != null)
                 {
                     for (int counter = 0; counter < res.Length; counter++)
@@ -321,7 +321,7 @@ namespace Selnomex.Tara.BusinessServices
 
             try
             {
-                DocumentDTO document = _bsMgr.GetDocument(loginContext, (int)documentId, reviewid);
+                DocumentDTO document = _bsMgr.GetDocument(loginContext, documentId, reviewid);
                 inputStream = _bsMgr.FileStore.GetFile(documentId, "map", "1", document.ModificationCount);
                 // XmlResolver is null so the paragraph map's external references are never
                 // resolved.

@@ -147,7 +147,7 @@ namespace Selnomex.Tara.BusinessServices
 
                 if (tail.Status == "A")
                 {
-                    string t = tail.ParagraphText; //Bug#1684:: Validate XMLTag while creating Additional doc
+                    string t = tail.ParagraphText; //Validate XMLTag while creating Additional doc
                     // In rich-text mode the accepted text is passed through ValidateRoot before it
                     // becomes the paragraph text. Plain text is used as stored.
                     if (supportRichText) { t = MergeModule.ValidateRoot(tail.ParagraphText); }

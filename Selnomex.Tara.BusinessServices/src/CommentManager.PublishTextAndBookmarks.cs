@@ -186,10 +186,7 @@ namespace Selnomex.Tara.BusinessServices
 
         private string AmendAttachmentInfo(string originalComment, string attachmentDoc)
         {
-            string strRtn = originalComment;
-
-            strRtn = String.Format("{0} ({1}:{2})", strRtn, BSResource.AttachedDocument, attachmentDoc);
-            return strRtn;
+            return String.Format("{0} ({1}:{2})", originalComment, BSResource.AttachedDocument, attachmentDoc);
         }
 
         private int GenerateAttachmentForMasterReview(RdbTransaction trans, LoginContext loginContext,
@@ -237,9 +234,7 @@ namespace Selnomex.Tara.BusinessServices
                 fileContent.Data = contents.ToArray();
                 fileContent.FileName = attachFileName;
                 // Save to target file
-                int retCommentAttachmentDocumentId = _bsMgr.ReviewManager.SaveCommentAttachment(loginContext, dtoNewAttachment, new FileContentDTO[] { fileContent });
-
-                return retCommentAttachmentDocumentId;
+                return _bsMgr.ReviewManager.SaveCommentAttachment(loginContext, dtoNewAttachment, new FileContentDTO[] { fileContent });
 
             }
             catch (Exception ex)
@@ -325,7 +320,7 @@ namespace Selnomex.Tara.BusinessServices
             List<Participant> list = this._bsMgr.ReviewManager.ListParticipants(trans, review.ObjectId, 0, false).Cast<Participant>().ToList<Participant>();
             Dictionary<int, Participant> dictionary = list.ToDictionary<Participant, int, Participant>((Func<Participant, int>)(p => p.ObjectId), (Func<Participant, Participant>)(p => p));
             List<Selnomex.Tara.BusinessServices.BusinessObjects.Comment> comments = (List<Selnomex.Tara.BusinessServices.BusinessObjects.Comment>)null;
-            Func<Participant, bool> func1 = (Func<Participant, bool>)(p =>
+            Func<Participant, bool> hasCommentedOnParagraph = (Func<Participant, bool>)(p =>
          {
              if (comments == null)
              {
@@ -340,18 +335,18 @@ namespace Selnomex.Tara.BusinessServices
             IList<Selnomex.Tara.BusinessServices.BusinessObjects.Settings> objectList = this._businessObjectMgr.RecordListToObjectList<Selnomex.Tara.BusinessServices.BusinessObjects.Settings>(recordList);
             foreach (Selnomex.Tara.BusinessServices.BusinessObjects.Settings settings in (IEnumerable<Selnomex.Tara.BusinessServices.BusinessObjects.Settings>)objectList)
             {
-                bool flag = false;
+                bool notify = false;
                 Participant participant = dictionary[settings.RefObjectId];
                 if (settings.IntParam1 == 1)
-                    flag = func1(participant);
+                    notify = hasCommentedOnParagraph(participant);
                 else if (settings.IntParam1 == 2)
-                    flag = true;
-                int num = subjectId;
+                    notify = true;
+                int actingSubjectId = subjectId;
                 if (headComment.SubjectId == -1)
-                    num = -1;
-                if (flag)
+                    actingSubjectId = -1;
+                if (notify)
                 {
-                    this._bsMgr.QueueManager.QueueSendReviewEmail(trans, review.ObjectId, 0, (string)null, review.OwnerId, participant.ObjectId, participant.SubjectId, "Watch", num, (string)null, (string)null);
+                    this._bsMgr.QueueManager.QueueSendReviewEmail(trans, review.ObjectId, 0, (string)null, review.OwnerId, participant.ObjectId, participant.SubjectId, "Watch", actingSubjectId, (string)null, (string)null);
                     settings.IntParam2 = 0;
                     settings.UpdateInDb(trans);
                 }
@@ -490,9 +485,9 @@ namespace Selnomex.Tara.BusinessServices
             ParticipantDTO participant = this._bsMgr.GetParticipant(loginContext, review.ObjectId, dto.SubjectId, true);
             if (participant == null)
                 throw new TaraUserException(TaraUserExceptionCode.UserNotAllowed, BSResource.BSResource322, string.Format(BSResource.BSResource323, (object)loginContext.SubjectId, (object)review.ObjectId));
-            bool flag1 = this._bsMgr.AuthorizationManager.HasRequiredPermission("Review", participant.Role, "AUTHOR");
+            bool isAuthor = this._bsMgr.AuthorizationManager.HasRequiredPermission("Review", participant.Role, "AUTHOR");
             string permission;
-            if ((review.Status.Equals("P") || review.Status.Equals("O")) && !flag1)
+            if ((review.Status.Equals("P") || review.Status.Equals("O")) && !isAuthor)
                 permission = "COMMENT";
             else if (!review.Status.Equals("T"))
                 permission = "AUTHOR";

@@ -419,7 +419,7 @@ namespace Selnomex.Tara.BusinessServices
                     if (isReopen)
                     {
                         /* We rebuild (it might has not) the ReconcileText if the comment was not accepted*/
-                        /* Reopen the comment means that we restore it to the point before the comment was accepted. see RESQ-2278 */
+                        /* Reopen the comment means that we restore it to the point before the comment was accepted. */
                         if (IsOpen(comment.Status))
                         {
                             // Lets check the status of the comment at first load time, because it might has already been reopen 
@@ -438,7 +438,7 @@ namespace Selnomex.Tara.BusinessServices
                             // and the reopen always goes ahead.
                             if (!needInsertCategory)
                             {
-                                // Try to close any conflict comments instead of giving up reopening. See RESQ-5687 , RESQ-6406.                            
+                                // Try to close any conflict comments instead of giving up reopening.                            
                                 bool canReopen = PerformNonConflictingMergeForReopen(comment, oldStatus, headComments, otherAffectedComments, convertedToNbsp, strWordEntityForNbsp);
 
                                 if (!canReopen)
@@ -456,7 +456,7 @@ namespace Selnomex.Tara.BusinessServices
                     }
                 }
 
-                // find out if it is already closed/accepted by someone else earlier, so that it won't be closed/accepted this time if it is the case, see RESQ-5462
+                // find out if it is already closed/accepted by someone else earlier, so that it won't be closed/accepted this time if it is the case
                 if (dto.CommentSequence == comment.CommentSequence && (IsAccepted(comment.Status) || IsClosed(comment.Status)))
                 {
                     if (IsAccepted(oldStatus) || IsClosed(oldStatus))
@@ -465,7 +465,7 @@ namespace Selnomex.Tara.BusinessServices
                     }
                 }
 
-                // If we are accepting one change, then we close all the conflicting change. See RESQ-4546
+                // If we are accepting one change, then we close all the conflicting change.
                 if (IsAccepted(comment.Status) && IsProposeChange(comment))
                 {
                     if (needInsertCategory)

@@ -678,25 +678,25 @@ namespace Selnomex.Tara.BusinessServices
             IList<Comment> lstAcceptedChangeComment = this.ListComments(trans, param);
             log.Debug("Sub-review::     Find newly accepted proposed changes (not yet publish). Count: " + lstAcceptedChangeComment.Count);
             // In ordered comments, put all newly approved changes into concatComments in order
-            foreach (Comment ccc in lstAcceptedChangeComment)
+            foreach (Comment acceptedComment in lstAcceptedChangeComment)
             {
-                if (ccc.ObjectId != curCommentId && ccc.ParentCommentId == 0)
+                if (acceptedComment.ObjectId != curCommentId && acceptedComment.ParentCommentId == 0)
                 {
-                    if (!String.IsNullOrEmpty(ccc.CommentText))
+                    if (!String.IsNullOrEmpty(acceptedComment.CommentText))
                     {
-                        string newCommentText = CommentApplyOriginally(loginContext, allowCommentOriginalBy, ccc);
-                        if (ccc.AttachDocumentId > 0)
+                        string newCommentText = CommentApplyOriginally(loginContext, allowCommentOriginalBy, acceptedComment);
+                        if (acceptedComment.AttachDocumentId > 0)
                         {
                             // Comments already linked to another sub-review comment are assumed to
                             // carry their attachment note, so only unlinked ones have the file
                             // name added.
-                            if (ccc.SubReviewCommentId > 0)
+                            if (acceptedComment.SubReviewCommentId > 0)
                             {
                                 concatComments.Add(newCommentText);
                             }
                             else
                             {
-                                concatComments.Add(AmendAttachmentInfo(newCommentText, ccc.AttachFileName));
+                                concatComments.Add(AmendAttachmentInfo(newCommentText, acceptedComment.AttachFileName));
                             }
                         }
                         else

@@ -1271,7 +1271,7 @@ namespace Selnomex.Tara.BusinessServices
         public int GetAutoRefreshRate(RdbTransaction trans, LoginContext loginContext)
         {
             log.Debug(string.Format("Checking config {0}.", "AutoRefresh"));
-            ConfigDTO configDTO = GetConfiguration(trans, loginContext, ObjectType.WORKGROUP, 1, "AutoRefresh");
+            ConfigDTO configDTO = GetConfiguration(trans, loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "AutoRefresh");
             ConfigDTO userConfigDTO = GetConfiguration(trans, loginContext, ObjectType.SUBJECT, loginContext.SubjectId, "AutoRefresh");
 
             if (userConfigDTO == null)
@@ -1305,18 +1305,18 @@ namespace Selnomex.Tara.BusinessServices
 
         public bool CanSendEmailsForRootWorkgroup(RdbTransaction trans)
         {
-            return IsPermittedByConfiguration(trans, null, ObjectType.WORKGROUP, 1, "SendSystemEmails");
+            return IsPermittedByConfiguration(trans, null, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "SendSystemEmails");
         }
 
         public bool CanSendPasswordEmailsForRootWorkgroup(RdbTransaction trans)
         {
-            return IsPermittedByConfiguration(trans, null, ObjectType.WORKGROUP, 1, "SendPasswordEmails");
+            return IsPermittedByConfiguration(trans, null, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "SendPasswordEmails");
         }
 
         public string SupportMailAddressForRootWorkgroup(RdbTransaction trans)
         {
             string supportMailAddress = null;
-            ConfigDTO configDto = GetConfiguration(trans, null, ObjectType.WORKGROUP, 1, "SupportMailAddress");
+            ConfigDTO configDto = GetConfiguration(trans, null, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "SupportMailAddress");
             if (configDto != null)
             {
                 supportMailAddress = configDto.StringParam1;
@@ -1329,7 +1329,7 @@ namespace Selnomex.Tara.BusinessServices
             string systemMailAddress = null;
 
             log.Debug(string.Format("Checking config {0}.", "SystemMailAddress"));
-            ConfigDTO configDto = GetConfiguration(trans, null, ObjectType.WORKGROUP, 1, "SystemMailAddress");
+            ConfigDTO configDto = GetConfiguration(trans, null, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "SystemMailAddress");
             if (configDto != null)
             {
                 log.Debug(string.Format("Checking config with value {0}.", configDto.StringParam1));

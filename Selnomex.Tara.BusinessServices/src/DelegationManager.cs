@@ -42,12 +42,12 @@ namespace Selnomex.Tara.BusinessServices
 
             List<DistEntryDTO> distEntriesInSearchText = new List<DistEntryDTO>(reviewFlow.GetListOfDistributionEntries(loginContext, searchText, reviewId));
             List<DistEntryDTO> existingParticipants = new List<DistEntryDTO>();
-            ParticipantDTO[] result4 = _bsMgr.ListAllParticipants(loginContext, reviewId, false);
+            ParticipantDTO[] participants = _bsMgr.ListAllParticipants(loginContext, reviewId, false);
             // Candidates who are already participants in the review are removed, so the list only
             // offers people not yet taking part.
             foreach (DistEntryDTO distEntryDto in distEntriesInSearchText)
             {
-                int count = result4.Count(p => p.SubjectId == distEntryDto.SubjectId);
+                int count = participants.Count(p => p.SubjectId == distEntryDto.SubjectId);
                 if (count > 0)
                 {
                     existingParticipants.Add(distEntryDto);
@@ -72,11 +72,11 @@ namespace Selnomex.Tara.BusinessServices
             IReviewFlow reviewFlow = _bsMgr.GetReviewFlow(reviewDto.ReviewFlow);
             DistEntryDTO[] resultDtos = reviewFlow.GetListOfDistributionEntries(loginContext, distributionId, reviewId, workgroundId, includeInactiveUser);
             List<DistEntryDTO> existingParticipants = new List<DistEntryDTO>();
-            ParticipantDTO[] result4 = _bsMgr.ListAllParticipants(loginContext, reviewId, false);
+            ParticipantDTO[] participants = _bsMgr.ListAllParticipants(loginContext, reviewId, false);
             List<DistEntryDTO> distEntriesInSearchText = resultDtos.ToList();
             foreach (DistEntryDTO distEntryDto in distEntriesInSearchText)
             {
-                int count = result4.Count(p => p.SubjectId == distEntryDto.SubjectId);
+                int count = participants.Count(p => p.SubjectId == distEntryDto.SubjectId);
                 if (count > 0)
                 {
                     existingParticipants.Add(distEntryDto);
@@ -166,8 +166,7 @@ namespace Selnomex.Tara.BusinessServices
         public virtual SettingsDTO GetWatchSettings(ParticipantDTO participantDto,
             LoginContext loginContext)
         {
-            SettingsDTO settingsDto = _bsMgr.GetSettings(loginContext, "Participant", participantDto.ObjectId, "Watch", true);
-            return settingsDto;
+            return _bsMgr.GetSettings(loginContext, "Participant", participantDto.ObjectId, "Watch", true);
         }
 
         public virtual ParticipantDTO AddParticipantAsDelegateReviewer(LoginContext loginContext, int subjectId, int reviewId)
@@ -196,8 +195,7 @@ namespace Selnomex.Tara.BusinessServices
             // caller's role.
             participantDto.Role = reviewFlow.GetParticipantsDefaultRole(loginContext, ObjectType.REVIEW, reviewId);
             participantDto.ReviewZoneRole = resultReviewZoneRole;
-            ParticipantDTO delegatedReviewer = TransferParticipant(loginContext, participantDto);
-            return delegatedReviewer;
+            return TransferParticipant(loginContext, participantDto);
         }
 
         /// <summary>
@@ -382,8 +380,7 @@ namespace Selnomex.Tara.BusinessServices
         public virtual ParticipantDTO TransferParticipant(LoginContext loginContext, ParticipantDTO newParticipantDto)
         {
             _bsMgr.SaveParticipant(loginContext, newParticipantDto);
-            ParticipantDTO participantFromDb = _bsMgr.GetParticipant(loginContext, newParticipantDto.ReviewId, newParticipantDto.SubjectId, false);
-            return participantFromDb;
+            return _bsMgr.GetParticipant(loginContext, newParticipantDto.ReviewId, newParticipantDto.SubjectId, false);
         }
 
         public bool ProcessManagerialDelegation(LoginContext loginContext, List<ParticipantDTO> selectedParticipantDtos, int reviewId)

@@ -197,7 +197,7 @@ namespace Selnomex.Tara.BusinessServices
         /// <returns></returns>
         public DistEntryDTO[] ListDistEntries(LoginContext loginContext, int distListId, ObjectType refObjectType, int refObjectId, bool showInactiveUsers, int workgroupId, string requiredRight = "")
         {
-            if (distListId != -1 && distListId != -2 && distListId != -3)
+            if (distListId != DistLists.DISTLIST_ID_EVERYONE && distListId != DistLists.DISTLIST_ID_FINDUSER && distListId != DistLists.DISTLIST_ID_DISTLIST)
             {
                 // Load the distribution list; GetDistList checks the subject is in its workgroup and owns it
                 GetDistList(loginContext, distListId);

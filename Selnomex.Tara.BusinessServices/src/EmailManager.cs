@@ -113,7 +113,7 @@ namespace Selnomex.Tara.BusinessServices {
 		
 		public void SendGeneralEmail(string senderSystemConnectorName, string emailType, string senderEmail, string senderName, string emailTo, string textblock1, string textblock2, string textblock3) {
 			if (String.IsNullOrEmpty(senderEmail)) {
-				 Selnomex.Tara.BSInterface.DTOs.ConfigDTO configDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, 1, "SystemMailAddress");
+				 Selnomex.Tara.BSInterface.DTOs.ConfigDTO configDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, BSInterface.Workgroups.ROOT_WORKGROUP_ID, "SystemMailAddress");
 				 if (configDto != null) {
 					senderEmail = configDto.StringParam1;
 					senderName = "SelleTra system";
@@ -121,7 +121,7 @@ namespace Selnomex.Tara.BusinessServices {
 			}
 			
 			if (String.IsNullOrEmpty(emailTo)) {
-				 Selnomex.Tara.BSInterface.DTOs.ConfigDTO configDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, 1, "SystemMailAddress");
+				 Selnomex.Tara.BSInterface.DTOs.ConfigDTO configDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, BSInterface.Workgroups.ROOT_WORKGROUP_ID, "SystemMailAddress");
 				 if (configDto != null) {
 					emailTo = configDto.StringParam1;
 				}
@@ -154,7 +154,7 @@ namespace Selnomex.Tara.BusinessServices {
 		public void SendTestEmail() {
 			SmtpClient smtpClient = CreateEmailMessageObject();
 			MailMessage mail = new MailMessage();
-			 Selnomex.Tara.BSInterface.DTOs.ConfigDTO configDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, 1, "SystemMailAddress");
+			 Selnomex.Tara.BSInterface.DTOs.ConfigDTO configDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, BSInterface.Workgroups.ROOT_WORKGROUP_ID, "SystemMailAddress");
 			
 			mail.To.Add(configDto.StringParam1);
 			mail.From = new MailAddress(configDto.StringParam1);
@@ -205,7 +205,7 @@ namespace Selnomex.Tara.BusinessServices {
 						}
 
 						if (String.IsNullOrEmpty(emailTemplateFileName)) {
-							Selnomex.Tara.BSInterface.DTOs.ConfigDTO templateDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, 1, EmailTemplateConfigEntryPrefix + emailType);
+							Selnomex.Tara.BSInterface.DTOs.ConfigDTO templateDto = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, BSInterface.Workgroups.ROOT_WORKGROUP_ID, EmailTemplateConfigEntryPrefix + emailType);
 							if (templateDto != null)
 							{
 								log.Debug(String.Format("Found root workgroup's email template: {0}", templateDto.StringParam1));

@@ -150,8 +150,7 @@ namespace Selnomex.Tara.BusinessServices
                         {
                             if (YetToGetBSAdapter)
                             {
-                                string strBSAdapter = reader.GetAttribute("class");
-                                return strBSAdapter;
+                                return reader.GetAttribute("class");
                             }
                         }
                     }
@@ -395,8 +394,7 @@ namespace Selnomex.Tara.BusinessServices
                                 // the loaded config, so a document keeps the definitions it was
                                 // built with.
                                 xmlNode.LoadXml(reader.ReadOuterXml());
-                                FeedbackTypeDTO feedbackTypeDTO = GenerateFeedbackTypeObject(xmlNode.DocumentElement);
-                                return feedbackTypeDTO;
+                                return GenerateFeedbackTypeObject(xmlNode.DocumentElement);
                             }
                         }
                     }
@@ -450,7 +448,7 @@ namespace Selnomex.Tara.BusinessServices
         public string GetHtmlOutput(LoginContext loginContext, ListCommentParamsDTO listCommentParamsDTO)
         {
             listCommentParamsDTO.IncludeSubjectDto = true;
-            // CRISIS-138 : Add support for accepted comment.
+            // Add support for accepted comment.
             listCommentParamsDTO.Status = new string[2] { "O", "A" };
             listCommentParamsDTO.CommentCategories = null;
             
@@ -473,7 +471,7 @@ namespace Selnomex.Tara.BusinessServices
         public string GetHtmlOutputForWordDownload(LoginContext loginContext, ListCommentParamsDTO listCommentParamsDTO)
         {
             listCommentParamsDTO.IncludeSubjectDto = true;
-            // CRISIS-138 : Add support for accepted comment.
+            // Add support for accepted comment.
             listCommentParamsDTO.Status = new string[2] { "O", "A" };
 
             Document doc = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, listCommentParamsDTO.DocumentId);
@@ -594,7 +592,7 @@ namespace Selnomex.Tara.BusinessServices
         public string GetWordMLOutputForDownload(LoginContext loginContext, ListCommentParamsDTO listCommentParamsDTO)
         {
             listCommentParamsDTO.IncludeSubjectDto = true;
-            // CRISIS-138 : Add support for accepted comment.
+            // Add support for accepted comment.
             listCommentParamsDTO.Status = new string[2] { "O", "A" };
 
             Document doc = _bsMgr.ReviewManager.GetDocument((RdbTransaction)null, listCommentParamsDTO.DocumentId);

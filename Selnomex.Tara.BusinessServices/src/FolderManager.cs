@@ -50,7 +50,7 @@ namespace Selnomex.Tara.BusinessServices {
 				Folder f = GetFolder(trans, folderId);				
 				result.Add(f);				
 				folderId = f.FolderId;
-				if (folderId == -1) {
+				if (folderId == Folders.NO_FOLDER) {
 					break;
 				}
 			}

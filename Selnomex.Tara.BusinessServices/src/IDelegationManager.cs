@@ -5,7 +5,7 @@ using Selnomex.Tara.BSInterface.DTOs;
 namespace Selnomex.Tara.BusinessServices
 {
     /// <summary>
-    /// Interface to adding/removing delegates (CR161b, 179)
+    /// Interface to adding/removing delegates
     /// </summary>
     public interface IDelegationManager : IBusinessManager
     {

@@ -263,9 +263,7 @@ namespace Selnomex.Tara.BusinessServices
             var isIndependentReview = review.Independent;
             var hasSubteams = isParticipant && !string.IsNullOrWhiteSpace(participant.Subteams);
 
-            var restrictBySubteam = RestrictParticipantsBySubteam(isParticipant, isOwner, isAuthor, isIndependentReview, hasSubteams);
-
-            return restrictBySubteam;
+            return RestrictParticipantsBySubteam(isParticipant, isOwner, isAuthor, isIndependentReview, hasSubteams);
         }
 
         public static bool RestrictParticipantsBySubteam(bool isParticipant, bool isOwner, bool isAuthor, bool isIndependentReview, bool hasSubteams)

@@ -225,7 +225,7 @@ namespace Selnomex.Tara.BusinessServices
                      emailType == "ReviewAutoDeleteReminder" )
             {
                 //If recycle bin enabled then move to recycle bin
-                int days = _bsMgr.ConfigManager.GetConfiguration(trans, null, Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, 1, "RecyclePurgeDays").IntParam1;
+                int days = _bsMgr.ConfigManager.GetConfiguration(trans, null, Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "RecyclePurgeDays").IntParam1;
                 if(days!=0)
                 {
                     qe.StringParam4 = "moved to the recycle bin";
@@ -237,7 +237,7 @@ namespace Selnomex.Tara.BusinessServices
             }
             else if (emailType == "ReviewAutoComplete")
             {
-                ConfigDTO configDTOAutoCompleteDays = _bsMgr.ConfigManager.GetConfiguration(trans, null, Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, 1, "AutoCompleteDays");
+                ConfigDTO configDTOAutoCompleteDays = _bsMgr.ConfigManager.GetConfiguration(trans, null, Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "AutoCompleteDays");
                 int days = configDTOAutoCompleteDays != null ? configDTOAutoCompleteDays.IntParam1 : -1;
                 qe.IntParam2 = days;
             }

@@ -1257,7 +1257,7 @@ namespace Selnomex.Tara.BusinessServices
 
 		private void AutoCompleteReview()
 		{
-			ConfigDTO autoCompleteDays =  _bsMgr.ConfigManager.GetConfiguration(null,null,ObjectType.WORKGROUP, 1,
+			ConfigDTO autoCompleteDays =  _bsMgr.ConfigManager.GetConfiguration(null,null,ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID,
 					"AutoCompleteDays");
 			// When the setting is absent or -1, auto-complete is turned off.
 			int autoCompleteDay = (autoCompleteDays != null) ? autoCompleteDays.IntParam1 : -1;
@@ -1388,7 +1388,7 @@ namespace Selnomex.Tara.BusinessServices
 			{
 				log.Info("AutoDeleteReview::Start");
 				ConfigDTO autoDeleteDaysConfig = _bsMgr.ConfigManager.GetConfiguration(null, null
-					, ObjectType.WORKGROUP, 1, "AutoDeleteDays");
+					, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "AutoDeleteDays");
 
 				int autoDeleteDays = (autoDeleteDaysConfig == null) ? -1 : autoDeleteDaysConfig.IntParam1;
 				if (autoDeleteDays == -1)
@@ -1532,7 +1532,7 @@ namespace Selnomex.Tara.BusinessServices
 		{
 			ConfigDTO autoDeleteReminderDaysConfig = _bsMgr.ConfigManager.
 			    GetConfiguration(null, null,
-			        ObjectType.WORKGROUP, 1, "AutoDeleteReminder");
+			        ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "AutoDeleteReminder");
 
 			int autoDeleteReminderDays = (autoDeleteReminderDaysConfig == null) 
 			    ? -1 : autoDeleteReminderDaysConfig.IntParam1;
@@ -1668,7 +1668,7 @@ namespace Selnomex.Tara.BusinessServices
 		{
 			var statement = new StringBuilder();
 
-			var configDTO = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, 1,
+			var configDTO = _bsMgr.ConfigManager.GetConfiguration(null, null, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID,
 				"QueuePurgeTime");
 			// Removes SendEmail entries whose due, start and end dates are all older than
 			// QueuePurgeTime days.

@@ -402,13 +402,13 @@ namespace Selnomex.Tara.BusinessServices
 
             IReviewFlow reviewFlow = _bsMgr.GetReviewFlow("Standard");
 
-            //[HTFE-1599 - prevent unauthorized users adding new (or updating) documents to reviews]
+            //prevent unauthorized users adding new (or updating) documents to reviews
             if (document.ReviewId != -1)//-1 means creating a new review in which case there is no review to check
             {
                 Review review = GetReview((RdbTransaction)null, document.ReviewId);
                 clonedReview = (review.SubReviewParentId != 0);
                 reviewFlow = _bsMgr.GetReviewFlow(review.ReviewFlow);
-                //[HTFE-2042] : documents can update titles with compare feature - need to allow this
+                //documents can update titles with compare feature - need to allow this
                 bool compareTitleUpdate = (dto.FileName == document.FileName && dto.Title == document.Title && dto.ExtSource == document.ExtSource && dto.ExtRef != document.ExtRef);
                 if (!compareTitleUpdate)
                 {
@@ -539,7 +539,7 @@ namespace Selnomex.Tara.BusinessServices
                         int previousDocSequence = documentInSeq.DocSequence;
                         documentInSeq.DocSequence = document.DocSequence;
                         document.DocSequence = previousDocSequence;
-                        //[HTFE-629] Changing Sequence of doc queued to be prepared causes document to be permanently queued for preparation.
+                        //Changing Sequence of doc queued to be prepared causes document to be permanently queued for preparation.
                         //Need to restore convertStatus that the dto may have provided - when moving docSequence - no changes should impact convert status.
                         document.ConvertStatus = dto.ConvertStatus;
                         documentInSeq.UpdateInDb(trans);

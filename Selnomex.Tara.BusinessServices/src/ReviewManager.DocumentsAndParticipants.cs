@@ -238,8 +238,7 @@ namespace Selnomex.Tara.BusinessServices
         public DocumentDTO[] ListDocuments(LoginContext loginContext, int workgroupId)
         {
             var documents = _businessObjectMgr.ListDocuments(null, workgroupId);
-            DocumentDTO[] docList = BusinessObjectManager.BusinessObjectsToDtos<DocumentDTO>(documents).ToArray();
-            return docList;
+            return BusinessObjectManager.BusinessObjectsToDtos<DocumentDTO>(documents).ToArray();
         }
 
         /// <summary>
@@ -252,8 +251,7 @@ namespace Selnomex.Tara.BusinessServices
         public DocumentDTO[] ListDocuments(LoginContext loginContext, int workgroupId, int folderId)
         {
             IList<Document> documents = _businessObjectMgr.ListDocuments(null, workgroupId, folderId);
-            DocumentDTO[] docList = BusinessObjectManager.BusinessObjectsToDtos<DocumentDTO>(documents).ToArray();
-            return docList;
+            return BusinessObjectManager.BusinessObjectsToDtos<DocumentDTO>(documents).ToArray();
         }
 
         public DocumentDTO[] ListModernPdfDocuments(LoginContext loginContext, int reviewId)
@@ -272,8 +270,7 @@ namespace Selnomex.Tara.BusinessServices
         public DocumentDTO[] ListRecycleBinDocuments(LoginContext loginContext, int workgroupId)
         {
             IList<Document> documents = _businessObjectMgr.ListRecycleBinDocuments(null, workgroupId);
-            DocumentDTO[] docList = BusinessObjectManager.BusinessObjectsToDtos<DocumentDTO>(documents).ToArray();
-            return docList;
+            return BusinessObjectManager.BusinessObjectsToDtos<DocumentDTO>(documents).ToArray();
         }
 
         /// <summary>
@@ -286,8 +283,7 @@ namespace Selnomex.Tara.BusinessServices
         public DocumentDTO[] ListRecycleBinDocuments(LoginContext loginContext, int workgroupId, int folderId)
         {
             IList<Document> documents = _businessObjectMgr.ListRecycleBinDocuments(null, workgroupId, folderId);
-            DocumentDTO[] docList = BusinessObjectManager.BusinessObjectsToDtos<DocumentDTO>(documents).ToArray();
-            return docList;
+            return BusinessObjectManager.BusinessObjectsToDtos<DocumentDTO>(documents).ToArray();
         }
 
         /// <summary>
@@ -427,10 +423,8 @@ namespace Selnomex.Tara.BusinessServices
         {
             var review = GetReview((RdbTransaction)null, reviewId);
             var currentparticipant = ParticipantMgr.GetParticipant(null, reviewId, subjectId);
-            var permittedUsers = ListPermissibleParticipants(currentparticipant, review, false)?.Select(p => p.SubjectId) ??
+            return ListPermissibleParticipants(currentparticipant, review, false)?.Select(p => p.SubjectId) ??
                                  ListAllParticipants(reviewId,false).Select(p => p.SubjectId);
-
-            return permittedUsers;
         }
 
         public virtual List<Participant> ListParticipants(Review review, Participant participant, bool includeSubjectDto)

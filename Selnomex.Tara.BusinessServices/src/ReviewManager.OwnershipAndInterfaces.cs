@@ -139,7 +139,7 @@ namespace Selnomex.Tara.BusinessServices
                         // (we are changing the orginal onwers password as we non-destructively
                         // create the new document but in this case we want to leave the document locked) 
                         // 
-                        // Do allow lock transfer if new and original do not share the same password (bug 42417)
+                        // Do allow lock transfer if new and original do not share the same password
                         try
                         {
                             // This looks up the current owner's subject, not the new owner's, so
@@ -157,7 +157,7 @@ namespace Selnomex.Tara.BusinessServices
                                 newLogincontext = this._bsMgr.TrustedLogin(document.ExtSource, currentOwnerExtSource.SubjectRef, null, null, null, null);
                             }
 
-                            // Only perform the cancel check out of the document if ChangeOwnerNoUnlock is not turned ON (bug 57903, 57834)
+                            // Only perform the cancel check out of the document if ChangeOwnerNoUnlock is not turned ON
                             if (!this._bsMgr.GetSystemConnectorDTO(document.ExtSource).ChangeOwnerNoUnlock)
                             {
                                 checkInRef = this._bsMgr.CheckinDocument(newLogincontext, 
@@ -305,7 +305,6 @@ namespace Selnomex.Tara.BusinessServices
                 ReviewDemoteAndPromoteOwner(loginContext, reviewId, newOwnerId, trans, currentOwner, ref newOwner);
 
                 bool capacityEnabled = _bsMgr.IsCapacityEnabled(loginContext, reviewId);
-				//DIOSP-11317
 				ListEditDTO editDto = new ListEditDTO() { ReviewId = reviewId };
 				// Edit zone roles are realigned: the new owner becomes Author in every edit, and
 				// the old owner's zone role follows the permission flags of their new review role.
@@ -353,7 +352,6 @@ namespace Selnomex.Tara.BusinessServices
 						}
 					}
 				}
-				//DIOSP-11317
                 int newParticipantId = SaveParticipant(trans, loginContext, newOwner, true);
 
                 // SaveParticipant returns the id, which is set on the DTO since a new participant
@@ -364,7 +362,6 @@ namespace Selnomex.Tara.BusinessServices
                 review.UpdateInDb(trans);
 
                 IReviewFlow reviewFlow = this._bsMgr.GetReviewFlow(review.ReviewFlow);
-                // DIOSP-22151
                 if (reviewFlow.IsMultiphase)
                 {
                     // For multiphase flows every child review gets the same owner change, so the
@@ -373,11 +370,10 @@ namespace Selnomex.Tara.BusinessServices
                     if (childReviews != null)
                     {
 
-                        // DIOSP-22166 (this should only happen once, so as to abort work to advance child review
+                        // (this should only happen once, so as to abort work to advance child review
                         // subjects does not need the same sort of 'first child review being advanced
                         // message' that is used for the child reviews
                         bool firstChildReviewBeingAdvanced = true;
-                        // END DIOSP-22166
                         foreach (Review childReview in childReviews)
                         {
                             // Only change the status of the owner in the child review but keep the rest
@@ -403,7 +399,6 @@ namespace Selnomex.Tara.BusinessServices
                                     var comments = this._bsMgr.CommentManager.ListComments(trans, listComment);
                                     var status = participant.Status;
 
-                                    // DIOSP-22166
                                     if (firstChildReviewBeingAdvanced)
                                     {
                                         // The first child review processed always moves the old
@@ -416,7 +411,7 @@ namespace Selnomex.Tara.BusinessServices
                                             status = "P";
                                         }
                                     }
-                                    else // END DIOSP-22166
+                                    else
                                     {
                                         if (((comments == null || comments.Count == 0) && childReview.Status == "N") && participant.Status != "P")
                                         {
@@ -487,10 +482,8 @@ namespace Selnomex.Tara.BusinessServices
 
                 Subject ownerSubject = this._bsMgr.UserManager.GetSubject(trans, newOwner.SubjectId, false);
 
-                // DIOSP-23728
                 Review ownerChangedReview = this._bsMgr.ReviewManager.GetReview(trans, reviewId);
                 reviewFlow.OnTransferOwnership(ownerChangedReview.Status, reviewId);
-                // END DIOSP-23728
 
                 log.Debug("Replicate review owner change in any external copies of the inbox, review: " + review.ObjectId);
                 this._bsMgr.NotifyExternalInboxUpdate(loginContext, trans, loginContext.SubjectExtSourceDTO.ExtSource, reviewId);
@@ -509,7 +502,6 @@ namespace Selnomex.Tara.BusinessServices
                 this._bsMgr.RdbManager.CloseTransaction(trans);
             }
         }
-        //DIOSP-20763
         public void ReviewDemoteAndPromoteOwner(LoginContext loginContext, int reviewId, int newOwnerId, RdbTransaction trans, Participant currentOwner, ref ParticipantDTO newOwner)
         {           
             // currentOwner can be null when the old owner has no participant row; only the new
@@ -748,7 +740,6 @@ namespace Selnomex.Tara.BusinessServices
 			{
 				case "RD":
                     reviewDocument.ReferenceOnly = false;
-					// DIOSP-8781
 					break;
 				// Only "RF" marks the document as reference-only in the review.
 				case "RF":
@@ -756,7 +747,6 @@ namespace Selnomex.Tara.BusinessServices
 					break;
 				case "FB":
 					reviewDocument.ReferenceOnly = false;
-					// DIOSP-8781
 					break;
 			}
 		}
@@ -765,13 +755,11 @@ namespace Selnomex.Tara.BusinessServices
         private bool ValidateAnyActivityByDocumentId(LoginContext loginContext, int reviewId, int documentId)
 		{
 			var reviewDto = GetReview(loginContext, reviewId);
-			// DIOSP-8830
 			if (reviewDto.Status == "T")
 			{
 				return false;
 			}
 
-			// DIOSP-4868
 			int[] commentIds = _bsMgr.ListCommentIds(loginContext, documentId, reviewId);
 			// Any comment, bookmark or edit on the document blocks the change, so existing markup
 			// is never reinterpreted under a new type.

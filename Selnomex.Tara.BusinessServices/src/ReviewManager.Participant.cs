@@ -20,13 +20,12 @@ namespace Selnomex.Tara.BusinessServices
             var doc = GetDocument(loginContext, documentId, reviewId);
             // Only MS Word based formats are checked; any other format reports no edit zones
             // without listing edits.
-            var hasEditZones = _bsMgr.FileFormatManager.IsMSWordBaseFileFormat(doc.FormatName)
+            return _bsMgr.FileFormatManager.IsMSWordBaseFileFormat(doc.FormatName)
                                && _bsMgr.ListEdits(loginContext, new ListEditDTO
                                {
                                    DocumentId = documentId,
                                    IsEditInWordEnabled = true
                                }).Any();
-            return hasEditZones;
         }
 
         public bool AllowPublishSubReview(LoginContext loginContext, int reviewId)
@@ -47,14 +46,12 @@ namespace Selnomex.Tara.BusinessServices
 
         public virtual System.IO.Stream GetDocumentMapFileStream(int documentId)
         {
-            var documentMap = _bsMgr.FileStore.GetFile(documentId, "map", "1", 0);
-            return documentMap;
+            return _bsMgr.FileStore.GetFile(documentId, "map", "1", 0);
         }
 
         public virtual System.IO.Stream GetPageTextJsonStream(int documentId, int pageNumber)
         {
-            var pageTextJson = _bsMgr.FileStore.GetFileAsync(documentId, GetPageTextJsonFileName(documentId, pageNumber));
-            return pageTextJson;
+            return _bsMgr.FileStore.GetFileAsync(documentId, GetPageTextJsonFileName(documentId, pageNumber));
         }
 
         public string GetPageTextJsonFileName(int documentId, int pageNumber)

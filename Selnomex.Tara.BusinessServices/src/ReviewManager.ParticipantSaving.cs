@@ -113,7 +113,7 @@ namespace Selnomex.Tara.BusinessServices
             CheckReviewNotComplete(review, BSResource.CannotDeleteDocumentAsReviewCompleted);
           }
 
-          purgeDays = _bsMgr.ConfigManager.GetConfiguration(null, loginContext, ObjectType.WORKGROUP, 1, "RecyclePurgeDays").IntParam1;
+          purgeDays = _bsMgr.ConfigManager.GetConfiguration(null, loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "RecyclePurgeDays").IntParam1;
 
           if (purgeDays != 0)
           {
@@ -296,8 +296,7 @@ namespace Selnomex.Tara.BusinessServices
         }
       }
 
-      SubteamDTO[] results = subteamDict.Values.OrderBy(s => s.SubteamName).ToArray();
-      return results;
+      return subteamDict.Values.OrderBy(s => s.SubteamName).ToArray();
     }
 
     public virtual int SaveParticipant(Rdb.RdbTransaction trans, LoginContext loginContext, ParticipantDTO dto,

@@ -208,9 +208,7 @@ namespace Selnomex.Tara.BusinessServices
                 effectiveSubjectId = loginContext.SubjectId;
             }
             IList<Review> reviews = _businessObjectMgr.BSManager.ReviewManager.ListReviews(trans, effectiveSubjectId, listReviewParams);
-            ReviewDTO[] dtos = BusinessObjectManager.BusinessObjectsToDtos<ReviewDTO>(reviews).ToArray();
-
-            return dtos;
+            return BusinessObjectManager.BusinessObjectsToDtos<ReviewDTO>(reviews).ToArray();
         }
 
         /// <summary>
@@ -242,7 +240,7 @@ namespace Selnomex.Tara.BusinessServices
             listParticipantParams.IncludeOwnerDto = true;
             listParticipantParams.IncludeDocumentFormatName = true;
             listParticipantParams.ReviewType = ReviewType.REVIEW;
-            listParticipantParams.SortBy = 3;
+            listParticipantParams.SortBy = Participants.SORT_BY_END_DATE;
             int effectiveSubjectId;
             if (_businessObjectMgr.BSManager.IsSysAdmin(loginContext) || _businessObjectMgr.BSManager.IsWorkgroupMonitor(loginContext))
             {
@@ -426,7 +424,7 @@ namespace Selnomex.Tara.BusinessServices
             }
 
             // get automatic purge SO days
-            int days = _bsMgr.ConfigManager.GetConfiguration(null, loginContext, Configs.ObjectType.WORKGROUP, 1, Configs.CONFIG_RECYCLE_PURGE_DAYS).IntParam1;
+            int days = _bsMgr.ConfigManager.GetConfiguration(null, loginContext, Configs.ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, Configs.CONFIG_RECYCLE_PURGE_DAYS).IntParam1;
 
             // no need to delete subreviews, only completed reviews can have subreviews
             if (days != 0 && review.ParentReviewId == Review.NO_PARENT && review.Deleted == 0)

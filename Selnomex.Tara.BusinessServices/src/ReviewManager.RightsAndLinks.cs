@@ -45,7 +45,7 @@ namespace Selnomex.Tara.BusinessServices
                 review.Deleted = 0;
                 review.ReviewType = string.IsNullOrEmpty(dto.ReviewType) ? Reviews.REVIEWTYPE_REVIEW : dto.ReviewType;
 
-                review.FolderId = (dto.FolderId != 0) ? dto.FolderId : -1;
+                review.FolderId = (dto.FolderId != 0) ? dto.FolderId : Folders.NO_FOLDER;
                 review.ParentReviewId = (dto.ParentReviewId == 0) ? -1 : dto.ParentReviewId;
                 review.CreateDate = DateTime.Now;
 
@@ -227,7 +227,7 @@ namespace Selnomex.Tara.BusinessServices
 
             Document diffDoc = (Document)_businessObjectMgr.CreateBusinessObject(typeof(Document));
             diffDoc.ReviewId = -1;
-            diffDoc.FolderId = -1;
+            diffDoc.FolderId = Folders.NO_FOLDER;
             diffDoc.WorkgroupId = workgroupId;
             diffDoc.FormatName = newDoc.FormatName;
             diffDoc.ContentType = newDoc.ContentType;
@@ -606,12 +606,10 @@ namespace Selnomex.Tara.BusinessServices
             var isSystemCaller = ((LoginContextImpl)loginContext).IsSystemCaller;
             var isSysAdmin = _bsMgr.AuthorizationManager.IsSysAdmin(subject);
             var isWgMonitor = _bsMgr.AuthorizationManager.IsWorkgroupMonitor(loginContext, review.WorkgroupId);
-            var enterAnyReview = _bsMgr.ConfigManager.IsPermittedByConfiguration(null,loginContext,ObjectType.WORKGROUP,1, CONFIG_ENTER_ANY_REVIEW);
+            var enterAnyReview = _bsMgr.ConfigManager.IsPermittedByConfiguration(null,loginContext,ObjectType.WORKGROUP,Workgroups.ROOT_WORKGROUP_ID, CONFIG_ENTER_ANY_REVIEW);
             var hasPermissionToLinkedReview = HasPermissionToLinkedReview(trans, loginContext, review.ObjectId);
 
-            bool hasExecutiveParticipantRight = HasExecutiveParticipantRight(isSystemCaller, isSysAdmin, isWgMonitor, enterAnyReview, hasPermissionToLinkedReview, requiredRight);
-
-            return hasExecutiveParticipantRight;
+            return HasExecutiveParticipantRight(isSystemCaller, isSysAdmin, isWgMonitor, enterAnyReview, hasPermissionToLinkedReview, requiredRight);
         }
 
         internal bool HasExecutiveParticipantRight(bool isSystemCaller, bool isSysAdmin, bool isWgMonitor, bool EnterAnyReview, bool hasPermissionToLinkedReview, string requiredRight)
@@ -650,7 +648,7 @@ namespace Selnomex.Tara.BusinessServices
             bool wgAdminHaveRight = _bsMgr.AuthorizationManager.IsWorkgroupAdmin(loginContext, review.WorkgroupId, null);
             bool wgAdminCanTakeControl = _bsMgr.ConfigManager.IsPermittedByConfiguration(null, loginContext, ObjectType.WORKGROUP, review.WorkgroupId, CONFIG_TAKE_CONTROL_OF_REVIEW);
             bool sysAdminHaveRight = _bsMgr.AuthorizationManager.IsSysAdmin(loginContext);
-            bool sysAdminCanTakeControl = _bsMgr.ConfigManager.IsPermittedByConfiguration(null, loginContext, ObjectType.WORKGROUP, 1, CONFIG_TAKE_CONTROL_OF_REVIEW);
+            bool sysAdminCanTakeControl = _bsMgr.ConfigManager.IsPermittedByConfiguration(null, loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, CONFIG_TAKE_CONTROL_OF_REVIEW);
             bool isOwner = (review.OwnerId == loginContext.SubjectId);
 
             if ((isOwner && wgAdminCanTakeControl ||

@@ -176,8 +176,7 @@ namespace Selnomex.Tara.BusinessServices
                 }
             }
 
-            var arr = reviewDtos.ToArray();
-            return arr;
+            return reviewDtos.ToArray();
         }
 
 

@@ -461,8 +461,7 @@ namespace Selnomex.Tara.BusinessServices
 
             // SingleOrDefault throws if more than one setting comes back. It returns null when
             // none exists.
-            var setting = _bsMgr.ListSettings(loginContext, settingsDto, 0, 1).SingleOrDefault();
-            return setting;
+            return _bsMgr.ListSettings(loginContext, settingsDto, 0, 1).SingleOrDefault();
         }
 
         /// <summary>

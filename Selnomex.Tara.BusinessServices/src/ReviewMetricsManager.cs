@@ -67,8 +67,7 @@ namespace Selnomex.Tara.BusinessServices
         public IList<ReviewMetrics> ListReviewMetrics(RdbTransaction trans, int workgroupId)
         {
             string where = string.Format(" {0} = {1} ", "WorkgroupId", workgroupId);
-            var list = _businessObjectManager.GetObjectList<ReviewMetrics>(trans, "ReviewMetrics", null, null, where, null);
-            return list;
+            return _businessObjectManager.GetObjectList<ReviewMetrics>(trans, "ReviewMetrics", null, null, where, null);
         }
 
         public int SaveReviewMetrics(LoginContext loginContext, ReviewMetricsDTO reviewMetricsDto)
@@ -147,7 +146,7 @@ namespace Selnomex.Tara.BusinessServices
         /// </summary>
         public IEnumerable<ReviewMetricsDTO> FindRelevantReviewMetrics(LoginContext loginContext, int workgroupId)
         {
-            ConfigDTO config = _configManager.GetConfiguration(null, ObjectType.WORKGROUP, 1, "ReviewMetrics");
+            ConfigDTO config = _configManager.GetConfiguration(null, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "ReviewMetrics");
             // Group 1 is checked first so a refusal at that level ends the search before any
             // workgroup is visited.
             if (!config.IsIntParam1True && !config.AllowOverride)
@@ -273,8 +272,7 @@ namespace Selnomex.Tara.BusinessServices
         #region Review Metrics Value
         public virtual ReviewMetricsValue GetReviewMetricsValue(RdbTransaction trans, int objectId)
         {
-            var reviewMetricsValue = _businessObjectManager.GetBusinessObject<ReviewMetricsValue>(trans, objectId);
-            return reviewMetricsValue;
+            return _businessObjectManager.GetBusinessObject<ReviewMetricsValue>(trans, objectId);
         }
 
         public int SaveReviewMetricsValue(RdbTransaction trans, ReviewMetricsValueDTO dto)

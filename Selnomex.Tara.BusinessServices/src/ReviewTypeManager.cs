@@ -360,9 +360,7 @@ namespace Selnomex.Tara.BusinessServices
         public ReviewTypeDTO[] ListAllReviewTypes( Selnomex.Tara.BSInterface.LoginContext loginContext, int workgroupId, bool isEnabledOnly = false )
         {    
             IList<ReviewType> reviewTypeList = GetAllListOfReviewType( null, workgroupId, isEnabledOnly);
-            ReviewTypeDTO[] reviewTypeDTOArray = BusinessObjectManager.BusinessObjectsToDtos<ReviewTypeDTO>(reviewTypeList).ToArray();
-
-            return reviewTypeDTOArray;
+            return BusinessObjectManager.BusinessObjectsToDtos<ReviewTypeDTO>(reviewTypeList).ToArray();
         }
         #endregion
 

@@ -311,8 +311,8 @@ namespace Selnomex.Tara.BusinessServices
 	    public WorkgroupDTO[] SearchWorkgroupsForLicense(LoginContext loginContext, string searchString)
 		{
 			var groups = this._bsMgr.DataStore.GetRecordList((RdbTransaction)null, "Workgroup", " LicenseId=" + loginContext.WorkgroupDTO.LicenseId + " AND WorkgroupName like " + this.AddLikeOperators(searchString) + " order by WorkgroupName");
-			var wurkgroups = this._bsMgr.BusinessObjectManager.RecordListToObjectList<Workgroup>(groups);
-			return BusinessObjectManager.BusinessObjectsToDtos<WorkgroupDTO>(wurkgroups).ToArray();
+			var workgroups = this._bsMgr.BusinessObjectManager.RecordListToObjectList<Workgroup>(groups);
+			return BusinessObjectManager.BusinessObjectsToDtos<WorkgroupDTO>(workgroups).ToArray();
 		} // SearchWorkgroupsForLicense
 
         public WorkgroupDTO[] SearchAllTaskgroups(LoginContext loginContext, string searchString)
@@ -320,8 +320,8 @@ namespace Selnomex.Tara.BusinessServices
             string sqlWhere = " IsTaskgroup = 1 ";
             sqlWhere += " AND WorkgroupName LIKE " + this.AddLikeOperators(searchString) + " ORDER BY WorkgroupName ";
             var groups = this._bsMgr.DataStore.GetRecordList((RdbTransaction)null, "Workgroup", sqlWhere);
-            var wurkgroups = this._bsMgr.BusinessObjectManager.RecordListToObjectList<Workgroup>(groups);
-            return BusinessObjectManager.BusinessObjectsToDtos<WorkgroupDTO>(wurkgroups).ToArray();
+            var workgroups = this._bsMgr.BusinessObjectManager.RecordListToObjectList<Workgroup>(groups);
+            return BusinessObjectManager.BusinessObjectsToDtos<WorkgroupDTO>(workgroups).ToArray();
         } // SearchAllTaskgroups
 
 
@@ -557,8 +557,7 @@ namespace Selnomex.Tara.BusinessServices
                 }
             }
 
-            IList arrayList = workgroupMemberMap.Values.ToArray();
-            return arrayList;
+            return workgroupMemberMap.Values.ToArray();
 
 		}
 
@@ -641,8 +640,7 @@ namespace Selnomex.Tara.BusinessServices
                     workgroupMemberList.Add(readWorkgroupMember);
                 }
             }
-            IList<WorkgroupMember> workgroupMembers = workgroupMemberList;
-            return workgroupMembers;
+            return workgroupMemberList;
 		}
 
         public IList<WorkgroupMember> ListWorkgroupMembersWithExtSource(
@@ -708,8 +706,7 @@ namespace Selnomex.Tara.BusinessServices
                     workgroupMemberList.Add(readWorkgroupMember);
                 }
             }
-            IList<WorkgroupMember> workgroupMembers = workgroupMemberList;
-            return workgroupMembers;
+            return workgroupMemberList;
         }
 
         #region SaveWorkgroupMember
@@ -720,7 +717,7 @@ namespace Selnomex.Tara.BusinessServices
         {
             WorkgroupMember member = GetWorkgroupMember((RdbTransaction)null, workgroupMemberId);
             bool isAuthoringPermittedByConfiguration = this._bsMgr.ConfigManager.IsPermittedByConfiguration((RdbTransaction)null, loginContext, 
-                ObjectType.WORKGROUP, 1, CONFIG_TASKGROUPS_FOR_REVIEW);
+                ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, CONFIG_TASKGROUPS_FOR_REVIEW);
 
             if (!this._bsMgr.AuthorizationManager.IsSysAdmin(loginContext) 
                 && !this._bsMgr.IsWorkgroupAdmin(loginContext, member.WorkgroupId) 
@@ -762,7 +759,7 @@ namespace Selnomex.Tara.BusinessServices
         {
             WorkgroupMember member = GetWorkgroupMember(trans, workgroupMemberId);
             bool isAuthoringPermittedByConfiguration = this._bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext,
-                ObjectType.WORKGROUP, 1, CONFIG_TASKGROUPS_FOR_REVIEW);
+                ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, CONFIG_TASKGROUPS_FOR_REVIEW);
 
             if (!this._bsMgr.AuthorizationManager.IsSysAdmin(loginContext)
                 && !this._bsMgr.IsWorkgroupAdmin(loginContext, member.WorkgroupId)
@@ -953,7 +950,7 @@ namespace Selnomex.Tara.BusinessServices
                     return false;
                 if (parentWorkgroupId == parentCheck.ParentWorkgroupId)
                     return true;
-                if (parentCheck.ParentWorkgroupId == 1 || parentCheck.ParentWorkgroupId == 0)  // Not the parent and has reached the top and not found
+                if (parentCheck.ParentWorkgroupId == Workgroups.ROOT_WORKGROUP_ID || parentCheck.ParentWorkgroupId == Workgroups.WORKGROUP_ID_NONE)  // Not the parent and has reached the top and not found
                     return false;
                 currentParentIdToCheck = parentCheck.ParentWorkgroupId;
             } 
@@ -1058,7 +1055,7 @@ namespace Selnomex.Tara.BusinessServices
 
 			while (current.ParentWorkgroupId > 0)
 			{
-				if (!includeRoot && current.ParentWorkgroupId == 1)
+				if (!includeRoot && current.ParentWorkgroupId == Workgroups.ROOT_WORKGROUP_ID)
 				{
 					break;
 				}
@@ -1104,9 +1101,7 @@ namespace Selnomex.Tara.BusinessServices
         /// <returns></returns>
         public bool CheckIfWorkgroupCanBeDeleted(LoginContext loginContext, int workgroupId)
         {
-            bool goAhead;
-            goAhead = workgroupId != 1;
-            return goAhead;
+            return workgroupId != Workgroups.ROOT_WORKGROUP_ID;
         }
 
         /// <summary>
@@ -1248,7 +1243,7 @@ namespace Selnomex.Tara.BusinessServices
                     && !this._bsMgr.IsWorkgroupAdmin(loginContext, workgroupId)
                     && !loginContext.PermissionFlags.Contains("WORKGROUPADMIN")
                            && !loginContext.PermissionFlags.Contains("AUTHOR")
-                           && aWorkgroup.IsTaskgroup) // DISC-3173: If author in this workgroup then they should be able to see the taskgroup tree.
+                           && aWorkgroup.IsTaskgroup) // If author in this workgroup then they should be able to see the taskgroup tree.
                 {
                     throw new TaraUserException(TaraUserExceptionCode.NoAppropriatePermissionOnTaskgroup,
                         BSResource.BSResource298, BSResource.BSResource52 + loginContext.SubjectId + BSResource.BSResource287 + workgroupId);
@@ -1288,7 +1283,7 @@ namespace Selnomex.Tara.BusinessServices
                 this._bsMgr.RdbManager.CloseTransaction(trans);
             }
 
-            // DISC-1840. If I delete my workgroup membership then
+            // If I delete my workgroup membership then
             // Remove the current workgroup from the logincontext.
             if (loginContext.WorkgroupId == aWorkgroup.ObjectId)
             {

@@ -515,7 +515,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 			StringBuilder whereClause = new StringBuilder();
 
 			// A ReviewId of -1 marks library documents that belong to no review.
-			whereClause.Append(PROP_REVIEW_ID).Append("=").Append(-1);
+			whereClause.Append(PROP_REVIEW_ID).Append("=").Append(Reviews.NO_REVIEW);
 			whereClause.Append(" AND ");
 			whereClause.Append(PROP_WORKGROUP_ID).Append("=").Append(workgroupId);
             // Deleted is tested as 0 or NULL so that rows where the flag was never set still count
@@ -534,7 +534,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 		{
 			StringBuilder whereClause = new StringBuilder();
 
-			whereClause.Append(PROP_REVIEW_ID).Append("=").Append(-1);
+			whereClause.Append(PROP_REVIEW_ID).Append("=").Append(Reviews.NO_REVIEW);
 			whereClause.Append(" AND ");
 			whereClause.Append(PROP_WORKGROUP_ID).Append("=").Append(workgroupId);
 			whereClause.Append(" AND ");
@@ -553,7 +553,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 		{
 			StringBuilder whereClause = new StringBuilder();
 
-			whereClause.Append(PROP_REVIEW_ID).Append("=").Append(-1);
+			whereClause.Append(PROP_REVIEW_ID).Append("=").Append(Reviews.NO_REVIEW);
 			whereClause.Append(" AND ");
 			whereClause.Append(PROP_WORKGROUP_ID).Append("=").Append(workgroupId);
 			whereClause.Append(" AND ");
@@ -574,7 +574,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 		{
 			StringBuilder whereClause = new StringBuilder();
 
-			whereClause.Append(PROP_REVIEW_ID).Append("=").Append(-1);
+			whereClause.Append(PROP_REVIEW_ID).Append("=").Append(Reviews.NO_REVIEW);
 			whereClause.Append(" AND ");
 			whereClause.Append(PROP_WORKGROUP_ID).Append("=").Append(workgroupId);
 			whereClause.Append(" AND ");
@@ -735,8 +735,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 		{
 			// Only '*' is turned into the SQL wildcard '%'. AddQuotes wraps the result as an SQL
 			// literal, so the value can't end the string early.
-			string tmp = _bsMgr.RdbManager.AddQuotes(emailAddress.Replace('*', '%'));
-			return tmp;
+			return _bsMgr.RdbManager.AddQuotes(emailAddress.Replace('*', '%'));
 		}
 
 		/// <summary>

@@ -33,8 +33,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
         /// </summary>
         public override object GetDto()
         {
-            CommentHistoryDTO dto = (CommentHistoryDTO) base.GetDto();
-            return dto;
+            return (CommentHistoryDTO) base.GetDto();
         }
 
         public int CommentId

@@ -27,8 +27,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 
         public override object GetDto()
         {
-            CommentLikeDTO dto = (CommentLikeDTO) base.GetDto();
-            return dto;
+            return (CommentLikeDTO) base.GetDto();
         }
 
 

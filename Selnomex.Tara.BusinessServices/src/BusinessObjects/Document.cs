@@ -376,7 +376,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
         /// </summary>
         public bool IsLinkedReviewDocument
         {
-            get { return this.ReviewId == -1 && this.DocumentType == "RD"; }
+            get { return this.ReviewId == Reviews.NO_REVIEW && this.DocumentType == "RD"; }
         }
     }
 }

@@ -66,7 +66,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
         {
             get
             {
-				// Force all user names to lower case.  This fixes TRR #9571 where a user account
+				// Force all user names to lower case.  This fixes the case where a user account
 				// is case insensitive (user a sees a user entry that they don't have permission to add because 
 				// they have already added that account with a different case.
                 return getProperty("Username").ToLower(CultureInfo.InvariantCulture);

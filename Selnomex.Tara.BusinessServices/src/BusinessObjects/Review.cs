@@ -158,7 +158,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
                 foreach (Review sub in nestedReviews)
                 {
                     // Zero detaches the sub-review from this parent.
-                    sub.SubReviewParentId = 0;                    
+                    sub.SubReviewParentId = Reviews.NOT_SUB_REVIEW;                    
                     // Only reviews not already in "T" get a new CompleteDate, so an earlier
                     // completion time is kept.
                     if (sub.Status != "T")
@@ -188,7 +188,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
                 foreach (ReviewDocument reviewDocument in reviewDocuments)
                 {
                     // if review is Sub-Review or Document is cloned, hence, doesn't delete the document from Document Tabel
-                    if (ParentReviewId != -1 || reviewDocument.IsClone)
+                    if (ParentReviewId != NO_PARENT || reviewDocument.IsClone)
                     {
                         ListCommentParamsDTO listCommentParamsDTO = new ListCommentParamsDTO();
                         listCommentParamsDTO.ReviewId = ObjectId;
@@ -687,25 +687,25 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
             switch (this.Status)
             {
                 case "N":
-                    this.StatusSequence = 1;
+                    this.StatusSequence = StatusCodes.STATUS_SEQ_REVIEW_NOT_STARTED;
                     break;
                 case "H":
-                    this.StatusSequence = 2;
+                    this.StatusSequence = StatusCodes.STATUS_SEQ_REVIEW_ON_HOLD;
                     break;
                 case "S":
-                    this.StatusSequence = 3;
+                    this.StatusSequence = StatusCodes.STATUS_SEQ_REVIEW_STARTING;
                     break;
                 case "P":
-                    this.StatusSequence = 4;
+                    this.StatusSequence = StatusCodes.STATUS_SEQ_REVIEW_IN_PROGRESS;
                     break;
                 case "C":
-                    this.StatusSequence = 6;
+                    this.StatusSequence = StatusCodes.STATUS_SEQ_REVIEW_CLOSED;
                     break;
                 case "O":
-                    this.StatusSequence = 5;
+                    this.StatusSequence = StatusCodes.STATUS_SEQ_REVIEW_OVERDUE;
                     break;
                 case "T":
-                    this.StatusSequence = 7;
+                    this.StatusSequence = StatusCodes.STATUS_SEQ_REVIEW_COMPLETED;
                     break;
                 default:
                     break;

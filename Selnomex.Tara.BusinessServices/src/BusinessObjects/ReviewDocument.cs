@@ -187,7 +187,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 						{
 							// child.Review must be loaded on each listed link, or this line
 							// throws.
-							if (child.Review.SubReviewParentId == 0)
+							if (child.Review.SubReviewParentId == Reviews.NOT_SUB_REVIEW)
 							{
 								child.DeleteFromDb(trans, loginContext);
 							}

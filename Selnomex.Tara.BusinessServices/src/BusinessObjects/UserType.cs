@@ -61,9 +61,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
         /// </summary>
         public override object GetDto()
         {
-            UserTypeDTO dto = (UserTypeDTO)base.GetDto();
-
-            return dto;
+            return (UserTypeDTO)base.GetDto();
         }
 
     }

@@ -238,7 +238,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
             ListReviewDTO options = new ListReviewDTO();
             options.WorkgroupId = this.ObjectId;
             // Only root reviews are listed; child reviews are left to each review's own delete.
-            options.ParentReviewId = -1; // root reviews.
+            options.ParentReviewId = Review.NO_PARENT; // root reviews.
             options.IncludeDeletedReviews = true; // List ALL the reviews, whether flagged as deleted or not. We want to wipe them all out
 
             IList <Review> reviews = _businessObjectMgr.BSManager.ReviewManager.ListReviews(trans, 0, options);

@@ -167,7 +167,7 @@ namespace Selnomex.Tara.BusinessServices.CloneReview
         {
             // When "CreateReviewOnlyInTaskgroups" applies, the current workgroup must exist and be
             // a taskgroup, otherwise the clone is refused.
-            if (_configManager.IsPermittedByConfiguration(null, loginContext, ObjectType.WORKGROUP, 1, "CreateReviewOnlyInTaskgroups"))
+            if (_configManager.IsPermittedByConfiguration(null, loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "CreateReviewOnlyInTaskgroups"))
             {
                 WorkgroupDTO currentWorkgroup = _workgroupManager.GetWorkgroup(loginContext, loginContext.WorkgroupId);
                 if (currentWorkgroup == null || !currentWorkgroup.IsTaskgroup)

@@ -99,8 +99,8 @@ namespace Selnomex.Tara.BusinessServices.CloneReview
         /// </summary>
         private bool IsMainReview(ReviewDTO review)
         {
-            return review.ParentReviewId == -1 &&
-                   review.SubReviewParentId == 0;
+            return review.ParentReviewId == Review.NO_PARENT &&
+                   review.SubReviewParentId == Reviews.NOT_SUB_REVIEW;
         }
 
         private bool IsAuthorForWorkgroup(LoginContext loginContext, int workgroupId)

@@ -54,8 +54,7 @@ namespace Selnomex.Tara.BusinessServices.CommentCategory {
             }
 
             // The root node is a holder only; its children are the top-level categories.
-            var tree = result.CommentCategories.ToArray();
-            return tree;
+            return result.CommentCategories.ToArray();
         }
 
         /// <summary>

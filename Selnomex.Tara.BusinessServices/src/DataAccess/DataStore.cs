@@ -39,8 +39,7 @@ namespace Selnomex.Tara.BusinessServices.DataAccess {
 		/// </summary>
 		public DataRecord CreateRecord(string recordType) {
 			int objectId = NewObjectId(recordType);
-			var toReturn = new DataRecord(recordType, objectId);
-			return toReturn;
+			return new DataRecord(recordType, objectId);
 		}
 
 		public DataRecord MakeBlankRecord(string recordType, int objectId) {
@@ -253,8 +252,7 @@ namespace Selnomex.Tara.BusinessServices.DataAccess {
                 sql = "SELECT LastParagraphNumber FROM T_Document" + whereClause;
                 select = _rdbMgr.GetSelect(trans, sql);
                 select.Reader.Read();
-                var lastParagraphNumber = select.Reader.GetInt32(0);
-                return lastParagraphNumber;
+                return select.Reader.GetInt32(0);
             }
             finally
             {

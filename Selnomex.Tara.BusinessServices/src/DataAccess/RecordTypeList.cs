@@ -84,8 +84,7 @@ namespace Selnomex.Tara.BusinessServices.DataAccess {
 			switch (fieldInfo.FieldType) {
 				case FieldInfo.FieldTypes.STRING:
 				case FieldInfo.FieldTypes.TEXT: 
-					var value = rec.GetProperty(fieldInfo.FieldName);
-				    return value;
+					return rec.GetProperty(fieldInfo.FieldName);
 				case FieldInfo.FieldTypes.INT: return rec.GetIntProperty(fieldInfo.FieldName).ToString();
 				case FieldInfo.FieldTypes.BOOL: return rec.GetBoolProperty(fieldInfo.FieldName).ToString();
 				case FieldInfo.FieldTypes.DATE: 

@@ -54,7 +54,7 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
         private SyncJob CreateSyncJob(LoginContext loginContext, string extSource, IExternalGroupSync syscon, bool syncAllUsersFromExtSource)
         {
             // Checked against configuration object 1 rather than a particular workgroup.
-            var autoAccessible = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.WORKGROUP, 1, "HomeWorkgroupRoot");
+            var autoAccessible = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "HomeWorkgroupRoot");
 
             return new SyncJob(_bsMgr.UserManager, _bsMgr.WorkgroupManager, _bsMgr.RdbManager, _bsMgr.PermissionSets.ListNonMonitorWorkgroupRoles(loginContext).Select(p=>p.Title).ToList(), _roleMappingConfig, loginContext, syscon, extSource, GetDefaultUserType(loginContext), autoAccessible, syncAllUsersFromExtSource);
         }
@@ -86,8 +86,7 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
                 var syncJob = CreateSyncJob(loginContext, extSource, syscon, syncAllUsersFromExtSource);
                 syncJob.AddWorkgroups(workgroupsToSync);
 
-                var syncFailures = syncJob.SyncWorkgroups();
-                return syncFailures;
+                return syncJob.SyncWorkgroups();
             }
             finally
             {
@@ -103,8 +102,7 @@ namespace Selnomex.Tara.BusinessServices.ExternalSync
             // checked with the caller's context.
             Workgroup loadedWorkgroup = _bsMgr.WorkgroupManager.GetWorkgroup((RdbTransaction)null, workgroupId);
             bool NeverSendWelcomeEmail = _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.WORKGROUP, workgroupId, "NeverSendWelcomeEmailForSyscon");
-            var workGrouptoSync = new WorkgroupToSync(loadedWorkgroup.ExtRef, loadedWorkgroup.ObjectId, NeverSendWelcomeEmail);
-            return workGrouptoSync;
+            return new WorkgroupToSync(loadedWorkgroup.ExtRef, loadedWorkgroup.ObjectId, NeverSendWelcomeEmail);
         }
 
         private static readonly ExtSyncLog Log = ExtSyncLogMgr.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);

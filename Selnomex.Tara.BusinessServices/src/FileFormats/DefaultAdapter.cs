@@ -168,11 +168,11 @@ namespace Selnomex.Tara.BusinessServices.FileFormats
 
         public virtual string GetNavigateToCommentUrl(int reviewId, int documentId, string paragraphId, int commentId)
         {
-            Uri phinRoot = new Uri(GetRootUrl());
+            Uri rootUri = new Uri(GetRootUrl());
             // Relative to the root URL; without the trailing slash from GetRootUrl the last path
             // segment of the root would be replaced. The paragraph id goes into the query
             // unescaped.
-            Uri uri = new Uri(phinRoot,
+            Uri uri = new Uri(rootUri,
                 $"Main/Default.aspx?action=loaddocument&reviewid={reviewId}&documentid={documentId}&paragraphid={paragraphId}&commentid={commentId}");
 
             return uri.ToString();

@@ -337,8 +337,7 @@ namespace Selnomex.Tara.BusinessServices.FileStorage
         {
             // Opens the file that already exists and truncates it, so the new content replaces
             // the old content entirely.
-            Stream myFile = new FileStream(GetFilePath(documentId, fileType, fileId, modificationCount), FileMode.Truncate, FileAccess.Write);
-            return myFile;
+            return new FileStream(GetFilePath(documentId, fileType, fileId, modificationCount), FileMode.Truncate, FileAccess.Write);
         }
 
         /// <summary>

@@ -488,7 +488,7 @@ namespace Selnomex.Tara.BusinessServices.Find
             // equals SubjectId and SubReviewParentId is non-zero) or the caller is not the review
             // owner; the owner of a top-level review skips it and keeps an empty status.
             if (!isFoundParaStatus &&
-                (!(searchParams.ReviewDto.OwnerId != searchParams.LoginContext.SubjectId || searchParams.ReviewDto.SubReviewParentId == 0)
+                (!(searchParams.ReviewDto.OwnerId != searchParams.LoginContext.SubjectId || searchParams.ReviewDto.SubReviewParentId == Reviews.NOT_SUB_REVIEW)
                     || !(searchParams.ReviewDto.OwnerId == searchParams.LoginContext.SubjectId)))
             {
                 if (searchParams.CurrentParticipantDto?.ReviewZoneRole != null)

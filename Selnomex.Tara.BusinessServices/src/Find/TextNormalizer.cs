@@ -180,9 +180,7 @@ namespace Selnomex.Tara.BusinessServices.Find
                 regexOptions |= RegexOptions.IgnoreCase;
             }
 
-            var result = Regex.Replace(text, pattern, evaluator, regexOptions);
-
-            return result;
+            return Regex.Replace(text, pattern, evaluator, regexOptions);
         }
 
         private string HighlightMatchedKeyword(string keyword, bool addPadding = true)
@@ -376,9 +374,7 @@ namespace Selnomex.Tara.BusinessServices.Find
                 strippedContentBuilder.Append(c);
             }
             
-            var strippedContent = strippedContentBuilder.ToString();
-
-            return strippedContent;
+            return strippedContentBuilder.ToString();
         }
 
         private static string RemovePunctuation(string value)

@@ -21,15 +21,15 @@ namespace Selnomex.Tara.BusinessServices.GetDocumentChecker
             int documentId = Document.ObjectId;
             // Permission comes only from a Diff link setting for this document; without one,
             // nothing here is set.
-            Settings linkDocumentmanager = BSManager.SettingsManager.GetDocumentLinkSettings(null, documentId, "Diff");
-            if ( linkDocumentmanager != null)
+            Settings diffLinkSetting = BSManager.SettingsManager.GetDocumentLinkSettings(null, documentId, "Diff");
+            if ( diffLinkSetting != null)
             {
                 try
                 {
                     // Fetching both linked documents checks that the user can reach each; either
                     // failing denies access.
-                    DocumentDTO oldDoc = BSManager.ReviewManager.GetDocument(this.LoginContext, linkDocumentmanager.IntParam1);
-                    DocumentDTO newDoc = BSManager.ReviewManager.GetDocument(this.LoginContext, linkDocumentmanager.IntParam2);
+                    DocumentDTO oldDoc = BSManager.ReviewManager.GetDocument(this.LoginContext, diffLinkSetting.IntParam1);
+                    DocumentDTO newDoc = BSManager.ReviewManager.GetDocument(this.LoginContext, diffLinkSetting.IntParam2);
                     // The review of the second linked document becomes the new review.
                     NewReviewId = newDoc.ReviewId;
                     HasSpecialPermission = true;

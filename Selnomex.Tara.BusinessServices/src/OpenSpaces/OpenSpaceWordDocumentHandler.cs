@@ -175,8 +175,7 @@ namespace Selnomex.Tara.BusinessServices.OpenSpaces
 
             // Uses in-memory data when the service returns it, otherwise reads the named output
             // file; FileName must then be a readable path.
-            var outputFileBytes = outputFile.FileData ?? File.ReadAllBytes(outputFile.FileName);
-            return outputFileBytes;
+            return outputFile.FileData ?? File.ReadAllBytes(outputFile.FileName);
         }
 
         /// <summary>

@@ -215,8 +215,7 @@ namespace Selnomex.Tara.BusinessServices.OpenSpaces
         public string GetReviewFolderURL(int reviewId)
         {
             OpenSpaceLocationDTO location = GetOpenSpaceLocationFromReviewId(reviewId);
-            string url = _externalOpenSpacesHandler.GetReviewFolder(location, reviewId);
-            return url;
+            return _externalOpenSpacesHandler.GetReviewFolder(location, reviewId);
         }
  
         public void DeleteOpenSpace(string locationTag, int reviewId)

@@ -179,8 +179,7 @@ namespace Selnomex.Tara.BusinessServices.OpenSpaces
                 }
             }
 
-            var tuple = new Tuple<OpenSpacesManager.MappedUsers, List<string>>(usersFound, usersNotFound);
-            return tuple;
+            return new Tuple<OpenSpacesManager.MappedUsers, List<string>>(usersFound, usersNotFound);
         }
 
         public void AddDocument(OpenSpaceLocationDTO location, int reviewId, string fileName, byte[] fileData)

@@ -353,9 +353,7 @@ namespace OpenXmlPowerTools
             var row = sheetData.Elements<Row>().Select(r => r).Where(r => r.RowIndex == (uint)rowIndex).SelectMany(r => r.Elements<Cell>());
 
             // Get the first matching cell in the row
-            var cell = row.Where(c => c.CellReference == cellReference).FirstOrDefault();
-
-            return cell;
+            return row.Where(c => c.CellReference == cellReference).FirstOrDefault();
         }
 
         public static void AddValue(WorksheetPart worksheetPart, int rowIndex, int columnIndex, string value, uint? cellStyleIndex)
@@ -536,7 +534,7 @@ namespace OpenXmlPowerTools
                     new NonVisualPictureProperties(
                         new NonVisualDrawingProperties()
                         {
-                            Id = (uint)nonVisualDrawingPropertiesIdCount,
+                            Id = nonVisualDrawingPropertiesIdCount,
                             Name = "Picture " + nonVisualDrawingPropertiesIdCount,
                             Description = description ?? " "
                         },
@@ -739,9 +737,7 @@ namespace OpenXmlPowerTools
         static Italic ConvertItalic(DocumentFormat.OpenXml.Wordprocessing.Italic word)
         {
             // Italic is always emitted when present, whatever its value.
-            Italic italic = new Italic();
-
-            return italic;
+            return new Italic();
         }
 
         static Strike ConvertStrike(DocumentFormat.OpenXml.Wordprocessing.Strike word)

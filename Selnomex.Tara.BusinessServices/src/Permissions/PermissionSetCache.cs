@@ -156,7 +156,6 @@ namespace Selnomex.Tara.BusinessServices.Permissions
         /// The list excludes CONTRIBUTE or DEFINEEDITZONE roles. 
         /// Also it should not exclude MONITOR role for directors. 
         /// Hence this is a separate method from ListRolesForWorkgroup(). 
-        /// ASCLCM-6994
         /// </summary>
         /// <returns></returns>
         public IList<PermissionSet> ListRolesForReview()

@@ -881,10 +881,10 @@ namespace Selnomex.Tara.BusinessServices.Rdb
                 log.Debug("Checking change status");
                 // Merge keeps the Added row state, so dataSet1 still holds pending inserts.
                 dataSet1.Merge(dataSet);
-                bool huh = dataSet1.HasChanges();
-                log.Debug(huh);
-                huh = dataSet1.HasChanges();
-                log.Debug(huh);
+                bool hasChanges = dataSet1.HasChanges();
+                log.Debug(hasChanges);
+                hasChanges = dataSet1.HasChanges();
+                log.Debug(hasChanges);
                 int rows = accessAdapter.Update(dataSet1);
                 log.Debug("Copied " + rows + " rows for select " + select);
             }

@@ -80,8 +80,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
 
             // Example: underline, empty cursor and red give "
             // style='text-decoration:underline;cursor :pointer;color:red;'".
-            string style = " style='text-decoration:" + paragraphStyle.text_decoration + ";cursor :" + paragraphStyle.cursor + ";color:" + paragraphStyle.color + ";'";
-            return style;
+            return " style='text-decoration:" + paragraphStyle.text_decoration + ";cursor :" + paragraphStyle.cursor + ";color:" + paragraphStyle.color + ";'";
         }
 
         /// <summary>

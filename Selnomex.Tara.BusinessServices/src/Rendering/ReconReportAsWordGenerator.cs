@@ -763,9 +763,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             cParams.GroupByDocumentId = setParticipantParamEventArgs.GroupByDocumentId;
             cParams.ListCommentParamsDTO.DocumentId = setParticipantParamEventArgs.DocumentId;
 
-            var singleCParams = _bsMgr.GetCommentStats(loginContext, cParams);
-
-            return singleCParams;
+            return _bsMgr.GetCommentStats(loginContext, cParams);
         }
 
         /// <summary>

@@ -304,7 +304,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             Document document = _bsMgr.ReviewManager.GetDocument ((RdbTransaction) null, docMarkUpParamsDto.DocumentId);
             // A ReviewId of -1 means the document is viewed outside a review. In that case review
             // is null and no subject filter is applied.
-            Review review = docMarkUpParamsDto.ReviewId == -1 ? null :
+            Review review = docMarkUpParamsDto.ReviewId == Reviews.NO_REVIEW ? null :
                 _bsMgr.ReviewManager.GetReview ((RdbTransaction) null, docMarkUpParamsDto.ReviewId);
 
             int[] subjectIds = GetCallerSubjectIds (loginContext, docMarkUpParamsDto, review);
@@ -962,7 +962,7 @@ namespace Selnomex.Tara.BusinessServices.Rendering
             var xr = XmlReader.Create (xnr, xrs);
 
             StringWriter sw = new StringWriter ();
-            XmlTextWriter monitor = new XmlTextWriter (sw);
+            XmlTextWriter writer = new XmlTextWriter (sw);
             XsltArgumentList arguments = new XsltArgumentList ();
             if (colorMap != null)
             {
@@ -988,10 +988,10 @@ namespace Selnomex.Tara.BusinessServices.Rendering
                 arguments.AddParam ("isTrackChange", "", isTrackChange.Value.ToString ().ToLower (CultureInfo.InvariantCulture));
             }
 
-            _diff2XhtmlTransformer.Value.Transform (xr, arguments, monitor);
+            _diff2XhtmlTransformer.Value.Transform (xr, arguments, writer);
             // The writer must be closed before the text is read, so that all buffered output
             // reaches the StringWriter.
-            monitor.Close ();
+            writer.Close ();
             xr.Close ();
 
             string markUp = sw.ToString ();

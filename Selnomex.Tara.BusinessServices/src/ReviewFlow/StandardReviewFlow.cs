@@ -69,7 +69,7 @@ namespace Selnomex.Tara.BusinessServices.ReviewFlow
         public virtual string GetDocumentPreparationInitialQueueStatus(LoginContext loginContext, int reviewId, string documentFormatName, bool hasFileContents)
         {
             // The format lookup runs last, so it is skipped when either earlier check fails.
-            if (hasFileContents && reviewId != -1 && FileFormatManager.GetFormat(documentFormatName).RequiresPreparation)
+            if (hasFileContents && reviewId != Reviews.NO_REVIEW && FileFormatManager.GetFormat(documentFormatName).RequiresPreparation)
             {
                 return "Q";
             }

@@ -55,7 +55,7 @@ namespace Selnomex.Tara.BusinessServices.Template
 
             if (CanAccessTemplateAsSysadmin(loginContext, review))
             {
-                return _configManager.IsPermittedByConfiguration(null, loginContext, ObjectType.WORKGROUP, 1, "EnterAnyReview");
+                return _configManager.IsPermittedByConfiguration(null, loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EnterAnyReview");
             }
 
             return CanAccessTemplateAsAuthor(loginContext, review);

@@ -147,8 +147,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
          */
         public virtual SubjectExtSource GetSubjectExtSource(RdbTransaction trans, int subjectExtSourceId)
         {
-            SubjectExtSource subExtSource = (SubjectExtSource)_bsMgr.BusinessObjectManager.GetBusinessObject(trans, typeof(SubjectExtSource), subjectExtSourceId);
-            return subExtSource;
+            return (SubjectExtSource)_bsMgr.BusinessObjectManager.GetBusinessObject(trans, typeof(SubjectExtSource), subjectExtSourceId);
         }
 
         /*
@@ -432,7 +431,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
             Subject s = GetSubject((RdbTransaction) null, subjectId, false);
 
             bool editAllUsersConfigOn = _bsMgr.ConfigManager.IsPermittedByConfiguration(
-                    null, loginContext, ObjectType.WORKGROUP, 1, "EditAllUsers");
+                    null, loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EditAllUsers");
 
             WorkgroupDTO[] wgs = _bsMgr.WorkgroupManager.ListWorkgroupsForSubject(null, loginContext, loginContext.SubjectId,
                     "WORKGROUPADMIN", false, true, true, null);
@@ -511,7 +510,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
             bool isSysAdmin                  = _bsMgr.AuthorizationManager.IsSysAdmin(loginContext);
             bool isUpdatingOwnUser           = loginContext.SubjectId == dto.ObjectId;
             bool editAllUsersConfigOn        = _bsMgr.ConfigManager.IsPermittedByConfiguration(
-                null, loginContext, ObjectType.WORKGROUP, 1, "EditAllUsers");
+                null, loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EditAllUsers");
 
             bool isSubscriptionMode = _bsMgr.IsSubscriptionMode();
             // New subjects need only some workgroup admin role. Existing ones need sysadmin rights
@@ -555,7 +554,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
                 existingSub = GetSubject(trans, dto.ObjectId, true);
             }
             bool emailOnlyMode = _bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext,
-                ObjectType.WORKGROUP, 1, "UseEmailAsUserName");
+                ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "UseEmailAsUserName");
             if (emailOnlyMode)
             {
                 // need to ensure that the content of the usr ext sources are applied
@@ -719,9 +718,9 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
             bool isAWorkgroupAdmin    = wgs.Any();
             bool isSysAdmin           = _bsMgr.AuthorizationManager.IsSysAdmin(loginContext);
             bool editAllUsersConfigOn = _bsMgr.ConfigManager.IsPermittedByConfiguration(
-                    null, loginContext, ObjectType.WORKGROUP, 1, "EditAllUsers");
+                    null, loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EditAllUsers");
             bool emailOnlyMode        = _bsMgr.ConfigManager.IsPermittedByConfiguration(
-                    trans, loginContext, ObjectType.WORKGROUP, 1, "UseEmailAsUserName");
+                    trans, loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "UseEmailAsUserName");
             SystemConnectorDTO extSrcCfg = _bsMgr.GetSystemConnectorDTO(dto.ExtSource);
             if(extSrcCfg == null)
             {
@@ -1244,10 +1243,10 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
         public virtual bool IsAccountLockoutEnabled(RdbTransaction transaction)
         {
             ConfigDTO thresholdConfig = _bsMgr.ConfigManager.GetConfiguration(transaction, ObjectType.WORKGROUP,
-                1, "PasswordAttemptsBeforeLockout");
+                Workgroups.ROOT_WORKGROUP_ID, "PasswordAttemptsBeforeLockout");
             var attempts  = thresholdConfig.IntParam1;
             ConfigDTO durationConfig = _bsMgr.ConfigManager.GetConfiguration(transaction, ObjectType.WORKGROUP,
-                 1, "PasswordLockoutDuration");
+                 Workgroups.ROOT_WORKGROUP_ID, "PasswordLockoutDuration");
             var timePeriod = durationConfig.IntParam1;
  
             // Lockout counts as enabled only when both the attempt threshold and the duration are
@@ -1288,12 +1287,12 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
             // not expired, and a DateTime.MinValue deadline.
             if (subjectId > 0)
             {
-                ConfigDTO thresholdConfig = _bsMgr.ConfigManager.GetConfiguration(transaction, ObjectType.WORKGROUP, 1, "PasswordAttemptsBeforeLockout");
+                ConfigDTO thresholdConfig = _bsMgr.ConfigManager.GetConfiguration(transaction, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "PasswordAttemptsBeforeLockout");
                 var attempts = thresholdConfig.IntParam1;
                 IList<Settings> list = _bsMgr.SettingsManager.ListPasswordLockoutEntry(transaction, null, subjectId);
                 var numberOfAttempts = list.Count;
                 ConfigDTO durationConfig = _bsMgr.ConfigManager.GetConfiguration(transaction, ObjectType.WORKGROUP,
-                   1, "PasswordLockoutDuration");
+                   Workgroups.ROOT_WORKGROUP_ID, "PasswordLockoutDuration");
                 var timePeriod = durationConfig.IntParam1;
                 double lockoutDuration = GetLockoutDuration(timePeriod, numberOfAttempts, attempts);
                 isLockedOutThresholdExceeded = IsLockedOutAttemptThresholdExceeded(numberOfAttempts, attempts);
@@ -1455,8 +1454,7 @@ namespace Selnomex.Tara.BusinessServices.UserManagement
             // An asterisk in user input becomes the SQL LIKE wildcard, so "ann*" matches "anna".
             // No wildcard is added otherwise, so text without an asterisk matches only the whole
             // value.
-            string txt = _bsMgr.RdbManager.AddQuotes(emailAddress.Replace('*', '%'));
-            return txt;
+            return _bsMgr.RdbManager.AddQuotes(emailAddress.Replace('*', '%'));
         }
 
         internal static int AsInt(IReadOnlyList<object> row, int index)

@@ -53,8 +53,7 @@ namespace Selnomex.Tara.BusinessServices.Zones
         {
             try
             {
-                var filename = _fileStore.GetRootDir(documentId) + "/" + documentId + ".edit_" + editId + "." + version + fileExtension;
-                return filename;
+                return _fileStore.GetRootDir(documentId) + "/" + documentId + ".edit_" + editId + "." + version + fileExtension;
             }
             catch (TaraException)
             {
@@ -80,8 +79,7 @@ namespace Selnomex.Tara.BusinessServices.Zones
         /// </summary>
         public Stream GetWordMlFile(int documentId, int version, int editId)
         {
-            var stream = new FileStream(GetWordMlFileName(documentId, version, editId, ".xml"), FileMode.Open, FileAccess.Read);
-            return stream;
+            return new FileStream(GetWordMlFileName(documentId, version, editId, ".xml"), FileMode.Open, FileAccess.Read);
         }
 
         public virtual void DeleteSavedEditZoneFile(int documentId, int version, int editId, string fileExtension)

@@ -305,8 +305,8 @@ namespace Selnomex.Tara.BusinessServices.Zones
                 bool isAdmin = AuthorizationManager.IsSysAdmin(subject);
                 // A system admin who is not a participant sees zones only while the EnterAnyReview
                 // configuration flag is on.
-                bool enableAdminPartPartInner = ConfigManager.GetConfiguration(transaction, ObjectType.WORKGROUP, 1, "EnterAnyReview").IsIntParam1True;
-                if (isAdmin && enableAdminPartPartInner)
+                bool canEnterAnyReview = ConfigManager.GetConfiguration(transaction, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EnterAnyReview").IsIntParam1True;
+                if (isAdmin && canEnterAnyReview)
                 {
                     return true;
                 }
@@ -370,7 +370,7 @@ namespace Selnomex.Tara.BusinessServices.Zones
 
                 // Zone actions are blocked on sub-reviews, meaning any review with a parent, and
                 // on reviews in status "T".
-                if (review.SubReviewParentId != 0)
+                if (review.SubReviewParentId != Reviews.NOT_SUB_REVIEW)
                 {
                     return false;
                 }
@@ -633,9 +633,7 @@ namespace Selnomex.Tara.BusinessServices.Zones
         {
             var editVersions = ListEditVersions(transaction, new ListEditVersionDTO() { EditId = editId, Descending = true });
             var zoneStatus = SharedUtils.GetZoneStatus(editVersions?.ToArray(), editInWordStatus);
-            var editInWordStatusDisplayText = SharedUtils.GetEditInWordStatusDisplayText(zoneStatus);
-
-            return editInWordStatusDisplayText;
+            return SharedUtils.GetEditInWordStatusDisplayText(zoneStatus);
         }
 
         private static string GetContributorDetailsForZone(IEnumerable<EditRoleDTO> editRoleDtos)

@@ -49,8 +49,7 @@ namespace Selnomex.Tara.BusinessServices.Cache.DataCache
 
         public virtual WorkgroupDTO[] ListWorkgroupsForSubject(LoginContext loginContext, int subjectId) {
 
-            WorkgroupDTO[] UserWorkgroups = BsManager.WorkgroupManager.ListWorkgroupsForSubject(null, loginContext, subjectId, null, true, true, true, null) ;
-            return UserWorkgroups;
+            return BsManager.WorkgroupManager.ListWorkgroupsForSubject(null, loginContext, subjectId, null, true, true, true, null) ;
         }
     }
 }

@@ -93,8 +93,7 @@ namespace Selnomex.Tara.BusinessServices.Cache.DataCache
 
             public override WorkgroupDTO[] ListWorkgroupsForSubject(LoginContext loginContext, int subjectId)
             {
-                WorkgroupDTO[] UserWorkgroups = BsManager.WorkgroupManager.ListWorkgroupsForSubject(null, loginContext, subjectId, null, true, true, true, this);
-                return UserWorkgroups;
+                return BsManager.WorkgroupManager.ListWorkgroupsForSubject(null, loginContext, subjectId, null, true, true, true, this);
             }
 
 

@@ -60,7 +60,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
         {
             base.Init(bsMgr, fileFormatDto);
 
-            //QC 66334: Use an empty default image instead of the domain checkbox png.
+            //Use an empty default image instead of the domain checkbox png.
             Size defaultImageSize = new Size(0, 0);
             int thumbnailMaxWidth = 0;
 
@@ -294,7 +294,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
                 int rowIndex;
                 if (GetAddress(paragraphId, out sheetID, out column, out colIndex, out row, out rowIndex))
                 {                    
-                    //QC 60873  Reviewers and Media Team provided feedback that the difference report regarding Excel does not reconcile and the cell number is confusing them. They have requested to change it to cell number eg. B5.   
+                    //Reviewers and Media Team provided feedback that the difference report regarding Excel does not reconcile and the cell number is confusing them. They have requested to change it to cell number eg. B5.   
                     string worksheetName = string.Empty;
                     if (worksheetNameMapping.ContainsKey(sheetID))
                         worksheetName = worksheetNameMapping[sheetID].WorksheetName;

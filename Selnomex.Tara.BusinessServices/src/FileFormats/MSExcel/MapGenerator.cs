@@ -548,7 +548,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
                         var idAttr = xSheet.Attribute("id");
                         var nameAttr = xSheet.Attribute("name");
 
-                        //QC 65800: only full two character worksheetid is safe for use as a hastable key. 1 digit id has conflicts.
+                        //only full two character worksheetid is safe for use as a hastable key. 1 digit id has conflicts.
                         var item = new Map1Worksheet();
                         // A sheet element without an id or name attribute throws here.
                         item.WorksheetID = idAttr.Value;
@@ -560,8 +560,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel
                 }
             }
 
-            var dict = worksheetIds.ToDictionary(ws=>ws.WorksheetID);
-            return dict;
+            return worksheetIds.ToDictionary(ws=>ws.WorksheetID);
         }
 
         public class Map1Worksheet

@@ -448,8 +448,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 
                 Utils.CloseStreamSilent(stream);
             }
-            var idLookup = allHeadings.ToDictionary(h => h.ParagraphID);
-            return idLookup;
+            return allHeadings.ToDictionary(h => h.ParagraphID);
         }
 
         public string GetHeaderText(int documentId, int modificationCount, string paragraphId)
@@ -686,8 +685,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                     if (dictArray.ContainsKey((string)_sortingIndex[0]))
                     {
                         ObjectArray results = (ObjectArray)dictArray[(string)_sortingIndex[0]];
-                        EditDTO editdto = (EditDTO)results.KeyObjectContents;
-                        return editdto;
+                        return (EditDTO)results.KeyObjectContents;
                     }
                     return null;
                 }

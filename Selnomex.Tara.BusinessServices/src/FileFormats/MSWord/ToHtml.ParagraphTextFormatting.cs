@@ -12,7 +12,6 @@ using System.Linq;
 
  
 using DocumentFormat.OpenXml.Packaging;
-using DwmlPackage = DocumentFormat.OpenXml.Packaging.WordprocessingDocument;
 using DocumentFormat.OpenXml;
 using W = DocumentFormat.OpenXml.Wordprocessing;
 

@@ -194,7 +194,6 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 					}
 				}
 
-				// Tarabuginst-870
 				// The update date is reset so that edit zones updated before the last update date
 				// are fetched as well, otherwise they are ignored.
 				editCriteria.UpdateDate = DateTime.MinValue;
@@ -359,12 +358,12 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 				String endOfParagraph = "";
 
 				// When ReviewId is -1 there is no review, so an empty colour document is used.
-				if (param.ReviewId == -1)
+				if (param.ReviewId == Reviews.NO_REVIEW)
 					xmlDocument = new XmlDocument();
 				else
 					xmlDocument = _bsMgr.ReviewManager.FillParticipantColor(param.ReviewId);
 
-				bool? nullableUserHasPermissionToComment = null;
+				bool? isCommentTooltipBugFixed = null;
 
 				int linesCheckedForTooltipBug = 0;
 
@@ -385,8 +384,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 					// FixCommentTooltipBug, which also decides whether fixing continues.
 					if (linesCheckedForTooltipBug < 500)
 					{
-						if (!nullableUserHasPermissionToComment.HasValue && DetectCommentTooltipBug(line)) nullableUserHasPermissionToComment = false;
-						if (nullableUserHasPermissionToComment == false) line = FixCommentTooltipBug(line, out nullableUserHasPermissionToComment);
+						if (!isCommentTooltipBugFixed.HasValue && DetectCommentTooltipBug(line)) isCommentTooltipBugFixed = false;
+						if (isCommentTooltipBugFixed == false) line = FixCommentTooltipBug(line, out isCommentTooltipBugFixed);
 						linesCheckedForTooltipBug++;
 					}
 					
@@ -800,20 +799,19 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 
 					line = reader.ReadLine();
 
-					// TARADEV-8748 issue fix
 					if (line != null && ((line.Contains("></a>")) || line.Contains("> </a>") || line.Contains("<a ")))
 					{
 						line = HtmlUtils.RearrangeTOCHyperLink(line);
 					}
 
-					// TARADEV-4770 FIXING Isolated Tags - TOC - Case T.O.C spans
+					// FIXING Isolated Tags - TOC - Case T.O.C spans
 					string paragraphContent = @"<span[^>]*(/>)";
 					Regex rx = new Regex(paragraphContent);
 
-					// TARADEV-4910 TARADEV-4781 NULL issue fix
+					// NULL issue fix
 					if (line != null && rx.IsMatch(line))
 					{
-						// TARADEV-5209 isolated tags (spans) need to be closed
+						// isolated tags (spans) need to be closed
 						foreach (Match match in Regex.Matches(line, paragraphContent))
 						{
 							string find = match.Value;
@@ -908,8 +906,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                                || (review.Status == "C"
                                && currentParticipant != null
                                && !_bsMgr.AuthorizationManager.HasRequiredPermission("Review", currentParticipant.Role, "AUTHOR"));
-            bool showEditZone = !userEditComplete;
-            return showEditZone;
+            return !userEditComplete;
         }
 	}
 }

@@ -104,19 +104,19 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                 string imageId = null;
                 int imageCount = 0;
 
-                const int tableProcessingScopeLimit = 500;
+                const int tooltipBugLineLimit = 500;
                 // Null means the tooltip pattern has not been checked yet. False means fixing is
                 // active.
-                bool? mustFixForCommentTooltipBug = null;
+                bool? isCommentTooltipBugFixed = null;
 
                 // A review id of -1 means no review, so an empty color document is used and
                 // participant colors are not looked up.
-                if (param.ReviewId != -1)
+                if (param.ReviewId != Reviews.NO_REVIEW)
                     participantColorDoc = _bsMgr.ReviewManager.FillParticipantColor(param.ReviewId);
                 else
                     participantColorDoc = new XmlDocument();
 
-                int violationCount = 0;
+                int linesCheckedForTooltipBug = 0;
                 string currentLine = reader.ReadLine();
                 while (currentLine != null)
 
@@ -144,16 +144,16 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 
 
 
-                    if (violationCount < tableProcessingScopeLimit)
+                    if (linesCheckedForTooltipBug < tooltipBugLineLimit)
                     {
                         // Only the first 500 lines are checked for the comment tooltip pattern,
-                        // because violationCount goes up on every line that reaches this block,
+                        // because linesCheckedForTooltipBug goes up on every line that reaches this block,
                         // matching or not. Once detection hits, the flag is false, and each later
                         // line in that window goes through FixCommentTooltipBug, which sets the
                         // flag again through its out parameter.
-                        if (!mustFixForCommentTooltipBug.HasValue && DetectCommentTooltipBug(currentLine)) mustFixForCommentTooltipBug = false;
-                        if (mustFixForCommentTooltipBug == false) currentLine = FixCommentTooltipBug(currentLine, out mustFixForCommentTooltipBug);
-                        violationCount++;
+                        if (!isCommentTooltipBugFixed.HasValue && DetectCommentTooltipBug(currentLine)) isCommentTooltipBugFixed = false;
+                        if (isCommentTooltipBugFixed == false) currentLine = FixCommentTooltipBug(currentLine, out isCommentTooltipBugFixed);
+                        linesCheckedForTooltipBug++;
                     }
 
                     // The bookmark rendering of an image line is written here in addition to any
@@ -189,7 +189,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                                 paraLevelUserZone = CheckReviewZonePermission(param, iListReviewZoneOfCurrentSubject, commentForParagraphId, subjectId, iListParticipant, paraLevelUserZone);
 
                             }
-                            //Ref: HWC-14761. Move any contents before Table into the Review Zone
+                            //Move any contents before Table into the Review Zone
                             if (!paraLevelUserZone.hidden && tableIsStart)
                             {
                                 if (htmlOutputForReviewZoneRendering != null && htmlOutputForReviewZoneRendering.Length > 0)
@@ -481,7 +481,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                             }
                             else
                             {
-                                // Done for the support of right panel UI for comment, Ref: HWC-13720.
+                                // Done for the support of right panel UI for comment.
                                 writer.WriteLine(@"$('table:not(span table)').removeClass('TaraBorder-T').each(function(){");
                                 // Only tables with a margin-left of 0 or more get the table border
                                 // class.
@@ -490,7 +490,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                                 writer.WriteLine(@"    }");
                                 writer.WriteLine(@"});");
                             }
-                            // Done for the support of right panel UI for comment, Ref: HWC-13720.
+                            // Done for the support of right panel UI for comment.
                             writer.WriteLine(@"$('p a[name^=reviewrange_]').each(function(){");
                             writer.WriteLine("\t\tif($(this).closest('table').length > 0){");
                             writer.WriteLine("\t\t\t$(this).closest('table').addClass('TaraBorder-TY');");
@@ -712,7 +712,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                                     }
                                     else
                                     {
-                                        //Ref: HWC-14761. Handles any paragraph contents before TABLE and move it into the Review Zone
+                                        //Handles any paragraph contents before TABLE and move it into the Review Zone
                                         if (!isFootnoteOrEndnoteJustStarted)
                                         {
                                             if (currentLine.IndexOf("<table ") == -1 && currentLine.IndexOf("</table>") == -1)

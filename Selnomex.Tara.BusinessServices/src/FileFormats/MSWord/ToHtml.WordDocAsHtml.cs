@@ -263,7 +263,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 				int imageCount = 0;
 				
 				XmlDocument viewDoc;
-				if (reviewId != -1)
+				if (reviewId != Reviews.NO_REVIEW)
 				{
 					viewDoc = _bsMgr.ReviewManager.FillParticipantColor(reviewId);
 				}
@@ -272,20 +272,20 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
 					viewDoc = new XmlDocument();
 				}
 					
-				bool? bugDetected = null;
-				int pos = 0;
+				bool? isCommentTooltipBugFixed = null;
+				int linesCheckedForTooltipBug = 0;
 				string currentLine = reader.ReadLine();
 				while (currentLine != null)
 				{
-					//workaround for UE-16580 						
-						if (pos < 500) //only detect the first 500 lines to improve the performance.
+					//workaround for the comment tooltip bug
+						if (linesCheckedForTooltipBug < 500) //only detect the first 500 lines to improve the performance.
 							{
-							if(!bugDetected.HasValue && DetectCommentTooltipBug(currentLine)) bugDetected = false;
-							if(bugDetected == false)
+							if(!isCommentTooltipBugFixed.HasValue && DetectCommentTooltipBug(currentLine)) isCommentTooltipBugFixed = false;
+							if(isCommentTooltipBugFixed == false)
 								{
-									currentLine=FixCommentTooltipBug(currentLine, out bugDetected);
+									currentLine=FixCommentTooltipBug(currentLine, out isCommentTooltipBugFixed);
 								}
-							pos++;
+							linesCheckedForTooltipBug++;
 							}
 
 					if (currentLine.StartsWith("<img" ))

@@ -96,7 +96,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
         }
 
         /// <summary>
-        /// CMARKUP-401:slightly rename from ToWordBase.InsertCommentNode used by insert comment, insert deletion, bookmark highlight
+        /// slightly rename from ToWordBase.InsertCommentNode used by insert comment, insert deletion, bookmark highlight
         /// </summary>
         /// <param name="originalTextNode"></param>
         /// <param name="commentNode"></param>

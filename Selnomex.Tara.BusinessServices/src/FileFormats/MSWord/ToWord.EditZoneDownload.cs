@@ -74,11 +74,11 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
                 //According to "Prepared content for making editZone highlight in right color in mix document.odt"                    
                 if (Utils.CompareVersionStrings(document.ServerVersion, "4.2.0") >= 0)
                 {
-                    var u1 = _bsMgr.AuthenticationManager.GetSysadminLoginContext();
+                    var sysadminLoginContext = _bsMgr.AuthenticationManager.GetSysadminLoginContext();
                     // The paragraph range is read with the sysadmin login context, not the
                     // caller's loginContext. Paragraphs whose paragraphId is not in this range are
                     // dropped below.
-                    var paragraphStartEndRange = _bsMgr.GetExistingRange(u1, document.ObjectId, edit);
+                    var paragraphStartEndRange = _bsMgr.GetExistingRange(sysadminLoginContext, document.ObjectId, edit);
 
                     // Version "1" plus the modification count selects the stored flat wordml
                     // revision that this download is built from.

@@ -271,8 +271,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
             string originalXmlString = isNewParagraph && isDownload ? string.Empty : lastChange.PreviousText;
 
             Comment firstChange = changes.First()[0];
-            XmlNode mergedChanges = MergeModule.MergeChanges(originalXmlString, firstChange.ParagraphText, firstChange.ObjectId, true);
-            return mergedChanges;
+            return MergeModule.MergeChanges(originalXmlString, firstChange.ParagraphText, firstChange.ObjectId, true);
         }
 
         private XmlNode ProcessOpenAsTracked(List<List<Comment>> changes

@@ -124,7 +124,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord
         /// Fix for OpenXMLPower tools error generating invalid word file. OpenXMLPowerTools.HtmlToWordConvertor.ParseRunNode method (on line 4248) produces following wordml code 
         /// &lt;moveFromRangeEnd w:id="1" /&gt;
         /// &lt;moveFromRange w:id="1" /&gt;
-        /// ZALVERIO-6791: This method is used to remove invalid wordml code causing generated word file to  reconcile error
+        /// This method is used to remove invalid wordml code causing generated word file to  reconcile error
         /// </summary>
         /// <param name="xdoc"></param>
         public void CleanUpMoveTrackChange(XDocument xdoc)

@@ -100,7 +100,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF
                 var root = JObject.Parse(reader.ReadToEnd());
                 // Single throws unless the file holds exactly one page.
                 var page = root["pages"].Single();
-                var number = (int)page.Value<int>("number");
+                var number = page.Value<int>("number");
 
                 // Guards against a page JSON that belongs to a different page than the one
                 // requested.

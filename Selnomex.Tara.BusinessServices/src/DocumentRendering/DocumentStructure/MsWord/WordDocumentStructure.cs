@@ -219,8 +219,7 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.DocumentStructure.MsW
 
         private string CreateIndendation(int indent)
         {
-            string indentation = new string(' ', indent * 4);
-            return indentation;
+            return new string(' ', indent * 4);
         }
 
         /// <summary>

@@ -37,33 +37,33 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
         {
             // Add returns the key the sheet was stored under, and every later call must use that
             // key instead of the document title.
-            string uniqueClassification = ExtWorksheetAccessor.Add(spreadsheetDoc, reviewDocument.DocumentDTO.Title);
+            string worksheetName = ExtWorksheetAccessor.Add(spreadsheetDoc, reviewDocument.DocumentDTO.Title);
 
 
             // The 1 to 25 range sets every column to 20 first; the next call then widens the
             // proposed text column B to 80, so the two calls must stay in this order.
-            ExtWorksheetAccessor.SetColumnWidth(spreadsheetDoc, uniqueClassification, 1, 25, 20, false); //Columns A to Y are 20 in width.
-            ExtWorksheetAccessor.SetColumnWidth(spreadsheetDoc, uniqueClassification, 2, 2, 80, false); //Column B is 80 in width.
+            ExtWorksheetAccessor.SetColumnWidth(spreadsheetDoc, worksheetName, 1, 25, 20, false); //Columns A to Y are 20 in width.
+            ExtWorksheetAccessor.SetColumnWidth(spreadsheetDoc, worksheetName, 2, 2, 80, false); //Column B is 80 in width.
 
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 1, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Posn, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 2, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Text, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 3, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CommentType, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 4, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CommentNo, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 5, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Comment, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 6, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_User, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 7, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CreatedDate, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 8, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_UpdatedDate, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 9, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CommentStatus, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 10, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_ReconcileSubject, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 11, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Category, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 12, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_OriginalCategory, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 13, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_AuthorComment, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 1, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Posn, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 2, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Text, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 3, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CommentType, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 4, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CommentNo, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 5, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Comment, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 6, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_User, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 7, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CreatedDate, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 8, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_UpdatedDate, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 9, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CommentStatus, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 10, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_ReconcileSubject, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 11, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Category, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 12, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_OriginalCategory, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 13, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_AuthorComment, styles.ColumnHeaderStyleIndex);
 
             // The attachment header and the attachment cell in the loop share the same
             // ShowAttachment check, so column 14 is either filled on every row or left out
             // completely.
             if (reportSetting.ShowAttachment)
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 14, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Attachment, styles.ColumnHeaderStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 14, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Attachment, styles.ColumnHeaderStyleIndex);
 
 
             // Row 1 holds the column headers, and the counter is raised before each write, so the
@@ -105,26 +105,26 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
                 // difference between the two calls to GetProposedChangeText.
                 Run[] cell_content = GetProposedChangeText(c.CommentType, paragraphForDisplay, external, paragraph, c.OriginalText, c.ParagraphText, false);
 
-                ExtWorksheetAccessor.SetCellInlineString(spreadsheetDoc, uniqueClassification, rowNumber, 1, ExtWorksheetAccessor.CreateRun(paragraphForDisplay), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellInlineString(spreadsheetDoc, uniqueClassification, rowNumber, 2, cell_content, styles.WrapContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 3, GetCommentType(c), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 4, GetCommentNumber(allcomment_by_objectID, c), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 5, c.CommentText, styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellInlineString(spreadsheetDoc, worksheetName, rowNumber, 1, ExtWorksheetAccessor.CreateRun(paragraphForDisplay), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellInlineString(spreadsheetDoc, worksheetName, rowNumber, 2, cell_content, styles.WrapContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 3, GetCommentType(c), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 4, GetCommentNumber(allcomment_by_objectID, c), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 5, c.CommentText, styles.ContentStyleIndex);
 
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 6, subjectFullName, styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 7, external.BsManager.FormatDateForDisplay(c.CreateDate, true), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 8, external.BsManager.FormatDateForDisplay(c.UpdateDate, true), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 9, GetCommentStatus(c), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 10, GetReconcileSubjectName(data.SubjectsBySubjectID, c), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 6, subjectFullName, styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 7, external.BsManager.FormatDateForDisplay(c.CreateDate, true), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 8, external.BsManager.FormatDateForDisplay(c.UpdateDate, true), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 9, GetCommentStatus(c), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 10, GetReconcileSubjectName(data.SubjectsBySubjectID, c), styles.ContentStyleIndex);
 
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 11, GetCommentCategoryText(c.CategoryText), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 12, GetCommentCategoryText(c.ReviewerCategoryText), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 13, c.ReconcileText, styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 11, GetCommentCategoryText(c.CategoryText), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 12, GetCommentCategoryText(c.ReviewerCategoryText), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 13, c.ReconcileText, styles.ContentStyleIndex);
 
                 // This check must match the header check above, or rows would hold attachment
                 // names under no heading.
                 if (reportSetting.ShowAttachment)
-                    ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 14, c.AttachFileName, styles.ContentStyleIndex);
+                    ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 14, c.AttachFileName, styles.ContentStyleIndex);
             }
          
         }
@@ -132,40 +132,40 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
         private void GenerateWorksheetForWordDocument(SpreadsheetDocument spreadsheetDoc, ReviewDocumentDTO reviewDocument,
             ReconciliationReportSetting reportSetting, ReconciliationReportExternal external, ReconciliationReportData data, ReconciliationReportStyles styles)
         { 
-            string uniqueClassification = ExtWorksheetAccessor.Add(spreadsheetDoc, reviewDocument.DocumentDTO.Title);
+            string worksheetName = ExtWorksheetAccessor.Add(spreadsheetDoc, reviewDocument.DocumentDTO.Title);
 
 
             // As in the PowerPoint sheet, the wide column is set after the 1 to 25 range; here it
             // is H, because the six heading columns push the proposed text to column 8.
-            ExtWorksheetAccessor.SetColumnWidth(spreadsheetDoc, uniqueClassification, 1, 25, 20, false); //Columns A to Y are 20 in width.
-            ExtWorksheetAccessor.SetColumnWidth(spreadsheetDoc, uniqueClassification, 8, 8, 80, false); //Column H is 80 in width.
+            ExtWorksheetAccessor.SetColumnWidth(spreadsheetDoc, worksheetName, 1, 25, 20, false); //Columns A to Y are 20 in width.
+            ExtWorksheetAccessor.SetColumnWidth(spreadsheetDoc, worksheetName, 8, 8, 80, false); //Column H is 80 in width.
 
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 1, App_GlobalResources.ReportResource.ReconExcel_WordDoc_Heading, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 2, App_GlobalResources.ReportResource.ReconExcel_WordDoc_Heading_Text, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 3, App_GlobalResources.ReportResource.ReconExcel_WordDoc_H1, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 4, App_GlobalResources.ReportResource.ReconExcel_WordDoc_H1Text, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 5, App_GlobalResources.ReportResource.ReconExcel_WordDoc_H2, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 6, App_GlobalResources.ReportResource.ReconExcel_WordDoc_H2Text, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 7, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Para, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 8, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Text, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 9, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CommentType, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 10, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CommentNo, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 11, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Comment, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 12, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_User, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 13, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CreatedDate, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 14, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_UpdatedDate, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 15, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CommentStatus, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 16, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_ReconcileSubject, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 1, App_GlobalResources.ReportResource.ReconExcel_WordDoc_Heading, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 2, App_GlobalResources.ReportResource.ReconExcel_WordDoc_Heading_Text, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 3, App_GlobalResources.ReportResource.ReconExcel_WordDoc_H1, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 4, App_GlobalResources.ReportResource.ReconExcel_WordDoc_H1Text, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 5, App_GlobalResources.ReportResource.ReconExcel_WordDoc_H2, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 6, App_GlobalResources.ReportResource.ReconExcel_WordDoc_H2Text, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 7, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Para, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 8, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Text, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 9, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CommentType, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 10, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CommentNo, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 11, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Comment, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 12, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_User, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 13, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CreatedDate, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 14, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_UpdatedDate, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 15, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_CommentStatus, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 16, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_ReconcileSubject, styles.ColumnHeaderStyleIndex);
 
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 17, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Category, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 18, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_OriginalCategory, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 19, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_AuthorComment, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 20, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_AgreeList, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 21, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_TotalAgreeList, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 22, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_DisagreeList, styles.ColumnHeaderStyleIndex);
-            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 23, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_TotalDisagreeList, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 17, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Category, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 18, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_OriginalCategory, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 19, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_AuthorComment, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 20, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_AgreeList, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 21, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_TotalAgreeList, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 22, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_DisagreeList, styles.ColumnHeaderStyleIndex);
+            ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 23, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_TotalDisagreeList, styles.ColumnHeaderStyleIndex);
             if (reportSetting.ShowAttachment)
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, 1, 24, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Attachment, styles.ColumnHeaderStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, 1, 24, App_GlobalResources.ReportResource.ReconExcel_CommonDoc_Attachment, styles.ColumnHeaderStyleIndex);
 
 
 
@@ -210,43 +210,43 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
                 Run[] cell_content = GetProposedChangeText(c.CommentType, headings.ParagraphForDisplay, external, paragraph, c.OriginalText, c.ParagraphText, true);
 
                 Logger.Debug("document id " + reviewDocument.DocumentId + " comment id " + c.ObjectId);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 1, headings.Header, styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 2, headings.HeaderText, styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 3, headings.H1, styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 4, headings.H1Text, styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 5, headings.H2, styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 6, headings.H2Text, styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellInlineString(spreadsheetDoc, uniqueClassification, rowNumber, 7, ExtWorksheetAccessor.CreateRun(headings.ParagraphForDisplay), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 1, headings.Header, styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 2, headings.HeaderText, styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 3, headings.H1, styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 4, headings.H1Text, styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 5, headings.H2, styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 6, headings.H2Text, styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellInlineString(spreadsheetDoc, worksheetName, rowNumber, 7, ExtWorksheetAccessor.CreateRun(headings.ParagraphForDisplay), styles.ContentStyleIndex);
                 // Column 8 goes through SetCellDirectionality instead of a plain inline string
                 // write, so the proposed text cell can take bidirectional text handling that the
                 // PowerPoint sheet does not use.
-                SetCellDirectionality(spreadsheetDoc, styles, uniqueClassification, rowNumber, 8, cell_content, fileModifier, c, parentComment_by_objectId);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 9, GetCommentType(c), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 10, GetCommentNumber(allcomment_by_objectID, c), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 11, c.CommentText, styles.ContentStyleIndex);
+                SetCellDirectionality(spreadsheetDoc, styles, worksheetName, rowNumber, 8, cell_content, fileModifier, c, parentComment_by_objectId);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 9, GetCommentType(c), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 10, GetCommentNumber(allcomment_by_objectID, c), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 11, c.CommentText, styles.ContentStyleIndex);
 
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 12, subjectFullName, styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 13, external.BsManager.FormatDateForDisplay(c.CreateDate, true), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 14, external.BsManager.FormatDateForDisplay(c.UpdateDate, true), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 15, GetCommentStatus(c), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 16, GetReconcileSubjectName(data.SubjectsBySubjectID, c), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 12, subjectFullName, styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 13, external.BsManager.FormatDateForDisplay(c.CreateDate, true), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 14, external.BsManager.FormatDateForDisplay(c.UpdateDate, true), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 15, GetCommentStatus(c), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 16, GetReconcileSubjectName(data.SubjectsBySubjectID, c), styles.ContentStyleIndex);
 
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 17, GetCommentCategoryText(c.CategoryText), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 18, GetCommentCategoryText(c.ReviewerCategoryText), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 19, c.ReconcileText, styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 17, GetCommentCategoryText(c.CategoryText), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 18, GetCommentCategoryText(c.ReviewerCategoryText), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 19, c.ReconcileText, styles.ContentStyleIndex);
                 // AgreeList and DisagreeList are dereferenced without a null check, so every
                 // comment reaching this sheet must carry both arrays, even if they are empty.
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 20, GenerateNameList(c.AgreeList), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 20, GenerateNameList(c.AgreeList), styles.ContentStyleIndex);
                 // The total is the length of the array, so a name listed twice counts twice; for
                 // example, an array of three entries writes "3".
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 21, Convert.ToString(c.AgreeList.Length), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 22, GenerateNameList(c.DisagreeList), styles.ContentStyleIndex);
-                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 23, Convert.ToString(c.DisagreeList.Length), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 21, Convert.ToString(c.AgreeList.Length), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 22, GenerateNameList(c.DisagreeList), styles.ContentStyleIndex);
+                ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 23, Convert.ToString(c.DisagreeList.Length), styles.ContentStyleIndex);
 
                 // Column 24 follows the same ShowAttachment check as its header, keeping the
                 // attachment column either present on every row or absent from the whole sheet.
                 if (reportSetting.ShowAttachment)
-                    ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, uniqueClassification, rowNumber, 24, c.AttachFileName, styles.ContentStyleIndex);
+                    ExtWorksheetAccessor.SetCellValue(spreadsheetDoc, worksheetName, rowNumber, 24, c.AttachFileName, styles.ContentStyleIndex);
             }
 
         }

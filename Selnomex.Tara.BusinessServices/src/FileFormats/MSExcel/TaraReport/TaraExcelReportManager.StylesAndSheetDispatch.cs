@@ -134,7 +134,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
             // The fragment may have several top-level nodes, so it is wrapped in one root element
             // to be parsed; the root is dropped again when the child nodes are joined on return.
             // Input that is not well-formed XML throws here.
-            XDocument root = XDocument.Load(new StringReader(string.Format("<dummy>{0}</dummy>", (object)html)),
+            XDocument root = XDocument.Load(new StringReader(string.Format("<dummy>{0}</dummy>", html)),
                 LoadOptions.PreserveWhitespace);
             // The three fixes run on the same tree in this order, each changing it in place before
             // the text is built.
@@ -145,8 +145,8 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
             // DisableFormatting keeps the whitespace kept by PreserveWhitespace from being
             // re-indented.
             return string.Concat(
-                ((IEnumerable<XNode>)root.Root.Nodes()).Select<XNode, string>((Func<XNode, string>)(x =>
-                    x.ToString(SaveOptions.DisableFormatting))).ToArray<string>());
+                root.Root.Nodes().Select<XNode, string>(x =>
+                    x.ToString(SaveOptions.DisableFormatting)).ToArray<string>());
         }
 
         private void ApplyNumberingFix(XDocument root)
@@ -406,12 +406,12 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
                 external.BsManager.FileFormatManager.GetFileFormatAdapter(reviewDocument.DocumentDTO.FormatName);
             // ToDictionary throws if two comments share an ObjectId, so comment ids must be unique
             // within a document.
-            Dictionary<int, CommentDTO> commentsById = ((IEnumerable<CommentDTO>)comments).ToDictionary<CommentDTO, int>(
-                (Func<CommentDTO, int>)(c => c.ObjectId));
+            Dictionary<int, CommentDTO> commentsById = comments.ToDictionary<CommentDTO, int>(
+                c => c.ObjectId);
             // The number shown in column 4 is looked up in all comments of the document, not only
             // in the filtered set written here.
-            Dictionary<int, CommentDTO> allCommentsById = ((IEnumerable<CommentDTO>)allComments).ToDictionary<CommentDTO, int>(
-                (Func<CommentDTO, int>)(c => c.ObjectId));
+            Dictionary<int, CommentDTO> allCommentsById = allComments.ToDictionary<CommentDTO, int>(
+                c => c.ObjectId);
             foreach (CommentDTO comment in this.SortComments(fileFormatAdapter, comments))
             {
                 ++rowIndex;
@@ -419,7 +419,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
                 // not an error.
                 string reconcileSubjectName = data.SubjectsBySubjectID.ContainsKey(comment.SubjectId)
                     ? data.SubjectsBySubjectID[comment.SubjectId].FullName
-                    : (string)null;
+                    : null;
                 string paragraphId =
                     fileFormatAdapter.FormatParagraphIdForDisplay(comment.ParagraphId, false);
                 // The proposed-change run is built from the comment type and the displayed

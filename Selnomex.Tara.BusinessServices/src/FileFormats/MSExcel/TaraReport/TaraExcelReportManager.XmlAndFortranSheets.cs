@@ -63,7 +63,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
                                     new CommentDTO[0];
             // The format adapter must be a PlainTextAdapter; the cast throws for any other adapter
             // type.
-            PlainTextAdapter plainTextAdapter = (PlainTextAdapter)(object)external.BsManager.FileFormatManager.GetFileFormatAdapter(reviewDocument.DocumentDTO.FormatName);
+            PlainTextAdapter plainTextAdapter = (PlainTextAdapter)external.BsManager.FileFormatManager.GetFileFormatAdapter(reviewDocument.DocumentDTO.FormatName);
             string[] allLines = plainTextAdapter.GetLines(reviewDocument.DocumentId);
             var commentsById = comments.ToDictionary(c => c.ObjectId);
             // ToDictionary throws if two comments share an ObjectId, so IDs must be unique per
@@ -160,7 +160,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSExcel.TaraReport
                                     new CommentDTO[0];
             // The format adapter must be a PlainTextAdapter; the cast throws for any other adapter
             // type.
-            PlainTextAdapter plainTextAdapter = (PlainTextAdapter)(object)external.BsManager.FileFormatManager.GetFileFormatAdapter(reviewDocument.DocumentDTO.FormatName);
+            PlainTextAdapter plainTextAdapter = (PlainTextAdapter)external.BsManager.FileFormatManager.GetFileFormatAdapter(reviewDocument.DocumentDTO.FormatName);
             string[] allLines = plainTextAdapter.GetLines(reviewDocument.DocumentId);
             var commentsById = comments.ToDictionary(c => c.ObjectId);
             // ToDictionary throws if two comments share an ObjectId, so IDs must be unique per

@@ -56,8 +56,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.Download
             docMarkUpParamsDto.IncludeSubjectDto = true;
             docMarkUpParamsDto.ModificationCount = _docMarkUpParamsDto.ModificationCount;
             docMarkUpParamsDto.SubjectIds = _callerSubjectIds;
-            // DMW-5152
-            // This is to extend the fix for DMW-5007 i.e. include composite values/paragraph ids for comments on main editted paragraphs
+            // This is to extend the fix to include composite values/paragraph ids for comments on main editted paragraphs
             if (_docMarkUpParamsDto.ShowEditDownload && _editDto != null)
             {
                 // A paragraph id holding 'V' is cut to the text before the character preceding the

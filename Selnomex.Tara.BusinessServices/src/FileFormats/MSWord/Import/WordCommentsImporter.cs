@@ -121,7 +121,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import
     {
       html1Document.Save(importContext.Html1FilePath);
 
-      //HACK PT-12214
+      //HACK
       //due to html agility pack issue with self-closing tags
       //revert self closing tags like <br/> to <br>
       cleaner.RevertSelfClosingTags(

@@ -712,7 +712,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.WordControls
         /// <summary>
         /// Imported comments are identified only by SubjectId -2.
         /// </summary>
-        private bool IsImportedComment(CommentDTO comment) => comment.SubjectId == -2;
+        private bool IsImportedComment(CommentDTO comment) => comment.SubjectId == Authentication.ImportedCommentSubjectId;
 
         private bool IsImportedCommentModified(string status) => status.Equals("A", StringComparison.OrdinalIgnoreCase)
             || status.Equals("W", StringComparison.OrdinalIgnoreCase)

@@ -26,7 +26,7 @@ namespace Selnomex.Tara.BusinessServices
         }
 
         /// <summary>
-        /// EO-707 Read reviews format
+        /// Read reviews format
         /// </summary>
         /// <param name="trans">DB connection</param>
         /// <param name="cmd">SQL command</param>

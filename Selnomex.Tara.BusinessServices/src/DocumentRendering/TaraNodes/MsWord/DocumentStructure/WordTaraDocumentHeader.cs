@@ -34,8 +34,7 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.MsWord.Docu
         {
             // The lines live in a field, not in the XML tree, so the clone needs its own copy.
             // Sharing the list would let edits to one tree show up in the other.
-            var clonedNode = CloneNode(this, node => node._lines = new List<string>(_lines));
-            return clonedNode;
+            return CloneNode(this, node => node._lines = new List<string>(_lines));
         }
     }
 }

@@ -108,8 +108,7 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.MsWord.Docu
 
         public override object Clone()
         {
-            var clonedNode = CloneNode(this);
-            return clonedNode;
+            return CloneNode(this);
         }
     }
 }

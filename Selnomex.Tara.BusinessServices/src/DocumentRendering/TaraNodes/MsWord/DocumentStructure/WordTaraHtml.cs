@@ -127,8 +127,7 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.MsWord.Docu
 
         public override object Clone()
         {
-            var clonedNode = CloneNode(this, node => node._lines = new List<string>(_lines));
-            return clonedNode;
+            return CloneNode(this, node => node._lines = new List<string>(_lines));
         }
     }
 }

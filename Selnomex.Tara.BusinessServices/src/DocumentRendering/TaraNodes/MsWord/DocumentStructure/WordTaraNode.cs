@@ -244,8 +244,7 @@ namespace Selnomex.Tara.BusinessServices.DocumentRendering.TaraNodes.MsWord.Docu
 
         public virtual object Clone()
         {
-            var clonedNode = CloneNode(this);
-            return clonedNode;
+            return CloneNode(this);
         }
 
         /// <summary>

@@ -34,8 +34,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.MSWord.Import.Utils
 
         public static string GetParagraphId(HtmlNode paragraphNode)
         {
-            var paragraphId = paragraphNode.GetAttributeValue("paragraphId", string.Empty);
-            return paragraphId;
+            return paragraphNode.GetAttributeValue("paragraphId", string.Empty);
         }
 
         /// <summary>

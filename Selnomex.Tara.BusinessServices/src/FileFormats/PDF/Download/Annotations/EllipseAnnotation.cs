@@ -16,7 +16,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 
 		public override void UpdateStrokeWidth()
         {
-            // MQC-2909: If fillColour is null, which can't be configured from UI for Ellipse and Polyline, and cannot be saved, we will use
+            // If fillColour is null, which can't be configured from UI for Ellipse and Polyline, and cannot be saved, we will use
 			// the border to fill the circle which can be done by increasing the stroke width with border using the original annotation xfdf
 			// values.
 			if (this.CommentData != null)

@@ -43,7 +43,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 			// Path y-values run downward from the top of the stored rectangle. Flipping them
 			// against its height converts them to PDF's upward y-axis. For example, height 50 and
 			// y 10 give 40, plus the border.
-			var originY = (float) CommentData.rectangle.height;
+			var originY = CommentData.rectangle.height;
 
 			foreach (var commandMatch in PathRegex.Matches(CommentData.path).OfType<Match>().Where(x => x.Success))
 			{

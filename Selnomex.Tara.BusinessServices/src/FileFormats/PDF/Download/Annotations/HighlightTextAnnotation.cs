@@ -45,7 +45,7 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
 
 		public override void CreateAppearance(PdfAnnotation pdfAnnotation)
 		{
-            // MQC-2928: In Burner, we should not generate comment appearance on the pages which are rotated, as we are not generating the annotations on pages which are rotated.
+            // In Burner, we should not generate comment appearance on the pages which are rotated, as we are not generating the annotations on pages which are rotated.
             // When rotation of 90 is maintained, validation starts failing in acrobat because of the negative values in the appearance stream.
             // So, if rotation is not equals to 0, exiting the method. This will avoid generating comments appearance on the pages which are rotated in the burner,
             // as burner is not generating the annotations of these

@@ -39,10 +39,10 @@ namespace Selnomex.Tara.BusinessServices.FileFormats.PDF.Download.Annotations
             {
                 var lineGroup = CommentData.lineGroups.Last();
                 var line = lineGroup.lines.Last();
-                var left = (float)line.x;
+                var left = line.x;
                 rect.Right = left + line.width;
                 rect.Top = lineGroup.pageData.height - line.y;
-                height = (float)line.height;
+                height = line.height;
             }
 
             // The caret is 12 wide and centred on Rect.Right, not on the line's right edge
