@@ -333,13 +333,13 @@ namespace Selnomex.Tara.DirectorySystemConnector
                 Log.Debug("FindOne SearchRoot=" + searcher.SearchRoot.Path + " Filter=" + searcher.Filter);
                 return searcher.FindOne();
             }
-            catch (DirectoryServicesCOMException comException) when (comException.ErrorCode == -2147016656)
+            catch (DirectoryServicesCOMException comException) when (comException.ErrorCode == unchecked((int)ADSI_ERR_THERE_IS_NO_SUCH_OBJECT_ON_THE_SERVER))
             {
                 Log.Debug(comException);
                 return null;
 
             }
-            catch (COMException comException) when (comException.ErrorCode == -2147016656)
+            catch (COMException comException) when (comException.ErrorCode == unchecked((int)ADSI_ERR_THERE_IS_NO_SUCH_OBJECT_ON_THE_SERVER))
             {
                 Log.Debug(comException);
                 return null;
@@ -568,9 +568,7 @@ namespace Selnomex.Tara.DirectorySystemConnector
 
             if (result == null) return null;
 
-            ExternalUserDTO userDto = MapFieldsToExternalUser(result, extSource);
-
-            return userDto;
+            return MapFieldsToExternalUser(result, extSource);
         }
 
 
@@ -1061,10 +1059,9 @@ namespace Selnomex.Tara.DirectorySystemConnector
 
 
         public DirectorySearcher DirectorySearcherFactory(String extSource, DirectoryEntry de) {
-            DirectorySearcher retVal = new DirectorySearcher(de) {
+            return new DirectorySearcher(de) {
                 ReferralChasing = ReferralChasingMode(extSource)
             };
-            return retVal;
         }
 
 
@@ -1079,8 +1076,7 @@ namespace Selnomex.Tara.DirectorySystemConnector
         protected  DirectorySearcher DirectorySearcherFactory(String extSource, DirectoryEntry de,
                                                               String searchText)
         {
-            DirectorySearcher retVal = new DirectorySearcher(de, searchText) { ReferralChasing = ReferralChasingMode(extSource) };
-            return retVal;
+            return new DirectorySearcher(de, searchText) { ReferralChasing = ReferralChasingMode(extSource) };
         }
 
 
@@ -1136,12 +1132,11 @@ namespace Selnomex.Tara.DirectorySystemConnector
                 return null;
             }
             Log.Debug("GetGroupNameFromExtRef:gobj is " + gobj.Name);
-            ExternalGroupDTO retVal = new ExternalGroupDTO
+            return new ExternalGroupDTO
             {
                 Name = (string) sr.Properties[gobj.NameAttribute][0],
                 WorkgroupExtRef = extRef
             };
-            return retVal;
         }
 
         public void RedirectAfterLogout(HttpContextBase context)

@@ -31,7 +31,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector
 
         public const string LIVELINKCONNECTORNAME = "Livelink";
         private const string CONFIGFILENAME = "LivelinkLogin.xml";
-        private const string Ky = "ENCRYPTION_KEY_PLACEHOLDER";
+        private const string ServerAdminPasswordKey = "ENCRYPTION_KEY_PLACEHOLDER";
         private const string PopupUrl = "../SysCon/Livelink/FileSelectorPopup.aspx";
         private const string GETACTION = "GET";
         private const string USERCHOICE = "USERCHOICE";
@@ -188,7 +188,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector
 
         private static AbstractLivelinkInteropSession LoginServerAdmin(ILivelinkInterop interop, LivelinkServer server)
         {
-            return interop.LoginUser(server, server.ServerAdmin.LoginName, Utils.SymDecrypt(server.ServerAdmin.Password, Ky));
+            return interop.LoginUser(server, server.ServerAdmin.LoginName, Utils.SymDecrypt(server.ServerAdmin.Password, ServerAdminPasswordKey));
         }
 
         /// <summary>

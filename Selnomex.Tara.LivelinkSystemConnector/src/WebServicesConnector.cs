@@ -21,7 +21,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector
     internal class WebServicesConnector : ILivelinkInterop
     {
         protected static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-        private const string Ky = "ENCRYPTION_KEY_PLACEHOLDER";
+        private const string ServerAdminPasswordKey = "ENCRYPTION_KEY_PLACEHOLDER";
 
         public AbstractLivelinkInteropSession LoginUser(LivelinkServer server, string username, string password)
         {
@@ -596,7 +596,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector
                     // admin with the decrypted admin password and then impersonating the original
                     // user, so the caller's session still ends up belonging to that user. Other
                     // exception types are not caught here and reach the caller.
-                    session = ImpersonateUser(server, LoginUser(server, server.ServerAdmin.LoginName, Utils.SymDecrypt(server.ServerAdmin.Password, Ky)), username);
+                    session = ImpersonateUser(server, LoginUser(server, server.ServerAdmin.LoginName, Utils.SymDecrypt(server.ServerAdmin.Password, ServerAdminPasswordKey)), username);
                     Log.Debug("RefreshToken: " + fe.Message + " - impersonation completed");
                 }
             }
@@ -610,7 +610,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector
             if (user == null || string.IsNullOrWhiteSpace(user.Name) || string.IsNullOrWhiteSpace(user.DisplayName) || string.IsNullOrWhiteSpace(user.Email))
                 return null;
 
-            ExternalUserDTO externalUser = new ExternalUserDTO()
+            return new ExternalUserDTO()
             {
                 Active = user.Privileges.LoginEnabled,
                 ExtRef = user.ID.ToString(),
@@ -619,7 +619,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector
                 FullName = user.DisplayName,
                 MailAddress = user.Email
             };
-            return externalUser;
         }
 
         private static ExternalGroupDTO ConvertGroupToWorkgroupDto(Member member)
@@ -685,7 +684,7 @@ namespace Selnomex.Tara.LivelinkSystemConnector
 
         private LivelinkRendition GetRenditionInfo(long volumeId, Version child)
         {
-            LivelinkRendition renditionInfo = new LivelinkRendition
+            return new LivelinkRendition
             {
                 NodeId = LivelinkUtils.FormId(volumeId, child.ID),
                 FileName = child.Filename,
@@ -694,7 +693,6 @@ namespace Selnomex.Tara.LivelinkSystemConnector
                 RenditionId = child.ID,
                 SubType = 144
             };
-            return renditionInfo;
         }
 
         private LivelinkDocument GetDocumentInfo(Node child)

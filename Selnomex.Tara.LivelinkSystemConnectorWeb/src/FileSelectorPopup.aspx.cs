@@ -96,7 +96,7 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
                 if(_lastValuePath != null)
                 {
                     string[] sVal = _lastValuePath.Split(docbaseTree.PathSeparator);
-                    string[] tmp;
+                    string[] pathPrefix;
                     string valuePath;
                     TreeNode linkRefNode;
 
@@ -106,9 +106,9 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
                     // found.
                     for (int i = 1; i <= sVal.Length; i++)
                     {
-                        tmp = new string[i];
-                        Array.Copy(sVal, tmp, i);
-                        valuePath = ":root" + String.Join(docbaseTree.PathSeparator.ToString(), tmp);
+                        pathPrefix = new string[i];
+                        Array.Copy(sVal, pathPrefix, i);
+                        valuePath = ":root" + String.Join(docbaseTree.PathSeparator.ToString(), pathPrefix);
                         linkRefNode = docbaseTree.FindNode(valuePath);
 
                         if (linkRefNode == null) break;
@@ -533,13 +533,13 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
             int objectId = LivelinkUtils.GetObjectId(shortDocId);
             
             LivelinkDocument doc = _interop.GetVersion(_server, _session, volumeId, objectId, 0); 
-            LivelinkDocument node2 = _interop.GetDocumentInfo(_server, _session, volumeId, objectId); // we need this to get the title
+            LivelinkDocument documentInfo = _interop.GetDocumentInfo(_server, _session, volumeId, objectId); // we need this to get the title
 
             var versions = _interop.GetDocumentVersionList(_server, _session, volumeId, objectId);
             var row = dt.NewRow();
             row["DocID"] = docId;
             row["FileName"] = HttpUtility.HtmlEncode(doc.FileName);
-            row["Title"] = node2.Name;
+            row["Title"] = documentInfo.Name;
             // The version values are version ids, keyed by label. The last entry is used as the
             // default.
             row["Version"] = versions.GetByIndex(versions.Count - 1); // go to the last one which is the latest version
@@ -548,7 +548,7 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
             row["Reserve"] = "GET";
             row["Rendition"] = "";
             row["ValuePath"] = node.ValuePath;
-            row["TocLevel"] = -1;
+            row["TocLevel"] = Documents.TOC_LEVEL_ALL;
             row["FixedDoc"] = bool.FalseString;
             row["ReferenceDoc"] = "review";
             // ExtRef is derived from DocID, Version, Reserve and Rendition. It must be rebuilt
@@ -815,7 +815,7 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
             _editingRow = e.NewEditIndex;
             div_docoptions.Visible = true;
 
-            DataRow editingRow = (DataRow)_docsToUpload.Rows[_editingRow.Value];
+            DataRow editingRow = _docsToUpload.Rows[_editingRow.Value];
 
             ddl_DocumentType.Items.Clear();
 
@@ -856,12 +856,12 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
             // Any value other than -1 or 0 is shown in the limit textbox.
             switch (tocLevel)
             {
-                case -1:
+                case Documents.TOC_LEVEL_ALL:
                     rdo_NoToc.Checked = false;
                     rdo_LimitToc.Checked = false;
                     rdo_AllToc.Checked = true;
                     break;
-                case 0:
+                case Documents.TOC_LEVEL_NONE:
                     rdo_AllToc.Checked = false;
                     rdo_LimitToc.Checked = false;
                     rdo_NoToc.Checked = true;
@@ -921,7 +921,7 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
         }
         protected void cmd_Update_Click(object sender, System.EventArgs e)
         {
-            DataRow editingRow = (DataRow)_docsToUpload.Rows[_editingRow.Value];
+            DataRow editingRow = _docsToUpload.Rows[_editingRow.Value];
 
             editingRow["ReferenceDoc"] = ddl_DocumentType.SelectedValue;
 
@@ -929,15 +929,15 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
             int toclevel;
 
             if (rdo_AllToc.Checked)
-                toclevel = -1;
+                toclevel = Documents.TOC_LEVEL_ALL;
             else if (rdo_NoToc.Checked)
-                toclevel = 0;
+                toclevel = Documents.TOC_LEVEL_NONE;
             else
             {
                 string limitText = txt_TocLimit.Text.Trim();
                 // An empty limit means no TOC. Non-numeric text throws a FormatException. "3"
                 // gives three levels, and "-1" would be read back as all levels.
-                toclevel = (limitText.Length == 0) ? 0 : int.Parse(limitText);
+                toclevel = (limitText.Length == 0) ? Documents.TOC_LEVEL_NONE : int.Parse(limitText);
             }
 
             editingRow["TocLevel"] = toclevel;
@@ -1005,11 +1005,11 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
                 chk_UseRendition.Visible = true;
                 trRenditions.Visible = true;
 
-                DataTable tmp = ListRenditions(volumeId, objectId, version);
+                DataTable renditions = ListRenditions(volumeId, objectId, version);
 
                 // With no renditions, the option row is hidden and the checkbox stays unchecked,
                 // so Update keeps the plain file.
-                if (tmp.Rows.Count == 0)
+                if (renditions.Rows.Count == 0)
                 {
                     // No renditions available
                     trRenditions.Visible = false;
@@ -1017,7 +1017,7 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
                     return;
                 }
 
-                ICollection lst = new DataView(tmp);
+                ICollection lst = new DataView(renditions);
                 lst_Renditions.DataSource = lst;
                 lst_Renditions.DataTextField = "RenditionLabel";
                 // The value is the label, which is the rendition's FileType, so Rendition stores
@@ -1057,10 +1057,10 @@ namespace Selnomex.Tara.LivelinkSystemConnectorWeb
             foreach (var rendition in rendLiveLinkDocuments)
             {
                  DataRow r = renditions.NewRow();
-                r[0] = ((LivelinkDocument)rendition).FileType;
+                r[0] = rendition.FileType;
                 r[1] = rendition.RenditionId;
-                r[2] = ((LivelinkDocument)rendition).FileName;
-                r[3] = ((LivelinkDocument)rendition).MimeType;
+                r[2] = rendition.FileName;
+                r[3] = rendition.MimeType;
                 renditions.Rows.Add(r);
             }
 

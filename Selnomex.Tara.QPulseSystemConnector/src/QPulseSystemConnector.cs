@@ -39,7 +39,7 @@ namespace Selnomex.Tara.QPulseSystemConnector
         private readonly IEncryptionHelper _encryptionHelper;
         private readonly IHttpClientFactory _httpClientFactory;
 
-        private const string Ky = "REPLACE_WITH_ENCRYPTION_KEY";
+        private const string ServerAdminPasswordKey = "REPLACE_WITH_ENCRYPTION_KEY";
 
         public const string QPULSECONNECTORNAME = "QPulse";
 
@@ -191,15 +191,13 @@ namespace Selnomex.Tara.QPulseSystemConnector
             {
                 // Not filtering inside GetPeopleWithPolicy because that would not search on substring, and would search on full username,
                 // but we want to filter on just username in this case.
-                var users = client.GetPeopleWithPolicy(GetLoginToken(loginContext), true, showInactiveUsers)
-                                  .Where(u => !string.IsNullOrEmpty(u.Email))
-                                  .Where(u => fullNameMatches(u.FullName) ||
-                                              emailMatches(u.Email) ||
-                                              userNameMatches(u.UserName))
-                                  .Select(u => MapQPulseUserToExternalUserDto(u, extSource))
-                                  .ToArray();
-
-                return users;
+                return client.GetPeopleWithPolicy(GetLoginToken(loginContext), true, showInactiveUsers)
+                             .Where(u => !string.IsNullOrEmpty(u.Email))
+                             .Where(u => fullNameMatches(u.FullName) ||
+                                         emailMatches(u.Email) ||
+                                         userNameMatches(u.UserName))
+                             .Select(u => MapQPulseUserToExternalUserDto(u, extSource))
+                             .ToArray();
             }
         }
 
@@ -251,7 +249,7 @@ namespace Selnomex.Tara.QPulseSystemConnector
 
                 // The stored admin password is symmetrically encrypted in the config and decrypted
                 // only for this login call.
-                if (!TryAuthenticate(client, server.ServerAdmin.LoginName, _encryptionHelper.SymDecrypt(server.ServerAdmin.Password, Ky), extSource,
+                if (!TryAuthenticate(client, server.ServerAdmin.LoginName, _encryptionHelper.SymDecrypt(server.ServerAdmin.Password, ServerAdminPasswordKey), extSource,
                     out var token))
                 {
                     throw new TaraUserException(TaraUserExceptionCode.QPulseConnector_LoginFailed_0052, "Logon to '" + extSource + "' as user '" + server.ServerAdmin.LoginName + "' failed.", "");
@@ -314,17 +312,14 @@ namespace Selnomex.Tara.QPulseSystemConnector
                         "Document is not enabled for upload ", " " + HttpUtility.HtmlEncode(attachment.DisplayFileName));
                 }
 
-                var content =
-                    new FileContentDTO
-                    {
-                        ExtRef = $"{docRevisionId}:{attachment.ID}",
-                        FileName = attachment.DisplayFileName,
-                        FileExtension = Path.GetExtension(attachment.DisplayFileName),
-                        Title = attachment.DisplayFileName,
-                        Data = DownloadAttachment(server.EndpointBaseAddress, token, docRevisionId, attachment.DisplayFileName)
-                    };
-
-                return content;
+                return new FileContentDTO
+                {
+                    ExtRef = $"{docRevisionId}:{attachment.ID}",
+                    FileName = attachment.DisplayFileName,
+                    FileExtension = Path.GetExtension(attachment.DisplayFileName),
+                    Title = attachment.DisplayFileName,
+                    Data = DownloadAttachment(server.EndpointBaseAddress, token, docRevisionId, attachment.DisplayFileName)
+                };
             }
         }
 
@@ -381,7 +376,7 @@ namespace Selnomex.Tara.QPulseSystemConnector
 
         public string CheckinDocument(LoginContext loginContext, string extSource, string extRef, int checkinMode, FileContentDTO contents, string extraInfo, int reviewid, int documentid)
         {
-            if (checkinMode != 2)
+            if (checkinMode != SystemConnector.SAME_VERSION)
             {
                 throw new TaraUserException(TaraUserExceptionCode.QPulseConnector_AuthenticationFailed_0042, "CheckIn Mode not supported", $"ExtSource:{extSource};ExtRef:{extRef};CheckInMode:{checkinMode}");
             }
@@ -745,7 +740,7 @@ namespace Selnomex.Tara.QPulseSystemConnector
 
             // For a child review, the parent review id is used. This is expected to match the id
             // the document was checked out under when it was first opened.
-            return FormatExternalId(review.ParentReviewId != -1 ? review.ParentReviewId : reviewId, documentId);
+            return FormatExternalId(review.ParentReviewId != Reviews.NO_REVIEW ? review.ParentReviewId : reviewId, documentId);
         }
 
         private static string GetLoginToken(LoginContext loginContext)

@@ -32,8 +32,8 @@ namespace Selnomex.Tara.Saml2Authenticator
 
             Hashtable configTable = Utils.LoadConfig(Path.Combine(configDir, "Config.xml"));
 
-            var siteParameters = Convert.ToString(configTable["Tara.Email.RootUrl"]).TrimEnd('/') + "/";
-            var uri = new Uri(siteParameters);
+            var rootUrl = Convert.ToString(configTable["Tara.Email.RootUrl"]).TrimEnd('/') + "/";
+            var uri = new Uri(rootUrl);
             AssertionConsumerServiceUrl = new Uri(uri, "Public/LoginPage.aspx").ToString();
                                                   
 

@@ -65,9 +65,7 @@ namespace Selnomex.Tara.Saml2Authenticator
 
         protected virtual UserLoginDetails HandleSamlResponse(string samlResponse, SSOConfig ssoConfig, string username, string extSource, BSInterface.BSInterface bsMgr)
         {
-            UserLoginDetails loginInfo = new UserLoginDetails { SubjectRef = username };
-            
-            return loginInfo;
+            return new UserLoginDetails { SubjectRef = username };
         }
 
         #endregion // ISingleSignOn Members

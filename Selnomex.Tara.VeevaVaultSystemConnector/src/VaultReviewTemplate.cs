@@ -738,7 +738,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
         /// </summary>
         public IEnumerable<ParticipantResyncResult> ResyncParticipants(int reviewId, VeevaVaultServer vault)
         {
-            var failures = new List<ParticipantResyncResult>();
+            var results = new List<ParticipantResyncResult>();
           
             int reviewDocumentId = VeevaVaultUtils.GetReviewDocumentId(_BsMgr, _LoginCtx, reviewId);
             DocumentDTO reviewDocumentDto = _BsMgr.GetDocument(_LoginCtx, reviewDocumentId);
@@ -760,7 +760,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                     !veevaDocument.SelleTraNextAction.Equals(NextActionStates.Invite.ToString(),
                         StringComparison.InvariantCultureIgnoreCase))
             {
-                return failures;
+                return results;
             }
             // A simple review is read as advanced here, so every Vault role is considered, not
             // just Reviewers.
@@ -788,7 +788,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                 // found.
                 if (veevaParticipant.SubjectId == 0)              // User(s) could not be retrieved
                 {
-                    failures.Add(new ParticipantResyncResult(veevaParticipant.Username,
+                    results.Add(new ParticipantResyncResult(veevaParticipant.Username,
                         ResyncAction.ParticipantNotFound, veevaParticipant.Role));
 
                     continue;
@@ -810,7 +810,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                     var hasPermission = validRoles.HasPermissionOnCurrentWorkgroup(veevaParticipant.SubjectId, veevaParticipant.Role, reviewId);
                     if (!hasPermission)
                     {
-                        failures.Add(new ParticipantResyncResult(veevaParticipant.FullName,
+                        results.Add(new ParticipantResyncResult(veevaParticipant.FullName,
                                     ResyncAction.InsufficientRolePermission, veevaParticipant.Role));
                         continue;
                     }
@@ -819,7 +819,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                     // reported as added.
                     if (id > -1)
                     {
-                        failures.Add(new ParticipantResyncResult(veevaParticipant.FullName,
+                        results.Add(new ParticipantResyncResult(veevaParticipant.FullName,
                             ResyncAction.AddedParticipant, veevaParticipant.Role));
                     }
                 }
@@ -842,11 +842,11 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                             var hasPermission = validRoles.HasPermissionOnCurrentWorkgroup(veevaParticipant.SubjectId, veevaParticipant.Role, reviewId);
                             if (!hasPermission)
                             {
-                                failures.Add(new ParticipantResyncResult(veevaParticipant.FullName,
+                                results.Add(new ParticipantResyncResult(veevaParticipant.FullName,
                                     ResyncAction.InsufficientRolePermission, veevaParticipant.Role));
                                 continue;
                             }
-                            failures.Add(new ParticipantResyncResult(veevaParticipant.FullName, ResyncAction.ChangedParticipant, veevaParticipant.Role, participant.Role));
+                            results.Add(new ParticipantResyncResult(veevaParticipant.FullName, ResyncAction.ChangedParticipant, veevaParticipant.Role, participant.Role));
                             participant.Role = veevaParticipant.Role;
                             _BsMgr.SaveParticipant(_LoginCtx, participant);
                         }
@@ -860,12 +860,12 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                                                             && !processedParticipants.Contains(x.ObjectId)))
             {
                 SubjectDTO subjectDto = _BsMgr.GetSubject(_LoginCtx, participant.SubjectId);
-                failures.Add(new ParticipantResyncResult(subjectDto.FullName, ResyncAction.RemovedParticipant, string.Empty, participant.Role));
+                results.Add(new ParticipantResyncResult(subjectDto.FullName, ResyncAction.RemovedParticipant, string.Empty, participant.Role));
                 _BsMgr.DeleteParticipant(_LoginCtx, participant.ObjectId);
             }
             
 
-            return failures;
+            return results;
         }
 
         public void CheckParticipantsMatchSharingSetting(int reviewId, VeevaVaultServer vault, out bool participantsNeedSync, out bool usersNeedSync, out bool veevaDocumentNotFound)

@@ -233,7 +233,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                 {
                     // The -1 argument with false is passed for the Everyone view; the search text
                     // is ignored in that branch.
-                    deDTOs = new List<DistEntryDTO>(_bsMgr.ListDistEntries(_loginContext, -1, allUserWorkgroupDto.ObjectId, false));
+                    deDTOs = new List<DistEntryDTO>(_bsMgr.ListDistEntries(_loginContext, DistLists.DISTLIST_ID_EVERYONE, allUserWorkgroupDto.ObjectId, false));
                 }
 
                 VaultValidReviewRoles roles = new VaultValidReviewRoles(_bsMgr, _loginContext, allUserWorkgroupDto.ObjectId);
@@ -365,16 +365,16 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
             {
                 documentDto.ReviewId = reviewDto.ObjectId;
                 documentDto.WorkgroupId = reviewDto.WorkgroupId;
-                documentDto.FolderId = -1;
+                documentDto.FolderId = Folders.NO_FOLDER;
             }
             reviewDocumentDto.ReferenceOnly = false;
             documentDto.DocumentType = "RD";
-            documentDto.TocLevel = 0;
+            documentDto.TocLevel = Documents.TOC_LEVEL_NONE;
         }
 
         public void SetAdvancePreparation(DocumentDTO documentDto, ReviewDTO reviewDto)
         {
-            var secImpactIntegration = _bsMgr.IsPermittedByConfiguration(_loginContext, BSInterface.Configs.ObjectType.WORKGROUP, reviewDto.WorkgroupId, "UseAdvancedWordPrep");
+            var useAdvancedWordPrep = _bsMgr.IsPermittedByConfiguration(_loginContext, BSInterface.Configs.ObjectType.WORKGROUP, reviewDto.WorkgroupId, "UseAdvancedWordPrep");
             // A file name without an extension gives an empty extension, so the check below fails
             // and no advanced setting is set.
             var extension = Path.GetExtension(documentDto.FileName)?.ToLowerInvariant();
@@ -384,7 +384,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
             // UseAdvancedWordPrep and the file extension is a supported Word format; otherwise it
             // is cleared to null.
             documentDto.AdvancedSetting =
-                (secImpactIntegration && msWordFileFormats.MsWordSupportedFormats.SelectMany(f => f.FileExtensions).Contains(extension))
+                (useAdvancedWordPrep && msWordFileFormats.MsWordSupportedFormats.SelectMany(f => f.FileExtensions).Contains(extension))
                 ? "X"
                 : null;
         }
@@ -402,7 +402,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                 // Documents with an external reference skip SetCommonFields. They keep the
                 // ReviewId set by the caller, get no workgroup or folder, and use TOC level -1
                 // instead of 0.
-                dto.TocLevel = -1;
+                dto.TocLevel = Documents.TOC_LEVEL_ALL;
             }
             // Called for both branches and reads reviewDto.WorkgroupId, so the review must exist
             // here.

@@ -238,8 +238,7 @@ namespace Selnomex.Tara.DocumentumSystemConnector.Api {
         /// </summary>
         private static JsonSerializerSettings CreateSerializerSettings()
         {
-            var settings = new JsonSerializerSettings();
-            return settings;
+            return new JsonSerializerSettings();
         }
 
         public DocumentumClient(string docbaseName) {

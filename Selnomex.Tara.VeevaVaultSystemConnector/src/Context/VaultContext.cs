@@ -277,8 +277,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
             {
                 Stream responseStream = loginWebResponse.GetResponseStream();
                 string responseData = new StreamReader(responseStream).ReadToEnd();
-                JObject jsonResponse = JObject.Parse(responseData);
-                return jsonResponse;
+                return JObject.Parse(responseData);
             }
         }
 
@@ -736,9 +735,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
                         bool SystemGroup = (bool) jsonResponse["groups"][0]["group"]["system_group__v"];
                         bool Active = (bool) jsonResponse["groups"][0]["group"]["active__v"];
 
-                        var group = new Group(Id, Name, Description, SystemGroup, Active);
-
-                        return group;
+                        return new Group(Id, Name, Description, SystemGroup, Active);
                     });
             }
             catch (VeevaResponseException vre) when (vre.VeevaErrorType == "INVALID_DATA")
@@ -865,11 +862,11 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
             var users = new List<User>();
             string nextPage;
             var membershipGroup = securitypolicy == MapUserSecurityPolicy.All ? string.Empty : $" AND user__sysr.federated_id__sys {(securitypolicy == MapUserSecurityPolicy.Sso ? @"!=" : @"=")} null";
-            var password1 = "select id, name__v, label__v, created_date__v, (select user__sysr.id, user__sysr.username__sys, user__sysr.first_name__sys, user__sysr.last_name__sys, user__sysr.email__sys, user__sysr.locale__sys, user__sysr.federated_id__sys, user__sysr.status__v, id ";
-            var password2 = $"from group_membership__sysr where user__sysr.status__v = 'active__v'" + membershipGroup + ") ";
-            var password = WebUtility.UrlEncode(password1 + password2 + $@"from group__sys where id={id}");
+            var query1 = "select id, name__v, label__v, created_date__v, (select user__sysr.id, user__sysr.username__sys, user__sysr.first_name__sys, user__sysr.last_name__sys, user__sysr.email__sys, user__sysr.locale__sys, user__sysr.federated_id__sys, user__sysr.status__v, id ";
+            var query2 = $"from group_membership__sysr where user__sysr.status__v = 'active__v'" + membershipGroup + ") ";
+            var query = WebUtility.UrlEncode(query1 + query2 + $@"from group__sys where id={id}");
             using (HttpWebResponse webResponse = GetWebResponse(VaultUrl + "/" + VaultVersion + "/query", "POST",
-                "application/x-www-form-urlencoded", "q=" + password, WebRequestDefaultTimeOut))
+                "application/x-www-form-urlencoded", "q=" + query, WebRequestDefaultTimeOut))
             {
                 var responseStatus = new VeevaResponseStatus(webResponse);
                 if (responseStatus.Status != Responsestatussuccess) return users;
@@ -1046,9 +1043,9 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
                                 JArray roleAssignedGroups = (JArray) jsonDocRole["assignedGroups"];
                                 if (roleAssignedGroups != null)
                                 {
-                                    foreach (var user in roleAssignedGroups)
+                                    foreach (var group in roleAssignedGroups)
                                     {
-                                        long val = (long) user;
+                                        long val = (long) group;
                                         assignedGroups.Add(val);
                                     }
                                 }
@@ -1063,9 +1060,9 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
                                 JArray roleAvailableGroups = (JArray) jsonDocRole["availableGroups"];
                                 if (roleAvailableGroups != null)
                                 {
-                                    foreach (var user in roleAvailableGroups)
+                                    foreach (var group in roleAvailableGroups)
                                     {
-                                        long val = (long) user;
+                                        long val = (long) group;
                                         availableGroups.Add(val);
                                     }
                                 }
@@ -1296,8 +1293,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
                         }
 
                         Log.Info("Found vobject " + vobject + " against vault " + requestUrl + ".");
-                        var Vobject = new VObject(name, label, prefix, status, vobjectsDataList);
-                        return Vobject;
+                        return new VObject(name, label, prefix, status, vobjectsDataList);
                     }
                     else
                     {
@@ -1733,11 +1729,9 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
                 }
             }
 
-            var doc =
-                new Document(id, FileUtils.SanitizeFileName(name), title, major_version_number,
+            return new Document(id, FileUtils.SanitizeFileName(name), title, major_version_number,
                     minor_version_number, status, type, subtype, classification, format, binder, locked,
                     version_modified_date, document_creation_date, documentNumber, value1, value2, value3, value4);
-            return doc;
         }
 
         public Document RetrieveDocumentMetaData(int docid)
@@ -1793,10 +1787,9 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
                             @"_format=" + format + @"; " +
                             @"_locked=" + locked + @"; " +
                             @"document_number__v=" + documentNumber);
-                        var doc = new Document(id, name, title, major_version_number, minor_version_number, status,
+                        return new Document(id, name, title, major_version_number, minor_version_number, status,
                             type, subtype, classification, format, binder, locked, version_modified_date,
                             document_creation_date, documentNumber, value1, value2, value3, value4);
-                        return doc;
                     }
                     else
                     {
@@ -1845,8 +1838,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
                 {
                     Stream responseStream = loginWebResponse.GetResponseStream();
                     string responseData = new StreamReader(responseStream).ReadToEnd();
-                    JObject jsonResponse = JObject.Parse(responseData);
-                    return jsonResponse;
+                    return JObject.Parse(responseData);
                 }
             }
             catch (Exception ex)
@@ -2694,14 +2686,12 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
             var veevaDocumentFields = new VeevaDocumentFields(_vaultUiSettings);
             var prtitle = string.IsNullOrEmpty(veevaDocumentFields.SelleTraTitle) ? string.Empty : (string) documents[veevaDocumentFields.SelleTraTitle];
             var duedate = (string) documents[veevaDocumentFields.SelleTraDueDate];
-            var type2 = (string) documents[veevaDocumentFields.SelleTraType]?.FirstOrDefault();
+            var prType = (string) documents[veevaDocumentFields.SelleTraType]?.FirstOrDefault();
             var nextAction = (string) documents[veevaDocumentFields.SelleTraNextAction]?.FirstOrDefault();
 
-            var doc =
-                new DocumentReview(id, type2, prtitle, duedate, nextAction, FileUtils.SanitizeFileName(name), title, major_version_number,
+            return new DocumentReview(id, prType, prtitle, duedate, nextAction, FileUtils.SanitizeFileName(name), title, major_version_number,
                     minor_version_number, status, type, subtype, classification, format, binder, locked,
                     version_modified_date, document_creation_date, documentNumber, lifeCycle, null, null, null, null);
-            return doc;
         }
 
 
@@ -2928,12 +2918,12 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
             return GetWebResponse(url, method, string.Empty, string.Empty, WebRequestDefaultTimeOut);
         }
 
-        private HttpWebResponse GetWebResponse(string url, string method, string contentType, string data, int webRequestTimeOut = 100000)
+        private HttpWebResponse GetWebResponse(string url, string method, string contentType, string data, int webRequestTimeOut = WebRequestDefaultTimeOut)
         {
             return GetWebResponse(url, method, contentType, System.Text.Encoding.ASCII.GetBytes(data), string.Empty, webRequestTimeOut);
         }
 
-        private HttpWebResponse GetWebResponse(string url, string method, string contentType, byte[] data, string boundary = "", int webRequestTimeOut = 100000)
+        private HttpWebResponse GetWebResponse(string url, string method, string contentType, byte[] data, string boundary = "", int webRequestTimeOut = WebRequestDefaultTimeOut)
         {
             if (!IsSessionValid)
             {

@@ -846,17 +846,17 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             if (rdo_AllToc.Checked == true)
             {
                 // A TOC level of -1 means every level. 0 means no TOC.
-                tocLevel = -1;
+                tocLevel = Selnomex.Tara.BSInterface.Documents.TOC_LEVEL_ALL;
             }
             else if (rdo_NoToc.Checked == true)
             {
-                tocLevel = 0;
+                tocLevel = Selnomex.Tara.BSInterface.Documents.TOC_LEVEL_NONE;
             }
             else //limited or empty
             {
                 string strTocLimit = txt_TocLimit.Text.Trim();
                 // An empty limit counts as 0. Text that is not a number makes int.Parse throw.
-                tocLevel = strTocLimit.Length == 0 ? 0 : int.Parse(strTocLimit);
+                tocLevel = strTocLimit.Length == 0 ? Selnomex.Tara.BSInterface.Documents.TOC_LEVEL_NONE : int.Parse(strTocLimit);
             }
 
             if (ddl_UploadDocType.SelectedValue == "review")

@@ -75,7 +75,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
         {
             var listReviewDto = new ListReviewDTO
             {
-                ParentReviewId = -1,
+                ParentReviewId = Reviews.NO_REVIEW,
                 ReviewType = Reviews.REVIEWTYPE_REVIEW,
                 OwnerId = _loginContext.SubjectId,
                 IncludeDeletedReviews = true,

@@ -169,7 +169,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                     // A new review is never created during this render. The status page is drawn
                     // first, and the work runs on the GETMETADATA postback that the browser fires
                     // once the page has loaded.
-                    if (_reviewId == -1)
+                    if (_reviewId == Reviews.NO_REVIEW)
                     {
                         ScriptManager.RegisterStartupScript(Page, Page.GetType(), "DoPostBack", "__doPostBack('" + STEP_GETMETADATA + "', '')", true);
                     }
@@ -971,14 +971,14 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             _bsMgr.ChangeWorkgroup(_loginContext, _vaultReviewTemplate.WorkgroupDto.ObjectId); 
 
             _reviewDto = new ReviewDTO();
-            _reviewDto.FolderId = -1;
+            _reviewDto.FolderId = Folders.NO_FOLDER;
             _reviewDto.ReviewType = "Review";
             _reviewDto.EndDate = _vaultReviewTemplate.EndDate;
             _reviewDto.WorkgroupId = _vaultReviewTemplate.WorkgroupDto.ObjectId;
             _reviewDto.IsCompound = false;
             _reviewDto.Title = _vaultReviewTemplate.ReviewTitle;
             _reviewDto.Description = _vault.VaultUISettings.DefaultReviewDesc;
-            _reviewDto.ReviewTypeId = 0;
+            _reviewDto.ReviewTypeId = ReviewTypes.Constants.None;
 
             // SaveReview returns the new ID. The owner, settings and documents that follow all
             // depend on it.
@@ -1926,7 +1926,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                     VaultReviewWizard vaultReviewWizard = new VaultReviewWizard(_bsMgr, _loginContext, _extSource);
                     vaultReviewWizard.SetCommonFields(doc, revDoc, reviewDto);
                     revDoc.ReferenceOnly = _isReference;
-                    doc.TocLevel = -1;
+                    doc.TocLevel = Documents.TOC_LEVEL_ALL;
                     // A single-file document keeps its own file name. Image lists with several
                     // pages use the folder-derived name.
                     if (entryInfo.FileContents.Count == 1)
@@ -1995,7 +1995,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
 
             // Workgroup 1 supplies the auto-delete day setting. A value of -1 means the feature is
             // not configured, and 0 means always delete.
-            ConfigDTO autoDeleteDays = _bsMgr.GetConfiguration(_loginContext, ConfigDTO.WORKGROUP_OBJECT_TYPE, 1, "AutoDeleteDays");
+            ConfigDTO autoDeleteDays = _bsMgr.GetConfiguration(_loginContext, ConfigDTO.WORKGROUP_OBJECT_TYPE, Workgroups.ROOT_WORKGROUP_ID, "AutoDeleteDays");
             int iAutoDeleteDays = autoDeleteDays != null ? autoDeleteDays.IntParam1 : -1;	// -1 indicates feature not configured, 0 indicates AlwaysDelete
             ConfigDTO autoDelete = _bsMgr.GetConfiguration(this._loginContext, ConfigDTO.REVIEW_OBJECT_TYPE, _reviewId, "AutoDelete");
             bool canTurnOffAutodelete = iAutoDeleteDays >= 0 && autoDelete.AllowChange;
@@ -2034,7 +2034,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                 _bsMgr.SetSingleConfiguration(this._loginContext, allowProposedChangeConfig);
             }
 
-            ConfigDTO autoDeleteDays = _bsMgr.GetConfiguration(_loginContext, ConfigDTO.WORKGROUP_OBJECT_TYPE, 1, "AutoDeleteDays");
+            ConfigDTO autoDeleteDays = _bsMgr.GetConfiguration(_loginContext, ConfigDTO.WORKGROUP_OBJECT_TYPE, Workgroups.ROOT_WORKGROUP_ID, "AutoDeleteDays");
             ConfigDTO autoDelete = _bsMgr.GetConfiguration(this._loginContext, ConfigDTO.REVIEW_OBJECT_TYPE, _reviewId, "AutoDelete");
             if (autoDeleteDays != null && autoDeleteDays.IntParam1 >= 0 && autoDelete.AllowChange)   // -1 indicates feature not configured, 0 indicates AlwaysDelete
             {

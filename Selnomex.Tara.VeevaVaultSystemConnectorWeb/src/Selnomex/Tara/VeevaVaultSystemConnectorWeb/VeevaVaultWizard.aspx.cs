@@ -210,8 +210,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                 vrw.UploadExternalDocument(docExtRef, extSource, reviewId, isReference);
             }
 
-            string retVal = "{\"warningMessage\":\"" + warningMessage + "\"}";
-            return retVal;
+            return "{\"warningMessage\":\"" + warningMessage + "\"}";
         }
 
         [WebMethod]
@@ -239,8 +238,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             VaultReviewWizard vrw = new VaultReviewWizard(_sBsMgr, loginContext, extSource);
             vrw.UploadExternalDocument(extRef, extSource, reviewId, isReference);
             
-            string retVal = "{\"warningMessage\":\"" + warningMessage + "\"}";
-            return retVal;
+            return "{\"warningMessage\":\"" + warningMessage + "\"}";
         }
 
         [WebMethod]
@@ -412,8 +410,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             }
             log.Debug("VaultNewReview.addReviewParticipant finished");
 
-            string retVal = "{\"warningMessage\":\"" + warningMessage + "\"}";
-            return retVal;
+            return "{\"warningMessage\":\"" + warningMessage + "\"}";
         }
 
         private static string PRRoleToVeevaRole(VeevaVaultServer vault, string role)
@@ -522,8 +519,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             }
             log.Debug("VaultNewReview.upgradeReviewParticipant finished");
 
-            string retVal = "{\"warningMessage\":\"" + warningMessage + "\"}";
-            return retVal;
+            return "{\"warningMessage\":\"" + warningMessage + "\"}";
         }
 
         [WebMethod]

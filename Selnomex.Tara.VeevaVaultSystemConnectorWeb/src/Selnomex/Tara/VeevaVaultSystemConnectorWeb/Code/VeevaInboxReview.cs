@@ -80,7 +80,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb.Code
             var docsReview = _bsMgr.Documents.ListReviewDocuments(_loginContext, _reviewDtoWrapper.Dto.ObjectId, false, true);
             // 0 means the review has no documents.
             FirstVeevaDocumentId = docsReview.Any()
-                    ? (int)new VeevaExtRef(docsReview.First().DocumentDTO.ExtRef).DocId
+                    ? new VeevaExtRef(docsReview.First().DocumentDTO.ExtRef).DocId
                     : 0;
             if (IsReviewDeleted) return;
             switch (_reviewDtoWrapper.Dto.Status)
