@@ -76,7 +76,7 @@ namespace Selnomex.Tara.TaraWeb
             // Wildcard includes pick up every matching file in the folder at run time, so adding a
             // .js file there adds it to this bundle without a code change; explicit files listed
             // after a wildcard that already matched them are not emitted twice.
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/LibrariesPRScripts"))
+            bundles.Add(new ScriptBundle("~/Dynamic/LibrariesPRScripts")
                 .Include("~/ReviewMVC/Scripts/Libraries/*.js")
                 .Include("~/ReviewMVC/Scripts/Libraries/tinymce4/jquery.tinymce.min.js")
                 .Include("~/ReviewMVC/Scripts/Libraries/jstree.js")
@@ -93,19 +93,19 @@ namespace Selnomex.Tara.TaraWeb
             // the setting flips.
             if (enableTelemetry)
             {
-                bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/ReviewIndex"))
+                bundles.Add(new ScriptBundle("~/Dynamic/ReviewIndex")
                     .Include("~/Javascript/FullStory.js")
                     .Include("~/ReviewMVC/Scripts/Views/Reviews/Index.js"));
             }
             else
             {
-                bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/ReviewIndex"))
+                bundles.Add(new ScriptBundle("~/Dynamic/ReviewIndex")
                     .Include("~/ReviewMVC/Scripts/Views/Reviews/Index.js"));
             }
 
             // Order matters only where a script depends on globals defined by another; the shared
             // root folder comes first so subfolder scripts can rely on it.
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/SharedScripts"))
+            bundles.Add(new ScriptBundle("~/Dynamic/SharedScripts")
                 .Include("~/ReviewMVC/Scripts/Views/Shared/*.js")
                 .Include("~/ReviewMVC/Scripts/Views/Shared/HeaderFooter/*.js")
                 .Include("~/ReviewMVC/Scripts/Views/Shared/Filtering/*.js")
@@ -136,19 +136,19 @@ namespace Selnomex.Tara.TaraWeb
             // Same pattern as ReviewIndex: one name, with or without the tracking script.
             if (enableTelemetry)
             {
-                bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/ParagraphDetails"))
+                bundles.Add(new ScriptBundle("~/Dynamic/ParagraphDetails")
                     .Include("~/Javascript/FullStory.js")
                     .Include("~/ReviewMVC/Scripts/Views/Reviews/ParagraphDetails.js"));
             }
             else
             {
-                bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/ParagraphDetails"))
+                bundles.Add(new ScriptBundle("~/Dynamic/ParagraphDetails")
                     .Include("~/ReviewMVC/Scripts/Views/Reviews/ParagraphDetails.js"));
             }
 
             // A reduced subset of the shared scripts for the paragraph details page; folders added
             // to SharedScripts are not picked up here unless listed.
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/ParagraphDetailsSharedScripts"))
+            bundles.Add(new ScriptBundle("~/Dynamic/ParagraphDetailsSharedScripts")
                 .Include("~/ReviewMVC/Scripts/Views/Shared/*.js")
                 .Include("~/ReviewMVC/Scripts/Views/Shared/Filtering/*.js")
                 .Include("~/ReviewMVC/Scripts/Views/Shared/BrowserStyle/*.js")
@@ -163,17 +163,17 @@ namespace Selnomex.Tara.TaraWeb
             // Same pattern as ReviewIndex: one name, with or without the tracking script.
             if (enableTelemetry)
             {
-                bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/MergeChanges"))
+                bundles.Add(new ScriptBundle("~/Dynamic/MergeChanges")
                     .Include("~/Javascript/FullStory.js")
                     .Include("~/ReviewMVC/Scripts/Views/Reviews/MergeChanges.js"));
             }
             else
             {
-                bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/MergeChanges"))
+                bundles.Add(new ScriptBundle("~/Dynamic/MergeChanges")
                     .Include("~/ReviewMVC/Scripts/Views/Reviews/MergeChanges.js"));
             }
 
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/MergeChangesSharedScripts"))
+            bundles.Add(new ScriptBundle("~/Dynamic/MergeChangesSharedScripts")
                 .Include("~/ReviewMVC/Scripts/Views/Shared/*.js")
                 .Include("~/ReviewMVC/Scripts/Views/Shared/BrowserStyle/*.js")
                 .Include("~/ReviewMVC/Scripts/Views/Shared/Bidirectional/*.js")
@@ -185,37 +185,37 @@ namespace Selnomex.Tara.TaraWeb
             // Same pattern as ReviewIndex: one name, with or without the tracking script.
             if (enableTelemetry)
             {
-                bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/IcsPdfScripts"))
+                bundles.Add(new ScriptBundle("~/Dynamic/IcsPdfScripts")
                     .Include("~/Javascript/FullStory.js")
                     .Include("~/ReviewMVC/Content/frontend/pr-pdfreviewinterface.js"));
             }
             else
             {
-                bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/IcsPdfScripts"))
+                bundles.Add(new ScriptBundle("~/Dynamic/IcsPdfScripts")
                     .Include("~/ReviewMVC/Content/frontend/pr-pdfreviewinterface.js"));
             }
 
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/ImportPDFAnnotationScripts"))
+            bundles.Add(new ScriptBundle("~/Dynamic/ImportPDFAnnotationScripts")
                 .Include("~/Javascript/ModalDialog.js")
                 .Include("~/Javascript/common.js")
                 .Include("~/Javascript/ImportPDFAnnotation/ImportPDFAnnotation.js"));
 
             // The countdown-* pattern has no .js suffix, so any file in the folder starting with
             // that prefix is included.
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/CountdownTimer"))
+            bundles.Add(new ScriptBundle("~/Dynamic/CountdownTimer")
                 .Include("~/ReviewMVC/Scripts/Views/Shared/CountdownTimer/*.js")
                 .Include("~/Javascript/jquery.plugin.js")
                 .Include("~/Javascript/jquery.countdown.js")
                 .Include("~/Javascript/jquery.countdown-*")
                 .Include("~/Javascript/jquery.countdown_en.js"));
 
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/ManageReviewType"))
+            bundles.Add(new ScriptBundle("~/Dynamic/ManageReviewType")
                 .Include("~/ReviewMVC/Scripts/Views/Admin/ManageReviewType/*.js"));
 
             // Each admin bundle carries its own copy of jQuery and helpers because these pages
             // load a single bundle rather than the shared library bundle; the order jquery, then
             // bootstrap, then page scripts must be kept.
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/SystemAlertScripts"))
+            bundles.Add(new ScriptBundle("~/Dynamic/SystemAlertScripts")
                 .Include("~/ReviewMVC/Scripts/Libraries/jquery.js")
                 .Include("~/ReviewMVC/Scripts/Libraries/bootstrap-util.js")
                 .Include("~/ReviewMVC/Scripts/Libraries/bootstrap-modal.js")
@@ -227,7 +227,7 @@ namespace Selnomex.Tara.TaraWeb
                 .Include("~/Javascript/common.js")
                 .Include("~/ReviewMVC/Scripts/Views/Admin/SystemAlert/*.js"));
 
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/SystemInfoScripts"))
+            bundles.Add(new ScriptBundle("~/Dynamic/SystemInfoScripts")
                 .Include("~/ReviewMVC/Scripts/Libraries/jquery.js")
                 .Include("~/Javascript/polyfill.min.js")
                 .Include("~/Javascript/fetch.js")
@@ -235,7 +235,7 @@ namespace Selnomex.Tara.TaraWeb
                 .Include("~/Javascript/common.js")
                 .Include("~/ReviewMVC/Scripts/Views/Admin/SystemInfo/*.js"));
 
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/TrustedClientsScripts"))
+            bundles.Add(new ScriptBundle("~/Dynamic/TrustedClientsScripts")
                 .Include("~/ReviewMVC/Scripts/Libraries/jquery.js")
                 .Include("~/ReviewMVC/Scripts/Libraries/bootstrap-util.js")
                 .Include("~/ReviewMVC/Scripts/Libraries/bootstrap-modal.js")
@@ -245,13 +245,13 @@ namespace Selnomex.Tara.TaraWeb
                 .Include("~/Javascript/common.js")
                 .Include("~/ReviewMVC/Scripts/Views/Admin/TrustedClients/*.js"));
 
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/PasswordEncryptionScripts"))
+            bundles.Add(new ScriptBundle("~/Dynamic/PasswordEncryptionScripts")
                 .Include("~/ReviewMVC/Scripts/Libraries/jquery.js")
                 .Include("~/ReviewMVC/Scripts/Libraries/bootstrap-util.js")
                 .Include("~/ReviewMVC/Scripts/Libraries/bootstrap-modal.js")
                 .Include("~/ReviewMVC/Scripts/Views/Admin/SysUtils/PasswordEncryption.js"));
 
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/LogFileManagementScripts"))
+            bundles.Add(new ScriptBundle("~/Dynamic/LogFileManagementScripts")
                 .Include("~/ReviewMVC/Scripts/Libraries/jquery.js")
                 .Include("~/Javascript/polyfill.min.js")
                 .Include("~/Javascript/fetch.js")
@@ -261,7 +261,7 @@ namespace Selnomex.Tara.TaraWeb
                 .Include("~/Javascript/common.js")
                 .Include("~/ReviewMVC/Scripts/Views/Admin/LogFileManagement/*.js"));
 
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/LoggedOnUsersScripts"))
+            bundles.Add(new ScriptBundle("~/Dynamic/LoggedOnUsersScripts")
                 .Include("~/ReviewMVC/Scripts/Libraries/jquery.js")
                 .Include("~/ReviewMVC/Scripts/Libraries/bootstrap-util.js")
                 .Include("~/ReviewMVC/Scripts/Libraries/bootstrap-modal.js")
@@ -271,7 +271,7 @@ namespace Selnomex.Tara.TaraWeb
                 .Include("~/Javascript/common.js")
                 .Include("~/ReviewMVC/Scripts/Views/Admin/LoggedOnUsers/*.js"));
 
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/ReviewMetricsScripts"))
+            bundles.Add(new ScriptBundle("~/Dynamic/ReviewMetricsScripts")
                 .Include("~/ReviewMVC/Scripts/Libraries/jquery.js")
                 .Include("~/Javascript/polyfill.min.js")
                 .Include("~/Javascript/fetch.js")
@@ -279,7 +279,7 @@ namespace Selnomex.Tara.TaraWeb
                 .Include("~/Javascript/common.js")
                 .Include("~/ReviewMVC/Scripts/Views/Admin/ReviewMetrics/*.js"));
 
-            bundles.Add(((ScriptBundle)new ScriptBundle("~/Dynamic/SysUtilsScripts"))
+            bundles.Add(new ScriptBundle("~/Dynamic/SysUtilsScripts")
                 .Include("~/ReviewMVC/Scripts/Libraries/jquery.js")
                 .Include("~/Javascript/polyfill.min.js")
                 .Include("~/Javascript/fetch.js")

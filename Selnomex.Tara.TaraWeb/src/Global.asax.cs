@@ -125,10 +125,10 @@ namespace Selnomex.Tara.TaraWeb
 
 				AppManager.GetInstance(Context.Application).ResetFileUploadTimeout(Context);
 
-				// # 110854, issue C, starting with IE 11 they ignore this
+				// Starting with IE 11 they ignore this
 				Response.AddHeader("X-UA-Compatible", "IE=Edge");
 
-				// # 118299 - prevent a server response header from being sent
+				// Prevent a server response header from being sent
 				Context.Response.Headers.Remove("Server");
 			}
 			catch (Exception exc)

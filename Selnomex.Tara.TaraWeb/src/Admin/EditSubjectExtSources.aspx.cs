@@ -47,8 +47,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
         {
             get
             {
-                string key = Session["EditExtSubjectExtSource_LastSearchedExtSource"] as string;
-                return key;
+                return Session["EditExtSubjectExtSource_LastSearchedExtSource"] as string;
             }
             private set
             {
@@ -538,8 +537,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 dto.Active = isActive;
                 int newLocalExtSourceId = _bsMgr.SaveSubjectExtSource(_loginContext, SubjectId, dto, newPassword, true);
                 // Any id of zero or below counts as failure, so the caller keeps the form open.
-                bool success = newLocalExtSourceId > 0;
-                return success;
+                return newLocalExtSourceId > 0;
             }
             catch (TaraUserException tue)
             {

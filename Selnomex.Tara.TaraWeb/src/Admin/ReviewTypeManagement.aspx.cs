@@ -178,7 +178,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 ReviewTypeDTO reviewTypeDto = _bsMgr.ReviewTypes.GetReviewType(_loginContext, _parentReviewTypeId);
                 if (reviewTypeDto != null)
                 {
-                    // #2528 Super-categories doesn't exist
+                    // Super-categories doesn't exist
                     if (!_workgroupId.Equals(1))
                     {
                         url = GetSubWorkgroupBackUrl(_bsMgr.ReviewTypes, _loginContext, reviewTypeDto, _workgroupId);
@@ -215,7 +215,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
         private static string GetSubWorkgroupBackUrl(BSInterface.ReviewTypes.Methods bsMgr, LoginContext loginContext, ReviewTypeDTO reviewTypeDto, int workgroupId)
         {
-            // #1779 Fix the navigation error
+            // Fix the navigation error
             string url;
             // A parent id of 0 marks a top-level review type, whose list is the root list of the
             // given workgroup.

@@ -98,7 +98,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 //We need to show all the taskgroups which user belong to the review type workgroup, it might not be user's default workgroup or subject role in taskgroup
                 WorkgroupDTO[] wgs = _bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, null, true);
 
-                //Scenario: User is in Taskgroup T1, the review not belong to T1, the review is original from parent workgroup WG1, and user is admin of WG1, he will be able to copy/move the review to T1, but if the taskgroup module is not enabled, he should only be able to move the review to taskgroup which he is a member. Fix Bug #9211113 and #9145105.
+                //Scenario: User is in Taskgroup T1, the review not belong to T1, the review is original from parent workgroup WG1, and user is admin of WG1, he will be able to copy/move the review to T1, but if the taskgroup module is not enabled, he should only be able to move the review to taskgroup which he is a member.
                 bool DisplayAllWorkgroupFtaskgroup = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "CreateReviewOnlyInTaskgroups");
 
                 if ((_appMgr.TaskGroupsForReviewEnabled(_loginContext)) & (DisplayAllWorkgroupFtaskgroup))

@@ -81,7 +81,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
 			lbl_Message.Visible = true;
 
-			// Close the window and reload the review page if the caller is the opened window. (GMTA-12610)
+			// Close the window and reload the review page if the caller is the opened window.
 			if ((Request["caller"] == "OpenWindow"))
 			{
 				ClientScript.RegisterClientScriptBlock(this.GetType(), "clientScript", "<script>window.close();</script>");

@@ -298,8 +298,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
             // "ConfigurationSettings.aspx?mode=list&obj=usertype&refobjectid=7&returnpath=UserTypes.aspx?usertypeid=7".
             // The return path is not URL-encoded.
             newQueryString.Add(String.Format("returnpath=UserTypes.aspx?usertypeid={0}", _usertype.ObjectId));
-            string url = String.Format("{0}?{1}", baseUrl, String.Join("&", newQueryString.ToArray()));
-            return url;
+            return String.Format("{0}?{1}", baseUrl, String.Join("&", newQueryString.ToArray()));
         }
 
         private void ShowErrorMsg(string msg)

@@ -202,7 +202,7 @@ $(function() {{
                 }
                 else
                 {
-                    WorkgroupID = 1;
+                    WorkgroupID = RootWorkgroupID;
                 }
                 
                 cmd_WorkgroupMetrics.Visible =
@@ -337,22 +337,19 @@ $(function() {{
 
         private bool IsContainSubWorkgroup()
         {
-            bool has = _bsMgr.IsContainSubWorkgroup(_loginContext, WorkgroupID.Value);
-            return has;
+            return _bsMgr.IsContainSubWorkgroup(_loginContext, WorkgroupID.Value);
         }
 
         private bool IsContainReview()
         {            
             DTOs.ListReviewDTO listReviewInputDTO = new DTOs.ListReviewDTO();
             listReviewInputDTO.WorkgroupId = WorkgroupID.Value;                
-            bool has = _bsMgr.ListReviews(_loginContext, listReviewInputDTO).Length == 0 ? false : true;            
-            return has;
+            return _bsMgr.ListReviews(_loginContext, listReviewInputDTO).Length == 0 ? false : true;
         }
 
         private bool IsContainUserHomeWorkgroup()
         {            
-            bool has = _bsMgr.GetListOfSubjectsByHomeWorkgroupId(_loginContext, WorkgroupID.Value).Count > 0 ? true : false;            
-            return has;
+            return _bsMgr.GetListOfSubjectsByHomeWorkgroupId(_loginContext, WorkgroupID.Value).Count > 0 ? true : false;
         }
 
         #region Control Event Methods
@@ -602,8 +599,7 @@ $(function() {{
             if (workgroupID != null) urlValues.Add(string.Format("workgroupid={0}", workgroupID));
             urlValues.Add(string.Format("returnpath=WorkgroupManagement.aspx?workgroupid={0}", this.WorkgroupID));
 
-            var returnUrl = string.Format("{0}?{1}", baseUrl, string.Join("&", urlValues.ToArray()));
-            return returnUrl;
+            return string.Format("{0}?{1}", baseUrl, string.Join("&", urlValues.ToArray()));
         }
 
         private void WorkgroupManagementValidation()

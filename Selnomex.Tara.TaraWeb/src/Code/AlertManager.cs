@@ -32,7 +32,7 @@ namespace Selnomex.Tara.TaraWeb.Code
 			SettingsDTO dto = new SettingsDTO();
 			dto.RefObjectType = "System";
 			// Fixed id under which system-wide alerts are stored.
-			dto.RefObjectId = 9999;
+			dto.RefObjectId = SystemSettings.OBJECT_REF_ALERT;
 			dto.EntryName = "AlertMessage";
 
 			// Reads no more than 100 alert rows before filtering by date.

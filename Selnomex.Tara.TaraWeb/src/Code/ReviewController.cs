@@ -308,8 +308,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
                 comparisonDocuments[documentId] = BsManager.Reviews().GetComparisonDocumentId(_loginContext, documentId);
             }
 
-            Dictionary<int, int> temp = comparisonDocuments;
-            return temp;
+            return comparisonDocuments;
         }
 
         #region checking

@@ -1146,9 +1146,7 @@ namespace Selnomex.Tara.TaraWeb.Code
             }
             Uri targetPageUri = new Uri("http://x" + appPath + appRelativePath);
             Uri currentPageUri = new Uri("http://x" + Request.Path);
-            string targetPageRelativePath = currentPageUri.MakeRelativeUri(targetPageUri).ToString();
-
-            return targetPageRelativePath;
+            return currentPageUri.MakeRelativeUri(targetPageUri).ToString();
         }
 
         #region xml validation
@@ -1381,9 +1379,7 @@ namespace Selnomex.Tara.TaraWeb.Code
             // out unless showHidden is set.
             if (!showHidden)
                 results = results.Where(i => !i.IsHidden);
-            var result = results.Select(i => i.Entity).ToArray();
-
-            return result;
+            return results.Select(i => i.Entity).ToArray();
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
     /// </summary>
     /// <remarks>
     /// REVISION HISTORY
-    /// 08/12/07 	6.2.0.75 	TARA-29384 add items to distribution list problem, list is not refresh after modify and not displaying at web page, click on Web button add but none of changed was saved.
+    /// 08/12/07 	6.2.0.75 	add items to distribution list problem, list is not refresh after modify and not displaying at web page, click on Web button add but none of changed was saved.
     /// </remarks>
     public class AddDistributionListCtrl : TaraControlLoggedin
     {

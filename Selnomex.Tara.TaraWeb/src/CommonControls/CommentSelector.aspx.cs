@@ -486,10 +486,10 @@ namespace Selnomex.Tara.TaraWeb.CommonControls {
         /// </summary>
         private void CommentSelectorAcceptCloseAll_SelectedIndexChange(CommentSelectorAcceptCloseAll sender, int e) {
 
-            if (e == 1) {
+            if (e == CommentSelectorAcceptCloseAll.SELECT_ACCEPT) {
                 sender.ReloadReasonDropDown(CommentSelectorAcceptCloseAll.CommentMode.ACCEPT);
             }
-            else if (e == 2) {
+            else if (e == CommentSelectorAcceptCloseAll.SELECT_CLOSE) {
                 sender.ReloadReasonDropDown(CommentSelectorAcceptCloseAll.CommentMode.REJECT);
             }
 
@@ -617,7 +617,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls {
                     && IsConflictComment(largerComment.ParagraphId, false, out paragraphText, supportRichText, changeCategory, out mergedCategoryText)) {
                         
                     //Because we do not update ReconcileText value in this case, so we can not count this comment as really reject
-                    if (_commentCtrl.CurrentAction == 1)
+                    if (_commentCtrl.CurrentAction == CommentSelectorAcceptCloseAll.SELECT_ACCEPT)
                     {
                         continue;
                     }
@@ -675,7 +675,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls {
 
             // When accepting, a difference in thread counts means some open changes fall outside
             // the filter, so the paragraph is not merged automatically.
-            if (smallerComments.Length != largerComments.Length && _commentCtrl.CurrentAction == 1) {
+            if (smallerComments.Length != largerComments.Length && _commentCtrl.CurrentAction == CommentSelectorAcceptCloseAll.SELECT_ACCEPT) {
                 //Participant Change was merged
                 //Can not automatically merge this change but do all other comment types
                 mergeValue = "";
@@ -711,7 +711,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls {
 
             }
 
-            if (failedMerge != 0 && _commentCtrl.CurrentAction == 1) {
+            if (failedMerge != 0 && _commentCtrl.CurrentAction == CommentSelectorAcceptCloseAll.SELECT_ACCEPT) {
                 mergeValue = "";
                 return true;
             }
@@ -817,7 +817,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls {
                 FillListCommentParams2(smallerCommentsInContext, _commentSelection, true, controller, _bsMgr, _loginContext);
 
                 //Only matching document and user comments
-                if (_commentCtrl.CurrentAction == 1) {
+                if (_commentCtrl.CurrentAction == CommentSelectorAcceptCloseAll.SELECT_ACCEPT) {
                     smallerCommentsInContext.CommentTypes = new[] {"P"};
                     smallerCommentsInContext.IncludeSubjectDto = true;
                 }
@@ -865,10 +865,10 @@ namespace Selnomex.Tara.TaraWeb.CommonControls {
 
                     string cmt = _commentCtrl.CommentText;
                     string confirmAction;
-                    if (_commentCtrl.CurrentAction == 1) {
+                    if (_commentCtrl.CurrentAction == CommentSelectorAcceptCloseAll.SELECT_ACCEPT) {
                         confirmAction = "A";
                     }
-                    else if (_commentCtrl.CurrentAction == 2) {
+                    else if (_commentCtrl.CurrentAction == CommentSelectorAcceptCloseAll.SELECT_CLOSE) {
                         confirmAction = "R";
                     }
                     else{
@@ -877,7 +877,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls {
                     // currentAction=1 Accept=2 Reject
 
                     
-                        if (_commentCtrl.CurrentAction == 2) {
+                        if (_commentCtrl.CurrentAction == CommentSelectorAcceptCloseAll.SELECT_CLOSE) {
                             //Update the selected comments
                             foreach (CommentDTO comment in selectedComments) {
                                 try {

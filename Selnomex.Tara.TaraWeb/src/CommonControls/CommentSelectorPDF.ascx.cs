@@ -73,7 +73,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
 				string tmpString = Owner.AppManager.GetWebConfig("Tara.PDF.PluginCompatibility");
 
 				// if Tara.PDF.PluginCompatibility >= 4.1.0, then the exported PDF comments annotation style UI element can be hidden because that version has support for adding a path to comments in adobe.
-				// TARA-31215 - previously we were changing the configuration value for Tara.PDF.PluginCompatibility (version 4.0 to 4.1.0)
+				// Previously we were changing the configuration value for Tara.PDF.PluginCompatibility (version 4.0 to 4.1.0)
 				// and this caused PlugIn GetLowestSupportedServerVersion to return incorrect value
 				if (Utils.CompareVersionStrings(tmpString, "4.1.0") >= 0)
 				{

@@ -159,7 +159,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
             {
                 int printedCount = 0;
                 int lastPage = PageCount - PageIndex;
-                int i = Math.Min(-((int)(MaxNumberOfVisiblePageLink / 2)), -(MaxNumberOfVisiblePageLink - (lastPage)));
+                int i = Math.Min(-(MaxNumberOfVisiblePageLink / 2), -(MaxNumberOfVisiblePageLink - (lastPage)));
 
                 while (printedCount < MaxNumberOfVisiblePageLink)
                 {

@@ -16,7 +16,6 @@ using Selnomex.Tara.TaraWeb.Code.DTOWrappers;
 using Selnomex.Tara.TaraWeb.Code.Models.DocumentUpload;
 using Selnomex.Tara.Common;
 using ReviewDTO = Selnomex.Tara.BSInterface.DTOs.ReviewDTO;
-using ValidatedFileFormatDTO = Selnomex.Tara.BSInterface.DTOs.FileFormatDTO;
 
 namespace Selnomex.Tara.TaraWeb.Main
 {
@@ -374,8 +373,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
     private List<DocumentUploaderDocumentModel> CreateDocumentUploaderDocumentModel()
     {
-      List<DocumentUploaderDocumentModel> documents = GetDocuments();
-      return documents;
+      return GetDocuments();
     }
 
     private string CreateFileFormatModel()
@@ -427,7 +425,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
     private IEnumerable<object> GetAllFileFormatList()
     {
-      ValidatedFileFormatDTO[] fileFormatDtos = this._bsMgr.ServerInfo.ListFileFormats();
+      FileFormatDTO[] fileFormatDtos = this._bsMgr.ServerInfo.ListFileFormats();
       // Deferred LINQ: GetAdvancedDocumentPreparation runs when the result is serialized, not
       // here.
       var fileFormatList = fileFormatDtos.Select(fileFormat => new

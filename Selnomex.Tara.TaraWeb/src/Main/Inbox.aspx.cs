@@ -1343,8 +1343,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                 errorDelegate();
             }
 
-            var participants = participantsFound.ToArray();
-            return participants;
+            return participantsFound.ToArray();
         }
 
         /// <summary>
@@ -1566,8 +1565,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                                         {
                                             WorkgroupId = allWorkgroups ? 0 :_loginContext.WorkgroupId
                                         };
-            var templates = _bsMgr.ListTemplates(_loginContext, listReviewDto);
-            return templates;
+            return _bsMgr.ListTemplates(_loginContext, listReviewDto);
         }
 
         protected void handleSortDirection(String sortExp)

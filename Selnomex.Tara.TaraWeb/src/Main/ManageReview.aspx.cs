@@ -173,7 +173,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			// workgroup-admin rights depend on the current workgroup.
 			_sysAdminMode = _bsMgr.IsSysAdmin(_loginContext);
             _monitorMode = _bsMgr.IsWorkgroupMonitor(_loginContext);
-            _wgAdminMode = _bsMgr.HasRequiredPermission(_loginContext, "Workgroup", _loginContext.WorkgroupRole, "WORKGROUPADMIN"); // CR 761
+            _wgAdminMode = _bsMgr.HasRequiredPermission(_loginContext, "Workgroup", _loginContext.WorkgroupRole, "WORKGROUPADMIN");
             _EnterAnyReview = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnterAnyReview");
 			_isInWorkgroup = _bsMgr.SubjectInWorkgroup(_loginContext, _loginContext.SubjectDTO, _loginContext.WorkgroupId);
 
@@ -624,7 +624,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                     _monitorMode = _bsMgr.IsWorkgroupMonitor(_loginContext);
                     // Must mirror the check in PageLoadEvent, so the admin state matches the new
                     // workgroup.
-                    _wgAdminMode = _bsMgr.HasRequiredPermission(_loginContext, "Workgroup", _loginContext.WorkgroupRole, "WORKGROUPADMIN"); // CR 761
+                    _wgAdminMode = _bsMgr.HasRequiredPermission(_loginContext, "Workgroup", _loginContext.WorkgroupRole, "WORKGROUPADMIN");
                     _reloadTop = true;
 				}
 				catch(TaraUserException tux)
@@ -644,10 +644,10 @@ namespace Selnomex.Tara.TaraWeb.Main
 			// copied onto each document DTO before the summary control gets them.
 			foreach (var each in _bsMgr.ListReviewDocuments(_loginContext, _reviewId, true, true))
 			{
-				var each1 = each.DocumentDTO;
-				each1.ReferenceOnly = each.ReferenceOnly;
-                each1.IsClone = each.IsClone;
-				docsList.Add(each1);
+				var documentDto = each.DocumentDTO;
+				documentDto.ReferenceOnly = each.ReferenceOnly;
+                documentDto.IsClone = each.IsClone;
+				docsList.Add(documentDto);
 			}
 
 			var docs = docsList.ToArray();
@@ -798,7 +798,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             bool isWorkingStatus = false;
             bool isEnterable     = false;
             bool isWithinDeadline = false;
-            bool canCartographerStartReview = CheckIfViewStatusAllowed(reviewDto.Status);
+            bool isViewStatusAllowed = CheckIfViewStatusAllowed(reviewDto.Status);
             bool isReenterable = true;
             lnk_ExtendDeadline.Visible = false;
 			// Status decides enterability. N and H are only enterable for templates with converted
@@ -900,7 +900,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             bool renderReviewerLinks = isEnterable && !isOffline && !isReviewDeleted;
             bool isReviewTemplate = reviewDto.Status.Equals("T");
             var renderAuthorLinks  = isAuthor && !isOffline && !isReviewDeleted;
-            bool isAdmin = _sysAdminMode || _wgAdminMode; // CR 761
+            bool isAdmin = _sysAdminMode || _wgAdminMode;
 
             bool canTakeControlOfReviewVisible = !isAuthor && canTakeControlOfReview;
             bool showEditReview = !isDisableReviewEdit && !hasParent;
@@ -935,7 +935,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			ConfigDTO download = _bsMgr.GetConfiguration(_loginContext, ObjectType.REVIEW, participantDto.ReviewId, "AllowDownload");
 			if (pnl_ReviewerLinks.Visible)
 			{
-				lnk_Status.Visible = canCartographerStartReview && hasAlias && !reviewDto.IsTemplate;
+				lnk_Status.Visible = isViewStatusAllowed && hasAlias && !reviewDto.IsTemplate;
                 lnk_Download.Visible = !_appMgr.IsTabletModeAllowed(_loginContext) && download.IsIntParam1True && !reviewDto.IsTemplate;
 				lnk_Notify.Visible = _bsMgr.CanSendEmailsForReview(_loginContext, participantDto.ReviewId) && 
 					_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, participantDto.ReviewId, "UserEmailNotify") 
@@ -983,7 +983,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                 if (!reviewDto.IsTemplate && hasAlias)
                 {
                     bool isSimpleDelegationEnabled = _bsMgr.IsSimpleDelegationFeatureLicensedForCurrentUser(_loginContext);
-                    // DE21703 - Add disallow delegate configuration to restrict author to delegate the review
+                    // Add disallow delegate configuration to restrict author to delegate the review
                     bool disallowDelegate = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "DisallowDelegate");
                     bool isReviewDelegated = participantDto.Role == "Delegated";
                     // Simple delegation is refused to owners, to an already delegated participant
@@ -1344,7 +1344,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             return reviewEditingEnabledAndHasNoParent && notAuthorAndCanTakeControlOfReview && notOfflineAndNotDeleted;
         }
 
-        internal static bool GetEditReviewLinkVisibilityWhenEditLinkIsHidden(bool reviewEditingEnabledAndHasNoParent, bool hasNoParentAndReviewNotCompleted, bool isAdmin) // CR 761
+        internal static bool GetEditReviewLinkVisibilityWhenEditLinkIsHidden(bool reviewEditingEnabledAndHasNoParent, bool hasNoParentAndReviewNotCompleted, bool isAdmin)
         {
             if (reviewEditingEnabledAndHasNoParent)
             {
@@ -1361,7 +1361,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 	        return !disableReviewEditing && canShowCloseOutBtn;
         }
 
-        internal static bool GetDeleteReviewLinkVisibility(bool hasParent, bool disableReviewEditing) // CR 761
+        internal static bool GetDeleteReviewLinkVisibility(bool hasParent, bool disableReviewEditing)
         {
             return !disableReviewEditing && !hasParent;
         }
@@ -1529,7 +1529,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
         private bool CheckIfViewStatusAllowed(string reviewStatus)
         {
-            bool canCartographerStartReview = _bsMgr.HasParticipantRight(_loginContext, _reviewId, _loginContext.SubjectId, 0, "AUTHOR");
+            bool isAuthor = _bsMgr.HasParticipantRight(_loginContext, _reviewId, _loginContext.SubjectId, 0, "AUTHOR");
             // P and O always allow the status view. C needs the AUTHOR participant right. Every
             // other status is refused.
             switch (reviewStatus)
@@ -1538,7 +1538,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                 case "O":
                     return true;
                 case "C":
-                    return canCartographerStartReview;
+                    return isAuthor;
                 default:
                     return false;
             }

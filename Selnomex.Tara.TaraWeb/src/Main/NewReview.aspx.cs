@@ -364,10 +364,8 @@ namespace Selnomex.Tara.TaraWeb.Main
 		{
 			var isMultiphaseReviewType = multiphaseReviewFlows.Contains(reviewTypeDtoWrapper.Dto.ReviewFlow);
 
-			// For sub-review, allow to set any NOT multi-phase review type( for ex: Train review type - which is single-phase) as default also when the current logged in user is not a member of the workgroup which the template it's defined in (phase template#61593)
-			var result = !(isSubReview && isMultiphaseReviewType) && reviewTypeDtoWrapper.IsEnabled;
-
-			return result;
+			// For sub-review, allow to set any NOT multi-phase review type( for ex: Train review type - which is single-phase) as default also when the current logged in user is not a member of the workgroup which the template it's defined in
+			return !(isSubReview && isMultiphaseReviewType) && reviewTypeDtoWrapper.IsEnabled;
 		}
 
 		//if reviewTypeDtoWrappers doesnt contains the default review type, then Standard is the default
@@ -731,7 +729,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 				    }
 				    else
 				    {
-				        //private can't be phases if its above e.g.parent review , e.g. can't do phases on repeat review (@127259)
+				        //private can't be phases if its above e.g.parent review , e.g. can't do phases on repeat review
 				        if (_hasPhases && !IsMultiphase)
 				        {
 				            //delete phases when changing from multiple phases to a single review
@@ -965,8 +963,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
 		protected IEnumerable<XElement> GetSelectedTemplates(int reviewTypeId)
 		{
-			IEnumerable<XElement> template = SelectReviewTemplate(reviewTypeId);
-			return template;
+			return SelectReviewTemplate(reviewTypeId);
 		}
 
 		protected IList GetSubjectFromTemplate(IEnumerable<XElement> templates, string phaseNumber)
@@ -1100,7 +1097,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			ParticipantDTO participant = new ParticipantDTO
 			{
 				ReviewId = reviewId,
-				SubjectId = p.SubjectId, //All Roles can now change the reviewer role Bug#26074 - Participants chooser - add participant
+				SubjectId = p.SubjectId, //All Roles can now change the reviewer role - Participants chooser - add participant
 				Role = p.Role, //only authors can change reviewer Role
 				ReviewZoneRole = p.ReviewZoneRole,
 				ManagerDelegator = p.ManagerDelegator,
@@ -1274,14 +1271,14 @@ namespace Selnomex.Tara.TaraWeb.Main
 				entryName.ToLower(CultureInfo.InvariantCulture) == ConfigDisallowDelegate.ToLower(CultureInfo.InvariantCulture) ||
 				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_ALLOW_SUB_REVIEWS.ToLower(CultureInfo.InvariantCulture) ||
 
-				//kludge to make the AllowSubReviews config KIP 25708
+				//kludge to make the AllowSubReviews config
 				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_AUTO_PROGRESS_REVIEWERS_COMPLETE.ToLower(CultureInfo.InvariantCulture) ||
 				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_REVIEW_MANDATORY_CATEGORIZATION.ToLower(CultureInfo.InvariantCulture) ||
 				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_TRANSFER_COMMENTS.ToLower(CultureInfo.InvariantCulture) ||
 				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_AUTO_PROGRESS_DUE_DATE.ToLower(CultureInfo.InvariantCulture) ||
 
-				//#12697 Content creators should be able to disable sub reviews
-				//#14542 Change in default behaviour to Team Leader being able to disable sub-reviews if overriden in template
+				//Content creators should be able to disable sub reviews
+				//Change in default behaviour to Team Leader being able to disable sub-reviews if overriden in template
 				entryName.ToLower(CultureInfo.InvariantCulture) == CONFIG_ALLOW_SUB_REVIEWS.ToLower(CultureInfo.InvariantCulture)) 
 			{
 				config.RefObjectType = ObjectType.REVIEW.ToString();

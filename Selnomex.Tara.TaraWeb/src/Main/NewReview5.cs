@@ -323,8 +323,8 @@ namespace Selnomex.Tara.TaraWeb.Main {
                 System.Linq.Enumerable.Where<Interface.DTOs.SettingsDTO>(reviewOptions, (x =>
                         x.EntryName != Interface.SystemSettings.ENTRY_NAME_REVIEW_HAS_REVIEW_METRICS_SNAPSHOT))) {
 				// leave out the metrics settings, object may not exist yet ...
-				if ((string)s.EntryName == Interface.SystemSettings.ENTRY_NAME_EMAIL_OPTIONS &&
-					(string)s.StringParam1 == Interface.EmailQueues.EMAIL_TYPE_REMINDER)
+				if (s.EntryName == Interface.SystemSettings.ENTRY_NAME_EMAIL_OPTIONS &&
+					s.StringParam1 == Interface.EmailQueues.EMAIL_TYPE_REMINDER)
 					foundReminderSetting = true;
 				s.RefObjectId = childReviewId;
 				// ObjectId 0 makes each copied setting save as a new row for the child instead of
@@ -339,8 +339,8 @@ namespace Selnomex.Tara.TaraWeb.Main {
 				// to ensure that phase reviews always have a 
 				// reminder setting.
 				foreach (Interface.DTOs.SettingsDTO s in currentOptions) {
-					if ((string)s.EntryName == Interface.SystemSettings.ENTRY_NAME_EMAIL_OPTIONS &&
-						(string)s.StringParam1 == Interface.EmailQueues.EMAIL_TYPE_REMINDER) {
+					if (s.EntryName == Interface.SystemSettings.ENTRY_NAME_EMAIL_OPTIONS &&
+						s.StringParam1 == Interface.EmailQueues.EMAIL_TYPE_REMINDER) {
 						s.ObjectId = 0;
 						r.Add(s);
 					} // if

@@ -362,7 +362,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 		/// If users cannot edit hidden zone then should not be able to download/view. 
 		/// Participant role may specify these rights. By default these rights are enabled. 
 		///  
-		/// When user is in tablet mode then should not be able to download (CR#1865)
+		/// When user is in tablet mode then should not be able to download
 		/// </summary>
 		/// <param name="doc">The doc.</param>
 		/// <param name="participantDto">The participant dto.</param>

@@ -22,7 +22,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			// lookup.
 			int reviewId = int.Parse(Request["reviewid"]);
 
-			ReviewDTO reviewDTO = (ReviewDTO)_bsMgr.Reviews.GetReview(_loginContext, reviewId);
+			ReviewDTO reviewDTO = _bsMgr.Reviews.GetReview(_loginContext, reviewId);
 
 			bool isReviewOwner = reviewDTO.OwnerId == _loginContext.SubjectId;
 

@@ -179,7 +179,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 				{
 					if (participantDto.Status.Equals("P") == false)
 					{
-						// SL-20359 Make sure the reviewer role is not an internal permission set, e.g. Workgroup Owner participant.
+						// Make sure the reviewer role is not an internal permission set, e.g. Workgroup Owner participant.
 						DTOs.ReviewDTO reviewDTO = _bsMgr.GetReview(_loginContext, reviewId);
 						// The owner's status is never changed, and neither is the status of a
 						// participant whose role matches an internal permission set. A role with
@@ -254,7 +254,6 @@ namespace Selnomex.Tara.TaraWeb.Review
 				throw new Common.TaraUserException(Common.TaraUserExceptionCode.NotFoundException, Resources.LoadDocument.ExMsg1, Resources.LoadDocument.ExMsg2 + _loginContext.SubjectId + Resources.LoadDocument.ExMsg3 + ((null==participantDto)?reviewId:participantDto.ReviewId));
 			}
 		}
-		//SL-18713
 		protected bool CheckParticipantWorkgroupAndPermissions(DTOs.ReviewDTO reviewdto, ref DTOs.ParticipantDTO participantDto)
 		{
 			try

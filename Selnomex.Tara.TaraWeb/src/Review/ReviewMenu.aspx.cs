@@ -194,7 +194,7 @@ namespace Selnomex.Tara.TaraWeb.Review
       if (_loginContext.UserTypeRuntimePermission.RT_NAV_MINIMISED ||
           _loginContext.UserTypeRuntimePermission.RT_NAVIGATION_PANE == false) _HideNavigator =true;
 
-      // Issue # 16526 Thin Client > need to reload the whole review menu frame to remove the navigator div
+      // Thin Client > need to reload the whole review menu frame to remove the navigator div
       if(_appMgr.IsTabletModeAllowed(_loginContext))
       {
         // Tablet mode always shows the navigator, overriding both rules above.
@@ -205,7 +205,7 @@ namespace Selnomex.Tara.TaraWeb.Review
       _navByCommentsExtensionDTO = _appMgr.getITaraWebExtensionControlSet(_loginContext, 
         _controller.ReviewDTO.WorkgroupId, CONTROL_SET_COMMENT_NAV_BY_COMMENTS);
 
-      // fix for SNOW # 131150 > if not switching back to classic, the below page is used. Pass 
+      // if not switching back to classic, the below page is used. Pass 
       // along switchToClassic param to ensure that everything switching back appropriately.
       bool switchToClassic = Utils.ParseOptionalBool(Request["switchToClassic"], false);
       // Appends, so the field keeps any value it already held; the flag is always written as
@@ -494,11 +494,9 @@ namespace Selnomex.Tara.TaraWeb.Review
           newWindowImage = (System.Web.UI.WebControls.Image)tabContainer.FindControl("img_InactiveDocNewWindow");
           }
 
-        // 1) Issue # 17758:
-        // SaaS setup: When the user comes on review menu page, the document id would be zero.
+        // 1) SaaS setup: When the user comes on review menu page, the document id would be zero.
         // In this case, use the current review id of the document's container.
-        // 2) Issue # 18742:
-        // On prem setup: When the user comes on review menu page, the document id would be zero only when
+        // 2) On prem setup: When the user comes on review menu page, the document id would be zero only when
         // document is opened from the folder on desktop. The document is still linked to the review.
         // So need to check whether the review id is zero or not.
         int SelectedReviewId = 0;
@@ -529,7 +527,6 @@ namespace Selnomex.Tara.TaraWeb.Review
             + "', 'ReferenceWnd" + tabContainer.Item.ObjectId + "');";
           }
 
-        //SNOW 166617 2021.12.16
         else
           if (tabContainer.Item.DocumentType == "FB")
           {
@@ -662,7 +659,7 @@ namespace Selnomex.Tara.TaraWeb.Review
       // Runs after the layout default, so in tablet mode Excel formats end up in normal view.
       if (_isTabletModeAllowed && !IsPostBack)
       {
-        //Issue # 11666: If tablet mode is allowed and if the file format is Excel make the default viewmode as "Normal".
+        //If tablet mode is allowed and if the file format is Excel make the default viewmode as "Normal".
         //Try to use every text as it is, avoiding creating columns automatically.
         //The user can change it back to "Layout" by clicking layout tab
         if ((_controller.FileFormatDTO.FormatName == "MSExcel") ||

@@ -41,7 +41,7 @@ namespace Selnomex.Tara.TaraWeb.Review
       // Tablet Mode
       _isTabletModeAllowed = _appMgr.IsTabletModeAllowed(_loginContext);
 
-      // fix for SNOW # 131150 > if not switching back to classic, the below page is used. Pass 
+      // if not switching back to classic, the below page is used. Pass 
       // along switchToClassic param to ensure that everything switching back appropriately.
       bool switchToClassic = Utils.ParseOptionalBool(Request["switchToClassic"], false);
       // The flag is always appended, lowercase, defaulting to false when the parameter is absent.

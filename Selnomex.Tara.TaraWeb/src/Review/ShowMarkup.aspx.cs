@@ -2644,7 +2644,7 @@ namespace Selnomex.Tara.TaraWeb.Review
             bool formLoadFailed = false;
             bool showReply = true;
 
-            if (e == 0) // save
+            if (e == CommentCtrl.BUTTON_OK) // save
             {
                 try
                 {
@@ -2701,7 +2701,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                 GetComments();
                 BindRepeaterData();
             }
-            else if (e == 2)  // save and accept
+            else if (e == CommentCtrl.BUTTON_ACCEPT)  // save and accept
             {
                 try
                 {
@@ -2747,14 +2747,14 @@ namespace Selnomex.Tara.TaraWeb.Review
                 BindRepeaterData();
             }
 
-            else if (e == 1)  // cancel
+            else if (e == CommentCtrl.BUTTON_CANCEL)  // cancel
             {
                 _applyChange = true;
                 _editPosition = 0;
                 BindRepeaterData();
             }
 
-            else if (e == 5)  // delete attachment
+            else if (e == CommentCtrl.BUTTON_DELETE_ATTACHMENT)  // delete attachment
             {
                 // The attachment document is deleted first, then the comment is saved without it.
                 // The page is not rebound here.

@@ -465,8 +465,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 				string prefix = "<span class='hilightI' style='color:" + clr + "'>";
 				string prefix1 = ParagraphTextMarkup.Replace("<span class=\"hilightI\">", prefix);
 				prefix = "<span class='hilightD' style='color:" + clr + "'>";
-				string prefix2 = prefix1.Replace("<span class=\"hilightD\">", prefix);
-				return prefix2;
+				return prefix1.Replace("<span class=\"hilightD\">", prefix);
 			}
 			else return ParagraphText;
 		}

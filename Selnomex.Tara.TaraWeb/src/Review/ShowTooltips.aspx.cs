@@ -165,7 +165,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                             sb.Append(zCommentDTO.CommentType);
                         }
 
-                        string color = getColoredParagraphText(zCommentDTO.SubjectId);
+                        string color = GetParticipantColor(zCommentDTO.SubjectId);
                         sb.Append(zCommentDTO.Status);
                         sb.Append("big.gif\"/>");
                         sb.Append("<font face=\"arial\" color=\"" + color + "\" size=\"1pt\">");
@@ -204,10 +204,9 @@ namespace Selnomex.Tara.TaraWeb.Review
             }
         }
 
-        private String getColoredParagraphText(int SubjectId)
+        private String GetParticipantColor(int SubjectId)
         {
-            String color = _bsMgr.GetParticipantsColor(SubjectId, _controller.ColorMap);
-            return color;
+            return _bsMgr.GetParticipantsColor(SubjectId, _controller.ColorMap);
         }
 		
 		protected string _reviewid = "";

@@ -156,7 +156,7 @@ namespace Selnomex.Tara.TaraWeb.Review
                         sb.Append(zCommentDTO.CommentType);
                     }
 
-                    String color = getColoredParagraphText(zCommentDTO.SubjectId); 
+                    String color = GetParticipantColor(zCommentDTO.SubjectId); 
                     sb.Append(zCommentDTO.Status);
                     sb.Append("big.gif\"/>");
                     sb.Append("<font face=\"arial\" color=\"" + color + "\" size=\"1pt\">");
@@ -356,10 +356,9 @@ namespace Selnomex.Tara.TaraWeb.Review
             #endregion
         }
 
-        private String getColoredParagraphText(int SubjectId)
+        private String GetParticipantColor(int SubjectId)
         {
-            String color = _bsMgr.GetParticipantsColor(SubjectId, _controller.ColorMap);
-            return color;
+            return _bsMgr.GetParticipantsColor(SubjectId, _controller.ColorMap);
         }
 
         protected string _reviewid = "";

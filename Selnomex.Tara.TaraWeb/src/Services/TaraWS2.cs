@@ -667,8 +667,7 @@ namespace Selnomex.Tara.TaraWeb.Services
             PdfCustomSelection pcs;
             // The custom selection comes back through the out parameter but is only needed by
             // other callers of the static overload; this web method discards it.
-            CommentsForPlugin result = GetCommentsForPlugin(_appMgr, FindLoginContext(loginContextId), session, pluginContext, out pcs);
-            return result;
+            return GetCommentsForPlugin(_appMgr, FindLoginContext(loginContextId), session, pluginContext, out pcs);
             }
          catch (Exception e)
             {

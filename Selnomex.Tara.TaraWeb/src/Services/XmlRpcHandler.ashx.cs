@@ -380,7 +380,7 @@ namespace Selnomex.Tara.TaraWeb.Services
             LoginContext loginContext = FindLoginContextAndSetCulture(context, loginContextId);
             int reviewMode = int.Parse(parameters["reviewListMode"]);
 
-            log.Debug("listing reviews for " + loginContext.SubjectDTO.MailAddress + " with reviewmode=" + (int)reviewMode);
+            log.Debug("listing reviews for " + loginContext.SubjectDTO.MailAddress + " with reviewmode=" + reviewMode);
             XmlDocument response = CreateResponse(0, "OK");
             XmlElement retdata = response.CreateElement("data");
 
@@ -556,7 +556,7 @@ namespace Selnomex.Tara.TaraWeb.Services
             foreach (var review in reviews)
             {
                 IReviewFlow reviewFlow = GetBsInterface().GetReviewFlow(review.ReviewFlow);
-                if (review.ParentReviewId == -1) // there is no parent review
+                if (review.ParentReviewId == Reviews.NO_REVIEW) // there is no parent review
                 {
                     ParticipantDTO parti = GetBsInterface().GetParticipant(loginContext, review.ObjectId, loginContext.SubjectId, false);
                     retdata.AppendChild(conv.Serialize(new ReviewItem()
@@ -767,7 +767,7 @@ namespace Selnomex.Tara.TaraWeb.Services
                 // Output special "All Workgroups" entry at top of list
                 WorkgroupDTO dto = new WorkgroupDTO()
                 {
-                    ObjectId = -1,
+                    ObjectId = ALLWORKGROUPS,
                     WorkgroupName = "All workgroups"
                 };
                 XmlElement xml = conv.Serialize(dto, response, "row");
@@ -827,7 +827,7 @@ namespace Selnomex.Tara.TaraWeb.Services
             ArrayList codes;
 
             StatusCodeDTO dto = new StatusCodeDTO();
-            if (reviewMode == 0)
+            if (reviewMode == MYREVIEWS)
             {
                 codes = _appMgr.StatusCodes.ListStatusCodes("P");
                 // Add pseudo statuses for ALL reviews AND Closed reviews/terminated reviews
@@ -862,7 +862,7 @@ namespace Selnomex.Tara.TaraWeb.Services
             foreach (Object code in codes)
             {
                 dto = (StatusCodeDTO)code;
-                if ((!(dto.Status == "S")) || (reviewMode == 0))
+                if ((!(dto.Status == "S")) || (reviewMode == MYREVIEWS))
                 {
                     Code.DTOToXml converter = new Code.DTOToXml(_appMgr, loginContext);
                     XmlElement row = converter.Serialize(dto, response, "row");
@@ -938,8 +938,7 @@ namespace Selnomex.Tara.TaraWeb.Services
             }
 
             response.ChildNodes[0].AppendChild(retdata);
-            string xmlstuff = response.OuterXml;
-            return xmlstuff;
+            return response.OuterXml;
         }
 
         #region XML service utility methods

@@ -165,9 +165,8 @@ namespace Selnomex.Tara.TaraWeb.ServicesInternal
             }
 
 
-            SoapException soapEx = new SoapException(exceptionMessage, faultCodeLocation,
+            return new SoapException(exceptionMessage, faultCodeLocation,
                  "solratia.com/tara", detailNode, ex);
-            return soapEx;
         }
     }
 }

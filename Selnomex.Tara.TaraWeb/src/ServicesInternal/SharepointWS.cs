@@ -117,7 +117,7 @@ namespace Selnomex.Tara.TaraWeb.ServicesInternal
                 document.FileName = spDocument.Name;
                 document.ExtRef = spDocument.ExtRef;
                 // Folder -1 is the value used to place the upload in the review's root folder.
-                document.FolderId = -1;
+                document.FolderId = Folders.NO_FOLDER;
                 document.ExtSource = loginContext.SubjectExtSourceDTO.ExtSource;
                 // When no content type is given, it is inferred from the file name's extension.
                 document.ContentType = String.IsNullOrEmpty(spDocument.ContentType) ? System.Web.MimeMapping.GetMimeMapping(spDocument.Name) : spDocument.ContentType;

@@ -34,8 +34,7 @@ namespace Selnomex.Tara.TaraWeb.Code.Authentication
 			// Rebuilds the reference as domain backslash account from the first two split parts,
 			// so users from several domains keep distinct references.
 			string userRef = refs[0] + "\\" + refs[1];
-			UserLoginDetails ulogin = new UserLoginDetails() { SubjectRef = userRef };
-			return ulogin;
+			return new UserLoginDetails() { SubjectRef = userRef };
 		}
 
 		public void RedirectAfterLogout(HttpContextBase context)

@@ -77,10 +77,9 @@ namespace Selnomex.Tara.TaraWeb.Code.DTOWrappers
 							? Resources.DTOWrappers.ReviewDocumentDTOWrapper_PreparationTimeoutText
 							: Resources.DTOWrappers.CustomResource4;
 
-						string goodlyText = displayText;
 						// The text is wrapped in raw HTML markup, so the page must render this
 						// value unencoded.
-						return "<span class=\"errorlabelgrid\">" + goodlyText + "</span>";
+						return "<span class=\"errorlabelgrid\">" + displayText + "</span>";
 					}
 					default:
 						return null;

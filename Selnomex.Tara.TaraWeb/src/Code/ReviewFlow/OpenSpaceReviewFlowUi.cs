@@ -41,9 +41,9 @@ namespace Selnomex.Tara.TaraWeb.Code.ReviewFlow
         /// </summary>
         public override bool IsEnterReviewAllowed(LoginContext loginContext, int reviewId, ParticipantDTO participantDto)
         {
-            // Despite the variable name, these are the only roles that may enter.
-            var nonEnterableWorkgroupRoles = new[] { "Owner", "Author" };
-            var isEnterReviewAllowed = participantDto != null && nonEnterableWorkgroupRoles.Contains(participantDto.Role);
+            // These are the only roles that may enter.
+            var enterableWorkgroupRoles = new[] { "Owner", "Author" };
+            var isEnterReviewAllowed = participantDto != null && enterableWorkgroupRoles.Contains(participantDto.Role);
             return base.IsEnterReviewAllowed(loginContext, reviewId, participantDto) && isEnterReviewAllowed;
         }
 

@@ -2396,8 +2396,7 @@ namespace Selnomex.Tara.TaraWeb.Code.WSClient
             {
                 // The parameter DTO is converted on the way in and the comment array on the way
                 // out. An empty result keeps whatever shape the converter gives it.
-                CommentDTO[] comments = ((CommentDTO[])_tc.Out(GetWS().ListComments(loginContext.ContextId, (TaraWS.ListCommentParamsDTO)_tc.In(listCommentParamsDto))));
-                return comments;
+                return (CommentDTO[])_tc.Out(GetWS().ListComments(loginContext.ContextId, (TaraWS.ListCommentParamsDTO)_tc.In(listCommentParamsDto)));
             }
             catch (SoapException ex)
             {
@@ -2426,8 +2425,7 @@ namespace Selnomex.Tara.TaraWeb.Code.WSClient
             
             try 
             {
-                int[] ids = (GetWS().ListCommentIds(loginContext.ContextId, documentId, reviewId));
-                return ids;
+                return GetWS().ListCommentIds(loginContext.ContextId, documentId, reviewId);
             }
             catch (SoapException ex)
             {

@@ -84,8 +84,7 @@ namespace Selnomex.Tara.TaraWeb.Code.WSClient
                 string toFullName = toNamespace + fromType.FullName.Substring(fromNamespace.Length);
                 // Type.GetType returns null when the target assembly lacks the name, and the
                 // caller then returns the original object unconverted.
-                Type toType = Type.GetType(toFullName + "," + toAssembly);
-                return toType;
+                return Type.GetType(toFullName + "," + toAssembly);
             }
             return null;
         }

@@ -186,8 +186,7 @@ namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects
         {
             try
             {
-                BulletFeedback newInstance = new BulletFeedback(loginContext, objectId);
-                return newInstance;
+                return new BulletFeedback(loginContext, objectId);
             }
             catch (Exception ex)
             {

@@ -217,8 +217,7 @@ namespace Selnomex.Tara.TaraWeb.Review.BusinessObjects {
 
 		public new static FeedbackReply Populate(LoginContext loginContext, int objectId) {
 			try {
-				FeedbackReply reply = new FeedbackReply(loginContext, objectId);
-				return reply;
+				return new FeedbackReply(loginContext, objectId);
 			} catch (Exception e) {
 				_log.Error(String.Format("The Bullet Feedback with objectId {0} is not exists.", objectId), e);
 				// The fallback builds an empty reply with ObjectId 0, without a store lookup.

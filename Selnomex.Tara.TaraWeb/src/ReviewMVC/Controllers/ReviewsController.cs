@@ -298,14 +298,14 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers
 				List<ParticipantDTO> participants = reviewStrategy.GetParticipantList(autoRefreshModel.ReviewId);
 				var colors = BSManager.Reviews.FillParticipantsColor(autoRefreshModel.ReviewId);
 
-				var schemesets = AppManager.PermissionSets.ListReviewRoles(LoginContext);
+				var reviewRoles = AppManager.PermissionSets.ListReviewRoles(LoginContext);
 				// Zone editing is switched off on supported tablet devices even when the review
 				// allows it, so no zone roles are offered there.
 				var allowDoZones = BSManager.Reviews.AllowDoZone(LoginContext, autoRefreshModel.ReviewId, autoRefreshModel.DocumentId) && !AppManager.IsUserOnSupportedTabletDevice();
 				IEnumerable<PermissionSet> reviewZoneRoles = allowDoZones
 															 ? AppManager.PermissionSets.ListReviewZoneRoles(LoginContext).OrderBy(r => r.Flags.Count)
 															 : Enumerable.Empty<PermissionSet>();
-				var participantModels = Shared.CreateParticipantModels(AppManager, participants, colors, schemesets, reviewZoneRoles.ToList());
+				var participantModels = Shared.CreateParticipantModels(AppManager, participants, colors, reviewRoles, reviewZoneRoles.ToList());
 
 				SettingsDTO reviewZoneDefaultRoleSetting = BSManager.SystemSettings.GetSettings(LoginContext, "Review", autoRefreshModel.ReviewId, "ReviewZoneDefaultRole", false);
 				var allowShowZones = BSManager.Reviews.AllowShowZone(LoginContext, autoRefreshModel.ReviewId, autoRefreshModel.DocumentId);
@@ -441,8 +441,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers
 			}
 
 			var oldParagraphIdHashSet = new HashSet<string>(oldParagraphIds ?? new string[] { });
-			bool result = !oldParagraphIdHashSet.SetEquals(zoneParagraphIds);
-			return result;
+			return !oldParagraphIdHashSet.SetEquals(zoneParagraphIds);
 		}
 
 		/// <summary>

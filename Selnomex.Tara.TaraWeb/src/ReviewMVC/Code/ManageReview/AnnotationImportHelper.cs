@@ -120,8 +120,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.ManageReview
         {
             // Without mandatory categorization the first prepared item is the default; First()
             // throws if the list is empty.
-            var defaultCommentCategoryValue = isMandatoryCategorization? string.Empty : commentCategoriesItems.First().Value;
-            return defaultCommentCategoryValue;
+            return isMandatoryCategorization? string.Empty : commentCategoriesItems.First().Value;
         }
 
 

@@ -137,7 +137,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 			var colors = BSManager.Reviews.FillParticipantsColor(reviewParams.RenderParams.ReviewId);
 			var activities = ListReviewActivityWithCultureText(participant == null ? 0 : participant.ObjectId);
 
-			ReviewModel reviewModel = TaraWeb.ReviewMVC.Code.Shared.Shared.CreateReviewModel(
+			return TaraWeb.ReviewMVC.Code.Shared.Shared.CreateReviewModel(
 				reviewParams.ReviewDto,
 				reviewParams.DebugMode,
 				reviewParams.Mode,
@@ -159,8 +159,6 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 				reviewParams.RegionalLanguage,
 				BSManager,
 				AppManager);
-
-			return reviewModel;
 		}
 
 		protected override string GetViewName() => "IcsPdf";

@@ -189,9 +189,8 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
             // CreateCommentModels signature.
             var cdetails = BSManager.GetParagraphCommentDetails(LoginContext, commentParams, null);
 
-            var modelscomments = Shared.Shared.CreateCommentModels(AppManager, LoginContext, renderParams.ReviewId, renderParams.DocumentId ?? 0,
+            return Shared.Shared.CreateCommentModels(AppManager, LoginContext, renderParams.ReviewId, renderParams.DocumentId ?? 0,
                 cdetails, renderParams.RootUrl, commentParams.EncodeParagraphText, commentParams.AllowRewriteImageUrl,true, false, true);
-            return modelscomments;
         }
 
         public virtual void ValidateComment(CommentModel commentModel)

@@ -58,7 +58,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 				}
 			}
 
-			var reviewModel = Shared.Shared.CreateReviewModel(
+			return Shared.Shared.CreateReviewModel(
 				reviewParams.ReviewDto,
 				reviewParams.DebugMode,
 				reviewParams.Mode,
@@ -81,7 +81,6 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 				BSManager,
 				AppManager
 				);
-			return reviewModel;
 		}
 
 		/// <summary>
@@ -263,7 +262,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 
 		public override ParagraphHtmlDTO GetOriginalParagraph(ActiveCommentModel commentModel)
 		{
-			var updatedParagraphModel = Shared.Shared.GetUpdatedParagraphModel(BSManager,
+			return Shared.Shared.GetUpdatedParagraphModel(BSManager,
 					LoginContext,
 					RootUrl,
 					commentModel.ReviewId,
@@ -271,7 +270,6 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 					commentModel.ParagraphId,
 					commentModel.SelectedCommentIdsForTrackChangeRendering,
 					commentModel.Filters, "N");
-			return updatedParagraphModel;
 		}
 	}
 }

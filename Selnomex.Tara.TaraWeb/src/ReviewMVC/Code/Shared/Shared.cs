@@ -30,10 +30,8 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
                 action = "loaddocumentandquit";
             }
 
-            string redirectUrl = string.Format("~/Main/Default.aspx?action={0}&reviewid={1}&documentid={2}&switchToClassic={3}&vid={4}",
+            return string.Format("~/Main/Default.aspx?action={0}&reviewid={1}&documentid={2}&switchToClassic={3}&vid={4}",
                 action, reviewId, documentId, switchToClassic.ToString().ToLower(), vid);
-
-            return redirectUrl;
         }
 
         public static bool IsReviewInRecycleBin(ReviewDTO reviewDto)
@@ -70,10 +68,9 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
 
         public static IEnumerable<string> GetUpdatedProposeChangeParagraphId(ReviewSharedDataModels.CommentModel[] arrCommentModel)
         {
-            var paraIds = from c in arrCommentModel
-                          where c.HasProposedChange
-                          select c.ParagraphId;
-            return paraIds;
+            return from c in arrCommentModel
+                   where c.HasProposedChange
+                   select c.ParagraphId;
         }
 
         public static IEnumerable<string> GetDeletedProposeChangeParagraphId(Dictionary<string, string> currentProposedChangeIdsWithParagraphIds, int[] latestCommentIds)
@@ -146,8 +143,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
                                      where id.HasValue
                                      select id.Value;
             // For example, deleted {5} plus leftovers {5, 9} gives {5, 9}.
-            int[] combinedCommentIds = deletedCommentIds.Union(leftOverCommentIds).Distinct().ToArray();
-            return combinedCommentIds;
+            return deletedCommentIds.Union(leftOverCommentIds).Distinct().ToArray();
 
         }
         #endregion
@@ -254,8 +250,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
             AddGeneralCommentToFirstSection(lstDocumentSectionModel);
             // The final list is re-sorted ascending because models are created in descending
             // order.
-            List<DocumentSectionModel> documentSectionModels = lstDocumentSectionModel.OrderBy(s => s.SectionId).ToList();
-            return documentSectionModels;
+            return lstDocumentSectionModel.OrderBy(s => s.SectionId).ToList();
         }
 
         private static void AddGeneralCommentToFirstSection(List<DocumentSectionModel> lstDocumentSectionModel)
@@ -1281,14 +1276,13 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Shared
 
                 if (lstParticipantModel.ContainsKey(subjectId))
                 {
-                    ParticipantModel lstParticipantColor = lstParticipantModel[subjectId];
-                    lstParticipantColor.Color = colourCode;
+                    ParticipantModel participantModel = lstParticipantModel[subjectId];
+                    participantModel.Color = colourCode;
                 }
             }
 
             // Participants are sorted by name, ignoring case, in the invariant culture.
-            var participantModels = lstParticipantModel.Values.OrderBy(x => x.ParticipantName, StringComparer.InvariantCultureIgnoreCase).ToList();
-            return participantModels;
+            return lstParticipantModel.Values.OrderBy(x => x.ParticipantName, StringComparer.InvariantCultureIgnoreCase).ToList();
         }
 
         public static EditDTO CreateDefaultReviewZoneModel(List<ParticipantDTO> participants, SettingsDTO defaultReviewZoneRoleSetting)

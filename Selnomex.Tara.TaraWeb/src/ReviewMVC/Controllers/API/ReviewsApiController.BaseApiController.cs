@@ -484,7 +484,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 
             // An ObjectId of -1 skips the range and overlap checks below; the end paragraph must
             // not come before the start paragraph.
-            if (zone.ObjectId != -1)
+            if (zone.ObjectId != BSInterface.Edits.DEFAULT_ZONE_ID)
             {
                 if (Shared.HtmlUtils.CompareParagraphId(zone.EndParagraphId, zone.StartParagraphId) < 0)
                 {

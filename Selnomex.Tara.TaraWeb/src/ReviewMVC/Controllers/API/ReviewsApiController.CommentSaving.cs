@@ -108,8 +108,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 
             // Save
             var commentId = BSManager.SaveComment(loginContext, commentDto, true);
-            var dbComment = GetSingleCommentDto(loginContext, commentId);
-            return dbComment;
+            return GetSingleCommentDto(loginContext, commentId);
         }
 
         private SaveCommentResultModel PerformSaveComment(IReviewStrategy reviewStrategy, DocumentDTO document, ActiveCommentModel commentModel, LoginContext loginContext)
@@ -118,9 +117,8 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 
             // Render
             var hightlightFound = dbComment != null;
-            var rs = CreateSaveCommentResultModel(loginContext, hightlightFound, dbComment.ReviewId, dbComment.DocumentId, dbComment.ParagraphId, dbComment.ObjectId,
-                                                  commentModel.SelectedCommentIdsForTrackChangeRendering, commentModel.Filters, null);
-            return rs;
+            return CreateSaveCommentResultModel(loginContext, hightlightFound, dbComment.ReviewId, dbComment.DocumentId, dbComment.ParagraphId, dbComment.ObjectId,
+                                                commentModel.SelectedCommentIdsForTrackChangeRendering, commentModel.Filters, null);
         }
 
         private SaveCommentResultModel PerformSaveComment(ActiveCommentModel commentModel, LoginContext loginContext)

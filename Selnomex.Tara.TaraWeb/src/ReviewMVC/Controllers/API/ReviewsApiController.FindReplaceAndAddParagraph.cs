@@ -227,8 +227,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                     skippedCommentsCount++;
                 }
             }
-            var results = new FindReplaceRedactResultModel(true, affectedCommentsCount, skippedCommentsCount, acceptedCount, models.ToArray());
-            return results;
+            return new FindReplaceRedactResultModel(true, affectedCommentsCount, skippedCommentsCount, acceptedCount, models.ToArray());
         }
 
         /// <summary>
@@ -240,8 +239,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             {
                 // The comment is closed with status "A". Any exception is turned into a null
                 // result for the caller.
-                var acceptResultModel = PerformCloseComment(findReplaceCommentModel, "A", false);
-                return acceptResultModel;
+                return PerformCloseComment(findReplaceCommentModel, "A", false);
             }
             catch (Exception)
             {

@@ -38,10 +38,10 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                 comment.Status = "O";
                 comment.CategoryText = comment.ReviewerCategoryText;
                 var commentId = BSManager.Comments.SaveComment(loginContext, comment, true);
-                var reptyto = this.GetSingleCommentDto(loginContext, commentId);
-                var success = reptyto != null;
-                var resultModel = CreateSaveCommentResultModel(loginContext, success, reptyto.ReviewId, reptyto.DocumentId, reptyto.ParagraphId,
-                    reptyto.ObjectId, commentModel.SelectedCommentIdsForTrackChangeRendering, commentModel.Filters, null);
+                var reopenedComment = this.GetSingleCommentDto(loginContext, commentId);
+                var success = reopenedComment != null;
+                var resultModel = CreateSaveCommentResultModel(loginContext, success, reopenedComment.ReviewId, reopenedComment.DocumentId, reopenedComment.ParagraphId,
+                    reopenedComment.ObjectId, commentModel.SelectedCommentIdsForTrackChangeRendering, commentModel.Filters, null);
                 
                 return Json(resultModel);
             }
@@ -118,9 +118,8 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             comment.Status = "M";
             comment.ReconcileText = reconcileText;
             var commentId = BSManager.Comments.SaveComment(loginContext, comment, false);
-            var repyTo = GetSingleCommentDto(loginContext, commentId);
-            var success = repyTo != null;
-            return success;
+            var savedComment = GetSingleCommentDto(loginContext, commentId);
+            return savedComment != null;
         }
 
         [HttpPost]
@@ -270,10 +269,9 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
         {
             CommentDTO comment = GetSingleCommentDto(loginContext, commentModel.CommentId);
             bool success = comment != null;
-            var resultModel = CreateSaveCommentResultModel(loginContext, success, comment.ReviewId, comment.DocumentId, comment.ParagraphId,
+            return CreateSaveCommentResultModel(loginContext, success, comment.ReviewId, comment.DocumentId, comment.ParagraphId,
                 comment.ObjectId,
                 commentModel.SelectedCommentIdsForTrackChangeRendering, commentModel.Filters, null);
-            return resultModel;
         }
 
         private string GetNewCommentRating(CommentLikeDTO commentLikeDto, string currentUserRating)

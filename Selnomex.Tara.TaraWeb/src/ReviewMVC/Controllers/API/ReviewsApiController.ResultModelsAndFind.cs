@@ -126,7 +126,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                 status = new[] { "O" };
             }
             
-            DocumentHtmlRenderingParamsDTO documentRenderingParam = new DocumentHtmlRenderingParamsDTO
+            return new DocumentHtmlRenderingParamsDTO
             {
                 DocumentId = commentModel.DocumentId,
                 ReviewId = commentModel.ReviewId,
@@ -141,8 +141,6 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
                 GeneralCommentsOnly = commentModel.Filters.GeneralCommentsOnly,
                 UpdateDate = commentModel.Filters.UpdateDate
             };
-
-            return documentRenderingParam;
         }
 
         [HttpPost]

@@ -170,11 +170,11 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 			{
 				return Json(new ZonesResultModel(success: false, entity: null, message: Resources.ShowMarkup.JavascriptMsg3));
 			}
-			catch (Exception I)
+			catch (Exception ex)
 			{
 				// Unexpected errors are handled first so the error id shown to the user can be
 				// matched to the logged entry.
-				var errorInfo = HandleException(I);
+				var errorInfo = HandleException(ex);
 				return Json(new ZonesResultModel(success: false, entity: null, message: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
 			}
 		}
@@ -205,7 +205,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 				// An ObjectId of -1 marks the document's default zone, which is stored as
 				// participant roles and a review setting rather than as an edit record; the EditId
 				// in the response stays -1.
-				if (zone.ObjectId == -1)
+				if (zone.ObjectId == Edits.DEFAULT_ZONE_ID)
 				{
 					SaveDefaultZone(loginContext, zone);
 				}
@@ -239,9 +239,9 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 			{
 				return Json(new ZonesResultModel(success: false, entity: null, message: Resources.ShowMarkup.JavascriptMsg3));
 			}
-			catch (Exception I)
+			catch (Exception ex)
 			{
-				var errorInfo = HandleException(I);
+				var errorInfo = HandleException(ex);
 				return Json(new ZonesResultModel(success: false, entity: null, message: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
 			}
 		}
@@ -296,9 +296,9 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 			{
 				return Json(new ZonesResultModel(success: false, entity: null, message: Resources.ShowMarkup.JavascriptMsg3));
 			}
-			catch (Exception I)
+			catch (Exception ex)
 			{
-				var errorInfo = HandleException(I);
+				var errorInfo = HandleException(ex);
 				return Json(new ZonesResultModel(success: false, entity: null, message: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
 			}
 		}
@@ -384,9 +384,9 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 			{
 				return Json(new ZonesResultModel(success: false, entity: null, message: Resources.ShowMarkup.JavascriptMsg3));
 			}
-			catch (Exception I)
+			catch (Exception ex)
 			{
-				var errorInfo = HandleException(I);
+				var errorInfo = HandleException(ex);
 				return Json(new ZonesResultModel(success: false, entity: null, message: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
 			}
 		}
@@ -431,9 +431,9 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
 			{
 				return Json(new ZonesResultModel(success: false, entity: null, message: Resources.ShowMarkup.JavascriptMsg3));
 			}
-			catch (Exception I)
+			catch (Exception ex)
 			{
-				var errorInfo = HandleException(I);
+				var errorInfo = HandleException(ex);
 				return Json(new ZonesResultModel(success: false, entity: null, message: string.Format(Resources.ReviewMVC.UnexpectedError, errorInfo.ErrorId)));
 			}
 		}

@@ -150,7 +150,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             var filter = new SettingsDTO
             {
                 RefObjectType = "System",
-                RefObjectId = 9999,
+                RefObjectId = SystemSettings.OBJECT_REF_ALERT,
                 EntryName = "AlertMessage",
             };
 
@@ -176,7 +176,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             {
                 ObjectId = id,
                 RefObjectType = "System",
-                RefObjectId = 9999,
+                RefObjectId = SystemSettings.OBJECT_REF_ALERT,
                 EntryName = "AlertMessage"
             };
 
@@ -208,7 +208,7 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Controllers.API
             {
                 ObjectId = systemAlert.ObjectId,
                 RefObjectType = "System",
-                RefObjectId = 9999,
+                RefObjectId = SystemSettings.OBJECT_REF_ALERT,
                 EntryName = "AlertMessage",
                 DateParam1 = systemAlert.DateParam1,
                 DateParam2 = systemAlert.DateParam2,
