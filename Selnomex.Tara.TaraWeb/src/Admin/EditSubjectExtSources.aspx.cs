@@ -484,7 +484,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
             {
                 return true;
             }
-            if (_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EditAllUsers"))
+            if (_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EditAllUsers"))
             {
                 return true;
             }
@@ -497,9 +497,9 @@ namespace Selnomex.Tara.TaraWeb.Admin
             {
                 // A sysadmin is checked against its own setting, not the admin one, so the two can
                 // be allowed separately.
-                return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "SysAdminChangePassword");
+                return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "SysAdminChangePassword");
             }
-            return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "AdminChangePassword");
+            return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "AdminChangePassword");
         }
 
         private void SearchExternalUsers(string extSource, string emailAddress)

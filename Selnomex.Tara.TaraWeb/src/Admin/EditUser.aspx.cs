@@ -1882,11 +1882,11 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
 #pragma warning disable 618
                 useEmailAsUserName = _bsMgr.IsPermittedByConfiguration(_loginContext,
-                    Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, 1, "UseEmailAsUserName");
+                    Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "UseEmailAsUserName");
                 neverSendEmailToSyscon = _bsMgr.IsPermittedByConfiguration(_loginContext,
                     Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, homeworkgroupId, "NeverSendWelcomeEmailForSyscon");
                 enableLoginAs = _bsMgr.IsPermittedByConfiguration(_loginContext, 
-                    Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, 1, "EnableLoginAs");
+                    Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EnableLoginAs");
 #pragma warning restore 618
 
                 if (_subjectDto != null && !_subjectDto.Active)
@@ -3038,7 +3038,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 {
 
 #pragma warning disable 618
-                    bool useEmailAsUsername = _bsMgr.IsPermittedByConfiguration(_loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, 1, "UseEmailAsUserName");
+                    bool useEmailAsUsername = _bsMgr.IsPermittedByConfiguration(_loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "UseEmailAsUserName");
 #pragma warning restore 618
 
                     if (_hasImplementedExtIdentifier)

@@ -588,7 +588,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
         {
             try
             {
-                if (_bsMgr.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.WORKGROUP, 1, "UnlockedWorkgroups"))
+                if (_bsMgr.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "UnlockedWorkgroups"))
                 {
                     tr_Locked.Visible = true;
                     chk_Locked.Checked = true;

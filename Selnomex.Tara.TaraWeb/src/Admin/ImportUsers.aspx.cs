@@ -664,7 +664,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
         private void PageValidation()
         {
-            if (!_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnableUserImport"))
+            if (!_bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EnableUserImport"))
             {
                 throw new TaraException("import user not enabled");
             }

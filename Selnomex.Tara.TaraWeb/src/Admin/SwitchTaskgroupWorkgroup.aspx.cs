@@ -99,7 +99,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 WorkgroupDTO[] wgs = _bsMgr.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, null, true);
 
                 //Scenario: User is in Taskgroup T1, the review not belong to T1, the review is original from parent workgroup WG1, and user is admin of WG1, he will be able to copy/move the review to T1, but if the taskgroup module is not enabled, he should only be able to move the review to taskgroup which he is a member.
-                bool DisplayAllWorkgroupFtaskgroup = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "CreateReviewOnlyInTaskgroups");
+                bool DisplayAllWorkgroupFtaskgroup = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "CreateReviewOnlyInTaskgroups");
 
                 if ((_appMgr.TaskGroupsForReviewEnabled(_loginContext)) & (DisplayAllWorkgroupFtaskgroup))
                 {

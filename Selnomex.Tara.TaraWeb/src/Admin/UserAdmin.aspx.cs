@@ -82,7 +82,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
 		protected override void PageLoadEvent(object sender, System.EventArgs e)        
 		{
-			li_Import.Visible = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnableUserImport") && _bsMgr.Authorization.IsSysAdmin(_loginContext) && (WebUtils.IsAllowAddUser(_loginContext, _bsMgr) || WebUtils.IsAllowEditAllUsers(_loginContext, _bsMgr));
+			li_Import.Visible = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EnableUserImport") && _bsMgr.Authorization.IsSysAdmin(_loginContext) && (WebUtils.IsAllowAddUser(_loginContext, _bsMgr) || WebUtils.IsAllowEditAllUsers(_loginContext, _bsMgr));
 			WorkgroupDTO[] workGroupsForUser = _bsMgr.Workgroups.ListWorkgroupsForSubject(_loginContext, _loginContext.SubjectId, null, true);
 			// Counts every workgroup the signed-in subject belongs to, not only the ones they
 			// administer. A non-sysadmin whose count is 1 cannot remove themselves (see the row
@@ -337,7 +337,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 				cmd_AddNew.ToolTip			= string.Format(this.GetLocalResourceObject("cmd_AddNewResource1.ToolTip").ToString() , _groupDesc);
 				
 				// Block the import button for user when current workgroup is task group
-				li_Import.Visible = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnableUserImport") &&
+				li_Import.Visible = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EnableUserImport") &&
 					!_workgroupDTO.IsTaskgroup && // import user into taskgroup is not allowed
 					(WebUtils.IsAllowAddUser(_loginContext, _bsMgr) || WebUtils.IsAllowEditAllUsers(_loginContext, _bsMgr));
 
@@ -400,7 +400,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 			li_AddNew.Visible = !_bsMgr.SystemConnector.IsLockedWorkgroup(_workgroupDTO.ExtSource, _workgroupDTO.ExtRef);
 
 			// Block the import button for user when current workgroup is task group
-			li_Import.Visible = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnableUserImport") &&
+			li_Import.Visible = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EnableUserImport") &&
 			                    li_AddNew.Visible && li_Import.Visible
 			                    && (WebUtils.IsAllowAddUser(_loginContext, _bsMgr) ||
 			                        WebUtils.IsAllowEditAllUsers(_loginContext, _bsMgr));
@@ -421,7 +421,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 				_loginContext.SubjectId, "WORKGROUPADMIN", true);
 
             bool taskGroupsForReviewEnabled = _bsMgr.Configs.IsPermittedByConfiguration(_loginContext,
-                    ObjectType.WORKGROUP, 1, "CreateReviewOnlyInTaskgroups");
+                    ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "CreateReviewOnlyInTaskgroups");
 
             // There are three modes. With review-only task groups, only task groups are
             // selectable. With task groups enabled, workgroups come first and then task groups.

@@ -667,7 +667,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
 				AutoRefresh = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "AutoRefresh"));
 				// The auto refresh minimum comes from workgroup 1, not from the user's own
 				// workgroup.
-				RootWorkgroupAutoRefresh = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "AutoRefresh"));
+				RootWorkgroupAutoRefresh = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "AutoRefresh"));
 				HighlightParagraph = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "HighlightParagraph"));
 				CommentLocation = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "CommentLocation"));
 				DefaultView = new Lazy<ConfigDTO>(() => _bsMgr.GetConfiguration(_loginContext, ObjectType.SUBJECT, _loginContext.SubjectId, "DefaultView"));

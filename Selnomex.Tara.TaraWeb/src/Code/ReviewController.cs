@@ -161,7 +161,7 @@ namespace Selnomex.Tara.TaraWeb.Code {
             // System administrators and workgroup monitors skip this role check. Everyone else is
             // checked only when the site-level "EnterAnyReview" override is permitted.
             if (!BsManager.Authorization().IsSysAdmin(_loginContext) && !BsManager.Authorization().IsWorkgroupMonitor(_loginContext)) { 
-                bool isOverride = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnterAnyReview");
+                bool isOverride = BsManager.Configs().IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EnterAnyReview");
                 if (isOverride) {
                     // Check if user has logged into a workgroup role and it is a more restricted role
                     if (!string.IsNullOrEmpty(_loginContext.WorkgroupRole)) {

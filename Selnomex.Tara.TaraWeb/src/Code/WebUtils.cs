@@ -186,7 +186,7 @@ namespace Selnomex.Tara.TaraWeb.Code
             {
                 return true;
             }
-            return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "AddNewUser");
+            return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "AddNewUser");
         }
 
         public static bool IsAllowEditAllUsers(LoginContext _loginContext, BSInterface.BSInterface _bsMgr)
@@ -195,7 +195,7 @@ namespace Selnomex.Tara.TaraWeb.Code
             {
                 return true;
             }
-            return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EditAllUsers");
+            return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EditAllUsers");
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace Selnomex.Tara.TaraWeb.Code
             {
                 result = true;
             }
-            if (!result && _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.WORKGROUP, 1, "EditAllUsers") && _bsMgr.IsWorkgroupAdmin(loginContext))
+            if (!result && _bsMgr.IsPermittedByConfiguration(loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EditAllUsers") && _bsMgr.IsWorkgroupAdmin(loginContext))
             {
                 result = true;
             }

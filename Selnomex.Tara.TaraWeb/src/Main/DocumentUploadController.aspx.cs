@@ -355,9 +355,9 @@ namespace Selnomex.Tara.TaraWeb.Main
         {
             dto.ReviewId = uploadInfo.ReviewId;
             dto.WorkgroupId = uploadInfo.WorkgroupId;
-            dto.FolderId = -1;
+            dto.FolderId = Folders.NO_FOLDER;
             dto.DocumentType = string.IsNullOrEmpty(dto.DocumentType) ? "RD" : dto.DocumentType;
-            dto.TocLevel = -1;
+            dto.TocLevel = Documents.TOC_LEVEL_ALL;
             reviewDocumentDto.ReferenceOnly = isReferenceOnly;
             if (uploadInfo.IsSubReview)
             {

@@ -114,7 +114,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             IsWgAdmin = _bsMgr.HasRequiredPermission(_loginContext, "Workgroup",
                 _loginContext.WorkgroupRole, "WORKGROUPADMIN");
 
-            EnterAnyReview = _bsMgr.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.WORKGROUP, 1,
+            EnterAnyReview = _bsMgr.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID,
                 "EnterAnyReview");
 
             // Is the viewer allowed to be here

@@ -120,7 +120,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
 			// The purge time is read from the system configuration object with id 1, and IntParam1
 			// is shown as a number of hours, for example "... 48 ...".
-			var purgeConfig = ((Selnomex.Tara.BSInterface.Configs.Methods) _bsMgr).GetConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "QueuePurgeTime");
+			var purgeConfig = ((Selnomex.Tara.BSInterface.Configs.Methods) _bsMgr).GetConfiguration(_loginContext, ObjectType.WORKGROUP, ROOT_WORKGROUP_ID, "QueuePurgeTime");
 			var purgeTimeHours = purgeConfig.IntParam1;
 			headerText += Resources.EmailStatus.CustomResource3 + purgeTimeHours + Resources.EmailStatus.CustomResource4;
 

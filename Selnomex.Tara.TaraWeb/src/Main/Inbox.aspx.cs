@@ -93,7 +93,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             _tabItemTemplates = new TabStripCtrl.TabItem(TAB_TEMPLATES_OPTION, Resources.Inbox.TabTitle_Templates, null, true, true, " return true;");
 
             tab_Action.Initialize(new[] { _tabItemParticipantReviews, _tabItemOwnerReviews, _tabItemSearch, _tabItemRecycleBin, _tabItemTemplates });
-            int recyclePurgeDays = _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "RecyclePurgeDays").IntParam1;
+            int recyclePurgeDays = _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "RecyclePurgeDays").IntParam1;
             // A RecyclePurgeDays setting of 0 disables the recycle bin. It then hides the bin tab
             // and the "search deleted" checkbox.
             _recycleBinDisabled = recyclePurgeDays == 0;
@@ -873,7 +873,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             // "EnterAnyReview" grants entry to any review.
             if (_bsMgr.IsSysAdmin(_loginContext))
             {
-                link.Visible = _loginContext.SubjectId == aTemp.Dto.OwnerId || _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnterAnyReview");
+                link.Visible = _loginContext.SubjectId == aTemp.Dto.OwnerId || _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EnterAnyReview");
             }
             else if (!_bsMgr.CanEnterReview(_loginContext, aTemp.Dto) || !_bsMgr.CanEnterReview(_loginContext, aTemp.Dto.ObjectId, 0))
             {

@@ -28,7 +28,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             _isMonitorSource = new Lazy<bool>(() => bsMgr.IsWorkgroupMonitor(loginContext));
             _isSysAdminSource = new Lazy<bool>(() => bsMgr.IsSysAdmin(loginContext));
             _isWgAdminSource = new Lazy<bool>(() => bsMgr.HasRequiredPermission(loginContext, "Workgroup", null, "WORKGROUPADMIN"));
-            _enterAnyReviewSource = new Lazy<bool>(() => bsMgr.IsPermittedByConfiguration(loginContext, BSInterface.Configs.ObjectType.WORKGROUP, 1, "EnterAnyReview"));
+            _enterAnyReviewSource = new Lazy<bool>(() => bsMgr.IsPermittedByConfiguration(loginContext, BSInterface.Configs.ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EnterAnyReview"));
         }
     }
     public class LeftMenu : Code.TaraPage
@@ -117,7 +117,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             // review creation outside of taskgroups? 
             // then disable the New Review options
 			if(_appMgr.TaskGroupsForReviewEnabled(_loginContext) && !_loginContext.WorkgroupDTO.IsTaskgroup &&
-                _bsMgr.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.WORKGROUP, 1, "CreateReviewOnlyInTaskgroups"))
+                _bsMgr.IsPermittedByConfiguration(_loginContext, Configs.ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "CreateReviewOnlyInTaskgroups"))
 			{
 				// Hide the New Review menu options
 				li_NewReview.Visible = false;

@@ -174,7 +174,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 			_sysAdminMode = _bsMgr.IsSysAdmin(_loginContext);
             _monitorMode = _bsMgr.IsWorkgroupMonitor(_loginContext);
             _wgAdminMode = _bsMgr.HasRequiredPermission(_loginContext, "Workgroup", _loginContext.WorkgroupRole, "WORKGROUPADMIN");
-            _EnterAnyReview = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnterAnyReview");
+            _EnterAnyReview = _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EnterAnyReview");
 			_isInWorkgroup = _bsMgr.SubjectInWorkgroup(_loginContext, _loginContext.SubjectDTO, _loginContext.WorkgroupId);
 
 			CommonControls.CommentSelector.MakeDefaultCommentSelection(Session, "ReconcileReportAsWord", string.Empty, true, CommonControls.CommentSelector.GetDefaultCommentSelection(_bsMgr, _loginContext));
@@ -1050,7 +1050,7 @@ namespace Selnomex.Tara.TaraWeb.Main
                 {
                     // && binds tighter than ||, so the owner always qualifies. Other system admins
                     // need both the enter right and EnterAnyReview.
-                    plc_EnterTemplateButton.Visible = _loginContext.SubjectId == reviewDto.OwnerId || _bsMgr.CanEnterReview(_loginContext, reviewDto) && _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "EnterAnyReview");
+                    plc_EnterTemplateButton.Visible = _loginContext.SubjectId == reviewDto.OwnerId || _bsMgr.CanEnterReview(_loginContext, reviewDto) && _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "EnterAnyReview");
                 }
             }
 			// Templates are entered with participant id 0, without a participant record.
@@ -1236,7 +1236,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             //Create review only in taskgroups and author in current workgroup
             if (workgroup?.IsTaskgroup != true)
             {
-                return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "CreateReviewOnlyInTaskgroups")
+                return _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "CreateReviewOnlyInTaskgroups")
                     ? _bsMgr.GetWorkgroup(_loginContext, _loginContext.WorkgroupId).IsTaskgroup && createSubReviewLinkVisibility
                     : createSubReviewLinkVisibility;
             }

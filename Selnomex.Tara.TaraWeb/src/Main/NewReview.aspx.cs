@@ -99,7 +99,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
 		public NewReview()
 		{
-			CanCreateReviewOnlyInTaskgroups = new Lazy<bool>(() => _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, 1, CONFIG_CREATE_REVIEW_ONLY_IN_TASKGROUPS));
+			CanCreateReviewOnlyInTaskgroups = new Lazy<bool>(() => _bsMgr.IsPermittedByConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, CONFIG_CREATE_REVIEW_ONLY_IN_TASKGROUPS));
 			IsTaskGroupsForReviewEnabled = new Lazy<bool>(() => _appMgr.TaskGroupsForReviewEnabled(_loginContext));
 		}
 
@@ -1337,7 +1337,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 		protected void GetAndSaveSettingsFromTemplate(IEnumerable<XElement> templates, IDictionary<string, int> phaseAndReviewIds)
 		{
 			bool delegationLicense = _bsMgr.IsSimpleDelegationFeatureLicensedForCurrentUser(_loginContext);
-			ConfigDTO autoDeleteConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, 1, CONFIG_AUTO_DELETE_DAYS);
+			ConfigDTO autoDeleteConfig = _bsMgr.GetConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, CONFIG_AUTO_DELETE_DAYS);
 			int autoDeleteDays = (autoDeleteConfig != null ? autoDeleteConfig.IntParam1 : -1);
 			foreach (KeyValuePair<string, int> phase in phaseAndReviewIds)
 			{

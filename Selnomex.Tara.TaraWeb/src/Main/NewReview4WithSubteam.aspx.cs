@@ -298,7 +298,7 @@ namespace Selnomex.Tara.TaraWeb.Main
             tr_NotifyEditRevise.Visible = showNotifyEditReviseOption;
             chk_NotifyEditRevise.Visible = showNotifyEditReviseOption;
             SetCopyZonesButtonVisibility();
-            ConfigDTO autoDeleteConfig = _bsMgr.ConfigMethods().GetConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "AutoDeleteDays");
+            ConfigDTO autoDeleteConfig = _bsMgr.ConfigMethods().GetConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "AutoDeleteDays");
             // -1 stands for "no application-level AutoDeleteDays entry". It hides the auto-delete
             // option, just as a negative configured value does.
             int workgroupAutoDeleteDays = (autoDeleteConfig != null) ? autoDeleteConfig.IntParam1 : -1;
@@ -1360,7 +1360,7 @@ namespace Selnomex.Tara.TaraWeb.Main
 
         private void SaveAutoDeleteConfig()
         {
-            ConfigDTO autoDeleteConfig = _bsMgr.ConfigMethods().GetConfiguration(_loginContext, ObjectType.WORKGROUP, 1, "AutoDeleteDays");
+            ConfigDTO autoDeleteConfig = _bsMgr.ConfigMethods().GetConfiguration(_loginContext, ObjectType.WORKGROUP, Workgroups.ROOT_WORKGROUP_ID, "AutoDeleteDays");
             ConfigDTO autoDeleteOverrideConfig = _bsMgr.ConfigMethods().GetConfiguration(_loginContext, ObjectType.REVIEW, _reviewId, "AutoDelete");
             // Saves only when the application-level AutoDeleteDays exists and is not negative, and
             // the review entry allows change. This is the same rule that shows the checkbox.

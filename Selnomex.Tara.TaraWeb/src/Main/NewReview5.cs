@@ -107,7 +107,7 @@ namespace Selnomex.Tara.TaraWeb.Main {
 			_isAuthor = _loginContext.SubjectId == ReviewDto.OwnerId;
 			_isSysAdmin = _bsMgr.IsSysAdmin(_loginContext);
 			_isWgAdmin = _bsMgr.HasRequiredPermission(_loginContext, Interface.Authorization.PERMISSION_TYPE_WORKGROUP, _loginContext.WorkgroupRole, Interface.Authorization.PERMISSION_FLAG_WORKGROUPADMIN);
-			_EnterAnyReview = _bsMgr.IsPermittedByConfiguration(_loginContext, Interface.Configs.ObjectType.WORKGROUP, 1, Interface.Configs.CONFIG_ENTER_ANY_REVIEW);
+			_EnterAnyReview = _bsMgr.IsPermittedByConfiguration(_loginContext, Interface.Configs.ObjectType.WORKGROUP, Interface.Workgroups.ROOT_WORKGROUP_ID, Interface.Configs.CONFIG_ENTER_ANY_REVIEW);
 
 			lit_BigHeaderMultiPhaseDocument.Text = ReviewDto.Title;
 			lblBigHeaderMultiPhaseDocument.Visible = true;

@@ -325,7 +325,7 @@ namespace Selnomex.Tara.TaraWeb.Review
 		{
 			return participantDto.SubjectId == _loginContext.SubjectId
 				&& _bsMgr.IsSysAdmin(_loginContext)
-				&& _bsMgr.IsPermittedByConfiguration(_loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, 1, "EnterAnyReview")
+				&& _bsMgr.IsPermittedByConfiguration(_loginContext, Selnomex.Tara.BSInterface.Configs.ObjectType.WORKGROUP, Selnomex.Tara.BSInterface.Workgroups.ROOT_WORKGROUP_ID, "EnterAnyReview")
 				&& !_bsMgr.SubjectInWorkgroup(_loginContext, _loginContext.SubjectDTO, _loginContext.WorkgroupId);
 		}
 
