@@ -1,9 +1,0 @@
-namespace Selnomex.Tara.BusinessServices.Mention
-{
-    /// <summary>
-    /// Parsing of mention placeholders: the members are in GenericMentionParser.2.cs.
-    /// </summary>
-    public partial class GenericMentionParser<T> : IMentionParser<T> where T : class
-    {
-    }
-}
