@@ -365,9 +365,11 @@ namespace Selnomex.Tara.BusinessServices
             {
                 commentRight = "AUTHOR";
             }
-            // Right check for Version 2 and later.
+            // Right check for Version 2 and later; another user's comment needs AUTHOR (the document's owner).
             if (!_reviewMgr.HasParticipantRight(loginContext, review,
-                loginContext.SubjectId, 0, commentRight))
+                loginContext.SubjectId, 0, commentRight)
+                || (comment.SubjectId != loginContext.SubjectId && !_reviewMgr.HasParticipantRight(loginContext, review,
+                loginContext.SubjectId, 0, "AUTHOR")))
             {
                 throw new TaraUserException(TaraUserExceptionCode.PERMISSION_DENIED, App_GlobalResources.BSResource.BSResource112,
                     App_GlobalResources.BSResource.BSResource113 + loginContext.SubjectId +

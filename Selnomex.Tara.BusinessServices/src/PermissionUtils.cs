@@ -192,7 +192,8 @@ namespace Selnomex.Tara.BusinessServices
             if (loginContext == null) return;
             if (bsMgr.IsSysAdmin(loginContext)) return;
             if (bsMgr.IsWorkgroupMonitor(loginContext)) return;
-            if (bsMgr.IsWorkgroupAdmin(loginContext)) return;
+            // The admin of the current workgroup passes, for another workgroup's configs only as its admin (below).
+            if (bsMgr.IsWorkgroupAdmin(loginContext) && (refObjectType != ObjectType.WORKGROUP || refObjectId == loginContext.WorkgroupId)) return;
 
             // don't check more than once per request for same object + config type
             if (settingsCache != null && settingsCache.Contains(refObjectType + "." + refObjectId))
@@ -229,7 +230,7 @@ namespace Selnomex.Tara.BusinessServices
             {
                 WorkgroupDTO[] assignedWorkgroups = bsMgr.WorkgroupManager.ListWorkgroupsForSubject(trans, loginContext, loginContext.SubjectId,
                     "WORKGROUPADMIN", false, true, true, null);
-                if (!assignedWorkgroups.Any())
+                if (!assignedWorkgroups.Any(w => w.ObjectId == workgroupId))
                 {
                     throw new TaraUserException(TaraUserExceptionCode.RequiredInformation, App_GlobalResources.BSResource.OnlyAdminCanAccessWorkgroupConfigs,
                        App_GlobalResources.BSResource.CheckWorkgroupConfigsPermission + loginContext.WorkgroupId + App_GlobalResources.BSResource.CannotAccessConfigsForWorkgroup + workgroupId);

@@ -134,14 +134,14 @@ namespace Selnomex.Tara.BusinessServices
         {
             if (objectId <= 0) return null;
 
-            //objectId is needed to derive workgroup id.
-            if (workgroupId <= 0)
+            //objectId is needed to derive workgroup id: the review type's own, unless it is the given workgroup or one of
+            //its ancestors, whose review types the given workgroup uses.
+            var listDao = GetReviewType(null, objectId);
+            if (listDao != null && listDao.WorkgroupId != workgroupId && (workgroupId <= 0
+                || _bsMgr.WorkgroupManager.GetWorkgroup((RdbTransaction)null, workgroupId) == null
+                || !_bsMgr.WorkgroupManager.GetWorkgroupAncestors(loginContext, workgroupId, true).Any(w => w.ObjectId == listDao.WorkgroupId)))
             {
-                var listDao = GetReviewType(null, objectId);
-                if (listDao != null)
-                {
-                    workgroupId = listDao.WorkgroupId;
-                }
+                workgroupId = listDao.WorkgroupId;
             }
             
             var workgroupMemberDto = _bsMgr.GetWorkgroupMember(loginContext, loginContext.SubjectId, workgroupId);

@@ -68,7 +68,9 @@ namespace Selnomex.Tara.BusinessServices.Cache.DataCache
                 else
                 {
                     var members = AllWorkgroupMembers[subjectId];
-                    return AllWorkgroups.Where(o => members.ContainsKey(o.ObjectId)).ToList();
+                    // With a permission given, only the cached workgroups where the subject holds it, by the same rule as the base.
+                    var permitted = requiredPermission == null ? null : new HashSet<int>(base.ListWorkgroupsWhereSubjectHasPermission(loginContext, trans, subjectId, requiredPermission).Select(o => o.ObjectId));
+                    return AllWorkgroups.Where(o => members.ContainsKey(o.ObjectId) && (permitted == null || permitted.Contains(o.ObjectId))).ToList();
                 }
             }
 

@@ -183,6 +183,18 @@ namespace Tara.Tests.BusinessServices.AdminJobs
         }
 
         [Fact]
+        public void CachedMembershipListsAWorkgroupForAPermissionOnlyWhereTheMembersRoleGrantsIt()
+        {
+            int workgroup = SaveWorkgroup(1);
+            ReviewerContext reviewer = _bsMgr.SaveMember(workgroup, "Reviewer");
+            var fetcher = new Selnomex.Tara.BusinessServices.Cache.DataCache.SubjectWorkgroupMemberFetcherWithCache(_bsMgr.PermissionSets, _bsMgr, workgroup);
+
+            Assert.Equal(new[] { workgroup }, fetcher.ListWorkgroupsWhereSubjectHasPermission(reviewer, null, reviewer.SubjectId, null).Select(w => w.ObjectId));
+            Assert.Equal(new[] { workgroup }, fetcher.ListWorkgroupsWhereSubjectHasPermission(reviewer, null, reviewer.SubjectId, "COMMENT").Select(w => w.ObjectId));
+            Assert.Empty(fetcher.ListWorkgroupsWhereSubjectHasPermission(reviewer, null, reviewer.SubjectId, "WORKGROUPADMIN"));
+        }
+
+        [Fact]
         public void MembershipIsRefusedWithoutASubjectToANonAdministratorAndForAMemberOfAnotherWorkgroup()
         {
             ReviewerContext reviewer = _bsMgr.SaveMember(1, "Reviewer");

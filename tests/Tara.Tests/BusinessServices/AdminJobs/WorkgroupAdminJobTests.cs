@@ -57,6 +57,23 @@ namespace Tara.Tests.BusinessServices.AdminJobs
         }
 
         [Fact]
+        public void WorkgroupConfigsAreRefusedToTheAdministratorOfAnotherWorkgroup()
+        {
+            int[] workgroups = Enumerable.Range(0, 2).Select(i => _bsMgr.Save("Workgroup", "WorkgroupName", "Configs " + Guid.NewGuid().ToString("N").Substring(0, 6),
+                "LicenseId", 0, "IsTaskgroup", false, "ParentWorkgroupId", 1).ObjectId).ToArray();
+            ReviewerContext otherAdmin = SaveMember("Reviewer");
+            _bsMgr.Save("WorkgroupMember", "SubjectId", otherAdmin.SubjectId, "WorkgroupId", workgroups[0], "WorkgroupRole", "Admin");
+            ReviewerContext rootAdmin = SaveMember("Admin");
+
+            Assert.True(_bsMgr.ConfigManager.DeleteListOfConfiguration(otherAdmin, null, ObjectType.WORKGROUP, workgroups[0]));
+            foreach (ReviewerContext admin in new[] { otherAdmin, rootAdmin })
+            {
+                Assert.Equal(TaraUserExceptionCode.RequiredInformation, Assert.Throws<TaraUserException>(() =>
+                    _bsMgr.ConfigManager.DeleteListOfConfiguration(admin, null, ObjectType.WORKGROUP, workgroups[1])).ExceptionCode);
+            }
+        }
+
+        [Fact]
         public void UserSeesOnlyTheirOwnDistributionListsAndCannotAskForAnothers()
         {
             ReviewerContext user = SaveMember("Author");

@@ -203,6 +203,29 @@ namespace Tara.Tests.BusinessServices.ReviewJobs
         }
 
         [Fact]
+        public void A10_ACommentIsDeletedByItsWriterOrTheOwnerButNotByAnotherReviewer()
+        {
+            int writerId = SaveSubject("Willa Writer");
+            int otherId = SaveSubject("Oskar Other");
+            int reviewId = SaveNewReview("Commented review");
+            AddParticipant(reviewId, _ownerId, "Owner", StatusCodes.STATUS_PARTICIPANT_OWNER);
+            AddParticipant(reviewId, writerId, "Reviewer", StatusCodes.STATUS_PARTICIPANT_IN_PROGRESS);
+            AddParticipant(reviewId, otherId, "Reviewer", StatusCodes.STATUS_PARTICIPANT_IN_PROGRESS);
+            Review review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, reviewId);
+            review.Status = "P";
+            review.UpdateInDb(null);
+            int[] commentIds = new[] { "1", "2" }.Select(paragraphId => _bsMgr.Save("Comment", "ReviewId", reviewId, "DocumentId", 0, "ParagraphId", paragraphId,
+                "ParentCommentId", 0, "SubjectId", writerId, "CommentType", "C", "Status", "O", "CommentText", "Typo", "CreateDate", DateTime.Now).ObjectId).ToArray();
+
+            var error = Assert.Throws<TaraUserException>(() => _bsMgr.CommentManager.DeleteComment(new MemberContext(otherId), commentIds[0]));
+            Assert.Equal(TaraUserExceptionCode.PERMISSION_DENIED, error.ExceptionCode);
+            Assert.NotNull(_bsMgr.CommentManager.GetComment((RdbTransaction)null, commentIds[0]));
+            _bsMgr.CommentManager.DeleteComment(new MemberContext(writerId), commentIds[0]);
+            _bsMgr.CommentManager.DeleteComment(_owner, commentIds[1]);
+            Assert.All(commentIds, id => Assert.Null(_bsMgr.CommentManager.GetComment((RdbTransaction)null, id)));
+        }
+
+        [Fact]
         public void A14_FinishingMyReviewCompletesMeAndTheLastReviewerToFinishTellsTheOwner()
         {
             int firstId = SaveSubject("Fay First");
