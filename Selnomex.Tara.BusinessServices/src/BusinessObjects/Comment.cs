@@ -391,8 +391,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
             }
 
            
-            // Removes the paragraph record once its last comment is gone. This call takes no
-            // transaction, so it runs outside trans and is not rolled back with it.
+            // Removes the paragraph record once its last comment is gone, within trans.
             if (_businessObjectMgr.BSManager.ParagraphManager.HasParagraph(loginContext, trans, ReviewId, DocumentId, ParagraphId) &&
                 !_businessObjectMgr.BSManager.CommentManager.ListComments(trans, new ListCommentParamsDTO()
                   {
@@ -401,7 +400,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
                       ParagraphId = this.ParagraphId,
                   }).Any())
             {
-                _businessObjectMgr.BSManager.ParagraphManager.DeleteParagraph(loginContext, ReviewId, DocumentId, ParagraphId);
+                _businessObjectMgr.BSManager.ParagraphManager.DeleteParagraph(loginContext, trans, ReviewId, DocumentId, ParagraphId);
             }
         }
     }

@@ -40,6 +40,7 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
         public override void DeleteFromDb(RdbTransaction trans, LoginContext loginContext)
         {
             bool hasLocalTrans = (trans == null);
+            bool recordDeleted = false;
             RdbManager manager = _businessObjectMgr.BSManager.RdbManager;
             try
             {
@@ -163,12 +164,18 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
                 if (!_businessObjectMgr.BSManager.CommentManager.GetAllCommentsByAttachDocumentId(trans, ObjectId).Any())
                 {
                     base.DeleteFromDb(trans, loginContext);
-                    // Files are removed before commit, so a later commit failure leaves the record
-                    // without its files.
-                    CleanUpDocumentFiles(doc);
+                    recordDeleted = true;
+                    // With the caller's transaction the files are removed here, before its commit;
+                    // a local transaction removes them only once it has committed, below.
+                    if (!hasLocalTrans)
+                        CleanUpDocumentFiles(doc);
                 }
                 if (hasLocalTrans)
+                {
                     manager.CommitTransaction(trans);
+                    if (recordDeleted)
+                        CleanUpDocumentFiles(doc);
+                }
             }
             finally
             {

@@ -189,6 +189,9 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
 							// throws.
 							if (child.Review.SubReviewParentId == Reviews.NOT_SUB_REVIEW)
 							{
+								// Without its review the child removes only its own link, as this loop
+								// already covers the other links; its own cascade would list this link again.
+								child.Review = null;
 								child.DeleteFromDb(trans, loginContext);
 							}
 							else

@@ -19,20 +19,19 @@ namespace Selnomex.Tara.BusinessServices.Find
 
         protected override bool TryMatchParagraphText(SearchParams searchParams, CommentTexts normalizedTexts)
         {
-            // The keyword is used as a raw pattern; case-insensitivity applies only to paragraph
-            // text.
+            // The keyword is used as a raw pattern.
             return Regex.IsMatch(normalizedTexts.ParagraphTextForHighlightIndex, searchParams.OriginalKeyword, searchParams.IsCaseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase, MatchTimeout);
         }
 
         protected override bool TryMatchCommentText(SearchParams searchParams, CommentTexts normalizedTexts)
         {
-            // Comment text is always matched case-sensitively, and empty comments are skipped.
-            return searchParams.IncludesCommentsAndOpenChanges && normalizedTexts.CommentText != string.Empty && Regex.IsMatch(normalizedTexts.CommentText, searchParams.OriginalKeyword, RegexOptions.None, MatchTimeout);
+            // Empty comments are skipped.
+            return searchParams.IncludesCommentsAndOpenChanges && normalizedTexts.CommentText != string.Empty && Regex.IsMatch(normalizedTexts.CommentText, searchParams.OriginalKeyword, searchParams.IsCaseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase, MatchTimeout);
         }
 
         protected override bool TryMatchReconcileText(SearchParams searchParams, CommentTexts normalizedTexts)
         {
-            return searchParams.IncludesCommentsAndOpenChanges && normalizedTexts.ReconcileText != string.Empty && Regex.IsMatch(normalizedTexts.ReconcileText, searchParams.OriginalKeyword, RegexOptions.None, MatchTimeout);
+            return searchParams.IncludesCommentsAndOpenChanges && normalizedTexts.ReconcileText != string.Empty && Regex.IsMatch(normalizedTexts.ReconcileText, searchParams.OriginalKeyword, searchParams.IsCaseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase, MatchTimeout);
         }
 
         protected override string HighlightResult(SearchParams searchParams, string resultText)

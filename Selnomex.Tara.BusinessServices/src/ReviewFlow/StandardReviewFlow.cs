@@ -156,8 +156,9 @@ namespace Selnomex.Tara.BusinessServices.ReviewFlow
 
         public virtual string GetValidatedParticipantsDefaultRole(LoginContext loginContext, int reviewId, string[] roleList)
         {
-            // The configured role is trimmed before it is compared with the list.
-            string defaultParticipantRole = BsManager.GetConfiguration(loginContext, ObjectType.REVIEW, reviewId, "ParticipantDefaultRole").StringParam1.Trim();
+            // The configured role is trimmed before it is compared with the list; a missing
+            // configuration or a null value matches no role.
+            string defaultParticipantRole = BsManager.GetConfiguration(loginContext, ObjectType.REVIEW, reviewId, "ParticipantDefaultRole")?.StringParam1?.Trim();
 
             // The order is the configured role if it is in the list, then "Reviewer" if present,
             // otherwise "Viewer". "Viewer" is returned even when the list does not contain it.

@@ -153,7 +153,7 @@ public partial class ToHtml
 								{
 									//This is for HTML Editable 
 									hyperlink = "<a name=\"TaraBullet\" href=\"#TaraBullet|" + HttpUtility.HtmlAttributeEncode(reader.GetAttribute("ilvl")) + "|" + HttpUtility.HtmlAttributeEncode(reader.GetAttribute("ilfo")) + "\">";
-									formattedhtmlparagraph = FormatHTMLParagraphText(reader.ReadString(), paragraphId, 
+									formattedhtmlparagraph = FormatHTMLParagraphText(HttpUtility.HtmlEncode(reader.ReadString()), paragraphId, 
 										styleSheet, previousStyle, true, paraStyle) + "</a>";								
 									targetElement = targetElement + hyperlink + formattedhtmlparagraph;
 									if (reader.NodeType == System.Xml.XmlNodeType.Element)
@@ -164,14 +164,14 @@ public partial class ToHtml
 								else
 								{
 									//Support HTML editor ready, however editor will treat this as literal string.
-                  wordextractedstring.Append(System.Web.HttpUtility.HtmlDecode(reader.ReadOuterXml()));
-                  wordextractedstring.Append(reader.Value);
+                  wordextractedstring.Append(reader.ReadOuterXml());
+                  wordextractedstring.Append(HttpUtility.HtmlEncode(reader.Value));
                   }
 							}							
 							else
 							{
-								wordextractedstring.Append(System.Web.HttpUtility.HtmlDecode(reader.ReadInnerXml()));
-                  wordextractedstring.Append(reader.Value);                  
+								wordextractedstring.Append(reader.ReadInnerXml());
+                  wordextractedstring.Append(HttpUtility.HtmlEncode(reader.Value));                  
 							}
 						}
 						spanendelement = true; 
@@ -743,7 +743,7 @@ public partial class ToHtml
 				else if (reader.Name.Equals("taraBullet"))
 				{
 					hyperlink = "<a name=\"TaraBullet\" href=\"#TaraBullet|" + HttpUtility.HtmlAttributeEncode(reader.GetAttribute("ilvl")) + "|" + HttpUtility.HtmlAttributeEncode(reader.GetAttribute("ilfo")) + "\">";
-					formattedhtmlparagraph = FormatHTMLParagraphText(reader.ReadString(), paragraphId, 
+					formattedhtmlparagraph = FormatHTMLParagraphText(HttpUtility.HtmlEncode(reader.ReadString()), paragraphId, 
 						styleSheet, previousStyle, true, paraStyle) + "</a>";					
 					targetElement = targetElement + hyperlink + formattedhtmlparagraph;
 					

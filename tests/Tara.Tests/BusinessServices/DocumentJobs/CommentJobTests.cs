@@ -50,5 +50,28 @@ namespace Tara.Tests.BusinessServices.DocumentJobs
             Assert.Equal((1, 0, 0), (closed.AcceptedClosedCount, closed.ConflictingCount, closed.ErrorCount));
             Assert.Equal("R", _bsMgr.CommentManager.GetComment((RdbTransaction)null, commentId).Status);
         }
+
+        [Fact]
+        public void DeletingAParagraphsLastCommentInATransactionThatRollsBackKeepsTheParagraph()
+        {
+            var (reviewerId, reviewId, documentId) = _bsMgr.MakeReview("plan.txt", Encoding.UTF8.GetBytes("Scope line\n"));
+            _bsMgr.Save("Paragraph", "ReviewId", reviewId, "DocumentId", documentId, "ParagraphId", "1", "ParentParagraphId", "0", "Position", 1);
+            int commentId = _bsMgr.Save("Comment", "ReviewId", reviewId, "DocumentId", documentId, "ParagraphId", "1",
+                "SubjectId", reviewerId, "Status", "O", "CommentType", "C", "CommentText", "Scope is too wide").ObjectId;
+
+            RdbTransaction trans = _bsMgr.RdbManager.GetTransaction(null);
+            try
+            {
+                _bsMgr.CommentManager.GetComment(trans, commentId).DeleteFromDb(trans, null);
+            }
+            finally
+            {
+                // Closed without a commit: the comment's delete and all it did are rolled back.
+                _bsMgr.RdbManager.CloseTransaction(trans);
+            }
+
+            Assert.NotNull(_bsMgr.CommentManager.GetComment((RdbTransaction)null, commentId));
+            Assert.True(_bsMgr.ParagraphManager.HasParagraph(null, null, reviewId, documentId, "1"));
+        }
     }
 }

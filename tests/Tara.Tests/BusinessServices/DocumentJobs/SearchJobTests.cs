@@ -37,6 +37,24 @@ namespace Tara.Tests.BusinessServices.DocumentJobs
         }
 
         [Fact]
+        public void ACaseInsensitiveRegularExpressionFindsACommentWrittenInAnotherCase()
+        {
+            var (reviewerId, reviewId, documentId) = _bsMgr.MakeReview("spec.docx", DocumentPreparationTests.MakeDocx("Alpha paragraph", "Beta paragraph"));
+            var comment = _bsMgr.Save("Comment", "DocumentId", documentId, "ReviewId", reviewId, "ParagraphId", "000002",
+                "SubjectId", reviewerId, "Status", "O", "CommentType", "C", "CommentText", "Budget is missing here",
+                "OriginalText", "Beta paragraph", "ParagraphText", "Beta paragraph", "CommentNumber", 1, "CommentSequence", 1,
+                "CreateDate", DateTime.Now, "UpdateDate", DateTime.Now);
+            comment.SetProperty("ThreadCommentId", comment.ObjectId);
+            _bsMgr.DataStore.UpdateInDb(null, comment);
+
+            // Comments included, case-insensitive, as a regular expression.
+            var found = _bsMgr.ReviewManager.ContextSearchAsync(new ReconcileReportTests.ReviewerContext(reviewerId), new DocMarkUpParamsDTO(),
+                reviewId, documentId, "budget", true, false, false, true, false).Result;
+
+            Assert.Equal(comment.ObjectId, Assert.Single(found, f => f.ParagraphId == "000002").CommentId);
+        }
+
+        [Fact]
         public void APlainTextDocumentCannotBeSearched()
         {
             var (reviewerId, reviewId, documentId) = _bsMgr.MakeReview("notes.txt", Encoding.UTF8.GetBytes("First line\n"));

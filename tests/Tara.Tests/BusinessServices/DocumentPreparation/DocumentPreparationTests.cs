@@ -5,6 +5,7 @@ using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.BusinessServices;
 using Selnomex.Tara.BusinessServices.FileConversion;
 using Selnomex.Tara.BusinessServices.FileFormats;
+using Selnomex.Tara.BusinessServices.FileFormats.MSWord;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.TaraServiceIntf;
 using DocumentFormat.OpenXml;
@@ -117,6 +118,21 @@ namespace Tara.Tests.BusinessServices.DocumentPreparation
             Assert.True(_bsMgr.FileStore.FileExists(documentId, "wordml", "1", 0));
             Assert.True(_bsMgr.FileStore.FileExists(documentId, "html", "2", 0));
             Assert.Equal("Alpha paragraph", _bsMgr.FileFormatManager.GetFileFormatAdapter("MSWordDocx").GetParagraphText(documentId, "000001").Trim());
+        }
+
+        [Fact]
+        public void AnOlderWordDocumentsEditingHtmlKeepsTheTextInsideASpanEncoded()
+        {
+            // The viewing HTML "1" of a document from before server version 4.2.0, one paragraph
+            // whose span holds a bold run with the text "a < b".
+            int documentId = Save("legacy.doc", Encoding.UTF8.GetBytes("legacy"));
+            string html = "<html>\n<tara:paraContentStart paragraphId=\"000001\" />\n"
+                + "<span style=\"color:red\"><b>a &lt; b</b></span>\n<tara:paraContentEnd />\n</html>\n";
+            _bsMgr.FileStore.StoreFile(documentId, "html", "1", ".html", 0, new MemoryStream(Encoding.UTF8.GetBytes(html)));
+
+            ((MSWordAdapter)_bsMgr.FileFormatManager.GetFileFormatAdapter("MSWord")).ToHtml.PrepareTinyMCEFormattedHTML_Pre_4_2(documentId, 0);
+
+            Assert.Contains("<b>a &lt; b</b>", ReadStored(documentId, "html", "2"));
         }
 
         [Fact]
