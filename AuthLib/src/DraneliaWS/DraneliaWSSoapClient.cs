@@ -336,12 +336,12 @@ namespace AuthLib.TaraWS {
             return base.Channel.IsFlightModeFeatureLicensedAsync(loginContextId);
         }
         
-        public UserTypeRuntimePermissionDTO GetUserTypeRuntimePermission(int subjectId) {
-            return base.Channel.GetUserTypeRuntimePermission(subjectId);
+        public UserTypeRuntimePermissionDTO GetUserTypeRuntimePermission(string accessKey, int subjectId) {
+            return base.Channel.GetUserTypeRuntimePermission(accessKey, subjectId);
         }
         
-        public System.Threading.Tasks.Task<UserTypeRuntimePermissionDTO> GetUserTypeRuntimePermissionAsync(int subjectId) {
-            return base.Channel.GetUserTypeRuntimePermissionAsync(subjectId);
+        public System.Threading.Tasks.Task<UserTypeRuntimePermissionDTO> GetUserTypeRuntimePermissionAsync(string accessKey, int subjectId) {
+            return base.Channel.GetUserTypeRuntimePermissionAsync(accessKey, subjectId);
         }
         
         public bool IsContainSubWorkgroup(string loginContextId, int workgroupId) {

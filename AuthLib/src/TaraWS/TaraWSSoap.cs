@@ -280,10 +280,10 @@ namespace AuthLib.TaraWS {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://selnomex.com/tara/taraws/GetUserTypeRuntimePermission", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
-        UserTypeRuntimePermissionDTO GetUserTypeRuntimePermission(int subjectId);
+        UserTypeRuntimePermissionDTO GetUserTypeRuntimePermission(string accessKey, int subjectId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://selnomex.com/tara/taraws/GetUserTypeRuntimePermission", ReplyAction="*")]
-        System.Threading.Tasks.Task<UserTypeRuntimePermissionDTO> GetUserTypeRuntimePermissionAsync(int subjectId);
+        System.Threading.Tasks.Task<UserTypeRuntimePermissionDTO> GetUserTypeRuntimePermissionAsync(string accessKey, int subjectId);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://selnomex.com/tara/taraws/IsContainSubWorkgroup", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]

@@ -184,8 +184,8 @@ namespace Selnomex.Tara.TaraWeb.Admin
 			string jScriptScript = string.Format("var warnings = {0};var subjectId={1};var userName={2};var role={3};",
 			                                     warningsString,
 			                                     wgmDTO.SubjectId,
-			                                     Utils.QuoteForJavascript(wgmDTO.WorkgroupRole, Utils.EncodeContentType.CDATA),
-			                                     Utils.QuoteForJavascript(wgmDTO.SubjectDTO.FullName, Utils.EncodeContentType.CDATA));
+			                                     Utils.QuoteForJavascript(wgmDTO.SubjectDTO.FullName, Utils.EncodeContentType.CDATA),
+			                                     Utils.QuoteForJavascript(wgmDTO.WorkgroupRole, Utils.EncodeContentType.CDATA));
 			// Registered under the fixed key "warnings", so at most one such block is emitted per
 			// request. The client-side confirmation reads these variables.
 			ClientScript.RegisterClientScriptBlock(GetType(), "warnings", jScriptScript, true);

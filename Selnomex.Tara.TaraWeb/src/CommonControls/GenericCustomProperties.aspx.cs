@@ -2,6 +2,8 @@ using System;
 using Selnomex.Tara.TaraWeb.Code;
 using Selnomex.Tara.Common;
 using System.Xml;
+using System.Linq;
+using System.Xml.Linq;
 
 namespace Selnomex.Tara.TaraWeb.CommonControls
 {
@@ -30,6 +32,13 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
 			if(_usercontrolName == "" || _controlsetLocationName == "")
 			{
 				throw new TaraException("Insufficient parameters");
+			}
+
+			// Only a control configured for a control set of this group and location is loaded.
+			string configuredXml = ((Selnomex.Tara.BSInterface.ControlSets.Methods)_bsMgr).GetControlSetGroupXML(_loginContext, Convert.ToString(Request["controlsetGroupName"]), _controlsetLocationName);
+			if (Utils.StringIsEmpty(configuredXml) || !XElement.Parse(configuredXml).Elements("controlSet").Any(controlSet => "../" + (string)controlSet.Attribute("path") == _usercontrolName))
+			{
+				throw new TaraException("Control not configured: " + _usercontrolName);
 			}
 
 			var ctrl = (ITaraWebExtensionControlSet)Page.LoadControl( _usercontrolName );

@@ -153,8 +153,8 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
 		
 		public override void SaveValues(object saveContext)
 		{
-			// Declared outside the loop, so a control that is neither TextBox nor DropDownList
-			// saves the previous control's value.
+			// A control that is missing or is neither TextBox nor DropDownList has no value to save,
+			// and its entry is left as it is.
 			string data = "";
 			XmlNodeList nodeList = _controlElement.SelectNodes("//customProperties/control");
 			foreach (XmlNode node in nodeList)
@@ -175,6 +175,10 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
 				if (ddl != null)
 				{
 					data = ddl.SelectedValue;
+				}
+				if (txt == null && ddl == null)
+				{
+					continue;
 				}
 
 				settObj.RefObjectType = "Review";

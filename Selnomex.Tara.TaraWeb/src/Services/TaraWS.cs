@@ -6353,13 +6353,15 @@ namespace Selnomex.Tara.TaraWeb.Services
         /// <summary>
         ///Access to check user type and runtime permission object..
         /// </summary>
+        /// <param name="accessKey">Access Key</param>
         /// <param name="subjectId">Subject id</param>
         /// <returns>UserTypeRuntimePermissionDTO</returns>
         [WebMethod]
-        public UserTypeRuntimePermissionDTO GetUserTypeRuntimePermission(int subjectId)
+        public UserTypeRuntimePermissionDTO GetUserTypeRuntimePermission(string accessKey, int subjectId)
         {
             try
             {
+                ValidateAccessKey(accessKey);
                 return GetBsInterface().GetUserTypeRuntimePermission(subjectId);
             }
             catch (Exception ex)

@@ -582,18 +582,20 @@ namespace Selnomex.Tara.TaraWeb.TaraWS {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://selnomex.com/tara/taraws/GetUserTypeRuntimePermission", RequestNamespace="http://selnomex.com/tara/taraws", ResponseNamespace="http://selnomex.com/tara/taraws", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public UserTypeRuntimePermissionDTO GetUserTypeRuntimePermission(int subjectId) {
-            // Only subjectId is sent. Alone among the operations in this class, this one carries
-            // no loginContextId in its request.
+        public UserTypeRuntimePermissionDTO GetUserTypeRuntimePermission(string accessKey, int subjectId) {
+            // The access key and subjectId are sent. Alone among the operations in this class, this
+            // one carries no loginContextId in its request.
             object[] results = this.Invoke("GetUserTypeRuntimePermission", new object[] {
+                    accessKey,
                     subjectId});
             return ((UserTypeRuntimePermissionDTO)(results[0]));
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginGetUserTypeRuntimePermission(int subjectId, System.AsyncCallback callback, object asyncState) {
-            // As in the synchronous call, only subjectId goes in the request array.
+        public System.IAsyncResult BeginGetUserTypeRuntimePermission(string accessKey, int subjectId, System.AsyncCallback callback, object asyncState) {
+            // As in the synchronous call, the access key and subjectId go in the request array.
             return this.BeginInvoke("GetUserTypeRuntimePermission", new object[] {
+                        accessKey,
                         subjectId}, callback, asyncState);
         }
         
@@ -605,17 +607,18 @@ namespace Selnomex.Tara.TaraWeb.TaraWS {
         }
         
         /// <remarks/>
-        public void GetUserTypeRuntimePermissionAsync(int subjectId) {
-            this.GetUserTypeRuntimePermissionAsync(subjectId, null);
+        public void GetUserTypeRuntimePermissionAsync(string accessKey, int subjectId) {
+            this.GetUserTypeRuntimePermissionAsync(accessKey, subjectId, null);
         }
         
         /// <remarks/>
-        public void GetUserTypeRuntimePermissionAsync(int subjectId, object userState) {
+        public void GetUserTypeRuntimePermissionAsync(string accessKey, int subjectId, object userState) {
             // The delegate is created on first use and kept.
             if ((this.GetUserTypeRuntimePermissionOperationCompleted == null)) {
                 this.GetUserTypeRuntimePermissionOperationCompleted = new System.Threading.SendOrPostCallback(this.OnGetUserTypeRuntimePermissionOperationCompleted);
             }
             this.InvokeAsync("GetUserTypeRuntimePermission", new object[] {
+                        accessKey,
                         subjectId}, this.GetUserTypeRuntimePermissionOperationCompleted, userState);
         }
         

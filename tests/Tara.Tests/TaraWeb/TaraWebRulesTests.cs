@@ -2,14 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Web;
 using System.Web.Optimization;
+using System.Web.UI.WebControls;
+using System.Xml;
 using BundleTransformer.Core.Transformers;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraWeb;
 using Selnomex.Tara.TaraWeb.Code;
+using Selnomex.Tara.TaraWeb.CommonControls;
 using Xunit;
 
 namespace Tara.Tests.TaraWeb
@@ -151,6 +156,67 @@ namespace Tara.Tests.TaraWeb
             Assert.True(BundleTable.EnableOptimizations);
             BundleConfig.RegisterBundles(bundles, false, false);
             Assert.False(BundleTable.EnableOptimizations);
+        }
+
+        /// <summary>The business services as far as a control set's save calls them: no stored entry, every save kept.</summary>
+        private class SettingsServices : RealProxy
+        {
+            public readonly List<SettingsDTO> Saved = new List<SettingsDTO>();
+
+            public SettingsServices() : base(typeof(Selnomex.Tara.BSInterface.BSInterface)) { }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                if (call.MethodName == "SaveSettings")
+                {
+                    Saved.Add((SettingsDTO)call.Args[1]);
+                }
+                else if (call.MethodName != "ListSettings")
+                {
+                    throw new NotSupportedException(call.MethodName);
+                }
+                object ret = call.MethodName == "ListSettings" ? new SettingsDTO[0] : null;
+                return new ReturnMessage(ret, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        private class ServicesPage : TaraPage
+        {
+            public ServicesPage(Selnomex.Tara.BSInterface.BSInterface services) { _bsMgr = services; }
+            protected override void PageLoadEvent(object sender, EventArgs e) { }
+        }
+
+        private class ExtensionForm : TaraWebExtensionControl
+        {
+            public ExtensionForm(string definition, TaraPage page)
+            {
+                var doc = new XmlDocument();
+                doc.LoadXml(definition);
+                _controlElement = doc.DocumentElement;
+                _RefObjectID = 7;
+                _taraPage = page;
+            }
+        }
+
+        [Fact]
+        public void ExtensionFormSavesOnlyTheEntriesOfItsTextBoxesAndLists()
+        {
+            var services = new SettingsServices();
+            var form = new ExtensionForm("<controlSetGroup><controlSet><customProperties>"
+                + "<control name=\"project\"><persistence entryName=\"Project\" attribute=\"StringParam1\"/></control>"
+                + "<control name=\"budget\"><persistence entryName=\"Budget\" attribute=\"StringParam2\"/></control>"
+                + "</customProperties></controlSet></controlSetGroup>",
+                new ServicesPage((Selnomex.Tara.BSInterface.BSInterface)services.GetTransparentProxy()));
+            // The budget control is defined but not on the form.
+            form.Controls.Add(new TextBox { ID = "project", Text = "Apollo" });
+
+            form.SaveValues(null);
+
+            SettingsDTO saved = Assert.Single(services.Saved);
+            Assert.Equal("Project", saved.EntryName);
+            Assert.Equal(7, saved.RefObjectId);
+            Assert.Equal("Apollo", saved.StringParam1);
         }
     }
 }

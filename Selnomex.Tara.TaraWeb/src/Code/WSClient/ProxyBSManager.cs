@@ -974,7 +974,7 @@ namespace Selnomex.Tara.TaraWeb.Code.WSClient
          
             try 
             {
-                return (UserTypeRuntimePermissionDTO)_tc.Out(GetWS().GetUserTypeRuntimePermission(subjectId));
+                return (UserTypeRuntimePermissionDTO)_tc.Out(GetWS().GetUserTypeRuntimePermission(_accessKey, subjectId));
             }
             catch (SoapException ex)
             {
