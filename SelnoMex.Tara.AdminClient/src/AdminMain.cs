@@ -1486,13 +1486,14 @@ namespace SelnoMex.Tara.AdminClient
 
         /// <summary>
         /// Opens the web application already signed in. The access key must belong to a trusted
-        /// client record; if none has it, the user may add one for this machine.
+        /// client record; if none has it, the user may add one for this machine. The key id and
+        /// the key are this install's settings Tara.AdminClient.AccessKeyId and Tara.AdminClient.AccessKey.
         /// </summary>
         private void launchWebAppToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string xmlfilename;
-            String adminClientID="00000000-0000-0000-0000-000000000000";
-            String AdminAccessKey="ADMIN_ACCESS_KEY_PLACEHOLDER";
+            String adminClientID=ConfigurationManager.AppSettings["Tara.AdminClient.AccessKeyId"];
+            String AdminAccessKey=ConfigurationManager.AppSettings["Tara.AdminClient.AccessKey"];
             String Domain = "SelleTra:NativeUser";
 
             string emailrootURL;

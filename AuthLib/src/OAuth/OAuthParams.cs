@@ -21,7 +21,7 @@ namespace AuthLib.OAuth
             HttpMethod = request.Method.ToString();
             RequestUrl = request.RequestUri.Scheme + "://" + request.RequestUri.Authority + request.RequestUri.AbsolutePath;
 
-            AddToParams(request.RequestUri.Query.Substring(1), '&');
+            AddToParams(request.RequestUri.Query.TrimStart('?'), '&');
         }
 
         public string SignatureBaseString

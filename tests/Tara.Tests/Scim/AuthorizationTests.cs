@@ -70,6 +70,15 @@ namespace Tara.Tests.Scim
         }
 
         [Fact]
+        public void OAuth1_ARequestWithoutAQueryHasNoParameters()
+        {
+            var oAuth = new AuthLib.OAuth.OAuthParams(new HttpRequestMessage(HttpMethod.Get, "http://localhost/Users"));
+
+            Assert.Empty(oAuth.AllParameters);
+            Assert.Equal("GET&http%3A%2F%2Flocalhost%2FUsers&", oAuth.SignatureBaseString);
+        }
+
+        [Fact]
         public void TrustedClient_ImpersonatesOnceForTheConfiguredKeyThenUsesTheCache()
         {
             AuthConfig.BearerTokenMode = AuthConfig.BearerTokenModeEnum.TrustedClient;
