@@ -227,6 +227,12 @@ namespace Selnomex.Tara.BusinessServices
 
             RaiseEvents(contextData);
 
+            // Work put off until the commit, such as removing a deleted document's files.
+            foreach (Action afterCommit in contextData.OfType<Action>().ToList())
+            {
+                afterCommit();
+            }
+
             // Runs after RaiseEvents so event handlers have seen the same commit; deleted-review
             // handling runs before status-change handling.
             _reviewFlowManager?.OnReviewDeleted(contextData.OfType<ReviewDeletedEventArgs>().ToList());

@@ -40,7 +40,6 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
         public override void DeleteFromDb(RdbTransaction trans, LoginContext loginContext)
         {
             bool hasLocalTrans = (trans == null);
-            bool recordDeleted = false;
             RdbManager manager = _businessObjectMgr.BSManager.RdbManager;
             try
             {
@@ -164,18 +163,12 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
                 if (!_businessObjectMgr.BSManager.CommentManager.GetAllCommentsByAttachDocumentId(trans, ObjectId).Any())
                 {
                     base.DeleteFromDb(trans, loginContext);
-                    recordDeleted = true;
-                    // With the caller's transaction the files are removed here, before its commit;
-                    // a local transaction removes them only once it has committed, below.
-                    if (!hasLocalTrans)
-                        CleanUpDocumentFiles(doc);
+                    // Files are removed once the transaction has committed (RdbPostCommit), so a
+                    // failed commit or a rollback keeps the record with its files.
+                    trans.ContextData.Add((Action)(() => CleanUpDocumentFiles(doc)));
                 }
                 if (hasLocalTrans)
-                {
                     manager.CommitTransaction(trans);
-                    if (recordDeleted)
-                        CleanUpDocumentFiles(doc);
-                }
             }
             finally
             {

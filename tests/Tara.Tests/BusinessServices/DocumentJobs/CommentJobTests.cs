@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text;
 using Selnomex.Tara.BSInterface.DTOs;
+using Selnomex.Tara.BusinessServices.FileFormats;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Tara.Tests.BusinessServices.ReviewJobs;
 using Xunit;
@@ -72,6 +73,31 @@ namespace Tara.Tests.BusinessServices.DocumentJobs
 
             Assert.NotNull(_bsMgr.CommentManager.GetComment((RdbTransaction)null, commentId));
             Assert.True(_bsMgr.ParagraphManager.HasParagraph(null, null, reviewId, documentId, "1"));
+        }
+
+        [Fact]
+        public void ADocumentDeletedInATransactionKeepsItsFilesUntilTheCommit()
+        {
+            var (reviewerId, reviewId, documentId) = _bsMgr.MakeReview("notes.txt", Encoding.UTF8.GetBytes("Notes line\n"));
+
+            foreach (bool commit in new[] { false, true })
+            {
+                RdbTransaction trans = _bsMgr.RdbManager.GetTransaction(null);
+                try
+                {
+                    _bsMgr.ReviewManager.GetDocument(trans, documentId).DeleteFromDb(trans, null);
+                    Assert.True(_bsMgr.FileStore.FileExists(documentId, DefaultAdapter.FILE_TYPE_ORIGINAL_FORMAT, "1", 0));
+                    if (commit)
+                    {
+                        _bsMgr.RdbManager.CommitTransaction(trans);
+                    }
+                }
+                finally
+                {
+                    _bsMgr.RdbManager.CloseTransaction(trans);
+                }
+                Assert.Equal(!commit, _bsMgr.FileStore.FileExists(documentId, DefaultAdapter.FILE_TYPE_ORIGINAL_FORMAT, "1", 0));
+            }
         }
     }
 }
