@@ -163,9 +163,9 @@ namespace Selnomex.Tara.BusinessServices.BusinessObjects
                 if (!_businessObjectMgr.BSManager.CommentManager.GetAllCommentsByAttachDocumentId(trans, ObjectId).Any())
                 {
                     base.DeleteFromDb(trans, loginContext);
-                    // Files are removed before commit, so a later commit failure leaves the record
-                    // without its files.
-                    CleanUpDocumentFiles(doc);
+                    // Files are removed once the transaction has committed (RdbPostCommit), so a
+                    // failed commit or a rollback keeps the record with its files.
+                    trans.ContextData.Add((Action)(() => CleanUpDocumentFiles(doc)));
                 }
                 if (hasLocalTrans)
                     manager.CommitTransaction(trans);
