@@ -745,20 +745,20 @@ namespace Selnomex.Tara.BusinessServices
         {
             RdbTransaction trans = _rdbMgr.GetTransaction(loginContext);
 
-            //Raise customized user exception message if conditions are not satisfied.
-            if (!_bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext, ObjectType.REVIEW, reviewId, "UserEmailNotify"))
-            {
-                if (!_bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext, ObjectType.WORKGROUP, loginContext.WorkgroupDTO.ObjectId, "ParagraphLevelNotification"))
-                {
-                    throw new TaraUserException(
-                        TaraUserExceptionCode.ConfigurationNotPermitted,
-                        string.Format(BSResource.BSResource179, "ParagraphLevelNotification"),
-                        null);
-                }
-            }
-
             try
             {
+                //Raise customized user exception message if conditions are not satisfied.
+                if (!_bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext, ObjectType.REVIEW, reviewId, "UserEmailNotify"))
+                {
+                    if (!_bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext, ObjectType.WORKGROUP, loginContext.WorkgroupDTO.ObjectId, "ParagraphLevelNotification"))
+                    {
+                        throw new TaraUserException(
+                            TaraUserExceptionCode.ConfigurationNotPermitted,
+                            string.Format(BSResource.BSResource179, "ParagraphLevelNotification"),
+                            null);
+                    }
+                }
+
                 foreach (int subjectId in subjectIds)
                 {
                     Participant participant = _bsMgr.ParticipantManager.GetParticipant(trans, reviewId, subjectId);
@@ -784,14 +784,13 @@ namespace Selnomex.Tara.BusinessServices
         {
             RdbTransaction trans = _rdbMgr.GetTransaction(loginContext);
 
-            //Raise customized user exception message if conditions are not satisfied.
-            if (!_bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext, ObjectType.REVIEW, reviewId, "UserEmailNotify"))
-                throw new TaraUserException(TaraUserExceptionCode.ConfigurationNotPermitted,
-                    String.Format(BSResource.BSResource180, "UserEmailNotify"), null);
-
-
             try
             {
+                //Raise customized user exception message if conditions are not satisfied.
+                if (!_bsMgr.ConfigManager.IsPermittedByConfiguration(trans, loginContext, ObjectType.REVIEW, reviewId, "UserEmailNotify"))
+                    throw new TaraUserException(TaraUserExceptionCode.ConfigurationNotPermitted,
+                        String.Format(BSResource.BSResource180, "UserEmailNotify"), null);
+
                 foreach (int subjectId in subjectIds)
                 {
                     Participant participant = _bsMgr.ParticipantManager.GetParticipant(trans, reviewId, subjectId);

@@ -50,7 +50,7 @@ namespace OpenXmlPowerTools
 
             // Sheet names are compared in lower case using the invariant culture, so "Data" and
             // "data" count as the same sheet.
-            Func<SpreadsheetDocument, string, bool> exists = (doc, name) => doc.WorkbookPart.Workbook.FirstChild.Elements<Sheet>()
+            Func<SpreadsheetDocument, string, bool> exists = (doc, name) => doc.WorkbookPart.Workbook.Descendants<Sheet>()
                 .Any(s => s.Name.Value.ToLower(System.Globalization.CultureInfo.InvariantCulture) == name.ToLower(System.Globalization.CultureInfo.InvariantCulture));
 
             if (worksheetName.IsNullOrWhiteSpace())
@@ -91,8 +91,8 @@ namespace OpenXmlPowerTools
             worksheetPart.Worksheet = new Worksheet();
             worksheetPart.Worksheet.AppendChild(new SheetData());
 
-            //Get sheet id
-            uint sheetId = (uint)spreadsheetDoc.WorkbookPart.WorksheetParts.Count();
+            //Get sheet id: one above the highest in use, so it stays unique after a sheet is removed
+            uint sheetId = spreadsheetDoc.WorkbookPart.Workbook.Descendants<Sheet>().Select(s => s.SheetId.Value).DefaultIfEmpty(0U).Max() + 1;
 
             //Create Sheet
             Sheet sheet = new Sheet();
@@ -128,12 +128,19 @@ namespace OpenXmlPowerTools
         public static bool Remove(SpreadsheetDocument spreadsheetDoc, string worksheetName)
         {
             WorksheetPart wsp = Get(spreadsheetDoc, worksheetName);
+            if (wsp == null)
+                return false;
+            // The Sheet entry goes with its part, so the workbook keeps no entry for a deleted part.
+            string id = spreadsheetDoc.WorkbookPart.GetIdOfPart(wsp);
+            spreadsheetDoc.WorkbookPart.Workbook.Descendants<Sheet>().First(s => s.Id.Value == id).Remove();
             return spreadsheetDoc.WorkbookPart.DeletePart(wsp);
         }
 
         public static bool Remove(SpreadsheetDocument spreadsheetDoc, int index)
         {
             WorksheetPart wsp = Get(spreadsheetDoc, index);
+            string id = spreadsheetDoc.WorkbookPart.GetIdOfPart(wsp);
+            spreadsheetDoc.WorkbookPart.Workbook.Descendants<Sheet>().First(s => s.Id.Value == id).Remove();
             return spreadsheetDoc.WorkbookPart.DeletePart(wsp);
         }
 
@@ -290,7 +297,8 @@ namespace OpenXmlPowerTools
                 for (int j = fromColumnIndex; j <= toColumnIndex; j++)
                 {
                     // The filter runs once for every cell in the range. It rewrites the caller's
-                    // runs in place, turning empty texts into a preserved single space.
+                    // runs in place, turning empty texts into a preserved single space. Each cell
+                    // gets its own copies of the runs, as an element can belong to only one tree.
                     var notEmpty = runs.Where(r =>
                     {
                         var elementCount = r.Elements().Count();
@@ -317,7 +325,7 @@ namespace OpenXmlPowerTools
                     // The type must be InlineString for the InlineString child to be read as the
                     // cell's content.
                     cell.DataType = CellValues.InlineString;
-                    cell.InlineString = new InlineString(notEmpty);
+                    cell.InlineString = new InlineString(notEmpty.Select(r => r.CloneNode(true)));
                     if (cellStyleIndex != null)
                         cell.StyleIndex = cellStyleIndex;
                 }

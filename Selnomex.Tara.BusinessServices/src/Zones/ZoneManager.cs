@@ -1633,10 +1633,9 @@ namespace Selnomex.Tara.BusinessServices.Zones
             {
                 var paragraphRange = RenderManager.GetExistingRange(null, z.DocumentId, z.StartParagraphId, z.EndParagraphId);
 
-                // The match is by substring in either direction or by the zone start, so an ID
-                // that is a prefix of another can match the wrong zone. The first zone listed
-                // wins.
-                return paragraphRange != null && paragraphRange.Any(p => p.Contains(paragraphId) || paragraphId.Contains(p) || paragraphId.Equals(z.StartParagraphId));
+                // The match is by a paragraph ID of the zone's range or by the zone start. The
+                // first zone listed wins.
+                return paragraphRange != null && paragraphRange.Any(p => p.Equals(paragraphId) || paragraphId.Equals(z.StartParagraphId));
             });
         }
 

@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
 using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using Tara.Tests.BusinessServices.DocumentPreparation;
@@ -27,6 +30,28 @@ namespace Tara.Tests.BusinessServices.DocumentJobs
             Assert.Equal(new[] { "000001", "000002" }, new SortedSet<string>(permissions.Keys));
             Assert.True(permissions["000002"].HasAuthorPermission);
             Assert.True(_bsMgr.ZoneManager.GetZone(null, zoneId).IsEditInWordEnabled);
+        }
+
+        [Fact]
+        public void AZoneOnAParagraphOutsideTheOtherZonesIsANewZone()
+        {
+            var (_, reviewId, documentId) = _bsMgr.MakeReview("legacy.docx", DocumentPreparationTests.MakeDocx("Alpha paragraph"));
+            // Its map numbering the paragraphs without padding, as the maps of older documents number them.
+            string map = "<document>" + string.Concat(Enumerable.Range(1, 12).Select(i => "<paragraph paragraphId=\"" + i + "\"/>")) + "</document>";
+            _bsMgr.FileStore.StoreFile(documentId, "map", "1", ".xml", 0, new MemoryStream(Encoding.UTF8.GetBytes(map)));
+            int closingZoneId = _bsMgr.ZoneManager.SaveReviewZone(null, new EditDTO
+            {
+                ReviewId = reviewId, DocumentId = documentId, StartParagraphId = "12", EndParagraphId = "12", Title = "Closing"
+            });
+
+            int openingZoneId = _bsMgr.ZoneManager.SaveReviewZone(null, new EditDTO
+            {
+                ReviewId = reviewId, DocumentId = documentId, StartParagraphId = "1", EndParagraphId = "1", Title = "Opening"
+            });
+
+            Assert.NotEqual(closingZoneId, openingZoneId);
+            var closingZone = _bsMgr.DataStore.GetRecord(null, "Edit", closingZoneId);
+            Assert.Equal(("12", "Closing"), (closingZone.GetProperty("StartParagraphId"), closingZone.GetProperty("Title")));
         }
 
         [Fact]

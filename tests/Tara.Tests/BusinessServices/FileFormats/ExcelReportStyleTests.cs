@@ -59,6 +59,59 @@ namespace Tara.Tests.BusinessServices.FileFormats
             Assert.Equal(3, keys.Distinct().Count());
         }
 
+        [Fact]
+        public void Add_RenamesATakenSheetName_WhenSheetsIsNotTheWorkbooksFirstChild()
+        {
+            using (var stream = new MemoryStream())
+            using (var document = SpreadsheetDocument.Create(stream, SpreadsheetDocumentType.Workbook))
+            {
+                document.AddWorkbookPart().Workbook = new Workbook(new BookViews(new WorkbookView()), new Sheets());
+
+                string first = ExtWorksheetAccessor.Add(document, "Data");
+                string second = ExtWorksheetAccessor.Add(document, "data");
+
+                Assert.Equal("Data", first);
+                Assert.Equal("data1", second);
+            }
+        }
+
+        [Fact]
+        public void SetCellInlineString_OverARange_WritesTheRunsIntoEveryCell()
+        {
+            using (var stream = new MemoryStream())
+            using (var document = SpreadsheetDocument.Create(stream, SpreadsheetDocumentType.Workbook))
+            {
+                document.AddWorkbookPart().Workbook = new Workbook(new Sheets());
+                string sheet = ExtWorksheetAccessor.Add(document, "Report");
+
+                ExtWorksheetAccessor.SetCellInlineString(document, sheet, 1, 1, 1, 2, new[] { ExtWorksheetAccessor.CreateRun("Total") }, null);
+
+                var worksheetPart = ExtWorksheetAccessor.Get(document, sheet);
+                Assert.Equal("Total", ExtWorksheetAccessor.GetCell(worksheetPart, 1, 1).InlineString.InnerText);
+                Assert.Equal("Total", ExtWorksheetAccessor.GetCell(worksheetPart, 1, 2).InlineString.InnerText);
+            }
+        }
+
+        [Fact]
+        public void Remove_DropsTheSheetEntry_ReportsAMissingName_AndLeavesSheetIdsUnique()
+        {
+            using (var stream = new MemoryStream())
+            using (var document = SpreadsheetDocument.Create(stream, SpreadsheetDocumentType.Workbook))
+            {
+                document.AddWorkbookPart().Workbook = new Workbook(new Sheets());
+                ExtWorksheetAccessor.Add(document, "First");
+                ExtWorksheetAccessor.Add(document, "Second");
+
+                Assert.True(ExtWorksheetAccessor.Remove(document, "First"));
+                Assert.False(ExtWorksheetAccessor.Remove(document, "Missing"));
+                ExtWorksheetAccessor.Add(document, "Third");
+
+                var sheets = document.WorkbookPart.Workbook.Descendants<Sheet>().ToList();
+                Assert.Equal(new[] { "Second", "Third" }, sheets.Select(s => s.Name.Value));
+                Assert.Equal(2, sheets.Select(s => s.SheetId.Value).Distinct().Count());
+            }
+        }
+
         private static uint AddStyle(SpreadsheetDocument document, string name, string numberFormat)
         {
             return ExtSpreadSheetStyleAccessor.AddStyle(document, name,

@@ -5,7 +5,9 @@ using System.Linq;
 using System.Text;
 using Selnomex.Tara.BSInterface;
 using Selnomex.Tara.BSInterface.DTOs;
+using Selnomex.Tara.BSInterface.Events;
 using Selnomex.Tara.BusinessServices.BusinessObjects;
+using Selnomex.Tara.BusinessServices.Events;
 using Selnomex.Tara.BusinessServices.Rdb;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.TaraServiceIntf;
@@ -184,6 +186,56 @@ namespace Tara.Tests.BusinessServices.ReviewJobs
             Review review = _bsMgr.ReviewManager.GetReview((RdbTransaction)null, reviewId);
             Assert.NotNull(review);
             Assert.Equal(1, review.Deleted);
+        }
+
+        /// <summary>The review jobs' manager, keeping the transactions begun through it until their commit or rollback.</summary>
+        private class TransactionWatchingBSManager : ReviewJobsBSManager
+        {
+            public readonly HashSet<RdbTransaction> Unfinished = new HashSet<RdbTransaction>();
+
+            public override void RaiseEvent(TaraEventArgs eventArgs)
+            {
+                if (eventArgs is RdbTransactionEventArgs transactionEvent)
+                {
+                    if (transactionEvent.EventName == "BSManager.BeginTransaction")
+                        Unfinished.Add(transactionEvent.RdbTransaction);
+                    else if (transactionEvent.EventName == "BSManager.PostCommit" || transactionEvent.EventName == "BSManager.Rollback")
+                        Unfinished.Remove(transactionEvent.RdbTransaction);
+                }
+                base.RaiseEvent(eventArgs);
+            }
+        }
+
+        /// <summary>The owner signed in to the root workgroup, whose ParagraphLevelNotification setting the paragraph notice reads.</summary>
+        private class NotifierContext : MemberContext, LoginContext
+        {
+            public NotifierContext(int subjectId) : base(subjectId, "Author") { }
+            WorkgroupDTO LoginContext.WorkgroupDTO => new WorkgroupDTO { ObjectId = 1 };
+        }
+
+        [Fact]
+        public void A7_NotifyRefusedByTheReviewsSettingRollsItsTransactionBack()
+        {
+            int reviewerId = SaveSubject("Quinn Quiet");
+            int reviewId = SaveNewReview("Quiet review");
+            AddParticipant(reviewId, _ownerId, "Owner", StatusCodes.STATUS_PARTICIPANT_OWNER);
+            AddParticipant(reviewId, reviewerId, "Reviewer", StatusCodes.STATUS_PARTICIPANT_NOT_STARTED);
+            _bsMgr.Save("Config", "RefObjectType", "REVIEW", "RefObjectId", reviewId, "EntryName", "UserEmailNotify", "IntParam1", 0, "AllowOverride", true);
+            var bsMgr = new TransactionWatchingBSManager();
+            var owner = new NotifierContext(_ownerId);
+
+            // ManageReview's notify panel and ShowNotifyParagraph, with user mails off on the review and paragraph
+            // notices off in the root workgroup.
+            var reviewError = Assert.Throws<TaraUserException>(() =>
+                bsMgr.QueueManager.SendReviewEmail(owner, reviewId, new[] { reviewerId }, "Deadline", "Please finish by Friday"));
+            Assert.Empty(bsMgr.Unfinished);
+            var paragraphError = Assert.Throws<TaraUserException>(() =>
+                bsMgr.QueueManager.SendParagraphEmail(owner, reviewId, 0, "1", new[] { reviewerId }, "Typo", "See this line"));
+            Assert.Empty(bsMgr.Unfinished);
+
+            Assert.Equal(TaraUserExceptionCode.ConfigurationNotPermitted, reviewError.ExceptionCode);
+            Assert.Equal(TaraUserExceptionCode.ConfigurationNotPermitted, paragraphError.ExceptionCode);
+            Assert.Empty(QueuedMails(reviewId, reviewerId));
         }
 
         [Fact]
