@@ -4,6 +4,7 @@ using System.Diagnostics;
 
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Xml;
 using log4net;
@@ -188,9 +189,18 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
             var inputFile = ResolveInWorkingDir(workingDir, inputFiles[0].FileName);
             var doc = OpenDoc(inputFile, _objFalse);
 
-            if (removeHidden)
+            try
             {
-                StripHiddenText(doc);
+                if (removeHidden)
+                {
+                    StripHiddenText(doc);
+                }
+            }
+            catch
+            {
+                // SaveAsDocument closes the document; when the work before it fails, it is closed here.
+                ((_Document)doc).Close(ref _objFalse, ref _missing, ref _objFalse);
+                throw;
             }
 
             // When several flags are set, the first match in this order wins; with none set the
@@ -239,34 +249,44 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
             var inputFile = ResolveInWorkingDir(workingDir, inputFiles[0].FileName);
             var doc = OpenDoc(inputFile, _objFalse);
 
-            if (removeHidden)
+            try
             {
-                StripHiddenText(doc);
-            }
-
-            foreach (Field dfield in doc.Fields)
-            {
-                dfield.Update();
-            }
-
-            foreach (TableOfContents toc in doc.TablesOfContents)
-            {
-                toc.Update();
-            }
-
-            foreach (TableOfFigures figureTable in doc.TablesOfFigures)
-            {
-                figureTable.Update();
-            }
-
-            // Deletes only bookmarks whose names contain the review-zone marker; all fields,
-            // tables of contents and tables of figures are updated before this.
-            foreach (Bookmark book in doc.Bookmarks)
-            {
-                if (book.Name.Contains("T_Edit_ReviewZone_"))
+                if (removeHidden)
                 {
-                    book.Delete();
+                    StripHiddenText(doc);
                 }
+
+                foreach (Field dfield in doc.Fields)
+                {
+                    dfield.Update();
+                }
+
+                foreach (TableOfContents toc in doc.TablesOfContents)
+                {
+                    toc.Update();
+                }
+
+                foreach (TableOfFigures figureTable in doc.TablesOfFigures)
+                {
+                    figureTable.Update();
+                }
+
+                // Deletes only bookmarks whose names contain the review-zone marker; all fields,
+                // tables of contents and tables of figures are updated before this. The bookmarks
+                // are copied first: deleting from the live collection while walking it skips the next.
+                foreach (Bookmark book in doc.Bookmarks.Cast<Bookmark>().ToList())
+                {
+                    if (book.Name.Contains("T_Edit_ReviewZone_"))
+                    {
+                        book.Delete();
+                    }
+                }
+            }
+            catch
+            {
+                // SaveAsDocument closes the document; when the work before it fails, it is closed here.
+                ((_Document)doc).Close(ref _objFalse, ref _missing, ref _objFalse);
+                throw;
             }
 
             return SaveAsDocument(doc, workingDir, inputFiles, ".docx", WdSaveFormat.wdFormatXMLDocument, saveAsHtml);
@@ -286,8 +306,8 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
 
         /// <summary>
         /// The output name appends the new extension to the full input name, e.g. "a.doc" becomes
-        /// "a.doc.pdf". The document is always closed without saving after the SaveAs, so callers
-        /// must not use it afterwards.
+        /// "a.doc.pdf". The document is always closed without saving, also when the save fails, so
+        /// callers must not use it afterwards.
         /// </summary>
         private OfficeServiceFileParameter[] SaveAsDocument(
             _Document doc,
@@ -299,24 +319,29 @@ namespace Selnomex.Tara.OfficeServiceCore.FileConversion
         )
         {
             var resultFile = new OfficeServiceFileParameter(null, inputFiles[0].FileName + newExtension);
-            var fileName = ResolveInWorkingDir(workingDir, resultFile.FileName);
-            object objFilename = fileName;
-
-            // Repaginate unless the document is protected or is being saved as HTML
-            if (doc.ProtectionType == WdProtectionType.wdNoProtection && !saveAsHtml)
+            try
             {
-                doc.Repaginate();
+                var fileName = ResolveInWorkingDir(workingDir, resultFile.FileName);
+                object objFilename = fileName;
+
+                // Repaginate unless the document is protected or is being saved as HTML
+                if (doc.ProtectionType == WdProtectionType.wdNoProtection && !saveAsHtml)
+                {
+                    doc.Repaginate();
+                }
+
+                doc.WebOptions.AllowPNG = true;
+
+                doc.SaveAs(ref objFilename, ref saveFormat, ref _missing,
+                    ref _missing, ref _objFalse, ref _missing, ref _missing, ref _missing,
+                    ref _missing, ref _missing, ref _missing, ref _missing, ref _missing, ref _missing, ref _missing, ref _missing);
             }
-
-            doc.WebOptions.AllowPNG = true;
-
-            doc.SaveAs(ref objFilename, ref saveFormat, ref _missing,
-                ref _missing, ref _objFalse, ref _missing, ref _missing, ref _missing,
-                ref _missing, ref _missing, ref _missing, ref _missing, ref _missing, ref _missing, ref _missing, ref _missing);
-
-
-            // Closed without saving changes; the SaveAs call already wrote the result file.
-            doc.Close(ref _objFalse, ref _missing, ref _objFalse);
+            finally
+            {
+                // Closed without saving changes, also when the save fails; a successful SaveAs
+                // call already wrote the result file.
+                doc.Close(ref _objFalse, ref _missing, ref _objFalse);
+            }
 
             return new[] { resultFile };
         }

@@ -1,10 +1,14 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Wordprocessing;
 using Selnomex.Tara.OfficeService.ViewModel;
 using Selnomex.Tara.OfficeServiceCore.FileConversion;
 using Selnomex.Tara.OfficeServiceCore.Service.Host;
@@ -64,6 +68,38 @@ namespace Tara.Tests.OfficeService
             Assert.Equal("False", r["direct.success"]);
             Assert.Contains("KeyNotFoundException", r["direct.message"]);
             Assert.Equal("a.docx", r["direct.outputFiles"]);
+        }
+
+        /// <summary>
+        /// The Word adapter called directly, as its worker thread calls it: a conversion whose save
+        /// fails (the result's name, the input's with ".docx" added, is longer than a file name may
+        /// be) leaves no document open in the shared application.
+        /// </summary>
+        [Fact]
+        public void AFailedWordConversionClosesItsDocument()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "tara-wordadapter-" + Guid.NewGuid().ToString("N"));
+            var name = new string('a', 250) + ".docx";
+            Directory.CreateDirectory(dir);
+            using (var package = WordprocessingDocument.Create(Path.Combine(dir, name), DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+            {
+                package.AddMainDocumentPart().Document = new Document(new Body(new Paragraph(new Run(new Text("Word paragraph")))));
+            }
+            var converter = new DirectWordConverter();
+            converter.Start();
+            try
+            {
+                var open = (IList)typeof(Microsoft.Office.Interop.Word.Documents).GetField("_open", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .GetValue(converter.Word.Documents);
+
+                Assert.ThrowsAny<Exception>(() => converter.Invoke(MSWordConverter.ConversionTypeUpdateFieldcodes, dir, name));
+                Assert.Empty(open);
+            }
+            finally
+            {
+                converter.Stop();
+                Directory.Delete(dir, true);
+            }
         }
 
         private static void CountersAndStopScenario()
@@ -241,6 +277,24 @@ namespace Tara.Tests.OfficeService
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             return port;
+        }
+
+        /// <summary>
+        /// The Word adapter with its application started and its conversions called on this thread,
+        /// without the worker thread, which quits the application after a failed conversion.
+        /// </summary>
+        private class DirectWordConverter : MSWordConverter
+        {
+            public Microsoft.Office.Interop.Word.Application Word => (Microsoft.Office.Interop.Word.Application)OleServerObject;
+
+            public void Start() => CreateServerApp();
+
+            public void Stop() => DestroyServerApp();
+
+            public OfficeServiceFileParameter[] Invoke(string conversionType, string workingDir, string fileName)
+            {
+                return InvokeServerApp(conversionType, workingDir, new[] { new OfficeServiceFileParameter(null, fileName) }, null);
+            }
         }
     }
 }
