@@ -94,7 +94,8 @@ namespace Selnomex.Tara.TaraWeb.Admin
 				// On postback the selected workgroup is read from the posted drop-down value
 				// before any event handler runs, so the handlers and RefreshMemberList act on the
 				// group shown to the user.
-				_currentWorkgroup = Int32.Parse(cbo_Workgroups.SelectedValue);
+				// An empty list (no enabled group) keeps the login workgroup, as on the first load.
+				_currentWorkgroup = Utils.ParseOptionalInt(cbo_Workgroups.SelectedValue, _loginContext.WorkgroupId);
 
 				// check for postback controls
 				string postBackControl = this.Request[TaraPage.postEventSourceID];
@@ -266,9 +267,10 @@ namespace Selnomex.Tara.TaraWeb.Admin
 		protected void cbo_Workgroups_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 		    int wgId;
-            // A value of zero or below, or a non-numeric value, means no real workgroup is
-            // selected. In that case import is hidden and the member list is left untouched.
-            if (int.TryParse(cbo_Workgroups.SelectedItem.Value, out wgId) && wgId > 0)
+            // A value of zero or below, a non-numeric value, or an empty list means no real
+            // workgroup is selected. In that case import is hidden and the member list is left
+            // untouched.
+            if (int.TryParse(cbo_Workgroups.SelectedValue, out wgId) && wgId > 0)
             {
                 var ancestors = _bsMgr.Workgroups.GetWorkgroupAncestors(_loginContext, wgId, false);
                 // The breadcrumb shows the ancestor chain of the selected group, built from their
@@ -525,7 +527,8 @@ namespace Selnomex.Tara.TaraWeb.Admin
 
         /// <summary>
         /// Prefers the workgroupid query parameter, then the login workgroup. If that group is not
-        /// enabled, the first enabled group is used.
+        /// enabled, the first enabled group is used. With no enabled group the login workgroup is
+        /// kept.
         /// </summary>
         private void SetCurrentWorkgroup()
 		{
@@ -542,7 +545,7 @@ namespace Selnomex.Tara.TaraWeb.Admin
                 }
 				_currentWorkgroup = Int32.Parse(cbo_Workgroups.SelectedValue);
 			}
-			catch (System.ArgumentOutOfRangeException)
+			catch (Exception ex) when (ex is System.ArgumentOutOfRangeException || ex is IndexOutOfRangeException)
 			{
 				_currentWorkgroup = _loginContext.WorkgroupId;
 				cbo_Workgroups.SelectedValue = _currentWorkgroup.ToString();

@@ -913,7 +913,8 @@ namespace Selnomex.Tara.TaraWeb.Code
 
         /// <summary>
         /// Accepts a starting URL and a dictionary of query string key-value pairs.
-        /// Returns url + "?" + queryString + "&key=value" for each item in the dictionary
+        /// Returns url + "?" + queryString + "&key=value" for each item in the dictionary; the
+        /// first pair takes "?" instead when the URL has no query yet.
         /// </summary>
         public static string AppendQueryString(string url, string queryString, Dictionary<string, string> queryStringDict)
         {
@@ -922,17 +923,22 @@ namespace Selnomex.Tara.TaraWeb.Code
                 return string.Empty;
 
             var sb = new StringBuilder(url);
+            bool hasQuery = url.Contains("?");
 
             if (!string.IsNullOrEmpty(queryString))
+            {
                 sb.Append(string.Format("?{0}", queryString));
+                hasQuery = true;
+            }
 
             if (queryStringDict != null)
             {
-                // Every pair is added with "&" and neither keys nor values are URL-encoded, so the
-                // caller supplies them ready to use.
+                // Each pair is added with "&", or "?" while the URL has no query yet. Neither keys
+                // nor values are URL-encoded, so the caller supplies them ready to use.
                 foreach (var keyValuePair in queryStringDict)
                 {
-                    sb.AppendFormat("&{0}={1}", keyValuePair.Key, keyValuePair.Value);
+                    sb.AppendFormat("{0}{1}={2}", hasQuery ? "&" : "?", keyValuePair.Key, keyValuePair.Value);
+                    hasQuery = true;
                 }
             }
 

@@ -114,7 +114,11 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
 
                 panel.Controls.Add(CreatePagerTable());
 
-                Label lblPageOfPages = new Label { Text = string.Format(" {0} - {1} of {2} {3}", (PageIndex * PageSize) + 1, (PageIndex * PageSize) + Rows.Count, DataSource == null ? 0 : ((ICollection)DataSource).Count, TotalRecordLabelText) };
+                // A DataTable is counted through its list, and a sequence that is not a collection
+                // (such as a LINQ query) by enumerating it.
+                object source = DataSource is System.ComponentModel.IListSource ? ((System.ComponentModel.IListSource)DataSource).GetList() : DataSource;
+                int totalCount = source == null ? 0 : ((IEnumerable)source).Cast<object>().Count();
+                Label lblPageOfPages = new Label { Text = string.Format(" {0} - {1} of {2} {3}", (PageIndex * PageSize) + 1, (PageIndex * PageSize) + Rows.Count, totalCount, TotalRecordLabelText) };
                 lblPageOfPages.Style.Add("margin-left", "auto");
                 panel.Controls.Add(lblPageOfPages);
 

@@ -103,7 +103,7 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
 				settObj.RefObjectId = _RefObjectID;
 				settObj.EntryName = key;
 				// Reads at most one row per entry name. If there is none, the control keeps the
-				// value from the XSLT markup.
+				// value from the XSLT markup and is only enabled or disabled for the mode.
 				IList arr = ((Selnomex.Tara.BSInterface.SystemSettings.Methods)_taraPage.BSInterface).ListSettings(_loginContext, settObj, 0, 1);
 				if (arr.Count > 0)
 				{
@@ -129,6 +129,16 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
 						case "TextParam1": setObjValue(ctrl, settObj.TextParam1); break;
 					}
 				}
+				else
+				{
+					// The control keeps the value from the XSLT markup, but like a loaded one it can
+					// be edited only in "EDIT" mode.
+					Object ctrl = FindControl(controlIndex);
+					if (ctrl is TextBox || ctrl is DropDownList)
+					{
+						((WebControl)ctrl).Enabled = _mode.ToUpper(CultureInfo.InvariantCulture) == "EDIT";
+					}
+				}
 			}
 		}
 
@@ -143,8 +153,8 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
 			_taraPage = owner;
 			_loginContext = _taraPage.LoginContext;
 
-			// With no definition there is no form and nothing is loaded, but SaveValues would
-			// still dereference _controlElement.
+			// With no definition there is no form and nothing is loaded, and SaveValues saves
+			// nothing.
 			if (_controlElement == null) return;
 
 			RenderCustomForm();
@@ -154,8 +164,10 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
 		public override void SaveValues(object saveContext)
 		{
 			// A control that is missing or is neither TextBox nor DropDownList has no value to save,
-			// and its entry is left as it is.
+			// and its entry is left as it is. Without a definition there is nothing to save.
+			if (_controlElement == null) return;
 			string data = "";
+			List<string> invalidEntries = new List<string>();
 			XmlNodeList nodeList = _controlElement.SelectNodes("//customProperties/control");
 			foreach (XmlNode node in nodeList)
 			{
@@ -203,21 +215,33 @@ namespace Selnomex.Tara.TaraWeb.CommonControls
 				}
 
 				//SAVE data
+				bool valid = true;
 				switch (attrName)
 				{
 					case "StringParam1": settObj.StringParam1 = data; break;
 					case "StringParam2": settObj.StringParam2 = data; break;
-					// Blank means 0. Non-numeric text throws FormatException and stops the loop,
-					// so later controls are not saved.
-					case "IntParam1": settObj.IntParam1 = (data.Trim() == "") ? 0 : int.Parse(data); break;
-					case "IntParam2": settObj.IntParam2 = (data.Trim() == "") ? 0 : int.Parse(data); break;
-					// Blank is stored as DateTime.MinValue. Parsing uses the current culture.
-					case "DateParam1": settObj.DateParam1 = (data.Trim() == "") ? DateTime.MinValue : Convert.ToDateTime(data); break;
-					case "DateParam2": settObj.DateParam2 = (data.Trim() == "") ? DateTime.MinValue : Convert.ToDateTime(data); break;
+					// Blank means 0. Text that is not a whole number is not saved (see below).
+					case "IntParam1": valid = int.TryParse((data.Trim() == "") ? "0" : data, out settObj.IntParam1); break;
+					case "IntParam2": valid = int.TryParse((data.Trim() == "") ? "0" : data, out settObj.IntParam2); break;
+					// Blank is stored as DateTime.MinValue. Parsing uses the current culture, and text
+					// that is not a date is not saved (see below).
+					case "DateParam1": settObj.DateParam1 = DateTime.MinValue; valid = (data.Trim() == "") || DateTime.TryParse(data, out settObj.DateParam1); break;
+					case "DateParam2": settObj.DateParam2 = DateTime.MinValue; valid = (data.Trim() == "") || DateTime.TryParse(data, out settObj.DateParam2); break;
 					case "TextParam1": settObj.TextParam1 = data; break;
+				}
+				// An entry whose text does not parse keeps its stored value; the other entries are
+				// still saved, and the bad ones are reported once all are done.
+				if (!valid)
+				{
+					invalidEntries.Add(key);
+					continue;
 				}
 
 				((Selnomex.Tara.BSInterface.SystemSettings.Methods)_taraPage.BSInterface).SaveSettings(_loginContext,settObj);
+			}
+			if (invalidEntries.Count > 0)
+			{
+				throw new Selnomex.Tara.Common.TaraUserException(Selnomex.Tara.Common.TaraUserExceptionCode.INVALID_VALUE, "Invalid value for " + string.Join(", ", invalidEntries));
 			}
 		}
 

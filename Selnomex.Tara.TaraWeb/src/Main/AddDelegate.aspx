@@ -7,7 +7,7 @@
     <asp:Label ID="lblMessage" runat="server" />
     <asp:Label ID="Label2" runat="server" />
     <ul id="ul_AddUsers" runat="server"></ul>
-    <asp:DataGrid ID="grd_Participants" runat="server" OnItemDataBound="grd_Participants_ItemDataBound" AutoGenerateColumns="False" DataKeyField="ObjectId"><Columns><asp:BoundColumn DataField="MailAddress" /><asp:BoundColumn DataField="Capacity" /><asp:TemplateColumn><ItemTemplate><asp:Label ID="lblNotesValue" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="Role" /><asp:ButtonColumn CommandName="Edit" Text="Edit" /><asp:TemplateColumn><ItemTemplate><asp:LinkButton runat="server" CommandName="Delete" Text="Delete" /><asp:Label ID="lblAddDelegateUserValue" runat="server" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
+    <asp:DataGrid ID="grd_Participants" runat="server" OnItemDataBound="grd_Participants_ItemDataBound" AutoGenerateColumns="False" DataKeyField="ObjectId"><Columns><asp:BoundColumn DataField="MailAddress" /><asp:BoundColumn DataField="Capacity" /><asp:TemplateColumn><ItemTemplate><asp:Label ID="lblNotesValue" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="Role" /><asp:ButtonColumn CommandName="Edit" Text="Edit" /><asp:TemplateColumn><ItemTemplate><asp:LinkButton runat="server" CommandName="Delete" Text="Delete" /></ItemTemplate></asp:TemplateColumn><asp:TemplateColumn><ItemTemplate><asp:Label ID="lblAddDelegateUserValue" runat="server" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
     <asp:Panel ID="pnl_Edit" runat="server">
         <asp:Label ID="Label1" runat="server" />
         <asp:Label ID="Label3" runat="server" />

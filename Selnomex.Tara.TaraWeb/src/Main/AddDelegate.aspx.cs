@@ -190,10 +190,10 @@ public class AddDelegate : Selnomex.Tara.TaraWeb.Code.TaraPage
         this.grd_Participants.DataBind();
 
         // The _anyNotes and _anyAU flags are set during ItemDataBound, so these column
-        // visibilities must be applied after DataBind. Indexes 3 and 6 count the inserted name
-        // column at position 0.
+        // visibilities must be applied after DataBind. Indexes 3 (notes) and 7 (manager delegator
+        // label) count the inserted name column at position 0; 6 is the delete column.
         grd_Participants.Columns[3].Visible = _anyNotes;
-        grd_Participants.Columns[6].Visible = _anyAU;
+        grd_Participants.Columns[7].Visible = _anyAU;
     }
     #endregion
 

@@ -147,12 +147,14 @@ namespace Selnomex.Tara.TaraWeb.Public
                 case Mode.SUPPORT: subjectSuffix = Resources.ContactSupport.CustomResource10; break;
             }
 
-            // The support address is read from the global configuration using the login context,
-            // so this path expects a logged-in session.
-            string recipientMailAddress = _bsMgr.GetConfiguration(_loginContext,
-                Selnomex.Tara.BSInterface.Configs.ObjectType.SUBJECT,
-                _loginContext.SubjectId, "SupportMailAddress")
-                .StringParam1;
+            // A logged-in user's support address is read from the configuration using the login
+            // context; an anonymous visitor has none and gets the root workgroup's address.
+            string recipientMailAddress = _loginContext != null
+                ? _bsMgr.GetConfiguration(_loginContext,
+                    Selnomex.Tara.BSInterface.Configs.ObjectType.SUBJECT,
+                    _loginContext.SubjectId, "SupportMailAddress")
+                    .StringParam1
+                : _bsMgr.SupportMailAddressForRootWorkgroup();
             _bsMgr.SendGeneralEmail("Support", txt_MailAddress.Text, txt_Fullname.Text,
                 recipientMailAddress, txt_Question.Text, infoDetails, subjectSuffix);
 

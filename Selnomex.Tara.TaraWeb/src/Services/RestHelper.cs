@@ -311,12 +311,12 @@ namespace Selnomex.Tara.TaraWeb.Services
                     //need to make this user part of 'root' workgroup before saving user so that cache etc., also refreshes and leaves the current logged in user unaffected
                     WorkgroupDTO rootWkgrpDTO = GetBsInterface().Workgroups.GetWorkgroup(FindLoginContext(loginContext), 1);
                     subjectDTO.HomeWorkgroupId = rootWkgrpDTO.ObjectId;
+                    subjectDTO.Active = activeStatus;
 
                     subjectid = GetBsInterface().Subjects.SaveSubject(FindLoginContext(loginContext), subjectDTO);
                     subjectExtSourceDTO.SubjectId = subjectid;
 
                     subjectDTO.LoginSources = new SubjectExtSourceDTO[] { subjectExtSourceDTO };
-                    subjectDTO.Active = activeStatus;
                     extsourceid = GetBsInterface().Subjects.SaveSubjectExtSource(FindLoginContext(loginContext), subjectid, subjectExtSourceDTO, null, true);
 
                     AddUserToRootWorkGroup(FindLoginContext(loginContext), subjectid);

@@ -138,6 +138,16 @@ namespace Tara.Tests.TaraWeb
         }
 
         [Fact]
+        public void AppendedQueryValuesStartTheQueryWhenTheUrlHasNone()
+        {
+            var values = new Dictionary<string, string> { { "vid", "12" }, { "reviewid", "5" } };
+
+            Assert.Equal("../Review/LoadDocumentClassic.aspx?vid=12&reviewid=5", WebUtils.AppendQueryString("../Review/LoadDocumentClassic.aspx", "", values));
+            Assert.Equal("../Review/LoadDocumentClassic.aspx?a=1&vid=12&reviewid=5", WebUtils.AppendQueryString("../Review/LoadDocumentClassic.aspx", "a=1", values));
+            Assert.Equal("../Main/Default.aspx?action=endreview&vid=12&reviewid=5", WebUtils.AppendQueryString("../Main/Default.aspx?action=endreview", string.Empty, values));
+        }
+
+        [Fact]
         public void BundleListsKeepOverrideOrderAndPassStylesThroughTheStyleTransformer()
         {
             var bundles = new BundleCollection();
@@ -183,19 +193,20 @@ namespace Tara.Tests.TaraWeb
 
         private class ServicesPage : TaraPage
         {
-            public ServicesPage(Selnomex.Tara.BSInterface.BSInterface services) { _bsMgr = services; }
+            public ServicesPage(Selnomex.Tara.BSInterface.BSInterface services) { _bsMgr = services; _loginContext = new FakeLoginContext("ctx-1", 7); }
             protected override void PageLoadEvent(object sender, EventArgs e) { }
         }
 
         private class ExtensionForm : TaraWebExtensionControl
         {
-            public ExtensionForm(string definition, TaraPage page)
+            public ExtensionForm(string definition, TaraPage page, string mode = "EDIT")
             {
                 var doc = new XmlDocument();
                 doc.LoadXml(definition);
                 _controlElement = doc.DocumentElement;
                 _RefObjectID = 7;
                 _taraPage = page;
+                _mode = mode;
             }
         }
 
@@ -217,6 +228,62 @@ namespace Tara.Tests.TaraWeb
             Assert.Equal("Project", saved.EntryName);
             Assert.Equal(7, saved.RefObjectId);
             Assert.Equal("Apollo", saved.StringParam1);
+        }
+
+        [Fact]
+        public void ExtensionFormSavesTheOtherEntriesAndReportsTextThatIsNotANumberOrDate()
+        {
+            var services = new SettingsServices();
+            var form = new ExtensionForm("<controlSetGroup><controlSet><customProperties>"
+                + "<control name=\"budget\"><persistence entryName=\"Budget\" attribute=\"IntParam1\"/></control>"
+                + "<control name=\"start\"><persistence entryName=\"Start\" attribute=\"DateParam1\"/></control>"
+                + "<control name=\"project\"><persistence entryName=\"Project\" attribute=\"StringParam1\"/></control>"
+                + "</customProperties></controlSet></controlSetGroup>",
+                new ServicesPage((Selnomex.Tara.BSInterface.BSInterface)services.GetTransparentProxy()));
+            form.Controls.Add(new TextBox { ID = "budget", Text = "lots" });
+            form.Controls.Add(new TextBox { ID = "start", Text = "someday" });
+            form.Controls.Add(new TextBox { ID = "project", Text = "Apollo" });
+
+            var ex = Assert.Throws<TaraUserException>(() => form.SaveValues(null));
+
+            Assert.Equal(TaraUserExceptionCode.INVALID_VALUE, ex.ExceptionCode);
+            Assert.Contains("Budget", ex.UserMessage);
+            Assert.Contains("Start", ex.UserMessage);
+            // The entry after the bad ones is still saved; the bad ones keep their stored values.
+            SettingsDTO saved = Assert.Single(services.Saved);
+            Assert.Equal("Project", saved.EntryName);
+            Assert.Equal("Apollo", saved.StringParam1);
+        }
+
+        [Fact]
+        public void ExtensionFormInitializedWithoutDefinitionSavesNothing()
+        {
+            var services = new SettingsServices();
+            var page = new ServicesPage((Selnomex.Tara.BSInterface.BSInterface)services.GetTransparentProxy());
+            var form = new ExtensionForm("<controlSetGroup/>", page);
+            form.Initialize(null, null, page, null, "EDIT", 7);
+
+            form.SaveValues(null);
+
+            Assert.Empty(services.Saved);
+        }
+
+        [Fact]
+        public void ExtensionFormOutsideEditModeDisablesFieldsWithNoStoredRow()
+        {
+            var services = new SettingsServices();
+            var form = new ExtensionForm("<controlSetGroup><controlSet><customProperties>"
+                + "<control name=\"project\"><persistence entryName=\"Project\" attribute=\"StringParam1\"/></control>"
+                + "</customProperties></controlSet></controlSetGroup>",
+                new ServicesPage((Selnomex.Tara.BSInterface.BSInterface)services.GetTransparentProxy()), "VIEW");
+            var project = new TextBox { ID = "project", Text = "Apollo" };
+            form.Controls.Add(project);
+
+            // No row is stored for the entry, so the field keeps its markup value.
+            typeof(TaraWebExtensionControl).GetMethod("LoadValues", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, null);
+
+            Assert.False(project.Enabled);
+            Assert.Equal("Apollo", project.Text);
         }
     }
 }

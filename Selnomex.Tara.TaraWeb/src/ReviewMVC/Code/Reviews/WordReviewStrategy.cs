@@ -227,9 +227,9 @@ namespace Selnomex.Tara.TaraWeb.ReviewMVC.Code.Reviews
 			commentModel.OriginalText = HtmlUtils.FixBookmarksForOriginalText(commentModel.OriginalText);
 			commentModel.ParagraphText = HtmlUtils.EnsureRootDivExists(commentModel.ParagraphText);
 				
+			commentModel.ParagraphText = HtmlUtils.RevertImageUrl(commentModel.ParagraphText,relativeUrl);
 			commentModel.ParagraphText = HtmlUtils.FixParagraphsStructure(commentModel.ParagraphText, nbspReplacementEntity);
 			commentModel.ParagraphText = HtmlUtils.RemoveComment(commentModel.ParagraphText);
-			commentModel.ParagraphText = HtmlUtils.RevertImageUrl(commentModel.ParagraphText,relativeUrl);
 			commentModel.OriginalText = HtmlUtils.RevertImageUrl(commentModel.OriginalText, relativeUrl);
 			commentModel.OriginalText = HtmlUtils.FixParagraphsStructure(commentModel.OriginalText, nbspReplacementEntity);
             commentModel.OriginalText = HtmlUtils.EncodedNbspConversion(commentModel.OriginalText," ");
