@@ -720,6 +720,11 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                 // Parse or retrieval errors are logged and rethrown. Nothing is returned on
                 // failure.
                 Context.Document veevaDoc = _VaultCtx.RetrieveDocumentMetaData(veevaDocId);
+                if (veevaDoc == null)
+                {
+                    throw new TaraUserException(TaraUserExceptionCode.GenericUserError,
+                        $"Document {veevaDocId} not able to find in Veeva.", docId);
+                }
                 string checkOutMode = _BsMgr.GetDocTypeMapping(_LoginCtx, _ExtSource, veevaDoc.format, FileUtils.SanitizeFileName(veevaDoc.name)) ?? "GET";
                 doc = new VaultReviewDocument(veevaDocId, veevaDoc.name, veevaDoc.format, veevaDoc.majorversion, veevaDoc.minorversion, checkOutMode, veevaDoc.islocked, veevaDoc.status);
                 log.Debug("Retrieved document id: " + docId + ", majorversion: " + veevaDoc.majorversion + ", minorversion: " + veevaDoc.minorversion + ", checkoutmode: " + checkOutMode + ", islocked: " + veevaDoc.islocked + ", status: " + veevaDoc.status);
@@ -842,8 +847,10 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector
                             var hasPermission = validRoles.HasPermissionOnCurrentWorkgroup(veevaParticipant.SubjectId, veevaParticipant.Role, reviewId);
                             if (!hasPermission)
                             {
+                                // The participant keeps the current role and is not removed below.
                                 results.Add(new ParticipantResyncResult(veevaParticipant.FullName,
                                     ResyncAction.InsufficientRolePermission, veevaParticipant.Role));
+                                processedParticipants.Add(participant.ObjectId);
                                 continue;
                             }
                             results.Add(new ParticipantResyncResult(veevaParticipant.FullName, ResyncAction.ChangedParticipant, veevaParticipant.Role, participant.Role));

@@ -3135,7 +3135,7 @@ namespace Selnomex.Tara.VeevaVaultSystemConnector.Context
         public bool IsDocumentLocked(int docid)
         {
             var meta = RetrieveDocumentMetaData(docid);
-            return meta.islocked;
+            return meta != null && meta.islocked;
         }
 
         public bool SetNextAction(int docid, string nextactionfield, NextActionStates nextactionstate)

@@ -1,12 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using Selnomex.Tara.BSInterface;
+using Selnomex.Tara.BSInterface.DTOs;
 using Selnomex.Tara.Common;
 using Selnomex.Tara.VeevaVaultSystemConnector;
+using Selnomex.Tara.VeevaVaultSystemConnector.Context;
 using Tara.Tests.BusinessServices.Database;
 using Xunit;
 
@@ -79,6 +85,89 @@ namespace Tara.Tests.Connectors.VeevaVault
                 Assert.Null(connector.GetExternalGroupFromExtRef(null, extSource, "799"));
                 Assert.Equal(new[] { "62" }, connector.GetExternalGroupMembers(null, extSource, "701").Select(m => m.ExtRef));
                 Assert.Equal("Reviewer", connector.GetDefaultWorkgroupRole(null, extSource));
+            });
+        }
+
+        /// <summary>An interface answered by method name (all overloads alike); any other call is refused.</summary>
+        private class Answers : RealProxy
+        {
+            private readonly Dictionary<string, Func<object[], object>> _answers;
+
+            public Answers(Type type, Dictionary<string, Func<object[], object>> answers) : base(type)
+            {
+                _answers = answers;
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                if (!_answers.TryGetValue(call.MethodName, out Func<object[], object> answer))
+                {
+                    throw new NotSupportedException(call.MethodName);
+                }
+                return new ReturnMessage(answer(call.Args), null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        /// <summary>
+        /// Brochure.txt (101) in review, waiting to invite: carol (63) now holds the Vault contributor
+        /// role but her participant is a Reviewer, and she has no CONTRIBUTE right in the workgroup.
+        /// The resync reports her and keeps her participant; bob (62) is unchanged.
+        /// </summary>
+        [Fact]
+        public void ResyncKeepsAParticipantWhoseNewVaultRoleLacksPermission()
+        {
+            WithVault("", (connector, port) =>
+            {
+                const string extSource = "VeevaVault:QV";
+                VeevaVaultServer vault = VeevaVaultSystemConnector.GetServerInfo(extSource);
+                vault.VaultUISettings = new VaultUISettings
+                {
+                    MappedWorkgroup = "Quality Vault", MaxParticipantsPerReview = "0", StateInSelleTra = "In SelleTra",
+                    FieldType = "pr_type__c", FieldDueDate = "pr_due_date__c", FieldNextAction = "pr_next_action__c",
+                    RoleReviewer = "reviewer__v", RoleAuthor = "author__c", RoleContributor = "contributor__c",
+                    RoleSuperContributor = "super_contributor__c", RoleAuthorContributor = "author_contributor__c", RoleViewer = "viewer__c"
+                };
+                var vaultContext = new VaultContext(extSource, vault, "alice@vault.local", "alice-pw");
+                Assert.Equal(VaultContext.UpdateDocumentFieldReturnStatus.Success, vaultContext.UpdateDocumentField(101, "status__v", "In SelleTra"));
+                Assert.True(vaultContext.SetNextAction(101, "pr_next_action__c", VaultContext.NextActionStates.Invite));
+
+                var subjects = new[] { new SubjectDTO { ObjectId = 2, FullName = "Bob Reviewer" }, new SubjectDTO { ObjectId = 3, FullName = "Carol Contributor" } };
+                Func<SubjectDTO, string, ParticipantDTO> reviewer = (subject, vaultUser) => new ParticipantDTO
+                {
+                    ObjectId = subject.ObjectId, SubjectId = subject.ObjectId, Role = "Reviewer",
+                    SubjectDTO = new SubjectDTO { ObjectId = subject.ObjectId, LoginSources = new[] { new SubjectExtSourceDTO { ExtSource = extSource, ExtRef = vaultUser } } }
+                };
+                var deleted = new List<int>();
+                var services = new Answers(typeof(Selnomex.Tara.BSInterface.BSInterface), new Dictionary<string, Func<object[], object>>
+                {
+                    ["ListReviewDocuments"] = a => new[] { new ReviewDocumentDTO { DocumentId = 9, DocumentDTO = new DocumentDTO { ExtSource = extSource } } },
+                    ["GetDocument"] = a => new DocumentDTO { ObjectId = 9, ExtSource = extSource, ExtRef = "101:0:1:GET" },
+                    ["ListParticipants"] = a => new[] { reviewer(subjects[0], "62"), reviewer(subjects[1], "63") },
+                    ["GetWorkgroupByName"] = a => new WorkgroupDTO { ObjectId = 20 },
+                    ["GetWorkgroup"] = a => new WorkgroupDTO { ObjectId = 1 },
+                    ["ListWorkgroupMembers"] = a => new WorkgroupMemberDTO[0],
+                    ["ListPermissionSets"] = a => new PermissionSetDTO[0],
+                    ["HasSelleTraContributorLicense"] = a => true,
+                    ["GetSubjectBySubjectRef"] = a => (string)a[1] == "bob@vault.local" ? subjects[0] : (string)a[1] == "carol@vault.local" ? subjects[1] : null,
+                    ["GetWorkgroupMember"] = a => null,
+                    ["ListEdits"] = a => new EditDTO[0],
+                    ["ListWorkgroupsForSubject"] = a => new WorkgroupDTO[0],
+                    ["GetSubject"] = a => subjects.Single(s => s.ObjectId == (int)a[1]),
+                    ["DeleteParticipant"] = a => { deleted.Add((int)a[1]); return null; }
+                });
+                var login = new Answers(typeof(LoginContext), new Dictionary<string, Func<object[], object>>
+                {
+                    ["get_ExternalSession"] = a => vaultContext,
+                    ["get_HomeWorkgroupDTO"] = a => new WorkgroupDTO { ObjectId = 1 }
+                });
+                var template = new VaultReviewTemplate((Selnomex.Tara.BSInterface.BSInterface)services.GetTransparentProxy(),
+                    (LoginContext)login.GetTransparentProxy(), extSource);
+
+                ParticipantResyncResult result = Assert.Single(template.ResyncParticipants(5, vault));
+                Assert.Equal(ResyncAction.InsufficientRolePermission, result.Action);
+                Assert.Equal("Carol Contributor", result.SubjectName);
+                Assert.Empty(deleted);
             });
         }
     }

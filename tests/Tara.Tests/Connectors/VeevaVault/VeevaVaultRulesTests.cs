@@ -73,6 +73,15 @@ namespace Tara.Tests.Connectors.VeevaVault
             Assert.Equal(new long[] { 701 }, reviewers.assignedgroups);
         }
 
+        [Fact]
+        public void DocumentIsNotLockedWhenVaultRefusesItsMetadata()
+        {
+            bool locked = WithVault(q => "{\"responseStatus\":\"FAILURE\",\"errors\":[{\"type\":\"INVALID_DATA\",\"message\":\"Invalid document id 12\"}]}",
+                vault => vault.IsDocumentLocked(12));
+
+            Assert.False(locked);
+        }
+
         /// <summary>
         /// Runs the call against a one-request vault on a free local port that answers the posted
         /// VQL (the q form field) with the given JSON.

@@ -406,7 +406,8 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
                 VaultContext vaultContext = (VaultContext)loginContext.ExternalSession;
                 IDictionary<string, DocumentRole> roles = vaultContext.RetrieveDocumentRoles(vaultDocId.ToString());
                 DocumentRole userRole = roles[PRRoleToVeevaRole(vault, role)];
-                vaultContext.AddUserToDocumentRole(vaultDocId, vaultContext.UserId, userRole.name);
+                SubjectDTO subject = _sBsMgr.GetSubject(loginContext, subjectId, true);
+                vaultContext.AddUserToDocumentRole(vaultDocId, ulong.Parse(subject.LoginSources.First(s => s.ExtSource == extSource).ExtRef), userRole.name);
             }
             log.Debug("VaultNewReview.addReviewParticipant finished");
 
@@ -458,6 +459,11 @@ namespace Selnomex.Tara.VeevaVaultSystemConnectorWeb
             if (isParticipantId)
             {
                 participantId = userId;
+                if (isVaultUser)
+                {
+                    // The Vault user is found below by subject id, read before the participant is deleted
+                    userId = _sBsMgr.GetParticipant(loginContext, participantId, false).SubjectId;
+                }
             }
             else
             {
