@@ -28,7 +28,7 @@ namespace Selnomex.Tara.Common
 		/// <summary>
 		/// Standard date time format for java scripts and other similar languages ISO 8601
 		/// </summary>
-		public static string DATE_FORMAT_ISO_8601 = "yyyy-MM-dd'T'HH:mm:ssz";
+		public static string DATE_FORMAT_ISO_8601 = "yyyy-MM-dd'T'HH:mm:sszzz";
 
 		public static readonly DateTime MaxDatabaseDateTime = DateTime.MaxValue.AddTicks(-(DateTime.MaxValue.Ticks % TimeSpan.TicksPerSecond));
 		

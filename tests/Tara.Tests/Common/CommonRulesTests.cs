@@ -113,6 +113,15 @@ namespace Tara.Tests.Common
             }
         }
 
+        [Fact]
+        public void FormatDateISO8601WritesAnXmlDateTimeThatParsesBack()
+        {
+            var date = new DateTime(2024, 3, 5, 14, 30, 0);
+            var text = Utils.FormatDateISO8601(date);
+            Assert.Equal(date, XmlConvert.ToDateTimeOffset(text).DateTime);
+            Assert.Equal(date, Utils.ParseDateISO8601(text, DateTime.MinValue));
+        }
+
         private static byte[] Gzip(byte[] data)
         {
             using (var output = new MemoryStream())
