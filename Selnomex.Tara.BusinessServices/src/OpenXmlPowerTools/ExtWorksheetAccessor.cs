@@ -7,6 +7,7 @@ using Selnomex.Tara.Common;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using Path = System.IO.Path;
 using System.Linq;
@@ -369,9 +370,10 @@ namespace OpenXmlPowerTools
             string cellReference = GetColumnId(columnIndex) + rowIndex;
 
             double d;
-            // The parse uses the current culture. Text that parses is stored unchanged as a
-            // number; anything else becomes an inline string with its spaces preserved.
-            bool parseSuccess = double.TryParse(value, out d);
+            // The parse uses the invariant culture without thousands separators. Text that parses is
+            // stored unchanged as a number; anything else becomes an inline string with its spaces
+            // preserved.
+            bool parseSuccess = double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out d);
 
             // Get the row.
             Cell newCell = new Cell();
@@ -732,12 +734,10 @@ namespace OpenXmlPowerTools
         {
             Bold bold = new Bold();
 
-            // Bold without an explicit value yields null and is left out. The same rule holds for
-            // strike, outline and shadow.
+            // Bold without an explicit value means on and is emitted without a value. The same rule
+            // holds for strike, outline and shadow.
             if (word.Val != null && word.Val.HasValue)
                 bold.Val = word.Val.Value;
-            else
-                return null;
 
             return bold;
         }
@@ -754,8 +754,6 @@ namespace OpenXmlPowerTools
 
             if (word.Val != null && word.Val.HasValue)
                 strike.Val = word.Val.Value;
-            else
-                return null;
 
             return strike;
         }
@@ -765,8 +763,6 @@ namespace OpenXmlPowerTools
             Outline outline = new Outline();
             if (word.Val != null && word.Val.HasValue)
                 outline.Val = word.Val.Value;
-            else
-                return null;
 
             return outline;
         }
@@ -777,8 +773,6 @@ namespace OpenXmlPowerTools
 
             if (word.Val != null && word.Val.HasValue)
                 shadow.Val = word.Val.Value;
-            else
-                return null;
 
             return shadow;
         }

@@ -93,6 +93,36 @@ namespace Tara.Tests.BusinessServices.FileFormats
         }
 
         [Fact]
+        public void SetCellValue_StoresOnlyInvariantNumberTextAsANumberCell()
+        {
+            using (var stream = new MemoryStream())
+            using (var document = SpreadsheetDocument.Create(stream, SpreadsheetDocumentType.Workbook))
+            {
+                document.AddWorkbookPart().Workbook = new Workbook(new Sheets());
+                string sheet = ExtWorksheetAccessor.Add(document, "Report");
+
+                ExtWorksheetAccessor.SetCellValue(document, sheet, 1, 1, "1,234", null);
+                ExtWorksheetAccessor.SetCellValue(document, sheet, 1, 2, "2.5", null);
+
+                var worksheetPart = ExtWorksheetAccessor.Get(document, sheet);
+                Assert.Equal("1,234", ExtWorksheetAccessor.GetCell(worksheetPart, 1, 1).InlineString?.InnerText);
+                Assert.Equal("2.5", ExtWorksheetAccessor.GetCell(worksheetPart, 1, 2).CellValue?.Text);
+            }
+        }
+
+        [Fact]
+        public void Convert_KeepsAWordBoldWithoutAValue()
+        {
+            var word = new DocumentFormat.OpenXml.Wordprocessing.Run(
+                new DocumentFormat.OpenXml.Wordprocessing.RunProperties(new DocumentFormat.OpenXml.Wordprocessing.Bold()),
+                new DocumentFormat.OpenXml.Wordprocessing.Text("x"));
+
+            var run = Assert.Single(ExtWorksheetAccessor.Convert(word));
+
+            Assert.NotNull(run.RunProperties.GetFirstChild<Bold>());
+        }
+
+        [Fact]
         public void Remove_DropsTheSheetEntry_ReportsAMissingName_AndLeavesSheetIdsUnique()
         {
             using (var stream = new MemoryStream())
