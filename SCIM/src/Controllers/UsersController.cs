@@ -306,9 +306,10 @@ namespace SCIM.Controllers
 			}
 
 
-			// This returns 404 unless at least one performed save returned the expected id. That
-			// includes the case where nothing changed.
-			if ((!subjectChanged || subject.ObjectId != resId) &&
+			// When something was saved, this returns 404 unless at least one performed save returned
+			// the expected id. An unchanged user is not saved and goes on as a changed one does.
+			if ((subjectChanged || extSourceChanged) &&
+			    (!subjectChanged || subject.ObjectId != resId) &&
 			    (!extSourceChanged || subject.LoginSources[0].ObjectId != resExtSourceId))
 			{
 				return NotFound();

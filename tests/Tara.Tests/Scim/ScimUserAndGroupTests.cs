@@ -137,6 +137,10 @@ namespace Tara.Tests.Scim
             var member = LastCall("SaveWorkgroupMember");
             Assert.Contains("<WorkgroupId>9</WorkgroupId>", member);
             Assert.Contains("<SubjectId>42</SubjectId>", member);
+
+            // A PUT that repeats the stored data saves nothing and still answers OK.
+            user.ExternalId = "ext-5";
+            Assert.IsType<OkNegotiatedContentResult<ScimUserDto>>(controller.Update(5, user));
         }
 
         private IHttpActionResult Patch(params ScimOperationDto[] operations)
