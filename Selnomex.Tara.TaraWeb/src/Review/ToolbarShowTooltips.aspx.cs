@@ -190,6 +190,7 @@ namespace Selnomex.Tara.TaraWeb.Review
             else
             {
                 sb.Append("<tr><td>!!--@@EOF@@--!!</td></tr>");
+                strOutput = sb.ToString();
             }
 
             strOutput += "</table>";
